@@ -1,0 +1,574 @@
+#region
+
+using System.Data.Common;
+using System.Data.SqlClient;
+using Dorsanex.Entity;
+using HelperClass;
+
+#endregion
+
+namespace Dorsanex.Data
+{
+    public partial class FixTables
+    {
+        /// <summary>
+        /// Each report step below reads columns that the step before it filled into #Result. The
+        /// order step sets GKalaOrderID, the shipment step keys on it, and the receipt step also
+        /// keys on the FOPayMahmolehID the shipment step wrote. Reordering the steps breaks the
+        /// chain.
+        /// </summary>
+        private void FOReportSP()
+        {
+            // This one-row stub gives the next statement an existing procedure to ALTER. The real
+            // body can then be replaced the same way each time.
+            var sp = "Create Proc usp_Proferma_Mahmoleh_Recid As Select 1 as Id ";
+            ExecuteCommand(sp);
+
+            // The Cast('' as nvarchar(n)) and 0 placeholders fix the column types of #Result at
+            // SELECT INTO time. Later UPDATEs must fit those types and lengths. For each order,
+            // shipment and receipt, the cursor copies only the first grouped row it fetches onto
+            // the invoice line. TotalPrice is Amount * UnitPrice + OtherPrice, so 10 * 2.5 + 5
+            // gives 30.
+            sp = @"Alter Proc usp_Proferma_Mahmoleh_Recid
+As
+Select p.[ProfermaNo] , dbo.MiladiTOShamsi(p.[RegisterDate]) as RegisterDate ,
+		p.[AtfNo] , k.KalaNo , k.KalaName ,
+		ct.CurrencyTypeName , ct.CurrencyTypeEName,
+		kp.GKalaID, kp.Amount , kp.UnitPrice , kp.OtherPrice ,
+		kp.Amount * kp.UnitPrice + kp.OtherPrice as TotalPrice,
+		p.[CreatedBy] , p.[CreatedDate] , p.[LastUpdatedBy], p.[LastUpdatedDate],
+       p.[GProfermaID], k.barCode, k.FaniNo,
+	   k.GroupName, k.GroupCode, k.KalaDesc, k.KalaDesc2, k.KalaDesc3, k.KalaDesc4,
+	   kp.GKalaToProfermaID ,
+	   '00000000-0000-0000-0000-000000000000' as GKalaOrderID,
+	   Cast('' as nvarchar(10)) as Ko_OrderNo, Cast('' as nvarchar(10)) as Ko_RegisterDate,
+	   Cast('' as nvarchar(10)) as Ko_AtfNo, 0 as Ko_Amount,
+	   0 as Ko_CurrencyPrice, 0 as Ko_TotalPrice,
+	   '00000000-0000-0000-0000-000000000000' as FOPayMahmolehID ,
+	   Cast('' as nvarchar(50)) as MahmolehNo, Cast('' as nvarchar(200)) as MahmolehDescript,
+	   0 as mah_Amount, 0 as mah_CurrencyPrice , 0 as mah_TotalPrice  ,
+	   0 as rec_Amount
+	   Into #Result
+From View_Proferma p Inner Join
+KalaToProferma kp On p.GProfermaID = kp.GProfermaID Inner Join
+View_KalaServiceWithGroup k On kp.GKalaID = k.GKalaID Inner Join
+CurrencyType ct On kp.GCurrencyTypeID = ct.GCurrencyTypeID
+Declare @GProfermaID uniqueidentifier = '00000000-0000-0000-0000-000000000000'
+Declare @GKalaID uniqueidentifier = '00000000-0000-0000-0000-000000000000'
+Declare @GKalaOrderID uniqueidentifier = '00000000-0000-0000-0000-000000000000'
+Declare @FOPayMahmolehID uniqueidentifier = '00000000-0000-0000-0000-000000000000'
+Declare @OrderNo nvarchar(10) = '', @RegisterDate nvarchar(10) = '',
+@AtfNo nvarchar(10) = '', @Ko_Amount decimal = 0,
+@Ko_CurrencyPrice decimal = 0, @Ko_TotalPrice decimal = 0,
+@MahmolehNo nvarchar(50) = '', @MahmolehDescript nvarchar(200) = '',
+@mah_Amount decimal = 0, @mah_CurrencyPrice decimal = 0,
+@mah_TotalPrice decimal = 0, @rec_Amount decimal = 0
+--------------------------------------------------------------
+--سفارش
+--------------------------------------------------------------
+Declare kp Cursor For
+Select GProfermaID, GKalaID
+From #Result
+Open kP
+Fetch Next From kP Into @GProfermaID, @GKalaID
+While @@FETCH_STATUS = 0
+Begin
+	Declare Cko Cursor For
+	Select ko.GKalaOrderID, ko.OrderNo, ko.RegisterDate, ko.AtfNo,
+	   Sum(k2ko.Amount) as Ko_Amount, Sum(k2ko.CurrencyPrice) as Ko_CurrencyPrice,
+	   Sum(k2ko.Amount * k2ko.CurrencyPrice) as Ko_TotalPrice
+	   FROM [FOKalaOrder] ko Inner Join
+	[FOKalaToKalaOrder] k2ko On ko.GKalaOrderID = k2ko.GKalaOrderID
+	Where ko.GProfermaID = @GProfermaID And k2ko.GKalaID = @GKalaID
+	Group By ko.OrderNo, ko.RegisterDate, ko.AtfNo, ko.GKalaOrderID
+	Open Cko
+	Fetch Next From Cko Into @GKalaOrderID, @OrderNo, @RegisterDate, @AtfNo,
+		@Ko_Amount, @Ko_CurrencyPrice, @Ko_TotalPrice
+	if @@FETCH_STATUS = 0
+	Begin
+		Update #Result Set GKalaOrderID = @GKalaOrderID,
+			Ko_OrderNo = @OrderNo, Ko_RegisterDate = @RegisterDate, Ko_AtfNo = @AtfNo,
+			Ko_Amount = @Ko_Amount, Ko_CurrencyPrice = @Ko_CurrencyPrice,
+			Ko_TotalPrice = @Ko_TotalPrice
+			Where GProfermaID = @GProfermaID And GKalaID = @GKalaID
+	End
+	Close Cko
+	Deallocate Cko
+Fetch Next From kP Into @GProfermaID, @GKalaID
+End
+Close kP
+Deallocate kp
+--------------------------------------------------------------
+--محموله
+--------------------------------------------------------------
+Declare kmah Cursor For
+Select GKalaOrderID, GKalaID
+From #Result
+Where GKalaOrderID is not null
+Open  kmah
+Fetch Next From kmah Into @GKalaOrderID, @GKalaID
+While @@FETCH_STATUS = 0
+Begin
+	Declare Cmah Cursor For
+	Select mah.MahmolehNo, mah.FOPayMahmolehID, mah.MahmolehDescript,
+	   Sum(k2mah.Quantity) as mah_Amount, Sum(k2mah.CurrencyPrice) as mah_CurrencyPrice,
+	   Sum(k2mah.Quantity * k2mah.CurrencyPrice) as mah_TotalPrice
+	   FROM [FOPayMahmoleh] mah Inner Join
+	[FOPayKala] k2mah On mah.FOPayMahmolehID = k2mah.GFOPayMahmolehID
+	Where mah.GKalaOrderID = @GKalaOrderID And k2mah.GKalaID = @GKalaID
+	Group By mah.MahmolehNo, mah.FOPayMahmolehID, mah.MahmolehDescript
+	Open Cmah
+	Fetch Next From Cmah Into @MahmolehNo, @FOPayMahmolehID, @MahmolehDescript,
+		@mah_Amount, @mah_CurrencyPrice, @mah_TotalPrice
+	if @@FETCH_STATUS = 0
+	Begin
+		Update #Result Set FOPayMahmolehID = @FOPayMahmolehID,
+			MahmolehNo = @MahmolehNo, MahmolehDescript = @MahmolehDescript,
+			mah_Amount = @mah_Amount, mah_CurrencyPrice = @mah_CurrencyPrice,
+			mah_TotalPrice = @mah_TotalPrice
+			Where GKalaOrderID = @GKalaOrderID And GKalaID = @GKalaID
+	End
+	Close Cmah
+	Deallocate Cmah
+Fetch Next From kmah Into @GKalaOrderID, @GKalaID
+End
+Close kmah
+Deallocate kmah
+--------------------------------------------------------------
+--رسید انبار
+--------------------------------------------------------------
+Declare krec Cursor For
+Select GKalaOrderID, FOPayMahmolehID, GKalaID
+From #Result
+Where GKalaOrderID is not null
+Open  krec
+Fetch Next From krec Into @GKalaOrderID, @FOPayMahmolehID, @GKalaID
+While @@FETCH_STATUS = 0
+Begin
+	Declare Crec Cursor For
+	Select Sum(recItem.Quantityv1) as rec_Amount
+	From [tblReceiptStockItem] recItem
+	Where recItem.GKalaOrderID = @GKalaOrderID And recItem.GKalaID = @GKalaID
+	and recItem.GFOPayMahmolehID = @FOPayMahmolehID
+	Open Crec
+	Fetch Next From Crec Into @rec_Amount
+	if @@FETCH_STATUS = 0
+	Begin
+		Update #Result Set rec_Amount = isnull(@rec_Amount , 0)
+			Where GKalaOrderID = @GKalaOrderID And GKalaID = @GKalaID
+			And FOPayMahmolehID = @FOPayMahmolehID
+	End
+	Close Crec
+	Deallocate Crec
+Fetch Next From krec Into @GKalaOrderID, @FOPayMahmolehID, @GKalaID
+End
+Close krec
+Deallocate krec
+Select [ProfermaNo] as [شماره], RegisterDate as [تاریخ],
+		[AtfNo] as [عطف], KalaNo as [کد_کالا], KalaName as [نام_کالا],
+		CurrencyTypeName as [نام_ارز], CurrencyTypeEName as [علامت_ارز],
+		Amount as [مقدار], UnitPrice as [فی], OtherPrice as [سایر_هزینه],
+		Amount * UnitPrice + OtherPrice as [مبلغ_کل],
+		[CreatedBy] as [ثبت_کننده], [CreatedDate] as [تاریخ_ثبت],
+        barCode as [بارکد], FaniNo as [شماره_فنی],
+	    GroupName as [نام_گروه], GroupCode as [کد_گروه],
+		KalaDesc as [شرح1_کالا], KalaDesc2 as [شرح2_کالا],
+		KalaDesc3 as [شرح3_کالا], KalaDesc4 as [شرح4_کالا],
+	    Ko_OrderNo as [شماره_سفارش], Ko_RegisterDate as [تاریخ_سفارش],
+	    Ko_AtfNo as [عطف_سفارش], Ko_Amount as [مقدار_سفارش],
+	    Ko_CurrencyPrice as [فی_سفارش], Ko_TotalPrice as [مبلغ_کل_سفارش],
+	    MahmolehNo as [محموله], MahmolehDescript as [شرح_محموله],
+	    mah_Amount as [مقدار_محموله], rec_Amount as [مقدار_رسید]
+ From #Result
+Order By cast(ProfermaNo as int)
+Drop Table #Result ";
+            // The final SELECT sorts by cast(ProfermaNo as int), so it depends on every ProfermaNo
+            // converting to an integer.
+            ExecuteCommand(sp);
+        }
+        /// <summary>
+        /// The schema steps run in a fixed order. The constraint and columns are dropped before the
+        /// new ones are added. Duplicate numbers are renumbered before the unique index is built.
+        /// </summary>
+        private void FOProferma()
+        {
+            var sp = "ALTER Table Proferma Add GSubDetailID uniqueidentifier ";
+
+            ExecuteCommand(sp);
+            sp = "ALTER TABLE Proferma DROP COLUMN GKalaOrderID ";
+            ExecuteCommand(sp);
+            // FK_Proferma_KalaOrder has to be dropped before KalaOrderID, because SQL Server will
+            // not drop a column that a foreign key still references.
+            sp = @"ALTER TABLE dbo.Proferma DROP CONSTRAINT FK_Proferma_KalaOrder
+ALTER TABLE dbo.Proferma DROP COLUMN KalaOrderID
+ALTER TABLE dbo.KalaToProferma DROP COLUMN ProfermaID, KalaID, CurrencyTypeID
+ALTER TABLE dbo.HamlKalaToProferma DROP COLUMN ProfermaID, MabdaID, MaghsadID, HamlTypeID, HamlKonandeID, BazresiID, CurrencyTypeID ";
+            ExecuteCommand(sp);
+            // The new columns are nullable, so existing Proferma rows need no values for them.
+            sp = @"ALTER TABLE dbo.Proferma ADD
+	GSaleRequestID uniqueidentifier NULL,
+	CenterProjectId1 uniqueidentifier NULL,
+    CenterProjectId2 uniqueidentifier NULL,
+    MasrafUnitId uniqueidentifier NULL";
+            ExecuteCommand(sp);
+            // This renumbers every row, not only the duplicates, and it runs only when at least
+            // one ProfermaNo repeats. Rows are numbered by RegisterDate, then ProfermaNo, then
+            // ProfermaID, and padded to six digits, so the 7th row becomes '000007'.
+            sp = @"IF EXISTS (SELECT TOP 1 1 FROM [dbo].[Proferma] GROUP BY ProfermaNo HAVING COUNT(*) > 1)
+BEGIN
+	UPDATE Proferma SET [ProfermaNo] = RIGHT('000000' + CAST(NID AS nvarchar(10)), 6)
+	FROM Proferma INNER JOIN (
+		SELECT GProfermaID, ROW_NUMBER() OVER (ORDER BY RegisterDate, ProfermaNo, ProfermaID) AS NID
+		FROM Proferma) AS PPT ON Proferma.GProfermaID = PPT.GProfermaID
+END";
+            ExecuteCommand(sp);
+            // The index build fails if duplicate ProfermaNo values remain, so the renumbering
+            // above must run first. Once the index exists, inserts or updates that repeat a number
+            // are rejected.
+            sp = @"CREATE UNIQUE NONCLUSTERED INDEX IX_Proferma ON dbo.Proferma
+	(
+	ProfermaNo
+	) WITH( STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]";
+            ExecuteCommand(sp);
+            // The four new parameters default to NULL. Callers that pass only the older parameter
+            // list keep working and store NULL in the new columns.
+            sp = @"ALTER PROCEDURE [dbo].[usp_ProfermaInsert]
+(
+	@ProfermaNo nvarchar(10),
+	@RegisterDate datetime,
+	@AtfNo nvarchar(50),
+	@GSubDetailID uniqueidentifier,
+	@BuyTypeForProfermaID tinyint,
+	@NahvehPardakhtForProfermaID tinyint,
+	@CreatedBy nvarchar(100),
+	@CreatedDate nvarchar(10),
+	@LastUpdatedBy nvarchar(100),
+	@LastUpdatedDate nvarchar(10),
+    @GSaleRequestID uniqueidentifier = null,
+    @CenterProjectId1 uniqueidentifier = NULL,
+    @CenterProjectId2 uniqueidentifier = NULL,
+    @MasrafUnitId uniqueidentifier = NULL
+)
+AS
+DECLARE @GProfermaID uniqueidentifier
+SET  @GProfermaID = NEWID()
+SET NOCOUNT ON
+INSERT INTO [Proferma] (
+	[GProfermaID],
+	[ProfermaNo],
+	[RegisterDate],
+	[AtfNo],
+	[GSubDetailID],
+	[BuyTypeForProfermaID],
+	[NahvehPardakhtForProfermaID],
+	[CreatedBy],
+	[CreatedDate],
+	[LastUpdatedBy],
+	[LastUpdatedDate],
+    [GSaleRequestID],
+    [CenterProjectId1],
+    [CenterProjectId2],
+    [MasrafUnitId]
+) VALUES (
+	@GProfermaID,
+	@ProfermaNo,
+	@RegisterDate,
+	@AtfNo,
+	@GSubDetailID,
+	@BuyTypeForProfermaID,
+	@NahvehPardakhtForProfermaID,
+	@CreatedBy,
+	@CreatedDate,
+	@LastUpdatedBy,
+	@LastUpdatedDate,
+    @GSaleRequestID,
+    @CenterProjectId1,
+    @CenterProjectId2,
+    @MasrafUnitId
+)
+SELECT @GProfermaID AS GProfermaID ";
+            ExecuteCommand(sp);
+            // Every column is overwritten from the parameters, so a caller must pass the current
+            // values of any fields it does not mean to change. The new parameters default to NULL,
+            // so omitting them clears those columns.
+            sp = @"ALTER PROCEDURE [dbo].[usp_ProfermaUpdate] (
+	@GProfermaID uniqueidentifier,
+	@ProfermaNo nvarchar(10),
+	@RegisterDate datetime,
+	@AtfNo nvarchar(50),
+	@GSubDetailID uniqueidentifier,
+	@BuyTypeForProfermaID tinyint,
+	@NahvehPardakhtForProfermaID tinyint,
+	@CreatedBy nvarchar(100),
+	@CreatedDate nvarchar(10),
+	@LastUpdatedBy nvarchar(100),
+	@LastUpdatedDate nvarchar(10),
+    @GSaleRequestID uniqueidentifier = null,
+    @CenterProjectId1 uniqueidentifier = NULL,
+    @CenterProjectId2 uniqueidentifier = NULL,
+    @MasrafUnitId uniqueidentifier = NULL
+)
+AS
+SET NOCOUNT ON
+UPDATE
+	[Proferma]
+SET
+	[ProfermaNo] = @ProfermaNo,
+	[RegisterDate] = @RegisterDate,
+	[AtfNo] = @AtfNo,
+	[GSubDetailID] = @GSubDetailID,
+	[BuyTypeForProfermaID] = @BuyTypeForProfermaID,
+	[NahvehPardakhtForProfermaID] = @NahvehPardakhtForProfermaID,
+	[CreatedBy] = @CreatedBy,
+	[CreatedDate] = @CreatedDate,
+	[LastUpdatedBy] = @LastUpdatedBy,
+	[LastUpdatedDate] = @LastUpdatedDate,
+    [GSaleRequestID] = @GSaleRequestID,
+    [CenterProjectId1] = @CenterProjectId1,
+    [CenterProjectId2] = @CenterProjectId2,
+    [MasrafUnitId] = @MasrafUnitId
+WHERE
+	[GProfermaID] = @GProfermaID";
+            ExecuteCommand(sp);
+            sp = @"ALTER Table Proferma Add GSubDetailID uniqueidentifier ";
+
+            ExecuteCommand(sp);
+            // This is a stub for the ALTER VIEW below, so the full definition can be applied
+            // through ALTER.
+            sp = "CREATE VIEW [View_Proferma] AS Select 1 AS ID ";
+            ExecuteCommand(sp);
+            // The inner joins drop any Proferma row whose GSubDetailID, BuyTypeForProfermaID or
+            // NahvehPardakhtForProfermaID has no match, so such invoices disappear from the view
+            // and from the report built on it. Sale request, project and consumption-unit links
+            // are left joins, so a NULL there keeps the row.
+            sp = @"ALTER VIEW [dbo].[View_Proferma]
+AS
+SELECT dbo.Proferma.*, dbo.tblSubDetailGroup.SubDetailName, dbo.BuyTypeForProferma.BuyTypeTitle, dbo.NahvehPardakhtForProferma.NahvehPardakhtTitle,
+    Sr.SaleRequestNo, Sr.CustName AS SaleReqCustName, Mu.MasrafUnitCode, Vcp1.SubDetailCode AS VcpCode1, Vcp1.SubDetailName AS VcpName1,
+    Vcp2.SubDetailCode AS VcpCode2, Vcp2.SubDetailName AS VcpName2, Mu.MasrafUnitName
+FROM  dbo.Proferma INNER JOIN
+    dbo.tblSubDetailGroup ON dbo.Proferma.GSubDetailID = dbo.tblSubDetailGroup.GSubDetailID INNER JOIN
+    dbo.BuyTypeForProferma ON dbo.Proferma.BuyTypeForProfermaID = dbo.BuyTypeForProferma.BuyTypeForProfermaID INNER JOIN
+    dbo.NahvehPardakhtForProferma ON dbo.Proferma.NahvehPardakhtForProfermaID = dbo.NahvehPardakhtForProferma.NahvehPardakhtForProfermaID LEFT OUTER JOIN
+     dbo.View_SaleRequestMaster AS Sr ON Proferma.GSaleRequestID = Sr.GSaleRequestMasterID LEFT OUTER JOIN
+     dbo.View_CenterProjects AS Vcp1 ON Proferma.CenterProjectId1 = Vcp1.gID LEFT OUTER JOIN
+     dbo.View_CenterProjects AS Vcp2 ON Proferma.CenterProjectId2 = Vcp2.gID LEFT OUTER JOIN
+     dbo.MasrafUnit AS Mu ON Proferma.MasrafUnitId = Mu.MasrafUnitId";
+            ExecuteCommand(sp);
+            // This seeds the row with ID 6. Running it again fails on any unique key over
+            // BuyTypeForProfermaID or GBuyTypeForProfermaID.
+            sp =
+                @"INSERT INTO [dbo].[BuyTypeForProferma] ([BuyTypeForProfermaID], [BuyTypeTitle], [GBuyTypeForProfermaID],[GCompanyID])
+     VALUES (6, 'CFR', '198c8f2c-5fcd-4e6e-80c4-a825dc90bf43', 'f1651c33-3287-4166-911a-ab376c77a932')";
+            ExecuteCommand(sp);
+        }
+
+        /// <summary>
+        /// FOCostKindCode is the primary key, so each seed code may be inserted only once. All
+        /// seeded kinds carry FOCostKindSysType 1.
+        /// </summary>
+        private void FOCostKind()
+        {
+            var sp = @"CREATE TABLE [dbo].[FOCostKind](
+	[FOCostKindCode] [int] NOT NULL,
+	[FOCostKindName] [nvarchar](150) NOT NULL,
+	[FOCostKindSysType] [bit] NOT NULL,
+    CONSTRAINT [PK_FOCostKind] PRIMARY KEY CLUSTERED
+(
+	[FOCostKindCode] ASC
+)WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]
+) ON [PRIMARY]";
+
+            ExecuteCommand(sp);
+            // Codes 1 to 11 are the values FOCostInfo.FOCostKindCode is expected to hold.
+            // View_FOCostInfo inner-joins on this code, so a cost that has no matching kind is
+            // hidden from the view.
+            sp = "INSERT INTO FOCostKind (FOCostKindCode, FOCostKindName, FOCostKindSysType) Values (1,  N'مبلغ کالا', 1) ";
+
+            ExecuteCommand(sp);
+            sp = "INSERT INTO FOCostKind (FOCostKindCode, FOCostKindName, FOCostKindSysType) Values (2,  N'مجوز ثبت سفارش', 1) ";
+            ExecuteCommand(sp);
+            sp = "INSERT INTO FOCostKind (FOCostKindCode, FOCostKindName, FOCostKindSysType) Values (3,  N'بیمه', 1) ";
+            ExecuteCommand(sp);
+            sp = "INSERT INTO FOCostKind (FOCostKindCode, FOCostKindName, FOCostKindSysType) Values (4,  N'حمل خارجی', 1) ";
+            ExecuteCommand(sp);
+            sp = "INSERT INTO FOCostKind (FOCostKindCode, FOCostKindName, FOCostKindSysType) Values (5,  N'انبارداری', 1) ";
+            ExecuteCommand(sp);
+            sp = "INSERT INTO FOCostKind (FOCostKindCode, FOCostKindName, FOCostKindSysType) Values (6,  N'درصد گمرکی', 1) ";
+            ExecuteCommand(sp);
+            sp = "INSERT INTO FOCostKind (FOCostKindCode, FOCostKindName, FOCostKindSysType) Values (7,  N'سایر هزینه های ترخیص', 1) ";
+            ExecuteCommand(sp);
+            sp = "INSERT INTO FOCostKind (FOCostKindCode, FOCostKindName, FOCostKindSysType) Values (8,  N'حمل داخلی', 1) ";
+            ExecuteCommand(sp);
+            sp = "INSERT INTO FOCostKind (FOCostKindCode, FOCostKindName, FOCostKindSysType) Values (9,  N'سایر هزینه های کالا', 1) ";
+            ExecuteCommand(sp);
+            sp = "INSERT INTO FOCostKind (FOCostKindCode, FOCostKindName, FOCostKindSysType) Values (10,  N'سایر هزینه های محموله', 1) ";
+            ExecuteCommand(sp);
+            sp = "INSERT INTO FOCostKind (FOCostKindCode, FOCostKindName, FOCostKindSysType) Values (11,  N'سایر مجوزها', 1) ";
+            ExecuteCommand(sp);
+        }
+        /// <summary>
+        /// The cost definition table, its view and its insert and update procedures are created in
+        /// that order. The view and procedures reference FOCostInfo and its columns.
+        /// </summary>
+        private void FOCostInfo()
+        {
+            // GSubDetailID is required, but GSubDetailID5 and GSubDetailID6 may be NULL. Their
+            // SubDetailKindCode5 and SubDetailKindCode6 columns are still NOT NULL.
+            var sp = @"CREATE TABLE [dbo].[FOCostInfo](
+	[GFOCostInfoID] [uniqueidentifier] ROWGUIDCOL  NOT NULL,
+	[FOCostCode] [nvarchar](50) NOT NULL,
+	[FOCostName] [nvarchar](150) NOT NULL,
+	[GAccID] [uniqueidentifier] NOT NULL,
+	[SubDetailKindCode] [tinyint] NOT NULL,
+	[GSubDetailID] [uniqueidentifier] NOT NULL,
+	[SubDetailKindCode5] [tinyint] NOT NULL,
+	[GSubDetailID5] [uniqueidentifier] NULL,
+	[SubDetailKindCode6] [tinyint] NOT NULL,
+	[GSubDetailID6] [uniqueidentifier] NULL,
+	[OnKala] [bit] NOT NULL,
+	[OnMahmoleh] [bit] NOT NULL,
+	[FOCostKindCode] [int] NOT NULL,
+	[CreatedBy] [nvarchar](50) NULL,
+	[CreatedDate] [nchar](10) NULL,
+	[LastUpdatedBy] [nvarchar](50) NULL,
+	[LastUpdatedDate] [nchar](10) NULL,
+    CONSTRAINT [PK_FOCostInfo_1] PRIMARY KEY CLUSTERED
+(
+	[GFOCostInfoID] ASC
+) ON [PRIMARY]
+) ON [PRIMARY] ";
+            ExecuteCommand(sp);
+            // This is a stub so the full view body can be applied with ALTER VIEW.
+            sp = "CREATE VIEW [dbo].[View_FOCostInfo] AS SELECT 1 AS ID ";
+            ExecuteCommand(sp);
+            // Each subdetail name comes from a separate alias. tblSubDetailGroup_1 joins
+            // GSubDetailID and gives SubDetailName, tblSubDetailGroup_2 joins GSubDetailID5 and
+            // gives SubDetailName5, and the unaliased table joins GSubDetailID6 and gives
+            // SubDetailName6. The left joins keep costs whose optional subdetails are NULL. The
+            // inner join to tblCoding hides costs whose GAccID has no account.
+            sp = @"ALTER VIEW [dbo].[View_FOCostInfo]
+AS
+SELECT  dbo.FOCostKind.FOCostKindName, dbo.FOCostInfo.GFOCostInfoID, dbo.FOCostInfo.FOCostCode, dbo.FOCostInfo.FOCostName, dbo.FOCostInfo.GAccID, dbo.FOCostInfo.SubDetailKindCode, dbo.FOCostInfo.GSubDetailID,
+    dbo.FOCostInfo.SubDetailKindCode5, dbo.FOCostInfo.GSubDetailID5, dbo.FOCostInfo.SubDetailKindCode6, dbo.FOCostInfo.GSubDetailID6, dbo.FOCostInfo.OnKala, dbo.FOCostInfo.OnMahmoleh, dbo.FOCostInfo.FOCostKindCode,
+    dbo.FOCostInfo.CreatedBy, dbo.FOCostInfo.CreatedDate, dbo.FOCostInfo.LastUpdatedBy, dbo.FOCostInfo.LastUpdatedDate, dbo.tblCoding.AccCode, dbo.tblCoding.AccName, tblSubDetailGroup_1.SubDetailName,
+    dbo.tblSubDetailGroup.SubDetailName AS SubDetailName6, tblSubDetailGroup_2.SubDetailName AS SubDetailName5
+FROM   dbo.FOCostInfo INNER JOIN
+    dbo.FOCostKind ON dbo.FOCostInfo.FOCostKindCode = dbo.FOCostKind.FOCostKindCode INNER JOIN
+    dbo.tblCoding ON dbo.FOCostInfo.GAccID = dbo.tblCoding.GAccID LEFT OUTER JOIN
+    dbo.tblSubDetailGroup ON dbo.FOCostInfo.GSubDetailID6 = dbo.tblSubDetailGroup.GSubDetailID LEFT OUTER JOIN
+    dbo.tblSubDetailGroup AS tblSubDetailGroup_2 ON dbo.FOCostInfo.GSubDetailID5 = tblSubDetailGroup_2.GSubDetailID LEFT OUTER JOIN
+    dbo.tblSubDetailGroup AS tblSubDetailGroup_1 ON dbo.FOCostInfo.GSubDetailID = tblSubDetailGroup_1.GSubDetailID ";
+            ExecuteCommand(sp);
+
+            // The SubDetailKindCode parameters are int but the columns are tinyint, so values
+            // outside 0 to 255 fail on conversion. The new key is generated here and returned as a
+            // one-row result.
+            sp = @"CREATE PROCEDURE dbo.usp_FOCostInfoInsert (
+@FOCostCode nvarchar(50),
+@FOCostName nvarchar(150),
+@GAccID uniqueidentifier,
+@SubDetailKindCode int,
+@GSubDetailID uniqueidentifier,
+@SubDetailKindCode5 int,
+@GSubDetailID5 uniqueidentifier,
+@SubDetailKindCode6 int,
+@GSubDetailID6 uniqueidentifier,
+@OnKala bit,
+@OnMahmoleh bit,
+@FOCostKindCode int,
+@CreatedBy nvarchar(100),
+@CreatedDate nvarchar(10),
+@LastUpdatedBy nvarchar(100),
+@LastUpdatedDate nvarchar(10)
+)
+AS
+SET NOCOUNT ON
+DECLARE @GFOCostInfoID uniqueidentifier
+SET @GFOCostInfoID =NEWID()
+INSERT INTO dbo.FOCostInfo
+    (GFOCostInfoID
+    ,FOCostCode
+    ,FOCostName
+    ,GAccID
+    ,SubDetailKindCode
+    ,GSubDetailID
+    ,SubDetailKindCode5
+    ,GSubDetailID5
+    ,SubDetailKindCode6
+    ,GSubDetailID6
+    ,OnKala
+    ,OnMahmoleh
+    ,FOCostKindCode
+    ,CreatedBy
+    ,CreatedDate
+    ,LastUpdatedBy
+    ,LastUpdatedDate
+) VALUES (
+	@GFOCostInfoID
+    ,@FOCostCode
+    ,@FOCostName
+    ,@GAccID
+    ,@SubDetailKindCode
+    ,@GSubDetailID
+    ,@SubDetailKindCode5
+    ,@GSubDetailID5
+    ,@SubDetailKindCode6
+    ,@GSubDetailID6
+    ,@OnKala
+    ,@OnMahmoleh
+    ,@FOCostKindCode
+    ,@CreatedBy
+    ,@CreatedDate
+    ,@LastUpdatedBy
+    ,@LastUpdatedDate)
+SELECT @GFOCostInfoID AS GFOCostInfoID ";
+            ExecuteCommand(sp);
+
+            // All columns, including CreatedBy and CreatedDate, are replaced from the parameters.
+            // An unknown GFOCostInfoID updates no rows and raises no error.
+            sp = @"CREATE PROCEDURE [dbo].[usp_FOCostInfoUpdate] (
+    @GFOCostInfoID uniqueidentifier,
+    @FOCostCode nvarchar(50),
+    @FOCostName nvarchar(150),
+    @GAccID uniqueidentifier,
+    @SubDetailKindCode int,
+    @GSubDetailID uniqueidentifier,
+    @SubDetailKindCode5 int,
+    @GSubDetailID5 uniqueidentifier,
+    @SubDetailKindCode6 int,
+    @GSubDetailID6 uniqueidentifier,
+    @OnKala bit,
+    @OnMahmoleh bit,
+    @FOCostKindCode int,
+    @CreatedBy nvarchar(100),
+    @CreatedDate nvarchar(10),
+    @LastUpdatedBy nvarchar(100),
+    @LastUpdatedDate nvarchar(10)
+)
+AS
+UPDATE [dbo].[FOCostInfo]
+SET [FOCostCode] = @FOCostCode
+    ,[FOCostName] = @FOCostName
+    ,[GAccID] = @GAccID
+    ,[SubDetailKindCode] = @SubDetailKindCode
+    ,[GSubDetailID] = @GSubDetailID
+    ,[SubDetailKindCode5] = @SubDetailKindCode5
+    ,[GSubDetailID5] = @GSubDetailID5
+    ,[SubDetailKindCode6] = @SubDetailKindCode6
+    ,[GSubDetailID6] = @GSubDetailID6
+    ,[OnKala] = @OnKala
+    ,[OnMahmoleh] = @OnMahmoleh
+    ,[FOCostKindCode] = @FOCostKindCode
+    ,[CreatedBy] = @CreatedBy
+    ,[CreatedDate] = @CreatedDate
+    ,[LastUpdatedBy] = @LastUpdatedBy
+    ,[LastUpdatedDate] = @LastUpdatedDate
+WHERE GFOCostInfoID = @GFOCostInfoID ";
+            ExecuteCommand(sp);
+        }
+
+
+    }
+
+}

@@ -1,0 +1,46 @@
+namespace Dorsanex.Data
+{
+    public partial class FixTables
+    {
+        /// <summary>
+        /// Replaces the body of usp_RetBuySanadChange. Because this is ALTER rather than CREATE,
+        /// the procedure must already exist, or the command fails.
+        /// </summary>
+        private void usp_RetBuySanadChange()
+        {
+            // The procedure returns without touching any voucher lines when the two sums are
+            // equal, and it rebuilds lines only when the receipt's GSanadID is neither null nor
+            // the empty guid. VAT and levy lines are kept, and their credit total is added to the
+            // debit on the return account, so the voucher stays balanced. For example, with
+            // SumRetBuy 1000, kept VAT 90 and SumKardex 800, the lines are: debit 1090, credit 800
+            // to inventory, credit 200 to the earned account, plus the existing 90 credit. If
+            // SumKardex is larger, the difference is debited to the cost account instead. Each
+            // sub-detail of that line comes from the receipt's GTafzilID5 when its setting in
+            // tblGlobalValue equals 2, and otherwise from the fixed id stored for that year.
+            string strCmd = "ALTER PROCEDURE [dbo].[usp_RetBuySanadChange]\r\n(\r\n    @GOrderStockID uniqueidentifier,\r\n    @SumRetBuy decimal(18, 0),\r\n    @SumKardex decimal(18, 0)\r\n)\r\nAS\r\nBEGIN\r\n\tIF (@SumRetBuy = @SumKardex)\r\n\t\tRETURN\r\n\tSELECT * INTO #OrderStock FROM tblOrderStock WHERE GOrderStockID = @GOrderStockID\r\n\tSELECT * INTO #TblInv FROM tblInv WHERE GInvID = (SELECT GInvID FROM #OrderStock)\r\n\tDECLARE @Desc nvarchar(500) = N'برگشت از خرید شماره ' + (SELECT TOP 1 OrderStockNo FROM #OrderStock) + ' عطف ' + (SELECT TOP 1 AtfNo FROM #OrderStock) + ' مورخ ' + (SELECT TOP 1 OrderStockDate FROM #OrderStock)\r\n\tDECLARE @FinancialYear int = (SELECT FinancialYear FROM #OrderStock)\r\n\tDECLARE @NG uniqueidentifier = '00000000-0000-0000-0000-000000000000'\r\n\tDECLARE @GSanadID uniqueidentifier = (SELECT GSanadID FROM #OrderStock)\r\n\tDECLARE @GAccID uniqueidentifier = (SELECT GReturnBuyAccID FROM #OrderStock)\r\n\tDECLARE @GSubDetailID uniqueidentifier = (SELECT GTafzilID FROM #OrderStock)\r\n\tDECLARE @GSubDetailID5 uniqueidentifier = (SELECT GTafzilID5 FROM #OrderStock)\r\n\tDECLARE @GSubDetailID6 uniqueidentifier = (SELECT GTafzilID6 FROM #OrderStock)\r\n\tDECLARE @GInvAccID uniqueidentifier = (SELECT GAccID FROM #TblInv)\r\n\tDECLARE @GInvSubDetailID uniqueidentifier = (SELECT GTafzilID FROM #TblInv)\r\n\tDECLARE @GInvSubDetailID5 uniqueidentifier = (SELECT GTafzilID5 FROM #TblInv)\r\n\tDECLARE @GInvSubDetailID6 uniqueidentifier = (SELECT GTafzilID6 FROM #TblInv)\r\n\tDECLARE @GVATAccID uniqueidentifier = (SELECT ISNULL(GVATAccID, @NG) FROM tblGlobalValue WHERE ISNULL(AccYear, FinancialYear) = (SELECT FinancialYear FROM #OrderStock))\r\n\tDECLARE @GAvarezAccID uniqueidentifier = (SELECT ISNULL(GAvarezAccID, @NG) FROM tblGlobalValue WHERE ISNULL(AccYear, FinancialYear) = (SELECT FinancialYear FROM #OrderStock))\r\n\tDECLARE @GECAccID uniqueidentifier\r\n\tDECLARE @GECSubDetailID uniqueidentifier\r\n\tDECLARE @GECSubDetailID5 uniqueidentifier\r\n\tDECLARE @GECSubDetailID6 uniqueidentifier\r\n\tDECLARE @SubDetailID4 int\r\n\tDECLARE @SubDetailID5 int\r\n\tDECLARE @SubDetailID6 int\r\n\tDECLARE @VATPrice decimal(18, 0)\r\n\tIF (ISNULL((SELECT GSanadId FROM #OrderStock), @NG) <> @NG)\r\n\tBEGIN\r\n\t\tDELETE FROM tblSanadrad WHERE GSanadID = (SELECT GSanadId FROM #OrderStock) AND GAccID NOT IN (@GVATAccID, @GAvarezAccID)\r\n\t\tDELETE FROM tblSanadrad WHERE ISNULL(GAccID, @NG) = @NG\r\n\t\tSELECT @VATPrice = ISNULL(SUM(Credit), 0) FROM tblSanadrad WHERE GSanadID = (SELECT GSanadId FROM #OrderStock) AND GAccID IN (@GVATAccID, @GAvarezAccID)\r\n\t\tINSERT INTO tblSanadrad (Debit, Credit, [Description], GAccID, GSanadID, GSubDetailID, GSubDetailID5, GSubDetailID6, AccKind)\r\n\t\tVALUES (@SumRetBuy + @VATPrice, 0, @Desc, @GAccID, @GSanadID, @GSubDetailID, @GSubDetailID5, @GSubDetailID6, 0)\r\n\t\tINSERT INTO tblSanadrad (Debit, Credit, [Description], GAccID, GSanadID, GSubDetailID, GSubDetailID5, GSubDetailID6, AccKind)\r\n\t\tVALUES (0, @SumKardex, @Desc, @GInvAccID, @GSanadID, @GInvSubDetailID, @GInvSubDetailID5, @GInvSubDetailID6, 0)\r\n\t\tIF (@SumRetBuy - @SumKardex > 0)\r\n\t\tBEGIN\r\n\t\t\tSET @SubDetailID4 = (SELECT EarnedSubDetail4 FROM tblGlobalValue WHERE FinancialYear = @FinancialYear)\r\n\t\t\tSET @SubDetailID5 = (SELECT EarnedSubDetail5 FROM tblGlobalValue WHERE FinancialYear = @FinancialYear)\r\n\t\t\tSET @SubDetailID6 = (SELECT EarnedSubDetail6 FROM tblGlobalValue WHERE FinancialYear = @FinancialYear)\r\n\t\t\tSET @GECAccID = (SELECT GEarnedAccID FROM tblGlobalValue WHERE FinancialYear = @FinancialYear)\r\n\t\t\tIF (@SubDetailID4 = 2)\r\n        \t\tSET @GECSubDetailID = @GSubDetailID5\r\n\t\t\tELSE\r\n        \t\tSET @GECSubDetailID = (SELECT GEarnedSubDetailId  FROM tblGlobalValue WHERE FinancialYear = @FinancialYear)\r\n\t\t\tIF (@SubDetailID5 = 2)\r\n        \t\tSET @GECSubDetailID5 = @GSubDetailID5\r\n\t\t\tELSE\r\n        \t\tSET @GECSubDetailID5 = (SELECT GEarnedSubDetailId5 FROM tblGlobalValue WHERE FinancialYear = @FinancialYear)\r\n\t\t\tIF (@SubDetailID6 = 2)\r\n        \t\tSET @GECSubDetailID6 = @GSubDetailID5\r\n\t\t\tELSE\r\n        \t\tSET @GECSubDetailID6 = (SELECT GEarnedSubDetailId6 FROM tblGlobalValue WHERE FinancialYear = @FinancialYear)\r\n\t\t\tINSERT INTO tblSanadrad (Debit, Credit, [Description], GAccID, GSanadID, GSubDetailID, GSubDetailID5, GSubDetailID6, AccKind)\r\n\t\t\tVALUES (0, @SumRetBuy - @SumKardex, @Desc, @GECAccID, @GSanadID, @GECSubDetailID, @GECSubDetailID5, @GECSubDetailID6, 0)\r\n\t\tEND\r\n\t\tIF (@SumKardex - @SumRetBuy > 0)\r\n\t\tBEGIN\r\n\t\t\tSET @SubDetailID4 = (SELECT CostSubDetail4 FROM tblGlobalValue WHERE FinancialYear = @FinancialYear)\r\n\t\t\tSET @SubDetailID5 = (SELECT CostSubDetail5 FROM tblGlobalValue WHERE FinancialYear = @FinancialYear)\r\n\t\t\tSET @SubDetailID6 = (SELECT CostSubDetail6 FROM tblGlobalValue WHERE FinancialYear = @FinancialYear)\r\n\t\t\tSET @GECAccID = (SELECT GCostAccID FROM tblGlobalValue WHERE FinancialYear = @FinancialYear)\r\n\t\t\tIF (@SubDetailID4 = 2)\r\n        \t\tSET @GECSubDetailID = @GSubDetailID5\r\n\t\t\tELSE\r\n        \t\tSET @GECSubDetailID =  (SELECT GCostSubDetailId  FROM tblGlobalValue WHERE FinancialYear = @FinancialYear)\r\n\t\t\tIF (@SubDetailID5 = 2)\r\n        \t\tSET @GECSubDetailID5 = @GSubDetailID5\r\n\t\t\tELSE\r\n        \t\tSET @GECSubDetailID5 = (SELECT GCostSubDetailId5 FROM tblGlobalValue WHERE FinancialYear = @FinancialYear)\r\n\t\t\tIF (@SubDetailID6 = 2)\r\n        \t\tSET @GECSubDetailID6 = @GSubDetailID5\r\n\t\t\tELSE\r\n        \t\tSET @GECSubDetailID6 = (SELECT GCostSubDetailId6 FROM tblGlobalValue WHERE FinancialYear = @FinancialYear)\r\n\t\t\tINSERT INTO tblSanadrad (Debit, Credit, [Description], GAccID, GSanadID, GSubDetailID, GSubDetailID5, GSubDetailID6, AccKind)\r\n\t\t\tVALUES (@SumKardex - @SumRetBuy, 0, @Desc, @GECAccID, @GSanadID, @GECSubDetailID, @GECSubDetailID5, @GECSubDetailID6, 0)\r\n\t\tEND\r\n\tEND\r\nEND";
+            // The whole batch is sent in a single call, because ALTER PROCEDURE has to be the only
+            // statement in its batch.
+            ExecuteCommand(strCmd);
+        }
+
+        /// <summary>
+        /// Creates the payment schedule table for stock receipts and then gives its key a default.
+        /// The two commands run in this order.
+        /// </summary>
+        private void RecieptNahvePardakht()
+        {
+            // Amounts are decimal(18, 0), so they hold whole values only. Dates are stored as text
+            // of up to 10 characters. Every column is NOT NULL, so callers must supply empty
+            // strings and zeros rather than nulls. CREATE TABLE fails if the table already exists,
+            // so this step cannot be run twice.
+            string strCmd = "CREATE TABLE [dbo].[ReceiptNahvePardakht](\r\n\t[GReceiptNahvePardakhtId] [uniqueidentifier] ROWGUIDCOL  NOT NULL,\r\n\t[GReceiptStockID] [uniqueidentifier] NOT NULL,\r\n\t[Radif] [int] NOT NULL,\r\n\t[NahvePardakhtDate] [nvarchar](10) NOT NULL,\r\n\t[NahvePardakhtPrice] [decimal](18, 0) NOT NULL,\r\n\t[NahvePardakhtDesc] [nvarchar](200) NOT NULL,\r\n\t[PardakhtDate] [nvarchar](10) NOT NULL,\r\n\t[PardakhtPrice] [decimal](18, 0) NOT NULL,\r\n\t[PardakhtDesc] [nvarchar](200) NOT NULL,\r\n CONSTRAINT [PK_ReceiptNahvePardakht] PRIMARY KEY CLUSTERED\r\n(\r\n\t[GReceiptNahvePardakhtId] ASC\r\n)WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]\r\n) ON [PRIMARY]";
+            ExecuteCommand(strCmd);
+
+            // This must run after the CREATE above, because the default constraint refers to the
+            // new table. With the default in place, inserts that leave out GReceiptNahvePardakhtId
+            // get a new id from newid().
+            strCmd = "ALTER TABLE [dbo].[ReceiptNahvePardakht] ADD  CONSTRAINT [DF_ReceiptNahvePardakht_GReceiptNahvePardakhtId]  DEFAULT (newid()) FOR [GReceiptNahvePardakhtId]";
+            ExecuteCommand(strCmd);
+        }
+    }
+}

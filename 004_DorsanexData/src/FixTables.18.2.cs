@@ -1,0 +1,478 @@
+using System.Data.SqlClient;
+
+namespace Dorsanex.Data
+{
+    public partial class FixTables
+    {
+        private void Alter_TransChkd()
+        {
+            string cmdtxt = "ALTER TABLE dbo.TransChkdMaster ADD GCashID uniqueidentifier NULL";
+            ExecuteCommand(cmdtxt);
+            // The NOT NULL column needs the default so existing rows get 0 and the ALTER succeeds.
+            cmdtxt = "ALTER TABLE dbo.tblTransChkd ADD StPriority int NOT NULL CONSTRAINT DF_tblTransChkd_StPriority DEFAULT 0";
+            ExecuteCommand(cmdtxt);
+            cmdtxt = "ALTER TABLE dbo.TransChkdMaster ADD GSrcCashId uniqueidentifier NULL";
+            ExecuteCommand(cmdtxt);
+            // Cash is joined twice under two aliases: once for the destination GCashId and once
+            // for GSrcCashId, which gives SrcCashName.
+            cmdtxt = @"ALTER VIEW [dbo].[View_TransChkdMaster]
+AS
+SELECT Tcm.TransChkdMasterId, Tcm.GTransChkdMasterId, Tcm.TransChkdNo, Tcm.TransDate, Tcm.OperKind, Tcm.[Description],
+	Tcm.GBankId, Tcm.GCashId, Tcm.FinancialYear, Snd.GSanadID, Snd.SanadNo, Tcm.GCompanyID, Tcm.GReturnToCustomerAccId,
+	Tcm.GReturnToCustomerTafzilId5, Tcm.GReturnToCustomerTafzilId6, Tcm.GVakhastCustomerAccId, Tcm.GVakhastCustomerTafzilId5,
+    Tcm.GVakhastCustomerTafzilId6, Cdr.AccCode AS ReturnToCustomerAccCode, Cdr.AccName AS ReturnToCustomerAccName,
+    SdtlRtc5.SubDetailCode AS ReturnToCustomerTafzilCode5, SdtlRtc5.SubDetailName AS ReturnToCustomerTafzilName5,
+    SdtlRtc6.SubDetailCode AS ReturnToCustomerTafzilCode6, SdtlRtc6.SubDetailName AS ReturnToCustomerTafzilName6,
+    Cd.AccCode AS VakhastCustomerAccCode, Cd.AccName AS VakhastCustomerAccName, Tcm.GParID, Cash.CashName,
+	SdtlVakh5.SubDetailCode AS VakhastCustomerTafzilCode5, SdtlVakh5.SubDetailName AS VakhastCustomerTafzilName5,
+    SdtlVakh6.SubDetailCode AS VakhastCustomerTafzilCode6, SdtlVakh6.SubDetailName AS VakhastCustomerTafzilName6,
+    Acn.AccountNo, Acn.AccountName, Tcm.SentStatusCode, Tcm.GSrcCashId, SrcCash.CashName AS SrcCashName
+FROM dbo.TransChkdMaster AS Tcm LEFT OUTER JOIN
+	dbo.Cash ON Tcm.GCashId = Cash.GCashId LEFT OUTER JOIN
+	dbo.Cash AS SrcCash ON Tcm.GSrcCashId = SrcCash.GCashId LEFT OUTER JOIN
+	dbo.tblSanad AS Snd ON Snd.GOperID = Tcm.GTransChkdMasterId AND Snd.OperKind = Tcm.OperKind LEFT OUTER JOIN
+    dbo.tblAccountNo AS Acn ON Tcm.GBankId = Acn.GAccountId LEFT OUTER JOIN
+    dbo.tblSubDetailGroup AS SdtlVakh5 ON Tcm.GVakhastCustomerTafzilId5 = SdtlVakh5.GSubDetailID LEFT OUTER JOIN
+    dbo.tblSubDetailGroup AS SdtlVakh6 ON Tcm.GVakhastCustomerTafzilId6 = SdtlVakh6.GSubDetailID LEFT OUTER JOIN
+    dbo.tblCoding AS Cd ON Tcm.GVakhastCustomerAccId = Cd.GAccID LEFT OUTER JOIN
+    dbo.tblSubDetailGroup AS SdtlRtc6 ON Tcm.GReturnToCustomerTafzilId6 = SdtlRtc6.GSubDetailID LEFT OUTER JOIN
+    dbo.tblSubDetailGroup AS SdtlRtc5 ON Tcm.GReturnToCustomerTafzilId5 = SdtlRtc5.GSubDetailID LEFT OUTER JOIN
+    dbo.tblCoding AS Cdr ON Tcm.GReturnToCustomerAccId = Cdr.GAccID";
+            ExecuteCommand(cmdtxt);
+            // Any edit of the master clears SentStatusCode, so the row has to be sent again.
+            cmdtxt = @"ALTER PROCEDURE [dbo].[usp_TransChkdMasterUpdate]
+(
+    @GTransChkdMasterId uniqueidentifier,
+    @TransChkdNo nvarchar(50),
+    @TransDate nvarchar(10),
+    @OperKind tinyint,
+    @Description nvarchar(500),
+    @GBankId uniqueidentifier,
+    @GCashId uniqueidentifier,
+    @GSrcCashId uniqueidentifier,
+    @FinancialYear int,
+    @GReturnToCustomerAccId uniqueidentifier,
+    @GReturnToCustomerTafzilId5 uniqueidentifier,
+    @GReturnToCustomerTafzilId6 uniqueidentifier,
+    @GVakhastCustomerAccId uniqueidentifier,
+    @GVakhastCustomerTafzilId5 uniqueidentifier,
+    @GVakhastCustomerTafzilId6 uniqueidentifier,
+    @GParID uniqueidentifier
+)
+AS
+SET NOCOUNT ON
+UPDATE
+    [TransChkdMaster]
+SET
+    [TransChkdNo] = @TransChkdNo,
+    [TransDate] = @TransDate,
+    [OperKind] = @OperKind,
+    [Description] = @Description,
+    [GBankId] = @GBankId,
+    [GCashId] = @GCashId,
+    [GSrcCashId] = @GSrcCashId,
+    [FinancialYear] = @FinancialYear,
+    [GReturnToCustomerAccId] = @GReturnToCustomerAccId,
+    [GReturnToCustomerTafzilId5] = @GReturnToCustomerTafzilId5,
+    [GReturnToCustomerTafzilId6] = @GReturnToCustomerTafzilId6,
+    [GVakhastCustomerAccId]  = @GVakhastCustomerAccId,
+    [GVakhastCustomerTafzilId5]  = @GVakhastCustomerTafzilId5,
+    [GVakhastCustomerTafzilId6]  = @GVakhastCustomerTafzilId6,
+    [GParID] = @GParID,
+    [SentStatusCode] = NULL
+WHERE
+    [GTransChkdMasterId] = @GTransChkdMasterId";
+            ExecuteCommand(cmdtxt);
+            // The new key is made inside the procedure and returned by the final SELECT, not
+            // through an output parameter.
+            cmdtxt = @"ALTER PROCEDURE [dbo].[usp_TransChkdMasterInsert]
+(
+    @TransChkdNo nvarchar(50),
+    @TransDate nvarchar(10),
+    @OperKind tinyint,
+    @Description nvarchar(500),
+    @GBankId uniqueidentifier,
+    @GCashId uniqueidentifier,
+    @GSrcCashId uniqueidentifier,
+    @FinancialYear int,
+    @GReturnToCustomerAccId uniqueidentifier,
+    @GReturnToCustomerTafzilId5 uniqueidentifier,
+    @GReturnToCustomerTafzilId6 uniqueidentifier,
+    @GCompanyID uniqueidentifier,
+    @GVakhastCustomerAccId uniqueidentifier,
+    @GVakhastCustomerTafzilId5 uniqueidentifier,
+    @GVakhastCustomerTafzilId6 uniqueidentifier,
+    @GParID uniqueidentifier
+)
+AS
+SET NOCOUNT ON
+Declare @gid uniqueidentifier
+set @gid = NEWID()
+INSERT INTO [TransChkdMaster] (
+    [GTransChkdMasterID],
+    [TransChkdNo],
+    [TransDate],
+    [OperKind],
+    [Description],
+    [GBankId],
+    [GCashId],
+    [GSrcCashId],
+    [FinancialYear],
+    [GReturnToCustomerAccId],
+    [GReturnToCustomerTafzilId5],
+    [GReturnToCustomerTafzilId6],
+    [GCompanyID],
+    [GVakhastCustomerAccId],
+    [GVakhastCustomerTafzilId5],
+    [GVakhastCustomerTafzilId6],
+    [GParID]
+) VALUES (
+    @gid,
+    @TransChkdNo,
+    @TransDate,
+    @OperKind,
+    @Description,
+    @GBankId,
+    @GCashId,
+    @GSrcCashId,
+    @FinancialYear,
+    @GReturnToCustomerAccId,
+    @GReturnToCustomerTafzilId5,
+    @GReturnToCustomerTafzilId6,
+    @GCompanyID,
+    @GVakhastCustomerAccId,
+    @GVakhastCustomerTafzilId5,
+    @GVakhastCustomerTafzilId6,
+    @GParID
+)
+SELECT @gid AS GTransChkdMasterId";
+            ExecuteCommand(cmdtxt);
+            // Both columns must exist before the backfills and the stp_tblTransChkd body below
+            // refer to them.
+            cmdtxt = "ALTER TABLE dbo.tblTransChkd ADD GCashID uniqueidentifier NULL";
+            ExecuteCommand(cmdtxt);
+            cmdtxt = "ALTER TABLE dbo.tblTransChkd ADD GSrcCashId uniqueidentifier NULL";
+            ExecuteCommand(cmdtxt);
+            // The WHERE ... IS NULL filters let this backfill run again without overwriting cash
+            // values already set. Both GCashID and GSrcCashId start from the cheque's own GCashID.
+            cmdtxt = @"UPDATE tblTransChkd SET GCashID = dbo.tblChkd.GCashID
+FROM dbo.tblTransChkd INNER JOIN dbo.tblChkd ON dbo.tblTransChkd.GChkdID = dbo.tblChkd.GChkdID
+WHERE GCashID IS NULL";
+            ExecuteCommand(cmdtxt);
+            // Widened to match the nvarchar(500) @Description parameter, so longer descriptions
+            // are not cut off or rejected.
+            cmdtxt = "ALTER TABLE dbo.tblTransChkd ALTER COLUMN Description nvarchar(500)";
+            ExecuteCommand(cmdtxt);
+            cmdtxt = @"UPDATE tblTransChkd SET GSrcCashId = dbo.tblChkd.GCashID
+FROM dbo.tblTransChkd INNER JOIN dbo.tblChkd ON dbo.tblTransChkd.GChkdID = dbo.tblChkd.GChkdID
+WHERE GSrcCashId IS NULL";
+            ExecuteCommand(cmdtxt);
+            // This copies the cheque's GSubDetailId_Par only onto OperKind 99 rows carrying that
+            // exact CheckStatus text.
+            cmdtxt = @"UPDATE tblTransChkd SET GSubDetailID_Par = tblChkd.GSubDetailId_Par
+FROM  tblTransChkd INNER JOIN tblChkd ON tblTransChkd.GChkdID = tblChkd.GChkdID
+WHERE tblTransChkd.OperKind = 99 AND tblTransChkd.CheckStatus = N'خرج شده'";
+            ExecuteCommand(cmdtxt);
+            // The default fills every existing row with the time of the upgrade, not the original
+            // entry time.
+            cmdtxt = "ALTER TABLE dbo.tblTransChkd ADD RegisterDate datetime NOT NULL CONSTRAINT DF_tblTransChkd_RegisterDate DEFAULT GETDATE()";
+            ExecuteCommand(cmdtxt);
+            cmdtxt = @"ALTER TABLE dbo.tblTransChkd ADD
+	RowId int NOT NULL CONSTRAINT DF_tblTransChkd_RowId DEFAULT 0,
+	GOperId uniqueidentifier NULL";
+            // The backfills below run only when the RowId/GOperId columns were just added. On a
+            // repeat run the ALTER fails, so existing RowId values are never renumbered.
+            if (ExecuteCommand(cmdtxt))
+            {
+                // RowId numbers the transfers of each cheque from 1 by TransDate. For example,
+                // three transfers of one cheque dated in increasing order get RowId 1, 2 and 3.
+                // Transfers sharing a TransDate are numbered in no fixed order.
+                cmdtxt = @"UPDATE tblTransChkd SET RowId = Trns.RowNo
+FROM tblTransChkd INNER JOIN (
+	SELECT GTransID, ROW_NUMBER() OVER (PARTITION BY GChkdId ORDER BY transdate) AS RowNo FROM [tblTransChkd]) AS Trns ON tblTransChkd.GTransID = Trns.GTransID";
+                ExecuteCommand(cmdtxt);
+                cmdtxt = @"UPDATE tblTransChkd SET GOperId = tblSanad.GOperId
+FROM tblTransChkd INNER JOIN
+	TransChkdMaster ON tblTransChkd.GTransChkdMasterId = TransChkdMaster.GTransChkdMasterId INNER JOIN
+	tblSanad ON TransChkdMaster.GSanadId = tblSanad.GSanadID";
+                ExecuteCommand(cmdtxt);
+                // This must run after the tblSanad backfill. For OperKind 119 it overwrites the
+                // GOperId taken from the voucher with the master's GParID.
+                cmdtxt = @"UPDATE tblTransChkd SET GOperId = TransChkdMaster.GParID
+FROM tblTransChkd INNER JOIN
+	TransChkdMaster ON tblTransChkd.GTransChkdMasterId = TransChkdMaster.GTransChkdMasterId
+WHERE TransChkdMaster.OperKind = 119";
+                ExecuteCommand(cmdtxt);
+            }
+            // On update only the listed columns change. RowId, GOperId, GCompanyID and TransNo
+            // keep their inserted values. SET NOCOUNT OFF leaves row counts visible to the caller.
+            cmdtxt = @"ALTER PROCEDURE [dbo].[stp_tblTransChkd]
+(
+    @GTransID uniqueidentifier output,
+    @TransNo nvarchar(4) output,
+    @GTransChkdMasterId uniqueidentifier,
+    @GChkdID uniqueidentifier,
+    @TransDate nvarchar(10),
+    @OperKind tinyint,
+    @Description nvarchar(500),
+    @GBankId uniqueidentifier,
+    @GSrcCashId uniqueidentifier,
+    @GCashId uniqueidentifier,
+    @FinancialYear int,
+    @CheckStatus NVARCHAR(50),
+    @DarJarDate NVARCHAR(10),
+    @VosolDate NVARCHAR(10),
+    @GAccountId uniqueidentifier,
+    @GCompanyID uniqueidentifier,
+    @GSubDetailID_Par uniqueidentifier,
+    @RowId int,
+	@GOperId uniqueidentifier
+)
+AS
+SET NOCOUNT OFF
+DECLARE @Err int = 0
+BEGIN TRAN
+    IF EXISTS (SELECT 1 FROM tblTransChkd WHERE GTransID = @GTransID)
+    BEGIN
+        UPDATE tblTransChkd SET GChkdID = @GChkdID, TransDate = @TransDate, OperKind = @OperKind, Description = @Description, GBankId = @GBankId, GSrcCashId = @GSrcCashId, GCashId = @GCashId, GTransChkdMasterId = @GTransChkdMasterId, FinancialYear = @FinancialYear, CheckStatus = @CheckStatus, GSubDetailID_Par = @GSubDetailID_Par Where GTransID = @GTransID
+    END
+    ELSE
+    BEGIN
+        SELECT @TransNo = MAX(ISNULL(TransNo,'0000')) FROM tblTransChkd WHERE OperKind = @OperKind
+        IF @TransNo IS NULL
+        BEGIN
+        	SET @TransNo = '0000'
+        END
+        SET @TransNo = CAST(CAST(@TransNo AS INT) + 1 AS char(4))
+        SET @TransNo = SUBSTRING('0000' + LTRIM(RTRIM(@TransNo)),LEN(LTRIM(RTRIM(@TransNo))) + 1, 4)
+        SET @GTransID = NEWID()
+        INSERT INTO tblTransChkd (RowId, GTransID, TransNo, GChkdID, TransDate, OperKind, Description, GBankId, GTransChkdMasterId, FinancialYear, CheckStatus, GCompanyID, GSubDetailID_Par, GOperId, GSrcCashId, GCashId)
+        VALUES (@RowId, @GTransID, @TransNo, @GChkdID, @TransDate, @OperKind, @Description, @GBankId, @GTransChkdMasterId, @FinancialYear, @CheckStatus, @GCompanyID, @GSubDetailID_Par, @GOperId, @GSrcCashId, @GCashId)
+        SET @Err = @Err + @@ERROR
+    END
+	DECLARE @MaxRowId int
+	SELECT @MaxRowId = ISNULL(MAX(RowId), 0) FROM tblTransChkd WHERE GChkdID = @GChkdID
+    IF @OperKind = 120 AND @RowId >= @MaxRowId
+    BEGIN
+        Update tblChkd SET CheckStatus = '1', GDarJarID = @GBankId, GAccountId = @GAccountId, DarJarDate = @DarJarDate Where GChkdID = @GChkdID
+        SET @Err = @Err + @@ERROR
+    END
+    IF @OperKind = 121 AND @RowId >= @MaxRowId
+    BEGIN
+        Update tblChkd SET CheckStatus = '2' Where GChkdID = @GChkdID
+        SET @Err = @Err + @@ERROR
+    END
+    IF @OperKind = 122 AND @RowId >= @MaxRowId
+    BEGIN
+        Update tblChkd SET CheckStatus = '3', VosolDate = @VosolDate Where GChkdID = @GChkdID
+        SET @Err = @Err + @@ERROR
+    END
+    IF @OperKind = 125 AND @RowId >= @MaxRowId
+    BEGIN
+        Update tblChkd SET CheckStatus = '4' Where GChkdID = @GChkdID
+        SET @Err = @Err + @@ERROR
+    END
+    UPDATE TransChkdMaster SET SentStatusCode = NULL WHERE GTransChkdMasterId = @GTransChkdMasterId
+SELECT @GTransID AS GTransID
+IF @Err <> 0
+    BEGIN
+        ROLLBACK TRAN
+    END
+ELSE
+    BEGIN
+        COMMIT TRAN
+    END";
+            ExecuteCommand(cmdtxt);
+        }
+
+        private void Sanad_CheckCredKind()
+        {
+            // This is a staging table. Callers tag their rows with GuCode so that concurrent
+            // checks read only their own rows.
+            string cmdtxt = @"CREATE TABLE [dbo].[TmpSrad](
+	[tmpId] [int] IDENTITY(1,1) NOT NULL,
+	[GuCode] [uniqueidentifier] NOT NULL,
+	[SanadDate] [nvarchar](10) NOT NULL,
+	[AccKind] [int] NOT NULL,
+	[GAccId] [uniqueidentifier] NOT NULL,
+	[GSubDetailID] [uniqueidentifier] NOT NULL,
+	[GSubDetailID5] [uniqueidentifier] NOT NULL,
+	[GSubDetailID6] [uniqueidentifier] NOT NULL,
+	[Debit] [decimal](18, 0) NOT NULL,
+	[Credit] [decimal](18, 0) NOT NULL,
+ CONSTRAINT [PK_TmpSrad] PRIMARY KEY CLUSTERED
+(
+	[tmpId] ASC
+)WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]
+) ON [PRIMARY]";
+            ExecuteCommand(cmdtxt);
+            // The default of 1 turns the check on for existing rows.
+            cmdtxt = @"ALTER TABLE dbo.tblGlobalValue ADD CheckMahiat bit NOT NULL CONSTRAINT DF_tblGlobalValue_CheckMahiat DEFAULT 1";
+            ExecuteCommand(cmdtxt);
+            // This creates a placeholder first so the ALTER below works both on a fresh database
+            // and on one where the procedure already exists.
+            cmdtxt = @"CREATE PROCEDURE [dbo].[usp_Sanad_CheckCredKind]
+AS
+SELECT TOP 1 * FROM tblSanad";
+            ExecuteCommand(cmdtxt);
+            // Pending rows in TmpSrad for @GuCode (AccKind 1) are merged with posted voucher rows
+            // of the year. The voucher being edited is left out, or nothing is left out when
+            // @GSanadID is NULL. The procedure keeps a running balance per account and detail, and
+            // returns the rows whose balance has the wrong sign for the account's CredKind. Only
+            // CredKind 1 and 2 are checked.
+            cmdtxt = @"ALTER PROCEDURE [dbo].[usp_Sanad_CheckCredKind]
+(
+--DECLARE
+	 @FinancialYear int --= 1399
+	,@GSanadID uniqueidentifier --= 'c528f366-7b3a-4322-be95-dc8856ca586b'
+	,@GuCode uniqueidentifier --= '18165822-B60A-45CD-B286-24B3F50FA6DE'
+)
+AS
+BEGIN
+	DELETE FROM TmpSrad WHERE GSubDetailID IN (SELECT GSubDetailID FROM Mahiat)
+	SELECT ROW_NUMBER() OVER (ORDER BY AccCode, Sdtl4.SubDetailCode, SanadDate) AS RowNo,
+		   SanadDate, AccCode, AccName, Sdtl4.SubDetailCode, Sdtl4.SubDetailName, N'' AS SubDetailCode5, N'' AS SubDetailCode6,
+		   SUM(Debit) AS Debit, SUM(Snd.Credit) AS Credit, CredKind, dbo.CredKind.Title, CAST(0 AS decimal(18, 0)) AS Remain
+	INTO #SanadRd
+	FROM   (SELECT Snd.SanadDate, Srd.GAccID, Srd.GSubDetailID, Srd.Debit, Srd.Credit
+			FROM dbo.tblSanad AS Snd INNER JOIN tblSanadrad AS Srd ON Snd.GSanadID = Srd.GSanadID INNER JOIN
+				(SELECT DISTINCT GAccID, GSubDetailID FROM TmpSrad WHERE TmpSrad.GuCode = @GuCode) AS TmpSrad ON Srd.GAccID = TmpSrad.GAccId AND Srd.GSubDetailID = TmpSrad.GSubDetailID
+			WHERE FinancialYear = @FinancialYear AND (Snd.GSanadID <> @GSanadID OR @GSanadID IS NULL)
+			UNION ALL
+			SELECT SanadDate, GAccID, GSubDetailID, Debit, Credit
+			FROM TmpSrad WHERE GuCode = @GuCode AND AccKind = 1) AS Snd INNER JOIN
+		   dbo.tblCoding ON Snd.GAccID = dbo.tblCoding.GAccID INNER JOIN
+		   dbo.CredKind ON dbo.tblCoding.CredKind = dbo.CredKind.Code LEFT OUTER JOIN
+		   dbo.tblSubDetailGroup AS Sdtl4 ON Snd.GSubDetailID = Sdtl4.GSubDetailID
+	GROUP BY SanadDate, AccCode, AccName, dbo.tblCoding.CredKind, dbo.CredKind.Title, Sdtl4.SubDetailCode, Sdtl4.SubDetailName
+	HAVING CredKind IN (1, 2)
+	ORDER BY AccCode, SubDetailCode, SanadDate,
+		CASE CredKind WHEN 1 THEN SUM(Snd.Credit) ELSE SUM(Snd.Debit) END
+	DECLARE @RowNo int,
+			@SanadDate nvarchar(10),
+			@AccCode nvarchar(10),
+			@AccCode1 nvarchar(10) = '',
+			@AccName nvarchar(200),
+			@SubDetailCode nvarchar(50),
+			@SubDetailName nvarchar(250),
+			@SubDetailCode1 nvarchar(50) = '',
+			@Debit decimal(18, 0),
+			@Credit decimal(18, 0),
+			@CredKind int,
+			@Title nvarchar(500),
+			@Remain decimal(18, 0),
+			@Remain1 decimal(18, 0) = 0
+	DECLARE MY_CURSOR CURSOR
+	  LOCAL STATIC READ_ONLY FORWARD_ONLY
+	FOR
+	SELECT RowNo, SanadDate, AccCode, AccName, SubDetailCode, SubDetailName, Debit, Credit, CredKind, Title, Remain
+	FROM #SanadRd
+	OPEN MY_CURSOR
+	FETCH NEXT FROM MY_CURSOR INTO @RowNo, @SanadDate, @AccCode, @AccName, @SubDetailCode, @SubDetailName, @Debit, @Credit, @CredKind, @Title, @Remain
+	WHILE @@FETCH_STATUS = 0
+	BEGIN
+		IF @AccCode = @AccCode1 AND @SubDetailCode = @SubDetailCode1
+		BEGIN
+			SET @Remain = @Remain1 + @Debit - @Credit
+			UPDATE #SanadRd SET Remain = @Remain WHERE RowNo = @RowNo
+			SET @Remain1 = @Remain
+		END
+		ELSE
+		BEGIN
+			SET @Remain = @Debit - @Credit
+			UPDATE #SanadRd SET Remain = @Remain WHERE RowNo = @RowNo
+			SET @Remain1 = @Remain
+			SET @AccCode1 = @AccCode
+			SET @SubDetailCode1 = @SubDetailCode
+		END
+		FETCH NEXT FROM MY_CURSOR INTO @RowNo, @SanadDate, @AccCode, @AccName, @SubDetailCode, @SubDetailName, @Debit, @Credit, @CredKind, @Title, @Remain
+	END
+	CLOSE MY_CURSOR
+	DEALLOCATE MY_CURSOR
+	SELECT *
+	FROM #SanadRd
+	WHERE (Remain > 0 AND CredKind = 2)
+	   OR (Remain < 0 AND CredKind = 1)
+	DROP TABLE #SanadRd
+END";
+            ExecuteCommand(cmdtxt);
+        }
+        private void RptLog()
+        {
+            // One row per report use. EnterDate gets its default from the constraint added next,
+            // so callers may omit it.
+            string cmdtxt = @"CREATE TABLE [dbo].[RptLog](
+	[RptLogId] [int] IDENTITY(1,1) NOT NULL,
+	[GuCode] [uniqueidentifier] NOT NULL,
+	[UserCode] [nvarchar](50) NOT NULL,
+	[EnterDate] [datetime] NOT NULL,
+	[RptFileName] [nvarchar](150) NOT NULL,
+ CONSTRAINT [PK_RptLog] PRIMARY KEY CLUSTERED
+(
+	[RptLogId] ASC
+)WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]
+) ON [PRIMARY]";
+            ExecuteCommand(cmdtxt);
+            cmdtxt = @"ALTER TABLE [dbo].[RptLog] ADD  CONSTRAINT [DF_RptLog_EnterDate]  DEFAULT (getdate()) FOR [EnterDate]";
+            ExecuteCommand(cmdtxt);
+        }
+        private void tblCoding()
+        {
+            // The default of 1 gives every existing account a valid Tarazname category.
+            string cmdtxt = @"ALTER TABLE dbo.tblCoding ADD TaraznameId int NOT NULL CONSTRAINT DF_tblCoding_TaraznameId DEFAULT 1";
+            ExecuteCommand(cmdtxt);
+            // This clamps values to 1..8, the TaraznameId range seeded in Tarazname.
+            cmdtxt = @"UPDATE dbo.tblCoding SET TaraznameId = 1 WHERE TaraznameId < 1 OR TaraznameId > 8";
+            ExecuteCommand(cmdtxt);
+            cmdtxt = @"ALTER TABLE dbo.tblCoding ADD
+	UseBabat bit NOT NULL CONSTRAINT DF_tblCoding_UseBabat DEFAULT 0,
+	UseMaliat bit NOT NULL CONSTRAINT DF_tblCoding_UseMaliat DEFAULT 0";
+            ExecuteCommand(cmdtxt);
+            // Creating the index fails if duplicate AccCode values already exist. Once it exists,
+            // IGNORE_DUP_KEY = ON makes a duplicate insert be skipped with a warning instead of
+            // raising an error.
+            cmdtxt = @"CREATE UNIQUE NONCLUSTERED INDEX IX_tblCoding ON dbo.tblCoding
+	(
+	AccCode
+	) WITH( STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = ON) ON [PRIMARY]";
+            ExecuteCommand(cmdtxt);
+        }
+        private void Tarazname()
+        {
+            string cmdtxt = @"CREATE TABLE [dbo].[Tarazname](
+	[TaraznameId] [int] NOT NULL,
+	[TaraznameTitle] [nvarchar](50) NOT NULL,
+ CONSTRAINT [PK_Tarazname] PRIMARY KEY CLUSTERED
+(
+	[TaraznameId] ASC
+)WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]
+) ON [PRIMARY]";
+            ExecuteCommand(cmdtxt);
+            // New categories default to TarazKind 2. Only ids 1, 2 and 6 are meant to be 1.
+            cmdtxt = @"ALTER TABLE dbo.Tarazname ADD TarazKind tinyint NOT NULL CONSTRAINT DF_Tarazname_TarazKind DEFAULT 2";
+            ExecuteCommand(cmdtxt);
+            // On a repeat run these inserts fail on the primary key, and the rows already present
+            // are left as they were.
+            cmdtxt = @"INSERT INTO [dbo].[Tarazname] ([TaraznameId], [TaraznameTitle], [TarazKind]) VALUES (1, N'دارایی جاری', 1)";
+            ExecuteCommand(cmdtxt);
+            cmdtxt = @"INSERT INTO [dbo].[Tarazname] ([TaraznameId], [TaraznameTitle], [TarazKind]) VALUES (2, N'دارایی بلند مدت', 1)";
+            ExecuteCommand(cmdtxt);
+            cmdtxt = @"INSERT INTO [dbo].[Tarazname] ([TaraznameId], [TaraznameTitle], [TarazKind]) VALUES (3, N'بدهی جاری', 2)";
+            ExecuteCommand(cmdtxt);
+            cmdtxt = @"INSERT INTO [dbo].[Tarazname] ([TaraznameId], [TaraznameTitle], [TarazKind]) VALUES (4, N'بدهی بلند مدت', 2)";
+            ExecuteCommand(cmdtxt);
+            cmdtxt = @"INSERT INTO [dbo].[Tarazname] ([TaraznameId], [TaraznameTitle], [TarazKind]) VALUES (5, N'حقوق صاحبان سهام', 2)";
+            ExecuteCommand(cmdtxt);
+            cmdtxt = @"INSERT INTO [dbo].[Tarazname] ([TaraznameId], [TaraznameTitle], [TarazKind]) VALUES (6, N'درآمد', 1)";
+            ExecuteCommand(cmdtxt);
+            cmdtxt = @"INSERT INTO [dbo].[Tarazname] ([TaraznameId], [TaraznameTitle], [TarazKind]) VALUES (7, N'هزینه', 2)";
+            ExecuteCommand(cmdtxt);
+            cmdtxt = @"INSERT INTO [dbo].[Tarazname] ([TaraznameId], [TaraznameTitle], [TarazKind]) VALUES (8, N'حساب انتظامی', 2)";
+            ExecuteCommand(cmdtxt);
+            // This sets TarazKind again for rows that already existed before the upgrade, where
+            // the inserts above had no effect.
+            cmdtxt = @"UPDATE [Tarazname] SET [TarazKind] = 1 WHERE [TaraznameId] IN (1, 2, 6)";
+            ExecuteCommand(cmdtxt);
+        }
+    }
+}

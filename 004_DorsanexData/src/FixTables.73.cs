@@ -1,0 +1,520 @@
+/*
+ * Sends a fixed series of T-SQL batches to the database, one per ExecuteCommand call, from a
+ * single method of the partial FixTables class. The batches must run in the order written because
+ * later ones depend on earlier ones. The customer view reads columns of the cheque-summary view,
+ * and usp_CustomerReport reads the GSubDetailId column that is added to tmpBranch.
+ * usp_CustomerReportYears is first created with a minimal body and then altered, because ALTER
+ * PROCEDURE needs an existing object. The only state shared between steps is the reused query
+ * string, and any value ExecuteCommand returns is ignored.
+ */
+using System.Data.SqlClient;
+
+namespace Dorsanex.Data
+{
+    public partial class FixTables
+    {
+
+	/// <summary>
+	/// Takes no input and builds every statement from literal text, so no parameters are bound
+	/// here. SQL Server raises an error for CREATE TABLE or CREATE PROCEDURE when the object
+	/// already exists, and for ADD when the column already exists, so this step expects a database
+	/// that has not yet received it. CREATE and ALTER of a view or procedure must be the only
+	/// statement in their batch, which is why each one gets its own ExecuteCommand call instead of
+	/// being joined into one string.
+	/// </summary>
+	private void Alter_Views_ForCustomerReport()
+        {
+            // The inner derived table gives each cheque one bucket from CheckStatus. Status '0'
+            // puts CheckPrice into KharjPrice, '2', '3' or '4' puts it into VosolPrice, and any
+            // other status, NULL included, puts it into VosolNashodePrice. The three columns
+            // therefore always add up to the cheque's price. For example, cheques of 100 with
+            // status '0', 200 with '3' and 50 with NULL give KharjPrice 100, VosolPrice 200,
+            // VosolNashodePrice 50, ChkdPrice 350 and ChkdCount 3. The same derived table is
+            // written out twice because each half of the UNION ALL needs its own copy.
+            string query = @"ALTER VIEW [dbo].[View_ChkdBySubDetailGroup]
+AS
+SELECT GTafzilID, SUM(ChkdCount) AS ChkdCount, SUM(ChkdPrice) AS ChkdPrice, SUM(KharjPrice) AS KharjPrice,
+        SUM(VosolPrice) AS VosolPrice, SUM(VosolNashodePrice) AS VosolNashodePrice
+FROM (SELECT COUNT(Chkd.ChkdID) AS ChkdCount, SUM(Chkd.CheckPrice) AS ChkdPrice, dbo.View_DaryaftDetail.GTafzilID, SUM(Chkd.KharjPrice) AS KharjPrice,
+           SUM(Chkd.VosolPrice) AS VosolPrice, SUM(Chkd.VosolNashodePrice) AS VosolNashodePrice
+    FROM   (SELECT ChkdID, CheckNo, SarDate, CheckPrice, DaryaftDate, OperKind, BackNumber, VosolDate, NaghdDate, VakhastFromBankDate, VakhastFromCustomerDate,
+                    CASE WHEN ISNULL(CheckStatus, '') = '0' THEN 2 WHEN ISNULL(CheckStatus, '') IN ('2', '3', '4') THEN 3 ELSE 1 END AS ChkdStatus,
+                    ReturnToCustomerDate, GChkdID, GCashID, GParID, GDarJarID, GAccountId, GSubDetailId_Par, GSubDetailId_Dar, GOperID,
+                    CASE WHEN ISNULL(CheckStatus, '') = '0' THEN CheckPrice ELSE 0 END AS KharjPrice, CASE WHEN ISNULL(CheckStatus, '') IN ('2', '3', '4')
+                    THEN CheckPrice ELSE 0 END AS VosolPrice, CASE WHEN ISNULL(CheckStatus, '') NOT IN ('0', '2', '3', '4')
+                    THEN CheckPrice ELSE 0 END AS VosolNashodePrice
+            FROM  dbo.tblChkd) AS Chkd INNER JOIN dbo.View_DaryaftDetail ON Chkd.GOperID = dbo.View_DaryaftDetail.GDaryaftID AND Chkd.GSubDetailId_Dar = dbo.View_DaryaftDetail.GTafzilID
+    WHERE Chkd.OperKind = 100 AND
+         (dbo.View_DaryaftDetail.GAccID NOT IN
+               (SELECT GEntezamAccID
+                FROM   dbo.tblOrganDesc
+                UNION
+                SELECT GBenefitAccID
+                FROM   dbo.tblOrganDesc AS tblOrganDesc_2
+                UNION
+                SELECT GResponseAccID
+                FROM   dbo.tblOrganDesc AS tblOrganDesc_1))
+    GROUP BY dbo.View_DaryaftDetail.GTafzilID
+    UNION ALL
+    SELECT COUNT(Chkd.ChkdID) AS ChkdCount, SUM(Chkd.CheckPrice) AS ChkdPrice, GSubDetailId_Dar AS GTafzilID, SUM(Chkd.KharjPrice) AS KharjPrice,
+           SUM(Chkd.VosolPrice) AS VosolPrice, SUM(Chkd.VosolNashodePrice) AS VosolNashodePrice
+    FROM   (SELECT ChkdID, CheckNo, SarDate, CheckPrice, DaryaftDate, OperKind, BackNumber, VosolDate, NaghdDate, VakhastFromBankDate, VakhastFromCustomerDate,
+                    CASE WHEN ISNULL(CheckStatus, '') = '0' THEN 2 WHEN ISNULL(CheckStatus, '') IN ('2', '3', '4') THEN 3 ELSE 1 END AS ChkdStatus,
+                    ReturnToCustomerDate, GChkdID, GCashID, GParID, GDarJarID, GAccountId, GSubDetailId_Par, GSubDetailId_Dar, GOperID,
+                    CASE WHEN ISNULL(CheckStatus, '') = '0' THEN CheckPrice ELSE 0 END AS KharjPrice, CASE WHEN ISNULL(CheckStatus, '') IN ('2', '3', '4')
+                    THEN CheckPrice ELSE 0 END AS VosolPrice, CASE WHEN ISNULL(CheckStatus, '') NOT IN ('0', '2', '3', '4')
+                    THEN CheckPrice ELSE 0 END AS VosolNashodePrice
+            FROM  dbo.tblChkd) AS Chkd
+    WHERE Chkd.OperKind = 99
+    GROUP BY GSubDetailId_Dar) AS MMDS
+GROUP BY GTafzilID";
+            // Rows with OperKind 100 are joined to View_DaryaftDetail on both the operation id and
+            // the sub-detail id, and rows whose GAccID appears in any of the three tblOrganDesc
+            // account columns are dropped. Rows with OperKind 99 skip that join and the account
+            // test and are grouped straight by GSubDetailId_Dar. The outer GROUP BY adds both
+            // halves into one row per GTafzilID. This view must be altered before the customer
+            // view below, because that view selects these five summed columns and SQL Server
+            // resolves them when it compiles the view.
+            ExecuteCommand(query);
+
+            // Builds one row per customer from View_Customer and adds the DetailName of its detail
+            // group and the cheque totals for its sub-detail id. The INNER JOIN to tblDetailGroup
+            // drops any customer whose GDetailID has no matching group. The LEFT JOIN to the
+            // cheque summary keeps customers that have no cheques, and the ISNULL calls turn their
+            // missing totals into 0. A customer without cheques therefore shows ChkdCount 0 and
+            // ChkdPrice 0 instead of NULL.
+            query = @"ALTER VIEW [dbo].[View_UniqueCustomerBySubDetailID]
+AS
+SELECT Cust.CustID, Cust.Code, Cust.Name, Cust.Address, Cust.Phone, Cust.Mobile, Cust.FaxNo, Cust.SDID, Cust.GSDID, Cust.Status, Cust.SaleStatus,
+    Cust.EshterakNo, Cust.Credit, Cust.CompanyName, Cust.EconomNo, Cust.RegistNo, Cust.PostCode, Cust.Email, Cust.WebSite, Cust.CustDesc,
+    Cust.CityTelCode, Cust.CreditChkd, Cust.Semat, Cust.UserCount, Cust.CallStatus, Cust.Ranking, Cust.CallWithEmailSend, Cust.CallWithTel, Cust.CallWithFax,
+    Cust.CallWithLetter, Cust.CustTypeCode, Cust.CreatedBy, Cust.CreatedDate, Cust.LastUpdatedBy, Cust.LastUpdatedDate, Cust.SubDetailCode,
+    Cust.CityNameFarsi, Cust.CityNameLatin, Cust.ProvinceName, Cust.ProvinceNameLatin, Cust.CrmIndustryTitle, Cust.GCustomerID, Cust.GCompanyID,
+	Cust.GCampainID, Cust.GKnowModeID, Cust.GCrmIndustryID, Cust.GProvinceID, Cust.GCityID, Cust.GSubDetailID, Cust.uID, Cust.GDetailID, Cust.NationalID,
+	ISNULL(VwChkd.ChkdCount, 0) AS ChkdCount, ISNULL(VwChkd.ChkdPrice, 0) AS ChkdPrice, ISNULL(VwChkd.KharjPrice, 0) AS KharjPrice,
+    ISNULL(VwChkd.VosolPrice, 0) AS VosolPrice, ISNULL(VwChkd.VosolNashodePrice, 0) AS VosolNashodePrice, dbo.tblDetailGroup.DetailName, Cust.PreName,
+	Cust.BirthDate, Cust.KnowModeTitle, Cust.CampainName, Cust.uName, Cust.GEshterakTypeID, Cust.SentStatusCode, Cust.EshterakTypeName, Cust.GRouteID,
+	Cust.GAreaGeoghrafiID, Cust.RouteName, Cust.CitiesCode, Cust.AreaGeoghrafiName, Cust.ProvinceCode, Cust.RegisterDate, Cust.VisitPriod, Cust.CardNo,
+    Cust.CustomerTypeCode, Cust.CustomerTaxType, Cust.CrmCustomerBudjectID, Cust.LastActivityName, Cust.LastActivityDate, Cust.CRMActivityResultTitle,
+	Cust.CRMActivityResultDesc, Cust.LastActivityKindName, Cust.LastActivityUser, Cust.Debit
+FROM dbo.View_Customer AS Cust INNER JOIN dbo.tblDetailGroup ON Cust.GDetailID = dbo.tblDetailGroup.GDetailID LEFT OUTER JOIN
+    dbo.View_ChkdBySubDetailGroup AS VwChkd ON Cust.GSubDetailID = VwChkd.GTafzilID";
+            // Both stored procedures below start from this view through #tCust, so it has to be in
+            // its new shape before they are altered.
+            ExecuteCommand(query);
+
+            // The new table holds a bigint identity key that starts at 1 and grows by 1, next to a
+            // required uniqueidentifier account id. It is created on the PRIMARY filegroup with no
+            // key constraint or index, so the same GAccId can be stored more than once.
+            query = @"CREATE TABLE [dbo].[tmpAcc](
+	[TmpAccId] [bigint] IDENTITY(1,1) NOT NULL,
+	[GAccId] [uniqueidentifier] NOT NULL
+) ON [PRIMARY]";
+            // Runs before the tmpBranch change. Neither step depends on the other.
+            ExecuteCommand(query);
+
+            // The column is added as nullable. SQL Server only accepts a NOT NULL column on a
+            // table that may already hold rows if a default is given, and none is given here. Rows
+            // that already exist get NULL in it. Under @ByBranches, usp_CustomerReport keeps a
+            // ledger row only when its GSubDetailID5 is among this column's values for the
+            // caller's GuCode. NULL never matches IN, so rows that existed before this step stay
+            // out of that filter until someone fills the column.
+            query = @"ALTER TABLE dbo.tmpBranch ADD GSubDetailId uniqueidentifier NULL";
+            // Has to run before usp_CustomerReport is altered. SQL Server defers name checks only
+            // for tables that do not exist, and a missing column in an existing table makes the
+            // ALTER PROCEDURE fail.
+            ExecuteCommand(query);
+
+            // #SDtl limits the work to the sub-detail ids returned by fun_SubDetailGroup for
+            // @GuCode. #Sanads holds the year's ledger rows once so that later queries can reuse
+            // them. RemainTable unions nine grouped queries, one for each ledger slot
+            // (GSubDetailID, GSubDetailID5, GSubDetailID6) in each window: before @FromDate, debit
+            // up to @ToDate, and credit up to @ToDate2. The joins to groups and branches are
+            // one-to-many, so a customer linked to two groups appears twice. Dates are nvarchar,
+            // so the comparisons are string comparisons and rely on every date having the same
+            // zero-padded layout.
+            query = @"ALTER PROCEDURE [dbo].[usp_CustomerReport]
+(
+	@FinancialYear int,
+	@MaxDaryaftDate nvarchar(10),
+	@FromDate nvarchar(10),
+	@ToDate nvarchar(10),
+	@ToDate2 nvarchar(10),
+	@TotalDays int,
+    @GuCode uniqueidentifier,
+    @SelectAllCustomer bit,
+    @ERP bit,
+    @ByVisitor bit = 0,
+    @ByBranches bit = 0
+)
+AS
+BEGIN
+	CREATE TABLE #SDtl (
+		[GSubDetailID] [uniqueidentifier] NOT NULL,
+		[SubDetailCode] [nvarchar](20) NOT NULL,
+		[SubDetailName] [nvarchar](500) NOT NULL,
+	)
+	INSERT INTO #SDtl (GSubDetailID, SubDetailCode, SubDetailName) SELECT GSubDetailID, SubDetailCode, SubDetailName FROM dbo.fun_SubDetailGroup(@GuCode)
+    SELECT CustInfo.*
+    INTO #tCust
+    FROM dbo.View_UniqueCustomerBySubDetailID AS CustInfo
+	      INNER JOIN #SDtl AS fsd ON CustInfo.GSubDetailID = fsd.GSubDetailID
+	SELECT GCustomerID, SaleFactorDate LastSaleFactorDate, TypeSaleName AS SaleTypeName
+    INTO   #FactDate
+	FROM (SELECT MAX(SaleFactorMasterID) AS SaleFactorMasterID
+			FROM   dbo.SaleFactorMaster
+			WHERE  IsPersonal = 0 AND AccYear = @FinancialYear
+			GROUP BY GCustomerID) AS Sle INNER JOIN SaleFactorMaster ON Sle.SaleFactorMasterID = SaleFactorMaster.SaleFactorMasterID INNER JOIN
+			TypeSale ON TypeSale.TypeSaleCode = SaleFactorMaster.TypeSaleCode
+	SELECT SanadDate, FinancialYear, Srd.*
+    INTO   #Sanads
+    FROM  dbo.tblSanadrad AS Srd INNER JOIN dbo.tblSanad ON dbo.tblSanad.GSanadID = Srd.GSanadID
+    WHERE  FinancialYear = @FinancialYear
+	SELECT GCustomerID, MAX(SanadDate) AS LastSanadDate
+    INTO   #SanadDate
+    FROM  #tCust INNER JOIN #Sanads AS Srd ON #tCust.GSubDetailID = Srd.GSubDetailID OR #tCust.GSubDetailID = Srd.GSubDetailID5 OR #tCust.GSubDetailID = Srd.GSubDetailID6
+    GROUP BY GCustomerID
+    SELECT CustInfo.DetailName, CustInfo.Code, CustInfo.GCustomerID, CustInfo.Name, CustInfo.Phone, CustInfo.Mobile, CustInfo.EshterakNo, CustInfo.BirthDate,
+        ISNULL(CustInfo.Credit, 0) AS Credit, ISNULL(CustInfo.CreditChkd, 0) AS CreditChkd, ISNULL(CustInfo.ChkdCount, 0) AS ChkdCount, ISNULL(CustInfo.ChkdPrice, 0) AS ChkdPrice,
+        ISNULL(CustInfo.KharjPrice, 0) AS KharjPrice, ISNULL(CustInfo.VosolPrice, 0) AS VosolPrice, ISNULL(CustInfo.VosolNAShodePrice, 0) AS VosolNAShodePrice,
+        SPACE(100) AS CustomerStatusName, RemainTable.SubDetailName, RemainTable.Remain AS RemainPrice, RemainTable.BeforeDebit, RemainTable.BeforeCredit, RemainTable.SumDebit,
+        RemainTable.SumCredit, RemainTable.SubDetailCode, RemainTable.GSubDetailID, CustInfo.Address, CustInfo.FaxNo, CustInfo.CompanyName, CustInfo.EconomNo,
+        CustInfo.RegistNo, CustInfo.PostCode, CustInfo.ProvinceName, CustInfo.CityNameFarsi, CustInfo.Email, CustInfo.WebSite, CustInfo.CustDesc, CustInfo.CityTelCode,
+        #FactDate.LastSaleFactorDate, dbo.Branches.BranchCode, dbo.Branches.BranchName, Cgrp.GroupName AS CustGroupName, C2grp.GCustomerGroupID, CustInfo.AreaGeoghrafiName,
+        CustInfo.RouteName, CreatedDate, CreatedBy, ET.EshterakTypeName, SaleTypeName, LastSanadDate
+    INTO #Tmp1
+    FROM  #tCust AS CustInfo LEFT OUTER JOIN
+	        dbo.Customer2Group C2grp ON CustInfo.GCustomerID = C2grp.GCustomerID LEFT OUTER JOIN
+	        dbo.EshterakType ET ON CustInfo.GEshterakTypeId = ET.GEshterakTypeId LEFT OUTER JOIN
+	        dbo.CustomerGroup Cgrp ON Cgrp.GCustomerGroupID = C2grp.GCustomerGroupID LEFT OUTER JOIN
+	       (
+		    SELECT SUM(BeforeDebit) AS BeforeDebit, SUM(BeforeCredit) AS BeforeCredit, SUM(Debit) AS SumDebit, SUM(Credit) AS SumCredit,
+				   SUM(BeforeDebit) + SUM(Debit) - SUM(BeforeCredit) - SUM(Credit) AS Remain, DebCred.GSubDetailID, SubDetailName, SubDetailCode
+		    FROM (SELECT SUM(Debit) AS BeforeDebit, SUM(Credit) AS BeforeCredit, 0 AS Debit, 0 AS Credit, GSubDetailID
+				  FROM #Sanads
+				  WHERE GAccID IN (SELECT GAccID FROM UserAcc WHERE GuCode = @GuCode) AND
+						(GSubDetailID IN (SELECT GSubDetailID FROM #SDtl) OR
+						GSubDetailID5 IN (SELECT GSubDetailID FROM #SDtl) OR
+						GSubDetailID6 IN (SELECT GSubDetailID FROM #SDtl)) AND
+						FinancialYear = @FinancialYear AND
+						SanadDate < @FromDate AND
+						(@ByBranches = 0 OR GSubDetailID5 IN (SELECT GSubDetailID FROM tmpBranch WHERE GuCode = @GuCode))
+				  GROUP BY GSubDetailID
+			      UNION ALL
+			      SELECT 0 AS BeforeDebit, 0 AS BeforeCredit, SUM(Debit) AS Debit, 0 AS Credit, GSubDetailID
+				  FROM #Sanads
+				  WHERE GAccID IN (SELECT GAccID FROM UserAcc WHERE GuCode = @GuCode) AND
+						(GSubDetailID IN (SELECT GSubDetailID FROM #SDtl) OR
+						GSubDetailID5 IN (SELECT GSubDetailID FROM #SDtl) OR
+						GSubDetailID6 IN (SELECT GSubDetailID FROM #SDtl)) AND
+						FinancialYear = @FinancialYear AND
+						SanadDate BETWEEN @FromDate AND @ToDate AND
+						(@ByBranches = 0 OR GSubDetailID5 IN (SELECT GSubDetailID FROM tmpBranch WHERE GuCode = @GuCode))
+				  GROUP BY GSubDetailID
+			      UNION ALL
+			      SELECT 0 AS BeforeDebit, 0 AS BeforeCredit, 0 AS Debit, SUM(Credit) AS Credit, GSubDetailID
+				  FROM #Sanads
+				  WHERE GAccID IN (SELECT GAccID FROM UserAcc WHERE GuCode = @GuCode) AND
+						(GSubDetailID IN (SELECT GSubDetailID FROM #SDtl) OR
+						GSubDetailID5 IN (SELECT GSubDetailID FROM #SDtl) OR
+						GSubDetailID6 IN (SELECT GSubDetailID FROM #SDtl)) AND
+						FinancialYear = @FinancialYear AND
+						SanadDate BETWEEN @FromDate AND @ToDate2 AND
+						(@ByBranches = 0 OR GSubDetailID5 IN (SELECT GSubDetailID FROM tmpBranch WHERE GuCode = @GuCode))
+				  GROUP BY GSubDetailID
+				  UNION ALL
+				  SELECT SUM(Debit) AS BeforeDebit, SUM(Credit) AS BeforeCredit, 0 AS Debit, 0 AS Credit, GSubDetailID5
+				  FROM #Sanads
+				  WHERE GAccID IN (SELECT GAccID FROM UserAcc WHERE GuCode = @GuCode) AND
+						(GSubDetailID IN (SELECT GSubDetailID FROM #SDtl) OR
+						GSubDetailID5 IN (SELECT GSubDetailID FROM #SDtl) OR
+						GSubDetailID6 IN (SELECT GSubDetailID FROM #SDtl)) AND
+						FinancialYear = @FinancialYear AND
+						SanadDate < @FromDate AND
+						(@ByBranches = 0 OR GSubDetailID5 IN (SELECT GSubDetailID FROM tmpBranch WHERE GuCode = @GuCode))
+				  GROUP BY GSubDetailID5
+			      UNION ALL
+			      SELECT 0 AS BeforeDebit, 0 AS BeforeCredit, SUM(Debit) AS Debit, 0 AS Credit, GSubDetailID5
+				  FROM #Sanads
+				  WHERE GAccID IN (SELECT GAccID FROM UserAcc WHERE GuCode = @GuCode) AND
+						(GSubDetailID IN (SELECT GSubDetailID FROM #SDtl) OR
+						GSubDetailID5 IN (SELECT GSubDetailID FROM #SDtl) OR
+						GSubDetailID6 IN (SELECT GSubDetailID FROM #SDtl)) AND
+						FinancialYear = @FinancialYear AND
+						SanadDate BETWEEN @FromDate AND @ToDate AND
+						(@ByBranches = 0 OR GSubDetailID5 IN (SELECT GSubDetailID FROM tmpBranch WHERE GuCode = @GuCode))
+				    GROUP BY GSubDetailID5
+			      UNION ALL
+			      SELECT 0 AS BeforeDebit, 0 AS BeforeCredit, 0 AS Debit, SUM(Credit) AS Credit, GSubDetailID5
+				  FROM #Sanads
+				  WHERE GAccID IN (SELECT GAccID FROM UserAcc WHERE GuCode = @GuCode) AND
+						(GSubDetailID IN (SELECT GSubDetailID FROM #SDtl) OR
+						GSubDetailID5 IN (SELECT GSubDetailID FROM #SDtl) OR
+						GSubDetailID6 IN (SELECT GSubDetailID FROM #SDtl)) AND
+						FinancialYear = @FinancialYear AND
+						SanadDate BETWEEN @FromDate AND @ToDate2 AND
+						(@ByBranches = 0 OR GSubDetailID5 IN (SELECT GSubDetailID FROM tmpBranch WHERE GuCode = @GuCode))
+				  GROUP BY GSubDetailID5
+				  UNION ALL
+				  SELECT SUM(Debit) AS BeforeDebit, SUM(Credit) AS BeforeCredit, 0 AS Debit, 0 AS Credit, GSubDetailID6
+				  FROM #Sanads
+				  WHERE GAccID IN (SELECT GAccID FROM UserAcc WHERE GuCode = @GuCode) AND
+						(GSubDetailID IN (SELECT GSubDetailID FROM #SDtl) OR
+						GSubDetailID5 IN (SELECT GSubDetailID FROM #SDtl) OR
+						GSubDetailID6 IN (SELECT GSubDetailID FROM #SDtl)) AND
+						FinancialYear = @FinancialYear AND
+						SanadDate < @FromDate AND
+						(@ByBranches = 0 OR GSubDetailID5 IN (SELECT GSubDetailID FROM tmpBranch WHERE GuCode = @GuCode))
+				  GROUP BY GSubDetailID6
+			      UNION ALL
+			      SELECT 0 AS BeforeDebit, 0 AS BeforeCredit, SUM(Debit) AS Debit, 0 AS Credit, GSubDetailID6
+				  FROM #Sanads
+				  WHERE GAccID IN (SELECT GAccID FROM UserAcc WHERE GuCode = @GuCode) AND
+						(GSubDetailID IN (SELECT GSubDetailID FROM #SDtl) OR
+						GSubDetailID5 IN (SELECT GSubDetailID FROM #SDtl) OR
+						GSubDetailID6 IN (SELECT GSubDetailID FROM #SDtl)) AND
+						FinancialYear = @FinancialYear AND
+						SanadDate BETWEEN @FromDate AND @ToDate AND
+						(@ByBranches = 0 OR GSubDetailID5 IN (SELECT GSubDetailID FROM tmpBranch WHERE GuCode = @GuCode))
+				    GROUP BY GSubDetailID6
+			      UNION ALL
+			      SELECT 0 AS BeforeDebit, 0 AS BeforeCredit, 0 AS Debit, SUM(Credit) AS Credit, GSubDetailID6
+				  FROM #Sanads
+				  WHERE GAccID IN (SELECT GAccID FROM UserAcc WHERE GuCode = @GuCode) AND
+						(GSubDetailID IN (SELECT GSubDetailID FROM #SDtl) OR
+						GSubDetailID5 IN (SELECT GSubDetailID FROM #SDtl) OR
+						GSubDetailID6 IN (SELECT GSubDetailID FROM #SDtl)) AND
+						FinancialYear = @FinancialYear AND
+						SanadDate BETWEEN @FromDate AND @ToDate2 AND
+						(@ByBranches = 0 OR GSubDetailID5 IN (SELECT GSubDetailID FROM tmpBranch WHERE GuCode = @GuCode))
+				  GROUP BY GSubDetailID6) AS DebCred INNER JOIN #SDtl ON DebCred.GSubDetailID = #SDtl.GSubDetailID
+		    GROUP BY DebCred.GSubDetailID, #SDtl.SubDetailName, #SDtl.SubDetailCode
+	    ) AS RemainTable ON CustInfo.GSubDetailID = RemainTable.GSubDetailID LEFT OUTER JOIN
+	    #FactDate ON CustInfo.GCustomerID = #FactDate.GCustomerID LEFT OUTER JOIN
+	    #SanadDate ON CustInfo.GCustomerID = #SanadDate.GCustomerID LEFT OUTER JOIN
+	    dbo.Customer2Branch ON CustInfo.GCustomerID = Customer2Branch.GCustomerID LEFT OUTER JOIN
+	    dbo.Branches ON dbo.Branches.GBranchId = Customer2Branch.GBranchID
+    SELECT  MAX(DaryaftDate) AS MaxDaryaftDate, GTafzilID
+    INTO #tmp2
+    FROM   (SELECT     dbo.tblDaryaft.DaryaftDate, dbo.DaryaftDetail.GTafzilID
+            FROM dbo.tblDaryaft INNER JOIN dbo.DaryaftDetail ON dbo.tblDaryaft.GDaryaftID = dbo.DaryaftDetail.GDaryaftID
+            WHERE     dbo.DaryaftDetail.GTafzilID IS NOT NULL AND FinancialYear = @FinancialYear
+            UNION ALL
+            SELECT     tblDaryaft_2.DaryaftDate, DaryaftDetail_2.GTafzilID5 AS TafzilID
+            FROM  dbo.tblDaryaft AS tblDaryaft_2 INNER JOIN dbo.DaryaftDetail AS DaryaftDetail_2 ON tblDaryaft_2.GDaryaftID = DaryaftDetail_2.GDaryaftID
+            WHERE DaryaftDetail_2.GTafzilID5 IS NOT NULL AND FinancialYear = @FinancialYear
+            UNION ALL
+            SELECT  tblDaryaft_1.DaryaftDate, DaryaftDetail_1.GTafzilID6 AS TafzilID
+            FROM    dbo.tblDaryaft AS tblDaryaft_1 INNER JOIN dbo.DaryaftDetail AS DaryaftDetail_1 ON tblDaryaft_1.GDaryaftID = DaryaftDetail_1.GDaryaftID
+            WHERE DaryaftDetail_1.GTafzilID6 IS NOT NULL AND FinancialYear = @FinancialYear) AS DaryaftList
+    GROUP BY GTafzilID
+	SELECT CA.GCustomerID, LastActivityDate, CK.CRMActivityKindName AS LastActivityName, CA.CRMActivityResultDesc, CA.uId, UU.uName, CR.CRMActivityResultTitle
+	INTO #Activity
+	FROM dbo.CRMActivity AS CA INNER JOIN
+	(SELECT TOP 1 GCustomerID, MAX(DueDate) AS LastActivityDate FROM CRMActivity GROUP BY GCustomerID) AS LstCA ON CA.GCustomerID = LstCA.GCustomerID AND CA.DueDate = LstCA.LastActivityDate INNER JOIN
+		dbo.CRMActivityKind AS CK ON CA.CRMActivityKindID = CK.CRMActivityKindID INNER JOIN
+        dbo.TUA_User AS UU ON CA.[uId] = UU.[uID] LEFT OUTER JOIN CRMActivityResult AS CR ON CA.GCRMActivityResultID = CR.GCRMActivityResultID
+	WHERE CA.GCustomerID IN (SELECT GCustomerID FROM #Tmp1)
+	SELECT GCustomerID, SUM(dbo.SaleFactorGhest.GhestPrice) - SUM(dbo.SaleFactorGhest.PayPrice) AS DebitCheckPrice
+	INTO #Debited
+	FROM  dbo.SaleFactorGhest INNER JOIN dbo.SaleFactorMaster ON dbo.SaleFactorGhest.GSaleFactorMasterID = dbo.SaleFactorMaster.GSaleFactorMasterID
+	WHERE  DaryaftTypeCode = 2 AND GCustomerID IN (SELECT GCustomerID FROM #Tmp1)
+	GROUP BY GCustomerID
+    SELECT #Tmp1.*, #tmp2.MaxDaryaftDate, Act.LastActivityDate, Act.LastActivityName, Act.CRMActivityResultDesc, uName AS LastActivityuName,
+	    ISNULL(#Debited.DebitCheckPrice, 0) AS DebitCheckPrice, #Tmp1.RemainPrice - ISNULL(#Debited.DebitCheckPrice, 0) AS DebitedNaghdPrice, Visitor.VizitorName
+    FROM #Tmp1 LEFT OUTER JOIN #tmp2 ON #Tmp1.GSubDetailID = #tmp2.GTafzilID LEFT OUTER JOIN
+	     #Debited ON #Debited.GCustomerID = #Tmp1.GCustomerID LEFT OUTER JOIN
+         dbo.VisitorToCustomer ON #Tmp1.GCustomerID = dbo.VisitorToCustomer.GCustomerID LEFT OUTER JOIN
+         dbo.View_AllVisitors AS Visitor ON dbo.VisitorToCustomer.GVisitorID = Visitor.GVisitorID OUTER APPLY
+	     (SELECT TOP 1 * FROM #Activity WHERE #Activity.GCustomerID = #Tmp1.GCustomerID) AS Act
+    WHERE  (ISNULL(#tmp2.MaxDaryaftDate, '') < @MaxDaryaftDate OR @TotalDays = 0) AND
+		   (RemainPrice IS NOT NULL OR @SelectAllCustomer = 1) AND
+		   (@ByVisitor = 0 OR #Tmp1.GCustomerID IN (SELECT vtc.GCustomerID FROM dbo.VisitorToCustomer AS vtc INNER JOIN
+											dbo.UserToVisitor AS utv ON vtc.GVisitorID = utv.GVisitorID
+											WHERE utv.GuCode = @GuCode))
+    DROP TABLE #Tmp1
+    DROP TABLE #tmp2
+    DROP TABLE #tCust
+	DROP TABLE #SDtl
+	DROP TABLE #FactDate
+	DROP TABLE #Activity
+	DROP TABLE #Debited
+	DROP TABLE #SanadDate
+	DROP TABLE #Sanads
+END";
+            // The procedure sets Remain to BeforeDebit + Debit - BeforeCredit - Credit. For
+            // example, 500 + 300 - 200 - 100 gives 500. #Debited sums GhestPrice minus PayPrice
+            // per customer for installments with DaryaftTypeCode 2. DebitedNaghdPrice is
+            // RemainPrice minus that sum: 500 minus 120 gives 380, and a customer with no such
+            // installment keeps 500. The last WHERE applies the @MaxDaryaftDate cutoff unless
+            // @TotalDays is 0. It drops customers with no ledger rows unless @SelectAllCustomer is
+            // 1. When @ByVisitor is 1, it keeps only customers whose visitor is linked to @GuCode.
+            ExecuteCommand(query);
+
+            // This CREATE only has to succeed so that an object exists. The ALTER that follows
+            // replaces its body and adds the parameter list.
+            query = @"CREATE PROCEDURE [dbo].[usp_CustomerReportYears]
+AS
+SELECT * FROM tblSanad";
+            // Running the ALTER before this statement would fail because the procedure would not
+            // exist yet.
+            ExecuteCommand(query);
+
+            // Follows the same path as usp_CustomerReport but reads tblSanadrad directly and
+            // totals only the GSubDetailID slot, with no branch, visitor, receipt-date or remain
+            // filter. #FactDate takes the latest SaleFactorDate instead of the row with the
+            // highest id. #Seni sums Debit minus Credit from each earlier year's closing document
+            // (GCloseYearSanadID) and labels each sum 'RemainYear' plus the number of years back.
+            // For example, @FinancialYear 10 and closing year 8 give 'RemainYear2'. PIVOT turns
+            // these labels into columns RemainYear1 to RemainYear10. Years more than ten back get
+            // no column, and a customer with no earlier year gets NULL in all ten.
+            query = @"ALTER PROCEDURE [dbo].[usp_CustomerReportYears]
+(
+	@FinancialYear int,
+	@MaxDaryaftDate nvarchar(10),
+	@FromDate nvarchar(10),
+	@ToDate nvarchar(10),
+	@ToDate2 nvarchar(10),
+    @GuCode uniqueidentifier
+)
+AS
+BEGIN
+	SELECT GSubDetailID, SubDetailCode, SubDetailName INTO #SDtl FROM dbo.fun_SubDetailGroup(@GuCode)
+    SELECT CustInfo.*
+    INTO #tCust
+    FROM dbo.View_UniqueCustomerBySubDetailID AS CustInfo
+	      INNER JOIN #SDtl AS fsd ON CustInfo.GSubDetailID = fsd.GSubDetailID
+	SELECT GCustomerID, MAX(SaleFactorDate) AS LastSaleFactorDate
+    INTO   #FactDate
+    FROM   dbo.SaleFactorMaster
+    WHERE  IsPersonal = 0 AND AccYear = @FinancialYear
+    GROUP BY GCustomerID
+    SELECT CustInfo.DetailName, CustInfo.Code, CustInfo.GCustomerID, CustInfo.Name, CustInfo.Phone, CustInfo.Mobile, CustInfo.EshterakNo, CustInfo.BirthDate,
+        ISNULL(CustInfo.Credit, 0) AS Credit, ISNULL(CustInfo.CreditChkd, 0) AS CreditChkd, ISNULL(CustInfo.ChkdCount, 0) AS ChkdCount, ISNULL(CustInfo.ChkdPrice, 0) AS ChkdPrice,
+        ISNULL(CustInfo.KharjPrice, 0) AS KharjPrice, ISNULL(CustInfo.VosolPrice, 0) AS VosolPrice, ISNULL(CustInfo.VosolNAShodePrice, 0) AS VosolNAShodePrice,
+        SPACE(100) AS CustomerStatusName, RemainTable.SubDetailName, RemainTable.Remain AS RemainPrice, RemainTable.BeforeDebit, RemainTable.BeforeCredit, RemainTable.SumDebit,
+        RemainTable.SumCredit, RemainTable.SubDetailCode, RemainTable.GSubDetailID, CustInfo.Address, CustInfo.FaxNo, CustInfo.CompanyName, CustInfo.EconomNo,
+        CustInfo.RegistNo, CustInfo.PostCode, CustInfo.ProvinceName, CustInfo.CityNameFarsi, CustInfo.Email, CustInfo.WebSite, CustInfo.CustDesc, CustInfo.CityTelCode,
+        #FactDate.LastSaleFactorDate, dbo.Branches.BranchCode, dbo.Branches.BranchName, Cgrp.GroupName AS CustGroupName, C2grp.GCustomerGroupID, CustInfo.AreaGeoghrafiName,
+        CustInfo.RouteName, CreatedDate, CreatedBy
+    INTO #Tmp1
+    FROM  #tCust AS CustInfo LEFT OUTER JOIN
+	        dbo.Customer2Group C2grp ON CustInfo.GCustomerID = C2grp.GCustomerID LEFT OUTER JOIN
+	        dbo.CustomerGroup Cgrp ON Cgrp.GCustomerGroupID = C2grp.GCustomerGroupID LEFT OUTER JOIN
+	       (
+		    SELECT SUM(BeforeDebit) AS BeforeDebit, SUM(BeforeCredit) AS BeforeCredit, SUM(Debit) AS SumDebit, SUM(Credit) AS SumCredit,
+				   SUM(BeforeDebit) + SUM(Debit) - SUM(BeforeCredit) - SUM(Credit) AS Remain, DebCred.GSubDetailID, SubDetailName, SubDetailCode
+		    FROM (SELECT SUM(Debit) AS BeforeDebit, SUM(Credit) AS BeforeCredit, 0 AS Debit, 0 AS Credit, GSubDetailID--, SubDetailName, SubDetailCode
+				  FROM dbo.tblSanadrad INNER JOIN tblSanad ON tblSanadrad.GSanadID = tblSanad.GSanadID
+				  WHERE dbo.tblSanadrad.GAccID IN (SELECT GAccID FROM UserAcc WHERE GuCode = @GuCode) AND
+						(GSubDetailID IN (SELECT GSubDetailID FROM #SDtl) OR
+						GSubDetailID5 IN (SELECT GSubDetailID FROM #SDtl) OR
+						GSubDetailID6 IN (SELECT GSubDetailID FROM #SDtl)) AND
+						FinancialYear = @FinancialYear AND
+						SanadDate < @FromDate
+				  GROUP BY GSubDetailID
+			      UNION ALL
+			      SELECT 0 AS BeforeDebit, 0 AS BeforeCredit, SUM(Debit) AS Debit, 0 AS Credit, GSubDetailID--, SubDetailName, SubDetailCode
+				  FROM dbo.tblSanadrad INNER JOIN tblSanad ON tblSanadrad.GSanadID = tblSanad.GSanadID
+				  WHERE dbo.tblSanadrad.GAccID IN (SELECT GAccID FROM UserAcc WHERE GuCode = @GuCode) AND
+						(GSubDetailID IN (SELECT GSubDetailID FROM #SDtl) OR
+						GSubDetailID5 IN (SELECT GSubDetailID FROM #SDtl) OR
+						GSubDetailID6 IN (SELECT GSubDetailID FROM #SDtl)) AND
+						FinancialYear = @FinancialYear AND
+						dbo.tblSanad.SanadDate BETWEEN @FromDate AND @ToDate
+				    GROUP BY GSubDetailID
+			      UNION ALL
+			      SELECT 0 AS BeforeDebit, 0 AS BeforeCredit, 0 AS Debit, SUM(Credit) AS Credit, GSubDetailID--, SubDetailName, SubDetailCode
+				    FROM dbo.tblSanadrad INNER JOIN tblSanad ON tblSanadrad.GSanadID = tblSanad.GSanadID
+				    WHERE dbo.tblSanadrad.GAccID IN (SELECT GAccID FROM UserAcc WHERE GuCode = @GuCode) AND
+						   (GSubDetailID IN (SELECT GSubDetailID FROM #SDtl) OR
+							GSubDetailID5 IN (SELECT GSubDetailID FROM #SDtl) OR
+							GSubDetailID6 IN (SELECT GSubDetailID FROM #SDtl)) AND
+							FinancialYear = @FinancialYear AND
+							dbo.tblSanad.SanadDate BETWEEN @FromDate AND @ToDate2
+				    GROUP BY GSubDetailID) AS DebCred INNER JOIN #SDtl ON DebCred.GSubDetailID = #SDtl.GSubDetailID
+		    GROUP BY DebCred.GSubDetailID, #SDtl.SubDetailName, #SDtl.SubDetailCode
+	    ) AS RemainTable ON CustInfo.GSubDetailID = RemainTable.GSubDetailID LEFT OUTER JOIN
+	    #FactDate ON CustInfo.GCustomerID = #FactDate.GCustomerID LEFT OUTER JOIN
+	    dbo.Customer2Branch ON CustInfo.GCustomerID = Customer2Branch.GCustomerID LEFT OUTER JOIN
+	    dbo.Branches ON dbo.Branches.GBranchId = Customer2Branch.GBranchID
+    SELECT  MAX(DaryaftDate) AS MaxDaryaftDate, GTafzilID
+    INTO #tmp2
+    FROM   (SELECT     dbo.tblDaryaft.DaryaftDate, dbo.DaryaftDetail.GTafzilID
+            FROM dbo.tblDaryaft INNER JOIN dbo.DaryaftDetail ON dbo.tblDaryaft.GDaryaftID = dbo.DaryaftDetail.GDaryaftID
+            WHERE     dbo.DaryaftDetail.GTafzilID IS NOT NULL AND FinancialYear = @FinancialYear
+            UNION ALL
+            SELECT     tblDaryaft_2.DaryaftDate, DaryaftDetail_2.GTafzilID5 AS TafzilID
+            FROM  dbo.tblDaryaft AS tblDaryaft_2 INNER JOIN dbo.DaryaftDetail AS DaryaftDetail_2 ON tblDaryaft_2.GDaryaftID = DaryaftDetail_2.GDaryaftID
+            WHERE DaryaftDetail_2.GTafzilID5 IS NOT NULL AND FinancialYear = @FinancialYear
+            UNION ALL
+            SELECT  tblDaryaft_1.DaryaftDate, DaryaftDetail_1.GTafzilID6 AS TafzilID
+            FROM    dbo.tblDaryaft AS tblDaryaft_1 INNER JOIN dbo.DaryaftDetail AS DaryaftDetail_1 ON tblDaryaft_1.GDaryaftID = DaryaftDetail_1.GDaryaftID
+            WHERE DaryaftDetail_1.GTafzilID6 IS NOT NULL AND FinancialYear = @FinancialYear) AS DaryaftList
+    GROUP BY GTafzilID
+	SELECT CA.GCustomerID, LastActivityDate, CK.CRMActivityKindName AS LastActivityName, CA.CRMActivityResultDesc, CA.uId, UU.uName, CR.CRMActivityResultTitle
+	INTO #Activity
+	FROM dbo.CRMActivity AS CA INNER JOIN
+	(SELECT GCustomerID, MAX(DueDate) AS LastActivityDate FROM CRMActivity GROUP BY GCustomerID) AS LstCA ON CA.GCustomerID = LstCA.GCustomerID AND CA.DueDate = LstCA.LastActivityDate INNER JOIN
+		dbo.CRMActivityKind AS CK ON CA.CRMActivityKindID = CK.CRMActivityKindID INNER JOIN
+        dbo.TUA_User AS UU ON CA.[uId] = UU.[uID] LEFT OUTER JOIN CRMActivityResult AS CR ON CA.GCRMActivityResultID = CR.GCRMActivityResultID
+	WHERE CA.GCustomerID IN (SELECT GCustomerID FROM #Tmp1)
+	SELECT GCustomerID, SUM(dbo.SaleFactorGhest.GhestPrice) - SUM(dbo.SaleFactorGhest.PayPrice) AS DebitCheckPrice
+	INTO #Debited
+	FROM  dbo.SaleFactorGhest INNER JOIN dbo.SaleFactorMaster ON dbo.SaleFactorGhest.GSaleFactorMasterID = dbo.SaleFactorMaster.GSaleFactorMasterID
+	WHERE  DaryaftTypeCode = 2 AND GCustomerID IN (SELECT GCustomerID FROM #Tmp1)
+	GROUP BY GCustomerID
+    SELECT #Tmp1.*, #tmp2.MaxDaryaftDate, #Activity.LastActivityDate, #Activity.LastActivityName, #Activity.CRMActivityResultDesc, uName AS LastActivityuName,
+	    ISNULL(#Debited.DebitCheckPrice, 0) AS DebitCheckPrice, #Tmp1.RemainPrice - ISNULL(#Debited.DebitCheckPrice, 0) AS DebitedNaghdPrice, Visitor.VizitorName
+	INTO #RptCust
+    FROM #Tmp1 LEFT OUTER JOIN #tmp2 ON #Tmp1.GSubDetailID = #tmp2.GTafzilID LEFT OUTER JOIN
+	     #Activity ON #Activity.GCustomerID = #Tmp1.GCustomerID LEFT OUTER JOIN
+	     #Debited ON #Debited.GCustomerID = #Tmp1.GCustomerID LEFT OUTER JOIN
+         dbo.VisitorToCustomer ON #Tmp1.GCustomerID = dbo.VisitorToCustomer.GCustomerID LEFT OUTER JOIN
+         dbo.View_AllVisitors AS Visitor ON dbo.VisitorToCustomer.GVisitorID = Visitor.GVisitorID
+	SELECT GSubDetailID, yYear, SUM(RmnYer) AS Remain INTO #Seni
+	FROM (
+		SELECT #RptCust.GSubDetailID, 'RemainYear' + CAST(@FinancialYear - tblGlobalValue.FinancialYear AS nvarchar(15)) AS yYear, tblSanadrad.Debit - tblSanadrad.Credit AS RmnYer
+		FROM tblGlobalValue INNER JOIN tblSanadrad ON tblGlobalValue.GCloseYearSanadID = tblSanadrad.GSanadID INNER JOIN
+			#RptCust ON tblSanadrad.GSubDetailID = #RptCust.GSubDetailID
+		WHERE GAccID IN (SELECT GAccID FROM UserAcc WHERE GuCode = @GuCode) AND tblGlobalValue.FinancialYear < @FinancialYear
+		UNION ALL
+		SELECT #RptCust.GSubDetailID, 'RemainYear' + CAST(@FinancialYear - tblGlobalValue.FinancialYear AS nvarchar(15)) AS yYear, tblSanadrad.Debit - tblSanadrad.Credit AS RmnYer
+		FROM tblGlobalValue INNER JOIN tblSanadrad ON tblGlobalValue.GCloseYearSanadID = tblSanadrad.GSanadID INNER JOIN
+			#RptCust ON tblSanadrad.GSubDetailID5 = #RptCust.GSubDetailID
+		WHERE GAccID IN (SELECT GAccID FROM UserAcc WHERE GuCode = @GuCode) AND tblGlobalValue.FinancialYear < @FinancialYear
+		UNION ALL
+		SELECT #RptCust.GSubDetailID, 'RemainYear' + CAST(@FinancialYear - tblGlobalValue.FinancialYear AS nvarchar(15)) AS yYear, tblSanadrad.Debit - tblSanadrad.Credit AS RmnYer
+		FROM tblGlobalValue INNER JOIN tblSanadrad ON tblGlobalValue.GCloseYearSanadID = tblSanadrad.GSanadID INNER JOIN
+			#RptCust ON tblSanadrad.GSubDetailID6 = #RptCust.GSubDetailID
+		WHERE GAccID IN (SELECT GAccID FROM UserAcc WHERE GuCode = @GuCode AND tblGlobalValue.FinancialYear < @FinancialYear)) AS MT
+	GROUP BY GSubDetailID, yYear
+	SELECT * FROM
+	(
+	  SELECT #RptCust.*, yYear, Remain
+	  FROM #RptCust LEFT OUTER JOIN #Seni ON #RptCust.GSubDetailID = #Seni.GSubDetailID
+	) src
+	PIVOT
+	(
+	  SUM(Remain)
+	  FOR yYear IN ([RemainYear1], [RemainYear2], [RemainYear3], [RemainYear4], [RemainYear5], [RemainYear6], [RemainYear7], [RemainYear8], [RemainYear9], [RemainYear10])
+	) PIV;
+    DROP TABLE #Tmp1
+    DROP TABLE #tmp2
+    DROP TABLE #tCust
+	DROP TABLE #SDtl
+	DROP TABLE #FactDate
+	DROP TABLE #Activity
+	DROP TABLE #Debited
+	DROP TABLE #RptCust
+	DROP TABLE #Seni
+END";
+            // Sends the ALTER that gives usp_CustomerReportYears its parameters and full body. It
+            // depends on the CREATE above and on both views being altered first. Unlike
+            // usp_CustomerReport, this procedure takes no @ByBranches flag, so the new tmpBranch
+            // column does not affect it.
+            ExecuteCommand(query);
+        }
+
+    }
+}

@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using DORSANEX.CRMModel;
+
+
+namespace DORSANEX.CRMDAL
+{
+    /// <summary>
+    /// Data access for industries, keyed by Guid through stored procedures.
+    /// </summary>
+    public sealed class CrmIndustryDAL
+    {
+
+        // Convert DataRow To Object
+        static CrmIndustryModel ConvertDataRowToObject(IDataReader iDataReader)
+        {
+            CrmIndustryModel iCrmIndustry = new CrmIndustryModel();
+
+            iCrmIndustry.CrmIndustryID = int.Parse(iDataReader["CrmIndustryID"].ToString());
+            // new Guid throws on a null or badly formed GCrmIndustryID, so the row must always
+            // carry one.
+            iCrmIndustry.GCrmIndustryID = new Guid(iDataReader["GCrmIndustryID"].ToString());
+            iCrmIndustry.CrmIndustryTitle = iDataReader["CrmIndustryTitle"].ToString();
+
+            return iCrmIndustry;
+        }
+
+        //Insert
+        public static Guid Insert(string crmIndustryTitle, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        {
+            SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
+
+            cmd.CommandText = "usp_CrmIndustryInsert";
+            cmd.CommandType = CommandType.StoredProcedure;
+
+            cmd.Parameters.AddWithValue("@CrmIndustryTitle", crmIndustryTitle);
+
+            // The procedure must return the new Guid as its first value; a null result throws
+            // before the connection is closed.
+            Guid id = new Guid(cmd.ExecuteScalar().ToString());
+
+            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran); return id;
+        }
+
+        //Select
+        public static CrmIndustryModel Select(Guid GcrmIndustryID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        {
+            SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
+
+            cmd.CommandText = "usp_CrmIndustrySelect";
+            cmd.CommandType = CommandType.StoredProcedure;
+
+            cmd.Parameters.AddWithValue("@GCrmIndustryID", GcrmIndustryID);
+
+            IDataReader iDataReader = cmd.ExecuteReader();
+
+            // A found row returns with the reader and connection still open; only the not-found
+            // path closes them.
+            if (iDataReader.Read()) { return ConvertDataRowToObject(iDataReader); }
+            else { iDataReader.Close(); DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran); return null; }
+        }
+
+        //SelectAll
+        public static List<CrmIndustryModel> SelectAll(SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        {
+            SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
+
+            cmd.CommandText = "usp_CrmIndustrySelectAll";
+            cmd.CommandType = CommandType.StoredProcedure;
+
+            List<CrmIndustryModel> iCrmIndustry = new List<CrmIndustryModel>();
+            IDataReader iDataReader = cmd.ExecuteReader();
+
+            while (iDataReader.Read()) iCrmIndustry.Add(ConvertDataRowToObject(iDataReader));
+
+            iDataReader.Close();
+            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            return iCrmIndustry;
+        }
+
+
+        //Update
+        public static void Update(Guid GcrmIndustryID, string crmIndustryTitle, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        {
+            SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
+
+            cmd.CommandText = "usp_CrmIndustryUpdate";
+            cmd.CommandType = CommandType.StoredProcedure;
+
+            cmd.Parameters.AddWithValue("@GCrmIndustryID", GcrmIndustryID);
+            cmd.Parameters.AddWithValue("@CrmIndustryTitle", crmIndustryTitle);
+
+            // No affected-row count is checked, so an unknown Guid is updated silently.
+            cmd.ExecuteNonQuery();
+            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+        }
+
+        //Delete
+        public static void Delete(Guid GcrmIndustryID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        {
+            SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
+
+            cmd.CommandText = "usp_CrmIndustryDelete";
+            cmd.CommandType = CommandType.StoredProcedure;
+
+            cmd.Parameters.AddWithValue("@GCrmIndustryID", GcrmIndustryID);
+
+            // Deleting a Guid with no row is not reported as an error.
+            cmd.ExecuteNonQuery();
+            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+        }
+
+    }
+}

@@ -1,0 +1,168 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Collections.Generic;
+
+using DORSANEX.CRMModel;
+using DORSANEX.SecretariatDAL;
+
+namespace DORSANEX.CRMDAL
+{
+    /// <summary>
+    /// Summary description for PaymentModeDAL.
+    /// </summary>
+	public sealed class PaymentModeDAL
+	{
+        private static PaymentModeModel ConvertDataRowToObject(IDataReader iDataReader)
+        {
+            PaymentModeModel paymentModeModel = new PaymentModeModel();
+
+            paymentModeModel.PaymentModeID = int.Parse(iDataReader["PaymentModeID"].ToString());
+            paymentModeModel.GPaymentModeID = new Guid(iDataReader["GPaymentModeID"].ToString());
+            paymentModeModel.Code = iDataReader["Code"].ToString();
+            paymentModeModel.Name = iDataReader["Name"].ToString();
+            
+
+            return paymentModeModel;
+        }
+        /// <summary>
+        /// Insert
+        /// </summary>
+        public static Guid Insert(string code, string name, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        {
+            SqlCommand sqlCmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
+            
+            sqlCmd.CommandText = "usp_PaymentModeInsert";
+            sqlCmd.CommandType = CommandType.StoredProcedure;
+            sqlCmd.Parameters.AddWithValue("@Code", code);
+            sqlCmd.Parameters.AddWithValue("@Name", name);
+            // The procedure must return the new mode's Guid as its first column; a NULL result
+            // throws before the connection is closed.
+            Guid varScopeIdentity = new Guid(sqlCmd.ExecuteScalar().ToString());
+
+            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+
+            return varScopeIdentity;
+        }
+        /// <summary>
+        /// Select
+        /// </summary>
+        public static PaymentModeModel Select(Guid GPaymentModeID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        {
+            SqlCommand sqlCmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
+            
+            sqlCmd.CommandText = "usp_PaymentModeSelect";
+            sqlCmd.CommandType = CommandType.StoredProcedure;
+            sqlCmd.Parameters.AddWithValue("@GPaymentModeID", GPaymentModeID);
+            IDataReader iDataReader = sqlCmd.ExecuteReader();
+
+            if (iDataReader.Read())
+            {
+                PaymentModeModel paymentModeModel = ConvertDataRowToObject(iDataReader);
+                iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+                return paymentModeModel;
+            }
+            else
+            {
+                iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+                return null;
+            }
+        }
+        /// <summary>
+        /// Select All
+        /// </summary>
+        public static List<PaymentModeModel> SelectAll(SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        {
+            SqlCommand sqlCmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
+            
+            sqlCmd.CommandText = "usp_PaymentModeSelectAll";
+            sqlCmd.CommandType = CommandType.StoredProcedure;
+            List<PaymentModeModel> lst = new List<PaymentModeModel>();
+
+            IDataReader iDataReader = sqlCmd.ExecuteReader();
+            while (iDataReader.Read()) lst.Add(ConvertDataRowToObject(iDataReader));
+
+            iDataReader.Close();
+            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+
+            return lst;
+        }
+        /// <summary>
+        /// Update
+        /// </summary>
+        public static void Update(Guid GPaymentModeID, string code, string name, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        {
+            SqlCommand sqlCmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
+           
+            sqlCmd.CommandText = "usp_PaymentModeUpdate";
+            sqlCmd.CommandType = CommandType.StoredProcedure;
+            sqlCmd.Parameters.AddWithValue("@GPaymentModeID", GPaymentModeID);
+            sqlCmd.Parameters.AddWithValue("@Code", code);
+            sqlCmd.Parameters.AddWithValue("@Name", name);
+            sqlCmd.ExecuteNonQuery();
+            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+        }
+        /// <summary>
+        /// Delete
+        /// </summary>
+        public static void Delete(Guid GPaymentModeID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        {
+            SqlCommand sqlCmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
+            
+            sqlCmd.CommandText = "usp_PaymentModeDelete";
+            sqlCmd.CommandType = CommandType.StoredProcedure;
+            sqlCmd.Parameters.AddWithValue("@GPaymentModeID", GPaymentModeID);
+            sqlCmd.ExecuteNonQuery();
+            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+        }
+        /// <summary>
+       /// Tekrarinabudanekod
+       /// </summary>
+        public static PaymentModeModel Tekrarinabudanekod(String Code, Guid GPaymentModeID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        {
+            SqlCommand sqlCmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
+            
+            sqlCmd.CommandText = "SELECT * FROM PaymentMode WHERE Code = @Code and GPaymentModeID != @GPaymentModeID";
+            sqlCmd.Parameters.AddWithValue("@Code", Code);
+            sqlCmd.Parameters.AddWithValue("@GPaymentModeID", GPaymentModeID);
+            IDataReader iDataReader = sqlCmd.ExecuteReader();
+
+            // On no match this returns an empty model, not null, so callers must check its fields
+            // (for example a GPaymentModeID of Guid.Empty) to tell that no duplicate exists.
+            PaymentModeModel paymentModeModel = new PaymentModeModel();
+            if (iDataReader.Read()) paymentModeModel = ConvertDataRowToObject(iDataReader);
+
+            iDataReader.Close();
+            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+
+            return paymentModeModel;
+        }
+
+       /// <summary>
+       /// MaxNumber
+       /// </summary>
+        public static String MaxNumber(SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        {
+            SqlCommand sqlCmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
+            
+            // Codes are compared as integers, so a single non-numeric code makes the cast fail and
+            // the query throw. An empty table yields 1.
+            sqlCmd.CommandText = "SELECT ISNULL(MAX(CAST(Code AS BIGINT)),0) + 1 AS Code FROM PaymentMode";
+           
+            IDataReader iDataReader = sqlCmd.ExecuteReader();
+
+            String PaymentModeCode = "";
+            // Pads to at least six digits: 7 becomes "000007". The reader always returns one row
+            // from the aggregate, so the empty fallback is only reached if none comes back.
+            if (iDataReader.Read()) PaymentModeCode = iDataReader["Code"].ToString().PadLeft(6, '0');
+
+            iDataReader.Close();
+            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+
+            return PaymentModeCode;
+        }
+
+	}
+}

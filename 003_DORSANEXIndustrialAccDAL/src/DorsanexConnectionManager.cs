@@ -8,7 +8,7 @@ namespace DORSANEX.IndustrialAccDAL
 	/// Opens SQL Server connections from configuration and shares command setup and closing rules
 	/// with the DAL classes.
 	/// </summary>
-	public class DorsanexConnectionManager
+	public static class DorsanexConnectionManager
 	{
 		public static System.Data.SqlClient.SqlConnection GetConnection(System.Data.SqlClient.SqlConnection sqlcon, string DatabaseName = "")
 		{
@@ -67,7 +67,7 @@ namespace DORSANEX.IndustrialAccDAL
 		/// When no connection is passed in, one is opened here. Callers then rely on
 		/// CloseConnection to release it.
 		/// </summary>
-		public static System.Data.SqlClient.SqlCommand ConfigureCommand(System.Data.SqlClient.SqlConnection sqlcon, System.Data.SqlClient.SqlTransaction sqlTran, string DatabaseName = "")
+		public static System.Data.SqlClient.SqlCommand ConfigureCommand(this System.Data.SqlClient.SqlConnection sqlcon, System.Data.SqlClient.SqlTransaction sqlTran, string DatabaseName = "")
 		{
 			if (sqlcon == null)
 				sqlcon = GetConnection(sqlcon, DatabaseName);
@@ -88,14 +88,14 @@ namespace DORSANEX.IndustrialAccDAL
 		/// connection the caller passed in without a transaction. A connection tied to a
 		/// transaction stays open so later commands and the commit can use it.
 		/// </summary>
-		public static void CloseConnection(SqlConnection sqlcon, SqlTransaction sqlTran)
+		public static void CloseConnection(this SqlConnection sqlcon, SqlTransaction sqlTran)
 		{
 			if (sqlTran == null)
 				if (sqlcon != null)
 					sqlcon.Close();
 		}
 
-		internal static DataSet ExecuteDataset(SqlCommand cmd)
+		internal static DataSet ExecuteDataset(this SqlCommand cmd)
 		{
 			SqlDataAdapter adaperer = new SqlDataAdapter();
 			adaperer.SelectCommand = cmd;

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Data;
-using DorsanexConnectionManager = DORSANEX.CommonLibrary.DorsanexConnectionManager;
+using DorsanexConnectionManager = DORSANEX.IndustrialAccDAL.DorsanexConnectionManager;
 using EstimatePlanningDetailModel = DORSANEX.IndustrialAccModel.EstimatePlanningDetailModel;
 
 #endregion

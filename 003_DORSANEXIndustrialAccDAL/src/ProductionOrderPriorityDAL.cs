@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Data;
 using System;
-using DorsanexConnectionManager = DORSANEX.CommonLibrary.DorsanexConnectionManager;
+using DorsanexConnectionManager = DORSANEX.IndustrialAccDAL.DorsanexConnectionManager;
 using ProductionOrderPriorityModel = DORSANEX.IndustrialAccModel.ProductionOrderPriorityModel;
 
 namespace DORSANEX.IndustrialAccDAL

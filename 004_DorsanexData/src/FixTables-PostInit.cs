@@ -1,8 +1,6 @@
 using System.Data.SqlClient;
 using System.Data.SqlTypes;
-using Dorsanex.CommonLibrary.Utility;
 using Dorsanex.Core;
-using Dorsanex.Core.Helper;
 
 namespace Dorsanex.Data
 {

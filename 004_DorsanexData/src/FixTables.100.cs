@@ -7,7 +7,6 @@
  * Scores and TbBasicRFM, so both must be seeded before it runs. InsertToTbBasicRFM relies on
  * EscapeSqlText for its quoted text, while the other two methods stand alone.
  */
-using Dorsanex.Core.Constant;
 using System;
 using System.Data.SqlClient;
 using Dorsanex.Core;

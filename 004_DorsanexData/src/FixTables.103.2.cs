@@ -1,5 +1,4 @@
 using System.Data.SqlClient;
-using DORSANEX.CommonLibrary.CommonFunctions;
 
 namespace Dorsanex.Data
 {

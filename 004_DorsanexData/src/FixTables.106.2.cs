@@ -2,8 +2,6 @@
 
 using System.Data.Common;
 using System.Data.SqlClient;
-using Dorsanex.Entity;
-using HelperClass;
 
 #endregion
 

@@ -11,6 +11,7 @@ namespace Dorsanex.Data
 {
     public partial class FixTables
     {
+#if false // built from FixTables.111.2.cs
         /// <summary>
         /// Creates the line table for a statement: each row ties one GServiceID to a Price under
         /// the statement named by GPymankarStatementID.
@@ -41,7 +42,9 @@ namespace Dorsanex.Data
             @"ALTER TABLE [dbo].[PymankarStatmentDetail] ADD  CONSTRAINT [DF_PymankarStatmentDetail_GPymankarStatmentDetailID]  DEFAULT (newid()) FOR [GPymankarStatmentDetailID]";
             this.ExecuteCommand(sql);
         }
+#endif
 
+#if false // built from FixTables.111.2.cs
         /// <summary>
         /// Creates a link table that pairs a statement (GPymankarStatementID) with a
         /// GPersonToPymankarID row.
@@ -66,7 +69,9 @@ namespace Dorsanex.Data
             @"ALTER TABLE [dbo].[PymankarToPymankarStatement] ADD  CONSTRAINT [DF_PymankarToPymankarStatement_GPymankarToPymankarStatemantID]  DEFAULT (newid()) FOR [GPymankarToPymankarStatemantID]";
             this.ExecuteCommand(sql);
         }
+#endif
 
+#if false // built from FixTables.111.2.cs
         /// <summary>
         /// Creates the settings table that holds the ledger accounts used for contractor vouchers,
         /// plus its delete, insert and select-all procedures.
@@ -232,7 +237,9 @@ FROM  dbo.PeymankarSanadSetting AS Pss LEFT OUTER JOIN
     dbo.tblSubDetailGroup AS tblSubDetailGroup_1 ON Pss.GIngCostSubDetailId4 = tblSubDetailGroup_1.GSubDetailID";
             this.ExecuteCommand(sql);
         }
+#endif
         
+#if false // built from FixTables.111.2.cs
         /// <summary>
         /// Creates the header table for goods sent to a contractor, then adds the two extra
         /// columns, column descriptions, a joined view and the delete, insert and update
@@ -479,6 +486,7 @@ WHERE
 	[GSendKalaToPymankarID] = @GSendKalaToPymankarID";
             this.ExecuteCommand(sql);
         }
+#endif
 
         /// <summary>
         /// Creates the line table for a goods-to-contractor header, its view, an insert procedure

@@ -9,9 +9,6 @@
  * the view and procedures that name them are altered.
  */
 using System.Data.SqlClient;
-using Dorsanex.DBMetaData;
-using Dorsanex.Data.Methods;
-using Dorsanex.Data.Conn;
 
 namespace Dorsanex.Data
 {

@@ -1,4 +1,3 @@
-using Dorsanex.CommonLibrary;
 
 namespace Dorsanex.Data
 {

@@ -1,4 +1,3 @@
-using Dorsanex.Entities;
 using System.Data.SqlClient;
 using System.Transactions;
 

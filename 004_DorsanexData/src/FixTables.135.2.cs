@@ -1,6 +1,5 @@
 using System.Data.SqlClient;
 using DORSANEX;
-using Dorsanex.Message;
 using Dorsanex.Data;
 
 namespace Dorsanex.Data

@@ -1,5 +1,4 @@
 using System.Data.SqlClient;
-using DataAccess;
 namespace Dorsanex.Data
 {
     public partial class FixTables

@@ -1,4 +1,3 @@
-using Dorsanex.CommonLibrary;
 using System.Data.SqlClient;
 using Microsoft.Win32;
 

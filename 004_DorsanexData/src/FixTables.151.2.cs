@@ -1,5 +1,4 @@
 using System.Data.SqlClient;
-using DORSANEX.CommonLibrary.Core;
 namespace Dorsanex.Data
 {
 	/// <summary>

@@ -7,7 +7,6 @@
  * alter to exist. Four methods build the same GUID-keyed lookup table with insert, select, update
  * and delete procedures.
  */
-using DORSANEX.CommonLibrary.Core.Exception;
 using Dorsanex.Core;
 using System.Data.SqlClient;
 

@@ -2,6 +2,7 @@ namespace Dorsanex.Data
 {
     public partial class FixTables
     {
+#if false // built from FixTablesClass.cs
         private void MojodiReport()
         {
             string cmd = @"CREATE PROCEDURE usp_Mojodi_In_Inv_Not_On_Inv
@@ -85,6 +86,7 @@ DROP TABLE #TmpKala'
 END";
             ExecuteCommand(cmd);
         }
+#endif
 
         private void InventoryGlobalValue()
         {

@@ -7,7 +7,6 @@
  * then returns it. AlterReport12Mah creates the TmpTafzil table and then alters usp_Report12Mah,
  * whose dynamic query can join to that table to narrow its rows.
  */
-using Dorsanex.Core.Entities;
 
 namespace Dorsanex.Data
 {

@@ -206,6 +206,7 @@ WHERE
         }
 
 
+#if false // built from FixTables.159.2.cs
         /// <summary>
         /// Follows the same order for KalaAssemblyConsum: column changes first, then six
         /// procedures. This table has no CostPrice column, and its UnitPrice column is left at its
@@ -399,7 +400,9 @@ WHERE
             ExecuteCommand(q);
 
         }
+#endif
 
+#if false // built from FixTables.159.2.cs
         /// <summary>
         /// Each CREATE fails if its object already exists. The order is fixed: the table comes
         /// first, then its default, then the view, then the procedures, and each statement refers
@@ -519,5 +522,6 @@ WHERE
 
 
         }
+#endif
     }
 }

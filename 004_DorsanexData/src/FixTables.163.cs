@@ -12,6 +12,7 @@ namespace Dorsanex.Data;
 
 public partial class FixTables
 {
+#if false // built from FixTables.161.2.cs
     /// <summary>
     /// Adds the NoCalc and CloseInvDate columns to tblInv and drops its old account columns. It
     /// then re-declares the view, function and insert/update procedures so they match the new
@@ -180,6 +181,7 @@ WHERE
         ExecuteCommand(sql);
 
     }
+#endif
     /// <summary>
     /// Adds description and buy-deadline columns to KalaOrderPoint and enforces one row per
     /// warehouse and product. It then drops the old key columns and re-declares the view and

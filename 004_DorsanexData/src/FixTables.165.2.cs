@@ -1,5 +1,3 @@
-using DorsanexCore;
-using DorsanexCore.DefaultMessages;
 
 namespace Dorsanex.Data
 {

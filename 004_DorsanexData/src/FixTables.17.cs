@@ -76,7 +76,7 @@ END";
             // Copies each user's detail-group access down to every sub-detail in that group. A
             // user granted one GDetailID that holds four tblSubDetailGroup rows gets four links.
             // Hotel systems skip this copy.
-            if (AHelper.SystemType != Cns.SystemType.Hotel)
+            if (AHelper.SystemType != Aplus.Hotel)
             {
                 comText = @"INSERT INTO [dbo].[SubDetailUser] ([GuCode], [GSubDetailId])
 SELECT [GuCode], [GSubDetailId] FROM User2DetailGroup U2D INNER JOIN tblSubDetailGroup AS SD ON U2D.GDetailID = SD.GDetailID";

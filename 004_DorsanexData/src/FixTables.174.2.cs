@@ -1,5 +1,4 @@
 using System.Web;
-using System.Web.Security;
 using System.Data.SqlClient;
 using System.Data.OleDb;
 using System.Data.SqlTypes;

@@ -375,6 +375,7 @@ FROM  dbo.tblTransfer AS Tr LEFT OUTER JOIN
             ExecuteCommand(sql);
         }
 
+#if false // built from FixTables.2.5.cs
         private void TransferItems()
         {
             var sql = @"ALTER TABLE dbo.tblTransferItems ADD GBasisTransferID uniqueidentifier NULL";
@@ -543,6 +544,7 @@ WHERE [GTransferID] = @GTransferID
 ORDER BY TransferItemID";
             ExecuteCommand(sql);
         }
+#endif
 
         private void TransferService()
         {

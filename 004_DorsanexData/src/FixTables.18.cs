@@ -13,7 +13,6 @@ namespace Dorsanex.Data
 
     using System.Data.SqlClient;
     using Dorsanex.Core;
-    using Dorsanex.Core.Data;
 
     #endregion USINGS
 

@@ -254,6 +254,7 @@ namespace Dorsanex.Data
                 SqlCon.Close();
             return result;
         }
+#if false // built from FixTables.184.cs
         /// <summary>
         /// This drops the target TUA_Menu and creates it again with the expected columns, then adds
         /// its defaults and refills it from the accessible source entries. The word DataBaseName in
@@ -349,6 +350,7 @@ namespace Dorsanex.Data
             if (SqlCon.State != ConnectionState.Closed)
                 SqlCon.Close();
         }
+#endif
         /// <summary>
         /// The CREATE already holds PDisplay. The ALTER adds the column to tables created before it
         /// existed, where the CREATE fails because the table is already there. On a new table the

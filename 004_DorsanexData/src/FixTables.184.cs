@@ -18,12 +18,14 @@ namespace Dorsanex.Data
 {
     public partial class FixTables
     {
+#if false // built from FixTables.cs
         /// <summary>
         /// Connection shared by the import and menu methods, which must find it non-null because
         /// they dereference it. Each of them opens it when it is not open and closes it before
         /// returning.
         /// </summary>
         SqlConnection SqlCon;
+#endif
 
 
         /// <summary>
@@ -36,6 +38,7 @@ namespace Dorsanex.Data
         }
 
 
+#if false // built from FixTables.183.2.cs
         /// <summary>
         /// Upgrades year, company and user-access structures in a fixed order. Later steps depend
         /// on earlier ones: the UComp fill needs Company.GCompanyID, and the ToDate fix needs
@@ -192,8 +195,10 @@ SELECT NEWID(), GCompanyID, GuCode, yYear FROM TUA_User CROSS JOIN Company INNER
 
             ExecuteCommand(sqlCommand);
         }
+#endif
 
 
+#if false // built from FixTables.183.2.cs
         /// <summary>
         /// Copies users from other company databases into the current TUA_User table, skipping any
         /// uID already present. It returns false if any single copy throws, but it still tries
@@ -245,8 +250,10 @@ WHERE [uID] NOT IN (SELECT [uID] FROM TUA_User)", SqlCon);
 
             return result;
         }
+#endif
 
 
+#if false // built from FixTables.183.2.cs
         /// <summary>
         /// Pushes menus from the current database into the named database in three steps: delete,
         /// update, then insert. Only menus whose mCode equals the reverse of an Accessibility.MCode
@@ -341,6 +348,7 @@ WHERE Mnu.mCode COLLATE Arabic_CI_AS NOT IN (SELECT mCode FROM " + QuoteDatabase
 
             return result;
         }
+#endif
 
 
         /// <summary>
@@ -462,6 +470,7 @@ WHERE Mnu.mCode COLLATE Arabic_CI_AS NOT IN (SELECT mCode FROM " + QuoteDatabase
 
         }
 
+#if false // built from FixTables.183.2.cs
         /// <summary>
         /// Creates the query-parameter table and makes sure the PDisplay column exists in it.
         /// </summary>
@@ -487,6 +496,8 @@ WHERE Mnu.mCode COLLATE Arabic_CI_AS NOT IN (SELECT mCode FROM " + QuoteDatabase
             ExecuteCommand(SQLString);
 
         }
+#endif
+#if false // built from FixTables.183.2.cs
         /// <summary>
         /// Creates the custom-form action table. Its GActionAccessID column has the same type as
         /// the ActionAccess key, but no foreign key is declared.
@@ -504,6 +515,8 @@ WHERE Mnu.mCode COLLATE Arabic_CI_AS NOT IN (SELECT mCode FROM " + QuoteDatabase
             ExecuteCommand(SQLString);
 
         }
+#endif
+#if false // built from FixTables.183.2.cs
         /// <summary>
         /// Creates the field-filter table and its insert, update, select and delete procedures.
         /// CREATE PROCEDURE fails if the procedure already exists, so a re-run leaves existing
@@ -636,6 +649,8 @@ WHERE Mnu.mCode COLLATE Arabic_CI_AS NOT IN (SELECT mCode FROM " + QuoteDatabase
                         WHERE [GFilterID] = @GFilterID";
             ExecuteCommand(SQLString);
         }
+#endif
+#if false // built from FixTables.183.2.cs
         /// <summary>
         /// Creates the mail server settings table. Port is text of at most five characters, which
         /// is enough for 65535.
@@ -650,6 +665,8 @@ WHERE Mnu.mCode COLLATE Arabic_CI_AS NOT IN (SELECT mCode FROM " + QuoteDatabase
             ExecuteCommand(SQLString);
 
         }
+#endif
+#if false // built from FixTables.183.2.cs
         /// <summary>
         /// Creates a link table that pairs form GUIDs with user GuCode values, with one generated
         /// key per pair.
@@ -664,7 +681,9 @@ WHERE Mnu.mCode COLLATE Arabic_CI_AS NOT IN (SELECT mCode FROM " + QuoteDatabase
             ExecuteCommand(SQLString);
 
         }
+#endif
 
+#if false // built from FixTables.183.2.cs
         /// <summary>
         /// Creates the newer menu table with form and report links, its joined view, the action
         /// list and the user-to-menu access table with its view.
@@ -778,6 +797,7 @@ Select um.*,u.uName as FullName,u.uID as UserName from UsersToMenusAccess um
 Inner Join TUA_User u ON u.GuCode = um.GuCode";
             ExecuteCommand(SQLString);
         }
+#endif
 
 
     }

@@ -11,7 +11,6 @@
 using System.Data.SqlClient;
 
 using Dorsanex.Core;
-using Dorsanex.Core.Objects;
 
 namespace Dorsanex.Data
 {

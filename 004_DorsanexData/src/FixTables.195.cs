@@ -5,6 +5,7 @@ namespace Dorsanex.Data
 {
     public partial class FixTables
     {
+#if false // built from FixTables.cs and FixTables.2.cs
         SqlConnection SqlCon;
         string ConStr;
         Guid m_GCompanyID;
@@ -630,6 +631,7 @@ namespace Dorsanex.Data
             Maintenance();
             CreateTorrevanExcelImporterV1();
         }
+#endif
         /// <summary>
         /// Defines the paged product search used by the mobile app. It returns one page of level-3
         /// items from the SaleFactorGeneralKala tree, with their group names, unit, latest price

@@ -9,7 +9,6 @@ namespace Dorsanex.Data
 {
     using System.Data.SqlClient;
 
-    using Dorsanex.Entity;
 
     public partial class FixTables
     {

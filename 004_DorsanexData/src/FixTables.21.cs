@@ -10,11 +10,13 @@ namespace Dorsanex.Data
 {
     public partial class FixTables
     {
+#if false // built from FixTables.cs
         /// <summary>
         /// Company key that the Holidays backfill in HoliDay writes into every existing row; no
         /// other step in these methods reads it.
         /// </summary>
         private System.Guid m_GCompanyID;
+#endif
 
         #region کارت های هزینه تنخواه
         /// <summary>

@@ -1,6 +1,4 @@
 using DORSANEX.CommonLibrary;
-using Dorsanex.Core.DataAccess;
-using Dorsanex.Core.Integerations;
 
 namespace Dorsanex.Data
 {

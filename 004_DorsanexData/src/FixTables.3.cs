@@ -188,6 +188,7 @@ GO";
             this.ExecuteCommand(commandText);
         }
 
+#if false // built from FixTables.195.cs
         /// <summary>
         /// Creates the EbtalReason table and its insert, select, select-all, update and delete
         /// procedures. Every step first checks the catalog, so running the method again leaves
@@ -350,6 +351,7 @@ GO";
         END";
             this.ExecuteCommand(commandText);
         }
+#endif
 
         /// <summary>
         /// Attaches or creates the DORSANEX_Attachment database under DBPath\Data and adds its

@@ -1,4 +1,3 @@
-using Dorsanex.CommonLibrary;
 using Dorsanex.Core;
 
 namespace Dorsanex.Data

@@ -7,7 +7,6 @@ using System.Data.SqlClient;
 using System.Data.Common;
 using DORSANEX.CommonLibrary;
 using Dorsanex.Core;
-using Dorsanex.Core.Tables;
 
 namespace Dorsanex.Data
 {

@@ -7,7 +7,6 @@
  * depends on order: the ArgessBkp.tblPardakht column change runs before that table's trigger is
  * altered.
  */
-using DORSANEX.ARGESS.Utility;
 
 namespace Dorsanex.Data
 {

@@ -1,6 +1,5 @@
 using System.Data.SqlClient;
 using System.Data.Common;
-using Dorsanex.Interface;
 namespace Dorsanex.Data
 {
     public partial class FixTables

@@ -8,7 +8,6 @@
  * View_Customer's column names. Each statement assumes the schema state the earlier ones left, and
  * none tests whether its change is already present.
  */
-using Dorsanex.Core.Data;
 using System;
 using System.Data.SqlClient;
 

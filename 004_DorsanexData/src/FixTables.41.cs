@@ -11,7 +11,6 @@
 #region using
 
 using System.Data.SqlClient;
-using Dorsanex.CommonLibrary;
 using Dorsanex.Core;
 
 #endregion

@@ -1,5 +1,4 @@
 using System.Data.SqlClient;
-using Dorsanex.Core.Engine;
 
 
 namespace Dorsanex.Data

@@ -1,4 +1,3 @@
-using DORSANEX.Data;
 
 namespace Dorsanex.Data
 {

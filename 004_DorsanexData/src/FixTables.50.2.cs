@@ -1,4 +1,3 @@
-using Dorsanex.Core.Data;
 
 namespace Dorsanex.Data
 {

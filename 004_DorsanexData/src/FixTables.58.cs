@@ -9,7 +9,6 @@
  * the step before it.
  */
 using Dorsanex.Core;
-using DORSANEX.CommonLibrary.Data;
 
 namespace Dorsanex.Data
 {

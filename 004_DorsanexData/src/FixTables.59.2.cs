@@ -1,5 +1,3 @@
-using Dorsanex.Core.Entities;
-using Dorsanex.Core.Utility;
 using System.Data.SqlClient;
 
 namespace Dorsanex.Data

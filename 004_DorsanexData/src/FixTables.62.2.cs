@@ -1,7 +1,4 @@
-using Dorsanex.Common.Logging;
 using Dorsanex.Core;
-using Dorsanex.Core.ObjectCache;
-using Dorsanex.Data.Sales;
 
 namespace Dorsanex.Data
 {

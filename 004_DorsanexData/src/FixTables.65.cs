@@ -7,11 +7,6 @@
  * short body before an ALTER sets its full definition.
  */
 using System.Data.SqlClient;
-using Dorsanex.Core.Classes;
-using Dorsanex.Core.Constant;
-using Dorsanex.Core.DataSet;
-using Dorsanex.Core.Infrastructure;
-using Dorsanex.Core.Structs;
 
 namespace Dorsanex.Data
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Transactions;
 using Dorsanex.Core;
-using Dorsanex.Core.Descriptor;
 
 namespace Dorsanex.Data
 {

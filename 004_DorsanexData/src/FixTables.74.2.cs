@@ -1,4 +1,3 @@
-using Dorsanex.Core.Class;
 using System.Data.SqlClient;
 
 namespace Dorsanex.Data

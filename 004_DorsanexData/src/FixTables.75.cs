@@ -11,7 +11,6 @@ namespace Dorsanex.Data
 {
     using System.Data.SqlClient;
 
-    using Dorsanex.Entity;
 
     public partial class FixTables
     {

@@ -1,7 +1,5 @@
 using System.Data.SqlClient;
 using Dorsanex.Core;
-using Dorsanex.Infra.Utility;
-using DORSANEX.CommonLibrary.BindingHelpers;
 
 namespace Dorsanex.Data
 {

@@ -15,6 +15,7 @@ namespace Dorsanex.Data
             return value == null ? null : value.Replace("'", "''");
         }
 
+#if false // built from FixTables.86.cs
         /// <summary>
         /// Inserts the province if its GProvinceID is not present, otherwise updates its code and
         /// names. GProvinceID is the only key, so calling this again with the same ID overwrites
@@ -43,6 +44,8 @@ END", GProvinceID, GProvinceID, ProvinceCode, ProvinceName,ProvinceNameLatin, Pr
 
             ExecuteCommand(command);
         }
+#endif
+#if false // built from FixTables.86.cs
         /// <summary>
         /// Inserts the city if its GCitiesID is not present, otherwise updates it. GProvinceID is
         /// written only on insert; the update branch leaves a city's province as it was.
@@ -70,7 +73,9 @@ END", GCitiesID, GProvinceID, GCitiesID, CitiesCode, CityNameFarsi, CityNameLati
 
             ExecuteCommand(command);
         }
+#endif
 
+#if false // built from FixTables.86.cs
         /// <summary>
         /// Builds the cash-closing schema in dependency order. Tables come first, then their
         /// defaults and foreign keys, then the procedures that use them, and the later ALTERs last.
@@ -534,5 +539,6 @@ FROM dbo.CashCloseToDaryaft AS CC INNER JOIN dbo.tblPardakht AS dry ON CC.GDarya
 WHERE  CC.CashCloseID = @CashCloseID";
             ExecuteCommand(command);
         }
+#endif
     }
 }

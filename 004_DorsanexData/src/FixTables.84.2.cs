@@ -1,6 +1,5 @@
 using System.Data.SqlClient;
 using Dorsanex.Core;
-using Dorsanex.Core.Filters;
 
 namespace Dorsanex.Data {
     public partial class FixTables {

@@ -1,4 +1,3 @@
-using Dorsanex.Libraries;
 using Microsoft.VisualBasic;
 using System.Data.SqlClient;
 

@@ -112,6 +112,7 @@ namespace Dorsanex.Data
             ExecuteCommand(cm);
         }
 
+#if false // built from FixTables.159.cs
         /// <summary>
         /// These columns are added in a single ALTER statement, so if any one of them already
         /// exists the whole statement fails and none of them are added. The NOT NULL sub-detail
@@ -144,7 +145,9 @@ namespace Dorsanex.Data
                     "    GFoAvarezSubDetailId6 uniqueidentifier NULL";
             ExecuteCommand(cm);
         }
+#endif
 
+#if false // built from FixTables.159.cs
         /// <summary>
         /// Creates the staging table for imported item rows. ID is an identity column and serves as
         /// the clustered key. GID defaults to newid(), so an insert can leave it out.
@@ -187,7 +190,9 @@ namespace Dorsanex.Data
             cm = "ALTER TABLE [dbo].[tblKalaExcelTemp] ADD SerialNo nvarchar(50) NULL ";
             ExecuteCommand(cm);
         }
+#endif
 
+#if false // built from FixTables.159.cs
         /// <summary>
         /// Renumbers duplicate assembly numbers, enforces uniqueness per year, adds IsHamgen and
         /// rewrites the CRUD procedures. The order matters: the column must exist before any
@@ -384,7 +389,9 @@ namespace Dorsanex.Data
                     "    [GKalaAssemblyID] = @GKalaAssemblyID";
             ExecuteCommand(cm);
         }
+#endif
 
+#if false // built from FixTables.160.cs
         /// <summary>
         /// Widens Quantity and UnitPrice to four decimal places, adds secondary-unit columns and
         /// TotalPrice, then rewrites the product procedures so they use them.
@@ -561,5 +568,6 @@ namespace Dorsanex.Data
                     "    [GKalaAssemblyProductID] = @GKalaAssemblyProductID";
             ExecuteCommand(cm);
         }
+#endif
     }
 }

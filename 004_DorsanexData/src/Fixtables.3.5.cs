@@ -64,6 +64,7 @@ namespace Dorsanex.Data
             ExecuteCommand(command);
         }
 
+#if false // built from FixTables.4.cs
         /// <summary>
         /// This creates the Persian number-to-words function. CREATE FUNCTION fails if the function
         /// already exists.
@@ -156,7 +157,9 @@ namespace Dorsanex.Data
                 + "END";
             ExecuteCommand(command);
         }
+#endif
 
+#if false // built from FixTables.4.cs
         /// <summary>
         /// This creates the card-reader terminal table, its defaults and extra columns, and the
         /// view over non-deleted terminals.
@@ -238,7 +241,9 @@ namespace Dorsanex.Data
             "WHERE ISNULL(IsDeleted, 0) = 0";
             ExecuteCommand(command);
         }
+#endif
 
+#if false // built from FixTables.4.cs
         /// <summary>
         /// This creates the table that links received payments to card readers, with its foreign
         /// keys.
@@ -274,6 +279,7 @@ namespace Dorsanex.Data
             "ALTER TABLE [dbo].[DaryaftKartKhan] CHECK CONSTRAINT [FK_DaryaftKartKhan_tblDaryaft]";
             ExecuteCommand(command);
         }
+#endif
 
         /// <summary>
         /// This creates the terminal settlement table, its upsert procedure and its view.

@@ -1,6 +1,4 @@
 using System.Data.SqlClient;
-using Dorsanex.Entity;
-using Exceptions;
 
 namespace Dorsanex.Data
 {

@@ -142,9 +142,7 @@ namespace Dorsanex.Data
                 sqlcmmnd.Parameters.AddWithValue("@TazminDesc", "");
             else
                 sqlcmmnd.Parameters.AddWithValue("@TazminDesc", TazaminDarParDetail.TazminDetailDesc);
-            // The status is read from TazminStatusCode, while ConvertDataRowToObject fills
-            // TazminDetailStatusCode.
-            sqlcmmnd.Parameters.AddWithValue("@TazminStatusCode", TazaminDarParDetail.TazminStatusCode);
+            sqlcmmnd.Parameters.AddWithValue("@TazminStatusCode", TazaminDarParDetail.TazminDetailStatusCode);
             if (TazaminDarParDetail.GCreatedBy == Guid.Empty)
                 sqlcmmnd.Parameters.AddWithValue("@GCreatedBy", DBNull.Value);
             else

@@ -9,6 +9,7 @@ using System.Net.Mail;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using DORSANEX.CommonLibrary;
+using Dorsanex.Data;
 using DORSANEX.SendAndReceive;
 using DORSANEX.SendAndReceive.Entity;
 using FastReport;

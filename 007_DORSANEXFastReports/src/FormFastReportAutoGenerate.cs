@@ -17,6 +17,7 @@ using System.Collections.Generic;
 using DORSANEX.SendAndReceive.Entity;
 using FAXCOMLib;
 using DORSANEX.CommonLibrary;
+using Dorsanex.Data;
 using DORSANEX.SendAndReceive;
 
 namespace DORSANEX.FastReports

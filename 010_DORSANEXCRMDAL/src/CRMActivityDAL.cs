@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Collections.Generic;
 using DORSANEX.CRMModel;
 using DORSANEX.CommonLibrary;
-using DORSANEX.CommonLibrary.Util;
 
 namespace DORSANEX.CRMDAL
 {
@@ -556,6 +555,16 @@ WHERE GOperId = @GOperId AND CRMActivityStatusCode = @CRMActivityStatusCode";
             cmd.CommandText = SQLPro;
             var CRMActivityModelList = new List<CRMActivityModel>();
             cmd.Parameters.AddWithValue("@GCustomerProductID", GCustomerProductID);
+            cmd.ExecuteNonQuery();
+            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+        }
+
+        public static void DeleteByGSaleFactorMasterID(Guid GSaleFactorID,
+            SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        {
+            SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
+            cmd.CommandText = @"Delete dbo.CRMActivity Where GSaleFactorID = @GSaleFactorID";
+            cmd.Parameters.AddWithValue("@GSaleFactorID", GSaleFactorID);
             cmd.ExecuteNonQuery();
             DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
         }

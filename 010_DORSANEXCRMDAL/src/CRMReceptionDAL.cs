@@ -6,10 +6,6 @@ using DORSANEX.CommonLibrary;
 using DORSANEX.CRMModel;
 using System.Collections.Generic;
 
-using DORSANEX.BuyAndSale.Entity.Output;
-using DORSANEX.BuyAndSale.Data;
-using DORSANEX.SecretariatModel;
-using DORSANEX.SecretariatDAL;
 
 
 #endregion

@@ -4,7 +4,6 @@ using DORSANEX.CommonLibrary;
 using DORSANEX.CRMModel;
 using System.Collections.Generic;
 using System.Data.SqlClient;
-using BuyAndSale.Data;
 namespace DORSANEX.CRMDAL
 {
 	public sealed class CRMReceptionDetailDAL

@@ -150,7 +150,7 @@ WHERE OperKindCode = @OperKindCode";
 
         public static void Delete(Guid kartableFormsId, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand sqlCmd = DorsanexConnectionManager.ConfigureCommand(SqlCon: SqlCon, sqlTran: sqlTran, DatabaseName: DatabaseName);
+            SqlCommand sqlCmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             sqlCmd.CommandText = "usp_KartableFormsDelete";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@KartableFormsId", kartableFormsId);

@@ -1,7 +1,6 @@
 using System;
 using System.Data.SqlClient;
 
-using DORSANEX.SecretariatDAL;
 
 namespace DORSANEX.CRMDAL
 {

@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 
 using DORSANEX.CRMModel;
-using DORSANEX.SecretariatDAL;
 
 namespace DORSANEX.CRMDAL
 {

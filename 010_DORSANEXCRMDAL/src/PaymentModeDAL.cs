@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Collections.Generic;
 
 using DORSANEX.CRMModel;
-using DORSANEX.SecretariatDAL;
 
 namespace DORSANEX.CRMDAL
 {

@@ -25,7 +25,7 @@ namespace DORSANEX.IndustrialAccModel
         {
             get
             {
-                _LogDate = DORSANEX.CommonLibrary.AHelper.ToShamsiDateTime(Logdate);
+                _LogDate = AHelper.ToShamsiDateTime(Logdate);
                 return _LogDate;
             }
             set

@@ -1,4 +1,4 @@
-using DORSANEX.Inventory.Entity;
+using Inventory.Entity;
 using System;
 using System.Collections.Generic;
 

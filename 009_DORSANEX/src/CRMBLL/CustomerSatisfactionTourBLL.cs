@@ -8,7 +8,6 @@ using System.Linq.Expressions;
 using System.Transactions;
 using System.Data;
 using System.Data.SqlClient;
-using BuyAndSale.Data;
 using BuyAndSale.Entity;
 
 namespace DORSANEX.CRMBLL

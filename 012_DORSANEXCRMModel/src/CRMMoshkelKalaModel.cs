@@ -1,0 +1,10 @@
+using System;
+
+namespace DORSANEX.CRMModel
+{
+    public class CRMMoshkelKalaModel
+    {
+        public Guid GMoshkelKalaID { get; set; }
+        public string MoshkelKalaTitle { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace DORSANEX.CRMModel
+{
+    public class CRMMoshkelZaheriModel
+    {
+        public Guid GMoshkelZaheriID { get; set; }
+        public string MoshkelZaheriTitle { get; set; }
+    }
+}

@@ -1,0 +1,108 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using ArgessAccModel;
+using DORSANEX.CommonLibrary;
+
+namespace ArgessAccData
+{
+    public static class SanadData
+    {
+        public static SanadModel Select(Guid GSanadID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        {
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            cmd.CommandText = "SELECT * FROM dbo.tblSanad WHERE GSanadID = @GSanadID";
+            cmd.Parameters.AddWithValue("@GSanadID", GSanadID);
+            var list = ModuleConnection.Read(cmd, sqlTran, r => new SanadModel
+            {
+                GSanadID = ModuleConnection.Get<Guid>(r, "GSanadID"), SanadNo = ModuleConnection.Get<string>(r, "SanadNo"),
+                SanadDate = ModuleConnection.Get<string>(r, "SanadDate"), SanadDesc = ModuleConnection.Get<string>(r, "SanadDesc"),
+                FinancialYear = ModuleConnection.Get<int>(r, "FinancialYear"), OperKind = ModuleConnection.Get<byte>(r, "OperKind"),
+                GOperID = ModuleConnection.Get<Guid>(r, "GOperID"), Status = ModuleConnection.Get<string>(r, "Status"),
+                CreatedBy = ModuleConnection.Get<Guid>(r, "CreatedBy"), CreatedDate = ModuleConnection.Get<string>(r, "CreatedDate"),
+                LastUpdatedBy = ModuleConnection.Get<Guid>(r, "LastUpdatedBy"), LastUpdatedDate = ModuleConnection.Get<string>(r, "LastUpdatedDate"),
+                OkDate = ModuleConnection.Get<string>(r, "OkDate"), GCompanyID = ModuleConnection.Get<Guid>(r, "GCompanyID")
+            });
+            return list.Count == 0 ? null : list[0];
+        }
+
+        /// <summary>Writes the voucher and its rows; a voucher that already has an id is written again under that id.</summary>
+        public static Guid Insert(SanadModel Sanad, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        {
+            Guid id = Sanad.GSanadID == Guid.Empty ? Guid.NewGuid() : Sanad.GSanadID;
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            cmd.CommandText = @"DELETE FROM dbo.tblSanadrad WHERE GSanadID = @GSanadID
+DELETE FROM dbo.tblSanad WHERE GSanadID = @GSanadID
+INSERT INTO dbo.tblSanad (GSanadID, SanadNo, SanadDate, SanadDesc, FinancialYear, OperKind, GOperID, [Status], CreatedBy, CreatedDate, LastUpdatedBy, LastUpdatedDate, OkDate, GCompanyID)
+VALUES (@GSanadID, @SanadNo, @SanadDate, @SanadDesc, @FinancialYear, @OperKind, @GOperID, @Status, @CreatedBy, @CreatedDate, @LastUpdatedBy, @LastUpdatedDate, @OkDate, @GCompanyID)";
+            cmd.Parameters.AddWithValue("@GSanadID", id);
+            cmd.Parameters.AddWithValue("@SanadNo", (object)Sanad.SanadNo ?? "");
+            cmd.Parameters.AddWithValue("@SanadDate", (object)Sanad.SanadDate ?? "");
+            cmd.Parameters.AddWithValue("@SanadDesc", (object)Sanad.SanadDesc ?? "");
+            cmd.Parameters.AddWithValue("@FinancialYear", Sanad.FinancialYear);
+            cmd.Parameters.AddWithValue("@OperKind", Sanad.OperKind);
+            cmd.Parameters.AddWithValue("@GOperID", Sanad.GOperID);
+            cmd.Parameters.AddWithValue("@Status", (object)Sanad.Status ?? "");
+            cmd.Parameters.AddWithValue("@CreatedBy", Sanad.CreatedBy);
+            cmd.Parameters.AddWithValue("@CreatedDate", (object)Sanad.CreatedDate ?? "");
+            cmd.Parameters.AddWithValue("@LastUpdatedBy", Sanad.LastUpdatedBy);
+            cmd.Parameters.AddWithValue("@LastUpdatedDate", (object)Sanad.LastUpdatedDate ?? "");
+            cmd.Parameters.AddWithValue("@OkDate", (object)Sanad.OkDate ?? "");
+            cmd.Parameters.AddWithValue("@GCompanyID", Sanad.GCompanyID);
+            cmd.ExecuteNonQuery();
+            foreach (SanadradModel row in Sanad.lstSanadrad ?? new System.Collections.Generic.List<SanadradModel>())
+            {
+                cmd.Parameters.Clear();
+                cmd.CommandText = @"INSERT INTO dbo.tblSanadrad (GSanadID, GAccID, Debit, Credit, AccKind, SerialId, [Description], GSubDetailID, GSubDetailID5, GSubDetailID6, GCurrencyTypeID, CurrencyPrice, CurrencyRate, GCompanyID)
+VALUES (@GSanadID, @GAccID, @Debit, @Credit, @AccKind, @SerialId, @Description, @GSubDetailID, @GSubDetailID5, @GSubDetailID6, @GCurrencyTypeID, @CurrencyPrice, @CurrencyRate, @GCompanyID)";
+                cmd.Parameters.AddWithValue("@GSanadID", id);
+                cmd.Parameters.AddWithValue("@GAccID", row.GAccID);
+                cmd.Parameters.AddWithValue("@Debit", row.Debit);
+                cmd.Parameters.AddWithValue("@Credit", row.Credit);
+                cmd.Parameters.AddWithValue("@AccKind", row.AccKind);
+                cmd.Parameters.AddWithValue("@SerialId", row.SerialId);
+                cmd.Parameters.AddWithValue("@Description", (object)row.Description ?? "");
+                cmd.Parameters.AddWithValue("@GSubDetailID", row.GSubDetailID);
+                cmd.Parameters.AddWithValue("@GSubDetailID5", row.GSubDetailID5);
+                cmd.Parameters.AddWithValue("@GSubDetailID6", row.GSubDetailID6);
+                cmd.Parameters.AddWithValue("@GCurrencyTypeID", row.GCurrencyTypeID);
+                cmd.Parameters.AddWithValue("@CurrencyPrice", row.CurrencyPrice);
+                cmd.Parameters.AddWithValue("@CurrencyRate", row.CurrencyRate);
+                cmd.Parameters.AddWithValue("@GCompanyID", Sanad.GCompanyID);
+                cmd.ExecuteNonQuery();
+            }
+            ModuleConnection.Close(cmd, sqlTran);
+            return id;
+        }
+
+        /// <summary>Deletes the voucher and its rows. GuCode is the user code of the caller.</summary>
+        public static void Delete(Guid GSanadID, Guid GuCode, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        {
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            cmd.CommandText = "DELETE FROM dbo.tblSanadrad WHERE GSanadID = @GSanadID\nDELETE FROM dbo.tblSanad WHERE GSanadID = @GSanadID";
+            cmd.Parameters.AddWithValue("@GSanadID", GSanadID);
+            ModuleConnection.Execute(cmd, sqlTran);
+        }
+
+        /// <summary>Deletes the vouchers (and their rows) that operation GOperID of kind OperKind wrote.</summary>
+        public static void DeleteByGOperId(Guid GOperID, byte OperKind, Guid GuCode, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        {
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            cmd.CommandText = @"DELETE FROM dbo.tblSanadrad WHERE GSanadID IN (SELECT GSanadID FROM dbo.tblSanad WHERE GOperID = @GOperID AND OperKind = @OperKind)
+DELETE FROM dbo.tblSanad WHERE GOperID = @GOperID AND OperKind = @OperKind";
+            cmd.Parameters.AddWithValue("@GOperID", GOperID);
+            cmd.Parameters.AddWithValue("@OperKind", OperKind);
+            ModuleConnection.Execute(cmd, sqlTran);
+        }
+
+        /// <summary>Merges the rows of one voucher that share account, sub-details and description (usp_ConvertTajmieSanadByGuid).</summary>
+        public static void ConvertTajmieSanadByGuid(Guid GSanadID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        {
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            cmd.CommandText = "usp_ConvertTajmieSanadByGuid";
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.AddWithValue("@GSanadID", GSanadID);
+            ModuleConnection.Execute(cmd, sqlTran);
+        }
+    }
+}

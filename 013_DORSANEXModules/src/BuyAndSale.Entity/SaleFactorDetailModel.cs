@@ -1,0 +1,18 @@
+using System;
+
+namespace BuyAndSale.Entity
+{
+    /// <summary>A row of a sale invoice (dbo.SaleFactorDetail).</summary>
+    public class SaleFactorDetailModel
+    {
+        public Guid GSaleFactorDetailID { get; set; }
+        public Guid GSaleFactorMasterID { get; set; }
+        public Guid GKalaID { get; set; }
+        public string KalaName { get; set; }
+        public Guid GInvID { get; set; }
+        public decimal Quantity { get; set; }
+        public decimal Price { get; set; }
+        public decimal Discount { get; set; }
+        public string Descript { get; set; }
+    }
+}

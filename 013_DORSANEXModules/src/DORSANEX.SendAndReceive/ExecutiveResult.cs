@@ -1,0 +1,4 @@
+namespace DORSANEX.SendAndReceive
+{
+    public enum ExecutiveResult { Succeed, Failed }
+}

@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using DORSANEX.CommonLibrary;
+using Inventory.Entity;
+
+namespace Inventory.Data
+{
+    public static class InvDAL
+    {
+        /// <summary>The stores user GuCode may use: all for an empty GuCode or an admin, else those holding
+        /// the user's own sub-details (dbo.SubDetailUser).</summary>
+        public static List<InvModel> SelectAll(Guid GuCode, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        {
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            cmd.CommandText = @"SELECT GInvID, InvCode, InvName FROM dbo.tblInv
+WHERE @GuCode = @Empty OR EXISTS (SELECT 1 FROM dbo.TUA_User u WHERE u.GuCode = @GuCode AND u.isAdmin = 1)
+   OR GTafzilID IN (SELECT GSubDetailId FROM dbo.SubDetailUser WHERE GuCode = @GuCode)
+ORDER BY InvCode";
+            cmd.Parameters.AddWithValue("@GuCode", GuCode);
+            cmd.Parameters.AddWithValue("@Empty", Guid.Empty);
+            return ModuleRows.Read<InvModel>(cmd, sqlTran);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace SalMaliModel
+{
+    /// <summary>A financial year of a company (dbo.Years) and the database that holds it.</summary>
+    public class YearModel
+    {
+        public int CompanyID { get; set; }
+        public string yYear { get; set; }
+        public string DBName { get; set; }
+    }
+}

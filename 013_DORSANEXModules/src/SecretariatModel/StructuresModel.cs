@@ -1,0 +1,8 @@
+namespace SecretariatModel
+{
+    /// <summary>A unit of the organisation chart (dbo.Structures).</summary>
+    public class StructuresModel
+    {
+        public string stName { get; set; }
+    }
+}

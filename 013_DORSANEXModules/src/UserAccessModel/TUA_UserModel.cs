@@ -1,0 +1,13 @@
+using System;
+
+namespace UserAccessModel
+{
+    /// <summary>A user (dbo.TUA_User).</summary>
+    public class TUA_UserModel
+    {
+        public string uID { get; set; }
+        public string uName { get; set; }
+        public Guid GuCode { get; set; }
+        public bool isAdmin { get; set; }
+    }
+}

@@ -1,0 +1,373 @@
+// Stand-in for the Janus GridEX control (Janus.Windows.GridEX.GridEX): a Windows Forms DataGridView inside a
+// UserControl that shows and edits the rows of its DataSource, makes its columns from the bound data, and raises
+// the GridEX events the screens handle. Layout strings are kept but not read.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace Janus.Windows.GridEX
+{
+    public class GridEX : UserControl, ISupportInitialize
+    {
+        internal readonly InnerGrid Grid;
+        object dataSource;
+        string dataMember = "";
+        GridEXTable rootTable;
+        InheritableBoolean allowEdit, allowAddNew, allowDelete, rowHeaders;
+        int eventRow = -1, pendingNew = -1, raiseAfter, customRow;
+        bool rowDirty, ensuring;
+        Control custom, customParent;
+        Rectangle customBounds;
+        bool customVisible;
+        GridEXColumn customColumn;
+        internal char lastChar;
+        const string CheckName = "\u0001RowCheck";
+
+        public GridEX()
+        {
+            Grid = new InnerGrid(this) { Dock = DockStyle.Fill, AutoGenerateColumns = false, AllowUserToAddRows = false, AllowUserToDeleteRows = false,
+                MultiSelect = false, BackgroundColor = SystemColors.Window, RowHeadersVisible = false, EditMode = DataGridViewEditMode.EditOnKeystrokeOrF2 };
+            Controls.Add(Grid);
+            Grid.DataBindingComplete += (s, e) => { pendingNew = -1; EnsureColumns(); };
+            Grid.UserAddedRow += (s, e) => pendingNew = e.Row.Index - 1;
+            Grid.KeyDown += (s, e) => OnKeyDown(e);
+            Grid.DoubleClick += (s, e) => OnDoubleClick(e);
+            Grid.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0 && ColumnOf(e.ColumnIndex) != null) ColumnButtonClick?.Invoke(this, new ColumnActionEventArgs(ColumnOf(e.ColumnIndex))); };
+            Grid.CurrentCellChanged += (s, e) => { CurrentCellChanged?.Invoke(this, e); SelectionChanged?.Invoke(this, e); };
+            Grid.CellBeginEdit += OnCellBeginEdit;
+            Grid.CellEndEdit += (s, e) => { if (ColumnOf(e.ColumnIndex) != null) CellEdited?.Invoke(this, new ColumnActionEventArgs(ColumnOf(e.ColumnIndex))); };
+            Grid.CellValueChanged += (s, e) => { if (e.RowIndex >= 0 && ColumnOf(e.ColumnIndex) != null) rowDirty = true; };
+            Grid.RowValidating += OnRowValidating;
+            Grid.RowValidated += OnRowValidated;
+            Grid.UserDeletingRow += OnUserDeletingRow;
+            Grid.UserDeletedRow += (s, e) => RecordsDeleted?.Invoke(this, EventArgs.Empty);
+            Grid.RowPostPaint += PaintRowNumber;
+            Grid.DataError += (s, e) => { e.ThrowException = false; e.Cancel = true; };
+        }
+
+        public event CancelEventHandler AddingRecord, UpdatingRecord, DeletingRecords;
+        public event EventHandler RecordAdded, RecordUpdated, RecordsDeleted, SelectionChanged, CurrentCellChanged;
+        public event RowActionCancelEventHandler DeletingRecord;
+        public event ColumnActionEventHandler CellEdited, ColumnButtonClick;
+        public event InitCustomEditEventHandler InitCustomEdit;
+        public event EndCustomEditEventHandler EndCustomEdit;
+
+        // ---- data ----
+        [DefaultValue(null)]
+        public object DataSource { get => dataSource; set { dataSource = value; EnsureColumns(); Grid.DataSource = value; } }
+        [DefaultValue("")]
+        public string DataMember { get => dataMember; set { dataMember = value ?? ""; EnsureColumns(); Grid.DataMember = dataMember; } }
+        public GridEXTable RootTable => rootTable ?? (rootTable = new GridEXTable(this));
+        public GridEXLayout DesignTimeLayout { get; set; }
+
+        PropertyDescriptorCollection ItemProperties()
+        {
+            try { return dataSource == null ? null : ListBindingHelper.GetListItemProperties(dataSource, dataMember, null); }
+            catch (Exception) { return null; }
+        }
+
+        internal void EnsureColumns()
+        {
+            if (ensuring) return;
+            ensuring = true;
+            try
+            {
+                var props = ItemProperties();
+                if (props == null) return;
+                var cols = RootTable.Columns;
+                foreach (PropertyDescriptor p in props)
+                    if (p.PropertyType != typeof(IList) && !typeof(IBindingList).IsAssignableFrom(p.PropertyType) && cols.Find(p.Name) == null)
+                    {
+                        var t = Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType;
+                        cols.Add(new GridEXColumn(p.Name) { visible = t != typeof(Guid) && t != typeof(byte[]) });
+                    }
+                foreach (GridEXColumn c in cols)
+                {
+                    var p = props.Find(c.DataMember ?? "", true);
+                    if (p == null || c.View != null) continue;
+                    c.Type = Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType;
+                    c.PropReadOnly = p.IsReadOnly;
+                    var v = c.Type == typeof(bool) ? (DataGridViewColumn)new DataGridViewCheckBoxColumn() : new DataGridViewTextBoxColumn();
+                    v.Name = c.Key; v.DataPropertyName = p.Name; v.SortMode = DataGridViewColumnSortMode.Automatic;
+                    c.View = v;
+                    c.Apply();
+                    Grid.Columns.Add(v);
+                }
+                ApplyFlags();
+            }
+            finally { ensuring = false; }
+        }
+
+        /// <summary>Makes the columns again from the bound data.</summary>
+        public void RetrieveStructure()
+        {
+            RootTable.Columns.Clear();
+            Grid.Columns.Clear();
+            EnsureColumns();
+        }
+
+        void ApplyFlags()
+        {
+            bool edit = allowEdit != InheritableBoolean.False;
+            foreach (GridEXColumn c in RootTable.Columns)
+                if (c.View != null) c.View.ReadOnly = !edit || c.EditType == EditType.NoEdit || c.PropReadOnly;
+            Grid.AllowUserToAddRows = allowAddNew == InheritableBoolean.True;
+            Grid.AllowUserToDeleteRows = allowDelete == InheritableBoolean.True;
+            Grid.SelectionMode = edit ? DataGridViewSelectionMode.CellSelect : DataGridViewSelectionMode.FullRowSelect;
+            Grid.RowHeadersVisible = rowHeaders == InheritableBoolean.True;
+            // A read-only grid gets a check box per row: the rows GetCheckedRows gives back.
+            var check = Grid.Columns[CheckName];
+            if (!edit && check == null && Grid.Columns.Count > 0)
+                Grid.Columns.Insert(0, new DataGridViewCheckBoxColumn { Name = CheckName, HeaderText = "", Width = 28, ReadOnly = false, Frozen = true });
+            else if (edit && check != null) Grid.Columns.Remove(check);
+        }
+
+        // ---- flags and looks ----
+        public InheritableBoolean AllowEdit { get => allowEdit; set { allowEdit = value; ApplyFlags(); } }
+        public InheritableBoolean AllowAddNew { get => allowAddNew; set { allowAddNew = value; ApplyFlags(); } }
+        public InheritableBoolean AllowDelete { get => allowDelete; set { allowDelete = value; ApplyFlags(); } }
+        public InheritableBoolean RowHeaders { get => rowHeaders; set { rowHeaders = value; ApplyFlags(); } }
+        public bool AllowColumnDrag { get => Grid.AllowUserToOrderColumns; set => Grid.AllowUserToOrderColumns = value; }
+        public bool ColumnAutoResize
+        {
+            get => Grid.AutoSizeColumnsMode == DataGridViewAutoSizeColumnsMode.Fill;
+            set => Grid.AutoSizeColumnsMode = value ? DataGridViewAutoSizeColumnsMode.Fill : DataGridViewAutoSizeColumnsMode.None;
+        }
+        public RowHeaderContent RowHeaderContent { get; set; }
+        public EnterKeyBehavior EnterKeyBehavior { get; set; } = EnterKeyBehavior.NextRow;
+        public InheritableBoolean AllowRemoveColumns { get; set; }
+        public InheritableBoolean TableHeaders { get; set; }
+        public InheritableBoolean TotalRow { get; set; }
+        public InheritableBoolean AutoEdit { get; set; }
+        public TotalRowPosition TotalRowPosition { get; set; }
+        public FilterMode FilterMode { get; set; }
+        public FilterRowUpdateMode FilterRowUpdateMode { get; set; }
+        public FilterRowButtonStyle FilterRowButtonStyle { get; set; }
+        public FilterConditionOperator DefaultFilterRowComparison { get; set; }
+        public NewRowPosition NewRowPosition { get; set; }
+        public GridLineStyle GridLineStyle { get; set; }
+        public CellSelectionMode CellSelectionMode { get; set; }
+        public VisualStyle VisualStyle { get; set; }
+        public bool GroupByBoxVisible { get; set; }
+        public bool RecordNavigator { get; set; }
+        public bool AlternatingColors { get; set; }
+        public Color FlatBorderColor { get; set; }
+        public object BuiltInTextsData { get; set; }
+        public GridEXVisualStyleAreas VisualStyleAreas { get; } = new GridEXVisualStyleAreas();
+        public GridEXFormatStyle HeaderFormatStyle { get; } = new GridEXFormatStyle();
+        public GridEXFormatStyle RowFormatStyle { get; } = new GridEXFormatStyle();
+        public GridEXFormatStyle TableHeaderFormatStyle { get; } = new GridEXFormatStyle();
+        public GridEXFormatStyle TotalRowFormatStyle { get; } = new GridEXFormatStyle();
+
+        void PaintRowNumber(object s, DataGridViewRowPostPaintEventArgs e)
+        {
+            if (!Grid.RowHeadersVisible || Grid.Rows[e.RowIndex].IsNewRow || RowHeaderContent == RowHeaderContent.Current) return;
+            var r = new Rectangle(e.RowBounds.Left, e.RowBounds.Top, Grid.RowHeadersWidth, e.RowBounds.Height);
+            if (Grid.RightToLeft == RightToLeft.Yes) r.X = e.RowBounds.Right - Grid.RowHeadersWidth;
+            TextRenderer.DrawText(e.Graphics, (e.RowIndex + 1).ToString(), Font, r, ForeColor, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
+        }
+
+        // ---- rows, columns, values ----
+        internal GridEXColumn ColumnOf(int viewIndex) =>
+            viewIndex < 0 ? null : RootTable.Columns.Cast<GridEXColumn>().FirstOrDefault(c => c.View != null && c.View.Index == viewIndex);
+        internal int CurrentIndex => eventRow >= 0 ? eventRow : Grid.CurrentCell?.RowIndex ?? -1;
+        internal bool IsNew(int i) => i >= 0 && i < Grid.Rows.Count && (Grid.Rows[i].IsNewRow || i == pendingNew);
+        internal GridEXRow RowAt(int i) => i < 0 || i >= Grid.Rows.Count ? null : new GridEXRow(this, i);
+
+        public GridEXRow CurrentRow => RowAt(CurrentIndex);
+        public GridEXColumn CurrentColumn => ColumnOf(Grid.CurrentCell?.ColumnIndex ?? -1);
+        public GridEXRow GetRow() => CurrentRow;
+        public GridEXRow GetRow(int index) => RowAt(index);
+        public GridEXRow[] GetRows() => Enumerable.Range(0, Grid.Rows.Count).Where(i => !IsNew(i)).Select(i => new GridEXRow(this, i)).ToArray();
+        public GridEXRow[] GetCheckedRows() => GetRows().Where(r => r.CheckState == RowCheckState.Checked).ToArray();
+        public GridEXRow GetTotalRow() => new GridEXRow(this, -1) { total = true };
+        public int RowCount => Grid.Rows.Count;
+        public int RecordCount => GetRows().Length;
+
+        public int Row
+        {
+            get => CurrentIndex;
+            set { if (value >= 0 && value < Grid.Rows.Count) Grid.CurrentCell = Grid.Rows[value].Cells[FirstVisible(Grid.CurrentCell?.ColumnIndex ?? 0)]; }
+        }
+        public int Col
+        {
+            get => Grid.CurrentCell?.ColumnIndex ?? -1;
+            set { var v = value >= 0 && value < RootTable.Columns.Count ? RootTable.Columns[value].View : null; if (v != null && v.Visible && Grid.CurrentCell != null) Grid.CurrentCell = Grid.Rows[Grid.CurrentCell.RowIndex].Cells[v.Index]; }
+        }
+        int FirstVisible(int preferred)
+        {
+            if (preferred >= 0 && preferred < Grid.Columns.Count && Grid.Columns[preferred].Visible) return preferred;
+            var v = Grid.Columns.GetFirstColumn(DataGridViewElementStates.Visible);
+            return v == null ? 0 : v.Index;
+        }
+        public void MoveFirst() { if (Grid.Rows.Count > 0 && Grid.Columns.Count > 0) Row = 0; }
+
+        public object GetValue(string key) => CellValue(CurrentIndex, RootTable.Columns.Find(key));
+        public object GetValue(int index) => CellValue(CurrentIndex, index >= 0 && index < RootTable.Columns.Count ? RootTable.Columns[index] : null);
+        public object GetValue(GridEXColumn column) => CellValue(CurrentIndex, column);
+        public void SetValue(string key, object value) => SetCell(CurrentIndex, RootTable.Columns.Find(key), value);
+        public void SetValue(int index, object value) => SetCell(CurrentIndex, index >= 0 && index < RootTable.Columns.Count ? RootTable.Columns[index] : null, value);
+        public void SetValue(GridEXColumn column, object value) => SetCell(CurrentIndex, column, value);
+
+        internal object CellValue(int row, GridEXColumn c)
+        {
+            if (c?.View == null || row < 0 || row >= Grid.Rows.Count) return null;
+            return Grid.Rows[row].Cells[c.View.Index].Value;
+        }
+
+        internal void SetCell(int row, GridEXColumn c, object value)
+        {
+            if (c?.View == null || row < 0 || row >= Grid.Rows.Count) return;
+            if (Grid.Rows[row].IsNewRow && Grid.CurrentCell != null && Grid.CurrentCell.RowIndex == row) Grid.NotifyCurrentCellDirty(true);
+            Grid.Rows[row].Cells[c.View.Index].Value = Convert(value, c.Type);
+            rowDirty = true;
+            Grid.InvalidateRow(row);
+        }
+
+        static object Convert(object v, Type t)
+        {
+            if (v == null || v == DBNull.Value || t == null || t.IsInstanceOfType(v)) return v;
+            try
+            {
+                if (t == typeof(Guid)) return new Guid(v.ToString());
+                if (t.IsEnum) return Enum.ToObject(t, v);
+                return System.Convert.ChangeType(v, t);
+            }
+            catch (Exception) { return v; }
+        }
+
+        internal bool IsChecked(int row) => row >= 0 && Grid.Columns[CheckName] is DataGridViewColumn c && Equals(Grid.Rows[row].Cells[c.Index].Value, true);
+        internal void SetChecked(int row, bool value) { if (row >= 0 && Grid.Columns[CheckName] is DataGridViewColumn c) Grid.Rows[row].Cells[c.Index].Value = value; }
+
+        /// <summary>Shows again what the data source now holds.</summary>
+        public void Refetch() => Grid.Invalidate();
+
+        internal void Filter(Func<GridEXRow, bool> keep)
+        {
+            var cm = Grid.BindingContext?[Grid.DataSource ?? new object(), Grid.DataMember] as CurrencyManager;
+            cm?.SuspendBinding();
+            try { foreach (DataGridViewRow r in Grid.Rows) if (!r.IsNewRow) r.Visible = keep == null || keep(new GridEXRow(this, r.Index)); }
+            finally { cm?.ResumeBinding(); }
+        }
+
+        // ---- editing events ----
+        void OnRowValidating(object s, DataGridViewCellCancelEventArgs e)
+        {
+            raiseAfter = 0;
+            if (!rowDirty || e.RowIndex < 0 || e.RowIndex >= Grid.Rows.Count) return;
+            bool isNew = IsNew(e.RowIndex);
+            var a = new CancelEventArgs();
+            eventRow = e.RowIndex;
+            try { (isNew ? AddingRecord : UpdatingRecord)?.Invoke(this, a); }
+            finally { eventRow = -1; }
+            if (a.Cancel) e.Cancel = true; else raiseAfter = isNew ? 1 : 2;
+        }
+
+        void OnRowValidated(object s, DataGridViewCellEventArgs e)
+        {
+            int k = raiseAfter;
+            raiseAfter = 0; rowDirty = false;
+            if (k == 1) pendingNew = -1;
+            if (k == 1) RecordAdded?.Invoke(this, EventArgs.Empty);
+            else if (k == 2) RecordUpdated?.Invoke(this, EventArgs.Empty);
+        }
+
+        void OnUserDeletingRow(object s, DataGridViewRowCancelEventArgs e)
+        {
+            var all = new CancelEventArgs();
+            DeletingRecords?.Invoke(this, all);
+            var one = new RowActionCancelEventArgs(RowAt(e.Row.Index)) { Cancel = all.Cancel };
+            if (!all.Cancel) DeletingRecord?.Invoke(this, one);
+            e.Cancel = one.Cancel;
+        }
+
+        // A column edited through a screen's own control: InitCustomEdit offers it, EndCustomEdit takes its value back.
+        void OnCellBeginEdit(object s, DataGridViewCellCancelEventArgs e)
+        {
+            var c = ColumnOf(e.ColumnIndex);
+            if (c == null || InitCustomEdit == null || c.EditType != EditType.Custom) { lastChar = '\0'; return; }
+            var a = new InitCustomEditEventArgs(c, RowAt(e.RowIndex), CellValue(e.RowIndex, c), lastChar);
+            lastChar = '\0';
+            InitCustomEdit(this, a);
+            if (a.EditControl == null) return;
+            e.Cancel = true;
+            int row = e.RowIndex;
+            BeginInvoke((MethodInvoker)(() => ShowCustom(a.EditControl, c, row)));
+        }
+
+        void ShowCustom(Control ed, GridEXColumn c, int row)
+        {
+            if (custom != null || row >= Grid.Rows.Count) return;
+            custom = ed; customColumn = c; customRow = row;
+            customParent = ed.Parent; customBounds = ed.Bounds; customVisible = ed.Visible;
+            var r = Grid.GetCellDisplayRectangle(c.View.Index, row, false);
+            Controls.Add(ed);
+            ed.Bounds = new Rectangle(r.X + Grid.Left, r.Y + Grid.Top, Math.Max(r.Width, 40), Math.Max(r.Height, ed.Height));
+            ed.Visible = true;
+            ed.BringToFront();
+            ed.Focus();
+            ed.KeyDown += CustomKeyDown;
+            ed.Leave += CustomLeave;
+        }
+
+        void CustomLeave(object s, EventArgs e) => EndCustom(true);
+
+        void CustomKeyDown(object s, KeyEventArgs e)
+        {
+            if (e.KeyCode != Keys.Enter && e.KeyCode != Keys.Escape) return;
+            e.Handled = e.SuppressKeyPress = true;
+            EndCustom(e.KeyCode == Keys.Enter);
+            Grid.Focus();
+        }
+
+        void EndCustom(bool commit)
+        {
+            var ed = custom;
+            if (ed == null) return;
+            custom = null;
+            ed.KeyDown -= CustomKeyDown;
+            ed.Leave -= CustomLeave;
+            if (commit && EndCustomEdit != null && customRow < Grid.Rows.Count)
+            {
+                var a = new EndCustomEditEventArgs(customColumn, RowAt(customRow), CellValue(customRow, customColumn));
+                eventRow = customRow;
+                try { EndCustomEdit(this, a); } finally { eventRow = -1; }
+                if (a.DataChanged) SetCell(customRow, customColumn, a.Value);
+            }
+            Controls.Remove(ed);
+            customParent?.Controls.Add(ed);
+            ed.Bounds = customBounds;
+            ed.Visible = customVisible;
+        }
+
+        protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); Grid.Focus(); }
+        public void BeginInit() { }
+        public void EndInit() { }
+
+        internal class InnerGrid : DataGridView
+        {
+            readonly GridEX owner;
+            public InnerGrid(GridEX owner) { this.owner = owner; }
+
+            bool EnterAsTab(Keys k) => (k & Keys.KeyCode) == Keys.Enter && (k & Keys.Modifiers) == 0
+                && (owner.EnterKeyBehavior == EnterKeyBehavior.NextCell || owner.EnterKeyBehavior == EnterKeyBehavior.MoveToNextColumnOrCell);
+
+            protected override bool ProcessDialogKey(Keys keyData) => base.ProcessDialogKey(EnterAsTab(keyData) ? Keys.Tab : keyData);
+            protected override bool ProcessDataGridViewKey(KeyEventArgs e) =>
+                EnterAsTab(e.KeyData) ? ProcessTabKey(Keys.Tab) : base.ProcessDataGridViewKey(e);
+            protected override void OnKeyPress(KeyPressEventArgs e) { owner.lastChar = e.KeyChar; base.OnKeyPress(e); }
+            protected override void OnKeyDown(KeyEventArgs e)
+            {
+                var k = e.KeyCode;
+                owner.lastChar = k >= Keys.D0 && k <= Keys.D9 && !e.Shift ? (char)('0' + (k - Keys.D0))
+                    : k >= Keys.NumPad0 && k <= Keys.NumPad9 ? (char)('0' + (k - Keys.NumPad0))
+                    : k >= Keys.A && k <= Keys.Z ? (char)((e.Shift ? 'A' : 'a') + (k - Keys.A)) : '\0';
+                base.OnKeyDown(e);
+            }
+        }
+    }
+}

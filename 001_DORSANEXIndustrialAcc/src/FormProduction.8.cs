@@ -19,7 +19,7 @@ using System.Data.SqlClient;
 
 namespace DORSANEX.IndustrialAcc
 {
-    public partial class FormProduction : ArgessAccWin.frmBase
+    public partial class FormProduction : frmBase
     {
         #region Function
         /// <summary>
@@ -646,7 +646,7 @@ namespace DORSANEX.IndustrialAcc
 
         private void btnAcc_Click(object sender, EventArgs e)
         {
-            ArgessAccWin.FormLookUpAccountCode F = new ArgessAccWin.FormLookUpAccountCode(SoftwareType.Acc, false);
+            ArgessAccWin.FormLookUpAccountCode F = new ArgessAccWin.FormLookUpAccountCode(ArgessAccWin.SoftwareType.Acc, false);
             if (F.ShowDialog() == DialogResult.OK)
             {
                 txtAccCode.Text = F.drvCoding["AccCode"].ToString();

@@ -20,7 +20,7 @@ using UserAccessModel;
 
 namespace DORSANEX.IndustrialAcc
 {
-    public partial class FormProduction : DORSANEX.CommonLibrary.frmBase
+    public partial class FormProduction : frmBase
     {
         private void txtTafzil6Code_Leave(object sender, EventArgs e)
         {
@@ -428,7 +428,7 @@ namespace DORSANEX.IndustrialAcc
 
         private void btnMasrafUnit_Click(object sender, EventArgs e)
         {
-            FormMasrafUnitMain _FormMasrafUnitMain = new FormMasrafUnitMain(AHelper.SystemType, FormMode.Lov);
+            FormMasrafUnitMain _FormMasrafUnitMain = new FormMasrafUnitMain(AHelper.SystemType, InventoryWin.FormMode.Lov);
             if (_FormMasrafUnitMain.ShowDialog() == DialogResult.OK)
             {
                 this.txtMasrafUnitCode.Tag = _FormMasrafUnitMain.MasrafUnit.MasrafUnitId;

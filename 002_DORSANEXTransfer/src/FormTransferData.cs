@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using DORSANEX.CommonLibrary;
 using Janus.Windows.GridEX;
+using BuyAndSale;
 using BuyAndSale.Entity;
 using BuyAndSale.Data;
 using Inventory.Entity;

@@ -2,9 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using JalnovoAccModel;
+using ArgessAccModel;
 using DORSANEX.IndustrialAccModel;
-using DorsanexConversion;
 
 namespace DORSANEX.IndustrialAccDAL
 {

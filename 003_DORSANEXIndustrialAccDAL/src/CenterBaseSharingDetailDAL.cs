@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using DorsanexAccModel;
 using DORSANEX.IndustrialAccModel;
-using DorsanexConversion;
 
 
 namespace DORSANEX.IndustrialAccDAL

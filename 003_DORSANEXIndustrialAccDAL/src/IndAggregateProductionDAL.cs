@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
-using DORSANEX.ArgessAccModel;
 using DORSANEX.IndustrialAccModel;
 using System.Data;
 

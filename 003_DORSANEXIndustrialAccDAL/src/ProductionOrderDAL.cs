@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using DORSANEX.CommonLibrary.Helper;
 using DORSANEX.IndustrialAccModel;
 
 #endregion

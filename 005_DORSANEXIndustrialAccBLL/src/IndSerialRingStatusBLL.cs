@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using DORSANEX.Data;
-using DORSANEX.Entity;
 using DORSANEX.Model;
 using DORSANEX.IndustrialAccModel;
 using DORSANEX.IndustrialAccDAL;

@@ -8,9 +8,11 @@ namespace DORSANEX.CRM.Win
     /// Upgrades the schema for CRM activities. Every statement is sent as its own batch through
     /// ExecuteCommand, and failures do not stop later steps.
     /// </summary>
-    public class FixTables
+    public partial class FixTables
     {
+#if false // built from FixTables.cs
         SqlConnection SqlCon;
+#endif
 
         private void CRMActivity()
         {

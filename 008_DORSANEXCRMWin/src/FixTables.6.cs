@@ -1,11 +1,9 @@
 using System.Windows.Forms;
 using DORSANEX.CommonLibrary;
-using DORSANEX.CommonLibrary.DAL;
 using DORSANEX.CRMDAL;
 using DORSANEX.CRM.Win.Properties;
 using System.Data.OleDb;
 using Janus.Windows.GridEX;
-using DORSANEX.CommonLibrary.BLL;
 using System.Data.SqlClient;
 
 namespace DORSANEX.CRM.Win

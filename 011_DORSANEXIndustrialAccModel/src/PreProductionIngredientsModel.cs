@@ -22,6 +22,9 @@ namespace DORSANEX.IndustrialAccModel
         public decimal Charge1 { set; get; }
         public decimal Charge2 { set; get; }
         public decimal Charge3 { set; get; }
+        public Guid GProductionId { set; get; }
+        public string RadyabiNo { set; get; }
+        public string SefareshNo { set; get; }
 
         public PreProductionIngredientsModel()
         {

@@ -18,7 +18,7 @@ namespace Janus.Windows.GridEX
         string dataMember = "";
         GridEXTable rootTable;
         InheritableBoolean allowEdit, allowAddNew, allowDelete, rowHeaders;
-        int eventRow = -1, pendingNew = -1, raiseAfter, customRow;
+        int eventRow = -1, pendingNew = -1, curRow = -1, customRow;
         bool rowDirty, ensuring;
         Control custom, customParent;
         Rectangle customBounds;
@@ -32,17 +32,22 @@ namespace Janus.Windows.GridEX
             Grid = new InnerGrid(this) { Dock = DockStyle.Fill, AutoGenerateColumns = false, AllowUserToAddRows = false, AllowUserToDeleteRows = false,
                 MultiSelect = false, BackgroundColor = SystemColors.Window, RowHeadersVisible = false, EditMode = DataGridViewEditMode.EditOnKeystrokeOrF2 };
             Controls.Add(Grid);
-            Grid.DataBindingComplete += (s, e) => { pendingNew = -1; EnsureColumns(); };
-            Grid.UserAddedRow += (s, e) => pendingNew = e.Row.Index - 1;
+            Grid.DataBindingComplete += (s, e) => { if (e.ListChangedType == ListChangedType.Reset) { pendingNew = -1; rowDirty = false; } EnsureColumns(); };
+            Grid.MouseDown += (s, e) => { if (Grid.HitTest(e.X, e.Y).Type == DataGridViewHitTestType.None && e.Y > Grid.ColumnHeadersHeight) AddNewRow(); };
+            Grid.Enter += (s, e) => { if (Grid.Rows.Count == 0) AddNewRow(); };
             Grid.KeyDown += (s, e) => OnKeyDown(e);
             Grid.DoubleClick += (s, e) => OnDoubleClick(e);
             Grid.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0 && ColumnOf(e.ColumnIndex) != null) ColumnButtonClick?.Invoke(this, new ColumnActionEventArgs(ColumnOf(e.ColumnIndex))); };
-            Grid.CurrentCellChanged += (s, e) => { CurrentCellChanged?.Invoke(this, e); SelectionChanged?.Invoke(this, e); };
+            Grid.CurrentCellChanged += (s, e) =>
+            {
+                int row = Grid.CurrentCell?.RowIndex ?? -1;
+                if (row != curRow) { int left = curRow; curRow = row; LeaveRow(left); }
+                CurrentCellChanged?.Invoke(this, e);
+                SelectionChanged?.Invoke(this, e);
+            };
             Grid.CellBeginEdit += OnCellBeginEdit;
             Grid.CellEndEdit += (s, e) => { if (ColumnOf(e.ColumnIndex) != null) CellEdited?.Invoke(this, new ColumnActionEventArgs(ColumnOf(e.ColumnIndex))); };
             Grid.CellValueChanged += (s, e) => { if (e.RowIndex >= 0 && ColumnOf(e.ColumnIndex) != null) rowDirty = true; };
-            Grid.RowValidating += OnRowValidating;
-            Grid.RowValidated += OnRowValidated;
             Grid.UserDeletingRow += OnUserDeletingRow;
             Grid.UserDeletedRow += (s, e) => RecordsDeleted?.Invoke(this, EventArgs.Empty);
             Grid.RowPostPaint += PaintRowNumber;
@@ -66,7 +71,7 @@ namespace Janus.Windows.GridEX
 
         PropertyDescriptorCollection ItemProperties()
         {
-            try { return dataSource == null ? null : ListBindingHelper.GetListItemProperties(dataSource, dataMember, null); }
+            try { return dataSource == null ? null : ListBindingHelper.GetListItemProperties(ListBindingHelper.GetList(dataSource, dataMember)); }
             catch (Exception) { return null; }
         }
 
@@ -115,7 +120,6 @@ namespace Janus.Windows.GridEX
             bool edit = allowEdit != InheritableBoolean.False;
             foreach (GridEXColumn c in RootTable.Columns)
                 if (c.View != null) c.View.ReadOnly = !edit || c.EditType == EditType.NoEdit || c.PropReadOnly;
-            Grid.AllowUserToAddRows = allowAddNew == InheritableBoolean.True;
             Grid.AllowUserToDeleteRows = allowDelete == InheritableBoolean.True;
             Grid.SelectionMode = edit ? DataGridViewSelectionMode.CellSelect : DataGridViewSelectionMode.FullRowSelect;
             Grid.RowHeadersVisible = rowHeaders == InheritableBoolean.True;
@@ -142,7 +146,7 @@ namespace Janus.Windows.GridEX
         public InheritableBoolean AllowRemoveColumns { get; set; }
         public InheritableBoolean TableHeaders { get; set; }
         public InheritableBoolean TotalRow { get; set; }
-        public InheritableBoolean AutoEdit { get; set; }
+        public bool AutoEdit { get; set; }
         public TotalRowPosition TotalRowPosition { get; set; }
         public FilterMode FilterMode { get; set; }
         public FilterRowUpdateMode FilterRowUpdateMode { get; set; }
@@ -175,7 +179,7 @@ namespace Janus.Windows.GridEX
         internal GridEXColumn ColumnOf(int viewIndex) =>
             viewIndex < 0 ? null : RootTable.Columns.Cast<GridEXColumn>().FirstOrDefault(c => c.View != null && c.View.Index == viewIndex);
         internal int CurrentIndex => eventRow >= 0 ? eventRow : Grid.CurrentCell?.RowIndex ?? -1;
-        internal bool IsNew(int i) => i >= 0 && i < Grid.Rows.Count && (Grid.Rows[i].IsNewRow || i == pendingNew);
+        internal bool IsNew(int i) => i >= 0 && i == pendingNew;
         internal GridEXRow RowAt(int i) => i < 0 || i >= Grid.Rows.Count ? null : new GridEXRow(this, i);
 
         public GridEXRow CurrentRow => RowAt(CurrentIndex);
@@ -244,7 +248,7 @@ namespace Janus.Windows.GridEX
         internal void SetChecked(int row, bool value) { if (row >= 0 && Grid.Columns[CheckName] is DataGridViewColumn c) Grid.Rows[row].Cells[c.Index].Value = value; }
 
         /// <summary>Shows again what the data source now holds.</summary>
-        public void Refetch() => Grid.Invalidate();
+        public void Refetch() { Sync(); Grid.Invalidate(); }
 
         internal void Filter(Func<GridEXRow, bool> keep)
         {
@@ -255,25 +259,75 @@ namespace Janus.Windows.GridEX
         }
 
         // ---- editing events ----
-        void OnRowValidating(object s, DataGridViewCellCancelEventArgs e)
+        CurrencyManager Manager => Grid.DataSource == null ? null : Grid.BindingContext?[Grid.DataSource, Grid.DataMember] as CurrencyManager;
+
+        /// <summary>Adds an empty record to the data source and puts the cursor on it (the new row).</summary>
+        internal void AddNewRow()
         {
-            raiseAfter = 0;
-            if (!rowDirty || e.RowIndex < 0 || e.RowIndex >= Grid.Rows.Count) return;
-            bool isNew = IsNew(e.RowIndex);
-            var a = new CancelEventArgs();
-            eventRow = e.RowIndex;
-            try { (isNew ? AddingRecord : UpdatingRecord)?.Invoke(this, a); }
-            finally { eventRow = -1; }
-            if (a.Cancel) e.Cancel = true; else raiseAfter = isNew ? 1 : 2;
+            var cm = Manager;
+            if (allowAddNew != InheritableBoolean.True || allowEdit == InheritableBoolean.False || pendingNew >= 0 || cm == null || Grid.Columns.Count == 0) return;
+            try { cm.AddNew(); } catch (Exception) { return; }
+            pendingNew = cm.Position;
+            rowDirty = false;
+            if (pendingNew >= 0 && pendingNew < Grid.Rows.Count)
+                Grid.CurrentCell = Grid.Rows[pendingNew].Cells[FirstVisible(Grid.CurrentCell?.ColumnIndex ?? -1)];
         }
 
-        void OnRowValidated(object s, DataGridViewCellEventArgs e)
+        // Leaving a row: an untouched new row is dropped; a changed one is offered to AddingRecord or UpdatingRecord,
+        // whose Cancel brings the cursor back to it.
+        void LeaveRow(int row)
         {
-            int k = raiseAfter;
-            raiseAfter = 0; rowDirty = false;
-            if (k == 1) pendingNew = -1;
-            if (k == 1) RecordAdded?.Invoke(this, EventArgs.Empty);
-            else if (k == 2) RecordUpdated?.Invoke(this, EventArgs.Empty);
+            bool isNew = row >= 0 && row == pendingNew, dirty = rowDirty;
+            rowDirty = false;
+            if (isNew) pendingNew = -1;
+            var list = Manager?.List;
+            if (row < 0 || list == null || row >= list.Count) return;
+            var item = list[row];
+            if (isNew && !dirty)
+            {
+                BeginInvoke((MethodInvoker)(() => { try { if (list.Contains(item)) list.Remove(item); } catch (Exception) { } Sync(); }));
+                return;
+            }
+            if (!dirty) return;
+            var a = new CancelEventArgs();
+            eventRow = row;
+            try { (isNew ? AddingRecord : UpdatingRecord)?.Invoke(this, a); }
+            finally { eventRow = -1; }
+            if (a.Cancel)
+            {
+                BeginInvoke((MethodInvoker)(() =>
+                {
+                    int i = list.IndexOf(item);
+                    if (i < 0 || i >= Grid.Rows.Count) return;
+                    if (isNew) pendingNew = i;
+                    rowDirty = true;
+                    curRow = i;
+                    Grid.CurrentCell = Grid.Rows[i].Cells[FirstVisible(Grid.CurrentCell?.ColumnIndex ?? -1)];
+                }));
+                return;
+            }
+            (isNew ? RecordAdded : RecordUpdated)?.Invoke(this, EventArgs.Empty);
+            BeginInvoke((MethodInvoker)Sync);
+        }
+
+        /// <summary>Commits the new or changed row when the cursor leaves the grid.</summary>
+        protected override void OnLeave(EventArgs e)
+        {
+            EndCustom(true);
+            int row = curRow;
+            if (row >= 0 && (rowDirty || row == pendingNew))
+            {
+                bool isNew = row == pendingNew;
+                LeaveRow(row);
+                if (isNew && pendingNew < 0) { try { Manager?.EndCurrentEdit(); } catch (Exception) { } }
+            }
+            base.OnLeave(e);
+        }
+
+        void Sync()
+        {
+            var cm = Manager;
+            if (cm != null && cm.Count != Grid.Rows.Count) { pendingNew = -1; cm.Refresh(); }
         }
 
         void OnUserDeletingRow(object s, DataGridViewRowCancelEventArgs e)

@@ -33,8 +33,8 @@ namespace ArgessAccData
             SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = @"DELETE FROM dbo.tblSanadrad WHERE GSanadID = @GSanadID
 DELETE FROM dbo.tblSanad WHERE GSanadID = @GSanadID
-INSERT INTO dbo.tblSanad (GSanadID, SanadNo, SanadDate, SanadDesc, FinancialYear, OperKind, GOperID, [Status], CreatedBy, CreatedDate, LastUpdatedBy, LastUpdatedDate, OkDate, GCompanyID)
-VALUES (@GSanadID, @SanadNo, @SanadDate, @SanadDesc, @FinancialYear, @OperKind, @GOperID, @Status, @CreatedBy, @CreatedDate, @LastUpdatedBy, @LastUpdatedDate, @OkDate, @GCompanyID)";
+INSERT INTO dbo.tblSanad (GSanadID, SanadNo, SanadDate, SanadDesc, FinancialYear, OperKind, GOperID, [Status], CreatedBy, CreatedDate, LastUpdatedBy, LastUpdatedDate, OkDate, GCompanyID, OkBy, SanadTime, SanadNote1, SanadNote2, SanadNote3)
+VALUES (@GSanadID, @SanadNo, @SanadDate, @SanadDesc, @FinancialYear, @OperKind, @GOperID, @Status, @CreatedBy, @CreatedDate, @LastUpdatedBy, @LastUpdatedDate, @OkDate, @GCompanyID, @OkBy, @SanadTime, @SanadNote1, @SanadNote2, @SanadNote3)";
             cmd.Parameters.AddWithValue("@GSanadID", id);
             cmd.Parameters.AddWithValue("@SanadNo", (object)Sanad.SanadNo ?? "");
             cmd.Parameters.AddWithValue("@SanadDate", (object)Sanad.SanadDate ?? "");
@@ -49,6 +49,11 @@ VALUES (@GSanadID, @SanadNo, @SanadDate, @SanadDesc, @FinancialYear, @OperKind, 
             cmd.Parameters.AddWithValue("@LastUpdatedDate", (object)Sanad.LastUpdatedDate ?? "");
             cmd.Parameters.AddWithValue("@OkDate", (object)Sanad.OkDate ?? "");
             cmd.Parameters.AddWithValue("@GCompanyID", Sanad.GCompanyID);
+            cmd.Parameters.AddWithValue("@OkBy", Sanad.OkBy);
+            cmd.Parameters.AddWithValue("@SanadTime", (object)Sanad.SanadTime ?? "");
+            cmd.Parameters.AddWithValue("@SanadNote1", (object)Sanad.SanadNote1 ?? "");
+            cmd.Parameters.AddWithValue("@SanadNote2", (object)Sanad.SanadNote2 ?? "");
+            cmd.Parameters.AddWithValue("@SanadNote3", (object)Sanad.SanadNote3 ?? "");
             cmd.ExecuteNonQuery();
             foreach (SanadradModel row in Sanad.lstSanadrad ?? new System.Collections.Generic.List<SanadradModel>())
             {
@@ -103,6 +108,34 @@ DELETE FROM dbo.tblSanad WHERE GOperID = @GOperID AND OperKind = @OperKind";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GSanadID", GSanadID);
             ModuleConnection.Execute(cmd, sqlTran);
+        }
+
+        /// <summary>Checks the accounts of the voucher's rows of kind AccKind whose nature (tblCoding.CredKind) is debit (1) or
+        /// credit (2): with this voucher the account's balance of the year (other vouchers plus these rows) must keep that side.
+        /// Throws with the accounts that would turn.</summary>
+        public static void CheckCredSanad(SanadModel Sanad, byte AccKind, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        {
+            var bal = new System.Collections.Generic.Dictionary<Guid, decimal>();
+            foreach (SanadradModel row in Sanad.lstSanadrad)
+                if (row.AccKind == AccKind)
+                    bal[row.GAccID] = (bal.ContainsKey(row.GAccID) ? bal[row.GAccID] : 0) + row.Debit - row.Credit;
+            string wrong = "";
+            foreach (var acc in bal)
+            {
+                SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+                cmd.CommandText = @"SELECT C.CredKind, C.AccCode, C.AccName, (SELECT SUM(R.Debit - R.Credit) FROM dbo.tblSanadrad AS R INNER JOIN dbo.tblSanad AS S ON R.GSanadID = S.GSanadID
+    WHERE R.GAccID = C.GAccID AND S.FinancialYear = @FinancialYear AND S.GSanadID <> @GSanadID) AS Remain FROM dbo.tblCoding AS C WHERE C.GAccID = @GAccID";
+                cmd.Parameters.AddWithValue("@FinancialYear", Sanad.FinancialYear);
+                cmd.Parameters.AddWithValue("@GSanadID", Sanad.GSanadID);
+                cmd.Parameters.AddWithValue("@GAccID", acc.Key);
+                foreach (var r in ModuleConnection.Read(cmd, sqlTran, r => new { Kind = ModuleConnection.Get<int>(r, "CredKind"), Code = ModuleConnection.Get<string>(r, "AccCode"),
+                    Name = ModuleConnection.Get<string>(r, "AccName"), Remain = ModuleConnection.Get<decimal>(r, "Remain") }))
+                {
+                    decimal remain = r.Remain + acc.Value;
+                    if ((r.Kind == 1 && remain < 0) || (r.Kind == 2 && remain > 0)) wrong += "\n" + r.Code + " " + r.Name;
+                }
+            }
+            if (wrong != "") throw new Exception("مانده حساب با ماهیت آن مغایر است:" + wrong);
         }
     }
 }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace ArgessAccModel
 {
     /// <summary>An accounting voucher (dbo.tblSanad) with its rows.</summary>
-    public class SanadModel
+    public class SanadModel : BaseEntity
     {
         public Guid GSanadID { get; set; }
         public string SanadNo { get; set; }
@@ -14,12 +14,12 @@ namespace ArgessAccModel
         public byte OperKind { get; set; }
         public Guid GOperID { get; set; }
         public string Status { get; set; }
-        public Guid CreatedBy { get; set; }
-        public string CreatedDate { get; set; }
-        public Guid LastUpdatedBy { get; set; }
-        public string LastUpdatedDate { get; set; }
-        public string OkDate { get; set; }
         public Guid GCompanyID { get; set; }
+        public string OperNo { get; set; }
+        public string SanadTime { get; set; }
+        public string SanadNote1 { get; set; }
+        public string SanadNote2 { get; set; }
+        public string SanadNote3 { get; set; }
         public List<SanadradModel> lstSanadrad { get; set; }
     }
 }

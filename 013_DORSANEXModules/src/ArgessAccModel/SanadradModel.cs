@@ -5,6 +5,7 @@ namespace ArgessAccModel
     /// <summary>A row of a voucher (dbo.tblSanadrad).</summary>
     public class SanadradModel
     {
+        public Guid GSanadID { get; set; }
         public Guid GAccID { get; set; }
         public decimal Debit { get; set; }
         public decimal Credit { get; set; }
@@ -17,5 +18,7 @@ namespace ArgessAccModel
         public Guid GCurrencyTypeID { get; set; }
         public decimal CurrencyPrice { get; set; }
         public decimal CurrencyRate { get; set; }
+        public decimal DebitCurrency { get; set; }
+        public decimal CreditCurrency { get; set; }
     }
 }

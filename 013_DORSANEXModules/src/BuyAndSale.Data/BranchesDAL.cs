@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using BuyAndSale.Entity;
@@ -7,6 +8,15 @@ namespace BuyAndSale.Data
 {
     public static class BranchesDAL
     {
+        public static BranchesModel Select(Guid GBranchID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        {
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            cmd.CommandText = "SELECT GSubDetailID FROM dbo.Branches WHERE GBranchID = @GBranchID";
+            cmd.Parameters.AddWithValue("@GBranchID", GBranchID);
+            var list = ModuleConnection.Read(cmd, sqlTran, r => new BranchesModel { GSubDetailID = ModuleConnection.Get<Guid>(r, "GSubDetailID") });
+            return list.Count != 0 ? list[0] : null;
+        }
+
         /// <summary>All branches by code.</summary>
         public static List<BranchesModel> SelectAll(SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {

@@ -10,5 +10,9 @@ namespace BuyAndSale.Entity
         public Guid GFactServiceSubDetailID { get; set; }
         public Guid GFactServiceSubDetailId5 { get; set; }
         public Guid GFactServiceSubDetailId6 { get; set; }
+        /// <summary>Account of amounts payable, credited by contractor production vouchers.</summary>
+        public Guid GMPardakhtAccCodeID { get; set; }
+        /// <summary>The user may change an invoice's date.</summary>
+        public bool AccessFactDate { get; set; }
     }
 }

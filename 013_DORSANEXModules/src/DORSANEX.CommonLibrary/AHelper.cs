@@ -23,6 +23,24 @@ namespace DORSANEX.CommonLibrary
         /// <summary>GuCode of the logged-in user, set at start.</summary>
         public static Guid GuCode;
 
+        /// <summary>Financial year of the session, set at start.</summary>
+        public static int FinancialYear;
+
+        /// <summary>When set, '+' typed in a number box of the forms stands for three zeros.</summary>
+        public static bool Changekey;
+
+        /// <summary>Lays a grid out right to left for its Farsi captions and data.</summary>
+        public static void FarsiBuilt(Janus.Windows.GridEX.GridEX grid)
+        {
+            grid.RightToLeft = System.Windows.Forms.RightToLeft.Yes;
+        }
+
+        /// <summary>FarsiBuilt for a grid whose columns were just retrieved from its data.</summary>
+        public static void FarsiBuilts(Janus.Windows.GridEX.GridEX grid)
+        {
+            FarsiBuilt(grid);
+        }
+
         /// <summary>Opens the help file beside the program at the topic of a form's access code (its Tag).</summary>
         public static void Help(object tag)
         {

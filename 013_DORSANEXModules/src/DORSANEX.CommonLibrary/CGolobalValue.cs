@@ -1,10 +1,46 @@
 namespace DORSANEX.CommonLibrary
 {
-    /// <summary>Session values of the logged-in user, set at start.</summary>
-    public static class CGolobalValue
+    /// <summary>Session values of the logged-in user, set at start. Not static: DORSANEX.CGolobalValue derives
+    /// from it, so the programs' bare CGolobalValue reads these same values.</summary>
+    public class CGolobalValue
     {
         public static string User_Code;
         public static string User_Name;
+        /// <summary>The selected company's name, phone, address and fax (report headers).</summary>
+        public static string CompName, CompTel, CompAddress, CompFax;
+        public static string CompStaf, FromDate, ToDate, sqlconectionString, sqlcatalog;
+        public static byte CompID;
+        public static int year;
+        /// <summary>The user's key (TUA_User.GuCode), read by getUCodeByID / getUserNameByID.</summary>
+        public static System.Guid GUCode;
+        /// <summary>The CRM program's name of GUCode.</summary>
+        public static System.Guid GUser_ID { get { return GUCode; } set { GUCode = value; } }
+        /// <summary>The CRM program's name of User_Code (the login name, TUA_User.uID).</summary>
+        public static string User_ID { get { return User_Code; } set { User_Code = value; } }
+
+        /// <summary>Reads the user's name and key from TUA_User of the company database (sqlconectionString).</summary>
+        public static void getUCodeByID(string uID)
+        {
+            GUCode = ReadUser(sqlconectionString, uID, GUCode, out User_Name);
+        }
+
+        /// <summary>TUA_User.GuCode (and uName) of login name uID in the database of conStr (App.config's SQLCON
+        /// when empty); notFound when there is no such user.</summary>
+        public static System.Guid ReadUser(string conStr, string uID, System.Guid notFound, out string uName)
+        {
+            var cmd = ModuleConnection.Command(string.IsNullOrEmpty(conStr) ? null : new System.Data.SqlClient.SqlConnection(conStr), null);
+            cmd.CommandText = "SELECT uName, GuCode FROM dbo.TUA_User WHERE uID = @uID";
+            cmd.Parameters.AddWithValue("@uID", uID ?? string.Empty);
+            uName = null;
+            foreach (var r in ModuleConnection.Read(cmd, null, r => new { Name = ModuleConnection.Get<string>(r, "uName"), Code = ModuleConnection.Get<System.Guid>(r, "GuCode") }))
+            {
+                uName = r.Name;
+                notFound = r.Code;
+            }
+            return notFound;
+        }
+
+        public static void getUserNameByID(string uID) { getUCodeByID(uID); }
 
         /// <summary>The user's access string for menu mCode (TUA_GroupMenuAccess.aType through the user's groups);
         /// "00000000" when no group grants it. Character n-1 is "1" where button n is allowed.</summary>
@@ -21,6 +57,13 @@ namespace DORSANEX.CommonLibrary
                 return access == null ? "00000000" : access.ToString();
             }
             finally { ModuleConnection.Close(cmd, null); }
+        }
+        /// <summary>Whether a Shamsi date (yyyy/MM/dd) lies in the session's financial year (FromDate to ToDate); says so when not.</summary>
+        public static bool CheckYearDate(string date)
+        {
+            if (string.CompareOrdinal(date, FromDate) >= 0 && string.CompareOrdinal(date, ToDate) <= 0) return true;
+            FMessageBox.Show("تاریخ باید در محدوده سال مالی " + FromDate + " تا " + ToDate + " باشد", "خطا", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+            return false;
         }
     }
 }

@@ -5,10 +5,28 @@ namespace DORSANEX.CommonLibrary
     /// <summary>Message box laid out right to left for Farsi text.</summary>
     public static class FMessageBox
     {
+        public static DialogResult Show(string text)
+        {
+            return Show(text, "", MessageBoxButtons.OK, MessageBoxIcon.None);
+        }
+
+        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons)
+        {
+            return Show(text, caption, buttons, MessageBoxIcon.None);
+        }
+
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
             return MessageBox.Show(text, caption, buttons, icon, MessageBoxDefaultButton.Button1,
                 MessageBoxOptions.RightAlign | MessageBoxOptions.RtlReading);
+        }
+        /// <summary>The message with the problems of Items listed under it, one a line (unless ShowItems is false).</summary>
+        public static DialogResult Show(string text, string caption, MessageBoxIcon icon, System.Collections.Generic.List<ErrorEntity> Items, bool ShowItems = true)
+        {
+            var sb = new System.Text.StringBuilder(text);
+            if (ShowItems)
+                foreach (ErrorEntity item in Items) sb.Append("\n").Append(item.ErrorMessage);
+            return Show(sb.ToString(), caption, MessageBoxButtons.OK, icon);
         }
     }
 }

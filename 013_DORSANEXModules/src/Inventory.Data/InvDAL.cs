@@ -21,5 +21,18 @@ ORDER BY InvCode";
             cmd.Parameters.AddWithValue("@Empty", Guid.Empty);
             return ModuleRows.Read<InvModel>(cmd, sqlTran);
         }
+        /// <summary>The store with code InvCode among those user GuCode may use; null when there is none.</summary>
+        public static InvModel SelectByInvCode(string InvCode, Guid GuCode = default(Guid), SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        {
+            return SelectAll(GuCode, SqlCon, sqlTran, DatabaseName).Find(i => i.InvCode == InvCode);
+        }
+        /// <summary>The stores of sub-detail (contractor) GTafzilID.</summary>
+        public static List<InvModel> SelectByGTafzilID(Guid GTafzilID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        {
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            cmd.CommandText = "SELECT GInvID, InvCode, InvName FROM dbo.tblInv WHERE GTafzilID = @GTafzilID ORDER BY InvCode";
+            cmd.Parameters.AddWithValue("@GTafzilID", GTafzilID);
+            return ModuleRows.Read<InvModel>(cmd, sqlTran);
+        }
     }
 }

@@ -21,8 +21,8 @@ namespace Inventory.Data
         public static void InsertSanadKala_Guid(List<SanadKalaEntity> Items, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
             SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
-            cmd.CommandText = @"INSERT INTO dbo.SanadKala (GSanadKalaID, FinancialYear, GCompanyID, GInvID, GKalaID, OperDate, GOperID, OperKind, OperNo, OtherCost, RadyabiNo, SefareshNo, Varede, Sadere, UnitPrice, IsAward, GKalaSecUnitID, SecUnitVarede, SecUnitSadere)
-VALUES (NEWID(), @FinancialYear, @GCompanyID, @GInvID, @GKalaID, @OperDate, @GOperID, @OperKind, @OperNo, @OtherCost, @RadyabiNo, @SefareshNo, @Varede, @Sadere, @UnitPrice, @IsAward, @GKalaSecUnitID, @SecUnitVarede, @SecUnitSadere)";
+            cmd.CommandText = @"INSERT INTO dbo.SanadKala (GSanadKalaID, FinancialYear, GCompanyID, GInvID, GKalaID, OperDate, GOperID, OperKind, OperNo, OtherCost, RadyabiNo, SefareshNo, Varede, Sadere, UnitPrice, IsAward, GKalaSecUnitID, SecUnitVarede, SecUnitSadere, TotalPrice, Descript)
+VALUES (NEWID(), @FinancialYear, @GCompanyID, @GInvID, @GKalaID, @OperDate, @GOperID, @OperKind, @OperNo, @OtherCost, @RadyabiNo, @SefareshNo, @Varede, @Sadere, @UnitPrice, @IsAward, @GKalaSecUnitID, @SecUnitVarede, @SecUnitSadere, @TotalPrice, @Descript)";
             foreach (SanadKalaEntity it in Items)
             {
                 cmd.Parameters.Clear();
@@ -44,6 +44,8 @@ VALUES (NEWID(), @FinancialYear, @GCompanyID, @GInvID, @GKalaID, @OperDate, @GOp
                 cmd.Parameters.AddWithValue("@GKalaSecUnitID", it.GKalaSecUnitID);
                 cmd.Parameters.AddWithValue("@SecUnitVarede", it.SecUnitVarede);
                 cmd.Parameters.AddWithValue("@SecUnitSadere", it.SecUnitSadere);
+                cmd.Parameters.AddWithValue("@TotalPrice", it.TotalPrice);
+                cmd.Parameters.AddWithValue("@Descript", (object)it.Descript ?? "");
                 cmd.ExecuteNonQuery();
             }
             ModuleConnection.Close(cmd, sqlTran);

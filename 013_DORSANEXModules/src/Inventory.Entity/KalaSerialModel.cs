@@ -14,7 +14,8 @@ namespace Inventory.Entity
         public decimal Varede { get; set; }
         public decimal Sadere { get; set; }
         public Guid? GSecUnitID { get; set; }
-        public decimal vahed1 { get; set; }
+        public decimal SecUnitQuantity { get; set; }
+        public string vahed1 { get; set; } = "";
         public string SerialDate { get; set; } = "";
         public string Description { get; set; } = "";
         public string ExpDate { get; set; } = "";

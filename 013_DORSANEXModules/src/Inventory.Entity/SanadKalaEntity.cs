@@ -19,8 +19,11 @@ namespace Inventory.Entity
         public decimal Varede { get; set; }
         public decimal Sadere { get; set; }
         public decimal UnitPrice { get; set; }
+        public decimal TotalPrice { get; set; }
+        public string Descript { get; set; }
         public bool IsAward { get; set; }
         public Guid GKalaSecUnitID { get; set; }
+        public string SecUnitName { get; set; }
         public decimal SecUnitVarede { get; set; }
         public decimal SecUnitSadere { get; set; }
     }

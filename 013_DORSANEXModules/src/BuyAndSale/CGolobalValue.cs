@@ -1,0 +1,33 @@
+using System;
+
+namespace BuyAndSale
+{
+    /// <summary>Session values of the BuyAndSale module, set at start.</summary>
+    public class CGolobalValue
+    {
+        public static string sqlconectionString, CompName, CompStaf, CompTel, CompFax, CompAddress, User_ID;
+        public static string FromDate, ToDate;
+        public static int year;
+        /// <summary>The user's key (TUA_User.GuCode), read by getUCodeByID.</summary>
+        public static Guid GuCode;
+
+        /// <summary>The year's sale settings, read by getGlobalValue.</summary>
+        public static BuyAndSale.Entity.SaleGlobalValue globalValue = new BuyAndSale.Entity.SaleGlobalValue();
+
+        /// <summary>Reads the settings row of the year (dbo.tblGlobalValue, AccYear = year) through Data.Config.sqlconstr.</summary>
+        public static void getGlobalValue()
+        {
+            var cmd = DORSANEX.CommonLibrary.ModuleConnection.Command(new System.Data.SqlClient.SqlConnection(Data.Config.sqlconstr), null);
+            cmd.CommandText = "SELECT * FROM dbo.tblGlobalValue WHERE AccYear = @AccYear";
+            cmd.Parameters.AddWithValue("@AccYear", year);
+            foreach (var v in DORSANEX.CommonLibrary.ModuleRows.Read<BuyAndSale.Entity.SaleGlobalValue>(cmd, null)) globalValue = v;
+        }
+
+        /// <summary>Reads the user's key from TUA_User of the company database (sqlconectionString).</summary>
+        public static void getUCodeByID(string uID)
+        {
+            string name;
+            GuCode = DORSANEX.CommonLibrary.CGolobalValue.ReadUser(sqlconectionString, uID, GuCode, out name);
+        }
+    }
+}

@@ -3,7 +3,6 @@ using ArgessAccModel;
 using DORSANEX.IndustrialAccBLL;
 using DORSANEX.IndustrialAccModel;
 using DORSANEX.CommonLibrary;
-using DORSANEX.CommonLibrary.Controls;
 
 namespace DORSANEX.IndustrialAcc
 {

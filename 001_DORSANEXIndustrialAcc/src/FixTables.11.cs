@@ -2,15 +2,8 @@ using System.Data.SqlClient;
 using System.Data.OleDb;
 using System.Windows;
 using Janus.Windows.GridEX;
-using JalnovoPayrollData;
 using JalnovoAccModel;
-using JalnovoAcc;
-using BuyAndSaleBLL;
-using DORSANEX.CommonLibrary.Data;
 using DORSANEX.CommonLibrary;
-using DORSANEX.CommonLibrary.Business;
-using DORSANEX.CommonLibrary.Entity;
-using DORSANEX.CommonLibrary.UI;
 using DORSANEX.IndustrialAccModel;
 
 namespace DORSANEX.IndustrialAcc

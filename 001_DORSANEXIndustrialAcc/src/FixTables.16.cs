@@ -1,4 +1,3 @@
-using DORSANEX.IndustrialAcc.Model;
 using System.Data.SqlClient;
 
 namespace DORSANEX.IndustrialAcc

@@ -1,5 +1,4 @@
 using System.Data.SqlClient;
-using JalnovoAccData;
 
 namespace DORSANEX.IndustrialAcc
 {

@@ -8,25 +8,18 @@ using DORSANEX.IndustrialAccBLL;
 using DORSANEX.IndustrialAccModel;
 using DORSANEX.CommonLibrary;
 using DORSANEX.IndustrialAccDAL;
-using UserModel;
-using UserBLL;
 using System.Resources;
 using BuyAndSale;
 using BuyAndSale.Entity;
 using Inventory.Business;
 using InventoryWin;
 using Inventory.Entity;
-using DORSANEX.IndustrialAcc.GUIControl;
 using ArgessAccModel;
-using ArgessAccComGUIManager;
 using ArgessAccWin;
 using ArgessAccBusiness;
 using System.Data.SqlClient;
 using Inventory.Data;
-using ArgessPayRollModel;
 using ArgessPayroll;
-using ArgessPayrollBusiness;
-using DatabaseButon;
 using ArgessPayrollData;
 
 namespace DORSANEX.IndustrialAcc
@@ -330,7 +323,7 @@ namespace DORSANEX.IndustrialAcc
         {
             if (GrdFormulaToCenterBase.CurrentColumn.DataMember == "CbCode")
             {
-                FormCenterBaseMain frm = new FormCenterBaseMain(BuyAndSale.FormMode.View, 0);
+                FormCenterBaseMain frm = new FormCenterBaseMain(FormMode.View, 0);
                 if (frm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     GrdFormulaToCenterBase.SetValue("GCbId", frm.CurrentCenterBaseModel.GcbID.ToString());
@@ -591,7 +584,7 @@ namespace DORSANEX.IndustrialAcc
             //---------- WorkStationCode ---------//
             if (GrdWorkStation.CurrentColumn.DataMember == "WorkStationCode")
             {
-                FormWorkStationMain frm = new FormWorkStationMain(InventoryWin.FormMode.View);
+                FormWorkStationMain frm = new FormWorkStationMain(FormMode.View);
                 if (frm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     GrdWorkStation.SetValue("GWorkStationId", frm.CurrentWorkStation.GWorkStationId);
@@ -611,7 +604,7 @@ namespace DORSANEX.IndustrialAcc
             //---------- Machinecode ---------//
             if (GrdWorkStation.CurrentColumn.DataMember == "MachineCode")
             {
-                FormMachineMain frm = new FormMachineMain(InventoryWin.FormMode.View);
+                FormMachineMain frm = new FormMachineMain(FormMode.View);
                 if (frm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     GrdWorkStation.SetValue("GMachineId", frm.CurrentMachine.GMachineId);

@@ -264,7 +264,7 @@ namespace DORSANEX.IndustrialAcc
             if (!UserHasAccess(UserButtonAccess.Print)) return;
 
             // The table print sends the whole bound list, not just the filtered or checked rows.
-            FormFastReport frm = new FormFastReport(FormulaBS.DataSource, ReportPath + "FormulaMain.frx", SetReportParameters(), LogoPath);
+            FormFastReport frm = new FormFastReport(FormulaBS.DataSource, ReportPath + "FormulaMain.frx", SetReportParameters(), LogoPath, "");
             frm.ShowDialog();
         }
 

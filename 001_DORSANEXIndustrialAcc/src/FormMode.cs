@@ -10,6 +10,7 @@ namespace DORSANEX.IndustrialAcc
         Print,
         AutoEdit,
         Copy,
-        AddNew
+        AddNew,
+        Add
     }
 }

@@ -5,7 +5,6 @@ using Janus.Windows.GridEX;
 using DORSANEX.IndustrialAccDAL;
 using System.Data.SqlClient;
 using System.Data;
-using DorsanexPublic;
 namespace DORSANEX.IndustrialAcc
 {
     public partial class FormPinpFormulaMain : frmBase

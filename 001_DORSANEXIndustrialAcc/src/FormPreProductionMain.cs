@@ -313,7 +313,7 @@ namespace DORSANEX.IndustrialAcc
             System.Data.DataSet dst = new DORSANEX.IndustrialAccBLL.ProductionBLL().SelectForPrint(current.GProductionId, current.ShamsiProductionDate);
 
 
-            DORSANEX.FastReports.FormFastReport frmReport = new DORSANEX.FastReports.FormFastReport(dst, ReportPath + PFileName, SetReportParameters(), LogoPath);
+            DORSANEX.FastReports.FormFastReport frmReport = new DORSANEX.FastReports.FormFastReport(dst, ReportPath + PFileName, SetReportParameters(), LogoPath, "");
             frmReport.ShowDialog();
         }
 
@@ -604,7 +604,7 @@ namespace DORSANEX.IndustrialAcc
             // hides every row, so no empty report is opened.
             if (lstPr.Count == 0) return;
 
-            DORSANEX.FastReports.FormFastReport frmReport = new DORSANEX.FastReports.FormFastReport(lstPr, ReportPath + "ProductionList.frx", SetReportParameters(), LogoPath);
+            DORSANEX.FastReports.FormFastReport frmReport = new DORSANEX.FastReports.FormFastReport(lstPr, ReportPath + "ProductionList.frx", SetReportParameters(), LogoPath, "");
             frmReport.ShowDialog();
         }
 

@@ -10,7 +10,6 @@ using Janus.Windows.GridEX;
 using Janus.Windows.GridEX.EditControls;
 using DORSANEX.IndustrialAccDAL;
 using Inventory.Entity;
-using DORSANEX.IndustrialAcc.Management.SystemTools;
 
 namespace DORSANEX.IndustrialAcc
 {

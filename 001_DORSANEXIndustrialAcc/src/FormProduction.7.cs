@@ -7,7 +7,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Janus.Windows.GridEX;
-using SCGolobal;
 using DORSANEX.IndustrialAccModel;
 using DORSANEX.CommonLibrary;
 

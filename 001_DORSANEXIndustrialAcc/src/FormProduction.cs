@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
-using DORSANEX.IndustrialAcc.Classes;
 using DORSANEX.IndustrialAccModel;
 using DORSANEX.IndustrialAccBLL;
 using DORSANEX.CommonLibrary;
@@ -12,7 +11,6 @@ using UserAccessModel;
 using BuyAndSale;
 using BuyAndSale.Entity;
 using Inventory;
-using DORSANEX.FastReport.Classes;
 using System.Data.SqlClient;
 using Inventory.Data;
 using Janus.Windows.GridEX;
@@ -20,7 +18,6 @@ using Janus.Windows.GridEX.EditControls;
 using Inventory.Entity;
 using System.Linq;
 using Janus.Windows.EditControls;
-using DatabaseButon;
 
 namespace DORSANEX.IndustrialAcc
 {

@@ -678,7 +678,7 @@ namespace DORSANEX.IndustrialAcc
             // constructor arguments must match that form's constructor in count, order and type.
             Assembly files = Assembly.LoadFile(Application.StartupPath + @"\DORSANEX.General.Attachments.dll");
             Type type = files.GetType("DORSANEX.General.Attachments.frmAttachedFiles");
-            Form frmAtt = (Form)Activator.CreateInstance(type, new object[] { production.GProductionId, production.ProductionNo, production.Atf, production.ProductName, CGolobalValue.CompName, global::FormMode.Insert });
+            Form frmAtt = (Form)Activator.CreateInstance(type, new object[] { production.GProductionId, production.ProductionNo, production.Atf, production.ProductName, CGolobalValue.CompName, FormMode.Insert });
             if (frmAtt != null) frmAtt.ShowDialog();
         }
 

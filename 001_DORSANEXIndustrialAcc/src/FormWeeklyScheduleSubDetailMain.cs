@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using DORSANEX.CommonLibrary;
 using DORSANEX.IndustrialAccDAL;
 using DORSANEX.IndustrialAccModel;
-using DORSANEX.IndustrialAccModel.HotRolling;
 
 // ReSharper disable once CheckNamespace
 namespace DORSANEX.IndustrialAcc

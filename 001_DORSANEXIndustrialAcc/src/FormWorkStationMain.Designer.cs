@@ -10,7 +10,6 @@ using DORSANEX.IndustrialAccModel;
 using Janus.Windows.GridEX;
 using BuyAndSale;
 using DORSANEX.IndustrialAcc;
-using DORSANEX.UserAccess;
 
 
 namespace DORSANEX.IndustrialAcc

@@ -12,6 +12,7 @@ using UserAccessModel;
 using UserAccess;
 using UserAccessBLL;
 using ArgessAccModel;
+using Dorsanex.Win;
 
 namespace DORSANEX.CRM.Win
 {

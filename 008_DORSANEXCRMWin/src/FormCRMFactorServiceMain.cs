@@ -14,6 +14,7 @@ using DORSANEX.CommonLibrary;
 using BuyAndSale.Entity;
 
 using System.Threading;
+using Dorsanex.Win;
 
 namespace DORSANEX.CRM.Win
 {

@@ -14,6 +14,7 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Net;
 using System.Windows.Forms;
+using Dorsanex.Win;
 
 namespace DORSANEX.CRM.Win {
     public partial class FormCRMReceptionMain : frmBase {

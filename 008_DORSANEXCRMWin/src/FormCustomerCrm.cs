@@ -16,6 +16,7 @@ using GMap.NET.MapProviders;
 using GMap.NET;
 using BuyAndSale;
 using JalnovoAccWin;
+using Dorsanex.Win;
 
 namespace DORSANEX.CRM.Win
 {

@@ -9,6 +9,7 @@ using DORSANEX.FastReports;
 using Inventory.Entity;
 using Janus.Windows.GridEX;
 using SalMaliModel;
+using Dorsanex.Win;
 
 namespace DORSANEX.CRM.Win
 {
@@ -252,7 +253,7 @@ namespace DORSANEX.CRM.Win
       if (SaleFactorDetailBS.Count == 0) return;
       var dataset = SaleFactorDetailBS.DataSource;
       string rptFileName = System.Windows.Forms.Application.StartupPath + "\\ReportFiles\\" + RptFileName;
-      FormFastReport FR = new FormFastReport(dataset, rptFileName, null);
+      FormFastReport FR = new FormFastReport(dataset, rptFileName, null, null, null);
       FR.ShowDialog();
     }
 

@@ -4,9 +4,7 @@ using System.Text;
 using Janus.Windows.GridEX;
 using DORSANEX.CRMBLL;
 using DORSANEX.CRMModel;
-using WindExColumnLayout;
 using Janus.Windows.UI.Dock;
-using DORSANEX.CRMBLL.Helpers;
 namespace DORSANEX.CRM.Win
 {
     partial class FormReportCampainResponse

@@ -2,9 +2,8 @@ using System;
 using System.Windows.Forms;
 using DORSANEX.CommonLibrary;
 using DORSANEX.CRMBLL;
-using WindExColumnLayout;
-using Com.Ef.Date;
 using DORSANEX.FastReports;
+using Dorsanex.Win;
 
 namespace DORSANEX.CRM.Win
 {

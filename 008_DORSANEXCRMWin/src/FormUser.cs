@@ -1,11 +1,11 @@
 using System;
 using System.Windows.Forms;
 using DORSANEX.CRM.Model;
-using DORSANEX.CRM.DAL;
 using UserAccess;
 using UserAccessModel;
 using UserAccessBLL;
 using UserAccessDAL;
+using Dorsanex.Win;
 
 
 

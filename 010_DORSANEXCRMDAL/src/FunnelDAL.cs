@@ -15,7 +15,7 @@ namespace DORSANEX.CRMDAL
                                               string FromDateSale, string ToDateSale,
                                               SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            FunnelModel result = new FunnelModel();
+            FunnelModel result = new FunnelModel { FromDateShamsi = FromDateSale, ToDateShamsi = ToDateSale };
             
             // دریافت تعداد لیدها
             string sql = @"SELECT ISNULL(COUNT(*),0) as TotalLeads 

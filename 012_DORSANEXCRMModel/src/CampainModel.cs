@@ -9,6 +9,7 @@ namespace DORSANEX.CRMModel
         public Guid GCampainID { get; set; }
         public string Name { get; set; }
         public Guid GCampainTypeID { get; set; }
+        public string CampainTypeName { get; set; }
         public Guid GCRMPriceListID { get; set; }
         public int status { get; set; }
         public int AnswerCount { get; set; }

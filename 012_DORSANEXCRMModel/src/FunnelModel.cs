@@ -16,5 +16,8 @@ namespace DORSANEX.CRMModel
         public decimal OpportunityToWinRate { get; set; }
         public decimal OverallConversionRate { get; set; }
         public decimal LeadToOpportunityRate { get; set; }
+        /// <summary>The sales period of the figures (yyyy/MM/dd).</summary>
+        public string FromDateShamsi { get; set; }
+        public string ToDateShamsi { get; set; }
     }
 }

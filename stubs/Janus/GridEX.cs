@@ -20,6 +20,7 @@ namespace Janus.Windows.GridEX
         InheritableBoolean allowEdit, allowAddNew, allowDelete, rowHeaders;
         int eventRow = -1, pendingNew = -1, curRow = -1, customRow;
         bool rowDirty, ensuring;
+        object pendingItem;
         Control custom, customParent;
         Rectangle customBounds;
         bool customVisible;
@@ -32,8 +33,8 @@ namespace Janus.Windows.GridEX
             Grid = new InnerGrid(this) { Dock = DockStyle.Fill, AutoGenerateColumns = false, AllowUserToAddRows = false, AllowUserToDeleteRows = false,
                 MultiSelect = false, BackgroundColor = SystemColors.Window, RowHeadersVisible = false, EditMode = DataGridViewEditMode.EditOnKeystrokeOrF2 };
             Controls.Add(Grid);
-            Grid.DataBindingComplete += (s, e) => { if (e.ListChangedType == ListChangedType.Reset) { pendingNew = -1; rowDirty = false; } EnsureColumns(); };
-            Grid.MouseDown += (s, e) => { if (Grid.HitTest(e.X, e.Y).Type == DataGridViewHitTestType.None && e.Y > Grid.ColumnHeadersHeight) AddNewRow(); };
+            Grid.DataBindingComplete += (s, e) => { if (e.ListChangedType == ListChangedType.Reset) { pendingNew = -1; pendingItem = null; rowDirty = false; } EnsureColumns(); };
+            Grid.MouseDown += (s, e) => { lastChar = '\0'; if (Grid.HitTest(e.X, e.Y).Type == DataGridViewHitTestType.None && e.Y > Grid.ColumnHeadersHeight) AddNewRow(); };
             Grid.Enter += (s, e) => { if (Grid.Rows.Count == 0) AddNewRow(); };
             Grid.KeyDown += (s, e) => OnKeyDown(e);
             Grid.DoubleClick += (s, e) => OnDoubleClick(e);
@@ -42,20 +43,18 @@ namespace Janus.Windows.GridEX
             {
                 int row = Grid.CurrentCell?.RowIndex ?? -1;
                 if (row != curRow) { int left = curRow; curRow = row; LeaveRow(left); }
-                CurrentCellChanged?.Invoke(this, e);
-                SelectionChanged?.Invoke(this, e);
             };
             Grid.CellBeginEdit += OnCellBeginEdit;
             Grid.CellEndEdit += (s, e) => { if (ColumnOf(e.ColumnIndex) != null) CellEdited?.Invoke(this, new ColumnActionEventArgs(ColumnOf(e.ColumnIndex))); };
-            Grid.CellValueChanged += (s, e) => { if (e.RowIndex >= 0 && ColumnOf(e.ColumnIndex) != null) rowDirty = true; };
-            Grid.UserDeletingRow += OnUserDeletingRow;
-            Grid.UserDeletedRow += (s, e) => RecordsDeleted?.Invoke(this, EventArgs.Empty);
+            Grid.CellValueChanged += (s, e) => { if (e.RowIndex >= 0 && ColumnOf(e.ColumnIndex) != null) rowDirty = true; ShowTotals(); };
+            Grid.RowsAdded += (s, e) => ShowTotals();
+            Grid.RowsRemoved += (s, e) => ShowTotals();
             Grid.RowPostPaint += PaintRowNumber;
             Grid.DataError += (s, e) => { e.ThrowException = false; e.Cancel = true; };
         }
 
         public event CancelEventHandler AddingRecord, UpdatingRecord, DeletingRecords;
-        public event EventHandler RecordAdded, RecordUpdated, RecordsDeleted, SelectionChanged, CurrentCellChanged;
+        public event EventHandler RecordAdded, RecordUpdated, RecordsDeleted;
         public event RowActionCancelEventHandler DeletingRecord;
         public event ColumnActionEventHandler CellEdited, ColumnButtonClick;
         public event InitCustomEditEventHandler InitCustomEdit;
@@ -98,6 +97,7 @@ namespace Janus.Windows.GridEX
                     c.PropReadOnly = p.IsReadOnly;
                     var v = c.Type == typeof(bool) ? (DataGridViewColumn)new DataGridViewCheckBoxColumn() : new DataGridViewTextBoxColumn();
                     v.Name = c.Key; v.DataPropertyName = p.Name; v.SortMode = DataGridViewColumnSortMode.Automatic;
+                    v.Width = Math.Max(100, TextRenderer.MeasureText(c.Caption ?? "", Font).Width + 24);
                     c.View = v;
                     c.Apply();
                     Grid.Columns.Add(v);
@@ -120,13 +120,12 @@ namespace Janus.Windows.GridEX
             bool edit = allowEdit != InheritableBoolean.False;
             foreach (GridEXColumn c in RootTable.Columns)
                 if (c.View != null) c.View.ReadOnly = !edit || c.EditType == EditType.NoEdit || c.PropReadOnly;
-            Grid.AllowUserToDeleteRows = allowDelete == InheritableBoolean.True;
             Grid.SelectionMode = edit ? DataGridViewSelectionMode.CellSelect : DataGridViewSelectionMode.FullRowSelect;
             Grid.RowHeadersVisible = rowHeaders == InheritableBoolean.True;
             // A read-only grid gets a check box per row: the rows GetCheckedRows gives back.
             var check = Grid.Columns[CheckName];
             if (!edit && check == null && Grid.Columns.Count > 0)
-                Grid.Columns.Insert(0, new DataGridViewCheckBoxColumn { Name = CheckName, HeaderText = "", Width = 28, ReadOnly = false, Frozen = true });
+                Grid.Columns.Insert(0, new DataGridViewCheckBoxColumn { Name = CheckName, HeaderText = "", Width = 28, ReadOnly = false, AutoSizeMode = DataGridViewAutoSizeColumnMode.None });
             else if (edit && check != null) Grid.Columns.Remove(check);
         }
 
@@ -145,10 +144,61 @@ namespace Janus.Windows.GridEX
         public EnterKeyBehavior EnterKeyBehavior { get; set; } = EnterKeyBehavior.NextRow;
         public InheritableBoolean AllowRemoveColumns { get; set; }
         public InheritableBoolean TableHeaders { get; set; }
-        public InheritableBoolean TotalRow { get; set; }
+        /// <summary>True shows a line under the grid with the sum of each number column.</summary>
+        public InheritableBoolean TotalRow { get => totalRow; set { totalRow = value; ShowTotals(); } }
+        InheritableBoolean totalRow;
+        Label totalBar;
+        bool totalsDue;
+
+        void ShowTotals()
+        {
+            if (totalRow == InheritableBoolean.True && totalBar == null)
+            {
+                totalBar = new Label { Dock = DockStyle.Bottom, Height = 22, TextAlign = ContentAlignment.MiddleLeft, BorderStyle = BorderStyle.FixedSingle };
+                Controls.Add(totalBar);
+                totalBar.SendToBack();
+            }
+            if (totalBar == null) return;
+            totalBar.Visible = totalRow == InheritableBoolean.True;
+            if (!totalBar.Visible || totalsDue || !IsHandleCreated) return;
+            totalsDue = true;
+            Later(() =>
+            {
+                totalsDue = false;
+                var total = GetTotalRow();
+                totalBar.Text = string.Join("    ", RootTable.Columns.Cast<GridEXColumn>()
+                    .Where(c => c.View != null && c.Visible && (c.AggregateFunction == AggregateFunction.Sum || c.Type == typeof(decimal) || c.Type == typeof(double)))
+                    .Select(c => c.Caption + ": " + ((decimal)total.Cells[c].Value).ToString(c.TotalFormatString ?? c.FormatString ?? "N0")));
+            });
+        }
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            // Binds again now that the form gives the grid its binding context.
+            if (dataSource != null) { Grid.DataSource = null; Grid.DataMember = dataMember; Grid.DataSource = dataSource; }
+            ShowTotals();
+        }
         public bool AutoEdit { get; set; }
         public TotalRowPosition TotalRowPosition { get; set; }
-        public FilterMode FilterMode { get; set; }
+        /// <summary>Automatic shows a filter box over the grid: the rows where some column holds the typed text.</summary>
+        public FilterMode FilterMode
+        {
+            get => filterMode;
+            set
+            {
+                filterMode = value;
+                if (value == FilterMode.Automatic && filterBox == null)
+                {
+                    filterBox = new TextBox { Dock = DockStyle.Top };
+                    filterBox.TextChanged += (s, e) => RootTable.ApplyFilter(filterBox.Text.Length == 0 ? null : new GridEXFilterCondition(null, ConditionOperator.Contains, filterBox.Text));
+                    Controls.Add(filterBox);
+                    filterBox.SendToBack();
+                }
+                if (filterBox != null) filterBox.Visible = value == FilterMode.Automatic;
+            }
+        }
+        FilterMode filterMode;
+        TextBox filterBox;
         public FilterRowUpdateMode FilterRowUpdateMode { get; set; }
         public FilterRowButtonStyle FilterRowButtonStyle { get; set; }
         public FilterConditionOperator DefaultFilterRowComparison { get; set; }
@@ -170,8 +220,7 @@ namespace Janus.Windows.GridEX
         void PaintRowNumber(object s, DataGridViewRowPostPaintEventArgs e)
         {
             if (!Grid.RowHeadersVisible || Grid.Rows[e.RowIndex].IsNewRow || RowHeaderContent == RowHeaderContent.Current) return;
-            var r = new Rectangle(e.RowBounds.Left, e.RowBounds.Top, Grid.RowHeadersWidth, e.RowBounds.Height);
-            if (Grid.RightToLeft == RightToLeft.Yes) r.X = e.RowBounds.Right - Grid.RowHeadersWidth;
+            var r = Grid.GetCellDisplayRectangle(-1, e.RowIndex, false);
             TextRenderer.DrawText(e.Graphics, (e.RowIndex + 1).ToString(), Font, r, ForeColor, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
         }
 
@@ -184,8 +233,6 @@ namespace Janus.Windows.GridEX
 
         public GridEXRow CurrentRow => RowAt(CurrentIndex);
         public GridEXColumn CurrentColumn => ColumnOf(Grid.CurrentCell?.ColumnIndex ?? -1);
-        public GridEXRow GetRow() => CurrentRow;
-        public GridEXRow GetRow(int index) => RowAt(index);
         public GridEXRow[] GetRows() => Enumerable.Range(0, Grid.Rows.Count).Where(i => !IsNew(i)).Select(i => new GridEXRow(this, i)).ToArray();
         public GridEXRow[] GetCheckedRows() => GetRows().Where(r => r.CheckState == RowCheckState.Checked).ToArray();
         public GridEXRow GetTotalRow() => new GridEXRow(this, -1) { total = true };
@@ -211,11 +258,8 @@ namespace Janus.Windows.GridEX
         public void MoveFirst() { if (Grid.Rows.Count > 0 && Grid.Columns.Count > 0) Row = 0; }
 
         public object GetValue(string key) => CellValue(CurrentIndex, RootTable.Columns.Find(key));
-        public object GetValue(int index) => CellValue(CurrentIndex, index >= 0 && index < RootTable.Columns.Count ? RootTable.Columns[index] : null);
-        public object GetValue(GridEXColumn column) => CellValue(CurrentIndex, column);
-        public void SetValue(string key, object value) => SetCell(CurrentIndex, RootTable.Columns.Find(key), value);
-        public void SetValue(int index, object value) => SetCell(CurrentIndex, index >= 0 && index < RootTable.Columns.Count ? RootTable.Columns[index] : null, value);
-        public void SetValue(GridEXColumn column, object value) => SetCell(CurrentIndex, column, value);
+        public void SetValue(string key, object value) => SetCell(RowToSet(), RootTable.Columns.Find(key), value);
+        int RowToSet() { if (CurrentIndex < 0) AddNewRow(); return CurrentIndex; }
 
         internal object CellValue(int row, GridEXColumn c)
         {
@@ -226,7 +270,6 @@ namespace Janus.Windows.GridEX
         internal void SetCell(int row, GridEXColumn c, object value)
         {
             if (c?.View == null || row < 0 || row >= Grid.Rows.Count) return;
-            if (Grid.Rows[row].IsNewRow && Grid.CurrentCell != null && Grid.CurrentCell.RowIndex == row) Grid.NotifyCurrentCellDirty(true);
             Grid.Rows[row].Cells[c.View.Index].Value = Convert(value, c.Type);
             rowDirty = true;
             Grid.InvalidateRow(row);
@@ -248,14 +291,46 @@ namespace Janus.Windows.GridEX
         internal void SetChecked(int row, bool value) { if (row >= 0 && Grid.Columns[CheckName] is DataGridViewColumn c) Grid.Rows[row].Cells[c.Index].Value = value; }
 
         /// <summary>Shows again what the data source now holds.</summary>
-        public void Refetch() { Sync(); Grid.Invalidate(); }
+        public void Refetch() { Sync(); Grid.Invalidate(); ShowTotals(); }
 
-        internal void Filter(Func<GridEXRow, bool> keep)
+        /// <summary>Shows only the rows that meet the condition (all rows for null): through the list's own filter where it has one.</summary>
+        internal void Filter(GridEXFilterCondition c)
         {
-            var cm = Grid.BindingContext?[Grid.DataSource ?? new object(), Grid.DataMember] as CurrencyManager;
-            cm?.SuspendBinding();
-            try { foreach (DataGridViewRow r in Grid.Rows) if (!r.IsNewRow) r.Visible = keep == null || keep(new GridEXRow(this, r.Index)); }
-            finally { cm?.ResumeBinding(); }
+            var list = Manager?.List;
+            var view = dataSource as IBindingListView ?? list as IBindingListView;
+            if (view != null && view.SupportsFiltering)
+            {
+                var v = System.Convert.ToString(c?.Value1)?.Replace("'", "''");
+                var like = v == null ? null : System.Text.RegularExpressions.Regex.Replace(v, @"[\[\]%*]", "[$0]");
+                var cols = c == null ? null : c.Column != null ? new[] { c.Column } : c.Columns(this);
+                view.Filter = c == null ? null : string.Join(" OR ", cols.Where(k => k.View != null).Select(k => c.ConditionOperator == ConditionOperator.Contains
+                    ? "CONVERT([" + k.View.DataPropertyName + "], 'System.String') LIKE '%" + like + "%'"
+                    : "[" + k.View.DataPropertyName + "] = '" + v + "'"));
+                return;
+            }
+            var keep = Grid.Rows.Cast<DataGridViewRow>().Select(r => c == null || c.Matches(new GridEXRow(this, r.Index))).ToList();
+            int first = keep.IndexOf(true);
+            if (first >= 0) Row = first;
+            for (int i = 0; i < keep.Count; i++)
+                try { Grid.Rows[i].Visible = keep[i]; } catch (InvalidOperationException) { }
+        }
+
+        /// <summary>Deletes the current record after DeletingRecords and DeletingRecord let it.</summary>
+        internal void DeleteCurrent()
+        {
+            int row = CurrentIndex;
+            var cm = Manager;
+            if (allowDelete != InheritableBoolean.True || cm == null || row < 0 || row >= cm.Count) return;
+            var all = new CancelEventArgs();
+            DeletingRecords?.Invoke(this, all);
+            var one = new RowActionCancelEventArgs(RowAt(row)) { Cancel = all.Cancel };
+            if (!all.Cancel) DeletingRecord?.Invoke(this, one);
+            if (one.Cancel) return;
+            if (row == pendingNew) { pendingNew = -1; pendingItem = null; }
+            rowDirty = false;
+            cm.RemoveAt(row);
+            curRow = Grid.CurrentCell?.RowIndex ?? -1;
+            RecordsDeleted?.Invoke(this, EventArgs.Empty);
         }
 
         // ---- editing events ----
@@ -265,9 +340,10 @@ namespace Janus.Windows.GridEX
         internal void AddNewRow()
         {
             var cm = Manager;
-            if (allowAddNew != InheritableBoolean.True || allowEdit == InheritableBoolean.False || pendingNew >= 0 || cm == null || Grid.Columns.Count == 0) return;
+            if (allowAddNew != InheritableBoolean.True || allowEdit == InheritableBoolean.False || pendingNew >= 0 && !rowDirty || cm == null || Grid.Columns.Count == 0) return;
             try { cm.AddNew(); } catch (Exception) { return; }
             pendingNew = cm.Position;
+            pendingItem = cm.Current;
             rowDirty = false;
             if (pendingNew >= 0 && pendingNew < Grid.Rows.Count)
                 Grid.CurrentCell = Grid.Rows[pendingNew].Cells[FirstVisible(Grid.CurrentCell?.ColumnIndex ?? -1)];
@@ -275,53 +351,69 @@ namespace Janus.Windows.GridEX
 
         // Leaving a row: an untouched new row is dropped; a changed one is offered to AddingRecord or UpdatingRecord,
         // whose Cancel brings the cursor back to it.
-        void LeaveRow(int row)
+        bool LeaveRow(int row)
         {
             bool isNew = row >= 0 && row == pendingNew, dirty = rowDirty;
-            rowDirty = false;
-            if (isNew) pendingNew = -1;
             var list = Manager?.List;
-            if (row < 0 || list == null || row >= list.Count) return;
-            var item = list[row];
+            var item = isNew ? pendingItem : list != null && row >= 0 && row < list.Count ? list[row] : null;
+            rowDirty = false;
+            if (isNew) { pendingNew = -1; pendingItem = null; }
+            if (item == null) return false;
             if (isNew && !dirty)
             {
-                BeginInvoke((MethodInvoker)(() => { try { if (list.Contains(item)) list.Remove(item); } catch (Exception) { } Sync(); }));
-                return;
+                Later(() => { Drop(list, item); Sync(); });
+                return false;
             }
-            if (!dirty) return;
+            if (!dirty) return false;
             var a = new CancelEventArgs();
             eventRow = row;
             try { (isNew ? AddingRecord : UpdatingRecord)?.Invoke(this, a); }
             finally { eventRow = -1; }
             if (a.Cancel)
             {
-                BeginInvoke((MethodInvoker)(() =>
+                Later(() =>
                 {
+                    if (pendingNew >= 0 && pendingNew < list.Count && !ReferenceEquals(list[pendingNew], item))
+                    {
+                        var extra = pendingItem;
+                        pendingNew = -1; pendingItem = null;
+                        Drop(list, extra);
+                    }
                     int i = list.IndexOf(item);
                     if (i < 0 || i >= Grid.Rows.Count) return;
-                    if (isNew) pendingNew = i;
+                    if (isNew) { pendingNew = i; pendingItem = item; }
                     rowDirty = true;
                     curRow = i;
                     Grid.CurrentCell = Grid.Rows[i].Cells[FirstVisible(Grid.CurrentCell?.ColumnIndex ?? -1)];
-                }));
-                return;
+                });
+                return false;
             }
             (isNew ? RecordAdded : RecordUpdated)?.Invoke(this, EventArgs.Empty);
-            BeginInvoke((MethodInvoker)Sync);
+            Later(Sync);
+            return true;
         }
+
+        void Later(MethodInvoker action) { if (IsHandleCreated && !IsDisposed && !Disposing) BeginInvoke(action); }
 
         /// <summary>Commits the new or changed row when the cursor leaves the grid.</summary>
         protected override void OnLeave(EventArgs e)
         {
             EndCustom(true);
             int row = curRow;
-            if (row >= 0 && (rowDirty || row == pendingNew))
-            {
-                bool isNew = row == pendingNew;
-                LeaveRow(row);
-                if (isNew && pendingNew < 0) { try { Manager?.EndCurrentEdit(); } catch (Exception) { } }
-            }
+            bool isNew = row >= 0 && row == pendingNew;
+            if (row >= 0 && (rowDirty || isNew) && LeaveRow(row) && isNew)
+                try { Manager?.EndCurrentEdit(); } catch (Exception) { }
             base.OnLeave(e);
+        }
+
+        static void Drop(IList list, object item)
+        {
+            try
+            {
+                if (item is System.Data.DataRowView v) { if (v.Row.RowState == System.Data.DataRowState.Detached) v.CancelEdit(); else v.Delete(); }
+                else if (list.Contains(item)) list.Remove(item);
+            }
+            catch (Exception) { }
         }
 
         void Sync()
@@ -330,14 +422,6 @@ namespace Janus.Windows.GridEX
             if (cm != null && cm.Count != Grid.Rows.Count) { pendingNew = -1; cm.Refresh(); }
         }
 
-        void OnUserDeletingRow(object s, DataGridViewRowCancelEventArgs e)
-        {
-            var all = new CancelEventArgs();
-            DeletingRecords?.Invoke(this, all);
-            var one = new RowActionCancelEventArgs(RowAt(e.Row.Index)) { Cancel = all.Cancel };
-            if (!all.Cancel) DeletingRecord?.Invoke(this, one);
-            e.Cancel = one.Cancel;
-        }
 
         // A column edited through a screen's own control: InitCustomEdit offers it, EndCustomEdit takes its value back.
         void OnCellBeginEdit(object s, DataGridViewCellCancelEventArgs e)
@@ -350,7 +434,7 @@ namespace Janus.Windows.GridEX
             if (a.EditControl == null) return;
             e.Cancel = true;
             int row = e.RowIndex;
-            BeginInvoke((MethodInvoker)(() => ShowCustom(a.EditControl, c, row)));
+            Later(() => ShowCustom(a.EditControl, c, row));
         }
 
         void ShowCustom(Control ed, GridEXColumn c, int row)
@@ -410,10 +494,29 @@ namespace Janus.Windows.GridEX
             bool EnterAsTab(Keys k) => (k & Keys.KeyCode) == Keys.Enter && (k & Keys.Modifiers) == 0
                 && (owner.EnterKeyBehavior == EnterKeyBehavior.NextCell || owner.EnterKeyBehavior == EnterKeyBehavior.MoveToNextColumnOrCell);
 
-            protected override bool ProcessDialogKey(Keys keyData) => base.ProcessDialogKey(EnterAsTab(keyData) ? Keys.Tab : keyData);
-            protected override bool ProcessDataGridViewKey(KeyEventArgs e) =>
-                EnterAsTab(e.KeyData) ? ProcessTabKey(Keys.Tab) : base.ProcessDataGridViewKey(e);
-            protected override void OnKeyPress(KeyPressEventArgs e) { owner.lastChar = e.KeyChar; base.OnKeyPress(e); }
+            // Down on the last row, or Tab (Enter) on its last cell, opens a new row where the grid lets rows be added.
+            bool AtEnd(Keys k)
+            {
+                var c = CurrentCell;
+                if (c == null || c.RowIndex != Rows.Count - 1 || (k & Keys.Modifiers) != 0) return false;
+                if ((k & Keys.KeyCode) == Keys.Down) return true;
+                var last = Columns.GetLastColumn(DataGridViewElementStates.Visible, DataGridViewElementStates.None);
+                return ((k & Keys.KeyCode) == Keys.Tab || EnterAsTab(k)) && last != null && c.ColumnIndex == last.Index;
+            }
+            bool NewRowKey(Keys k)
+            {
+                if (!AtEnd(k)) return false;
+                if (IsCurrentCellInEditMode) EndEdit();
+                int rows = Rows.Count;
+                owner.AddNewRow();
+                return Rows.Count > rows;
+            }
+            protected override bool ProcessDialogKey(Keys keyData) => NewRowKey(keyData) || base.ProcessDialogKey(EnterAsTab(keyData) ? Keys.Tab : keyData);
+            protected override bool ProcessDataGridViewKey(KeyEventArgs e)
+            {
+                if (e.KeyData == Keys.Delete && !IsCurrentCellInEditMode && owner.AllowDelete == InheritableBoolean.True) { owner.DeleteCurrent(); return true; }
+                return NewRowKey(e.KeyData) || (EnterAsTab(e.KeyData) ? ProcessTabKey(Keys.Tab) : base.ProcessDataGridViewKey(e));
+            }
             protected override void OnKeyDown(KeyEventArgs e)
             {
                 var k = e.KeyCode;

@@ -123,8 +123,7 @@ namespace Janus.Windows.GridEX
         public int HeaderLines { get; set; } = 1;
 
         /// <summary>Shows only the rows that meet the condition; null shows all rows.</summary>
-        public void ApplyFilter(GridEXFilterCondition condition) => grid.Filter(condition == null ? null : (Func<GridEXRow, bool>)condition.Matches);
-        public void RemoveFilter() => grid.Filter(null);
+        public void ApplyFilter(GridEXFilterCondition condition) => grid.Filter(condition);
     }
 
     public class GridEXFilterCondition
@@ -134,12 +133,15 @@ namespace Janus.Windows.GridEX
         public ConditionOperator ConditionOperator { get; set; }
         public object Value1 { get; set; }
 
-        internal bool Matches(GridEXRow row)
+        // A condition without a column is met when some visible column meets it.
+        internal IEnumerable<GridEXColumn> Columns(GridEX grid) => grid.RootTable.Columns.Cast<GridEXColumn>().Where(c => c.View != null && c.Visible);
+
+        internal bool Matches(GridEXRow row) => (Column != null ? new[] { Column } : Columns(row.Grid)).Any(c =>
         {
-            var v = Convert.ToString(row.Cells[Column].Value) ?? "";
+            var v = Convert.ToString(row.Cells[c].Value) ?? "";
             var w = Convert.ToString(Value1) ?? "";
             return ConditionOperator == ConditionOperator.Contains ? v.IndexOf(w, StringComparison.CurrentCultureIgnoreCase) >= 0 : v == w;
-        }
+        });
     }
 
     public class GridEXFormatCondition : GridEXFilterCondition
@@ -169,7 +171,6 @@ namespace Janus.Windows.GridEX
             }
         }
         public GridEXColumn Add(GridEXColumn column) { column.Table = grid; list.Add(column); return column; }
-        public bool Contains(string key) => Find(key) != null;
         internal GridEXColumn Find(string key) =>
             list.FirstOrDefault(c => string.Equals(c.Key, key, StringComparison.OrdinalIgnoreCase))
             ?? list.FirstOrDefault(c => string.Equals(c.DataMember, key, StringComparison.OrdinalIgnoreCase));
@@ -262,12 +263,12 @@ namespace Janus.Windows.GridEX
             column.ShowValueList();
             column.Table?.Grid.Invalidate();
         }
-        public int Count => Items.Count;
     }
 
     public class GridEXRow
     {
         readonly GridEX grid;
+        internal GridEX Grid => grid;
         readonly int index;
         internal bool total;
         internal GridEXRow(GridEX grid, int index) { this.grid = grid; this.index = index; }
@@ -275,7 +276,6 @@ namespace Janus.Windows.GridEX
         public RowType RowType => !total && grid.IsNew(index) ? RowType.NewRecord : RowType.Record;
         /// <summary>The row's place among the records; -1 for the new row.</summary>
         public int Position => total || grid.IsNew(index) ? -1 : index;
-        public int RowIndex => index;
         /// <summary>The bound item (a DataRowView for tables and views).</summary>
         public object DataRow => total || index < 0 || index >= grid.Grid.Rows.Count ? null : grid.Grid.Rows[index].DataBoundItem;
         public GridEXCellCollection Cells => new GridEXCellCollection(grid, this);
@@ -284,7 +284,6 @@ namespace Janus.Windows.GridEX
             get => grid.IsChecked(index) ? RowCheckState.Checked : RowCheckState.Unchecked;
             set => grid.SetChecked(index, value == RowCheckState.Checked);
         }
-        public bool IsChecked { get => CheckState == RowCheckState.Checked; set => CheckState = value ? RowCheckState.Checked : RowCheckState.Unchecked; }
 
         internal object Value(GridEXColumn c)
         {
@@ -307,7 +306,6 @@ namespace Janus.Windows.GridEX
         internal GridEXCell(GridEXRow row, GridEXColumn column) { this.row = row; Column = column; }
         public GridEXColumn Column { get; }
         public object Value { get => Column == null ? null : row.Value(Column); set { if (Column != null) row.SetValue(Column, value); } }
-        public string Text => Convert.ToString(Value);
     }
 
     public class GridEXCellCollection
@@ -316,9 +314,7 @@ namespace Janus.Windows.GridEX
         readonly GridEXRow row;
         internal GridEXCellCollection(GridEX grid, GridEXRow row) { this.grid = grid; this.row = row; }
         public GridEXCell this[string key] => new GridEXCell(row, grid.RootTable.Columns.Find(key));
-        public GridEXCell this[int index] => new GridEXCell(row, grid.RootTable.Columns[index]);
         public GridEXCell this[GridEXColumn column] => new GridEXCell(row, column);
-        public int Count => grid.RootTable.Columns.Count;
     }
 
     /// <summary>A list of the grid's columns; checking one shows it, unchecking hides it.</summary>

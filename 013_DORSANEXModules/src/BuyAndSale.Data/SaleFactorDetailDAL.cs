@@ -20,12 +20,38 @@ namespace BuyAndSale.Data
             return ModuleRows.Read<SaleFactorDetailModel>(cmd, sqlTran);
         }
 
+        /// <summary>The QR codes of invoice GSaleFactorMasterId (Guid.Empty: of every invoice) dated FromDate..ToDate.</summary>
+        public static List<SaleFactQRModel> SelectAllQR(Guid GSaleFactorMasterId, string FromDate, string ToDate, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        {
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            cmd.CommandText = @"SELECT * FROM dbo.SaleFactQR WHERE (GSaleFactorMasterId = @ID OR @ID = @Empty)
+  AND SaleFactorDate >= @FromDate AND SaleFactorDate <= @ToDate ORDER BY SaleFactorDate, SaleFactorNo, KalaNo";
+            cmd.Parameters.AddWithValue("@ID", GSaleFactorMasterId);
+            cmd.Parameters.AddWithValue("@Empty", Guid.Empty);
+            cmd.Parameters.AddWithValue("@FromDate", FromDate);
+            cmd.Parameters.AddWithValue("@ToDate", ToDate);
+            return ModuleRows.Read<SaleFactQRModel>(cmd, sqlTran);
+        }
+
+        /// <summary>Saves the codes, each under a new QRCodeId.</summary>
+        public static void Insert_QR(List<SaleFactQRModel> list, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        {
+            foreach (SaleFactQRModel qr in list)
+            {
+                qr.QRCodeId = Guid.NewGuid();
+                SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+                ModuleRows.Insert(cmd, "dbo.SaleFactQR", qr, "QRCodeId", "GSaleFactorMasterId", "SaleFactorNo", "SaleFactorDate", "CustomerNo",
+                    "CustomerName", "GKalaId", "GroupCode", "GroupName", "KalaNo", "KalaName", "Vahed", "QrCode1", "QrCode2", "QrCode3");
+                ModuleConnection.Close(cmd, sqlTran);
+            }
+        }
+
         /// <summary>Inserts the row keeping its GSaleFactorDetailID, which its row elements refer to.</summary>
         public static void InsertWithID(SaleFactorDetailModel SaleFactorDetail, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
             SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
             ModuleRows.Insert(cmd, "dbo.SaleFactorDetail", SaleFactorDetail, "GSaleFactorDetailID", "GSaleFactorMasterID", "GKalaID",
-                "GInvID", "Quantity", "Price", "Discount", "Descript");
+                "GInvID", "Quantity", "UnitPrice", "Discount", "Descript");
             ModuleConnection.Close(cmd, sqlTran);
         }
     }

@@ -44,6 +44,19 @@ ORDER BY m.SaleFactorDate, m.SaleFactorNo";
             return ModuleRows.Read<SaleFactorMasterModel>(cmd, sqlTran);
         }
 
+        /// <summary>Invoices dated FromDate..ToDate whose status is one of Statuses (codes separated by commas, e.g. "4, 2, 1").</summary>
+        public static List<SaleFactorMasterModel> SelectByDataForQR(string FromDate, string ToDate, string Statuses, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        {
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            string[] codes = Statuses.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            for (int i = 0; i < codes.Length; i++) cmd.Parameters.AddWithValue("@S" + i, int.Parse(codes[i].Trim()));
+            cmd.CommandText = string.Format(SelectSql, "") + "WHERE m.SaleFactorDate >= @FromDate AND m.SaleFactorDate <= @ToDate AND m.SaleFactorStatusCode IN (" +
+                string.Join(", ", codes.Select((c, i) => "@S" + i)) + ") ORDER BY m.SaleFactorDate, m.SaleFactorNo";
+            cmd.Parameters.AddWithValue("@FromDate", FromDate);
+            cmd.Parameters.AddWithValue("@ToDate", ToDate);
+            return ModuleRows.Read<SaleFactorMasterModel>(cmd, sqlTran);
+        }
+
         /// <summary>The invoice with the given id, or null.</summary>
         public static SaleFactorMasterModel Select(Guid GSaleFactorMasterID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {

@@ -8,22 +8,22 @@ namespace BuyAndSale.Data
 {
     public static class SaleFactorToVisitorDAL
     {
-        /// <summary>The visitors of an invoice of the given kind (1: sale invoice).</summary>
-        public static List<SaleFactorToVisitorModel> SelectAllByGSaleFactorId(Guid GSaleFactorId, byte FactorKind, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        /// <summary>The visitors of an invoice of the given kind (1: sale invoice, 2: sale return).</summary>
+        public static List<SaleFactorToVisitorModel> SelectAllByGSaleFactorId(Guid GSaleFactorId, byte FactorType, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
             SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
-            cmd.CommandText = "SELECT * FROM dbo.SaleFactorToVisitor WHERE GSaleFactorId = @ID AND FactorKind = @FactorKind";
+            cmd.CommandText = "SELECT * FROM dbo.SaleFactorToVisitor WHERE GSaleFactorId = @ID AND SaleReturn = @SaleReturn";
             cmd.Parameters.AddWithValue("@ID", GSaleFactorId);
-            cmd.Parameters.AddWithValue("@FactorKind", (int)FactorKind);
+            cmd.Parameters.AddWithValue("@SaleReturn", FactorType == 2);
             return ModuleRows.Read<SaleFactorToVisitorModel>(cmd, sqlTran);
         }
 
         /// <summary>Inserts the visitor share under a new id.</summary>
         public static void Insert(SaleFactorToVisitorModel SaleFactorToVisitor, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SaleFactorToVisitor.GSaleFactorToVisitorID = Guid.NewGuid();
+            SaleFactorToVisitor.GSaleFactorToVisitorId = Guid.NewGuid();
             SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
-            ModuleRows.Insert(cmd, "dbo.SaleFactorToVisitor", SaleFactorToVisitor, "GSaleFactorToVisitorID", "GSaleFactorId", "FactorKind",
+            ModuleRows.Insert(cmd, "dbo.SaleFactorToVisitor", SaleFactorToVisitor, "GSaleFactorToVisitorId", "GSaleFactorId", "SaleReturn",
                 "GVisitorID", "Porsant", "PorsantPrice");
             ModuleConnection.Close(cmd, sqlTran);
         }

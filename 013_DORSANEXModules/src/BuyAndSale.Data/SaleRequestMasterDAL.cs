@@ -20,5 +20,14 @@ WHERE GSaleRequestMasterID = @GSaleRequestMasterID";
             cmd.Parameters.AddWithValue("@GSaleRequestMasterID", GSaleRequestMasterID);
             ModuleConnection.Execute(cmd, sqlTran);
         }
+        /// <summary>The sale requests of year AccYear with their customers.</summary>
+        public static System.Collections.Generic.List<BuyAndSale.Entity.SaleRequestMasterModel> SelectAll(int AccYear, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        {
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            cmd.CommandText = @"SELECT M.GSaleRequestMasterID, M.SaleRequestNo, M.SaleRequestDate, M.SaleRequestStatusCode, M.GCustomerID, C.CustNo AS CustomerNo, C.CustName AS CustomerName
+FROM dbo.SaleRequestMaster AS M LEFT OUTER JOIN dbo.tblCustomer AS C ON M.GCustomerID = C.GCustomerID WHERE M.AccYear = @AccYear ORDER BY M.SaleRequestNo";
+            cmd.Parameters.AddWithValue("@AccYear", AccYear);
+            return ModuleRows.Read<BuyAndSale.Entity.SaleRequestMasterModel>(cmd, sqlTran);
+        }
     }
 }

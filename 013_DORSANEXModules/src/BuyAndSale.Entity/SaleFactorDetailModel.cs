@@ -9,9 +9,13 @@ namespace BuyAndSale.Entity
         public Guid GSaleFactorMasterID { get; set; }
         public Guid GKalaID { get; set; }
         public string KalaName { get; set; }
+        /// <summary>The good's code, unit and group (dbo.tblKala).</summary>
+        public string KalaNo { get; set; }
+        public string vahed1 { get; set; }
+        public Guid GGroupId { get; set; }
         public Guid GInvID { get; set; }
         public decimal Quantity { get; set; }
-        public decimal Price { get; set; }
+        public decimal UnitPrice { get; set; }
         public decimal Discount { get; set; }
         public string Descript { get; set; }
     }

@@ -2,12 +2,12 @@ using System;
 
 namespace BuyAndSale.Entity
 {
-    /// <summary>A visitor's share of an invoice (dbo.SaleFactorToVisitor); FactorKind 1 is a sale invoice.</summary>
+    /// <summary>A visitor's share of a sale invoice, or of a sale return where SaleReturn is set (dbo.SaleFactorToVisitor).</summary>
     public class SaleFactorToVisitorModel
     {
-        public Guid GSaleFactorToVisitorID { get; set; }
+        public Guid GSaleFactorToVisitorId { get; set; }
         public Guid GSaleFactorId { get; set; }
-        public byte FactorKind { get; set; }
+        public bool SaleReturn { get; set; }
         public Guid GVisitorID { get; set; }
         public decimal Porsant { get; set; }
         public decimal PorsantPrice { get; set; }

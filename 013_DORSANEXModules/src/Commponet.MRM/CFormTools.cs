@@ -24,6 +24,13 @@ namespace Commponet.MRM
         {
             return DateTime.Now.ToString("HH:mm");
         }
+        /// <summary>KeyPress filter of a decimal-number box: digits and one '.'.</summary>
+        public static void ChekFloat(ref object sender, ref System.Windows.Forms.KeyPressEventArgs e)
+        {
+            if (char.IsControl(e.KeyChar) || char.IsDigit(e.KeyChar)) return;
+            if (e.KeyChar != '.' || ((System.Windows.Forms.TextBox)sender).Text.Contains(".")) e.Handled = true;
+        }
+
         /// <summary>KeyPress filter of a whole-number box: digits only.</summary>
         public static void ChekInteger(ref object sender, ref System.Windows.Forms.KeyPressEventArgs e)
         {

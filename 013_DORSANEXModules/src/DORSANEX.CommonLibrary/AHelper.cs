@@ -29,6 +29,12 @@ namespace DORSANEX.CommonLibrary
         /// <summary>When set, '+' typed in a number box of the forms stands for three zeros.</summary>
         public static bool Changekey;
 
+        /// <summary>Shows the grid's group-by box, so the user can group its rows by a column.</summary>
+        public static void Grouping(Janus.Windows.GridEX.GridEX grid)
+        {
+            grid.GroupByBoxVisible = true;
+        }
+
         /// <summary>Lays a grid out right to left for its Farsi captions and data.</summary>
         public static void FarsiBuilt(Janus.Windows.GridEX.GridEX grid)
         {

@@ -2,10 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
+using System.Reflection;
 
 namespace DORSANEX.CommonLibrary
 {
-    /// <summary>Row mapping of the module data classes: a column fills the model property of the same name.</summary>
+    /// <summary>Row mapping of the module data classes: a column fills the model property of the same name (in any case).</summary>
     public static class ModuleRows
     {
         /// <summary>Runs cmd and maps each row; NULL columns keep the property's default. Closes the connection
@@ -19,7 +20,7 @@ namespace DORSANEX.CommonLibrary
                     var item = new T();
                     for (int i = 0; i < dr.FieldCount; i++)
                     {
-                        var p = typeof(T).GetProperty(dr.GetName(i));
+                        var p = typeof(T).GetProperty(dr.GetName(i), BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
                         if (p == null || !p.CanWrite || dr.IsDBNull(i)) continue;
                         object v = dr.GetValue(i);
                         Type t = Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType;

@@ -34,5 +34,14 @@ ORDER BY InvCode";
             cmd.Parameters.AddWithValue("@GTafzilID", GTafzilID);
             return ModuleRows.Read<InvModel>(cmd, sqlTran);
         }
+        /// <summary>The store GInvID; null when there is none.</summary>
+        public static InvModel Select(Guid GInvID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        {
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            cmd.CommandText = "SELECT GInvID, InvCode, InvName FROM dbo.tblInv WHERE GInvID = @GInvID";
+            cmd.Parameters.AddWithValue("@GInvID", GInvID);
+            List<InvModel> list = ModuleRows.Read<InvModel>(cmd, sqlTran);
+            return list.Count == 0 ? null : list[0];
+        }
     }
 }

@@ -21,6 +21,16 @@ namespace Inventory.Data
             return list.Count == 0 ? new KalaModel() : list[0];
         }
 
+        /// <summary>The good with code KalaNo, or null when there is none. GuCode: the user asking (goods are not limited per user).</summary>
+        public static KalaModel SelectByKalaNo(string KalaNo, Guid GuCode, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        {
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            cmd.CommandText = "SELECT " + Columns + " FROM dbo.tblKala AS K WHERE K.KalaNo = @KalaNo";
+            cmd.Parameters.AddWithValue("@KalaNo", KalaNo ?? "");
+            List<KalaModel> list = ModuleRows.Read<KalaModel>(cmd, sqlTran);
+            return list.Count == 0 ? null : list[0];
+        }
+
         /// <summary>The good with code (or technical number) KalaNo and its stock in store GInvID in year FinancialYear;
         /// an empty model when there is none.</summary>
         public static KalaModel SelectByKalaNoAndInv(string KalaNo, Guid GInvID, int FinancialYear, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")

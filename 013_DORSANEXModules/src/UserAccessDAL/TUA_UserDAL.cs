@@ -8,7 +8,7 @@ namespace UserAccessDAL
 {
     public static class TUA_UserDAL
     {
-        const string SelectSql = "SELECT uID, uName, GuCode, isAdmin FROM dbo.TUA_User ";
+        const string SelectSql = "SELECT uID, uName, uTitle, GuCode, isAdmin FROM dbo.TUA_User ";
 
         /// <summary>The user with login name uID, or null.</summary>
         public static TUA_UserModel SelectByUID(string uID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")

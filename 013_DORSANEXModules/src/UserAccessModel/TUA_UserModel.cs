@@ -7,6 +7,7 @@ namespace UserAccessModel
     {
         public string uID { get; set; }
         public string uName { get; set; }
+        public string uTitle { get; set; }
         public Guid GuCode { get; set; }
         public bool isAdmin { get; set; }
     }

@@ -1,0 +1,42 @@
+using System;
+using System.Windows.Forms;
+using DORSANEX.CommonLibrary;
+using DORSANEX.IndustrialAccModel;
+
+namespace DORSANEX.IndustrialAcc
+{
+    /// <summary>Main window of production accounting: brings the company database up to date (FixTables) and opens
+    /// the screens from its menu.</summary>
+    public class FormMain : Form
+    {
+        readonly MenuStrip menu = new MenuStrip();
+
+        public FormMain()
+        {
+            Text = "حسابداری صنعتی - " + CGolobalValue.CompName + " - " + CGolobalValue.year;
+            RightToLeft = RightToLeft.Yes;
+            RightToLeftLayout = true;
+            WindowState = FormWindowState.Maximized;
+            const SoftwareType st = SoftwareType.Namadpa;
+            Add("فرمول تولید", () => new FormFormulaMain(st));
+            Add("فرمول تکمیل محصول", () => new FormPinpFormulaMain());
+            Add("تکمیل محصول", () => new FormPinpProduct(FormMode.Insert, new PinpProductModel(), st, false));
+            Add("سفارش تولید", () => new FormProductionOrderMain());
+            Add("گزارش تولید", () => new FormProductionMain(st, false, false, false));
+            Add("پیش تولید", () => new FormPreProductionMain(st));
+            Add("ایستگاه های کاری", () => new FormWorkStationMain());
+            Add("برنامه هفتگی", () => new FormWeeklyScheduleSubDetailMain(new WeeklyScheduleMasterModel()));
+            Add("تولید تجمیعی", () => new FormIndAggregateProduction(FormMode.Insert, new IndAggregateProductionMasterModel()));
+            Add("بهای تمام شده تولید", () => new FormProductionCostReportRiz(CGolobalValue.FromDate, CGolobalValue.ToDate, Guid.Empty, ""));
+            Add("دریافت کالا از پیمانکار", () => new FormGetKalaFromPymankar(FormMode.Insert, new GetKalaFromPymankarModel()));
+            MainMenuStrip = menu;
+            Controls.Add(menu);
+            Load += (s, e) => new FixTables(CGolobalValue.sqlconectionString).SetNewDataChange();
+        }
+
+        void Add(string text, Func<Form> open)
+        {
+            menu.Items.Add(text, null, (s, e) => open().Show(this));
+        }
+    }
+}

@@ -1,0 +1,50 @@
+using System;
+using System.Windows.Forms;
+using Dorsanex.Win;
+
+namespace DORSANEX.CRM.Win
+{
+    /// <summary>Main window of the CRM program: one button per screen that no other screen opens.</summary>
+    public class FormMain : Form
+    {
+        readonly FlowLayoutPanel panel = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, AutoScroll = true, Padding = new Padding(10) };
+
+        public FormMain()
+        {
+            Text = "DORSANEX CRM - " + CGolobalValue.CompName + " - " + CGolobalValue.year + " - " + CGolobalValue.User_Name;
+            RightToLeft = RightToLeft.Yes;
+            RightToLeftLayout = true;
+            ClientSize = new System.Drawing.Size(420, 640);
+            Controls.Add(panel);
+            //TMP Add("مشتریان", () => new FormCustomerCrm(new JalnovoAccModel.TblCustomerModel()));
+            Add("کمپین جدید", () => new FormCampain(FormMode.InsertForm, Guid.Empty));
+            Add("گزارش پاسخ کمپین", () => new FormReportCampainResponse());
+            //TMP Add("پذیرش", () => new FormCRMReceptionMain());
+            //TMP Add("انجام خدمات", () => new FormCRMDoServiceMain());
+            //TMP Add("فاکتور خدمات", () => new FormCRMFactorServiceMain());
+            Add("لیست قیمت جدید", () => new FormCRMPriceList(FormMode.Insert, Guid.Empty));
+            Add("درخواست", () => new FormCrmRequestDetail());
+            Add("حمل گروه سفارش", OrderGroupTransfers);
+            Add("داشبورد", () => new FormCRMDashboard());
+            Add("داشبورد RFM", () => new FormRFMDashboard());
+            Add("کد QR", () => new FormQRCode());
+            Add("کاربران", () => new FormUser());
+            Add("علل ابطال", () => new FormEbtalReasonMain());
+            Add("اجرای پرس و جو", () => new FormRunQuery());
+        }
+
+        /// <summary>The transport of an order group: the group is picked first.</summary>
+        Form OrderGroupTransfers()
+        {
+            using (var pick = new FormOrderGroupPick())
+                return pick.ShowDialog(this) == DialogResult.OK ? new FormOrderGroupTransfers(pick.Current.GOrderGroupID) : null;
+        }
+
+        void Add(string text, Func<Form> open)
+        {
+            var button = new Button { Text = text, Width = 380, Height = 32 };
+            button.Click += (s, e) => { Form f = open(); if (f != null) f.Show(this); };
+            panel.Controls.Add(button);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace BuyAndSale
+{
+    /// <summary>The kind of persons a customer list shows.</summary>
+    public enum CustomerKind
+    {
+        Hagighi,
+        SazandeSenad,
+        Peymankar,
+        FormulaAndOutput
+    }
+}

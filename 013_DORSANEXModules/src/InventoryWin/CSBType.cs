@@ -1,0 +1,9 @@
+namespace InventoryWin
+{
+    /// <summary>Where a serial list is opened from: an invoice (Facto) or a stock document (Sanad).</summary>
+    public enum CSBType
+    {
+        Facto,
+        Sanad
+    }
+}

@@ -530,7 +530,7 @@ namespace DORSANEX.CRM.Win
 
                         // An unknown item number clears KalaNo and sets an empty GKalaID.
                         // CanSaveRow then rejects the row unless it has a serial.
-                        BuyAndSale.Entity.KalaModel KalaE = BuyAndSale.Data.KalaDAL.SelectByKalaNo(txtServiceCode.Text.Trim(), AHelper.GuCode, null, null);
+                        Inventory.Entity.KalaModel KalaE = Inventory.Data.KalaDAL.SelectByKalaNo(txtServiceCode.Text.Trim(), AHelper.GuCode, null, null);
                         if (KalaE == null)
                         {
                             e.Row.Cells["GKalaID"].Value = new Guid();

@@ -19,7 +19,7 @@ namespace DORSANEX.CRM.Win
             //TMP Add("مشتریان", () => new FormCustomerCrm(new JalnovoAccModel.TblCustomerModel()));
             Add("کمپین جدید", () => new FormCampain(FormMode.InsertForm, Guid.Empty));
             Add("گزارش پاسخ کمپین", () => new FormReportCampainResponse());
-            //TMP Add("پذیرش", () => new FormCRMReceptionMain());
+            Add("پذیرش", () => new FormCRMReceptionMain());
             //TMP Add("انجام خدمات", () => new FormCRMDoServiceMain());
             //TMP Add("فاکتور خدمات", () => new FormCRMFactorServiceMain());
             Add("لیست قیمت جدید", () => new FormCRMPriceList(FormMode.Insert, Guid.Empty));

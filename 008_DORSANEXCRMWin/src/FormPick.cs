@@ -77,3 +77,43 @@ namespace DORSANEX.CRM.Win
         public FormOrderGroupPick() : base("گروه سفارش", new CRMBLL.OrderGroupBLL().SelectAll()) { }
     }
 }
+
+namespace DORSANEX.CRM.Win
+{
+    /// <summary>Defect picker (dbo.Defect).</summary>
+    public class FormDefectLov : FormPick<CRMModel.DefectModel>
+    {
+        public FormDefectLov() : base("ایراد", new Bussiness.DefectBLL().SelectAll()) { }
+
+        public CRMModel.DefectModel m_Defect { get { return Current; } }
+    }
+
+    /// <summary>Reception status picker (dbo.ReceptionStatus).</summary>
+    public class FormReceptionStatusMain : FormPick<CRMModel.ReceptionStatusModel>
+    {
+        public FormReceptionStatusMain(FormMode mode) : base("وضعیت پذیرش", new Bussiness.ReceptionStatusBLL().SelectAll()) { }
+
+        public CRMModel.ReceptionStatusModel m_CurrentReceptionStatus { get { return Current; } }
+    }
+
+    /// <summary>Customer picker (dbo.tblCustomer, the customers the user may see).</summary>
+    public class FormTblCustomerMain : FormPick<CRMModel.TblCustomerModel>
+    {
+        /// <param name="multi">passed false; not read</param>
+        /// <param name="kind">passed Customer; every customer is listed</param>
+        public FormTblCustomerMain(FormMode mode, bool multi, BuyAndSale.CustomerKind kind)
+            : base("مشتری", CRMDAL.TblCustomerDAL.SelectAll(CGolobalValue.GUCode)) { }
+
+        public CRMModel.TblCustomerModel CurrentTblCustomer { get { return Current; } }
+    }
+
+    /// <summary>Sale invoice picker: the invoices of the financial year.</summary>
+    public class FormLovSaleFactor : FormPick<BuyAndSale.Entity.SaleFactorMasterModel>
+    {
+        public FormLovSaleFactor()
+            : base("فاکتور فروش", BuyAndSale.Data.SaleFactorMasterDAL.SelectAll(CGolobalValue.year, CGolobalValue.GUCode, CGolobalValue.FromDate,
+                CGolobalValue.ToDate, 0, System.Guid.Empty, null, 0, false, 0)) { }
+
+        public BuyAndSale.Entity.SaleFactorMasterModel SaleFactorMaster { get { return Current; } }
+    }
+}

@@ -18,6 +18,10 @@ namespace DORSANEX.CRMModel
         public string CustName { get; set; }
         public string CustNo { get; set; }
         public byte CRMFactorServiceStatusCode { get; set; }
+        public string CRMFactorServiceStatusName { get; set; }
+        /// <summary>Good and serial of the reception the invoice is for.</summary>
+        public string KalaName { get; set; }
+        public string SerialNo { get; set; }
         public string CRMFactorServiceDesc { get; set; }
         public int AccYear { get; set; }
         public Guid GMDaryaftAccID { get; set; }

@@ -9,7 +9,7 @@ namespace FastReport.Preview
 {
     public class PreviewControl : UserControl
     {
-        readonly TextBox view = new TextBox { Multiline = true, ReadOnly = true, Dock = DockStyle.Fill, ScrollBars = ScrollBars.Both, WordWrap = false };
+        readonly TextBox view = new TextBox { Multiline = true, ReadOnly = true, Dock = DockStyle.Fill, ScrollBars = ScrollBars.Both, WordWrap = false, TabStop = false };
 
         public PreviewControl() { Controls.Add(view); }
 

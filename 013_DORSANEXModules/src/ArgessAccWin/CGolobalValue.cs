@@ -18,6 +18,20 @@ namespace ArgessAccWin
             AHelper.SqlCon = new System.Data.SqlClient.SqlConnection(sqlconectionString);
         }
 
+        /// <summary>"3" when the financial year is closed (a closing voucher of year is recorded in dbo.tblGlobalValue), else "1";
+        /// ShowMessage tells the user when it is closed. Date and the third argument do not change the answer.</summary>
+        public static string GetYearStatus(string Date = "", bool ShowMessage = false, string Kind = "")
+        {
+            var cmd = ModuleConnection.Command(new System.Data.SqlClient.SqlConnection(sqlconectionString), null);
+            cmd.CommandText = @"SELECT COUNT(*) FROM dbo.tblGlobalValue WHERE (FinancialYear = @year OR AccYear = @year)
+  AND (GCloseTempSanadID IS NOT NULL OR GCloseYearSanadID IS NOT NULL)";
+            cmd.Parameters.AddWithValue("@year", year);
+            bool closed = Convert.ToInt32(cmd.ExecuteScalar()) > 0;
+            ModuleConnection.Close(cmd, null);
+            if (closed && ShowMessage) FMessageBox.Show("این سال مالی بسته شده است.");
+            return closed ? "3" : "1";
+        }
+
         /// <summary>Reads the user's key from the company database (App.config's SQLCON before sqlconectionString
         /// is set); GuCode stays notFound when there is no such user.</summary>
         public static void getUCodeByID(string uID, Guid notFound)

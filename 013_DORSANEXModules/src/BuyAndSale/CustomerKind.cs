@@ -6,6 +6,7 @@ namespace BuyAndSale
         Hagighi,
         SazandeSenad,
         Peymankar,
-        FormulaAndOutput
+        FormulaAndOutput,
+        Customer
     }
 }

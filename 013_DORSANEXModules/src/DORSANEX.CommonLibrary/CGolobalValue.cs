@@ -40,6 +40,18 @@ namespace DORSANEX.CommonLibrary
             return notFound;
         }
 
+        /// <summary>True when the company has its chart of accounts (dbo.tblCoding); else tells the user and returns false.</summary>
+        public static bool HaveACoding()
+        {
+            var cmd = ModuleConnection.Command(null, null);
+            cmd.CommandText = "SELECT COUNT(*) FROM dbo.tblCoding";
+            int count = System.Convert.ToInt32(cmd.ExecuteScalar());
+            ModuleConnection.Close(cmd, null);
+            if (count > 0) return true;
+            FMessageBox.Show("کدینگ حساب ها تعریف نشده است.");
+            return false;
+        }
+
         public static void getUserNameByID(string uID) { getUCodeByID(uID); }
 
         /// <summary>The user's access string for menu mCode (TUA_GroupMenuAccess.aType through the user's groups);

@@ -31,6 +31,16 @@ namespace Inventory.Data
             return list.Count == 0 ? null : list[0];
         }
 
+        /// <summary>The good that carries serial SerialNo (dbo.Serial), with the serial's id in GSerialID; null when there is none.</summary>
+        public static KalaModel SelectKalaBySerial(string SerialNo, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        {
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            cmd.CommandText = "SELECT TOP 1 " + Columns + ", S.GKalaSerialID AS GSerialID FROM dbo.Serial AS S INNER JOIN dbo.tblKala AS K ON K.GKalaID = S.GKalaID WHERE S.SerialNo = @SerialNo";
+            cmd.Parameters.AddWithValue("@SerialNo", SerialNo ?? "");
+            List<KalaModel> list = ModuleRows.Read<KalaModel>(cmd, sqlTran);
+            return list.Count == 0 ? null : list[0];
+        }
+
         /// <summary>The good with code (or technical number) KalaNo and its stock in store GInvID in year FinancialYear;
         /// an empty model when there is none.</summary>
         public static KalaModel SelectByKalaNoAndInv(string KalaNo, Guid GInvID, int FinancialYear, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")

@@ -22,6 +22,8 @@ namespace Inventory.Entity
         public decimal Amount { get; set; }
         public string RadyabiNo { get; set; }
         public string SefareshNo { get; set; }
+        /// <summary>The serial found by KalaDAL.SelectKalaBySerial (dbo.Serial.GKalaSerialID).</summary>
+        public Guid GSerialID { get; set; }
 
         public static bool operator ==(KalaModel a, KalaModel b)
         {

@@ -1,0 +1,123 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Forms;
+using DORSANEX.CommonLibrary;
+using DORSANEX.CRMBLL;
+using DORSANEX.CRMDAL;
+using DORSANEX.CRMModel;
+using DORSANEX.FastReports;
+
+namespace DORSANEX.CRM.Win
+{
+    /// <summary>A service invoice: its header and service lines, entered (Add, New from a reception, Edit), removed (Delete),
+    /// viewed (Show) or printed (Print). Saving goes through CRMFactorServiceBLL.Insert_Update.</summary>
+    public class FormCRMFactorServiceQuick : frmBase
+    {
+        readonly FormMode mode;
+        readonly string printFileName;
+        readonly TextBox txtNo = new TextBox(), txtDate = new TextBox(), txtCustomer = new TextBox { ReadOnly = true, Width = 250 }, txtDesc = new TextBox { Width = 400 };
+        readonly BindingList<CRMFactorServiceDetailModel> lines;
+
+        public CRMFactorServiceModel CRMFactorService { get; private set; }
+
+        public FormCRMFactorServiceQuick(FormMode mode, CRMFactorServiceModel model) : this(mode, model, (string)null) { }
+
+        public FormCRMFactorServiceQuick(FormMode mode, CRMFactorServiceModel model, CRMReceptionModel reception) : this(mode, model, (string)null)
+        {
+            model.GCRMReceptionID = reception.GCRMReceptionID;
+            model.CRMReceptionNo = reception.CRMReceptionNo;
+            model.GCustomerID = reception.GCustomerID;
+            txtCustomer.Text = model.CustName = reception.CustName;
+        }
+
+        public FormCRMFactorServiceQuick(FormMode mode, CRMFactorServiceModel model, string PrintFileName)
+        {
+            this.mode = mode;
+            printFileName = PrintFileName;
+            CRMFactorService = model;
+            Text = "فاکتور خدمات";
+            RightToLeft = RightToLeft.Yes;
+            ClientSize = new System.Drawing.Size(760, 480);
+            bool isNew = model.GCRMFactorServiceID == Guid.Empty;
+            if (isNew)
+            {
+                model.CRMFactorServiceNo = CRMFactorServiceDAL.SelectNextNo(CGolobalValue.year);
+                model.CRMFactorServiceDate = AHelper.ToShamsi(DateTime.Now);
+            }
+            else
+                model.LstCRMFactorServiceDetail = CRMFactorServiceDetailDAL.SelectByGCRMFactorServiceID(model.GCRMFactorServiceID);
+            lines = new BindingList<CRMFactorServiceDetailModel>(model.LstCRMFactorServiceDetail ?? new System.Collections.Generic.List<CRMFactorServiceDetailModel>());
+            txtNo.Text = model.CRMFactorServiceNo;
+            txtDate.Text = model.CRMFactorServiceDate;
+            txtCustomer.Text = model.CustName;
+            txtDesc.Text = model.CRMFactorServiceDesc;
+
+            var pickCustomer = new Button { Text = "..." };
+            pickCustomer.Click += (s, e) =>
+            {
+                var f = new FormTblCustomerMain(FormMode.Show, false, BuyAndSale.CustomerKind.Customer);
+                if (f.ShowDialog() != DialogResult.OK) return;
+                CRMFactorService.GCustomerID = f.CurrentTblCustomer.GCustomerID;
+                txtCustomer.Text = CRMFactorService.CustName = f.CurrentTblCustomer.CustName;
+            };
+            var ok = new Button { Text = mode == FormMode.Delete ? "حذف" : "ثبت", Enabled = mode != FormMode.Show };
+            ok.Click += (s, e) => Save();
+            var head = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 70 };
+            head.Controls.AddRange(new Control[] { new Label { Text = "شماره", AutoSize = true }, txtNo, new Label { Text = "تاریخ", AutoSize = true }, txtDate,
+                new Label { Text = "مشتری", AutoSize = true }, txtCustomer, pickCustomer, new Label { Text = "شرح", AutoSize = true }, txtDesc, ok });
+            var grid = new DataGridView { Dock = DockStyle.Fill, DataSource = lines, ReadOnly = mode == FormMode.Show || mode == FormMode.Delete };
+            Controls.Add(grid);
+            Controls.Add(head);
+            Load += (s, e) =>
+            {
+                if (mode == FormMode.Print)
+                {
+                    new FormFastReport(CRMFactorService, Application.StartupPath + "\\ReportFiles\\" + printFileName, GetReportParameter(), null, null).Show();
+                    Close();
+                }
+            };
+        }
+
+        /// <summary>Saves (or deletes) the invoice with its lines; each line's price is its quantity times its unit price.</summary>
+        public void Save()
+        {
+            if (mode == FormMode.Delete)
+            {
+                new CRMFactorServiceBLL().Delete(CRMFactorService, CGolobalValue.GUCode);
+                DialogResult = DialogResult.OK;
+                return;
+            }
+            CRMFactorService.CRMFactorServiceNo = txtNo.Text;
+            CRMFactorService.CRMFactorServiceDate = txtDate.Text;
+            CRMFactorService.CRMFactorServiceDesc = txtDesc.Text;
+            CRMFactorService.AccYear = CGolobalValue.year;
+            if (CRMFactorService.GCRMFactorServiceID == Guid.Empty)
+            {
+                CRMFactorService.GCreatedBy = CGolobalValue.GUCode;
+                CRMFactorService.CreatedByName = CGolobalValue.User_Name;
+                CRMFactorService.CreatedDate = AHelper.ToShamsi(DateTime.Now);
+            }
+            CRMFactorService.GLastUpdatedBy = CGolobalValue.GUCode;
+            CRMFactorService.LastUpdatedDate = AHelper.ToShamsi(DateTime.Now);
+            foreach (var line in lines)
+            {
+                line.QFPrice = line.Quantity * line.UnitPrice;
+                line.ListCRMFactorServiceElementModel3 = line.ListCRMFactorServiceElementModel3 ?? new System.Collections.Generic.List<CRMFactorServiceDetailElementModel>();
+                line.ListCRMFactorServiceElementModel4 = line.ListCRMFactorServiceElementModel4 ?? new System.Collections.Generic.List<CRMFactorServiceDetailElementModel>();
+            }
+            CRMFactorService.LstCRMFactorServiceDetail = lines.ToList();
+            if (CRMFactorService.LstCRMFactorServiceElement == null)
+                CRMFactorService.LstCRMFactorServiceElement = new System.Collections.Generic.List<CRMFactorServiceElementModel>();
+            try
+            {
+                CRMFactorService = new CRMFactorServiceBLL().Insert_Update(CRMFactorService, BuyAndSale.CGolobalValue.globalValue, CGolobalValue.GUCode);
+                DialogResult = DialogResult.OK;
+            }
+            catch (Exception ex)
+            {
+                FMessageBox.Show("خطا در ثبت فاکتور\r\n" + ex.Message, "خطا", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+    }
+}

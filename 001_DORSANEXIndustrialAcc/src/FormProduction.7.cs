@@ -420,7 +420,7 @@ namespace DORSANEX.IndustrialAcc
 						((ProductionServiceModel)ProductionServiceBS.Current).GDebitAccID = model.GAccID;
 						// Opening the account's follow-up windows happens only after the model
 						// holds the new account.
-						base.AutomaticOpenWindows(model.GAccID);
+						AutomaticOpenWindows(model.GAccID);
 					}
 					else
 					{

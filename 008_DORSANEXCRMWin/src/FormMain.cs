@@ -16,12 +16,10 @@ namespace DORSANEX.CRM.Win
             RightToLeftLayout = true;
             ClientSize = new System.Drawing.Size(420, 640);
             Controls.Add(panel);
-            //TMP Add("مشتریان", () => new FormCustomerCrm(new JalnovoAccModel.TblCustomerModel()));
             Add("کمپین جدید", () => new FormCampain(FormMode.InsertForm, Guid.Empty));
             Add("گزارش پاسخ کمپین", () => new FormReportCampainResponse());
             Add("پذیرش", () => new FormCRMReceptionMain());
-            //TMP Add("انجام خدمات", () => new FormCRMDoServiceMain());
-            //TMP Add("فاکتور خدمات", () => new FormCRMFactorServiceMain());
+            Add("فاکتور خدمات", () => new FormCRMFactorServiceMain());
             Add("لیست قیمت جدید", () => new FormCRMPriceList(FormMode.Insert, Guid.Empty));
             Add("درخواست", () => new FormCrmRequestDetail());
             Add("حمل گروه سفارش", OrderGroupTransfers);

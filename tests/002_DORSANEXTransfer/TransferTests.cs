@@ -17,26 +17,26 @@ namespace Tests.Transfer
     /// (sorc.cfg and dest.cfg point at them) and one year database, the source with two sale invoices of 1405.</summary>
     public class TransferTests
     {
-        const string Schema = @"CREATE TABLE Company (CompanyID int NOT NULL, CompName nvarchar(100) NULL, GCompanyID uniqueidentifier NOT NULL)
-CREATE TABLE Years (CompanyID int NOT NULL, yYear nvarchar(4) NOT NULL, DBName nvarchar(100) NOT NULL)
-CREATE TABLE UComp (GUCompID uniqueidentifier NOT NULL, GCompanyID uniqueidentifier NULL, GuCode uniqueidentifier NULL, yYear nvarchar(4) NULL)
-CREATE TABLE TUA_User (uID nvarchar(10) NOT NULL, uPW nvarchar(10) NULL, uName nvarchar(50) NULL, uTitle nvarchar(50) NULL, GuCode uniqueidentifier NOT NULL, isAdmin bit NOT NULL)
-CREATE TABLE NegareshDB (BatchId nvarchar(50) NULL)
-CREATE TABLE tblCustomer (GCustomerID uniqueidentifier NOT NULL, CustNo nvarchar(20) NULL, CustName nvarchar(100) NULL)
-CREATE TABLE tblInv (GInvID uniqueidentifier NOT NULL, InvCode nvarchar(10) NULL, InvName nvarchar(50) NULL, GTafzilID uniqueidentifier NULL)
-CREATE TABLE Branches (GBranchId uniqueidentifier NOT NULL, BranchCode nvarchar(10) NULL, BranchName nvarchar(50) NULL, GSubDetailID uniqueidentifier NULL)
-CREATE TABLE SubDetailUser (GuCode uniqueidentifier NULL, GSubDetailId uniqueidentifier NULL)
+        const string Schema = @"CREATE TABLE Company (CompanyID int NOT NULL, CompName nvarchar(100) NULL, GCompanyID uniqueidentifier NOT NULL);
+CREATE TABLE Years (CompanyID int NOT NULL, yYear nvarchar(4) NOT NULL, DBName nvarchar(100) NOT NULL);
+CREATE TABLE UComp (GUCompID uniqueidentifier NOT NULL, GCompanyID uniqueidentifier NULL, GuCode uniqueidentifier NULL, yYear nvarchar(4) NULL);
+CREATE TABLE TUA_User (uID nvarchar(10) NOT NULL, uPW nvarchar(10) NULL, uName nvarchar(50) NULL, uTitle nvarchar(50) NULL, GuCode uniqueidentifier NOT NULL, isAdmin bit NOT NULL);
+CREATE TABLE NegareshDB (BatchId nvarchar(50) NULL);
+CREATE TABLE tblCustomer (GCustomerID uniqueidentifier NOT NULL, CustNo nvarchar(20) NULL, CustName nvarchar(100) NULL);
+CREATE TABLE tblInv (GInvID uniqueidentifier NOT NULL, InvCode nvarchar(10) NULL, InvName nvarchar(50) NULL, GTafzilID uniqueidentifier NULL);
+CREATE TABLE Branches (GBranchId uniqueidentifier NOT NULL, BranchCode nvarchar(10) NULL, BranchName nvarchar(50) NULL, GSubDetailID uniqueidentifier NULL);
+CREATE TABLE SubDetailUser (GuCode uniqueidentifier NULL, GSubDetailId uniqueidentifier NULL);
 CREATE TABLE SaleFactorMaster (GSaleFactorMasterID uniqueidentifier NOT NULL, SaleFactorNo nvarchar(20) NULL, LegalNo nvarchar(20) NULL,
   SaleFactorDate nvarchar(10) NULL, GBranchID uniqueidentifier NULL, GInvID uniqueidentifier NULL, GCustomerID uniqueidentifier NULL,
   SaleFactorStatusCode tinyint NOT NULL, TypeSaleCode tinyint NOT NULL, SaleFactorDesc nvarchar(500) NULL, AccYear int NOT NULL,
-  Discount decimal(18, 0) NOT NULL, GCreatedBy uniqueidentifier NULL, NeedToEdit bit NOT NULL, MabnaKind tinyint NOT NULL, GMabnaOperID uniqueidentifier NULL)
+  Discount decimal(18, 0) NOT NULL, GCreatedBy uniqueidentifier NULL, NeedToEdit bit NOT NULL, MabnaKind tinyint NOT NULL, GMabnaOperID uniqueidentifier NULL);
 CREATE TABLE SaleFactorDetail (GSaleFactorDetailID uniqueidentifier NOT NULL, GSaleFactorMasterID uniqueidentifier NOT NULL, GKalaID uniqueidentifier NULL,
-  GInvId uniqueidentifier NULL, Quantity decimal(18, 3) NOT NULL, UnitPrice decimal(18, 0) NOT NULL, Discount decimal(18, 0) NOT NULL, Descript nvarchar(200) NULL)
-CREATE TABLE tblKala (GKalaID uniqueidentifier NOT NULL, KalaNo nvarchar(20) NULL, KalaName nvarchar(100) NULL)
+  GInvId uniqueidentifier NULL, Quantity decimal(18, 3) NOT NULL, UnitPrice decimal(18, 0) NOT NULL, Discount decimal(18, 0) NOT NULL, Descript nvarchar(200) NULL);
+CREATE TABLE tblKala (GKalaID uniqueidentifier NOT NULL, KalaNo nvarchar(20) NULL, KalaName nvarchar(100) NULL);
 CREATE TABLE SaleFactorDetailElement (GSaleFactorDetailElementID uniqueidentifier NOT NULL, GSaleFactorDetailID uniqueidentifier NOT NULL,
-  GElementID uniqueidentifier NULL, ElementPercent decimal(18, 2) NOT NULL, ElementPrice decimal(18, 0) NOT NULL)
+  GElementID uniqueidentifier NULL, ElementPercent decimal(18, 2) NOT NULL, ElementPrice decimal(18, 0) NOT NULL);
 CREATE TABLE SaleFactorElement (GSaleFactorElementID uniqueidentifier NOT NULL, GSaleFactorMasterID uniqueidentifier NOT NULL, GSaleElementID uniqueidentifier NULL,
-  ElementPercent decimal(18, 2) NOT NULL, ElementPrice decimal(18, 0) NOT NULL, ReasonTitle nvarchar(100) NULL)
+  ElementPercent decimal(18, 2) NOT NULL, ElementPrice decimal(18, 0) NOT NULL, ReasonTitle nvarchar(100) NULL);
 CREATE TABLE SaleFactorToVisitor (GSaleFactorToVisitorId uniqueidentifier NOT NULL, GSaleFactorId uniqueidentifier NOT NULL, SaleReturn bit NOT NULL,
   GVisitorID uniqueidentifier NULL, Porsant decimal(18, 2) NOT NULL, PorsantPrice decimal(18, 0) NOT NULL)";
 
@@ -65,8 +65,8 @@ CREATE TABLE SaleFactorToVisitor (GSaleFactorToVisitorId uniqueidentifier NOT NU
             var sb = new SqlConnectionStringBuilder(DORSANEX.CommonLibrary.ModuleConnection.Decript(ConfigurationManager.ConnectionStrings["SQLCON"].ConnectionString))
             { InitialCatalog = prefix + DateTime.Now.Ticks };
             Run(sb, Schema);
-            Run(sb, @"INSERT INTO Company VALUES (@p0, @p1, NEWID()) INSERT INTO Years VALUES (@p0, '1405', @p2)
-INSERT INTO TUA_User (uID, uName, GuCode, isAdmin) VALUES ('admin', N'مدیر', NEWID(), 1) INSERT INTO NegareshDB VALUES (@p3)", companyId, "Company " + companyId, sb.InitialCatalog, Version);
+            Run(sb, @"INSERT INTO Company VALUES (@p0, @p1, NEWID()); INSERT INTO Years VALUES (@p0, '1405', @p2);
+INSERT INTO TUA_User (uID, uName, GuCode, isAdmin) VALUES ('admin', N'مدیر', NEWID(), 1); INSERT INTO NegareshDB VALUES (@p3)", companyId, "Company " + companyId, sb.InitialCatalog, Version);
             return sb;
         }
 
@@ -89,10 +89,10 @@ INSERT INTO TUA_User (uID, uName, GuCode, isAdmin) VALUES ('admin', N'مدیر',
             for (int i = 1; i <= 2; i++)
             {
                 Guid master = Guid.NewGuid(), detail = Guid.NewGuid();
-                Run(src, @"INSERT INTO SaleFactorMaster VALUES (@p0, @p1, NULL, '1405/02/1' + @p1, NULL, NULL, NULL, 1, 1, N'فروش', 1405, 0, NULL, 0, 0, NULL)
-INSERT INTO SaleFactorDetail VALUES (@p2, @p0, NEWID(), NULL, 2, 1000, 0, NULL)
-INSERT INTO SaleFactorDetailElement VALUES (NEWID(), @p2, NEWID(), 9, 180)
-INSERT INTO SaleFactorElement VALUES (NEWID(), @p0, NEWID(), 0, 50, N'حمل')
+                Run(src, @"INSERT INTO SaleFactorMaster VALUES (@p0, @p1, NULL, '1405/02/1' + @p1, NULL, NULL, NULL, 1, 1, N'فروش', 1405, 0, NULL, 0, 0, NULL);
+INSERT INTO SaleFactorDetail VALUES (@p2, @p0, NEWID(), NULL, 2, 1000, 0, NULL);
+INSERT INTO SaleFactorDetailElement VALUES (NEWID(), @p2, NEWID(), 9, 180);
+INSERT INTO SaleFactorElement VALUES (NEWID(), @p0, NEWID(), 0, 50, N'حمل');
 INSERT INTO SaleFactorToVisitor VALUES (NEWID(), @p0, 0, NEWID(), 2, 40)", master, i.ToString(), detail);
             }
             string[] cfg = { "sorc.cfg", "dest.cfg" };

@@ -17,6 +17,15 @@ namespace ArgessAccData
             return list.Count == 0 ? null : list[0];
         }
 
+        /// <summary>The sub-detail levels that account GAccID carries (dbo.Coding2DetailGroup).</summary>
+        public static List<Coding2DetailGroupModel> SelectCoding2DetailGroup(System.Guid GAccID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        {
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            cmd.CommandText = "SELECT GAccID, LevelCode FROM dbo.Coding2DetailGroup WHERE GAccID = @GAccID";
+            cmd.Parameters.AddWithValue("@GAccID", GAccID);
+            return ModuleRows.Read<Coding2DetailGroupModel>(cmd, sqlTran);
+        }
+
         /// <summary>All accounts, by code.</summary>
         public static System.Data.DataTable SelectAll(SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {

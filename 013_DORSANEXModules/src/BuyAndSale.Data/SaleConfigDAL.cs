@@ -11,7 +11,7 @@ namespace BuyAndSale.Data
         public static ConfigEntity Select(string FormName, Guid GuCode, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
             SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
-            cmd.CommandText = "SELECT Vahed1Decimal, Vahed2Decimal FROMSELECT Vahed1Decimal, Vahed2Decimal, CanChangeFactNo FROM dbo.SaleConfig WHERE FormName = @FormName AND GuCode = @GuCode";
+            cmd.CommandText = "SELECT Vahed1Decimal, Vahed2Decimal, CanChangeFactNo FROM dbo.SaleConfig WHERE FormName = @FormName AND GuCode = @GuCode";
             cmd.Parameters.AddWithValue("@FormName", FormName);
             cmd.Parameters.AddWithValue("@GuCode", GuCode);
             var list = ModuleConnection.Read(cmd, sqlTran, r => new ConfigEntity

@@ -23,6 +23,14 @@ namespace BuyAndSale
             foreach (var v in DORSANEX.CommonLibrary.ModuleRows.Read<BuyAndSale.Entity.SaleGlobalValue>(cmd, null)) globalValue = v;
         }
 
+        /// <summary>The titles of the extra fields (dbo.Takmil) for reports: one parameter per field, named by its column (TakEng).</summary>
+        public static System.Collections.Generic.List<DORSANEX.CommonLibrary.DORSANEXParameter> GetTakmilReportHeader()
+        {
+            var cmd = DORSANEX.CommonLibrary.ModuleConnection.Command(new System.Data.SqlClient.SqlConnection(Data.Config.sqlconstr), null);
+            cmd.CommandText = "SELECT TakEng, TakmilTitle FROM dbo.Takmil ORDER BY TakOrder";
+            return DORSANEX.CommonLibrary.ModuleConnection.Read(cmd, null, r => new DORSANEX.CommonLibrary.DORSANEXParameter { ParameterName = r["TakEng"].ToString(), ParameterValue = r["TakmilTitle"] });
+        }
+
         /// <summary>Reads the user's key from TUA_User of the company database (sqlconectionString).</summary>
         public static void getUCodeByID(string uID)
         {

@@ -20,6 +20,11 @@ namespace DORSANEX.CommonLibrary
             return MessageBox.Show(text, caption, buttons, icon, MessageBoxDefaultButton.Button1,
                 MessageBoxOptions.RightAlign | MessageBoxOptions.RtlReading);
         }
+        /// <summary>The message laid out right to left when RightToLeft is true, else left to right.</summary>
+        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, bool RightToLeft)
+        {
+            return RightToLeft ? Show(text, caption, buttons, icon) : MessageBox.Show(text, caption, buttons, icon);
+        }
         /// <summary>The message with the problems of Items listed under it, one a line (unless ShowItems is false).</summary>
         public static DialogResult Show(string text, string caption, MessageBoxIcon icon, System.Collections.Generic.List<ErrorEntity> Items, bool ShowItems = true)
         {

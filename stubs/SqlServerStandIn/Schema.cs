@@ -1,0 +1,255 @@
+// Stand-in for SQL Server: CREATE TABLE / ALTER TABLE ADD mapped to SQLite, and the procedures that
+// run by the DAL naming convention (usp_<T>Insert, Update, Delete, DeleteBy<C>, Select, SelectBy<C>, SelectAll).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using Mono.Data.Sqlite;
+
+namespace SqlServerStandIn
+{
+    static class Schema
+    {
+        static void Exec(SqliteConnection cn, string sql, params object[] ps)
+        {
+            using (var cmd = cn.CreateCommand())
+            {
+                cmd.CommandText = sql;
+                for (int i = 0; i < ps.Length; i++) cmd.Parameters.Add(new SqliteParameter("@p" + i, Session.ToDb(ps[i])));
+                cmd.ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>Reads "[cat].dbo.T" at i: the schema prefix for SQLite ("" or "cat".) and the table name.</summary>
+        static int Name(string sql, List<Tok> t, int i, Session ses, out string prefix, out string table)
+        {
+            var parts = new List<string> { t[i].Name };
+            while (i + 1 < t.Count && t[i + 1].T == ".") { i += 2; if (t[i].T == ".") { parts.Add(""); i--; continue; } parts.Add(t[i].Name); }
+            table = parts[parts.Count - 1]; prefix = "";
+            if (parts.Count >= 3 && !parts[0].Equals(ses.Database, StringComparison.OrdinalIgnoreCase)) { ses.Attach(parts[0]); prefix = "\"" + parts[0] + "\"."; }
+            return i + 1;
+        }
+
+        public static HashSet<string> Columns(SqliteConnection cn, string prefix, string table)
+        {
+            var set = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            using (var cmd = cn.CreateCommand())
+            {
+                cmd.CommandText = "PRAGMA " + prefix + "table_info(\"" + table + "\")";
+                using (var r = cmd.ExecuteReader()) while (r.Read()) set.Add(r.GetString(1));
+            }
+            return set;
+        }
+
+        public static string Collate(string type)
+        {
+            string d = type.ToLowerInvariant();
+            return d.Contains("char") || d.Contains("text") || d == "uniqueidentifier" || d == "sysname" ? " COLLATE NOCASE" : "";
+        }
+
+        /// <summary>One column definition; null for a computed column. forAdd leaves out what ALTER TABLE ADD COLUMN can't take.</summary>
+        static string ColumnDef(string sql, List<Tok> t, int s, int e, Session ses, bool forAdd, out bool identity)
+        {
+            identity = false;
+            if (s + 1 >= e || t[s + 1].Is("AS")) return null;
+            string name = t[s].Name; int j = s + 2; string type = t[s + 1].Name;
+            if (j < e && t[j].T == "(") { int c = Lexer.Close(t, j); string size = Lexer.Text(sql, t, j, c + 1); if (!size.ToLowerInvariant().Contains("max")) type += size; j = c + 1; }
+            var o = new StringBuilder("\"" + name + "\" " + type + Collate(type));
+            for (; j < e; j++)
+            {
+                var k = t[j];
+                if (k.Is("IDENTITY")) { identity = true; if (j + 1 < e && t[j + 1].T == "(") j = Lexer.Close(t, j + 1); }
+                else if (k.Is("CONSTRAINT", "COLLATE")) j++;
+                else if (k.Is("DEFAULT"))
+                {
+                    int a = j + 1, b = t[a].T == "(" ? Lexer.Close(t, a) + 1 : (t[a].T == "-" ? a + 2 : a + 1);
+                    string expr = Lexer.Text(sql, t, a, b); j = b - 1;
+                    string lit = expr; while (lit.StartsWith("(") && lit.EndsWith(")")) lit = lit.Substring(1, lit.Length - 2).Trim();
+                    bool plain = Regex.IsMatch(lit, @"^(-?[\d.]+|N?'[^']*')$");
+                    if (plain) o.Append(" DEFAULT " + Rewrite.Run(lit, ses));
+                    else if (!forAdd) o.Append(" DEFAULT (" + Rewrite.Run(expr, ses) + ")");
+                }
+                else if (k.Is("PRIMARY") && !forAdd) { o.Append(" PRIMARY KEY"); j++; }
+                else if (k.Is("UNIQUE") && !forAdd) o.Append(" UNIQUE");
+                else if (k.Is("REFERENCES", "CHECK", "FOREIGN")) break;
+            }
+            return o.ToString();
+        }
+
+        static void Identity(SqliteConnection cn, string prefix, string table, string col)
+        {
+            Exec(cn, "CREATE TRIGGER IF NOT EXISTS " + prefix + "\"" + table + "__" + col + "_identity\" AFTER INSERT ON \"" + table + "\" WHEN NEW.\"" + col
+                + "\" IS NULL BEGIN UPDATE \"" + table + "\" SET \"" + col + "\" = NEW.rowid WHERE rowid = NEW.rowid; END");
+        }
+
+        public static void CreateTable(SqliteConnection cn, string sql, List<Tok> t, Session ses)
+        {
+            string prefix, table; int open = Name(sql, t, 2, ses, out prefix, out table);
+            if (table.StartsWith("#")) throw new SqlError("Temporary tables are not supported by the stand-in");
+            int close = Lexer.Close(t, open);
+            var existing = Columns(cn, prefix, table);
+            var defs = new List<string>(); var idents = new List<string>();
+            foreach (var it in Lexer.SplitCommas(t, open + 1, close))
+            {
+                int s = it[0], e = it[1]; if (s >= e) continue;
+                if (t[s].Is("CONSTRAINT")) s += 2;
+                if (t[s].Is("PRIMARY", "UNIQUE"))
+                {
+                    if (existing.Count > 0) continue;
+                    int p = s; while (p < e && t[p].T != "(") p++;
+                    var cols = Lexer.SplitCommas(t, p + 1, Lexer.Close(t, p)).Select(c => "\"" + t[c[0]].Name + "\"");
+                    defs.Add((t[s].Is("PRIMARY") ? "PRIMARY KEY (" : "UNIQUE (") + string.Join(", ", cols) + ")");
+                    continue;
+                }
+                if (t[s].Is("FOREIGN", "CHECK", "INDEX", "DEFAULT")) continue;
+                bool ident; string def = ColumnDef(sql, t, s, e, ses, existing.Count > 0, out ident);
+                if (def == null) continue;
+                if (ident) idents.Add(t[s].Name);
+                if (existing.Count == 0) defs.Add(def);
+                else if (!existing.Contains(t[s].Name)) Exec(cn, "ALTER TABLE " + prefix + "\"" + table + "\" ADD COLUMN " + def);
+            }
+            if (existing.Count == 0) Exec(cn, "CREATE TABLE " + prefix + "\"" + table + "\" (" + string.Join(", ", defs) + ")");
+            foreach (var c in idents) Identity(cn, prefix, table, c);
+        }
+
+        public static void AlterTable(SqliteConnection cn, string sql, List<Tok> t, Session ses)
+        {
+            string prefix, table; int j = Name(sql, t, 2, ses, out prefix, out table);
+            if (j < t.Count && t[j].Is("WITH")) j += 2;
+            if (j >= t.Count || !t[j].Is("ADD")) { Log.Write("accepted without effect: " + sql); return; }
+            var existing = Columns(cn, prefix, table);
+            if (existing.Count == 0) throw new SqlError("Cannot find the object \"" + table + "\"", 4902);
+            foreach (var it in Lexer.SplitCommas(t, j + 1, t.Count))
+            {
+                int s = it[0];
+                if (s >= it[1] || t[s].Is("CONSTRAINT", "PRIMARY", "FOREIGN", "UNIQUE", "CHECK", "DEFAULT", "INDEX")) { Log.Write("accepted without effect: " + Lexer.Text(sql, t, s, it[1])); continue; }
+                bool ident; string def = ColumnDef(sql, t, s, it[1], ses, true, out ident);
+                if (def == null || existing.Contains(t[s].Name)) continue;
+                Exec(cn, "ALTER TABLE " + prefix + "\"" + table + "\" ADD COLUMN " + def);
+                if (ident) { Identity(cn, prefix, table, t[s].Name); Exec(cn, "UPDATE " + prefix + "\"" + table + "\" SET \"" + t[s].Name + "\" = rowid"); }
+            }
+        }
+
+        // ------------------------------------------------------------ the naming convention
+        public static string Decl(Param p)
+        {
+            switch (p.Type)
+            {
+                case 0x26: case 0x30: case 0x34: case 0x38: case 0x7F:
+                    return p.MaxLen == 1 ? "tinyint" : p.MaxLen == 2 ? "smallint" : p.MaxLen == 8 ? "bigint" : "int";
+                case 0x68: case 0x32: return "bit";
+                case 0x6D: case 0x3E: case 0x3B: return "float";
+                case 0x6E: case 0x3C: return "money";
+                case 0x6F: case 0x3D: case 0x28: case 0x2A: case 0x2B: return "datetime";
+                case 0x24: return "uniqueidentifier";
+                case 0x6A: case 0x6C: return "decimal(38," + p.Scale + ")";
+                case 0xA5: case 0xAD: case 0x22: return "varbinary";
+                default: return "nvarchar";
+            }
+        }
+
+        public static string FindTable(SqliteConnection cn, string name)
+        {
+            using (var cmd = cn.CreateCommand())
+            {
+                cmd.CommandText = "SELECT name FROM sqlite_master WHERE type IN ('table','view') AND name = @n COLLATE NOCASE";
+                cmd.Parameters.Add(new SqliteParameter("@n", name));
+                return cmd.ExecuteScalar() as string;
+            }
+        }
+    }
+
+    /// <summary>A procedure that no kept text runs, done by its name.</summary>
+    class Convention
+    {
+        string T, Op, C;
+
+        public static Convention Parse(string n)
+        {
+            if (!n.StartsWith("usp_", StringComparison.OrdinalIgnoreCase)) return null;
+            string s = n.Substring(4);
+            var m = Regex.Match(s, @"^(\w+?)(DeleteBy|SelectAllBy|SelectBy)(\w+)$");
+            if (!m.Success) m = Regex.Match(s, @"^(\w+?)(Insert|Update|Delete|SelectAll|Select)()$");
+            return m.Success ? new Convention { T = m.Groups[1].Value, Op = m.Groups[2].Value, C = m.Groups[3].Value } : null;
+        }
+
+        static string Col(HashSet<string> cols, string name) { return cols.FirstOrDefault(c => c.Equals(name, StringComparison.OrdinalIgnoreCase)) ?? name; }
+        static string Bare(Param p) { return p.Name.TrimStart('@'); }
+
+        public List<object> Run(Session ses, SqliteConnection cn, List<Param> ps)
+        {
+            string table = Schema.FindTable(cn, T) ?? Schema.FindTable(cn, "tbl" + T);
+            var inputs = ps.Where(p => !p.Output && p.Name != null).ToList();
+            string gName = "G" + T + "ID", iName = T + "ID";
+            if (table == null)
+            {
+                if (Op != "Insert") throw new SqlError("Invalid object name '" + T + "'.", 208);
+                table = T; Exec(cn, "CREATE TABLE \"" + T + "\" (\"" + gName + "\" uniqueidentifier COLLATE NOCASE PRIMARY KEY, \"" + iName + "\" int)");
+                Log.Write("table " + T + " made for " + "usp_" + T + Op);
+            }
+            var cols = Schema.Columns(cn, "", table);
+            var items = new List<object>();
+            Func<IEnumerable<Param>, bool, string> where = (list, lenient) =>
+            {
+                var conds = new List<string>();
+                foreach (var p in list)
+                {
+                    if (!cols.Contains(Bare(p))) { if (lenient) continue; throw new SqlError("Invalid column name '" + Bare(p) + "'.", 207); }
+                    conds.Add(p.Value == null ? "\"" + Col(cols, Bare(p)) + "\" IS NULL" : "\"" + Col(cols, Bare(p)) + "\" = " + p.Name);
+                }
+                return conds.Count == 0 ? "" : " WHERE " + string.Join(" AND ", conds);
+            };
+            if (Op == "Insert" || Op == "Update")
+            {
+                foreach (var p in inputs.Concat(Op == "Insert" ? ps.Where(p => p.Output && p.Name != null) : new Param[0]))
+                    if (!cols.Contains(Bare(p))) { Exec(cn, "ALTER TABLE \"" + table + "\" ADD COLUMN \"" + Bare(p) + "\" " + Schema.Decl(p) + Schema.Collate(Schema.Decl(p))); cols.Add(Bare(p)); }
+            }
+            if (Op == "Insert")
+            {
+                foreach (var n in new[] { gName, iName })
+                    if (!cols.Contains(n)) { Exec(cn, "ALTER TABLE \"" + table + "\" ADD COLUMN \"" + n + "\" " + (n == gName ? "uniqueidentifier COLLATE NOCASE" : "int")); cols.Add(n); }
+                var vals = inputs.ToDictionary(p => Col(cols, Bare(p)), p => p.Value, StringComparer.OrdinalIgnoreCase);
+                string g = Col(cols, gName), id = Col(cols, iName);
+                object gv; vals.TryGetValue(g, out gv);
+                if (gv == null || (gv is Guid && (Guid)gv == Guid.Empty)) vals[g] = gv = Guid.NewGuid();
+                object iv; vals.TryGetValue(id, out iv);
+                if (iv == null)
+                    using (var cmd = cn.CreateCommand()) { cmd.CommandText = "SELECT IFNULL(MAX(\"" + id + "\"),0)+1 FROM \"" + table + "\""; vals[id] = iv = Convert.ToInt32(cmd.ExecuteScalar()); }
+                var keys = vals.Keys.ToList();
+                Exec(cn, "INSERT INTO \"" + table + "\" (" + string.Join(", ", keys.Select(k => "\"" + k + "\"")) + ") VALUES (" + string.Join(", ", keys.Select((k, i) => "@p" + i)) + ")",
+                    keys.Select(k => vals[k]).ToArray());
+                foreach (var p in ps.Where(p => p.Output && p.Name != null))
+                    if (Bare(p).Equals(g, StringComparison.OrdinalIgnoreCase)) p.Value = gv; else if (Bare(p).Equals(id, StringComparison.OrdinalIgnoreCase)) p.Value = iv;
+                var r = new Result { Columns = new[] { Column.Of(Guid.Empty, g) } };
+                r.Rows.Add(new object[] { gv is Guid ? gv : new Guid(gv.ToString()) });
+                items.Add(r); return items;
+            }
+            string sql;
+            if (Op == "Update")
+            {
+                var key = inputs.FirstOrDefault(p => Bare(p).Equals(gName, StringComparison.OrdinalIgnoreCase))
+                    ?? inputs.FirstOrDefault(p => Bare(p).Equals(iName, StringComparison.OrdinalIgnoreCase)) ?? inputs.FirstOrDefault();
+                if (key == null) throw new SqlError("usp_" + T + "Update has no key parameter");
+                var sets = inputs.Where(p => p != key).Select(p => "\"" + Col(cols, Bare(p)) + "\" = " + p.Name).ToList();
+                if (sets.Count == 0) return items;
+                sql = "UPDATE \"" + table + "\" SET " + string.Join(", ", sets) + where(new[] { key }, false);
+            }
+            else if (Op.StartsWith("Delete")) sql = "DELETE FROM \"" + table + "\"" + where(inputs, false);
+            else sql = "SELECT * FROM \"" + table + "\"" + where(inputs, Op == "SelectAll");
+            var vars = inputs.ToDictionary(p => p.Name, p => p.Value, StringComparer.OrdinalIgnoreCase);
+            items.AddRange(ses.Batch(sql, vars));
+            return items;
+        }
+
+        static void Exec(SqliteConnection cn, string sql, params object[] ps)
+        {
+            using (var cmd = cn.CreateCommand())
+            {
+                cmd.CommandText = sql;
+                for (int i = 0; i < ps.Length; i++) cmd.Parameters.Add(new SqliteParameter("@p" + i, Session.ToDb(ps[i])));
+                cmd.ExecuteNonQuery();
+            }
+        }
+    }
+}

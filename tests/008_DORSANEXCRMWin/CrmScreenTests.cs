@@ -1,0 +1,92 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DORSANEX.CRM.Win;
+using DORSANEX.CRMDAL;
+using DORSANEX.CRMModel;
+using Xunit;
+
+namespace Tests.CrmWin
+{
+    /// <summary>The CRM screens opened from FormMain: what is entered on a screen is saved and shows in its list again
+    /// (through the SQL Server stand-in).</summary>
+    public class CrmScreenTests
+    {
+        static CrmScreenTests() { DORSANEX.CommonLibrary.CGolobalValue.year = 1403; }
+
+        static T Field<T>(object form, string name)
+        {
+            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        static void Click(Form form, string handler)
+        {
+            form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, null });
+        }
+
+        [Fact]
+        public void OrderGroupTransportEnteredOnTheScreenShowsWhenItOpensAgain()
+        {
+            Guid group = Guid.NewGuid();
+            var form = new FormOrderGroupTransfers(group);
+            Field<TextBox>(form, "txtCarName").Text = "Nissan";
+            Field<TextBox>(form, "txtBarnameNo").Text = "77";
+            Field<TextBox>(form, "txtFreeScale").Text = "12.5";
+            Click(form, "btnOk_Click");
+            Assert.Equal(DialogResult.OK, form.DialogResult);
+
+            var again = new FormOrderGroupTransfers(group);
+            Assert.Equal("Nissan", Field<TextBox>(again, "txtCarName").Text);
+            Assert.Equal("77", Field<TextBox>(again, "txtBarnameNo").Text);
+            Assert.Equal(12.5m, decimal.Parse(Field<TextBox>(again, "txtFreeScale").Text));
+        }
+
+        [Fact]
+        public void ReceptionListShowsTheYearsOpenReceptionsWithTheirItems()
+        {
+            var reception = new CRMReceptionModel { CRMReceptionNo = CRMReceptionDAL.GetNewCode(1403), CRMReceptionDate = "1403/03/01", FinancialYear = 1403,
+                CustomerName = "R", CustName = "R", CustomerPhone = "", CustomerMobile = "", CustomerAddress = "", CRMReceptionDesc = "", CRMReceptionAtf = "", CreatedDate = "1403/03/01" };
+            reception.LstCRMReceptionDetail.Add(new CRMReceptionDetailModel { GCRMReceptionDetailID = Guid.NewGuid(), SerialNo = "SN-" + Guid.NewGuid().ToString("N").Substring(0, 5), KalaName = "K", DefectDesc = "" });
+            Guid id = new DORSANEX.Bussiness.CRMReceptionBLL().Insert(reception);
+
+            var form = new FormCRMReceptionMain();
+            var list = Field<BindingSource>(form, "CRMReceptionBS");
+            int at = list.Cast<CRMReceptionModel>().ToList().FindIndex(r => r.GCRMReceptionID == id);
+            Assert.True(at >= 0);
+            list.Position = at;
+            Assert.Equal(1, Field<BindingSource>(form, "CRMReceptionDetailBS").Count);
+        }
+
+        [Fact]
+        public void ServiceInvoiceEnteredIsListedOnTheInvoiceScreen()
+        {
+            var entry = new FormCRMFactorServiceQuick(FormMode.Add, new CRMFactorServiceModel());
+            entry.Save();
+            Assert.Equal(DialogResult.OK, entry.DialogResult);
+            Guid id = entry.CRMFactorService.GCRMFactorServiceID;
+            Assert.NotEqual(Guid.Empty, id);
+
+            var form = new FormCRMFactorServiceMain();
+            form.GetType().GetMethod("LoadData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+            Assert.Contains(Field<BindingSource>(form, "CRMFactorServiceBS").Cast<CRMFactorServiceModel>(), f => f.GCRMFactorServiceID == id);
+        }
+        [Fact]
+        public void QrScreenListsInvoicesByCodeStatus()
+        {
+            Guid issued = Guid.NewGuid(), open = Guid.NewGuid();
+            BuyAndSale.Data.SaleFactorMasterDAL.InsertWithGSaleFactorMasterID(new BuyAndSale.Entity.SaleFactorMasterModel { GSaleFactorMasterID = issued,
+                SaleFactorNo = "Q1", LegalNo = "", SaleFactorDate = "1403/05/10", SaleFactorStatusCode = 4, SaleFactorDesc = "", AccYear = 1403 });
+            BuyAndSale.Data.SaleFactorMasterDAL.InsertWithGSaleFactorMasterID(new BuyAndSale.Entity.SaleFactorMasterModel { GSaleFactorMasterID = open,
+                SaleFactorNo = "Q2", LegalNo = "", SaleFactorDate = "1403/05/11", SaleFactorStatusCode = 1, SaleFactorDesc = "", AccYear = 1403 });
+            var form = new FormQRCode();
+            Field<TextBox>(form, "txtFromDate").Text = "1403/05/01";
+            Field<TextBox>(form, "txtToDate").Text = "1403/05/31";
+            Field<RadioButton>(form, "rdQR").Checked = true;
+            Click(form, "btnRefresh_Click");
+            var listed = Field<BindingSource>(form, "SaleFactorBS").Cast<BuyAndSale.Entity.SaleFactorMasterModel>().Select(f => f.GSaleFactorMasterID).ToList();
+            Assert.Contains(issued, listed);
+            Assert.DoesNotContain(open, listed);
+        }
+    }
+}

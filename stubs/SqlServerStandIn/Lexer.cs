@@ -90,7 +90,6 @@ namespace SqlServerStandIn
                 else if (StatementStarts.Contains(u))
                 {
                     if ((u == "UPDATE" || u == "DELETE") && t[i - 1].Is("ON", "FOR")) continue;
-                    if (first == "CREATE" || first == "ALTER") continue;
                     if ((u == "EXEC" || u == "EXECUTE") && first == "INSERT" && !sawSelect) { sawSelect = true; continue; }
                     return i;
                 }

@@ -58,9 +58,10 @@ namespace SqlServerStandIn
                 client.NoDelay = true;
                 new Thread(() =>
                 {
-                    try { new TdsConnection(client, new Session()).Run(); }
+                    var session = new Session();
+                    try { new TdsConnection(client, session).Run(); }
                     catch (Exception e) { Log.Write("connection ended: " + e.Message); }
-                    finally { client.Close(); }
+                    finally { client.Close(); session.Close(); }
                 }) { IsBackground = true }.Start();
             }
         }

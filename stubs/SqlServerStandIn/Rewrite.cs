@@ -72,7 +72,8 @@ namespace SqlServerStandIn
                 if (k.Is("DBO") && nx != null && nx.T == ".") { i++; continue; }
                 string two = nx != null && nx.T == "." && i + 2 < t.Count ? k.Name + "." + t[i + 2].Name : null;
                 if (two != null && SysViews.ContainsKey(two)) { o.Append(SysViews[two]).Append(Alias(t, i + 3, t[i + 2].Name)); i += 2; continue; }
-                if (SysViews.ContainsKey(k.Name) && i > 0 && t[i - 1].Is("FROM", "JOIN")) { o.Append(SysViews[k.Name]).Append(Alias(t, i + 1, k.Name)); continue; }
+                int pv = i - 1; while (pv > 0 && (t[pv].T == "." || t[pv].Is("DBO"))) pv--;
+                if (SysViews.ContainsKey(k.Name) && pv >= 0 && t[pv].Is("FROM", "JOIN")) { o.Append(SysViews[k.Name]).Append(Alias(t, i + 1, k.Name)); continue; }
                 if (u == "TOP" && i > 0 && t[i - 1].Is("SELECT", "DISTINCT"))
                 {
                     int j = i + 1; string lim;
@@ -117,6 +118,8 @@ namespace SqlServerStandIn
                         case "USER_NAME": case "SUSER_SNAME": case "SUSER_NAME": case "HOST_NAME": case "APP_NAME": r = "'dbo'"; break;
                         case "CHARINDEX": r = "instr(" + A(1) + "," + A(0) + ")"; break;
                         case "CONVERT": case "TRY_CONVERT": r = "CAST(" + A(1) + " AS " + Lexer.Text(sql, t, args[0][0], args[0][1]) + ")"; break;
+                        case "LEFT": r = "substr(" + A(0) + ",1," + A(1) + ")"; break;
+                        case "RIGHT": r = "substr(" + A(0) + ",-(" + A(1) + "))"; break;
                         case "YEAR": r = "CAST(strftime('%Y'," + A(0) + ") AS INTEGER)"; break;
                         case "MONTH": r = "CAST(strftime('%m'," + A(0) + ") AS INTEGER)"; break;
                         case "DAY": r = "CAST(strftime('%d'," + A(0) + ") AS INTEGER)"; break;

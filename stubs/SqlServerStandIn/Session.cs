@@ -37,7 +37,7 @@ namespace SqlServerStandIn
         {
             var c = new SqliteConnection("Data Source=" + FileOf(db) + ";Version=3;");
             c.Open();
-            Exec(c, "PRAGMA busy_timeout=20000; PRAGMA journal_mode=WAL; CREATE TABLE IF NOT EXISTS __procs(name TEXT PRIMARY KEY COLLATE NOCASE, body TEXT)");
+            Exec(c, "PRAGMA busy_timeout=20000; CREATE TABLE IF NOT EXISTS __procs(name TEXT PRIMARY KEY COLLATE NOCASE, body TEXT)");
             if (cn != null) cn.Dispose();
             cn = c; Database = db; attached.Clear();
         }
@@ -57,8 +57,10 @@ namespace SqlServerStandIn
         {
             if (TranCount > 0) { try { Exec(cn, "ROLLBACK"); } catch { } TranCount = 0; }
             txChange = 0;
-            if (!string.Equals(Database, loginDb, StringComparison.OrdinalIgnoreCase)) Use(loginDb);
+            if (loginDb != null && !string.Equals(Database, loginDb, StringComparison.OrdinalIgnoreCase)) Use(loginDb);
         }
+
+        public void Close() { try { Reset(); } catch { } if (cn != null) cn.Dispose(); cn = null; }
 
         /// <summary>1 begun, 2 committed, 3 rolled back since the last call.</summary>
         public int TakeTxChange() { int t = txChange; txChange = 0; return t; }
@@ -102,7 +104,7 @@ namespace SqlServerStandIn
                     try { cond = Convert.ToInt64(Scalar("CASE WHEN " + condText + " THEN 1 ELSE 0 END", ctx) ?? 0L) != 0; }
                     catch (Exception ex)
                     {
-                        if (!t[c].Is("CREATE", "ALTER", "DROP", "EXEC", "EXECUTE")) throw;
+                        if (!t[c].Is("CREATE", "ALTER", "DROP", "EXEC", "EXECUTE")) throw new SqlError("Statement failed: IF " + Short(condText) + " -- " + ex.Message.Replace("\n", " "));
                         Log.Write("condition not evaluated, DDL run anyway: " + Short(condText) + ": " + ex.Message); cond = true;
                     }
                     if (cond) Block(s, t, c, b, ctx); else if (hasElse) Block(s, t, e + 1, ee, ctx);
@@ -283,6 +285,8 @@ namespace SqlServerStandIn
                 proto = vals[0];
                 if (proto is long && vals.All(v => v is long && (long)v >= int.MinValue && (long)v <= int.MaxValue)) proto = 0;
                 if (proto is double) proto = 0m;
+                if (proto is string && vals.All(v => v is string && Regex.IsMatch((string)v, @"^\d{4}-\d\d-\d\d \d\d:\d\d:\d\d(\.\d+)?$"))) proto = DateTime.MinValue;
+                if (proto is string && vals.All(v => v is string && Regex.IsMatch((string)v, @"^[0-9a-fA-F]{8}-([0-9a-fA-F]{4}-){3}[0-9a-fA-F]{12}$"))) proto = Guid.Empty;
             }
             var c = Column.Of(proto, name);
             if (d == "money" || d == "smallmoney") { c.Tds = 0x6E; c.Len = 8; }

@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using DORSANEX.Bussiness;
+using DORSANEX.CRMBLL;
+using DORSANEX.CRMDAL;
+using DORSANEX.CRMModel;
+using Xunit;
+
+namespace Tests.CRM
+{
+    /// <summary>One job of each CRM family through its BLL, against the SQL Server stand-in (tests/App.config).</summary>
+    public class CrmBllTests
+    {
+        static string U() { return Guid.NewGuid().ToString("N").Substring(0, 8); }
+
+        // Tables of the base database that the BLLs clear or fill by plain SQL before any insert, and that no
+        // FixTables installs; the usp_*Insert calls add the other columns.
+        static CrmBllTests()
+        {
+            foreach (string t in new[] { "tblCustomerExt (GCustomerID uniqueidentifier, CrmCustomerBudjectID uniqueidentifier)",
+                "Customer2CrmKalaService (Customer2CrmKalaServiceID uniqueidentifier, CrmKalaServiceID uniqueidentifier, GCustomerID uniqueidentifier)",
+                "CRMDoServiceDetail (GCRMDoServiceID uniqueidentifier)", "CRMDoServiceElement (GCRMDoServiceID uniqueidentifier)",
+                "CRMDoServiceDetailElement (GCRMDoServiceID uniqueidentifier)", "CRMFactorServiceDetail (GCRMFactorServiceID uniqueidentifier)",
+                "CRMFactorServiceElement (GCRMFactorServiceID uniqueidentifier)", "CRMFactorServiceDetailElement (GCRMFactorServiceID uniqueidentifier)",
+                "OrderStockToSanadrad (GOrderStockID uniqueidentifier)", "tblOrderStock (GOrderStockID uniqueidentifier, OrderStockNo nvarchar(20), FinancialYear int)",
+                "tblOrderStockItems (GOrderStockID uniqueidentifier)", "SanadKala (GOperID uniqueidentifier, OperKind tinyint)",
+                "SaleElement (GSaleElementsID uniqueidentifier, ShowInHesabDocument int, ElementKindCode int, GAccID uniqueidentifier, GSubDetailID4 uniqueidentifier, GSubDetailID5 uniqueidentifier, GSubDetailID6 uniqueidentifier)",
+                "tblSanad (GSanadID uniqueidentifier, GOperID uniqueidentifier, OperKind tinyint)", "tblSanadrad (GSanadID uniqueidentifier)" })
+                try { Exec("CREATE TABLE " + t); } catch (SqlException) { }
+        }
+
+        static int Count(string table, string column, Guid id)
+        {
+            using (SqlConnection con = DorsanexConnectionManager.GetConnection(""))
+            using (var cmd = new SqlCommand("SELECT COUNT(*) FROM " + table + " WHERE " + column + " = @id", con))
+            {
+                cmd.Parameters.AddWithValue("@id", id);
+                return Convert.ToInt32(cmd.ExecuteScalar());
+            }
+        }
+
+        static void Exec(string sql)
+        {
+            using (SqlConnection con = DorsanexConnectionManager.GetConnection(""))
+            using (var cmd = new SqlCommand(sql, con)) cmd.ExecuteNonQuery();
+        }
+
+        [Fact]
+        public void CustomerInsertStampsItsLinksWithTheNewKey()
+        {
+            var link = new Customer2CrmKalaServiceModel { CrmKalaServiceID = Guid.NewGuid() };
+            var cust = new TblCustomerModel { CustName = "c" + U(), CustNo = U(), Status = "1", lstKalaService = new List<Customer2CrmKalaServiceModel> { link } };
+            Guid id = new TblCustomerBLL().Insert(cust);
+            Assert.Equal(id, link.GCustomerID);
+            Assert.Equal(1, Count("Customer2CrmKalaService", "GCustomerID", id));
+            Assert.Equal(1, Count("tblCustomerExt", "GCustomerID", id));
+        }
+
+        [Fact]
+        public void CampaignReadsBackWithItsPriceList()
+        {
+            var list = new CRMPriceListModel { Code = U(), Name = "p" + U(), Description = "", lstCRMPriceListDetail = new List<CRMPriceListDetailModel>() };
+            Guid gList = new CRMPriceListBLL().Insert(list);
+            var c = new CampainModel { Name = "k" + U(), GCampainTypeID = Guid.NewGuid(), GCRMPriceListID = gList, Suggest = "", AlmostStartTime = "", AlmostFinishTime = "",
+                RealStartTime = "", RealFinishTime = "", Description = "", CostPishBini = 10, Budje = 20 };
+            var bll = new CampainBLL();
+            CampainModel read = bll.Select(new CampainModel { GCampainID = bll.Insert(c) });
+            Assert.Equal(c.Name, read.Name);
+            Assert.Equal(list.Name, read.CRMPriceListName);
+            Assert.Equal(20m, read.Budje);
+        }
+
+        [Fact]
+        public void ReceptionUpdateReplacesItsDetails()
+        {
+            var bll = new CRMReceptionBLL();
+            var r = new CRMReceptionModel { CRMReceptionNo = U(), CRMReceptionDate = "1403/01/01", FinancialYear = 1403, GCustomerID = Guid.NewGuid(), CRMReceptionDesc = "",
+                LstCRMReceptionDetail = new List<CRMReceptionDetailModel> { new CRMReceptionDetailModel { GKalaID = Guid.NewGuid() }, new CRMReceptionDetailModel { GKalaID = Guid.NewGuid() } } };
+            r.GCRMReceptionID = bll.Insert(r);
+            Assert.Equal(2, Count("CRMReceptionDetail", "GCRMReceptionID", r.GCRMReceptionID));
+            r.LstCRMReceptionDetail.RemoveAt(1);
+            bll.Update(r);
+            Assert.Equal(1, Count("CRMReceptionDetail", "GCRMReceptionID", r.GCRMReceptionID));
+        }
+
+        [Fact]
+        public void ServiceOrderSkipsLinesWithoutQuantity()
+        {
+            var s = new CRMDoServiceModel { CRMDoServiceNo = U(), CRMDoServiceDate = "1403/01/01", AccYear = 1403, LstCRMDoServiceElement = new List<CRMDoServiceElementModel>(),
+                LstCRMDoServiceDetail = new List<CRMDoServiceDetailModel>() };
+            foreach (decimal q in new[] { 2m, 0m })
+                s.LstCRMDoServiceDetail.Add(new CRMDoServiceDetailModel { GServiceID = Guid.NewGuid(), Quantity = q, UnitPrice = 5,
+                    ListCRMDoServiceElementModel3 = new List<CRMDoServiceDetailElementModel>(), ListCRMDoServiceElementModel4 = new List<CRMDoServiceDetailElementModel>() });
+            s = new CRMDoServiceBLL().Insert_Update(s, 1);
+            Assert.NotEqual(Guid.Empty, s.GCRMDoServiceID);
+            Assert.Equal(1, Count("CRMDoServiceDetail", "GCRMDoServiceID", s.GCRMDoServiceID));
+        }
+
+        [Fact]
+        public void ServiceInvoiceUnderWarrantyWritesNoVoucher()
+        {
+            var f = new CRMFactorServiceModel { CRMFactorServiceNo = U(), CRMFactorServiceDate = "1403/01/01", AccYear = 1403, CreatedDate = "", LastUpdatedDate = "", OkDate = "",
+                LstCRMFactorServiceElement = new List<CRMFactorServiceElementModel>(), LstCRMFactorServiceDetail = new List<CRMFactorServiceDetailModel> { new CRMFactorServiceDetailModel {
+                    GServiceID = Guid.NewGuid(), Quantity = 1, UnitPrice = 1000, QFPrice = 1000, HasWarranty = true, ListCRMFactorServiceElementModel3 = new List<CRMFactorServiceDetailElementModel>(),
+                    ListCRMFactorServiceElementModel4 = new List<CRMFactorServiceDetailElementModel>() } } };
+            f = new CRMFactorServiceBLL().Insert_Update(f, new BuyAndSale.Entity.SaleGlobalValue(), Guid.Empty);
+            Assert.Equal(1, Count("CRMFactorServiceDetail", "GCRMFactorServiceID", f.GCRMFactorServiceID));
+            Assert.Equal(Guid.Empty, f.GSanadID);
+            Assert.Equal(0, Count("tblSanad", "GOperID", f.GCRMFactorServiceID));
+        }
+
+        [Fact]
+        public void PriceListDuplicateCodeIsFound()
+        {
+            var bll = new CRMPriceListBLL();
+            var list = new CRMPriceListModel { Code = U(), Name = "p", Description = "",
+                lstCRMPriceListDetail = new List<CRMPriceListDetailModel> { new CRMPriceListDetailModel { GKalaID = Guid.NewGuid(), Price = 7, Description = "" } } };
+            Guid id = bll.Insert(list);
+            Assert.Equal(1, Count("CRMPriceListDetail", "GCRMPriceListID", id));
+            Assert.Equal(id, bll.Tekrarinabudanekod(new CRMPriceListModel { Code = list.Code, GCRMPriceListID = Guid.NewGuid() }).GCRMPriceListID);
+            Assert.Equal(Guid.Empty, bll.Tekrarinabudanekod(new CRMPriceListModel { Code = list.Code, GCRMPriceListID = id }).GCRMPriceListID);
+        }
+
+        [Fact]
+        public void RequestIsSavedWithItsDetails()
+        {
+            var req = new CrmRequestModel { CrmRequestNo = U(), RequestDate = DateTime.Today, AtfNo = "", DeclarationType = 1, GDeclarationTypeID = Guid.NewGuid(), DeclarationWay = 1,
+                StartTime = "08:00", EndTime = "09:00",
+                LstCrmRequestDetail = new List<CrmRequestDetailModel> { new CrmRequestDetailModel { CrmRequestDetailNo = "1", GKalaID = Guid.NewGuid(), GCrmRequestTypeID = Guid.NewGuid(), Description = "", RespondDate = DateTime.Today } } };
+            Guid id = new CrmRequestBLL().Insert(req);
+            Assert.NotEqual(Guid.Empty, id);
+            Assert.Equal(1, Count("CrmRequestDetail", "GCrmRequestID", id));
+        }
+
+        [Fact]
+        public void SmsTemplateIsSavedAndReadBack()
+        {
+            var bll = new SMSTemplateBLL();
+            var t = new SMSTemplateModel { TemplateName = "t" + U(), TemplateText = "Hi {0}", TemplateId = U(), Active = true, SMS = true };
+            SMSTemplateModel read = bll.Select(new SMSTemplateModel { GTemplateID = bll.Insert(t) });
+            Assert.Equal(t.TemplateText, read.TemplateText);
+            Assert.True(read.Active);
+        }
+    }
+}

@@ -13,7 +13,26 @@ namespace Tests.CrmWin
     /// (through the SQL Server stand-in).</summary>
     public class CrmScreenTests
     {
-        static CrmScreenTests() { DORSANEX.CommonLibrary.CGolobalValue.year = 1403; }
+        // Tables of the base database that the screens read by plain SQL before anything is saved, and that no FixTables
+        // installs; the usp_*Insert calls add the other columns.
+        static CrmScreenTests()
+        {
+            DORSANEX.CommonLibrary.CGolobalValue.year = 1403;
+            foreach (string t in new[] { "CRMReception (GCRMReceptionID uniqueidentifier, CRMReceptionNo nvarchar(20), FinancialYear int)",
+                "CRMFactorService (GCRMFactorServiceID uniqueidentifier, CRMFactorServiceNo nvarchar(20), AccYear int)",
+                "tblKala (GKalaID uniqueidentifier, KalaNo nvarchar(50), KalaName nvarchar(100), vahed1 nvarchar(50))",
+                "tblCustomer (GCustomerID uniqueidentifier, CustNo nvarchar(50), CustName nvarchar(100))",
+                "SaleFactorMaster (GSaleFactorMasterID uniqueidentifier, SaleFactorNo nvarchar(50), LegalNo nvarchar(50), SaleFactorDate nvarchar(10), GBranchID uniqueidentifier, " +
+                "GInvID uniqueidentifier, GCustomerID uniqueidentifier, SaleFactorStatusCode tinyint, TypeSaleCode tinyint, SaleFactorDesc nvarchar(500), AccYear int, " +
+                "Discount decimal(18,2), GCreatedBy uniqueidentifier, NeedToEdit bit, MabnaKind tinyint, GMabnaOperID uniqueidentifier)" })
+                try { Exec("CREATE TABLE " + t); } catch (System.Data.SqlClient.SqlException) { }
+        }
+
+        static void Exec(string sql)
+        {
+            using (var con = DorsanexConnectionManager.GetConnection(""))
+            using (var cmd = new System.Data.SqlClient.SqlCommand(sql, con)) cmd.ExecuteNonQuery();
+        }
 
         static T Field<T>(object form, string name)
         {

@@ -10,11 +10,11 @@ namespace DORSANEX.Transfer
         {
             Text = "انتقال اطلاعات";
             RightToLeft = RightToLeft.Yes;
-            IsMdiContainer = true;
-            WindowState = FormWindowState.Maximized;
+            Size = new System.Drawing.Size(400, 120);
             MainMenuStrip = new MenuStrip();
             MainMenuStrip.Items.Add("انتقال کلی اطلاعات", null, (s, e) =>
-                new FormTransferData(GetType().Assembly.GetName().Version.ToString()) { MdiParent = this }.Show());
+                new FormTransferData(GetType().Assembly.GetName().Version.ToString())
+                { StartPosition = FormStartPosition.Manual, Bounds = Screen.PrimaryScreen.WorkingArea, WindowState = FormWindowState.Maximized }.Show(this));
             Controls.Add(MainMenuStrip);
         }
     }

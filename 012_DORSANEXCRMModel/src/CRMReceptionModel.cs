@@ -38,6 +38,6 @@ namespace DORSANEX.CRMModel
         public string KalaNo { get; set; }
         public string KalaName { get; set; }
         public string vahed1 { get; set; }
-        public List<CRMReceptionDetailModel> LstCRMReceptionDetail { get; set; }
+        public List<CRMReceptionDetailModel> LstCRMReceptionDetail { get; set; } = new List<CRMReceptionDetailModel>();
     }
 }

@@ -69,7 +69,7 @@ namespace SqlServerStandIn
         /// <summary>Index just after the statement that starts at a.</summary>
         public static int StmtEnd(List<Tok> t, int a, int to)
         {
-            string first = t[a].U; int d0 = t[a].Depth, cases = 0; bool sawSet = false, sawSelect = first == "SELECT";
+            string first = t[a].U; int d0 = t[a].Depth, cases = 0; bool sawSet = false, sawSelect = first == "SELECT", altered = false;
             if (first == "BEGIN" || first == "COMMIT" || first == "ROLLBACK" || first == "SAVE")
             {
                 int j = a + 1; if (j < to && t[j].Is("TRAN", "TRANSACTION", "WORK", "DISTRIBUTED")) j++;
@@ -87,9 +87,11 @@ namespace SqlServerStandIn
                 else if (u == "END") { if (cases > 0) cases--; else return i; }
                 else if (u == "ELSE") { if (cases == 0) return i; }
                 else if (u == "VALUES") sawSelect = true;
+                else if (u == "ADD") altered = true;
                 else if (StatementStarts.Contains(u))
                 {
                     if ((u == "UPDATE" || u == "DELETE") && t[i - 1].Is("ON", "FOR")) continue;
+                    if ((u == "ALTER" || u == "DROP") && first == "ALTER" && !altered) { altered = true; continue; }
                     if ((u == "EXEC" || u == "EXECUTE") && first == "INSERT" && !sawSelect) { sawSelect = true; continue; }
                     return i;
                 }

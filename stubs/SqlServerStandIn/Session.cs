@@ -37,7 +37,12 @@ namespace SqlServerStandIn
         {
             var c = new SqliteConnection("Data Source=" + FileOf(db) + ";Version=3;");
             c.Open();
-            Exec(c, "PRAGMA busy_timeout=20000; CREATE TABLE IF NOT EXISTS __procs(name TEXT PRIMARY KEY COLLATE NOCASE, body TEXT)");
+            Exec(c, "PRAGMA busy_timeout=20000");
+            using (var cmd = c.CreateCommand())
+            {
+                cmd.CommandText = "SELECT count(*) FROM sqlite_master WHERE name = '__procs'";
+                if (Convert.ToInt32(cmd.ExecuteScalar()) == 0) Exec(c, "CREATE TABLE IF NOT EXISTS __procs(name TEXT PRIMARY KEY COLLATE NOCASE, body TEXT)");
+            }
             if (cn != null) cn.Dispose();
             cn = c; Database = db; attached.Clear();
         }
@@ -183,7 +188,7 @@ namespace SqlServerStandIn
 
         void Tran(string u, List<Tok> t)
         {
-            if (u == "BEGIN") { if (TranCount++ == 0) { Exec(cn, "BEGIN"); TxId = ++txSeq; txChange = 1; } }
+            if (u == "BEGIN") { if (TranCount++ == 0) { Exec(cn, "BEGIN IMMEDIATE"); TxId = ++txSeq; txChange = 1; } }
             else if (u == "COMMIT") { if (TranCount > 0 && --TranCount == 0) { Exec(cn, "COMMIT"); txChange = 2; } }
             else if (u == "ROLLBACK") { if (TranCount > 0) { Exec(cn, "ROLLBACK"); TranCount = 0; txChange = 3; } }
         }

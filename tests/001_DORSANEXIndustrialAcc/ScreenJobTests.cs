@@ -14,43 +14,55 @@ namespace Tests.IndustrialAcc
     /// What the production screens opened from FormMain save, read back the way the screens read it, through the SQL Server
     /// stand-in after the program's own database update (FixTables.SetNewDataChange, run by FormMain at start).
     /// </summary>
+    [Collection("IndustrialAcc database")]
     public class ScreenJobTests
     {
         internal static readonly Lazy<string> Db = new Lazy<string>(() =>
         {
             string cs = DorsanexConnectionManager.Decript(ConfigurationManager.ConnectionStrings["SQLCON"].ConnectionString);
-            // Tables and views of the rest of the back office (stores, goods, customers, units, sale requests, cost centres)
-            // that the production procedures join, with the columns they read; made only where missing.
+            // Tables and views of the rest of the back office (stores, goods, customers, units, sale requests, inventory
+            // documents, cost centres) that the production procedures join, with the columns they read; what is missing
+            // is added (G uniqueidentifier, S text, N number, I integer, I+ identity).
+            var types = new Dictionary<string, string> { { "G", "uniqueidentifier" }, { "S", "nvarchar(200)" }, { "N", "decimal(20, 8)" }, { "I", "int" }, { "I+", "int IDENTITY(1,1)" }, { "B", "bit" } };
             using (var con = new SqlConnection(cs))
             {
                 con.Open();
-                foreach (string sql in new[] {
-                    "CREATE TABLE [dbo].[tblKala] ([GKalaID] [uniqueidentifier] NOT NULL, [KalaNo] [nvarchar](50) NULL, [KalaName] [nvarchar](200) NULL, [SCALE] [decimal](18, 4) NULL, [vahed1] [nvarchar](50) NULL, [FaniNo] [nvarchar](50) NULL)",
-                    "CREATE TABLE [dbo].[tblInv] ([GInvID] [uniqueidentifier] NOT NULL, [InvCode] [nvarchar](50) NULL, [InvName] [nvarchar](100) NULL)",
-                    "CREATE TABLE [dbo].[InvUser] ([GInvID] [uniqueidentifier] NOT NULL, [GuCode] [uniqueidentifier] NOT NULL)",
-                    "CREATE TABLE [dbo].[tblCustomer] ([GCustomerID] [uniqueidentifier] NOT NULL, [CustNo] [nvarchar](50) NULL, [CustName] [nvarchar](200) NULL, [Address] [nvarchar](250) NULL, [Phone] [nvarchar](50) NULL, [Mobile] [nvarchar](50) NULL)",
-                    "CREATE TABLE [dbo].[tblSecondaryUnits] ([GSecUnitID] [uniqueidentifier] NOT NULL, [SecUnitName] [nvarchar](50) NULL)",
-                    "CREATE TABLE [dbo].[View_SaleRequestMaster] ([GSaleRequestMasterID] [uniqueidentifier] NOT NULL, [SaleRequestNo] [nvarchar](50) NULL, [CustName] [nvarchar](200) NULL)",
-                    "CREATE TABLE [dbo].[SaleRequestMaster] ([GSaleRequestMasterID] [uniqueidentifier] NOT NULL, [SaleRequestNo] [nvarchar](50) NULL, [SaleRequestStatusCode] [tinyint] NULL, [GLastUpdatedBy] [uniqueidentifier] NULL, [LastUpdatedDate] [nvarchar](10) NULL, [Descriptions] [nvarchar](500) NULL)",
-                    "CREATE TABLE [dbo].[Serial] ([GSerialID] [uniqueidentifier] NOT NULL, [GOperID] [uniqueidentifier] NULL, [OperKind] [tinyint] NULL)",
-                    "CREATE TABLE [dbo].[KalaSerial] ([GKalaSerialID] [uniqueidentifier] NOT NULL, [GKalaID] [uniqueidentifier] NULL, [OperKind] [tinyint] NULL, [GOperID] [uniqueidentifier] NULL, [SerialNo] [nvarchar](50) NULL, [Quantity] [decimal](18, 4) NULL, [GSecUnitID] [uniqueidentifier] NULL, [SecUnitQuantity] [decimal](18, 4) NULL, [SerialDate] [nvarchar](10) NULL, [Description] [nvarchar](200) NULL, [ExpDate] [nvarchar](10) NULL, [WarrantyDate] [nvarchar](10) NULL, [GCreatedBy] [uniqueidentifier] NULL, [CreatedDate] [nvarchar](10) NULL)",
-                    "CREATE TABLE [dbo].[SanadKala] ([GSanadKalaID] [uniqueidentifier] NOT NULL, [FinancialYear] [int] NULL, [GCompanyID] [uniqueidentifier] NULL, [GInvID] [uniqueidentifier] NULL, [GKalaID] [uniqueidentifier] NULL, [OperDate] [nvarchar](10) NULL, [GOperID] [uniqueidentifier] NULL, [OperKind] [tinyint] NULL, [OperNo] [nvarchar](50) NULL, [OtherCost] [decimal](18, 0) NULL, [RadyabiNo] [nvarchar](50) NULL, [SefareshNo] [nvarchar](50) NULL, [Varede] [decimal](20, 8) NULL, [Sadere] [decimal](20, 8) NULL, [UnitPrice] [decimal](18, 0) NULL, [IsAward] [bit] NULL, [GKalaSecUnitID] [uniqueidentifier] NULL, [SecUnitVarede] [decimal](20, 8) NULL, [SecUnitSadere] [decimal](20, 8) NULL, [TotalPrice] [decimal](18, 0) NULL, [Descript] [nvarchar](500) NULL)",
-                    "CREATE TABLE [dbo].[View_CenterProjects] ([gID] [uniqueidentifier] NOT NULL, [SubDetailCode] [nvarchar](50) NULL, [SubDetailName] [nvarchar](200) NULL)",
-                    "CREATE TABLE [dbo].[ProductionOrder] ([ProductionOrderId] [int] IDENTITY(1,1) NOT NULL, [GProductionOrderId] [uniqueidentifier] NOT NULL, [OrderNo] [nvarchar](10) NOT NULL, [OrderDate] [nvarchar](10) NOT NULL, [AtfNo] [nvarchar](10) NULL, [GSaleRequestID] [uniqueidentifier] NULL, [GCustomerID] [uniqueidentifier] NULL, [OrderDescription] [nvarchar](500) NULL, [GInvID] [uniqueidentifier] NULL, [OrderCreateTypeCode] [tinyint] NULL, [GFPCMasterID] [uniqueidentifier] NULL)",
-                    "CREATE TABLE [dbo].[Production] ([ProductionId] [int] IDENTITY(1,1) NOT NULL, [GProductionId] [uniqueidentifier] NOT NULL, [ProductionNo] [nvarchar](10) NULL, [FinancialYear] [int] NULL)",
-                    "CREATE TABLE [dbo].[FPCMaster] ([GFPCMasterID] [uniqueidentifier] NOT NULL, [DiagramNo] [nvarchar](50) NULL, [Title] [nvarchar](200) NULL)",
-                    "CREATE TABLE [dbo].[CreateType] ([CreateTypeCode] [tinyint] IDENTITY(1,1) NOT NULL, [CreateTypeTitle] [nvarchar](100) NULL)",
-                    "CREATE TABLE [dbo].[MasrafUnit] ([MasrafUnitId] [uniqueidentifier] NOT NULL, [MasrafUnitCode] [nvarchar](50) NULL, [MasrafUnitName] [nvarchar](200) NULL)" })
-                    try { new SqlCommand(sql, con).ExecuteNonQuery(); } catch (SqlException) { }
-                string extra = string.Concat(Enumerable.Range(1, 26).Select(i => ", [C" + i.ToString("0000") + "] [nvarchar](200) NULL"));
-                try { new SqlCommand("CREATE TABLE [dbo].[TakmilDetail] ([OperKindCode] [int] NULL, [MasterDetailKind] [int] NULL, [GOperID] [uniqueidentifier] NULL" + extra + ")", con).ExecuteNonQuery(); } catch (SqlException) { }
+                foreach (string table in new[] {
+                    "tblKala: GKalaID G, KalaNo S, KalaName S, SCALE N, vahed1 S, FaniNo S",
+                    "tblInv: GInvID G, InvCode S, InvName S",
+                    "InvUser: GInvID G, GuCode G",
+                    "tblCustomer: GCustomerID G, CustNo S, CustName S, Address S, Phone S, Mobile S",
+                    "tblSecondaryUnits: GSecUnitID G, SecUnitName S",
+                    "View_SaleRequestMaster: GSaleRequestMasterID G, SaleRequestNo S, CustName S",
+                    "SaleRequestMaster: GSaleRequestMasterID G, SaleRequestNo S, SaleRequestStatusCode I, GLastUpdatedBy G, LastUpdatedDate S, Descriptions S",
+                    "Serial: GSerialID G, GOperID G, OperKind I",
+                    "KalaSerial: GKalaSerialID G, GKalaID G, OperKind I, GOperID G, SerialNo S, Quantity N, GSecUnitID G, SecUnitQuantity N, SerialDate S, Description S, ExpDate S, WarrantyDate S, GCreatedBy G, CreatedDate S",
+                    "SanadKala: GSanadKalaID G, FinancialYear I, GCompanyID G, GInvID G, GKalaID G, OperDate S, GOperID G, OperKind I, OperNo S, OtherCost N, RadyabiNo S, SefareshNo S, Varede N, Sadere N, UnitPrice N, IsAward B, GKalaSecUnitID G, SecUnitVarede N, SecUnitSadere N, TotalPrice N, Descript S",
+                    "View_CenterProjects: gID G, SubDetailCode S, SubDetailName S",
+                    "ProductionOrder: ProductionOrderId I+, GProductionOrderId G, OrderNo S, OrderDate S, AtfNo S, GSaleRequestID G, GCustomerID G, OrderDescription S, GInvID G, OrderCreateTypeCode I, GFPCMasterID G",
+                    "Production: ProductionId I+, GProductionId G, ProductionNo S, FinancialYear I",
+                    "FPCMaster: GFPCMasterID G, DiagramNo S, Title S",
+                    "CreateType: CreateTypeCode I+, CreateTypeTitle S",
+                    "Capsule: GCapsuleId G, GFormulaId G",
+                    "LossProduct: GLossProductId G, GFormulaId G",
+                    "QualityControl: QualityControlID G, GFormulaID G",
+                    "FormulaToCenterBase: GFormulaToCenterBaseId G, GFormulaId G",
+                    "FormulaToWorkStation: GFormulaToWorkStationId G, GFormulaId G",
+                    "MasrafUnit: MasrafUnitId G, MasrafUnitCode S, MasrafUnitName S",
+                    "TakmilDetail: OperKindCode I, MasterDetailKind I, GOperID G" + string.Concat(Enumerable.Range(1, 26).Select(i => ", C" + i.ToString("0000") + " S")) })
+                {
+                    string name = table.Split(':')[0];
+                    var cols = table.Split(':')[1].Split(',').Select(c => c.Trim().Split(' ')).Select(c => "[" + c[0] + "] " + types[c[1]] + " NULL").ToArray();
+                    foreach (string sql in new[] { "CREATE TABLE [dbo].[" + name + "] (" + cols[0] + ")" }.Concat(cols.Skip(1).Select(c => "ALTER TABLE [dbo].[" + name + "] ADD " + c)))
+                        try { new SqlCommand(sql, con).ExecuteNonQuery(); } catch (SqlException) { }
+                }
             }
             new DORSANEX.IndustrialAcc.FixTables(cs).SetNewDataChange();
             return cs;
         });
 
         /// <summary>A store and goods, as the screens pick them from their lists.</summary>
-        static Guid Row(string table, string key, string code, string name)
+        internal static Guid Row(string table, string key, string code, string name)
         {
             Guid id = Guid.NewGuid();
             using (var con = new SqlConnection(Db.Value))
@@ -62,8 +74,8 @@ namespace Tests.IndustrialAcc
             }
             return id;
         }
-        static Guid Store() { return Row("tblInv", "GInvID", "1", "Store"); }
-        static Guid Goods(string name) { return Row("tblKala", "GKalaID", name, name); }
+        internal static Guid Store() { return Row("tblInv", "GInvID", "1", "Store"); }
+        internal static Guid Goods(string name) { return Row("tblKala", "GKalaID", name, name); }
 
         [Fact]
         public void FormulaIsSavedWithItsIngredientsAndReadBack()
@@ -83,9 +95,9 @@ namespace Tests.IndustrialAcc
         public void ProductionOrderIsSavedAndListedAmongTheOpenOnes()
         {
             Assert.NotNull(Db.Value);
-            var order = new ProductionOrderModel { OrderNo = ProductionOrderDAL.GetNextCode(), OrderDate = "1403/05/02", AtfNo = "", OrderDescription = "", CreatedDate = "1403/05/02", LastUpdateDate = "", OkDate = "", ReturnOkDate = "" };
+            var order = new ProductionOrderModel { OrderNo = ProductionOrderDAL.GetNextCode(), OrderDate = "1403/05/02", AtfNo = "", OrderDescription = "", CreatedDate = "1403/05/02", LastUpdateDate = "", OkDate = "", ReturnOkDate = "", OrderStatusCode = (byte)Orderstatus.Shode };
             Guid id = new ProductionOrderBLL().Insert(order);
-            Assert.Contains(ProductionOrderDAL.SelectAll(order.OrderStatusCode), o => o.GProductionOrderId == id && o.OrderNo == order.OrderNo);
+            Assert.Contains(ProductionOrderDAL.SelectAll(), o => o.GProductionOrderId == id && o.OrderNo == order.OrderNo);
         }
 
         [Fact]

@@ -17,10 +17,12 @@ namespace Tests.Transfer
     /// (sorc.cfg and dest.cfg point at them) and one year database, the source with two sale invoices of 1405.</summary>
     public class TransferTests
     {
-        const string Schema = @"CREATE TABLE Company (CompanyID int NOT NULL, CompName nvarchar(100) NULL, GCompanyID uniqueidentifier NOT NULL);
-CREATE TABLE Years (CompanyID int NOT NULL, yYear nvarchar(4) NOT NULL, DBName nvarchar(100) NOT NULL);
+        const string Schema = @"CREATE TABLE Company (CompanyID int NOT NULL, CompName nvarchar(100) NULL, GCompanyID uniqueidentifier NOT NULL, CompStaf nvarchar(100) NULL,
+  CompTel nvarchar(50) NULL, CompFax nvarchar(50) NULL, CompAdress nvarchar(250) NULL);
+CREATE TABLE Years (CompanyID int NOT NULL, yYear nvarchar(4) NOT NULL, DBName nvarchar(100) NOT NULL, FromDate nvarchar(10) NULL, ToDate nvarchar(10) NULL);
 CREATE TABLE UComp (GUCompID uniqueidentifier NOT NULL, GCompanyID uniqueidentifier NULL, GuCode uniqueidentifier NULL, yYear nvarchar(4) NULL);
-CREATE TABLE TUA_User (uID nvarchar(10) NOT NULL, uPW nvarchar(10) NULL, uName nvarchar(50) NULL, uTitle nvarchar(50) NULL, GuCode uniqueidentifier NOT NULL, isAdmin bit NOT NULL);
+CREATE TABLE TUA_User (uID nvarchar(10) NOT NULL, uPW nvarchar(10) NULL, uName nvarchar(50) NULL, uTitle nvarchar(50) NULL, uActive bit NULL, uCode int NULL,
+  GuCode uniqueidentifier NOT NULL, isAdmin bit NOT NULL);
 CREATE TABLE NegareshDB (BatchId nvarchar(50) NULL);
 CREATE TABLE tblCustomer (GCustomerID uniqueidentifier NOT NULL, CustNo nvarchar(20) NULL, CustName nvarchar(100) NULL);
 CREATE TABLE tblInv (GInvID uniqueidentifier NOT NULL, InvCode nvarchar(10) NULL, InvName nvarchar(50) NULL, GTafzilID uniqueidentifier NULL);
@@ -65,7 +67,7 @@ CREATE TABLE SaleFactorToVisitor (GSaleFactorToVisitorId uniqueidentifier NOT NU
             var sb = new SqlConnectionStringBuilder(DORSANEX.CommonLibrary.ModuleConnection.Decript(ConfigurationManager.ConnectionStrings["SQLCON"].ConnectionString))
             { InitialCatalog = prefix + DateTime.Now.Ticks };
             Run(sb, Schema);
-            Run(sb, @"INSERT INTO Company VALUES (@p0, @p1, NEWID()); INSERT INTO Years VALUES (@p0, '1405', @p2);
+            Run(sb, @"INSERT INTO Company (CompanyID, CompName, GCompanyID) VALUES (@p0, @p1, NEWID()); INSERT INTO Years (CompanyID, yYear, DBName) VALUES (@p0, '1405', @p2);
 INSERT INTO TUA_User (uID, uName, GuCode, isAdmin) VALUES ('admin', N'مدیر', NEWID(), 1); INSERT INTO NegareshDB VALUES (@p3)", companyId, "Company " + companyId, sb.InitialCatalog, Version);
             return sb;
         }

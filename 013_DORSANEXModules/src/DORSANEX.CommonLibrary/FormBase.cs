@@ -25,6 +25,22 @@ namespace DORSANEX.CommonLibrary
             StartPosition = FormStartPosition.CenterScreen;
         }
 
+        /// <summary>Mono leaves a combo box bound to a BindingSource without a selection when the list behind it is
+        /// replaced by one of several items; here the selection follows the source's position again, before the form's
+        /// Load handlers fill the lists.</summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            var controls = new List<Control> { this };
+            for (int i = 0; i < controls.Count; i++) controls.AddRange(System.Linq.Enumerable.Cast<Control>(controls[i].Controls));
+            foreach (var combo in System.Linq.Enumerable.OfType<ComboBox>(controls))
+            {
+                var source = combo.DataSource as BindingSource;
+                if (source != null)
+                    source.ListChanged += (s, a) => { if (combo.SelectedIndex != source.Position && source.Position < combo.Items.Count) combo.SelectedIndex = source.Position; };
+            }
+            base.OnLoad(e);
+        }
+
         /// <summary>Lays the form out right to left, as the module forms are, at the size it was last closed with.</summary>
         protected void SetControlsProperties()
         {

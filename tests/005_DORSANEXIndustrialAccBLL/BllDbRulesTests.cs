@@ -1,0 +1,61 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Linq;
+using DORSANEX.IndustrialAccBLL;
+using DORSANEX.IndustrialAccDAL;
+using DORSANEX.IndustrialAccModel;
+using Tests.IndustrialAcc;
+using Xunit;
+
+namespace Tests.IndustrialAccBLL
+{
+    /// <summary>Rules of the business classes that rest on what they write, through the SQL Server stand-in
+    /// (the database prepared as for the production screens).</summary>
+    [Collection("IndustrialAcc database")]
+    public class BllDbRulesTests
+    {
+        static List<Tuple<Guid, decimal, decimal>> Kardex(Guid operation)
+        {
+            var rows = new List<Tuple<Guid, decimal, decimal>>();
+            using (var con = new SqlConnection(ScreenJobTests.Db.Value))
+            {
+                con.Open();
+                var cmd = new SqlCommand("SELECT GKalaID, Varede, Sadere FROM dbo.SanadKala WHERE GOperID = @id", con);
+                cmd.Parameters.AddWithValue("@id", operation);
+                using (var r = cmd.ExecuteReader())
+                    while (r.Read()) rows.Add(Tuple.Create(new Guid(r[0].ToString()), Convert.ToDecimal(r[1]), Convert.ToDecimal(r[2])));
+            }
+            return rows;
+        }
+
+        [Fact]
+        public void ProductionPutsTheProductInAndTakesTheUsedIngredientsOutOfStock()
+        {
+            Guid inv = ScreenJobTests.Store(), product = ScreenJobTests.Goods("KP"), used = ScreenJobTests.Goods("KU"), unused = ScreenJobTests.Goods("KN");
+            var p = new ProductionModel { FinancialYear = 1403, ProductionDate = new DateTime(2024, 8, 1), GInvID = inv, GProductId = product, Amount = 8, RealAmount = 7,
+                StartTime = "08:00", EndTime = "12:00", Atf = "", pDesc = "" };
+            p.LstProductionIngredients.Add(new ProductionIngredientsModel { GKalaId = used, GInvID = inv, Amount = 3 });
+            p.LstProductionIngredients.Add(new ProductionIngredientsModel { GKalaId = unused, GInvID = inv, Amount = 0 });
+            Guid id = new ProductionBLL().Insert(p, new BuyAndSale.Entity.SaleGlobalValue(), "");
+            var rows = Kardex(id);
+            Assert.Equal(2, rows.Count);
+            Assert.Contains(rows, r => r.Item1 == product && r.Item2 == 7m && r.Item3 == 0m);
+            Assert.Contains(rows, r => r.Item1 == used && r.Item2 == 0m && r.Item3 == 3m);
+        }
+
+        [Fact]
+        public void FormulaUpdateReplacesItsIngredientsWithTheEditedList()
+        {
+            Guid inv = ScreenJobTests.Store();
+            string code = (DateTime.Now.Ticks % 100000000 + 7).ToString();
+            var f = new FormulaModel { FormulaCode = code, FormulaName = "U" + code, FormulaDesc = "", FormulaDate = "1403/06/01", GInvID = inv, GProductId = ScreenJobTests.Goods("UP"), Amount = 1, FormulaStatusCode = 1 };
+            f.LstIngredients.Add(new IngredientsModel { GKalaId = ScreenJobTests.Goods("U1"), GInvID = inv, Amount = 1 });
+            f.LstIngredients.Add(new IngredientsModel { GKalaId = ScreenJobTests.Goods("U2"), GInvID = inv, Amount = 2 });
+            f.GFormulaId = new FormulaBLL().Insert(f, "");
+            f.LstIngredients = new List<IngredientsModel> { new IngredientsModel { GKalaId = ScreenJobTests.Goods("U3"), GInvID = inv, Amount = 5 } };
+            new FormulaBLL().Update(f, "");
+            Assert.Equal(5m, IngredientsDAL.SelectAllByFormulaId(f.GFormulaId).Single().Amount);
+        }
+    }
+}

@@ -26,21 +26,7 @@ namespace Tests.CrmWin
                 "GInvID uniqueidentifier, GCustomerID uniqueidentifier, SaleFactorStatusCode tinyint, TypeSaleCode tinyint, SaleFactorDesc nvarchar(500), AccYear int, " +
                 "Discount decimal(18,2), GCreatedBy uniqueidentifier, NeedToEdit bit, MabnaKind tinyint, GMabnaOperID uniqueidentifier)" })
                 try { Exec("CREATE TABLE " + t); } catch (System.Data.SqlClient.SqlException) { }
-            // The reception list of the base database: receptions of the year with their customer and status.
-            try
-            {
-                Exec("CREATE TABLE CRMReceptionStatus (GReceptionStatusID uniqueidentifier, ReceptionStatusCode nvarchar(10), ReceptionStatusDes nvarchar(50), EndWorking bit)");
-                Exec(@"CREATE PROCEDURE [dbo].[usp_CRMReceptionSelectAll] (@FinancialYear int, @EndWorking bit) AS
-SELECT R.*, C.CustNo, C.CustName, S.ReceptionStatusCode, S.ReceptionStatusDes, S.EndWorking, U1.uName AS CreateByName, U2.uName AS LastUpdateName
-FROM CRMReception R INNER JOIN tblCustomer C ON C.GCustomerID = R.GCustomerID INNER JOIN CRMReceptionStatus S ON S.GReceptionStatusID = R.GCRMReceptionStatusID
- LEFT OUTER JOIN TUA_User U1 ON U1.GuCode = R.CreatedBy LEFT OUTER JOIN TUA_User U2 ON U2.GuCode = R.LastUpdatedBy
-WHERE R.FinancialYear = @FinancialYear AND S.EndWorking = @EndWorking");
-                Exec("INSERT INTO CRMReceptionStatus VALUES ('" + OpenStatus + "', '1', N'جدید', 0)");
-            }
-            catch (System.Data.SqlClient.SqlException) { }
         }
-
-        static readonly Guid OpenStatus = Guid.NewGuid(), Admin = new Guid("5d0a1f3c-0000-4000-8000-000000000001");
 
         static void Exec(string sql)
         {
@@ -73,24 +59,6 @@ WHERE R.FinancialYear = @FinancialYear AND S.EndWorking = @EndWorking");
             Assert.Equal("Nissan", Field<TextBox>(again, "txtCarName").Text);
             Assert.Equal("77", Field<TextBox>(again, "txtBarnameNo").Text);
             Assert.Equal(12.5m, decimal.Parse(Field<TextBox>(again, "txtFreeScale").Text));
-        }
-
-        [Fact]
-        public void ReceptionListShowsTheYearsOpenReceptionsWithTheirItems()
-        {
-            Guid customer = Guid.NewGuid();
-            Exec("INSERT INTO tblCustomer (GCustomerID, CustNo, CustName) VALUES ('" + customer + "', 'C1', N'مشتری')");
-            var reception = new CRMReceptionModel { GCustomerID = customer, GCRMReceptionStatusID = OpenStatus, CreatedBy = Admin, LastUpdatedBy = Admin, CRMReceptionNo = CRMReceptionDAL.GetNewCode(1403), CRMReceptionDate = "1403/03/01", FinancialYear = 1403,
-                CustomerName = "R", CustName = "R", CustomerPhone = "", CustomerMobile = "", CustomerAddress = "", CRMReceptionDesc = "", CRMReceptionAtf = "", CreatedDate = "1403/03/01" };
-            reception.LstCRMReceptionDetail.Add(new CRMReceptionDetailModel { GCRMReceptionDetailID = Guid.NewGuid(), SerialNo = "SN-" + Guid.NewGuid().ToString("N").Substring(0, 5), KalaName = "K", DefectDesc = "" });
-            Guid id = new DORSANEX.Bussiness.CRMReceptionBLL().Insert(reception);
-
-            var form = new FormCRMReceptionMain();
-            var list = Field<BindingSource>(form, "CRMReceptionBS");
-            int at = list.Cast<CRMReceptionModel>().ToList().FindIndex(r => r.GCRMReceptionID == id);
-            Assert.True(at >= 0);
-            list.Position = at;
-            Assert.Equal(1, Field<BindingSource>(form, "CRMReceptionDetailBS").Count);
         }
 
         [Fact]

@@ -175,7 +175,6 @@ namespace SqlServerStandIn
                     case "EXEC": case "EXECUTE": Exec(sql, t, ctx); return;
                     case "SELECT": case "INSERT": case "UPDATE": case "DELETE": case "WITH":
                         var r = Query(sql, ctx); if (r != null) ctx.Items.Add(r); return;
-                    case "SET NOCOUNT": return;
                     case "CREATE": case "ALTER": case "DROP": case "TRUNCATE": case "GRANT": case "DENY": case "REVOKE": case "DBCC":
                         Ddl(sql, t, ctx); return;
                 }

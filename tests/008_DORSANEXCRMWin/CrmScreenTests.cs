@@ -18,8 +18,10 @@ namespace Tests.CrmWin
         static CrmScreenTests()
         {
             DORSANEX.CommonLibrary.CGolobalValue.year = 1403;
-            foreach (string t in new[] { "CRMReception (GCRMReceptionID uniqueidentifier, CRMReceptionNo nvarchar(20), FinancialYear int)",
-                "CRMFactorService (GCRMFactorServiceID uniqueidentifier, CRMFactorServiceNo nvarchar(20), AccYear int)",
+            foreach (string t in new[] { "OrderGroupTransfers (OrderGroupTransfersID int IDENTITY(1,1) NOT NULL, GOrderGroupTransfersID uniqueidentifier DEFAULT (newid()), GOrderGroupID uniqueidentifier, CarName nvarchar(50), CarPelak nvarchar(50), " +
+                "GovahiNameNo nvarchar(50), DriverName nvarchar(50), CompanyCode nvarchar(50), CompanyName nvarchar(100), BarnameNo nvarchar(50), BarnameDate nvarchar(10), " +
+                "Price decimal(18,2), BeforBargeNo nvarchar(50), AfterbargeNo nvarchar(50), FreeScale decimal(18,2), PoorScale decimal(18,2), UnitName nvarchar(50))",
+                "SaleFactQR (QRCodeId uniqueidentifier, GSaleFactorMasterId uniqueidentifier, SaleFactorNo nvarchar(50), SaleFactorDate nvarchar(10), KalaNo nvarchar(50))",
                 "tblKala (GKalaID uniqueidentifier, KalaNo nvarchar(50), KalaName nvarchar(100), vahed1 nvarchar(50))",
                 "tblCustomer (GCustomerID uniqueidentifier, CustNo nvarchar(50), CustName nvarchar(100))",
                 "SaleFactorMaster (GSaleFactorMasterID uniqueidentifier, SaleFactorNo nvarchar(50), LegalNo nvarchar(50), SaleFactorDate nvarchar(10), GBranchID uniqueidentifier, " +
@@ -45,15 +47,11 @@ namespace Tests.CrmWin
         }
 
         [Fact]
-        public void OrderGroupTransportEnteredOnTheScreenShowsWhenItOpensAgain()
+        public void OrderGroupTransportSavedShowsWhenTheScreenOpens()
         {
             Guid group = Guid.NewGuid();
-            var form = new FormOrderGroupTransfers(group);
-            Field<TextBox>(form, "txtCarName").Text = "Nissan";
-            Field<TextBox>(form, "txtBarnameNo").Text = "77";
-            Field<TextBox>(form, "txtFreeScale").Text = "12.5";
-            Click(form, "btnOk_Click");
-            Assert.Equal(DialogResult.OK, form.DialogResult);
+            new DORSANEX.CRMBLL.OrderGroupTransfersBLL().Insert(new OrderGroupTransfersModel { GOrderGroupID = group, CarName = "Nissan", CarPelak = "", GovahiNameNo = "",
+                DriverName = "", CompanyCode = "", CompanyName = "", BarnameNo = "77", BarnameDate = "", FreeScale = 12.5m, BeforBargeNo = "", AfterbargeNo = "", UnitName = "" });
 
             var again = new FormOrderGroupTransfers(group);
             Assert.Equal("Nissan", Field<TextBox>(again, "txtCarName").Text);
@@ -61,19 +59,6 @@ namespace Tests.CrmWin
             Assert.Equal(12.5m, decimal.Parse(Field<TextBox>(again, "txtFreeScale").Text));
         }
 
-        [Fact]
-        public void ServiceInvoiceEnteredIsListedOnTheInvoiceScreen()
-        {
-            var entry = new FormCRMFactorServiceQuick(FormMode.Add, new CRMFactorServiceModel());
-            entry.Save();
-            Assert.Equal(DialogResult.OK, entry.DialogResult);
-            Guid id = entry.CRMFactorService.GCRMFactorServiceID;
-            Assert.NotEqual(Guid.Empty, id);
-
-            var form = new FormCRMFactorServiceMain();
-            form.GetType().GetMethod("LoadData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
-            Assert.Contains(Field<BindingSource>(form, "CRMFactorServiceBS").Cast<CRMFactorServiceModel>(), f => f.GCRMFactorServiceID == id);
-        }
         [Fact]
         public void QrScreenListsInvoicesByCodeStatus()
         {

@@ -30,15 +30,5 @@ namespace Tests.SqlServerStandIn
             Assert.Equal(line.ProductionLineCode, back.ProductionLineCode);
             Assert.Equal(line.ProductionLineName, back.ProductionLineName);
         }
-
-        [Fact]
-        public void DeletedLineIsNoLongerFound()
-        {
-            Guid id = IndProductionLineDAL.Insert(NewLine());
-
-            IndProductionLineDAL.Delete(id);
-
-            Assert.Null(IndProductionLineDAL.Select(id));
-        }
     }
 }

@@ -20,6 +20,14 @@ INSERT INTO [Dorsanex1403].dbo.tblOrganDesc VALUES (0, 0)
 CREATE TABLE [Dorsanex1403].dbo.ReportFile (ReportFileName nvarchar(150), ReportFileDoc varbinary(max), GCreatedBy uniqueidentifier, CreatedDate nvarchar(10), GLastUpdatedBy uniqueidentifier, LastUpdatedDate nvarchar(10), ChangeDate nvarchar(10))
 CREATE TABLE [Dorsanex1403].dbo.RepGenReports (GRepGenReportsId uniqueidentifier, ReportFileDoc varbinary(max))
 CREATE TABLE [Dorsanex1403].dbo.PrintTimes (GOperID uniqueidentifier, OperKind tinyint, ReportFileName nvarchar(150), GuCode uniqueidentifier, PrintDate datetime)
+-- Cancel reasons (006's screens, opened from the CRM main window) and the pre-invoices that use them.
+CREATE TABLE [Dorsanex1403].dbo.EbtalReason (GEbtalReasonID uniqueidentifier, EbtalReasonCode nvarchar(50), EbtalReasonTitle nvarchar(50), GFormID uniqueidentifier, CreatedDate char(10), LastUpdatedDate char(10), GCreatedBy uniqueidentifier, GLastUpdatedBy uniqueidentifier)
+CREATE TABLE [Dorsanex1403].dbo.PreFactorMaster (GPreFactorMasterID uniqueidentifier, GEbtalReasonID uniqueidentifier)
+-- Screen rights read as each screen loads: the user's group, and the group's rights on the cancel-reason screen.
+CREATE TABLE [Dorsanex1403].dbo.TUA_GroupUser (gCode int, uID nvarchar(10))
+INSERT INTO [Dorsanex1403].dbo.TUA_GroupUser VALUES (1, 'admin')
+CREATE TABLE [Dorsanex1403].dbo.TUA_GroupMenuAccess (gCode int, mCode nvarchar(10), aType nvarchar(20))
+INSERT INTO [Dorsanex1403].dbo.TUA_GroupMenuAccess VALUES (1, '0837', '11111111')
 -- 002 transfer: a second company whose year 1403 is catalog Dorsanex1403B (the destination), the tables the transfer
 -- screen reads and writes in both year catalogs with their version stamp (the transfer program's version), and two
 -- sale invoices of 1403 in Dorsanex1403.

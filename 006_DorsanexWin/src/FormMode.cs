@@ -12,6 +12,10 @@ namespace Dorsanex.Win
         Print,
         AutoEdit,
         ChangeEdit,
-        Copy
+        Copy,
+        // The further spellings that the CRM screens name.
+        Add, Edit, Show, New,
+        InsertForm, UpdateForm, DeleteForm, ViewForm, ViewInfo,
+        insert, update, delete, view
     }
 }

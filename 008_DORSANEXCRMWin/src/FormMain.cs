@@ -1,3 +1,5 @@
+// The CRM screens name FormMode bare: it is 006's enum.
+global using FormMode = Dorsanex.Win.FormMode;
 using System;
 using System.Windows.Forms;
 using Dorsanex.Win;

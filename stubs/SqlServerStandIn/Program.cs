@@ -45,6 +45,12 @@ namespace SqlServerStandIn
             string seedCatalog = Setting(args, "SeedCatalog", ""), seed = Path.Combine(baseDir, Setting(args, "SeedFile", "seed.sql"));
             if (seedCatalog != "" && File.Exists(seed) && !File.Exists(Session.FileOf(seedCatalog)))
             {
+                // The company year catalogs get the base schema that ships with the modules (SchemaFile) first.
+                string schema = Path.Combine(baseDir, Setting(args, "SchemaFile", "CompanyYear.sql"));
+                foreach (string catalog in Setting(args, "SchemaCatalogs", "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    var c = new Session(); c.Login(catalog); c.Batch(File.ReadAllText(schema), null); c.Reset();
+                }
                 var s = new Session(); s.Login(seedCatalog); s.Batch(File.ReadAllText(seed), null); s.Reset();
                 Log.Write("seeded " + seedCatalog + " from " + seed);
             }

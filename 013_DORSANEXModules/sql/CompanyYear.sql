@@ -1,0 +1,3 @@
+-- Base schema of a company's year catalog (e.g. Dorsanex1403): the tables and views the parts read and write
+-- that no FixTables update creates. Run it once into a new year catalog; the SQL Server stand-in runs it into
+-- the catalogs of its SchemaCatalogs setting before its seed.

@@ -102,9 +102,7 @@ FROM  dbo.WorkStation LEFT OUTER JOIN
             sqlCommand = "ALTER TABLE PreProduction ADD MachineFunction [nvarchar](5) Null";
             ExecuteCommand(sqlCommand);
 
-            // This repeats the previous step; if MachineFunction already exists, the add fails and
-            // ExecuteCommand's return value is ignored.
-            sqlCommand = "ALTER TABLE PreProduction ADD MachineFunction [nvarchar](5) Null";
+            sqlCommand = "ALTER TABLE PreProduction ADD PersonelFunction [nvarchar](5) Null";
             ExecuteCommand(sqlCommand);
 
             sqlCommand = "ALTER TABLE PreProduction ADD GProductID [uniqueidentifier] Null";

@@ -98,9 +98,9 @@ namespace DORSANEX.IndustrialAcc
 
         private void btnInv_Click(object sender, EventArgs e)
         {
-            // The inventory can only be changed in View or Update mode. In any other mode the
+            // The inventory can only be changed in Insert or Update mode. In any other mode the
             // picker is ignored.
-            if (FMode != FormMode.View && FMode != FormMode.Update)
+            if (FMode != FormMode.Insert && FMode != FormMode.Update)
                 return;
             FormInvLookup frm = new FormInvLookup();
             if (frm.ShowDialog() != DialogResult.OK)

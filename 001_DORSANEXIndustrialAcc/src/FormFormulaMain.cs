@@ -224,7 +224,8 @@ namespace DORSANEX.IndustrialAcc
             // Clearing first keeps the ingredients of a previously selected recipe from staying on
             // screen when the list becomes empty.
             IngredientsBS.Clear();
-            if (FormulaBS.Count == 0) return;
+            // Mono's binding raises PositionChanged while the first list is bound, before it has a position.
+            if (FormulaBS.Count == 0 || FormulaBS.Position < 0) return;
             FormulaModel frm=(FormulaModel)FormulaBS.Current;
             IngredientsBS.DataSource = IngredientsDAL.SelectAllByFormulaId(frm.GFormulaId);
             GrdIngredients.Refetch();

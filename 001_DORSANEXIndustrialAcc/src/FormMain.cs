@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using DORSANEX.CommonLibrary;
 using DORSANEX.IndustrialAccModel;
@@ -25,7 +26,7 @@ namespace DORSANEX.IndustrialAcc
             Add("گزارش تولید", () => new FormProductionMain(st, false, false, false));
             Add("پیش تولید", () => new FormPreProductionMain(st));
             Add("ایستگاه های کاری", () => new FormWorkStationMain());
-            Add("برنامه هفتگی", () => new FormWeeklyScheduleSubDetailMain(new WeeklyScheduleMasterModel()));
+            Add("برنامه هفتگی", () => new FormWeeklyScheduleSubDetailMain(DORSANEX.IndustrialAccDAL.WeeklyScheduleMasterDAL.SelectAll().FirstOrDefault() ?? new WeeklyScheduleMasterModel()));
             Add("تولید تجمیعی", () => new FormIndAggregateProduction(FormMode.Insert, new IndAggregateProductionMasterModel()));
             Add("بهای تمام شده تولید", () => new FormProductionCostReportRiz(CGolobalValue.FromDate, CGolobalValue.ToDate, Guid.Empty, ""));
             Add("دریافت کالا از پیمانکار", () => new FormGetKalaFromPymankar(FormMode.Insert, new GetKalaFromPymankarModel()));

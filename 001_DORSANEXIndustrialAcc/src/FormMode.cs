@@ -1,6 +1,6 @@
 namespace DORSANEX.IndustrialAcc
 {
-    /// <summary>What a screen is opened for (new record, edit, delete, view, print, ...).</summary>
+    /// <summary>What a screen is opened for (new record, edit, delete, view, print, ...); AddNew is the new-record mode under its other name.</summary>
     public enum FormMode
     {
         Insert,
@@ -10,7 +10,7 @@ namespace DORSANEX.IndustrialAcc
         Print,
         AutoEdit,
         Copy,
-        AddNew,
-        Add
+        Add,
+        AddNew = Insert
     }
 }

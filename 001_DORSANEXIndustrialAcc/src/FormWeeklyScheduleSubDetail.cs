@@ -18,8 +18,8 @@ namespace DORSANEX.IndustrialAcc
             AutoSize = true;
             bool view = Mode == FormMode.Delete || Mode == FormMode.View;
             var cmbPause = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Enabled = !view, Width = 200, DisplayMember = "PauseTitle", ValueMember = "GPauseId" };
-            var txtFrom = new MaskedTextBox("00:00") { Text = Model.FromHour, ReadOnly = view };
-            var txtTo = new MaskedTextBox("00:00") { Text = Model.ToHour, ReadOnly = view };
+            var txtFrom = new MaskedTextBox("00:00") { Text = Model.FromHour ?? "", ReadOnly = view };
+            var txtTo = new MaskedTextBox("00:00") { Text = Model.ToHour ?? "", ReadOnly = view };
             Load += (s, e) => { cmbPause.DataSource = PauseDAL.SelectAll(); cmbPause.SelectedValue = Model.GPauseId; };
             var ok = new Button { Text = Mode == FormMode.Delete ? "حذف" : "تایید", AutoSize = true };
             ok.Click += (s, e) =>

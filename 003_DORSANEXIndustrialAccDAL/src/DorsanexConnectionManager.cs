@@ -23,6 +23,8 @@ namespace DORSANEX.IndustrialAccDAL
 			}
 			else
 				sqlcon = new SqlConnection(DorsanexConnectionManager.Decript(ConfigurationManager.ConnectionStrings["SQLCON"].ConnectionString));
+			// Under Mono a connection enlisted in a TransactionScope fails when the scope commits (mono/mono#16440).
+			if (System.Type.GetType("Mono.Runtime") != null) sqlcon.ConnectionString += ";Enlist=false";
 
 			try
 			{
@@ -50,6 +52,8 @@ namespace DORSANEX.IndustrialAccDAL
 			}
 			else
 				sqlcon = new SqlConnection(DorsanexConnectionManager.Decript(ConfigurationManager.ConnectionStrings["SQLCON"].ConnectionString));
+			// Under Mono a connection enlisted in a TransactionScope fails when the scope commits (mono/mono#16440).
+			if (System.Type.GetType("Mono.Runtime") != null) sqlcon.ConnectionString += ";Enlist=false";
 
 			try
 			{

@@ -13,9 +13,9 @@ namespace Dorsanex.Win
         AutoEdit,
         ChangeEdit,
         Copy,
-        // The further spellings that the CRM screens name.
-        Add, Edit, Show, New,
-        InsertForm, UpdateForm, DeleteForm, ViewForm, ViewInfo,
-        insert, update, delete, view
+        // The further spellings that the CRM screens name, each the same mode as above.
+        Add = Insert, Edit = Update, Show = View, New = Insert,
+        InsertForm = Insert, UpdateForm = Update, DeleteForm = Delete, ViewForm = View, ViewInfo = View,
+        insert = Insert, update = Update, delete = Delete, view = View
     }
 }

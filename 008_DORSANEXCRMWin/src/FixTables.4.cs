@@ -77,11 +77,11 @@ ALTER TABLE [dbo].[CRMFactorGhest] ADD  CONSTRAINT [DF_CRMFactorGhest_DaryaftTyp
             SQL = @"IF NOT EXISTS (SELECT 1 FROM [CRMActivityResult] WHERE [GCRMActivityResultID] = '093b25c6-b8db-46da-88db-b57af1787352')
 BEGIN
 	INSERT INTO [CRMActivityResult] ([GCRMActivityResultID], [CRMActivityResultTitle])
-	VALUES ('093b25c6-b8db-46da-88db-b57af1787352' , پیامک ارسال شد')
+	VALUES ('093b25c6-b8db-46da-88db-b57af1787352' , N'پیامک ارسال شد')
 END
 ELSE
 BEGIN
-	UPDATE [CRMActivityResult] SET [CRMActivityResultTitle] = پیامک ارسال شد'
+	UPDATE [CRMActivityResult] SET [CRMActivityResultTitle] = N'پیامک ارسال شد'
 	WHERE [GCRMActivityResultID] = '093b25c6-b8db-46da-88db-b57af1787352'
 END";
 
@@ -91,11 +91,11 @@ END";
             SQL = @"IF NOT EXISTS (SELECT 1 FROM [CRMActivityResult] WHERE [GCRMActivityResultID] = '71bfcd81-b947-4c5b-97ef-9332c552e83c')
 BEGIN
 	INSERT INTO [CRMActivityResult] ([GCRMActivityResultID], [CRMActivityResultTitle])
-	VALUES ('71bfcd81-b947-4c5b-97ef-9332c552e83c' , خطا در ارسال پیامک')
+	VALUES ('71bfcd81-b947-4c5b-97ef-9332c552e83c' , N'خطا در ارسال پیامک')
 END
 ELSE
 BEGIN
-	UPDATE [CRMActivityResult] SET [CRMActivityResultTitle] = خطا در ارسال پیامک'
+	UPDATE [CRMActivityResult] SET [CRMActivityResultTitle] = N'خطا در ارسال پیامک'
 	WHERE [GCRMActivityResultID] = '71bfcd81-b947-4c5b-97ef-9332c552e83c'
 END";
 
@@ -396,7 +396,7 @@ SELECT * FROM [CustomerSatisfactionTour]";
             string views = @"ALTER VIEW [dbo].[View_CustomerSatisfactionTour]
 AS
 SELECT CSTour.CustomerSatisfactionTourID, CSTour.GCustomerSatisfactionTourID, CSTour.CSTourNumber, CSTour.CSTourDesc, CSTour.CSTourYear, CSTour.CSTourFromDate, 
-    CSTour.CSTourToDate, CASE CSTour.CSTourStatusCode WHEN 1 THEN ثبت شده' WHEN 2 THEN تائید شده' ELSE تKamیل شده' END AS CSTourStatusTitle, 
+    CSTour.CSTourToDate, CASE CSTour.CSTourStatusCode WHEN 1 THEN N'ثبت شده' WHEN 2 THEN N'تائید شده' ELSE N'تکمیل شده' END AS CSTourStatusTitle, 
 	CSTour.GuCode, CSTour.CRMActivityKindCode, CSTour.SaveToCRM, CSTour.GCreatedBy, CSTour.CreatedDate, CSTour.GLastUpdatedBy, CSTour.LastUpdatedDate, 
 	CSTour.CSTourStatusCode, CSTour.GOkBy, CSTour.OkDate, CSTour.GTakmilBy, CSTour.LastTakmilDate, Karshenas.uID AS UserId, Creator.uName AS CreatedByName, 
 	dbo.CRMActivityKind.CRMActivityKindName, Updator.uName AS LastUpdatedByName, Okeyer.uName AS OkByName, Takmiler.uName AS TakmilByName
@@ -424,7 +424,7 @@ AS
 SELECT  CSTourDetail.GCSTourDetailID, CSTourDetail.GCustomerSatisfactionTourID, CSTourDetail.GCustomerID, CSTourDetail.TourDate, CSTourDetail.RowNo, 
     CSTourDetail.LastBedehiPrice, CSTourDetail.LastFactorDate, CSTourDetail.CSTourDetailStatusCode, Cust.Code AS CustNo, Cust.PreName, Cust.Name AS CustName, 
     Cust.Address, Cust.Phone, Cust.Mobile, Cust.FaxNo, Cust.EshterakNo, Cust.CompanyName, Cust.RegistNo, Cust.PostCode, Cust.CityTelCode, Cust.ProvinceName, 
-    Cust.CityNameFarsi, CASE CSTourDetail.CSTourDetailStatusCode WHEN 1 THEN ویزیت نشده' ELSE ویزیت شده' END AS CSTourDetailStatusTitle, 
+    Cust.CityNameFarsi, CASE CSTourDetail.CSTourDetailStatusCode WHEN 1 THEN N'ویزیت نشده' ELSE N'ویزیت شده' END AS CSTourDetailStatusTitle, 
     dbo.CustomerSatisfactionTour.CSTourNumber, dbo.CustomerSatisfactionTour.CSTourYear, dbo.CustomerSatisfactionTour.CSTourFromDate, 
     dbo.CustomerSatisfactionTour.CSTourToDate, dbo.CustomerSatisfactionTour.CSTourStatusCode, dbo.CustomerSatisfactionTour.CSTourDesc
 FROM  dbo.CustomerSatisfactionTourDetail AS CSTourDetail INNER JOIN

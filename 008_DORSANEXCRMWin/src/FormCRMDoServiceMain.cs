@@ -79,7 +79,8 @@ namespace DORSANEX.CRM.Win
         {
             // Cleared first so an empty job list leaves no stale detail rows behind.
             CRMDoServiceDetailBS.Clear();
-            if (CRMDoServiceBS.Count == 0)
+            // Under Mono the first position change of a new list comes before the position is set.
+            if (CRMDoServiceBS.Count == 0 || CRMDoServiceBS.Position < 0 || CRMDoServiceBS.Position >= CRMDoServiceBS.Count)
                 return;
             CRMDoServiceDetailBS.DataSource = CRMDoServiceDetailDAL.SelectByGCRMDoServiceID(((CRMDoServiceModel)CRMDoServiceBS.Current).GCRMDoServiceID);
             // All detail elements of the job are fetched in one call and then split per detail row

@@ -6,6 +6,7 @@ using DORSANEX.CommonLibrary;
 using DORSANEX.CRMBLL;
 using DORSANEX.CRMDAL;
 using DORSANEX.CRMModel;
+using TblCustomerDAL = DORSANEX.CRMDAL.TblCustomerDAL;
 using DORSANEX.FastReports;
 using Inventory.Data;
 using Inventory.Entity;

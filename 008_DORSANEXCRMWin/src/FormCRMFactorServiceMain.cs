@@ -71,7 +71,8 @@ namespace DORSANEX.CRM.Win
             // Clear first so the detail grid is empty when the list has no current invoice.
             CRMFactorServiceDetailBS.Clear();
 
-            if (CRMFactorServiceBS.Count == 0)
+            // Mono raises PositionChanged while a new list is being bound (position -1), and again once it is bound.
+            if (CRMFactorServiceBS.Count == 0 || CRMFactorServiceBS.Position < 0)
                 return;
 
             CRMFactorServiceDetailBS.DataSource = CRMFactorServiceDetailDAL.SelectByGCRMFactorServiceID(((CRMFactorServiceModel)CRMFactorServiceBS.Current).GCRMFactorServiceID);

@@ -44,6 +44,9 @@ namespace DORSANEX.CRM.Win
             {
                 model.CRMFactorServiceNo = CRMFactorServiceDAL.SelectNextNo(CGolobalValue.year);
                 model.CRMFactorServiceDate = AHelper.ToShamsi(DateTime.Now);
+                // A new invoice is issued at the user's branch of the sale settings, as the service order is.
+                var config = BuyAndSale.Data.SaleConfigDAL.Select("SaleFactor", BuyAndSale.CGolobalValue.GuCode);
+                if (config != null) model.GBranchID = config.GBranchID;
             }
             else
                 model.LstCRMFactorServiceDetail = CRMFactorServiceDetailDAL.SelectByGCRMFactorServiceID(model.GCRMFactorServiceID);
@@ -61,12 +64,30 @@ namespace DORSANEX.CRM.Win
                 CRMFactorService.GCustomerID = f.CurrentTblCustomer.GCustomerID;
                 txtCustomer.Text = CRMFactorService.CustName = f.CurrentTblCustomer.CustName;
             };
+            // The serviceman (operator) who did the lines, picked for all of them.
+            var pickOperator = new Button { Text = "سرویسکار", AutoSize = true };
+            pickOperator.Click += (s, e) =>
+            {
+                var f = new FormPersonToOperator(true);
+                if (f.ShowDialog() != DialogResult.OK) return;
+                foreach (var line in lines) { line.GOperatorID = f.m_CurrentPersonToOperator.GOperatorID; line.OperatorName = f.m_CurrentPersonToOperator.OperatorName; }
+                lines.ResetBindings();
+            };
             var ok = new Button { Text = mode == FormMode.Delete ? "حذف" : "ثبت", Enabled = mode != FormMode.Show };
             ok.Click += (s, e) => Save();
             var head = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 70 };
             head.Controls.AddRange(new Control[] { new Label { Text = "شماره", AutoSize = true }, txtNo, new Label { Text = "تاریخ", AutoSize = true }, txtDate,
-                new Label { Text = "مشتری", AutoSize = true }, txtCustomer, pickCustomer, new Label { Text = "شرح", AutoSize = true }, txtDesc, ok });
+                new Label { Text = "مشتری", AutoSize = true }, txtCustomer, pickCustomer, new Label { Text = "شرح", AutoSize = true }, txtDesc, pickOperator, ok });
             var grid = new DataGridView { Dock = DockStyle.Fill, DataSource = lines, ReadOnly = mode == FormMode.Show || mode == FormMode.Delete };
+            // A line's service is found by the code typed in ServiceCode (goods of tblKala are group 1, as in View_KalaService).
+            grid.CellEndEdit += (s, e) =>
+            {
+                var line = lines[e.RowIndex];
+                var k = grid.Columns[e.ColumnIndex].DataPropertyName == "ServiceCode" ? Inventory.Data.KalaDAL.SelectByKalaNo(line.ServiceCode ?? "", AHelper.GuCode) : null;
+                if (k == null || k.GKalaID == Guid.Empty) return;
+                line.GServiceID = k.GKalaID; line.ServiceName = k.KalaName; line.Vahed = k.vahed1; line.GroupId = k.GroupID;
+                grid.Refresh();
+            };
             Controls.Add(grid);
             Controls.Add(head);
             Load += (s, e) =>

@@ -22,7 +22,7 @@ namespace DORSANEX.CRM.Win
 {
     public partial class FormCustomerCrm : frmBase
     {
-        private FormMode m_currentFormMode;
+        private FormMode m_currentFormMode = FormMode.view;
         /// <summary>
         /// Starts as an empty model, but the constructor always replaces it with the model passed
         /// in. UpdateInitForm can replace it again with the copy reloaded from the database.

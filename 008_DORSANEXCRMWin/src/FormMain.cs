@@ -18,12 +18,14 @@ namespace DORSANEX.CRM.Win
             RightToLeftLayout = true;
             ClientSize = new System.Drawing.Size(420, 640);
             Controls.Add(panel);
+            Add("مشتری", () => { using (var pick = new BuyAndSale.FormCustomerList(BuyAndSale.CustomerKind.Customer, false, "")) return pick.ShowDialog() == DialogResult.OK ? new FormCustomerCrm(new JalnovoAccModel.TblCustomerModel { GCustomerID = pick.CustomerSelect.GCustomerID }) : null; });
             Add("کمپین جدید", () => new FormCampain(FormMode.InsertForm, Guid.Empty));
             Add("گزارش پاسخ کمپین", () => new FormReportCampainResponse());
             Add("پذیرش", () => new FormCRMReceptionMain());
+            Add("انجام خدمات", () => new FormCRMDoServiceMain());
             Add("فاکتور خدمات", () => new FormCRMFactorServiceMain());
             Add("لیست قیمت جدید", () => new FormCRMPriceList(FormMode.Insert, Guid.Empty));
-            Add("درخواست", () => new FormCrmRequestDetail());
+            Add("درخواست", Request);
             Add("حمل گروه سفارش", OrderGroupTransfers);
             Add("داشبورد", () => new FormCRMDashboard());
             Add("داشبورد RFM", () => new FormRFMDashboard());
@@ -38,6 +40,16 @@ namespace DORSANEX.CRM.Win
         {
             using (var pick = new FormOrderGroupPick())
                 return pick.ShowDialog(this) == DialogResult.OK ? new FormOrderGroupTransfers(pick.Current.GOrderGroupID) : null;
+        }
+
+        /// <summary>A request: its line is entered on the request-line screen (number 1) and saved as a new request with the next number.</summary>
+        Form Request()
+        {
+            using (var f = new FormCrmRequestDetail(FormMode.Insert, new DORSANEX.CRMModel.CrmRequestDetailModel { CrmRequestDetailNo = "1" }))
+                if (f.ShowDialog(this) == DialogResult.OK)
+                    new DORSANEX.CRMBLL.CrmRequestBLL().Insert(new DORSANEX.CRMModel.CrmRequestModel { CrmRequestNo = DORSANEX.CRMDAL.CrmRequestDAL.SelectNewCode(), RequestDate = DateTime.Today,
+                        AtfNo = "", StartTime = "", EndTime = "", LstCrmRequestDetail = new System.Collections.Generic.List<DORSANEX.CRMModel.CrmRequestDetailModel> { f.CrmRequestDetail } });
+            return null;
         }
 
         void Add(string text, Func<Form> open)

@@ -40,7 +40,8 @@ namespace DORSANEX.CRM.Win
             // The list is cleared first, so an empty user list shows no children left over from
             // the previous user.
             CrmChildUserBS.Clear();
-            if (TUAUserBS.Count == 0) return;
+            // Mono raises PositionChanged while a new list is still being bound (position -1); the refresh then calls this again.
+            if (TUAUserBS.Count == 0 || TUAUserBS.Position < 0) return;
 
             var master = (TUA_UserModel)TUAUserBS.Current;
             CrmChildUserBS.DataSource = new TUA_UserBLL().SelectCrmChildUser(master, "");

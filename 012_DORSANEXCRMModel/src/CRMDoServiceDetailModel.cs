@@ -29,7 +29,9 @@ namespace DORSANEX.CRMModel
         public string SefareshNo { get; set; }
         public string RadyabiNo { get; set; }
         public string Descript { get; set; }
-        public List<CRMDoServiceDetailElementModel> ListCRMDoServiceElementModel3 { get; set; }
-        public List<CRMDoServiceDetailElementModel> ListCRMDoServiceElementModel4 { get; set; }
+        public decimal QFPrice { get; set; }
+        public decimal TotalPrice { get; set; }
+        public List<CRMDoServiceDetailElementModel> ListCRMDoServiceElementModel3 { get; set; } = new List<CRMDoServiceDetailElementModel>();
+        public List<CRMDoServiceDetailElementModel> ListCRMDoServiceElementModel4 { get; set; } = new List<CRMDoServiceDetailElementModel>();
     }
 }

@@ -15,6 +15,8 @@ namespace DORSANEX.CRMModel
         public string ElementName { get; set; }
         public decimal ElementPercent { get; set; }
         public decimal ElementPrice { get; set; }
+        public int OperativeCode { get; set; }
+        public decimal TotPrice { get; set; }
         public Guid GCompanyID { get; set; }
     }
 }

@@ -43,6 +43,7 @@ namespace DORSANEX.CRMModel
         public string CreatedByName { get; set; }
         public string LastUpdatedByName { get; set; }
         public string OkByName { get; set; }
+        public string CRMDoServiceStatusName { get; set; }
         public List<CRMDoServiceElementModel> LstCRMDoServiceElement { get; set; }
         public List<CRMDoServiceDetailModel> LstCRMDoServiceDetail { get; set; }
     }

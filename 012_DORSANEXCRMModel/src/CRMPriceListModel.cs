@@ -10,6 +10,6 @@ namespace DORSANEX.CRMModel
         public string Code { get; set; }
         public string Name { get; set; }
         public string Description { get; set; }
-        public List<CRMPriceListDetailModel> lstCRMPriceListDetail { get; set; }
+        public List<CRMPriceListDetailModel> lstCRMPriceListDetail { get; set; } = new List<CRMPriceListDetailModel>();
     }
 }

@@ -26,6 +26,7 @@ namespace Janus.Windows.GridEX
         bool customVisible;
         GridEXColumn customColumn;
         internal char lastChar;
+        internal bool secondPress;
         const string CheckName = "\u0001RowCheck";
 
         public GridEX()
@@ -38,7 +39,7 @@ namespace Janus.Windows.GridEX
             Grid.Enter += (s, e) => { if (Grid.Rows.Count == 0) AddNewRow(); };
             Grid.KeyDown += (s, e) => OnKeyDown(e);
             Grid.DoubleClick += (s, e) => OnDoubleClick(e);
-            Grid.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0 && ColumnOf(e.ColumnIndex) != null) ColumnButtonClick?.Invoke(this, new ColumnActionEventArgs(ColumnOf(e.ColumnIndex))); };
+            Grid.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0 && ColumnOf(e.ColumnIndex) is GridEXColumn c && c.buttonStyle != ButtonStyle.NoButton) ColumnButtonClick?.Invoke(this, new ColumnActionEventArgs(c)); };
             Grid.CurrentCellChanged += (s, e) =>
             {
                 int row = Grid.CurrentCell?.RowIndex ?? -1;
@@ -62,7 +63,16 @@ namespace Janus.Windows.GridEX
 
         // ---- data ----
         [DefaultValue(null)]
-        public object DataSource { get => dataSource; set { dataSource = value; EnsureColumns(); Grid.DataSource = value; } }
+        public object DataSource { get => dataSource; set { dataSource = value; EnsureColumns(); Grid.DataSource = value; if (value is BindingSource bs) bs.DataSourceChanged += OnSourceTyped; } }
+
+        // A BindingSource bound before it has a list gets its columns, and the grid its rows, once a list is put in it.
+        void OnSourceTyped(object s, EventArgs e)
+        {
+            if (RootTable.Columns.Count > 0 || s != dataSource) return;
+            EnsureColumns();
+            Grid.DataSource = null;
+            Grid.DataSource = dataSource;
+        }
         [DefaultValue("")]
         public string DataMember { get => dataMember; set { dataMember = value ?? ""; EnsureColumns(); Grid.DataMember = dataMember; } }
         public GridEXTable RootTable => rootTable ?? (rootTable = new GridEXTable(this));
@@ -270,8 +280,10 @@ namespace Janus.Windows.GridEX
         internal void SetCell(int row, GridEXColumn c, object value)
         {
             if (c?.View == null || row < 0 || row >= Grid.Rows.Count) return;
-            Grid.Rows[row].Cells[c.View.Index].Value = Convert(value, c.Type);
+            var cell = Grid.Rows[row].Cells[c.View.Index];
+            cell.Value = Convert(value, c.Type);
             rowDirty = true;
+            if (cell.IsInEditMode) Grid.RefreshEdit();
             Grid.InvalidateRow(row);
         }
 
@@ -284,7 +296,8 @@ namespace Janus.Windows.GridEX
                 if (t.IsEnum) return Enum.ToObject(t, v);
                 return System.Convert.ChangeType(v, t);
             }
-            catch (Exception) { return v; }
+            // An empty text clears a cell of another type (a Guid or number column set to "").
+            catch (Exception) { return v is string text && text.Trim().Length == 0 ? null : v; }
         }
 
         internal bool IsChecked(int row) => row >= 0 && Grid.Columns[CheckName] is DataGridViewColumn c && Equals(Grid.Rows[row].Cells[c.Index].Value, true);
@@ -427,6 +440,7 @@ namespace Janus.Windows.GridEX
         void OnCellBeginEdit(object s, DataGridViewCellCancelEventArgs e)
         {
             var c = ColumnOf(e.ColumnIndex);
+            if (secondPress) { e.Cancel = true; return; }
             if (c == null || InitCustomEdit == null || c.EditType != EditType.Custom) { lastChar = '\0'; return; }
             var a = new InitCustomEditEventArgs(c, RowAt(e.RowIndex), CellValue(e.RowIndex, c), lastChar);
             lastChar = '\0';
@@ -480,6 +494,10 @@ namespace Janus.Windows.GridEX
             customParent?.Controls.Add(ed);
             ed.Bounds = customBounds;
             ed.Visible = customVisible;
+            // The edit is over: CellEdited follows, as after the grid's own editor.
+            if (!commit || customRow >= Grid.Rows.Count) return;
+            eventRow = customRow;
+            try { CellEdited?.Invoke(this, new ColumnActionEventArgs(customColumn)); } finally { eventRow = -1; }
         }
 
         protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); Grid.Focus(); }
@@ -517,6 +535,8 @@ namespace Janus.Windows.GridEX
                 if (e.KeyData == Keys.Delete && !IsCurrentCellInEditMode && owner.AllowDelete == InheritableBoolean.True) { owner.DeleteCurrent(); return true; }
                 return NewRowKey(e.KeyData) || (EnterAsTab(e.KeyData) ? ProcessTabKey(Keys.Tab) : base.ProcessDataGridViewKey(e));
             }
+            // The second press of a double-click is the column's button (ColumnButtonClick), not the start of an edit.
+            protected override void OnMouseDown(MouseEventArgs e) { owner.secondPress = e.Clicks > 1; try { base.OnMouseDown(e); } finally { owner.secondPress = false; } }
             protected override void OnKeyDown(KeyEventArgs e)
             {
                 var k = e.KeyCode;

@@ -197,7 +197,9 @@ namespace Janus.Windows.GridEX
         public string FormatString { get => format; set { format = value; Apply(); } }
         public string TotalFormatString { get; set; }
         public AggregateFunction AggregateFunction { get; set; }
-        public ButtonStyle ButtonStyle { get; set; }
+        /// <summary>Unset (no layout) the column's button is a double-click; set to NoButton it has none.</summary>
+        public ButtonStyle ButtonStyle { get => buttonStyle ?? ButtonStyle.NoButton; set => buttonStyle = value; }
+        internal ButtonStyle? buttonStyle;
         public FilterEditType FilterEditType { get; set; }
         public EditType EditType { get => editType; set { editType = value; if (View != null) View.ReadOnly = value == EditType.NoEdit || PropReadOnly || Table?.AllowEdit == InheritableBoolean.False; } }
         EditType editType;

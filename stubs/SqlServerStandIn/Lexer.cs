@@ -16,7 +16,7 @@ namespace SqlServerStandIn
 
     public static class Lexer
     {
-        static readonly string[] StatementStarts = { "INSERT", "UPDATE", "DELETE", "DECLARE", "IF", "BEGIN", "COMMIT", "ROLLBACK", "RETURN", "EXEC", "EXECUTE", "PRINT", "TRUNCATE", "USE", "WHILE", "CREATE", "ALTER", "DROP", "RAISERROR", "MERGE", "SAVE", "THROW" };
+        static readonly string[] StatementStarts = { "INSERT", "UPDATE", "DELETE", "DECLARE", "IF", "BEGIN", "COMMIT", "ROLLBACK", "RETURN", "EXEC", "EXECUTE", "PRINT", "TRUNCATE", "USE", "WHILE", "CREATE", "ALTER", "DROP", "RAISERROR", "MERGE", "SAVE", "THROW", "BREAK", "CONTINUE" };
 
         public static List<Tok> Lex(string s)
         {
@@ -90,7 +90,8 @@ namespace SqlServerStandIn
                 else if (u == "ADD") altered = true;
                 else if (StatementStarts.Contains(u))
                 {
-                    if ((u == "UPDATE" || u == "DELETE") && t[i - 1].Is("ON", "FOR")) continue;
+                    if ((u == "UPDATE" || u == "DELETE") && t[i - 1].Is("ON", "FOR") || first == "GRANT" || first == "DENY" || first == "REVOKE") continue;
+                    if (first == "WITH" && !sawSelect && (u == "INSERT" || u == "UPDATE" || u == "DELETE")) { first = u; continue; }
                     if ((u == "ALTER" || u == "DROP") && first == "ALTER" && !altered) { altered = true; continue; }
                     if ((u == "EXEC" || u == "EXECUTE") && first == "INSERT" && !sawSelect) { sawSelect = true; continue; }
                     return i;
@@ -131,6 +132,7 @@ namespace SqlServerStandIn
                 if (e < to && t[e].Is("BEGIN") && e + 1 < to && t[e + 1].Is("CATCH")) { e = BlockEnd(t, e, to) + 1; if (e < to && t[e].Is("CATCH")) e++; }
                 return e;
             }
+            if (t[a].Is("WHILE")) return UnitEnd(t, StmtEnd(t, a, to), to);
             if (t[a].Is("IF"))
             {
                 int c = StmtEnd(t, a, to), b = UnitEnd(t, c, to), e = b;

@@ -26,7 +26,7 @@ namespace SqlServerStandIn
         {
             var parts = new List<string> { t[i].Name };
             while (i + 1 < t.Count && t[i + 1].T == ".") { i += 2; if (t[i].T == ".") { parts.Add(""); i--; continue; } parts.Add(t[i].Name); }
-            table = parts[parts.Count - 1]; prefix = "";
+            table = parts[parts.Count - 1]; prefix = table[0] == '#' || table[0] == '@' ? "temp." : "";
             if (parts.Count >= 3 && !parts[0].Equals(ses.Database, StringComparison.OrdinalIgnoreCase)) { ses.Attach(parts[0]); prefix = "\"" + parts[0] + "\"."; }
             return i + 1;
         }
@@ -42,6 +42,12 @@ namespace SqlServerStandIn
             return set;
         }
 
+        /// <summary>decimal/numeric/money columns get SQLite's REAL affinity (declared "decimal real(18, 2)"), so that 5.0 stays 5.0 and divides as a decimal.</summary>
+        public static string Affine(string type)
+        {
+            var m = Regex.Match(type, @"^(decimal|numeric|money|smallmoney)\b", RegexOptions.IgnoreCase); return m.Success ? type.Insert(m.Length, " real") : type;
+        }
+
         public static string Collate(string type)
         {
             string d = type.ToLowerInvariant();
@@ -55,7 +61,7 @@ namespace SqlServerStandIn
             if (s + 1 >= e || t[s + 1].Is("AS")) return null;
             string name = t[s].Name; int j = s + 2; string type = t[s + 1].Name;
             if (j < e && t[j].T == "(") { int c = Lexer.Close(t, j); string size = Lexer.Text(sql, t, j, c + 1); if (!size.ToLowerInvariant().Contains("max")) type += size; j = c + 1; }
-            var o = new StringBuilder("\"" + name + "\" " + type + Collate(type));
+            var o = new StringBuilder("\"" + name + "\" " + Affine(type) + Collate(type));
             for (; j < e; j++)
             {
                 var k = t[j];
@@ -64,6 +70,7 @@ namespace SqlServerStandIn
                 else if (k.Is("DEFAULT"))
                 {
                     int a = j + 1, b = t[a].T == "(" ? Lexer.Close(t, a) + 1 : (t[a].T == "-" ? a + 2 : a + 1);
+                    if (b < e && t[b].T == "(" && t[a].K == 'w') b = Lexer.Close(t, b) + 1;
                     string expr = Lexer.Text(sql, t, a, b); j = b - 1;
                     string lit = expr; while (lit.StartsWith("(") && lit.EndsWith(")")) lit = lit.Substring(1, lit.Length - 2).Trim();
                     bool plain = Regex.IsMatch(lit, @"^(-?[\d.]+|N?'[^']*')$");
@@ -86,7 +93,6 @@ namespace SqlServerStandIn
         public static void CreateTable(SqliteConnection cn, string sql, List<Tok> t, Session ses)
         {
             string prefix, table; int open = Name(sql, t, 2, ses, out prefix, out table);
-            if (table.StartsWith("#")) throw new SqlError("Temporary tables are not supported by the stand-in");
             int close = Lexer.Close(t, open);
             var existing = Columns(cn, prefix, table);
             var defs = new List<string>(); var idents = new List<string>();
@@ -203,7 +209,7 @@ namespace SqlServerStandIn
             if (Op == "Insert" || Op == "Update")
             {
                 foreach (var p in inputs.Concat(Op == "Insert" ? ps.Where(p => p.Output && p.Name != null) : new Param[0]))
-                    if (!cols.Contains(Bare(p))) { Exec(cn, "ALTER TABLE \"" + table + "\" ADD COLUMN \"" + Bare(p) + "\" " + Schema.Decl(p) + Schema.Collate(Schema.Decl(p))); cols.Add(Bare(p)); }
+                    if (!cols.Contains(Bare(p))) { Exec(cn, "ALTER TABLE \"" + table + "\" ADD COLUMN \"" + Bare(p) + "\" " + Schema.Affine(Schema.Decl(p)) + Schema.Collate(Schema.Decl(p))); cols.Add(Bare(p)); }
             }
             if (Op == "Insert")
             {

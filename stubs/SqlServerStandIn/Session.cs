@@ -22,7 +22,7 @@ namespace SqlServerStandIn
         public static string DataDir, DefaultCatalog = "master";
         static long txSeq;
         public string Database; string loginDb; SqliteConnection cn;
-        public int TranCount; public long TxId; int txChange; int savepoint;
+        public int TranCount; public long TxId; int txChange; int savepoint, inProc; bool tranSp;
         readonly HashSet<string> attached = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
         public static string FileOf(string catalog)
@@ -31,7 +31,14 @@ namespace SqlServerStandIn
             return Path.Combine(DataDir, catalog + ".db");
         }
 
-        public void Login(string db) { loginDb = string.IsNullOrEmpty(db) ? DefaultCatalog : db; Use(loginDb); }
+        [ThreadStatic] static Session current;
+        static Session() { SqliteFunction.RegisterFunction(typeof(Udf)); }
+
+        /// <summary>__udf('name', args...): a scalar user function (CREATE FUNCTION text kept by name) run on the calling session.</summary>
+        [SqliteFunction(Name = "__udf", Arguments = -1, FuncType = FunctionType.Scalar)]
+        class Udf : SqliteFunction { public override object Invoke(object[] a) { return current.Function(Convert.ToString(a[0]), a.Skip(1).ToArray()); } }
+
+        public void Login(string db) { current = this; loginDb = string.IsNullOrEmpty(db) ? DefaultCatalog : db; Use(loginDb); }
 
         void Use(string db)
         {
@@ -47,6 +54,8 @@ namespace SqlServerStandIn
             cn = c; Database = db; attached.Clear();
         }
 
+        List<string> Rows(string sql) { var l = new List<string>(); using (var cmd = cn.CreateCommand()) { cmd.CommandText = sql; using (var r = cmd.ExecuteReader()) while (r.Read()) l.Add(r.GetString(0)); } return l; }
+
         static void Exec(SqliteConnection c, string sql) { using (var cmd = c.CreateCommand()) { cmd.CommandText = sql; cmd.ExecuteNonQuery(); } }
 
         public void Attach(string catalog)
@@ -57,11 +66,12 @@ namespace SqlServerStandIn
             attached.Add(catalog);
         }
 
-        /// <summary>What the client's reset asks: no open transaction, the login catalog.</summary>
-        public void Reset()
+        /// <summary>What the client's reset asks: no open transaction (unless it asks to keep it), the login catalog.</summary>
+        public void Reset(bool keepTran = false)
         {
-            if (TranCount > 0) { try { Exec(cn, "ROLLBACK"); } catch { } TranCount = 0; }
+            if (TranCount > 0 && !keepTran) { try { Exec(cn, "ROLLBACK"); } catch { } TranCount = 0; }
             txChange = 0;
+            foreach (var tt in Rows("SELECT name FROM sqlite_temp_master WHERE type = 'table'")) Exec(cn, "DROP TABLE temp.\"" + tt + "\"");
             if (loginDb != null && !string.Equals(Database, loginDb, StringComparison.OrdinalIgnoreCase)) Use(loginDb);
         }
 
@@ -70,7 +80,7 @@ namespace SqlServerStandIn
         /// <summary>1 begun, 2 committed, 3 rolled back since the last call.</summary>
         public int TakeTxChange() { int t = txChange; txChange = 0; return t; }
 
-        class Ctx { public Dictionary<string, object> Vars = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase); public List<object> Items = new List<object>(); public bool Returned; }
+        class Ctx { public Dictionary<string, object> Vars = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase); public List<object> Items = new List<object>(); public bool Returned; public int Jump; public object Ret; }
 
         // ---------------------------------------------------------------- batches
         public List<object> Batch(string sql, Dictionary<string, object> vars)
@@ -96,7 +106,7 @@ namespace SqlServerStandIn
         void Block(string s, List<Tok> t, int a, int to, Ctx ctx)
         {
             int i = a;
-            while (i < to && !ctx.Returned)
+            while (i < to && !ctx.Returned && ctx.Jump == 0)
             {
                 if (t[i].T == ";") { i++; continue; }
                 if (t[i].Is("IF"))
@@ -127,7 +137,16 @@ namespace SqlServerStandIn
                     else Block(s, t, st, end, ctx);
                     i = e; continue;
                 }
-                if (t[i].Is("WHILE")) throw new SqlError("WHILE loops are not supported by the stand-in: " + Short(Lexer.Text(s, t, i, to)));
+                if (t[i].Is("WHILE"))
+                {
+                    int c = Lexer.StmtEnd(t, i, to), b = Lexer.UnitEnd(t, c, to); string cond = "CASE WHEN " + Lexer.Text(s, t, i + 1, c) + " THEN 1 ELSE 0 END";
+                    for (int n = 0; !ctx.Returned && Convert.ToInt64(Scalar(cond, ctx) ?? 0L) != 0; n++)
+                    {
+                        if (n > 1000000) throw new SqlError("WHILE ran a million times: " + Short(cond));
+                        Block(s, t, c, b, ctx); int j = ctx.Jump; ctx.Jump = 0; if (j == 1) break;
+                    }
+                    i = b; continue;
+                }
                 int se = Lexer.StmtEnd(t, i, to);
                 Statement(Lexer.Text(s, t, i, se), ctx);
                 i = se;
@@ -153,7 +172,12 @@ namespace SqlServerStandIn
                         foreach (var p in Lexer.SplitCommas(t, 1, t.Count))
                         {
                             if (t[p[0]].K != 'v') throw new SqlError("Unsupported DECLARE");
-                            if (p[0] + 1 < p[1] && t[p[0] + 1].Is("TABLE", "CURSOR")) throw new SqlError("Table variables and cursors are not supported");
+                            if (p[0] + 1 < p[1] && t[p[0] + 1].Is("CURSOR")) throw new SqlError("Cursors are not supported");
+                            if (p[0] + 1 < p[1] && t[p[0] + 1].Is("TABLE"))
+                            {
+                                string c = "CREATE TABLE [" + t[p[0]].T + "] " + Lexer.Text(sql, t, p[0] + 2, p[1]);
+                                Exec(cn, "DROP TABLE IF EXISTS temp.\"" + t[p[0]].T + "\""); Schema.CreateTable(cn, c, Lexer.Lex(c), this); continue;
+                            }
                             int eq = Enumerable.Range(p[0], p[1] - p[0]).FirstOrDefault(j => t[j].T == "=");
                             ctx.Vars[t[p[0]].T] = eq > 0 ? Scalar(Lexer.Text(sql, t, eq + 1, p[1]), ctx) : null;
                         }
@@ -168,7 +192,9 @@ namespace SqlServerStandIn
                     case "BEGIN": case "COMMIT": case "ROLLBACK": case "SAVE": Tran(u, t); return;
                     case "USE": Use(t[1].Name); return;
                     case "PRINT": Log.Write("PRINT " + sql); return;
-                    case "RETURN": ctx.Returned = true; return;
+                    case "RETURN": if (t.Count > 1) ctx.Ret = Scalar(Lexer.Text(sql, t, 1, t.Count), ctx); ctx.Returned = true; return;
+                    case "BREAK": ctx.Jump = 1; return;
+                    case "CONTINUE": ctx.Jump = 2; return;
                     case "RAISERROR": case "THROW":
                         var m = t.FirstOrDefault(x => x.K == 's');
                         throw new SqlError(m == null ? sql : m.T.TrimStart('N').Trim('\'').Replace("''", "'"), 50000);
@@ -187,15 +213,25 @@ namespace SqlServerStandIn
 
         void Tran(string u, List<Tok> t)
         {
-            if (u == "BEGIN") { if (TranCount++ == 0) { Exec(cn, "BEGIN IMMEDIATE"); TxId = ++txSeq; txChange = 1; } }
-            else if (u == "COMMIT") { if (TranCount > 0 && --TranCount == 0) { Exec(cn, "COMMIT"); txChange = 2; } }
-            else if (u == "ROLLBACK") { if (TranCount > 0) { Exec(cn, "ROLLBACK"); TranCount = 0; txChange = 3; } }
+            // inside a procedure's savepoint SQLite has a transaction already: the procedure's own one is a savepoint
+            if (u == "BEGIN") { if (TranCount++ == 0) { tranSp = inProc > 0; Exec(cn, tranSp ? "SAVEPOINT tran" : "BEGIN IMMEDIATE"); TxId = ++txSeq; txChange = 1; } }
+            else if (u == "COMMIT") { if (TranCount > 0 && --TranCount == 0) { Exec(cn, tranSp ? "RELEASE tran" : "COMMIT"); txChange = 2; } }
+            else if (u == "ROLLBACK") { if (TranCount > 0) { if (tranSp) Exec(cn, "ROLLBACK TO tran"); Exec(cn, tranSp ? "RELEASE tran" : "ROLLBACK"); TranCount = 0; txChange = 3; } }
         }
 
         // ---------------------------------------------------------------- queries
         object Query(string sql, Ctx ctx)
         {
             var t = Lexer.Lex(sql);
+            // FROM/JOIN dbo.F(args) of a table-valued function reads a temporary table of its rows
+            for (int i = 1; i + 1 < t.Count; i++)
+            {
+                int s = i; while (s > 1 && t[s - 1].T == ".") s -= 2;
+                if (t[i].K != 'w' || t[i + 1].T != "(" || !t[s - 1].Is("FROM", "JOIN") || !IsFunction(t[i].Name)) continue;
+                int c = Lexer.Close(t, i + 1);
+                var args = Lexer.SplitCommas(t, i + 2, c).Select(a => Scalar(Lexer.Text(sql, t, a[0], a[1]), ctx)).ToArray();
+                sql = sql.Substring(0, t[s].Pos) + "[" + TableFunction(t[i].Name, args) + "]" + sql.Substring(t[c].End); t = Lexer.Lex(sql);
+            }
             var assign = new List<string>();
             if (t[0].Is("SELECT"))
             {
@@ -203,12 +239,21 @@ namespace SqlServerStandIn
                 var parts = Lexer.SplitCommas(t, 1, FromIndex(t));
                 if (parts.Count > 0 && t[parts[0][0]].K == 'v' && parts[0][0] + 1 < t.Count && t[parts[0][0] + 1].T == "=")
                 {
+                    if (FromIndex(t) == t.Count) { foreach (var p in parts) ctx.Vars[t[p[0]].T] = Scalar(Lexer.Text(sql, t, p[0] + 2, p[1]), ctx); return null; }
                     var exprs = parts.Select(p => { assign.Add(t[p[0]].T); return Lexer.Text(sql, t, p[0] + 2, p[1]); });
                     int f = FromIndex(t);
                     sql = "SELECT " + string.Join(", ", exprs) + " " + (f < t.Count ? sql.Substring(t[f].Pos) : "");
                 }
             }
+            int into = t[0].Is("SELECT") ? t.FindIndex(x => x.Depth == 0 && x.Is("INTO")) : -1, ne = into + 1;
+            string intoTable = null;
+            if (into > 0 && into < FromIndex(t))
+            {
+                while (ne + 1 < t.Count && t[ne + 1].T == ".") ne += 2;
+                intoTable = t[ne].Name; sql = Lexer.Text(sql, t, 0, into) + " " + (ne + 1 < t.Count ? sql.Substring(t[ne + 1].Pos) : "");
+            }
             string q = Rewrite.Run(sql, this);
+            if (intoTable != null) q = "CREATE " + (intoTable[0] == '#' ? "TEMP " : "") + "TABLE \"" + intoTable + "\" AS " + q;
             using (var cmd = cn.CreateCommand())
             {
                 cmd.CommandText = q;
@@ -217,11 +262,11 @@ namespace SqlServerStandIn
                     if (!ctx.Vars.ContainsKey(v)) throw new SqlError("Must declare the scalar variable \"" + v + "\".", 137);
                     cmd.Parameters.Add(new SqliteParameter(v, ToDb(ctx.Vars[v])));
                 }
-                bool rows = t[0].Is("SELECT") || q.Contains(" RETURNING ") || (t[0].Is("WITH") && !Lexer.Lex(q).Any(x => x.Depth == 0 && x.Is("INSERT", "UPDATE", "DELETE")));
+                bool rows = (t[0].Is("SELECT") && intoTable == null) || q.Contains(" RETURNING ") || (t[0].Is("WITH") && !Lexer.Lex(q).Any(x => x.Depth == 0 && x.Is("INSERT", "UPDATE", "DELETE")));
                 if (!rows) return cmd.ExecuteNonQuery();
                 using (var r = cmd.ExecuteReader())
                 {
-                    var res = Read(r);
+                    var res = Read(r, Casts(t));
                     if (assign.Count == 0) return res;
                     if (res.Rows.Count > 0) for (int i = 0; i < assign.Count; i++) ctx.Vars[assign[i]] = res.Rows[res.Rows.Count - 1][i];
                     return null;
@@ -256,19 +301,35 @@ namespace SqlServerStandIn
             }
         }
 
-        static Result Read(SqliteDataReader r)
+        /// <summary>The types that the select list's aliased CAST/CONVERT (or ISNULL/COALESCE of one) items name, by alias.</summary>
+        static Dictionary<string, string> Casts(List<Tok> t)
+        {
+            var h = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            if (!t[0].Is("SELECT")) return h;
+            foreach (var p in Lexer.SplitCommas(t, 1, FromIndex(t)))
+            {
+                int a = p[0], b = p[1] - 2; if (b - a < 3 || !t[b].Is("AS") || !t[a].Is("CAST", "CONVERT", "ISNULL", "COALESCE", "TRY_CAST", "TRY_CONVERT")) continue;
+                int c = Enumerable.Range(a, b - a).FirstOrDefault(j => t[j].Is("CAST", "CONVERT", "TRY_CAST", "TRY_CONVERT") && t[j + 1].T == "(");
+                if (c == 0) continue;
+                int cl = Lexer.Close(t, c + 1), at = t[c].U.EndsWith("CAST") ? Enumerable.Range(c, cl - c).Last(j => t[j].Depth == t[c + 1].Depth + 1 && t[j].Is("AS")) + 1 : c + 2;
+                h[t[b + 1].Name] = t[at].Name + (t[at + 1].T == "(" ? string.Concat(t.Skip(at + 1).Take(Lexer.Close(t, at + 1) - at).Select(x => x.T)) : "");
+            }
+            return h;
+        }
+
+        static Result Read(SqliteDataReader r, Dictionary<string, string> casts = null)
         {
             var res = new Result(); int n = r.FieldCount;
             while (r.Read()) { var row = new object[n]; for (int i = 0; i < n; i++) row[i] = Get(r, i); res.Rows.Add(row); }
             res.Columns = new Column[n];
-            for (int i = 0; i < n; i++) res.Columns[i] = Type(r.GetName(i), r.GetDataTypeName(i), res.Rows, i);
+            for (int i = 0; i < n; i++) res.Columns[i] = Type(r.GetName(i), string.IsNullOrEmpty(r.GetDataTypeName(i)) && casts != null && casts.ContainsKey(r.GetName(i)) ? casts[r.GetName(i)] : r.GetDataTypeName(i), res.Rows, i);
             return res;
         }
 
         /// <summary>The column's SQL Server type from its declared type, else from its values; values are converted to it.</summary>
         static Column Type(string name, string decl, List<object[]> rows, int i)
         {
-            string d = Regex.Replace((decl ?? "").ToLowerInvariant(), @"\(.*", "").Trim();
+            string d = Regex.Replace((decl ?? "").ToLowerInvariant(), @"\(.*", "").Trim().Split(' ')[0];
             var vals = rows.Select(x => x[i]).Where(x => !(x is DBNull)).ToList();
             object proto = null; byte scale = 0;
             switch (d)
@@ -281,7 +342,7 @@ namespace SqlServerStandIn
                 case "varbinary": case "binary": case "image": case "timestamp": case "rowversion": proto = new byte[0]; break;
                 case "decimal": case "numeric": case "money": case "smallmoney":
                     proto = 0m; var m = Regex.Match(decl, @",\s*(\d+)"); if (m.Success) scale = byte.Parse(m.Groups[1].Value); break;
-                case "": break;
+                case "": case "num": case "integer": break;
                 default: proto = ""; break;
             }
             if (proto == null && vals.Count > 0)
@@ -355,8 +416,7 @@ namespace SqlServerStandIn
             if (n.Equals("sp_reset_connection", StringComparison.OrdinalIgnoreCase)) { Reset(); return new List<object>(); }
             if (n.StartsWith("sp_", StringComparison.OrdinalIgnoreCase) || n.StartsWith("xp_", StringComparison.OrdinalIgnoreCase))
             { Log.Write("accepted without effect: EXEC " + n); return new List<object>(); }
-            string body = null;
-            using (var cmd = cn.CreateCommand()) { cmd.CommandText = "SELECT body FROM __procs WHERE name = @n"; cmd.Parameters.Add(new SqliteParameter("@n", n)); body = cmd.ExecuteScalar() as string; }
+            string body = Body(n);
             var conv = Convention.Parse(n);
             if (body != null)
             {
@@ -364,28 +424,70 @@ namespace SqlServerStandIn
                 Exec(cn, "SAVEPOINT " + sp);
                 try
                 {
-                    var items = RunBody(body, ps);
+                    inProc++; var items = RunBody(body, ps).Items;
                     Exec(cn, "RELEASE " + sp); return items;
                 }
                 catch (Exception e)
                 {
+                    if (tranSp && TranCount > 0) TranCount = 0;
                     Exec(cn, "ROLLBACK TO " + sp); Exec(cn, "RELEASE " + sp);
                     if (conv == null) throw new SqlError("Procedure " + n + ": " + e.Message);
                     Log.Write("procedure " + n + " runs by its name: " + e.Message);
                 }
+                finally { inProc--; }
             }
             if (conv == null) throw new SqlError("Could not find stored procedure '" + n + "'.", 2812);
             return conv.Run(this, cn, ps);
         }
 
-        List<object> RunBody(string body, List<Param> ps)
+        string Body(string n)
+        {
+            using (var cmd = cn.CreateCommand()) { cmd.CommandText = "SELECT body FROM __procs WHERE name = @n"; cmd.Parameters.Add(new SqliteParameter("@n", n)); return cmd.ExecuteScalar() as string; }
+        }
+
+        public bool IsFunction(string n)
+        {
+            var b = Body(n); return b != null && Regex.IsMatch(b, @"^(\s|--[^\n]*\n|/\*.*?\*/)*(CREATE|ALTER)\s+(OR\s+ALTER\s+)?FUNCTION\b", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+        }
+
+        object Function(string n, object[] args)
+        {
+            string body = Body(n); if (body == null) throw new SqlError("Cannot find the user function '" + n + "'.", 4121);
+            var ctx = RunBody(body, args.Select(v => new Param { Value = v is DBNull ? null : v }).ToList());
+            var m = Regex.Match(body, @"RETURNS\s+\[?(\w+)", RegexOptions.IgnoreCase);
+            object r = ctx.Ret; if (r != null && m.Success && m.Groups[1].Value.ToLowerInvariant().Contains("char")) r = Convert.ToString(r, CultureInfo.InvariantCulture);
+            return r ?? DBNull.Value;
+        }
+
+        /// <summary>Runs a table-valued function (RETURNS @t TABLE (...) with its statements, or RETURNS TABLE AS RETURN (SELECT ...)) into a new temporary table; gives its name.</summary>
+        string TableFunction(string n, object[] args)
+        {
+            string body = Body(n), tn = "#__tvf" + (++savepoint); var t = Lexer.Lex(body); var ps = args.Select(v => new Param { Value = v is DBNull ? null : v }).ToList();
+            int r = t.FindIndex(x => x.Depth == 0 && x.Is("RETURNS"));
+            if (r < 0) throw new SqlError("'" + n + "' is not a table-valued function.", 215);
+            if (t[r + 1].K == 'v')
+            {
+                string tv = t[r + 1].T, c = "CREATE TABLE [" + tv + "] " + Lexer.Text(body, t, r + 3, Lexer.Close(t, r + 3) + 1);
+                Exec(cn, "DROP TABLE IF EXISTS temp.\"" + tv + "\""); Schema.CreateTable(cn, c, Lexer.Lex(c), this);
+                RunBody(body, ps); Exec(cn, "ALTER TABLE temp.\"" + tv + "\" RENAME TO \"" + tn + "\"");
+            }
+            else
+            {
+                int ret = t.FindIndex(r, x => x.Depth == 0 && x.Is("RETURN")), e = t.Count; while (t[e - 1].T == ";") e--;
+                int b = ret + 1; if (t[b].T == "(" && Lexer.Close(t, b) == e - 1) { b++; e--; }
+                RunBody(body.Substring(0, t[ret].Pos) + "SELECT * INTO [" + tn + "] FROM (" + Lexer.Text(body, t, b, e) + ") AS x__", ps);
+            }
+            return tn;
+        }
+
+        Ctx RunBody(string body, List<Param> ps)
         {
             var t = Lexer.Lex(body); int i = 0;
-            while (i < t.Count && !t[i].Is("PROC", "PROCEDURE")) i++;
+            while (i < t.Count && !t[i].Is("PROC", "PROCEDURE", "FUNCTION")) i++;
             i += 2; while (i < t.Count && t[i].T == ".") i += 2;
-            int a = i; while (i < t.Count && !(t[i].Depth == 0 && t[i].Is("AS"))) i++;
+            int a = i; while (i < t.Count && !(t[i].Depth == 0 && t[i].Is("AS", "RETURNS"))) i++;
+            int b = i; while (i < t.Count && !(t[i].Depth == 0 && t[i].Is("AS"))) i++;
             if (i >= t.Count) throw new SqlError("No AS in the procedure text");
-            int b = i;
             if (a < b && t[a].T == "(" && Lexer.Close(t, a) == b - 1) { a++; b--; }
             var ctx = new Ctx(); var names = new List<string>(); var outs = new List<string>();
             foreach (var p in Lexer.SplitCommas(t, a, b))
@@ -400,11 +502,11 @@ namespace SqlServerStandIn
             {
                 string pn = ps[k].Name ?? (k < names.Count ? names[k] : "@p" + k);
                 if (!pn.StartsWith("@")) pn = "@" + pn;
-                ps[k].Name = ps[k].Name ?? pn; ctx.Vars[pn] = ps[k].Value;
+                ps[k].Name = ps[k].Name ?? pn; if (!ps[k].Default || !ctx.Vars.ContainsKey(pn)) ctx.Vars[pn] = ps[k].Value;
             }
             Block(body, t, i + 1, t.Count, ctx);
             foreach (var p in ps) if (p.Output && ctx.Vars.ContainsKey(p.Name)) p.Value = ctx.Vars[p.Name];
-            return ctx.Items;
+            return ctx;
         }
 
         // ---------------------------------------------------------------- DDL
@@ -412,7 +514,7 @@ namespace SqlServerStandIn
         {
             int i = t.Count > 2 && t[1].Is("OR") ? 3 : 1; string kind = t[i].U, verb = t[0].U;
             if (verb == "TRUNCATE") { Query("DELETE FROM " + Lexer.Text(sql, t, 2, t.Count), ctx); return; }
-            if ((verb == "CREATE" || verb == "ALTER") && (kind == "PROC" || kind == "PROCEDURE"))
+            if ((verb == "CREATE" || verb == "ALTER") && (kind == "PROC" || kind == "PROCEDURE" || kind == "FUNCTION"))
             {
                 string n = Rewrite.BareName(NameAt(sql, t, i + 1));
                 using (var cmd = cn.CreateCommand())
@@ -424,7 +526,7 @@ namespace SqlServerStandIn
             }
             if (verb == "CREATE" && kind == "TABLE") { Schema.CreateTable(cn, sql, t, this); return; }
             if (verb == "ALTER" && kind == "TABLE") { Schema.AlterTable(cn, sql, t, this); return; }
-            if (verb == "DROP" && (kind == "PROC" || kind == "PROCEDURE"))
+            if (verb == "DROP" && (kind == "PROC" || kind == "PROCEDURE" || kind == "FUNCTION"))
             {
                 foreach (var p in Lexer.SplitCommas(t, i + 1, t.Count))
                     using (var cmd = cn.CreateCommand())
@@ -439,7 +541,9 @@ namespace SqlServerStandIn
                 {
                     string n = Rewrite.BareName(NameAt(sql, t, i + 1)); int asAt = t.FindIndex(x => x.Depth == 0 && x.Is("AS"));
                     Exec(cn, "DROP VIEW IF EXISTS \"" + n + "\"");
-                    Exec(cn, "CREATE VIEW \"" + n + "\" AS " + Rewrite.Run(sql.Substring(t[asAt + 1].Pos), this)); return;
+                    int b = asAt + 1, e = t.Count; while (t[e - 1].T == ";") e--;
+                    if (t[b].T == "(" && Lexer.Close(t, b) == e - 1) { b++; e--; }
+                    Exec(cn, "CREATE VIEW \"" + n + "\" AS " + Rewrite.Run(Lexer.Text(sql, t, b, e), this)); return;
                 }
                 if (verb == "CREATE" && t.Skip(1).TakeWhile(x => !x.Is("ON")).Any(x => x.Is("INDEX")))
                 {

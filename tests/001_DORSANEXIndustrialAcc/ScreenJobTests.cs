@@ -113,5 +113,56 @@ namespace Tests.IndustrialAcc
             // FormProduction binds the saved lines again when it opens the production.
             Assert.Equal(2m, new ProductionIngredientsBLL().SelectAllByProductionId(id).Single().Amount);
         }
+    
+
+        [Fact]
+        public void WorkStationIsSavedAndListed()
+        {
+            Assert.NotNull(Db.Value);
+            var ws = new WorkStationModel { WorkStationTypeCode = 1, WorkStationCode = "W" + DateTime.Now.Ticks % 100000, WorkStationName = "Cutting", PersonCount = 2 };
+            Guid id = new WorkStationBLL().Insert(ws);
+            Assert.Contains(new WorkStationBLL().SelectAll(""), w => w.GWorkStationId == id && w.WorkStationCode == ws.WorkStationCode && w.PersonCount == 2);
+        }
+
+        [Fact]
+        public void WeeklySchedulePauseIsSavedAndListedUnderItsDay()
+        {
+            Assert.NotNull(Db.Value);
+            Guid day = WeeklyScheduleDetailDAL.Insert(WeeklyScheduleMasterDAL.Insert("P1", "Plan"), "1", Guid.Empty, new DateTime(2024, 3, 20), new DateTime(2025, 3, 20), "08:00", "16:00", "08:00");
+            Guid id = new WeeklyScheduleSubDetailBLL().Insert(new WeeklyScheduleSubDetailModel { GWeeklyScheduleDetailId = day, GPauseId = Guid.NewGuid(), FromHour = "12:00", ToHour = "13:00", TimeCount = "01:00" });
+            var pause = WeeklyScheduleSubDetailDAL.SelectByWeeklyScheduleDetailId(day).Single();
+            Assert.Equal(id, pause.GWeeklyScheduleSubDetailId);
+            Assert.Equal("12:00", pause.FromHour);
+        }
+
+        [Fact]
+        public void ClosedPreProductionIsListedWithItsWorkTimes()
+        {
+            Assert.NotNull(Db.Value);
+            Guid id = PreProductionDAL.Insert("08:00", "12:00", Guid.Empty, Goods("PR"), Guid.Empty, WorkShiftDAL.Insert("1", "Morning", "08:00", "16:00"), Store(), Guid.Empty, 3, 3, "", "04:00", "02:00", Guid.Empty);
+            PreProductionDAL.Close(id);
+            var listed = PreProductionDAL.SelectAllIsOk().Single(p => p.GPreProductionId == id);
+            Assert.Equal("04:00", listed.PersonelFunction);
+        }
+
+        [Fact]
+        public void ProductCompletionFormulaIsSavedAndListed()
+        {
+            Guid store = Store();
+            var f = new PinpFormulaModel { FormulaCode = "C" + DateTime.Now.Ticks % 100000, FormulaName = "Paint", GInvID = store, GPinpKalaID = Goods("PK"), Amount = 1, FormulaStatusCode = 1 };
+            f.LstPinpFormulaDetail.Add(new PinpFormulaDetailModel { GInvID = store, GKalaID = Goods("PD"), Amount = 1 });
+            using (var con = new SqlConnection(Db.Value))
+            {
+                con.Open();
+                var cmd = new SqlCommand("INSERT INTO dbo.InvUser (GInvID, GuCode) VALUES (@inv, @user)", con);
+                cmd.Parameters.AddWithValue("@inv", store); cmd.Parameters.AddWithValue("@user", User);
+                cmd.ExecuteNonQuery();
+            }
+            Guid id = new PinpFormulaBLL().Insert(f);
+            Assert.Contains(new PinpFormulaBLL().SelectAll(User, 1), p => p.GPinpFormulaID == id && p.FormulaCode == f.FormulaCode);
+            Assert.Single(PinpFormulaDetailDAL.SelectAll(id));
+        }
+
+        static readonly Guid User = new Guid("5d0a1f3c-0000-4000-8000-000000000001");
     }
 }

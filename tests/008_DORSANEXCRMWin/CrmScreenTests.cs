@@ -13,21 +13,12 @@ namespace Tests.CrmWin
     /// (through the SQL Server stand-in).</summary>
     public class CrmScreenTests
     {
-        // Tables of the base database that the screens read by plain SQL before anything is saved, and that no FixTables
-        // installs; the usp_*Insert calls add the other columns.
+        // The program's start: the session's year and FixTables' update of the year catalog (the CRM views and lookups the
+        // screens read), after the base schema (013's CompanyYear.sql) and the seed.
         static CrmScreenTests()
         {
             DORSANEX.CommonLibrary.CGolobalValue.year = 1403;
-            foreach (string t in new[] { "OrderGroupTransfers (OrderGroupTransfersID int IDENTITY(1,1) NOT NULL, GOrderGroupTransfersID uniqueidentifier DEFAULT (newid()), GOrderGroupID uniqueidentifier, CarName nvarchar(50), CarPelak nvarchar(50), " +
-                "GovahiNameNo nvarchar(50), DriverName nvarchar(50), CompanyCode nvarchar(50), CompanyName nvarchar(100), BarnameNo nvarchar(50), BarnameDate nvarchar(10), " +
-                "Price decimal(18,2), BeforBargeNo nvarchar(50), AfterbargeNo nvarchar(50), FreeScale decimal(18,2), PoorScale decimal(18,2), UnitName nvarchar(50))",
-                "SaleFactQR (QRCodeId uniqueidentifier, GSaleFactorMasterId uniqueidentifier, SaleFactorNo nvarchar(50), SaleFactorDate nvarchar(10), KalaNo nvarchar(50))",
-                "tblKala (GKalaID uniqueidentifier, KalaNo nvarchar(50), KalaName nvarchar(100), vahed1 nvarchar(50))",
-                "tblCustomer (GCustomerID uniqueidentifier, CustNo nvarchar(50), CustName nvarchar(100))",
-                "SaleFactorMaster (GSaleFactorMasterID uniqueidentifier, SaleFactorNo nvarchar(50), LegalNo nvarchar(50), SaleFactorDate nvarchar(10), GBranchID uniqueidentifier, " +
-                "GInvID uniqueidentifier, GCustomerID uniqueidentifier, SaleFactorStatusCode tinyint, TypeSaleCode tinyint, SaleFactorDesc nvarchar(500), AccYear int, " +
-                "Discount decimal(18,2), GCreatedBy uniqueidentifier, NeedToEdit bit, MabnaKind tinyint, GMabnaOperID uniqueidentifier)" })
-                try { Exec("CREATE TABLE " + t); } catch (System.Data.SqlClient.SqlException) { }
+            new FixTables(DorsanexConnectionManager.Decript(System.Configuration.ConfigurationManager.ConnectionStrings["SqlCon"].ConnectionString)).SetNewDataChange();
         }
 
         static void Exec(string sql)
@@ -75,6 +66,90 @@ namespace Tests.CrmWin
             var listed = Field<BindingSource>(form, "SaleFactorBS").Cast<BuyAndSale.Entity.SaleFactorMasterModel>().Select(f => f.GSaleFactorMasterID).ToList();
             Assert.Contains(issued, listed);
             Assert.DoesNotContain(open, listed);
+        }
+        static readonly Guid OpenStatus = new Guid("5d0a1f3c-0000-4000-8000-000000000801"), Good = new Guid("5d0a1f3c-0000-4000-8000-000000000821");
+
+        static string U() { return Guid.NewGuid().ToString("N").Substring(0, 8); }
+
+        [Fact]
+        public void ReceptionListShowsASavedReceptionUnderItsOpenStatusWithItsLine()
+        {
+            var r = new CRMReceptionModel { CRMReceptionNo = U(), CRMReceptionDate = "1403/06/10", FinancialYear = 1403, CustomerName = "Ali", GCRMReceptionStatusID = OpenStatus,
+                LstCRMReceptionDetail = new System.Collections.Generic.List<CRMReceptionDetailModel> { new CRMReceptionDetailModel { GKalaID = Good, DefectDesc = "noise", EstimatedDate = "" } } };
+            Guid id = new DORSANEX.Bussiness.CRMReceptionBLL().Insert(r);
+            Assert.Contains(CRMReceptionDAL.SelectAll(1403, false), x => x.GCRMReceptionID == id && x.CRMReceptionNo == r.CRMReceptionNo && !x.CRMReceptionStatusEnd);
+            Assert.DoesNotContain(CRMReceptionDAL.SelectAll(1403, true), x => x.GCRMReceptionID == id);
+            Assert.Equal("101", CRMReceptionDetailDAL.SelectByGCRMReceptionID(id).Single().KalaNo);
+        }
+
+        [Fact]
+        public void ServiceInvoiceListShowsASavedInvoiceWithItsServiceLine()
+        {
+            // A reception, branch, serviceman and service of the seed (the list joins them).
+            var f = new CRMFactorServiceModel { CRMFactorServiceNo = U(), CRMFactorServiceDate = "1403/06/10", AccYear = 1403, CreatedDate = "", LastUpdatedDate = "", OkDate = "",
+                GCRMReceptionID = new Guid("5d0a1f3c-0000-4000-8000-000000000b11"), GBranchID = new Guid("5d0a1f3c-0000-4000-8000-000000000b01"),
+                LstCRMFactorServiceElement = new System.Collections.Generic.List<CRMFactorServiceElementModel>(), LstCRMFactorServiceDetail = new System.Collections.Generic.List<CRMFactorServiceDetailModel> {
+                    new CRMFactorServiceDetailModel { GServiceID = new Guid("5d0a1f3c-0000-4000-8000-000000000b51"), GOperatorID = new Guid("5d0a1f3c-0000-4000-8000-000000000b21"), Quantity = 2, UnitPrice = 5000, QFPrice = 10000, HasWarranty = true,
+                        ListCRMFactorServiceElementModel3 = new System.Collections.Generic.List<CRMFactorServiceDetailElementModel>(),
+                        ListCRMFactorServiceElementModel4 = new System.Collections.Generic.List<CRMFactorServiceDetailElementModel>() } } };
+            f = new DORSANEX.CRMBLL.CRMFactorServiceBLL().Insert_Update(f, new BuyAndSale.Entity.SaleGlobalValue(), Guid.Empty);
+            Assert.Contains(CRMFactorServiceDAL.SelectAll(1403), x => x.GCRMFactorServiceID == f.GCRMFactorServiceID && x.CRMFactorServiceNo == f.CRMFactorServiceNo);
+            var line = CRMFactorServiceDetailDAL.SelectByGCRMFactorServiceID(f.GCRMFactorServiceID).Single();
+            Assert.Equal("951", line.ServiceCode);
+            Assert.Equal(2m, line.Quantity);
+        }
+
+        [Fact]
+        public void SavedPriceListIsListedForTheCampaign()
+        {
+            var list = new CRMPriceListModel { Code = U(), Name = "p" + U(), Description = "" };
+            list.lstCRMPriceListDetail.Add(new CRMPriceListDetailModel { GKalaID = Good, Price = 7, Description = "d" });
+            Guid id = new DORSANEX.CRMBLL.CRMPriceListBLL().Insert(list);
+            Assert.Contains(new DORSANEX.CRMBLL.CRMPriceListBLL().SelectAll(), x => x.GCRMPriceListID == id && x.Name == list.Name);
+        }
+
+        [Fact]
+        public void SavedCampaignIsListedWithItsPriceListForTheResponseReport()
+        {
+            var list = new CRMPriceListModel { Code = U(), Name = "p" + U(), Description = "" };
+            Guid gList = new DORSANEX.CRMBLL.CRMPriceListBLL().Insert(list);
+            var c = new CampainModel { Name = "k" + U(), GCampainTypeID = Guid.NewGuid(), GCRMPriceListID = gList, Suggest = "", AlmostStartTime = "", AlmostFinishTime = "",
+                RealStartTime = "", RealFinishTime = "", Description = "", CostPishBini = 10, Budje = 20 };
+            Guid id = new DORSANEX.CRMBLL.CampainBLL().Insert(c);
+            Assert.Contains(new DORSANEX.CRMBLL.CampainBLL().SelectAll(), x => x.GCampainID == id && x.CRMPriceListName == list.Name);
+        }
+
+        [Fact]
+        public void DashboardCountsOpenPreInvoicesOfThePeriod()
+        {
+            var before = FunnelDAL.GetFunnelData("1403/11/11", "1403/11/11", "1403/11/11", "1403/11/11", null, null, "");
+            Guid m = Guid.NewGuid();
+            Exec("INSERT INTO PreFactorMaster (GPreFactorMasterID, PreFactorDate, PreFactorStatusCode) VALUES ('" + m + "', '1403/11/11', 1)");
+            Exec("INSERT INTO PreFactorDetail (GPreFactorMasterID, Quantity, UnitPrice) VALUES ('" + m + "', 3, 100)");
+            var funnel = FunnelDAL.GetFunnelData("1403/11/11", "1403/11/11", "1403/11/11", "1403/11/11", null, null, "");
+            Assert.Equal(before.ActiveOpportunities + 1, funnel.ActiveOpportunities);
+            Assert.Equal(before.TotalOpportunityValue + 300m, funnel.TotalOpportunityValue);
+        }
+
+        [Fact]
+        public void RfmDashboardListsTheCustomersOfASegment()
+        {
+            Guid cust = Guid.NewGuid();
+            Exec("INSERT INTO tblCustomer (GCustomerID, CustNo, CustName) VALUES ('" + cust + "', '" + U() + "', 'r')");
+            Exec("INSERT INTO RFMCustomerScore (RFMCustomerID, ParentID, GCustID, CalcDate, RDate, RDay, RScore, FCount, FDCount, FScore, MPrice, MScore) VALUES ('" + Guid.NewGuid() +
+                "', '" + Guid.NewGuid() + "', '" + cust + "', '2024-09-01', '1403/06/11', 10, 5, 4, 4, 5, 900000, 5)");
+            Assert.Contains(RFMReportDAL.SelectByCustKind(1, null, null, ""), x => x.GCustID == cust);
+        }
+
+        [Fact]
+        public void UserScreenShowsTheUsersSavedUnderAManager()
+        {
+            var form = new FormUser();
+            form.GetType().GetMethod("FormUser_Load", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, null });
+            var manager = (UserAccessModel.TUA_UserModel)Field<BindingSource>(form, "TUAUserBS").Current;
+            new UserAccessBLL.TUA_UserBLL().InsertCrmChildUser(new DORSANEX.CRM.Model.CRMChildUserModel { ParentGuCode = manager.GuCode, GuCode = manager.GuCode, CanView = true }, "");
+            Click(form, "btnRefresh_Click");
+            Assert.Contains(Field<BindingSource>(form, "CrmChildUserBS").Cast<DORSANEX.CRM.Model.CRMChildUserModel>(), x => x.GuCode == manager.GuCode && x.CanView);
         }
     }
 }

@@ -14,22 +14,6 @@ namespace Tests.CRM
     {
         static string U() { return Guid.NewGuid().ToString("N").Substring(0, 8); }
 
-        // Tables of the base database that the BLLs clear or fill by plain SQL before any insert, and that no
-        // FixTables installs; the usp_*Insert calls add the other columns.
-        static CrmBllTests()
-        {
-            foreach (string t in new[] { "tblCustomerExt (GCustomerID uniqueidentifier, CrmCustomerBudjectID uniqueidentifier)",
-                "Customer2CrmKalaService (Customer2CrmKalaServiceID uniqueidentifier, CrmKalaServiceID uniqueidentifier, GCustomerID uniqueidentifier)",
-                "CRMDoServiceDetail (GCRMDoServiceID uniqueidentifier)", "CRMDoServiceElement (GCRMDoServiceID uniqueidentifier)",
-                "CRMDoServiceDetailElement (GCRMDoServiceID uniqueidentifier)", "CRMFactorServiceDetail (GCRMFactorServiceID uniqueidentifier)",
-                "CRMFactorServiceElement (GCRMFactorServiceID uniqueidentifier)", "CRMFactorServiceDetailElement (GCRMFactorServiceID uniqueidentifier)",
-                "OrderStockToSanadrad (GOrderStockID uniqueidentifier)", "tblOrderStock (GOrderStockID uniqueidentifier, OrderStockNo nvarchar(20), FinancialYear int)",
-                "tblOrderStockItems (GOrderStockID uniqueidentifier)", "SanadKala (GOperID uniqueidentifier, OperKind tinyint)",
-                "SaleElement (GSaleElementsID uniqueidentifier, ShowInHesabDocument int, ElementKindCode int, GAccID uniqueidentifier, GSubDetailID4 uniqueidentifier, GSubDetailID5 uniqueidentifier, GSubDetailID6 uniqueidentifier)",
-                "tblSanad (GSanadID uniqueidentifier, GOperID uniqueidentifier, OperKind tinyint)", "tblSanadrad (GSanadID uniqueidentifier)" })
-                try { Exec("CREATE TABLE " + t); } catch (SqlException) { }
-        }
-
         static int Count(string table, string column, Guid id)
         {
             using (SqlConnection con = DorsanexConnectionManager.GetConnection(""))
@@ -38,12 +22,6 @@ namespace Tests.CRM
                 cmd.Parameters.AddWithValue("@id", id);
                 return Convert.ToInt32(cmd.ExecuteScalar());
             }
-        }
-
-        static void Exec(string sql)
-        {
-            using (SqlConnection con = DorsanexConnectionManager.GetConnection(""))
-            using (var cmd = new SqlCommand(sql, con)) cmd.ExecuteNonQuery();
         }
 
         [Fact]

@@ -11,13 +11,10 @@ namespace BuyAndSale.Data
         public static ConfigEntity Select(string FormName, Guid GuCode, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
             SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
-            cmd.CommandText = "SELECT Vahed1Decimal, Vahed2Decimal, CanChangeFactNo FROM dbo.SaleConfig WHERE FormName = @FormName AND GuCode = @GuCode";
+            cmd.CommandText = "SELECT SC.*, B.BranchCode, B.BranchName FROM dbo.SaleConfig AS SC LEFT OUTER JOIN dbo.Branches AS B ON SC.GBranchID = B.GBranchId WHERE SC.FormName = @FormName AND SC.GuCode = @GuCode";
             cmd.Parameters.AddWithValue("@FormName", FormName);
             cmd.Parameters.AddWithValue("@GuCode", GuCode);
-            var list = ModuleConnection.Read(cmd, sqlTran, r => new ConfigEntity
-            {
-                Vahed1Decimal = ModuleConnection.Get<int>(r, "Vahed1Decimal"), Vahed2Decimal = ModuleConnection.Get<int>(r, "Vahed2Decimal"), CanChangeFactNo = ModuleConnection.Get<bool>(r, "CanChangeFactNo")
-            });
+            var list = ModuleRows.Read<ConfigEntity>(cmd, sqlTran);
             return list.Count == 0 ? null : list[0];
         }
     }

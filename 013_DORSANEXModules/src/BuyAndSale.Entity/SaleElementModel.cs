@@ -12,5 +12,9 @@ namespace BuyAndSale.Entity
         public Guid GSubDetailID4 { get; set; }
         public Guid GSubDetailID5 { get; set; }
         public Guid GSubDetailID6 { get; set; }
+        public string ElementName { get; set; }
+        public int CalcKindCode { get; set; }
+        public int CalcPreority { get; set; }
+        public int OperativeCode { get; set; }
     }
 }

@@ -31,6 +31,14 @@ namespace BuyAndSale
             return DORSANEX.CommonLibrary.ModuleConnection.Read(cmd, null, r => new DORSANEX.CommonLibrary.DORSANEXParameter { ParameterName = r["TakEng"].ToString(), ParameterValue = r["TakmilTitle"] });
         }
 
+        /// <summary>Whether a Shamsi date (yyyy/MM/dd) lies in the financial year (FromDate to ToDate); says so when not.</summary>
+        public static bool CheckYearDate(string date)
+        {
+            if (string.CompareOrdinal(date, FromDate) >= 0 && string.CompareOrdinal(date, ToDate) <= 0) return true;
+            DORSANEX.CommonLibrary.FMessageBox.Show("تاریخ باید در محدوده سال مالی " + FromDate + " تا " + ToDate + " باشد", "خطا", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+            return false;
+        }
+
         /// <summary>Reads the user's key from TUA_User of the company database (sqlconectionString).</summary>
         public static void getUCodeByID(string uID)
         {

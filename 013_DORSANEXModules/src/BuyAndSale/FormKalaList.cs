@@ -12,6 +12,8 @@ namespace BuyAndSale
     {
         readonly TextBox txtSearch = new TextBox { Dock = DockStyle.Top };
         public KalaModel KalaSelect { get { return (KalaModel)Selected; } }
+        /// <summary>The store the list shows.</summary>
+        public Guid gInvId { get; private set; }
 
         public FormKalaList() : this(Guid.Empty, Guid.Empty, false, "", 0, Guid.Empty, Guid.Empty, "", false) { }
 
@@ -24,17 +26,19 @@ namespace BuyAndSale
         public FormKalaList(Guid GKalaID, Guid GInvID, bool ShowExisting, string Search, int StartTab, Guid GCustomerID, Guid GSaleBackID, string FilterKala, bool GetPackageKala)
             : base("انتخاب کالا")
         {
+            gInvId = GInvID;
             txtSearch.Text = Search;
             txtSearch.TextChanged += (s, e) => Fill(GInvID, ShowExisting);
             Controls.Add(txtSearch);
             Load += (s, e) => Fill(GInvID, ShowExisting);
         }
 
-        /// <summary>The goods ordered in production order GProductionOrderId.</summary>
+        /// <summary>The goods ordered in production order GProductionOrderId; without an order (Guid.Empty) the goods of store GInvID.</summary>
         public FormKalaList(Guid GInvID, Guid GProductionOrderId) : base("انتخاب کالا")
         {
-            Load += (s, e) => Show(KalaDAL.SelectAllByProductionOrder(GInvID, GProductionOrderId, CGolobalValue.year),
-                "KalaNo", "کد کالا", "KalaName", "نام کالا", "vahed1", "واحد", "Amount", "موجودی");
+            gInvId = GInvID;
+            Load += (s, e) => { if (GProductionOrderId == Guid.Empty) Fill(GInvID, false); else Show(KalaDAL.SelectAllByProductionOrder(GInvID, GProductionOrderId, CGolobalValue.year),
+                "KalaNo", "کد کالا", "KalaName", "نام کالا", "vahed1", "واحد", "Amount", "موجودی"); };
         }
 
         void Fill(Guid GInvID, bool ShowExisting)

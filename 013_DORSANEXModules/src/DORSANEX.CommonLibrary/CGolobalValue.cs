@@ -70,6 +70,28 @@ namespace DORSANEX.CommonLibrary
             }
             finally { ModuleConnection.Close(cmd, null); }
         }
+        /// <summary>An amount in Persian words (as dbo.NumberToWordsFa writes it): e.g. "1250" gives هزار و دویست و پنجاه.</summary>
+        public static string NumberToString(string number)
+        {
+            long n = (long)decimal.Parse(number);
+            if (n == 0) return "صفر";
+            if (n < 0) return "منفی " + NumberToString((-n).ToString());
+            string[] units = { "", "یک", "دو", "سه", "چهار", "پنج", "شش", "هفت", "هشت", "نه", "ده", "یازده", "دوازده", "سیزده", "چهارده", "پانزده", "شانزده", "هفده", "هجده", "نوزده" };
+            string[] tens = { "", "", "بیست", "سی", "چهل", "پنجاه", "شصت", "هفتاد", "هشتاد", "نود" };
+            string[] hundreds = { "", "صد", "دویست", "سیصد", "چهارصد", "پانصد", "ششصد", "هفتصد", "هشتصد", "نهصد" };
+            var parts = new System.Collections.Generic.List<string>();
+            foreach (var g in new[] { new { V = 1000000000L, N = " میلیارد" }, new { V = 1000000L, N = " میلیون" }, new { V = 1000L, N = " هزار" } })
+                if (n >= g.V)
+                {
+                    parts.Add(g.V == 1000 && n < 2000 ? "هزار" : NumberToString((n / g.V).ToString()) + g.N);
+                    n %= g.V;
+                }
+            if (n >= 100) { parts.Add(hundreds[n / 100]); n %= 100; }
+            if (n >= 20) { parts.Add(tens[n / 10]); n %= 10; }
+            if (n > 0) parts.Add(units[n]);
+            return string.Join(" و ", parts);
+        }
+
         /// <summary>Whether a Shamsi date (yyyy/MM/dd) lies in the session's financial year (FromDate to ToDate); says so when not.</summary>
         public static bool CheckYearDate(string date)
         {

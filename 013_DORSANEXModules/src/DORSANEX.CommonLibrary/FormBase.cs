@@ -15,6 +15,9 @@ namespace DORSANEX.CommonLibrary
         /// <summary>The user's access string of this form (CGolobalValue.SetUserAccess); character n-1 is "1" where button n is allowed.</summary>
         protected string BtnAccess;
 
+        /// <summary>A second access string, of a part of the form with its own access code; checked by UserHasAccess1.</summary>
+        protected string BtnAccess1;
+
         /// <summary>Size each form (by Name) had when last closed in this session.</summary>
         static readonly Dictionary<string, System.Drawing.Size> SavedSizes = new Dictionary<string, System.Drawing.Size>();
 
@@ -53,6 +56,13 @@ namespace DORSANEX.CommonLibrary
         protected void SaveFormControlsProperties()
         {
             FormClosed += (s, e) => SavedSizes[Name] = Size;
+        }
+
+        /// <summary>True when BtnAccess1 allows the button (its enum value n is position n-1); the caller tells the user otherwise.</summary>
+        protected bool UserHasAccess1(Enum userBtnAccess)
+        {
+            int i = Convert.ToInt32(userBtnAccess) - 1;
+            return BtnAccess1 != null && i >= 0 && i < BtnAccess1.Length && BtnAccess1[i] == '1';
         }
 
         /// <summary>True when the access string allows the button (its enum value n is position n-1); else tells the user and returns false.</summary>

@@ -16,6 +16,8 @@ namespace Inventory.Entity
         public decimal SCALE { get; set; }
         /// <summary>1 for goods (every row of tblKala).</summary>
         public int GroupID { get; set; }
+        /// <summary>The good's group (dbo.KalaGroup).</summary>
+        public Guid GGroupID { get; set; }
         public bool Effective { get; set; }
         public bool ExitMojodi { get; set; }
         /// <summary>Stock in the store of the lookup (sum of in less out in dbo.SanadKala of the year).</summary>

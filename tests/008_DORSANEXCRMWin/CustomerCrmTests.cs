@@ -1,0 +1,38 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+using DORSANEX.CRM.Win;
+using Xunit;
+
+namespace Tests.CrmWin
+{
+    /// <summary>The CRM customer screen shows a customer of the accounting module as the module stores it (through the SQL
+    /// Server stand-in with its seed: the persons' detail group and the customer tables).</summary>
+    public class CustomerCrmTests
+    {
+        static T Field<T>(object form, string name)
+        {
+            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        [Fact]
+        public void StoredCustomerShowsWithItsAddressAndCredit()
+        {
+            var group = JalnovoAccData.DetailGroupData.SelectAllByGroupType(Guid.Empty, 1)[0];
+            string code = JalnovoAccData.TblCustomerDAL.MaxCustomerNo(group);
+            var customer = new JalnovoAccBusiness.TblCustomerBLL().Insert(new JalnovoAccModel.TblCustomerModel
+            {
+                CustNo = code, CustName = "Gamma", CustomerName = "Gamma Co", Mobile = "0912" + code.PadLeft(7, '0'), Status = "1", Credit = 700
+            }, group.GDetailID, Guid.Empty, "");
+            BuyAndSale.Data.TblCustomerDAL.UpdateCustomerAddress(new BuyAndSale.Entity.CustomerAddressModel { GCustomerID = customer.GCustomerID, Address1 = "Store 2", Address2 = "", Address3 = "", Address4 = "" });
+            JalnovoAccData.CustomerCreditDAL.Insert(new JalnovoAccModel.CustomertCreditModel { GCustomerID = customer.GCustomerID, CashCredit = 700, CreditDate = DateTime.Now, CreatedDate = DateTime.Now });
+
+            var form = new FormCustomerCrm(new JalnovoAccModel.TblCustomerModel { GCustomerID = customer.GCustomerID });
+            Assert.Equal(code, Field<TextBox>(form, "txtCustNo").Text);
+            Assert.Equal("Gamma", Field<TextBox>(form, "txtCustName").Text);
+            Assert.Equal(customer.Mobile, Field<TextBox>(form, "txtMobile").Text);
+            Assert.Equal("Store 2", Field<TextBox>(form, "txtAddress1").Text);
+            Assert.Single(Field<BindingSource>(form, "CustomerCreditBS"));
+        }
+    }
+}

@@ -77,7 +77,7 @@ namespace SqlServerStandIn
                     if (plain) o.Append(" DEFAULT " + Rewrite.Run(lit, ses));
                     else if (!forAdd) o.Append(" DEFAULT (" + Rewrite.Run(expr, ses) + ")");
                 }
-                else if (k.Is("PRIMARY") && !forAdd) { o.Append(" PRIMARY KEY"); j++; }
+                else if (k.Is("PRIMARY") && !forAdd && !t[j - 1].Is("ON")) { o.Append(" PRIMARY KEY"); j++; }
                 else if (k.Is("UNIQUE") && !forAdd) o.Append(" UNIQUE");
                 else if (k.Is("REFERENCES", "CHECK", "FOREIGN")) break;
             }
@@ -96,7 +96,15 @@ namespace SqlServerStandIn
             int close = Lexer.Close(t, open);
             var existing = Columns(cn, prefix, table);
             var defs = new List<string>(); var idents = new List<string>();
+            var items = new List<int[]>();
             foreach (var it in Lexer.SplitCommas(t, open + 1, close))
+            {   // a table constraint written after the last column without a comma: "... NOT NULL CONSTRAINT PK PRIMARY KEY (c)"
+                int s = it[0], e = it[1], x = Enumerable.Range(s + 1, Math.Max(0, e - s - 1)).FirstOrDefault(j => t[j].Depth == t[s].Depth && t[j].Is("PRIMARY", "UNIQUE", "FOREIGN")
+                    && t.Skip(j + 1).Take(e - j - 1).Any(k => k.T == "(") && t.Skip(j + 1).TakeWhile(k => k.T != "(").All(k => k.Is("KEY", "CLUSTERED", "NONCLUSTERED")));
+                if (x > s && !t[s].Is("CONSTRAINT", "PRIMARY", "UNIQUE", "FOREIGN")) { if (t[x - 2].Is("CONSTRAINT")) x -= 2; items.Add(new[] { s, x }); items.Add(new[] { x, e }); }
+                else items.Add(it);
+            }
+            foreach (var it in items)
             {
                 int s = it[0], e = it[1]; if (s >= e) continue;
                 if (t[s].Is("CONSTRAINT")) s += 2;

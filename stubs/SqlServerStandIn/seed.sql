@@ -98,7 +98,7 @@ ALTER TABLE [Dorsanex1403].dbo.Cities ADD CitiesCode nvarchar(10)
 -- 001 rights: every button of the production screens for the admin's group (work stations 0336, formulas 0340, production
 -- orders 0342, productions 0350 / 0624 / 0843, cost report 0531, product completion formulas 0613, pre-production 0701).
 INSERT INTO [Dorsanex1403].dbo.TUA_GroupMenuAccess SELECT 1, mCode, '11111111' FROM (SELECT '0336' AS mCode UNION ALL SELECT '0340' UNION ALL SELECT '0342' UNION ALL SELECT '0350' UNION ALL SELECT '0531' UNION ALL SELECT '0613' UNION ALL SELECT '0624' UNION ALL SELECT '0701' UNION ALL SELECT '0843') AS M
--- 001 rows the production screens pick from (and the stores' closing date the production screen checks): a store the admin may use, a product and two materials, a work shift,
+-- 001 rows the production screens pick from (and the stores' closing date the production screen checks): a store the admin may use, a product and two materials with their opening stock, a work shift,
 -- work station types, a machine, a production unit, pause kinds and a weekly schedule with its days.
 ALTER TABLE [Dorsanex1403].dbo.tblInv ADD CloseInvDate nvarchar(10)
 INSERT INTO [Dorsanex1403].dbo.tblInv (GInvID, InvCode, InvName) VALUES ('5d0a1f3c-0000-4000-8000-000000000901', '1', N'انبار مرکزی')
@@ -106,6 +106,8 @@ INSERT INTO [Dorsanex1403].dbo.InvUser (GInvID, GuCode) VALUES ('5d0a1f3c-0000-4
 INSERT INTO [Dorsanex1403].dbo.tblKala (GKalaID, KalaNo, KalaName, vahed1, SCALE) VALUES ('5d0a1f3c-0000-4000-8000-000000000911', '201', N'میز', N'عدد', 0)
 INSERT INTO [Dorsanex1403].dbo.tblKala (GKalaID, KalaNo, KalaName, vahed1, SCALE) VALUES ('5d0a1f3c-0000-4000-8000-000000000912', '301', N'تخته', N'عدد', 0)
 INSERT INTO [Dorsanex1403].dbo.tblKala (GKalaID, KalaNo, KalaName, vahed1, SCALE) VALUES ('5d0a1f3c-0000-4000-8000-000000000913', '302', N'پیچ', N'عدد', 0)
+INSERT INTO [Dorsanex1403].dbo.SanadKala (GSanadKalaID, FinancialYear, GInvID, GKalaID, OperDate, OperKind, OperNo, Varede, Sadere, UnitPrice, TotalPrice) VALUES ('5d0a1f3c-0000-4000-8000-000000000961', 1403, '5d0a1f3c-0000-4000-8000-000000000901', '5d0a1f3c-0000-4000-8000-000000000912', '1403/01/01', 1, '1', 100, 0, 50000, 5000000)
+INSERT INTO [Dorsanex1403].dbo.SanadKala (GSanadKalaID, FinancialYear, GInvID, GKalaID, OperDate, OperKind, OperNo, Varede, Sadere, UnitPrice, TotalPrice) VALUES ('5d0a1f3c-0000-4000-8000-000000000962', 1403, '5d0a1f3c-0000-4000-8000-000000000901', '5d0a1f3c-0000-4000-8000-000000000913', '1403/01/01', 1, '1', 1000, 0, 1000, 1000000)
 INSERT INTO [Dorsanex1403].dbo.WorkShift (GWorkShiftId, WorkShiftCode, WorkShiftTitle, FromHour, ToHour) VALUES ('5d0a1f3c-0000-4000-8000-000000000921', '1', N'شیفت صبح', '08:00', '16:00')
 INSERT INTO [Dorsanex1403].dbo.WorkStationType VALUES (N'تولیدی', 1)
 INSERT INTO [Dorsanex1403].dbo.WorkStationType VALUES (N'خدماتی', 2)

@@ -163,6 +163,21 @@ namespace Tests.IndustrialAcc
             Assert.Single(PinpFormulaDetailDAL.SelectAll(id));
         }
 
+        [Fact]
+        public void AggregateProductionIsSavedWithItsFormulaLine()
+        {
+            Guid store = Store();
+            var formula = new FormulaModel { FormulaCode = "A" + DateTime.Now.Ticks % 100000, FormulaName = "Agg", FormulaDesc = "", FormulaDate = "1403/05/01", GInvID = store, GProductId = Goods("AP"), Amount = 1, FormulaStatusCode = 1 };
+            Guid gFormula = new FormulaBLL().Insert(formula, "");
+            var bll = new IndAggregateProductionBLL();
+            Guid master = bll.InsertMaster(new IndAggregateProductionMasterModel { FinancialYear = 1403, IndAggregateProductionDate = new DateTime(2024, 7, 23), IndAggregateProductionNo = "1" });
+            bll.Insert(new IndAggregateProductionModel { GIndAggregateProductionMasterId = master, GFormulaId = gFormula, Amount = 6, StartTime = "08:00", EndTime = "12:00",
+                GWorkShiftId = WorkShiftDAL.Insert("2", "Evening", "16:00", "24:00"), AtfNo = "", SefareshNo = "", RadyabiNo = "" });
+            var line = bll.SelectAll(master).Single();
+            Assert.Equal(formula.FormulaCode, line.FormulaCode);
+            Assert.Equal(6m, line.Amount);
+        }
+
         static readonly Guid User = new Guid("5d0a1f3c-0000-4000-8000-000000000001");
     }
 }

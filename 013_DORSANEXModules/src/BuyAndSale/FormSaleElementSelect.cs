@@ -53,7 +53,7 @@ namespace BuyAndSale
             var ok = new Button { Text = "تایید", Dock = DockStyle.Bottom };
             ok.Click += (s, e) =>
             {
-                grid.EndEdit();
+                grid.EndEdit(); BindingContext[all].EndCurrentEdit();
                 dt = all.Clone();
                 foreach (DataRow r in all.Select("Selected = true")) dt.ImportRow(r);
                 DialogResult = DialogResult.OK;

@@ -28,7 +28,8 @@ namespace DORSANEX.IndustrialAcc
             Add("ایستگاه های کاری", () => new FormWorkStationMain());
             Add("برنامه هفتگی", () => new FormWeeklyScheduleSubDetailMain(DORSANEX.IndustrialAccDAL.WeeklyScheduleMasterDAL.SelectAll().FirstOrDefault() ?? new WeeklyScheduleMasterModel()));
             Add("تولید تجمیعی", () => new FormIndAggregateProduction(FormMode.Insert, new IndAggregateProductionMasterModel()));
-            Add("بهای تمام شده تولید", () => new FormProductionCostReportRiz(CGolobalValue.FromDate, CGolobalValue.ToDate, Guid.Empty, ""));
+            // The cost report is of one good: the good is chosen first.
+            Add("بهای تمام شده تولید", () => { var k = new BuyAndSale.FormKalaList(); return k.ShowDialog(this) == DialogResult.OK ? new FormProductionCostReportRiz(CGolobalValue.FromDate, CGolobalValue.ToDate, Guid.Empty, k.KalaSelect.KalaNo) : null; });
             Add("دریافت کالا از پیمانکار", () => new FormGetKalaFromPymankar(FormMode.Insert, new GetKalaFromPymankarModel()));
             MainMenuStrip = menu;
             Controls.Add(menu);
@@ -37,7 +38,7 @@ namespace DORSANEX.IndustrialAcc
 
         void Add(string text, Func<Form> open)
         {
-            menu.Items.Add(text, null, (s, e) => open().Show(this));
+            menu.Items.Add(text, null, (s, e) => open()?.Show(this));
         }
     }
 }

@@ -189,7 +189,8 @@ COMMIT')
 -- and the goods, stores-per-user, work shift, work station, weekly schedule, cost-centre and accounting tables its
 -- procedures and screens read, with the columns they read and write; the list procedures the DAL calls that no FixTables
 -- text holds (weekly schedule days and pauses, pause kinds, machines, work-station staff); and what 004's FixTables makes
--- but 001's does not run (MasrafUnit, View_CenterProjects, FormPropertyTemplates / FormGridExProperties).
+-- but 001's does not run (MasrafUnit, View_CenterProjects, FormPropertyTemplates / FormGridExProperties); the date function
+-- dbo.DateMDToSHD2 (Shamsi 'yyyy/mm/dd': the body of 004's dbo.DateMDToSHD with the return its text keeps commented out).
 CREATE TABLE Formula (FormulaCode nvarchar(10), FormulaName nvarchar(100), GFormulaId uniqueidentifier, Amount decimal(20,8), FormulaId int IDENTITY(1,1), GCompanyID uniqueidentifier, FormulaDate nvarchar(10))
 CREATE TABLE Ingredients (GIngredientsId uniqueidentifier, Amount decimal(20,8), IngredientsId int IDENTITY(1,1), GCompanyID uniqueidentifier, SefareshNo nvarchar(50), RadyabiNo nvarchar(50))
 CREATE TABLE LossProduct (LossProductId int IDENTITY(1,1), GLossProductId uniqueidentifier, GFormulaId uniqueidentifier, GKalaId uniqueidentifier, Amount decimal(20,8), GInvID uniqueidentifier, Cost decimal(18,0), ProductionLossKindId int)
@@ -254,6 +255,99 @@ CREATE TABLE MasrafUnit (MasrafUnitId uniqueidentifier, MasrafUnitCode nvarchar(
 CREATE TABLE ProjectInfo (GProjectInfoID uniqueidentifier, GSubDetailID uniqueidentifier)
 EXEC('CREATE VIEW View_CenterProjects AS SELECT 1 AS Kind, dbo.tblCenterBase.GcbID AS gID, dbo.tblCenterBase.GSubDetailID, dbo.tblSubDetailGroup.SubDetailCode, dbo.tblSubDetailGroup.SubDetailName FROM dbo.tblCenterBase INNER JOIN dbo.tblSubDetailGroup ON dbo.tblCenterBase.GSubDetailID = dbo.tblSubDetailGroup.GSubDetailID UNION ALL SELECT 2 AS Kind, dbo.ProjectInfo.GProjectInfoID AS gID, dbo.ProjectInfo.GSubDetailID, dbo.tblSubDetailGroup.SubDetailCode, dbo.tblSubDetailGroup.SubDetailName FROM dbo.ProjectInfo INNER JOIN dbo.tblSubDetailGroup ON dbo.ProjectInfo.GSubDetailID = dbo.tblSubDetailGroup.GSubDetailID')
 EXEC('CREATE VIEW View_SaleRequestMaster AS SELECT Sr.*, C.CustNo, C.CustName FROM dbo.SaleRequestMaster AS Sr LEFT OUTER JOIN dbo.tblCustomer AS C ON Sr.GCustomerID = C.GCustomerID')
+EXEC('CREATE FUNCTION [dbo].[DateMDToSHD2](
+@Date	datetime
+)
+Returns nVarChar(20)
+AS Begin
+Declare @SHD	nChar(10)
+Select	@SHD	= (cast(year(@Date) AS varchar) + ''/'' +  cast(month(@Date) AS varchar) + ''/'' +   cast(day(@Date) AS varchar))
+Declare	@Year 		int,
+@Mon 		int,
+@Day 		int,
+@MiladiDay 	int,
+@M_SH_DayDiff 	int,
+@Div400 	int,
+@Div100 	int,
+@Div4 		int,
+@KabCount 	int,
+@NormalCount 	int,
+@YearDayCount 	int,
+@MonDayCount 	int,
+@IsLeap 	int,
+@Value 		int,
+@Div33 		int,
+@Mod33 		int,
+@Mod4 		int,
+@Div1 		int,
+@Mod1 		int,
+@FinallYear	varchar(4),
+@FinallMon	varchar(2),
+@FinallDay	varchar(2)
+Select	@M_SH_DayDiff 	= 226894, -- Days difference between SHamsi and Milladi Calender
+@SHD		= Replace(@SHD , ''-'' , ''/''),
+@Year		= Cast( SubString(@SHD , 1 , CharIndex (''/'' ,@SHD)-1) AS Int),
+@SHD		= SubString(@SHD , CharIndex (''/'' , @SHD) + 1, Len(@SHD) ),
+@Mon		= Cast(SubString(@SHD , 1 , CharIndex (''/'' , @SHD) - 1) AS Int),
+@SHD		= SubString(@SHD, CharIndex ( ''/'' , @SHD) + 1, Len(@SHD)),
+@Day 		= Cast(@SHD AS Int),
+@Div400		= (@Year - 1) /400,
+@Div100		= (@Year - 1) /100,
+@Div4		= (@Year - 1) / 4,
+@KabCount	= @Div4 - @Div100 + @Div400,
+@NormalCount	= @Year - @KabCount - 1,
+@YearDayCount	= @KabCount * 366 + @NormalCount * 365,
+@IsLeap		= Case
+When (@Year % 4 = 0) And ((@Year % 100 <> 0) Or (@Year % 400 = 0))	Then	1
+Else																	0
+End,
+@MonDayCount 	= Case
+When @Mon = 1 	Then 0
+When @Mon = 2 	Then 31
+When @Mon = 3 	Then 28 + 31
+When @Mon = 4 	Then 28 + 2 * 31
+When @Mon = 5 	Then 28 + 2 * 31 + 30
+When @Mon = 6 	Then 28 + 3 * 31 + 30
+When @Mon = 7 	Then 28 + 3 * 31 + 2 * 30
+When @Mon = 8 	Then 28 + 4 * 31 + 2 * 30
+When @Mon = 9 	Then 28 + 5 * 31 + 2 * 30
+When @Mon = 10 	Then 28 + 5 * 31 + 3 * 30
+When @Mon = 11 	Then 28 + 6 * 31 + 3 * 30
+When @Mon = 12 	Then 28 + 6 * 31 + 4 * 30
+End,
+@MonDayCount	= Case
+When @IsLeap = 1 And @Mon > 2	Then 	@MonDayCount + 1
+Else																	@MonDayCount
+End,
+@MiladiDay	= @YearDayCount + @MonDayCount + @Day,
+@Value 		= @MiladiDay - @M_SH_DayDiff,
+@Div33		= (@Value - 1) / (8 * 366 + 25 * 365),
+@Mod33		= (@Value - 1) % (8 * 366 + 25 * 365)
+If @Mod33 < 5 * 1461 + 365
+Select	@Div4	= @Mod33 / 1461,
+@Mod4	= @Mod33 % 1461,
+@Div1	= 0
+Else
+Select 	@Div4	= (@Mod33 - 5 * 1461 - 365) / 1461  + 5,
+@Mod4	= (@Mod33 - 5 * 1461 - 365) % 1461,
+@Div1	= 1
+If @Mod4 >= 366
+Select 	@Div1	= @Div1 +(@Mod4 - 366)/365 + 1,
+@Mod1	= (@Mod4 - 366) % 365
+Else
+Select 	@Mod1	= @Mod4
+If @Mod1<(6*31)
+Select	@Mon	= @Mod1 / 31 + 1,
+@Day	= (@Mod1 % 31) + 1
+Else
+Select 	@Mon	= (@Mod1 -6 * 31) / 30 + 6 + 1,
+@Day	= (@Mod1 -6 * 31) % 30 + 1
+Select	@Year		= @Div33 * 33 + @Div4 * 4 + @Div1 + 1,
+@FinallYear	= Cast(@Year AS varchar(4)),
+@FinallMon 	= Replicate(''0'' , 2 - Len(@Mon)) + Cast(@Mon AS varchar),
+@FinallDay 	= Replicate(''0'' , 2 - Len(@Day)) + Cast(@Day AS varchar)
+Return  (@FinallYear +''/''+ @FinallMon +''/''+ @FinallDay)
+End')
 EXEC('CREATE PROCEDURE usp_WeeklyScheduleDetailSelectByWeeklyScheduleMasterId (@GWeeklyScheduleMasterId uniqueidentifier) AS SELECT D.*, S.WorkShiftTitle FROM WeeklyScheduleDetail AS D LEFT OUTER JOIN WorkShift AS S ON D.GWorkShiftId = S.GWorkShiftId WHERE D.GWeeklyScheduleMasterId = @GWeeklyScheduleMasterId')
 EXEC('CREATE PROCEDURE usp_WeeklyScheduleSubDetailSelectByWeeklyScheduleDetailId (@GWeeklyScheduleDetailId uniqueidentifier) AS SELECT D.*, P.PauseCode, P.PauseTitle FROM WeeklyScheduleSubDetail AS D LEFT OUTER JOIN Pause AS P ON D.GPauseId = P.GPauseId WHERE D.GWeeklyScheduleDetailId = @GWeeklyScheduleDetailId')
 EXEC('CREATE PROCEDURE usp_PauseSelectAll AS SELECT P.*, T.PauseTypeTitle FROM Pause AS P LEFT OUTER JOIN PauseType AS T ON P.PauseTypeCode = T.PauseTypeCode')

@@ -445,9 +445,12 @@ namespace SqlServerStandIn
             using (var cmd = cn.CreateCommand()) { cmd.CommandText = "SELECT body FROM __procs WHERE name = @n"; cmd.Parameters.Add(new SqliteParameter("@n", n)); return cmd.ExecuteScalar() as string; }
         }
 
+        static readonly System.Collections.Concurrent.ConcurrentDictionary<string, bool> funcs = new System.Collections.Concurrent.ConcurrentDictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>Whether n is a user function of the catalog (cached; the cache is cleared whenever a procedure or function text changes).</summary>
         public bool IsFunction(string n)
         {
-            var b = Body(n); return b != null && Regex.IsMatch(b, @"^(\s|--[^\n]*\n|/\*.*?\*/)*(CREATE|ALTER)\s+(OR\s+ALTER\s+)?FUNCTION\b", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+            return funcs.GetOrAdd(Database + "." + n, k => { var b = Body(n); return b != null && Regex.IsMatch(b, @"^(\s|--[^\n]*\n|/\*.*?\*/)*(CREATE|ALTER)\s+(OR\s+ALTER\s+)?FUNCTION\b", RegexOptions.IgnoreCase | RegexOptions.Singleline); });
         }
 
         object Function(string n, object[] args)
@@ -519,7 +522,7 @@ namespace SqlServerStandIn
                 string n = Rewrite.BareName(NameAt(sql, t, i + 1));
                 using (var cmd = cn.CreateCommand())
                 {
-                    cmd.CommandText = "INSERT OR REPLACE INTO __procs(name, body) VALUES (@n, @b)";
+                    cmd.CommandText = "INSERT OR REPLACE INTO __procs(name, body) VALUES (@n, @b)"; funcs.Clear();
                     cmd.Parameters.Add(new SqliteParameter("@n", n)); cmd.Parameters.Add(new SqliteParameter("@b", sql)); cmd.ExecuteNonQuery();
                 }
                 return;
@@ -530,7 +533,7 @@ namespace SqlServerStandIn
             {
                 foreach (var p in Lexer.SplitCommas(t, i + 1, t.Count))
                     using (var cmd = cn.CreateCommand())
-                    { cmd.CommandText = "DELETE FROM __procs WHERE name = @n"; cmd.Parameters.Add(new SqliteParameter("@n", Rewrite.BareName(Lexer.Text(sql, t, p[0], p[1])))); cmd.ExecuteNonQuery(); }
+                    { cmd.CommandText = "DELETE FROM __procs WHERE name = @n"; funcs.Clear(); cmd.Parameters.Add(new SqliteParameter("@n", Rewrite.BareName(Lexer.Text(sql, t, p[0], p[1])))); cmd.ExecuteNonQuery(); }
                 return;
             }
             try

@@ -178,6 +178,21 @@ namespace Tests.IndustrialAcc
             Assert.Equal(6m, line.Amount);
         }
 
+        [Fact]
+        public void CostReportListsTheSavedProduction()
+        {
+            Guid store = Store();
+            var p = new ProductionModel { FinancialYear = 1403, ProductionDate = new DateTime(2024, 9, 1), GInvID = store, GProductId = Goods("RP"), Amount = 3, RealAmount = 3,
+                StartTime = "08:00", EndTime = "10:00", Atf = "", pDesc = "" };
+            p.LstProductionIngredients.Add(new ProductionIngredientsModel { GKalaId = Goods("RM"), GInvID = store, Amount = 1 });
+            Guid id = new ProductionBLL().Insert(p, new BuyAndSale.Entity.SaleGlobalValue(), "");
+            // FormProductionCostReportRiz: the year's dates, the store and the product's code.
+            var rows = ProductionDAL.SelectProductionCostReportRiz(new DateTime(2024, 3, 20), new DateTime(2025, 3, 20), store, "RP").Tables[0].Rows.Cast<System.Data.DataRow>();
+            var row = rows.Single(r => new Guid(r["GProductionId"].ToString()) == id);
+            Assert.Equal("1403/06/11", row[2].ToString());
+            Assert.Equal(3m, Convert.ToDecimal(row[8]));
+        }
+
         static readonly Guid User = new Guid("5d0a1f3c-0000-4000-8000-000000000001");
     }
 }

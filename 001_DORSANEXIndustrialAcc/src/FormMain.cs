@@ -21,24 +21,25 @@ namespace DORSANEX.IndustrialAcc
             const SoftwareType st = SoftwareType.Namadpa;
             Add("فرمول تولید", () => new FormFormulaMain(st));
             Add("فرمول تکمیل محصول", () => new FormPinpFormulaMain());
-            Add("تکمیل محصول", () => new FormPinpProduct(FormMode.Insert, new PinpProductModel(), st, false));
+            Add("تکمیل محصول", () => new FormPinpProduct(FormMode.Insert, new PinpProductModel(), st, false), true);
             Add("سفارش تولید", () => new FormProductionOrderMain());
             Add("گزارش تولید", () => new FormProductionMain(st, false, false, false));
             Add("پیش تولید", () => new FormPreProductionMain(st));
             Add("ایستگاه های کاری", () => new FormWorkStationMain());
             Add("برنامه هفتگی", () => new FormWeeklyScheduleSubDetailMain(DORSANEX.IndustrialAccDAL.WeeklyScheduleMasterDAL.SelectAll().FirstOrDefault() ?? new WeeklyScheduleMasterModel()));
-            Add("تولید تجمیعی", () => new FormIndAggregateProduction(FormMode.Insert, new IndAggregateProductionMasterModel()));
+            Add("تولید تجمیعی", () => new FormIndAggregateProduction(FormMode.Insert, new IndAggregateProductionMasterModel()), true);
             // The cost report is of one good: the good is chosen first.
             Add("بهای تمام شده تولید", () => { var k = new BuyAndSale.FormKalaList(); return k.ShowDialog(this) == DialogResult.OK ? new FormProductionCostReportRiz(CGolobalValue.FromDate, CGolobalValue.ToDate, Guid.Empty, k.KalaSelect.KalaNo) : null; });
-            Add("دریافت کالا از پیمانکار", () => new FormGetKalaFromPymankar(FormMode.Insert, new GetKalaFromPymankarModel()));
+            Add("دریافت کالا از پیمانکار", () => new FormGetKalaFromPymankar(FormMode.Insert, new GetKalaFromPymankarModel()), true);
             MainMenuStrip = menu;
             Controls.Add(menu);
             Load += (s, e) => new FixTables(CGolobalValue.sqlconectionString).SetNewDataChange();
         }
 
-        void Add(string text, Func<Form> open)
+        // A screen opened on a new record (dialog) ends by setting its DialogResult after the save, which closes only a modal form.
+        void Add(string text, Func<Form> open, bool dialog = false)
         {
-            menu.Items.Add(text, null, (s, e) => open()?.Show(this));
+            menu.Items.Add(text, null, (s, e) => { var f = open(); if (f != null && dialog) f.ShowDialog(this); else f?.Show(this); });
         }
     }
 }

@@ -352,6 +352,8 @@ EXEC('CREATE PROCEDURE usp_WeeklyScheduleDetailSelectByWeeklyScheduleMasterId (@
 EXEC('CREATE PROCEDURE usp_WeeklyScheduleSubDetailSelectByWeeklyScheduleDetailId (@GWeeklyScheduleDetailId uniqueidentifier) AS SELECT D.*, P.PauseCode, P.PauseTitle FROM WeeklyScheduleSubDetail AS D LEFT OUTER JOIN Pause AS P ON D.GPauseId = P.GPauseId WHERE D.GWeeklyScheduleDetailId = @GWeeklyScheduleDetailId')
 EXEC('CREATE PROCEDURE usp_PauseSelectAll AS SELECT P.*, T.PauseTypeTitle FROM Pause AS P LEFT OUTER JOIN PauseType AS T ON P.PauseTypeCode = T.PauseTypeCode')
 EXEC('CREATE PROCEDURE usp_MachineSelectAll AS SELECT M.*, K.KalaNo, K.KalaName, K.vahed1 FROM Machine AS M LEFT OUTER JOIN tblKala AS K ON M.GKalaId = K.GKalaID')
+-- 001 production (cont.): the price of a service (the goods-from-contractor screen takes it as the line's unit price).
+ALTER TABLE ServiceInfo ADD Price decimal(18, 0)
 -- 008 customer: what the CRM customer screen (FormCustomerCrm) stores with each customer (dbo.tblCustomer, whose further
 -- columns are added in the stand-in's seed after the seed creates it): the detail groups whose sub-details the customers
 -- are, the provinces and cities, groups, further addresses, credits, contacts, map

@@ -441,10 +441,12 @@ namespace Janus.Windows.GridEX
         {
             var c = ColumnOf(e.ColumnIndex);
             if (secondPress) { e.Cancel = true; return; }
-            if (c == null || InitCustomEdit == null || c.EditType != EditType.Custom) { lastChar = '\0'; return; }
+            if (c == null || (InitCustomEdit == null || c.EditType != EditType.Custom) && !c.HasValueList) { lastChar = '\0'; return; }
             var a = new InitCustomEditEventArgs(c, RowAt(e.RowIndex), CellValue(e.RowIndex, c), lastChar);
             lastChar = '\0';
-            InitCustomEdit(this, a);
+            if (InitCustomEdit != null && c.EditType == EditType.Custom) InitCustomEdit(this, a);
+            // A column with a value list is edited in a drop-down of its texts.
+            if (a.EditControl == null && c.HasValueList) a.EditControl = c.ValueList.Box(a.Value);
             if (a.EditControl == null) return;
             e.Cancel = true;
             int row = e.RowIndex;
@@ -483,7 +485,8 @@ namespace Janus.Windows.GridEX
             custom = null;
             ed.KeyDown -= CustomKeyDown;
             ed.Leave -= CustomLeave;
-            if (commit && EndCustomEdit != null && customRow < Grid.Rows.Count)
+            if (ed.Tag is GridEXValueListItemCollection) { if (commit && ((ComboBox)ed).SelectedItem is GridEXValueListItem i) SetCell(customRow, customColumn, i.Value); }
+            else if (commit && EndCustomEdit != null && customRow < Grid.Rows.Count)
             {
                 var a = new EndCustomEditEventArgs(customColumn, RowAt(customRow), CellValue(customRow, customColumn));
                 eventRow = customRow;

@@ -233,7 +233,7 @@ namespace Janus.Windows.GridEX
             Table.Grid.CellFormatting += (s, e) =>
             {
                 if (!HasValueList || View == null || e.ColumnIndex != View.Index || e.Value == null) return;
-                var item = ValueList.Items.FirstOrDefault(i => Equals(i.Value, e.Value) || Equals(Convert.ToString(i.Value), Convert.ToString(e.Value)));
+                var item = ValueList.Find(e.Value);
                 if (item != null) { e.Value = item.Text; e.FormattingApplied = true; }
             };
         }
@@ -245,6 +245,7 @@ namespace Janus.Windows.GridEX
         public GridEXValueListItem(object value, string text) { Value = value; Text = text; }
         public object Value { get; }
         public string Text { get; }
+        public override string ToString() => Text;
     }
 
     public class GridEXValueListItemCollection
@@ -252,6 +253,16 @@ namespace Janus.Windows.GridEX
         readonly GridEXColumn column;
         internal readonly List<GridEXValueListItem> Items = new List<GridEXValueListItem>();
         internal GridEXValueListItemCollection(GridEXColumn column) { this.column = column; }
+        internal GridEXValueListItem Find(object v) => Items.FirstOrDefault(i => Equals(i.Value, v) || Equals(Convert.ToString(i.Value), Convert.ToString(v)));
+
+        // The drop-down a cell of the column is edited in: the list's texts, the cell's own chosen.
+        internal ComboBox Box(object value)
+        {
+            var b = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Tag = this };
+            b.Items.AddRange(Items.ToArray());
+            b.SelectedItem = Find(value);
+            return b;
+        }
 
         /// <summary>Fills the list from the items of a list: the value and the text each read from a member.</summary>
         public void PopulateValueList(IList list, string valueMember, string displayMember)

@@ -50,7 +50,7 @@ namespace SqlServerStandIn
                 var k = t[i]; string u = k.U; Tok nx = i + 1 < t.Count ? t[i + 1] : null;
                 bool call = nx != null && nx.T == "(";
                 if (k.K == 's') { o.Append(k.T[0] == '\'' ? k.T : k.T.Substring(1)).Append(' '); continue; }
-                if (k.K == 'n') { o.Append(u.StartsWith("0X") ? "X'" + k.T.Substring(2) + "'" : k.T).Append(' '); continue; }
+                if (k.K == 'n') { o.Append(u.StartsWith("0X") ? "X'" + k.T.Substring(2) + "'" : Compared(t, i) ? "CAST(" + k.T + " AS NUMERIC)" : k.T).Append(' '); continue; }
                 if (k.K == 'v')
                 {
                     string r = u == "@@ROWCOUNT" ? "changes()" : u == "@@IDENTITY" ? "last_insert_rowid()" : u == "@@TRANCOUNT" ? ses.TranCount.ToString()
@@ -395,6 +395,14 @@ namespace SqlServerStandIn
                 : p == "week" ? "(CAST((" + jd(y) + "-2415019.5)/7 AS INTEGER)-CAST((" + jd(x) + "-2415019.5)/7 AS INTEGER))"
                 : p == "hour" || p == "minute" || p == "second" ? "CAST(round((julianday(" + d(y) + ")-julianday(" + d(x) + "))*" + (p == "hour" ? 24 : p == "minute" ? 1440 : 86400) + ") AS INTEGER)"
                 : "CAST(" + jd(y) + "-" + jd(x) + " AS INTEGER)";
+        }
+
+        /// <summary>Whether the value at i is compared (=, <>, <, >, ...): a number there gets NUMERIC affinity, so that text compares
+        /// with it as a number, as SQL Server converts nvarchar to int.</summary>
+        public static bool Compared(List<Tok> t, int i)
+        {
+            Func<int, bool> c = j => j >= 0 && j < t.Count && t[j].K == 'p' && (t[j].T == "=" || t[j].T == "<" || t[j].T == ">" || t[j].T == "<>" || t[j].T == "!=" || t[j].T == "<=" || t[j].T == ">=");
+            return c(i - 1) || c(i + 1);
         }
 
         static string Alias(List<Tok> t, int next, string name)

@@ -256,6 +256,12 @@ namespace SqlServerStandIn
             if (intoTable != null) q = "CREATE " + (intoTable[0] == '#' ? "TEMP " : "") + "TABLE \"" + intoTable + "\" AS " + q;
             using (var cmd = cn.CreateCommand())
             {
+                var qt = Lexer.Lex(q);
+                for (int j = qt.Count - 1; j >= 0; j--)
+                {   // a compared number parameter gets NUMERIC affinity (see Rewrite.Compared)
+                    object val; if (qt[j].K == 'v' && ctx.Vars.TryGetValue(qt[j].T, out val) && (ToDb(val) is long || ToDb(val) is double) && Rewrite.Compared(qt, j))
+                        q = q.Substring(0, qt[j].Pos) + "CAST(" + qt[j].T + " AS NUMERIC)" + q.Substring(qt[j].End);
+                }
                 cmd.CommandText = q;
                 foreach (var v in Lexer.Lex(q).Where(x => x.K == 'v').Select(x => x.T).Distinct(StringComparer.OrdinalIgnoreCase))
                 {

@@ -164,6 +164,51 @@ namespace Tests.IndustrialAcc
         }
 
         [Fact]
+        public void ProductCompletionIsSavedWithItsCompletedProductAndListed()
+        {
+            Guid store = Store();
+            // FormPinpProduct.btnOk_Click: the semi-finished good out, each completed product in (kardex kind 151).
+            var p = new PinpProductModel { PinpProductNo = PinpProductDAL.SelectNewCode(1403), PinpProductDate = "1403/05/03", FinancialYear = 1403, GInvID = store, GPinpKalaID = Goods("SF"),
+                Amount = 10, StartTime = "08:00", EndTime = "16:00", AtfNo = "-", SefareshNo = "", RadyabiNo = "", pDesc = "", FormulaCode = "", FormulaName = "", SecUnitName = "", OrderNo = "", OrderDate = "", OrderCustName = "", OrderCustNo = "", CustName = "", CustNo = "" };
+            p.LstPinpProductDetail = new List<PinpProductDetailModel> { new PinpProductDetailModel { GInvID = store, GKalaID = Goods("CP"), Amount = 10, PinpProductAmount = 10, LstPinpProductIng = new List<PinpProductIngModel>() } };
+            using (var con = new SqlConnection(Db.Value))
+            {
+                con.Open();
+                var cmd = new SqlCommand("INSERT INTO dbo.InvUser (GInvID, GuCode) VALUES (@inv, @user)", con);
+                cmd.Parameters.AddWithValue("@inv", store); cmd.Parameters.AddWithValue("@user", User);
+                cmd.ExecuteNonQuery();
+            }
+            Guid id = new PinpProductBLL().Insert(p);
+            Assert.Contains(new PinpProductBLL().SelectAll(false, 1403, User), x => x.GPinpProductID == id && x.PinpProductNo == p.PinpProductNo);
+            Assert.Equal(10m, PinpProductDetailDAL.SelectByGPinpProductID(id).Single().Amount);
+        }
+
+        [Fact]
+        public void GoodsFromContractorAreSavedAndCountAsReceivedAgainstTheSending()
+        {
+            Guid store = Store(), product = Goods("KP"), contractor = Guid.NewGuid();
+            using (var con = new SqlConnection(Db.Value))
+            {
+                con.Open();
+                var cmd = new SqlCommand("INSERT INTO dbo.tblCustomer (GCustomerID, CustNo, CustName) VALUES (@id, '7001', 'Contractor')", con);
+                cmd.Parameters.AddWithValue("@id", contractor);
+                cmd.ExecuteNonQuery();
+            }
+            // The sending that FormGetKalaFromPymankar picks (FormSendKalaToPymankarMain), then its receipt as btnSave_Click builds it.
+            var send = new SendKalaToPymankarModel { SendKalaToPymankarNo = "S" + DateTime.Now.Ticks % 100000, SendKalaToPymankarDate = "1403/05/04", AtfNo = "", RegTime = "1403/05/04", GPersonID = contractor,
+                PersonToPymankarType = 1, GInvId = store, GKalaId = product, Quantity = 5, CreatedBy = User, CreatedDate = "1403/05/04", LastUpdatedDate = "" };
+            Guid gSend = new SendKalaToPymankarBLL().Insert(send, 1403);
+            var get = new GetKalaFromPymankarModel { GetKalaFromPymankarNo = GetKalaFromPymankarDAL.SelectNextNo(), GetKalaFromPymankarDate = "1403/05/05", GSendKalaToPymankarID = gSend, AtfNo = "", SendAtfNo = "",
+                RegDate = "1403/05/04", GPersonID = contractor, PersonName = "Contractor", GInvId = store, GInvPeymankarId = store, GKalaId = product, Quantity = 4, OrderNo = "", CreatedBy = User, CreatedDate = "1403/05/05", LastUpdatedDate = "" };
+            get.LstGetKalaFromPymankarIng.Add(new GetKalaFromPymankarIngModel { GInvID = store, GKalaID = Goods("KM"), Quantity = 8, Descript = "", RadyabiNo = "", SefareshNo = "" });
+            get.LstGetKalaFromPymankarService.Add(new GetKalaFromPymankarServiceModel { GServiceId = Guid.NewGuid(), Quantity = 4, UnitPrice = 1000, TotalPrice = 4000 });
+            Guid id = new GetKalaFromPymankarBLL().Insert(get, 1403, Guid.NewGuid()).GGetKalaFromPymankarID;
+            Assert.Equal(4m, GetKalaFromPymankarDAL.Select(id).Quantity);
+            // What the screen shows as received before when the sending is chosen again.
+            Assert.Equal(4m, GetKalaFromPymankarDAL.SumDaryaftGhabl(gSend, "1403/05/06", Guid.Empty));
+        }
+
+        [Fact]
         public void AggregateProductionIsSavedWithItsFormulaLine()
         {
             Guid store = Store();

@@ -12,7 +12,7 @@ namespace BuyAndSale.Data
         public static ServiceInfoModel SelectByServiceCode(string ServiceCode, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
             SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
-            cmd.CommandText = "SELECT GServiceID, ServiceCode, ServiceName, vahed, Price FROM dbo.ServiceInfo WHERE ServiceCode = @ServiceCode";
+            cmd.CommandText = "SELECT GServiceID, ServiceCode, ServiceName, vahed1, Price FROM dbo.ServiceInfo WHERE ServiceCode = @ServiceCode";
             cmd.Parameters.AddWithValue("@ServiceCode", ServiceCode ?? "");
             List<ServiceInfoModel> list = ModuleRows.Read<ServiceInfoModel>(cmd, sqlTran);
             return list.Count == 0 ? null : list[0];
@@ -22,7 +22,7 @@ namespace BuyAndSale.Data
         public static List<ServiceInfoModel> SelectAll(string Where, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
             SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
-            cmd.CommandText = "SELECT GServiceID, ServiceCode, ServiceName, vahed, Price FROM dbo.ServiceInfo " + Where + " ORDER BY ServiceCode";
+            cmd.CommandText = "SELECT GServiceID, ServiceCode, ServiceName, vahed1, Price FROM dbo.ServiceInfo " + Where + " ORDER BY ServiceCode";
             return ModuleRows.Read<ServiceInfoModel>(cmd, sqlTran);
         }
     }

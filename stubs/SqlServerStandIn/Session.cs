@@ -207,7 +207,13 @@ namespace SqlServerStandIn
                 throw new SqlError("Statement not supported by the stand-in");
             }
             catch (SqlError e) when (!e.Message.StartsWith("Statement ")) { throw new SqlError("Statement failed: " + Short(sql) + " -- " + e.Message, e.Number); }
-            catch (SqliteException e) { throw new SqlError("Statement failed: " + Short(sql) + " -- " + e.Message.Replace("\r", "").Replace("\n", " "), 208); }
+            catch (SqliteException e)
+            {
+                string msg = e.Message.Replace("\r", "").Replace("\n", " ");
+                var nt = Regex.Match(msg, @"no such (table|column): ([\w.\[\]""]+)");
+                if (nt.Success) msg = (nt.Groups[1].Value == "table" ? "Invalid object name '" : "Invalid column name '") + nt.Groups[2].Value.Trim('"') + "'. (" + msg + ")";
+                throw new SqlError("Statement failed: " + Short(sql) + " -- " + msg, nt.Success && nt.Groups[1].Value == "column" ? 207 : 208);
+            }
             catch (Exception e) when (!(e is SqlError)) { throw new SqlError("Statement failed: " + Short(sql) + " -- " + e.Message); }
         }
 
@@ -423,7 +429,6 @@ namespace SqlServerStandIn
             if (n.StartsWith("sp_", StringComparison.OrdinalIgnoreCase) || n.StartsWith("xp_", StringComparison.OrdinalIgnoreCase))
             { Log.Write("accepted without effect: EXEC " + n); return new List<object>(); }
             string body = Body(n);
-            var conv = Convention.Parse(n);
             if (body != null)
             {
                 string sp = "sp" + (++savepoint);
@@ -437,13 +442,13 @@ namespace SqlServerStandIn
                 {
                     if (tranSp && TranCount > 0) TranCount = 0;
                     Exec(cn, "ROLLBACK TO " + sp); Exec(cn, "RELEASE " + sp);
-                    if (conv == null) throw new SqlError("Procedure " + n + ": " + e.Message);
-                    Log.Write("procedure " + n + " runs by its name: " + e.Message);
+                    Log.Write("procedure " + n + " failed: " + e.Message);
+                    var se = e as SqlError;
+                    throw se != null ? se : new SqlError("Procedure " + n + ": " + e.Message);
                 }
                 finally { inProc--; }
             }
-            if (conv == null) throw new SqlError("Could not find stored procedure '" + n + "'.", 2812);
-            return conv.Run(this, cn, ps);
+            throw new SqlError("Could not find stored procedure '" + n + "'.", 2812);
         }
 
         string Body(string n)

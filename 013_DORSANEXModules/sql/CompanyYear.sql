@@ -1,6 +1,30 @@
 -- Base schema of a company's year catalog (e.g. Dorsanex1403): the tables and views the parts read and write
 -- that no FixTables update creates. Run it once into a new year catalog; the SQL Server stand-in runs it into
 -- the catalogs of its SchemaCatalogs setting before its seed.
+-- The year catalog's users and settings that the programs read at start (the year, the printing options, reports, print
+-- counts, the users' groups and their screen rights, the database version stamp), cancel reasons and the pre-invoices
+-- that use them, and the customers, stores, branches, users' sub-details and sale invoices that 002 transfers and the
+-- CRM and production screens read.
+CREATE TABLE TUA_User (uID nvarchar(10), uPW nvarchar(10), uName nvarchar(50), uTitle nvarchar(50), uActive bit, uCode int, isAdmin bit, GuCode uniqueidentifier)
+CREATE TABLE tblGlobalValue (AccYear int, FinancialYear int, GCloseTempSanadID uniqueidentifier, GCloseYearSanadID uniqueidentifier, AccessFactDate bit, GMPardakhtAccCodeID uniqueidentifier)
+CREATE TABLE tblOrganDesc (PrintWaterMark bit, DesignOnlyAdmin bit)
+CREATE TABLE ReportFile (ReportFileName nvarchar(150), ReportFileDoc varbinary(max), GCreatedBy uniqueidentifier, CreatedDate nvarchar(10), GLastUpdatedBy uniqueidentifier, LastUpdatedDate nvarchar(10), ChangeDate nvarchar(10))
+CREATE TABLE RepGenReports (GRepGenReportsId uniqueidentifier, ReportFileDoc varbinary(max))
+CREATE TABLE PrintTimes (GOperID uniqueidentifier, OperKind tinyint, ReportFileName nvarchar(150), GuCode uniqueidentifier, PrintDate datetime)
+CREATE TABLE EbtalReason (GEbtalReasonID uniqueidentifier, EbtalReasonCode nvarchar(50), EbtalReasonTitle nvarchar(50), GFormID uniqueidentifier, CreatedDate char(10), LastUpdatedDate char(10), GCreatedBy uniqueidentifier, GLastUpdatedBy uniqueidentifier)
+CREATE TABLE PreFactorMaster (GPreFactorMasterID uniqueidentifier, GEbtalReasonID uniqueidentifier, PreFactorDate nvarchar(10), PreFactorStatusCode tinyint)
+CREATE TABLE TUA_GroupUser (gCode int, uID nvarchar(10))
+CREATE TABLE TUA_GroupMenuAccess (gCode int, mCode nvarchar(10), aType nvarchar(20))
+CREATE TABLE NegareshDB (BatchId nvarchar(50))
+CREATE TABLE tblCustomer (GCustomerID uniqueidentifier, CustNo nvarchar(20), CustName nvarchar(100), Mobile nvarchar(50), FaxNo nvarchar(50), Phone nvarchar(50), Address nvarchar(250), GSubDetailID uniqueidentifier, GCompanyID uniqueidentifier, Status int, CustomerID int, GCrmIndustryID uniqueidentifier, CallStatus tinyint, CallWithEmailSend bit, CallWithFax bit, CallWithLetter bit, CallWithTel bit, Ranking tinyint, RegisterDate datetime, SentStatusCode tinyint, PreName nvarchar(50), CompanyName nvarchar(100), CustomerName nvarchar(250), Credit decimal(18, 0), Debit decimal(18, 0), CreditChkd decimal(18, 0), CustDesc nvarchar(500), EconomNo nvarchar(50), Email nvarchar(100), EshterakNo nvarchar(20), Mobile2 nvarchar(50), Mobile3 nvarchar(50), Mobile4 nvarchar(50), BirthDate nvarchar(10), CustomerTaxType tinyint, CustomerTypeCode tinyint, CardNo nvarchar(50), Phone2 nvarchar(50), Phone3 nvarchar(50), PostCode nvarchar(50), RegistNo nvarchar(50), Semat nvarchar(100), UserCount int, WebSite nvarchar(100), VisitPriod int, NationalID nvarchar(20), GProvinceID uniqueidentifier, GCityID uniqueidentifier, CityTelCode nvarchar(10), GKnowModeID uniqueidentifier, GCampainID uniqueidentifier, uID nvarchar(10), GEshterakTypeID uniqueidentifier, GRouteID uniqueidentifier, GAreaGeoghrafiID uniqueidentifier, CustTypeCode tinyint, SaleStatus tinyint, CreatedBy uniqueidentifier, CreatedDate nvarchar(10), LastUpdatedBy uniqueidentifier, LastUpdatedDate nvarchar(10), OkBy uniqueidentifier, OkDate nvarchar(10))
+CREATE TABLE tblInv (GInvID uniqueidentifier, InvCode nvarchar(10), InvName nvarchar(50), GTafzilID uniqueidentifier, CloseInvDate nvarchar(10))
+CREATE TABLE Branches (GBranchId uniqueidentifier, BranchCode nvarchar(10), BranchName nvarchar(50), GSubDetailID uniqueidentifier)
+CREATE TABLE SubDetailUser (GuCode uniqueidentifier, GSubDetailId uniqueidentifier)
+CREATE TABLE SaleFactorMaster (GSaleFactorMasterID uniqueidentifier, SaleFactorNo nvarchar(20), LegalNo nvarchar(20), SaleFactorDate nvarchar(10), GBranchID uniqueidentifier, GInvID uniqueidentifier, GCustomerID uniqueidentifier, SaleFactorStatusCode tinyint, TypeSaleCode tinyint, SaleFactorDesc nvarchar(500), AccYear int, Discount decimal(18, 0), GCreatedBy uniqueidentifier, NeedToEdit bit, MabnaKind tinyint, GMabnaOperID uniqueidentifier)
+CREATE TABLE SaleFactorDetail (GSaleFactorDetailID uniqueidentifier, GSaleFactorMasterID uniqueidentifier, GKalaID uniqueidentifier, GInvId uniqueidentifier, Quantity decimal(18, 3), UnitPrice decimal(18, 0), Discount decimal(18, 0), Descript nvarchar(200))
+CREATE TABLE SaleFactorDetailElement (GSaleFactorDetailElementID uniqueidentifier, GSaleFactorDetailID uniqueidentifier, GElementID uniqueidentifier, ElementPercent decimal(18, 2), ElementPrice decimal(18, 0))
+CREATE TABLE SaleFactorElement (GSaleFactorElementID uniqueidentifier, GSaleFactorMasterID uniqueidentifier, GSaleElementID uniqueidentifier, ElementPercent decimal(18, 2), ElementPrice decimal(18, 0), ReasonTitle nvarchar(100))
+CREATE TABLE SaleFactorToVisitor (GSaleFactorToVisitorId uniqueidentifier, GSaleFactorId uniqueidentifier, SaleReturn bit, GVisitorID uniqueidentifier, Porsant decimal(18, 2), PorsantPrice decimal(18, 0))
 -- 008 CRM: the CRM tables its screens read and write (columns as 010's DAL and 012's models name them; the FixTables
 -- of 008 add the later columns), the base tables they join or the service invoice writes (goods, units, operators,
 -- accounts, visitors, QR codes, pre-invoice lines, stock issues, voucher rows, customers' industries, products and budget
@@ -359,8 +383,8 @@ ALTER TABLE ServiceInfo ADD Price decimal(18, 0)
 -- are, the provinces and cities, groups, further addresses, credits, contacts, map
 -- places, subscription kinds and the CRM lookups they name (lead source, campaign, route, area).
 CREATE TABLE tblDetailGroup (GDetailID uniqueidentifier NOT NULL PRIMARY KEY, DetailName nvarchar(100), GroupType int, MinSubDetailCode nvarchar(20), MaxSubDetailCode nvarchar(20))
-CREATE TABLE Province (GProvinceID uniqueidentifier NOT NULL PRIMARY KEY, ProvinceName nvarchar(50))
-CREATE TABLE Cities (GCitiesID uniqueidentifier NOT NULL PRIMARY KEY, GProvinceID uniqueidentifier, CityNameFarsi nvarchar(50), CityNameLatin nvarchar(50), CityTelCode nvarchar(10))
+CREATE TABLE Province (GProvinceID uniqueidentifier NOT NULL PRIMARY KEY, ProvinceName nvarchar(50), ProvinceNameLatin nvarchar(50), ProvinceCode nvarchar(10))
+CREATE TABLE Cities (GCitiesID uniqueidentifier NOT NULL PRIMARY KEY, GProvinceID uniqueidentifier, CityNameFarsi nvarchar(50), CityNameLatin nvarchar(50), CityTelCode nvarchar(10), CitiesCode nvarchar(10))
 CREATE TABLE CustomerGroup (GCustomerGroupID uniqueidentifier NOT NULL PRIMARY KEY, GroupName nvarchar(100))
 CREATE TABLE Customer2Group (GCustomerID uniqueidentifier NOT NULL, GCustomerGroupID uniqueidentifier NOT NULL)
 CREATE TABLE CustomerAddress (GCustomerID uniqueidentifier NOT NULL PRIMARY KEY, Address1 nvarchar(500), Address2 nvarchar(500), Address3 nvarchar(500), Address4 nvarchar(500))

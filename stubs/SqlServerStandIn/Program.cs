@@ -41,15 +41,18 @@ namespace SqlServerStandIn
             Directory.CreateDirectory(Session.DataDir);
             Log.File = Path.Combine(Session.DataDir, "standin.log");
 
-            // The seed runs once, into a catalog that has no file yet.
+            // The seed runs once, into a catalog that has no file yet; the base schema that ships with the modules
+            // (013_DORSANEXModules/sql) goes first: the config catalogs' (ConfigSchemaFile), then the year catalogs' (SchemaFile).
             string seedCatalog = Setting(args, "SeedCatalog", ""), seed = Path.Combine(baseDir, Setting(args, "SeedFile", "seed.sql"));
             if (seedCatalog != "" && File.Exists(seed) && !File.Exists(Session.FileOf(seedCatalog)))
             {
-                // The company year catalogs get the base schema that ships with the modules (SchemaFile) first.
-                string schema = Path.Combine(baseDir, Setting(args, "SchemaFile", "CompanyYear.sql"));
-                foreach (string catalog in Setting(args, "SchemaCatalogs", "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+                foreach (string kind in new[] { "ConfigSchema", "Schema" })
                 {
-                    var c = new Session(); c.Login(catalog); c.Batch(File.ReadAllText(schema), null); c.Reset();
+                    string schema = Path.Combine(baseDir, Setting(args, kind + "File", ""));
+                    foreach (string catalog in Setting(args, kind + "Catalogs", "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+                    {
+                        var c = new Session(); c.Login(catalog); c.Batch(File.ReadAllText(schema), null); c.Reset();
+                    }
                 }
                 var s = new Session(); s.Login(seedCatalog); s.Batch(File.ReadAllText(seed), null); s.Reset();
                 Log.Write("seeded " + seedCatalog + " from " + seed);

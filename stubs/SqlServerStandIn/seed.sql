@@ -1,32 +1,18 @@
--- Seed of the SQL Server stand-in: run once into the config catalog (setting SeedCatalog) when its file
--- does not exist yet. One user, one company and its financial year, as the login and company forms read
--- them (config catalog ArgessConfig), and the rows the programs read at start in the company catalog
--- named by Years.DBName (Dorsanex1403).
-CREATE TABLE TUA_User (uID nvarchar(10), uPW nvarchar(10), uName nvarchar(50), uTitle nvarchar(50), uActive bit, uCode int, isAdmin bit, GuCode uniqueidentifier)
+-- Seed of the SQL Server stand-in (rows only): run once into the config catalog (setting SeedCatalog) when its file
+-- does not exist yet, after the base schema of 013_DORSANEXModules/sql (ArgessConfig.sql, CompanyYear.sql). One user,
+-- one company and its financial year, as the login and company forms read them (config catalog ArgessConfig), and the
+-- rows the programs read at start in the company catalog named by Years.DBName (Dorsanex1403).
 INSERT INTO TUA_User (uID, uPW, uName, uTitle, uActive, uCode, isAdmin, GuCode) VALUES ('admin', '1234', N'مدیر سیستم', N'مدیر سیستم', 1, 1, 1, '5d0a1f3c-0000-4000-8000-000000000001')
-CREATE TABLE Company (CompanyID int, GCompanyID uniqueidentifier, CompName nvarchar(100), CompStaf nvarchar(100), CompTel nvarchar(50), CompFax nvarchar(50), CompAdress nvarchar(250))
 INSERT INTO Company VALUES (1, '5d0a1f3c-0000-4000-8000-000000000002', N'شرکت نمونه', N'مدیر عامل', '021-1234', '021-5678', N'تهران')
-CREATE TABLE Years (CompanyID int, yYear char(4), DBName nvarchar(50), FromDate nvarchar(10), ToDate nvarchar(10), CloseDate nvarchar(10))
 INSERT INTO Years VALUES (1, '1403', 'Dorsanex1403', '1403/01/01', '1403/12/30', NULL)
-CREATE TABLE UComp (GUCompID uniqueidentifier, GCompanyID uniqueidentifier, GuCode uniqueidentifier, yYear char(4))
 INSERT INTO UComp VALUES ('5d0a1f3c-0000-4000-8000-000000000003', '5d0a1f3c-0000-4000-8000-000000000002', '5d0a1f3c-0000-4000-8000-000000000001', '1403')
 
-CREATE TABLE [Dorsanex1403].dbo.TUA_User (uID nvarchar(10), uPW nvarchar(10), uName nvarchar(50), uTitle nvarchar(50), uActive bit, uCode int, isAdmin bit, GuCode uniqueidentifier)
 INSERT INTO [Dorsanex1403].dbo.TUA_User SELECT * FROM TUA_User
-CREATE TABLE [Dorsanex1403].dbo.tblGlobalValue (AccYear int)
 INSERT INTO [Dorsanex1403].dbo.tblGlobalValue (AccYear) VALUES (1403)
-CREATE TABLE [Dorsanex1403].dbo.tblOrganDesc (PrintWaterMark bit, DesignOnlyAdmin bit)
 INSERT INTO [Dorsanex1403].dbo.tblOrganDesc VALUES (0, 0)
-CREATE TABLE [Dorsanex1403].dbo.ReportFile (ReportFileName nvarchar(150), ReportFileDoc varbinary(max), GCreatedBy uniqueidentifier, CreatedDate nvarchar(10), GLastUpdatedBy uniqueidentifier, LastUpdatedDate nvarchar(10), ChangeDate nvarchar(10))
-CREATE TABLE [Dorsanex1403].dbo.RepGenReports (GRepGenReportsId uniqueidentifier, ReportFileDoc varbinary(max))
-CREATE TABLE [Dorsanex1403].dbo.PrintTimes (GOperID uniqueidentifier, OperKind tinyint, ReportFileName nvarchar(150), GuCode uniqueidentifier, PrintDate datetime)
--- Cancel reasons (006's screens, opened from the CRM main window) and the pre-invoices that use them.
-CREATE TABLE [Dorsanex1403].dbo.EbtalReason (GEbtalReasonID uniqueidentifier, EbtalReasonCode nvarchar(50), EbtalReasonTitle nvarchar(50), GFormID uniqueidentifier, CreatedDate char(10), LastUpdatedDate char(10), GCreatedBy uniqueidentifier, GLastUpdatedBy uniqueidentifier)
-CREATE TABLE [Dorsanex1403].dbo.PreFactorMaster (GPreFactorMasterID uniqueidentifier, GEbtalReasonID uniqueidentifier, PreFactorDate nvarchar(10), PreFactorStatusCode tinyint)
--- Screen rights read as each screen loads: the user's group, and the group's rights on the cancel-reason screen.
-CREATE TABLE [Dorsanex1403].dbo.TUA_GroupUser (gCode int, uID nvarchar(10))
+-- The year catalog's users, settings and version stamp; screen rights read as each screen loads: the user's group,
+-- and the group's rights on the cancel-reason screen (006's screens, opened from the CRM main window).
 INSERT INTO [Dorsanex1403].dbo.TUA_GroupUser VALUES (1, 'admin')
-CREATE TABLE [Dorsanex1403].dbo.TUA_GroupMenuAccess (gCode int, mCode nvarchar(10), aType nvarchar(20))
 INSERT INTO [Dorsanex1403].dbo.TUA_GroupMenuAccess VALUES (1, '0837', '11111111')
 -- 002 transfer: a second company whose year 1403 is catalog Dorsanex1403B (the destination), the tables the transfer
 -- screen reads and writes in both year catalogs with their version stamp (the transfer program's version), and two
@@ -34,38 +20,13 @@ INSERT INTO [Dorsanex1403].dbo.TUA_GroupMenuAccess VALUES (1, '0837', '11111111'
 INSERT INTO Company (CompanyID, GCompanyID, CompName) VALUES (2, '5d0a1f3c-0000-4000-8000-000000000012', N'شرکت مقصد')
 INSERT INTO Years VALUES (2, '1403', 'Dorsanex1403B', '1403/01/01', '1403/12/30', NULL)
 -- The destination server's configuration catalog (dest.cfg of 002): the same user, and the second company only.
-CREATE TABLE [ArgessConfigDest].dbo.TUA_User (uID nvarchar(10), uPW nvarchar(10), uName nvarchar(50), uTitle nvarchar(50), uActive bit, uCode int, isAdmin bit, GuCode uniqueidentifier)
 INSERT INTO [ArgessConfigDest].dbo.TUA_User SELECT * FROM TUA_User
-CREATE TABLE [ArgessConfigDest].dbo.Company (CompanyID int, GCompanyID uniqueidentifier, CompName nvarchar(100), CompStaf nvarchar(100), CompTel nvarchar(50), CompFax nvarchar(50), CompAdress nvarchar(250))
 INSERT INTO [ArgessConfigDest].dbo.Company SELECT * FROM Company WHERE CompanyID = 2
-CREATE TABLE [ArgessConfigDest].dbo.Years (CompanyID int, yYear char(4), DBName nvarchar(50), FromDate nvarchar(10), ToDate nvarchar(10), CloseDate nvarchar(10))
 INSERT INTO [ArgessConfigDest].dbo.Years SELECT * FROM Years WHERE CompanyID = 2
-CREATE TABLE [ArgessConfigDest].dbo.UComp (GUCompID uniqueidentifier, GCompanyID uniqueidentifier, GuCode uniqueidentifier, yYear char(4))
-CREATE TABLE [Dorsanex1403B].dbo.TUA_User (uID nvarchar(10), uPW nvarchar(10), uName nvarchar(50), uTitle nvarchar(50), uActive bit, uCode int, isAdmin bit, GuCode uniqueidentifier)
 INSERT INTO [Dorsanex1403B].dbo.TUA_User SELECT * FROM TUA_User
-CREATE TABLE [Dorsanex1403].dbo.NegareshDB (BatchId nvarchar(50))
-CREATE TABLE [Dorsanex1403].dbo.tblCustomer (GCustomerID uniqueidentifier, CustNo nvarchar(20), CustName nvarchar(100))
-CREATE TABLE [Dorsanex1403].dbo.tblInv (GInvID uniqueidentifier, InvCode nvarchar(10), InvName nvarchar(50), GTafzilID uniqueidentifier)
-CREATE TABLE [Dorsanex1403].dbo.Branches (GBranchId uniqueidentifier, BranchCode nvarchar(10), BranchName nvarchar(50), GSubDetailID uniqueidentifier)
-CREATE TABLE [Dorsanex1403].dbo.SubDetailUser (GuCode uniqueidentifier, GSubDetailId uniqueidentifier)
-CREATE TABLE [Dorsanex1403].dbo.SaleFactorMaster (GSaleFactorMasterID uniqueidentifier, SaleFactorNo nvarchar(20), LegalNo nvarchar(20), SaleFactorDate nvarchar(10), GBranchID uniqueidentifier, GInvID uniqueidentifier, GCustomerID uniqueidentifier, SaleFactorStatusCode tinyint, TypeSaleCode tinyint, SaleFactorDesc nvarchar(500), AccYear int, Discount decimal(18, 0), GCreatedBy uniqueidentifier, NeedToEdit bit, MabnaKind tinyint, GMabnaOperID uniqueidentifier)
-CREATE TABLE [Dorsanex1403].dbo.SaleFactorDetail (GSaleFactorDetailID uniqueidentifier, GSaleFactorMasterID uniqueidentifier, GKalaID uniqueidentifier, GInvId uniqueidentifier, Quantity decimal(18, 3), UnitPrice decimal(18, 0), Discount decimal(18, 0), Descript nvarchar(200))
-CREATE TABLE [Dorsanex1403].dbo.SaleFactorDetailElement (GSaleFactorDetailElementID uniqueidentifier, GSaleFactorDetailID uniqueidentifier, GElementID uniqueidentifier, ElementPercent decimal(18, 2), ElementPrice decimal(18, 0))
-CREATE TABLE [Dorsanex1403].dbo.SaleFactorElement (GSaleFactorElementID uniqueidentifier, GSaleFactorMasterID uniqueidentifier, GSaleElementID uniqueidentifier, ElementPercent decimal(18, 2), ElementPrice decimal(18, 0), ReasonTitle nvarchar(100))
-CREATE TABLE [Dorsanex1403].dbo.SaleFactorToVisitor (GSaleFactorToVisitorId uniqueidentifier, GSaleFactorId uniqueidentifier, SaleReturn bit, GVisitorID uniqueidentifier, Porsant decimal(18, 2), PorsantPrice decimal(18, 0))
 INSERT INTO [Dorsanex1403].dbo.NegareshDB VALUES ('1.0.0.0')
-CREATE TABLE [Dorsanex1403B].dbo.NegareshDB (BatchId nvarchar(50))
-CREATE TABLE [Dorsanex1403B].dbo.tblCustomer (GCustomerID uniqueidentifier, CustNo nvarchar(20), CustName nvarchar(100))
-CREATE TABLE [Dorsanex1403B].dbo.tblInv (GInvID uniqueidentifier, InvCode nvarchar(10), InvName nvarchar(50), GTafzilID uniqueidentifier)
-CREATE TABLE [Dorsanex1403B].dbo.Branches (GBranchId uniqueidentifier, BranchCode nvarchar(10), BranchName nvarchar(50), GSubDetailID uniqueidentifier)
-CREATE TABLE [Dorsanex1403B].dbo.SubDetailUser (GuCode uniqueidentifier, GSubDetailId uniqueidentifier)
-CREATE TABLE [Dorsanex1403B].dbo.SaleFactorMaster (GSaleFactorMasterID uniqueidentifier, SaleFactorNo nvarchar(20), LegalNo nvarchar(20), SaleFactorDate nvarchar(10), GBranchID uniqueidentifier, GInvID uniqueidentifier, GCustomerID uniqueidentifier, SaleFactorStatusCode tinyint, TypeSaleCode tinyint, SaleFactorDesc nvarchar(500), AccYear int, Discount decimal(18, 0), GCreatedBy uniqueidentifier, NeedToEdit bit, MabnaKind tinyint, GMabnaOperID uniqueidentifier)
-CREATE TABLE [Dorsanex1403B].dbo.SaleFactorDetail (GSaleFactorDetailID uniqueidentifier, GSaleFactorMasterID uniqueidentifier, GKalaID uniqueidentifier, GInvId uniqueidentifier, Quantity decimal(18, 3), UnitPrice decimal(18, 0), Discount decimal(18, 0), Descript nvarchar(200))
-CREATE TABLE [Dorsanex1403B].dbo.SaleFactorDetailElement (GSaleFactorDetailElementID uniqueidentifier, GSaleFactorDetailID uniqueidentifier, GElementID uniqueidentifier, ElementPercent decimal(18, 2), ElementPrice decimal(18, 0))
-CREATE TABLE [Dorsanex1403B].dbo.SaleFactorElement (GSaleFactorElementID uniqueidentifier, GSaleFactorMasterID uniqueidentifier, GSaleElementID uniqueidentifier, ElementPercent decimal(18, 2), ElementPrice decimal(18, 0), ReasonTitle nvarchar(100))
-CREATE TABLE [Dorsanex1403B].dbo.SaleFactorToVisitor (GSaleFactorToVisitorId uniqueidentifier, GSaleFactorId uniqueidentifier, SaleReturn bit, GVisitorID uniqueidentifier, Porsant decimal(18, 2), PorsantPrice decimal(18, 0))
 INSERT INTO [Dorsanex1403B].dbo.NegareshDB VALUES ('1.0.0.0')
-INSERT INTO [Dorsanex1403].dbo.tblCustomer VALUES ('5d0a1f3c-0000-4000-8000-000000000021', '1001', N'مشتری نمونه')
+INSERT INTO [Dorsanex1403].dbo.tblCustomer (GCustomerID, CustNo, CustName) VALUES ('5d0a1f3c-0000-4000-8000-000000000021', '1001', N'مشتری نمونه')
 INSERT INTO [Dorsanex1403].dbo.SaleFactorMaster VALUES ('5d0a1f3c-0000-4000-8000-000000000031', '1', '1', '1403/05/10', NULL, NULL, '5d0a1f3c-0000-4000-8000-000000000021', 1, 1, N'فروش نقدی', 1403, 0, '5d0a1f3c-0000-4000-8000-000000000001', 0, 0, NULL)
 INSERT INTO [Dorsanex1403].dbo.SaleFactorMaster VALUES ('5d0a1f3c-0000-4000-8000-000000000032', '2', '2', '1403/06/20', NULL, NULL, '5d0a1f3c-0000-4000-8000-000000000021', 1, 1, N'فروش نسیه', 1403, 0, '5d0a1f3c-0000-4000-8000-000000000001', 0, 0, NULL)
 INSERT INTO [Dorsanex1403].dbo.SaleFactorDetail VALUES ('5d0a1f3c-0000-4000-8000-000000000041', '5d0a1f3c-0000-4000-8000-000000000031', NULL, NULL, 2, 150000, 0, NULL)
@@ -80,7 +41,6 @@ INSERT INTO [Dorsanex1403].dbo.TUA_GroupMenuAccess VALUES (1, '0803', '11111111'
 -- 008 rows the CRM screens pick from: reception statuses (open and ended), a campaign type, response type, request type,
 -- defect, a good, an order group (its visitor and store), an account (the service invoices need a chart of accounts),
 -- the admin's right to the sample customer's sub-detail (the CRM customer pickers list the customers of the user's sub-details); the customer, province and city columns that the operators view, the customers view and the dashboard read.
-ALTER TABLE [Dorsanex1403].dbo.tblCustomer ADD Mobile nvarchar(50), FaxNo nvarchar(50), Phone nvarchar(50), Address nvarchar(250), GSubDetailID uniqueidentifier, GCompanyID uniqueidentifier, Status int, CustomerID int, GCrmIndustryID uniqueidentifier, CallStatus tinyint, CallWithEmailSend bit, CallWithFax bit, CallWithLetter bit, CallWithTel bit, Ranking tinyint, RegisterDate datetime, SentStatusCode tinyint
 INSERT INTO [Dorsanex1403].dbo.CRMReceptionStatus (GReceptionStatusID, ReceptionStatusCode, ReceptionStatusDes, EndWorking, IsSystem) VALUES ('5d0a1f3c-0000-4000-8000-000000000801', '1', N'در حال تعمیر', 0, 1)
 INSERT INTO [Dorsanex1403].dbo.CRMReceptionStatus (GReceptionStatusID, ReceptionStatusCode, ReceptionStatusDes, EndWorking, IsSystem) VALUES ('5d0a1f3c-0000-4000-8000-000000000802', '2', N'تحویل شده', 1, 1)
 INSERT INTO [Dorsanex1403].dbo.CampainType (GCampainTypeID, CampainTypeName) VALUES ('5d0a1f3c-0000-4000-8000-000000000811', N'تبلیغاتی')
@@ -93,14 +53,11 @@ INSERT INTO [Dorsanex1403].dbo.tblInv (GInvID, InvCode, InvName) VALUES ('5d0a1f
 INSERT INTO [Dorsanex1403].dbo.OrderGroup (GOrderGroupID, OrderGroupNo, OrderGroupDate, AtfNo, GVisitorID, GInvID) VALUES ('5d0a1f3c-0000-4000-8000-000000000831', '1', '1403/05/01', '', '5d0a1f3c-0000-4000-8000-000000000832', '5d0a1f3c-0000-4000-8000-000000000833')
 INSERT INTO [Dorsanex1403].dbo.tblCoding (GAccID, AccCode, AccName) VALUES ('5d0a1f3c-0000-4000-8000-000000000841', '1101', N'صندوق')
 INSERT INTO [Dorsanex1403].dbo.SubDetailUser (GuCode, GSubDetailId) VALUES ('5d0a1f3c-0000-4000-8000-000000000001', '5d0a1f3c-0000-4000-8000-000000000a21')
-ALTER TABLE [Dorsanex1403].dbo.Province ADD ProvinceNameLatin nvarchar(50), ProvinceCode nvarchar(10)
-ALTER TABLE [Dorsanex1403].dbo.Cities ADD CitiesCode nvarchar(10)
 -- 001 rights: every button of the production screens for the admin's group (work stations 0336, formulas 0340, production
 -- orders 0342, productions 0350 / 0624 / 0843, cost report 0531, product completion formulas 0613, pre-production 0701).
 INSERT INTO [Dorsanex1403].dbo.TUA_GroupMenuAccess SELECT 1, mCode, '11111111' FROM (SELECT '0336' AS mCode UNION ALL SELECT '0340' UNION ALL SELECT '0342' UNION ALL SELECT '0350' UNION ALL SELECT '0531' UNION ALL SELECT '0613' UNION ALL SELECT '0624' UNION ALL SELECT '0701' UNION ALL SELECT '0843') AS M
 -- 001 rows the production screens pick from (and the stores' closing date the production screen checks): a store the admin may use, a product and two materials with their opening stock, a work shift,
 -- work station types, a machine, a production unit, pause kinds and a weekly schedule with its days.
-ALTER TABLE [Dorsanex1403].dbo.tblInv ADD CloseInvDate nvarchar(10)
 INSERT INTO [Dorsanex1403].dbo.tblInv (GInvID, InvCode, InvName) VALUES ('5d0a1f3c-0000-4000-8000-000000000901', '1', N'انبار مرکزی')
 INSERT INTO [Dorsanex1403].dbo.InvUser (GInvID, GuCode) VALUES ('5d0a1f3c-0000-4000-8000-000000000901', '5d0a1f3c-0000-4000-8000-000000000001')
 INSERT INTO [Dorsanex1403].dbo.tblKala (GKalaID, KalaNo, KalaName, vahed1, SCALE) VALUES ('5d0a1f3c-0000-4000-8000-000000000911', '201', N'میز', N'عدد', 0)
@@ -120,7 +77,6 @@ INSERT INTO [Dorsanex1403].dbo.WeeklyScheduleDetail (GWeeklyScheduleDetailId, GW
 -- 008 customer: the further customer columns that the CRM customer screen stores; a detail group of persons (codes
 -- 10001 to 19999) for the new customers' sub-details, two provinces with a city each, a customer group, a subscription
 -- kind, a lead source, an area with a route, and the rights on the screen's bank-accounts tab (0767).
-ALTER TABLE [Dorsanex1403].dbo.tblCustomer ADD PreName nvarchar(50), CompanyName nvarchar(100), CustomerName nvarchar(250), Credit decimal(18, 0), Debit decimal(18, 0), CreditChkd decimal(18, 0), CustDesc nvarchar(500), EconomNo nvarchar(50), Email nvarchar(100), EshterakNo nvarchar(20), Mobile2 nvarchar(50), Mobile3 nvarchar(50), Mobile4 nvarchar(50), BirthDate nvarchar(10), CustomerTaxType tinyint, CustomerTypeCode tinyint, CardNo nvarchar(50), Phone2 nvarchar(50), Phone3 nvarchar(50), PostCode nvarchar(50), RegistNo nvarchar(50), Semat nvarchar(100), UserCount int, WebSite nvarchar(100), VisitPriod int, NationalID nvarchar(20), GProvinceID uniqueidentifier, GCityID uniqueidentifier, CityTelCode nvarchar(10), GKnowModeID uniqueidentifier, GCampainID uniqueidentifier, uID nvarchar(10), GEshterakTypeID uniqueidentifier, GRouteID uniqueidentifier, GAreaGeoghrafiID uniqueidentifier, CustTypeCode tinyint, SaleStatus tinyint, CreatedBy uniqueidentifier, CreatedDate nvarchar(10), LastUpdatedBy uniqueidentifier, LastUpdatedDate nvarchar(10), OkBy uniqueidentifier, OkDate nvarchar(10)
 INSERT INTO [Dorsanex1403].dbo.tblDetailGroup (GDetailID, DetailName, GroupType, MinSubDetailCode, MaxSubDetailCode) VALUES ('5d0a1f3c-0000-4000-8000-000000000a01', N'اشخاص', 1, '10001', '19999')
 INSERT INTO [Dorsanex1403].dbo.Province (GProvinceID, ProvinceName) VALUES ('5d0a1f3c-0000-4000-8000-000000000a11', N'تهران')
 INSERT INTO [Dorsanex1403].dbo.Province (GProvinceID, ProvinceName) VALUES ('5d0a1f3c-0000-4000-8000-000000000a12', N'اصفهان')
@@ -138,7 +94,6 @@ INSERT INTO [Dorsanex1403].dbo.TUA_GroupMenuAccess VALUES (1, '0767', '11111111'
 -- employee as operator; the branch's sale elements of 1403 (per line: 9% addition, 10% deduction; per document: a
 -- 3% levy), the repair service (a good of code 951) and its price statement.
 INSERT INTO [Dorsanex1403].dbo.TUA_GroupMenuAccess VALUES (1, '0570', '11111111')
-ALTER TABLE [Dorsanex1403].dbo.tblGlobalValue ADD FinancialYear int, GCloseTempSanadID uniqueidentifier, GCloseYearSanadID uniqueidentifier, AccessFactDate bit
 UPDATE [Dorsanex1403].dbo.tblGlobalValue SET AccessFactDate = 1
 INSERT INTO [Dorsanex1403].dbo.Branches (GBranchId, BranchCode, BranchName) VALUES ('5d0a1f3c-0000-4000-8000-000000000b01', '1', N'مرکز خدمات تهران')
 INSERT INTO [Dorsanex1403].dbo.SaleConfig (GuCode, FormName, GBranchID, Vahed1Decimal, Vahed2Decimal, VahedCount, CanChangeFactNo, ChangeSaleElement, ShowRadyabi, NewRoPosition, TajmiKalaTekrari) VALUES ('5d0a1f3c-0000-4000-8000-000000000001', 'SaleFactor', '5d0a1f3c-0000-4000-8000-000000000b01', 0, 0, 1, 1, 0, 0, 1, 0)
@@ -169,5 +124,4 @@ INSERT INTO [Dorsanex1403].dbo.CustomertCompetitor (GCCID, GCustomerID, CompanyN
 INSERT INTO [Dorsanex1403].dbo.ServiceInfo (GServiceId, ServiceCode, ServiceName, vahed1, Price) VALUES ('5d0a1f3c-0000-4000-8000-000000000971', '61', N'مونتاژ میز', N'عدد', 200000)
 INSERT INTO [Dorsanex1403].dbo.tblCoding (GAccID, AccCode, AccName) VALUES ('5d0a1f3c-0000-4000-8000-000000000972', '3101', N'حسابهای پرداختنی')
 INSERT INTO [Dorsanex1403].dbo.tblCoding (GAccID, AccCode, AccName) VALUES ('5d0a1f3c-0000-4000-8000-000000000973', '8101', N'هزینه دستمزد پیمانکاری')
-ALTER TABLE [Dorsanex1403].dbo.tblGlobalValue ADD GMPardakhtAccCodeID uniqueidentifier
 UPDATE [Dorsanex1403].dbo.tblGlobalValue SET GMPardakhtAccCodeID = '5d0a1f3c-0000-4000-8000-000000000972' WHERE AccYear = 1403

@@ -538,6 +538,11 @@ namespace Janus.Windows.GridEX
                 if (e.KeyData == Keys.Delete && !IsCurrentCellInEditMode && owner.AllowDelete == InheritableBoolean.True) { owner.DeleteCurrent(); return true; }
                 return NewRowKey(e.KeyData) || (EnterAsTab(e.KeyData) ? ProcessTabKey(Keys.Tab) : base.ProcessDataGridViewKey(e));
             }
+            // A tick in the row check column counts at once: its edit is committed when it becomes dirty (Mono's check cell
+            // marks no dirty state, so its click commits too), not when the cell is left.
+            protected override void OnCurrentCellDirtyStateChanged(EventArgs e) { base.OnCurrentCellDirtyStateChanged(e); CommitCheck(); }
+            protected override void OnCellContentClick(DataGridViewCellEventArgs e) { base.OnCellContentClick(e); CommitCheck(); }
+            void CommitCheck() { if (IsCurrentCellInEditMode && CurrentCell?.OwningColumn.Name == CheckName) CommitEdit(DataGridViewDataErrorContexts.Commit); }
             // The second press of a double-click is the column's button (ColumnButtonClick), not the start of an edit.
             protected override void OnMouseDown(MouseEventArgs e) { owner.secondPress = e.Clicks > 1; try { base.OnMouseDown(e); } finally { owner.secondPress = false; } }
             protected override void OnKeyDown(KeyEventArgs e)

@@ -125,3 +125,12 @@ INSERT INTO [Dorsanex1403].dbo.ServiceInfo (GServiceId, ServiceCode, ServiceName
 INSERT INTO [Dorsanex1403].dbo.tblCoding (GAccID, AccCode, AccName) VALUES ('5d0a1f3c-0000-4000-8000-000000000972', '3101', N'حسابهای پرداختنی')
 INSERT INTO [Dorsanex1403].dbo.tblCoding (GAccID, AccCode, AccName) VALUES ('5d0a1f3c-0000-4000-8000-000000000973', '8101', N'هزینه دستمزد پیمانکاری')
 UPDATE [Dorsanex1403].dbo.tblGlobalValue SET GMPardakhtAccCodeID = '5d0a1f3c-0000-4000-8000-000000000972' WHERE AccYear = 1403
+-- 002 basic transfers: rows of each kind for the source year Dorsanex1403 to move into Dorsanex1403B (beside the customers,
+-- employee, goods, stores and service above): a detail group of staff with one sub-detail, a service group, a goods group
+-- with one good, and a second user of that year.
+INSERT INTO [Dorsanex1403].dbo.tblDetailGroup (GDetailID, DetailName, GroupType, GroupTypeCode, MinSubDetailCode, MaxSubDetailCode) VALUES ('5d0a1f3c-0000-4000-8000-000000000051', N'پرسنل', 2, 2, '20001', '29999')
+INSERT INTO [Dorsanex1403].dbo.tblSubDetailGroup (GSubDetailID, GDetailID, SubDetailCode, SubDetailName, Status) VALUES ('5d0a1f3c-0000-4000-8000-000000000052', '5d0a1f3c-0000-4000-8000-000000000051', '20001', N'کارمند نمونه', 1)
+INSERT INTO [Dorsanex1403].dbo.ServiceGroup (SGroupID, SGroupCode, SGroupName) VALUES ('5d0a1f3c-0000-4000-8000-000000000053', '1', N'خدمات پس از فروش')
+INSERT INTO [Dorsanex1403].dbo.KalaGroup (GGroupID, GroupCode, GroupName, GroupKind) VALUES ('5d0a1f3c-0000-4000-8000-000000000054', '1', N'لوازم خانگی', 1)
+INSERT INTO [Dorsanex1403].dbo.tblKala (GKalaID, KalaNo, KalaName, vahed1, GGroupID) VALUES ('5d0a1f3c-0000-4000-8000-000000000056', '401', N'جاروبرقی', N'عدد', '5d0a1f3c-0000-4000-8000-000000000054')
+INSERT INTO [Dorsanex1403].dbo.TUA_User (uID, uPW, uName, uTitle, uActive, uCode, isAdmin, GuCode) VALUES ('sales', '1234', N'کاربر فروش', N'کارشناس فروش', 1, 2, 0, '5d0a1f3c-0000-4000-8000-000000000055')

@@ -13,8 +13,8 @@ using Xunit;
 
 namespace Tests.Transfer
 {
-    /// <summary>The transfer screen on two new catalogs of the SQL Server stand-in: each holds its own company list
-    /// (sorc.cfg and dest.cfg point at them) and one year database, the source with two sale invoices of 1405.</summary>
+    /// <summary>The transfer screen on the shipped setup, and on two new catalogs of the SQL Server stand-in: each holds its own
+    /// company list (sorc.cfg and dest.cfg point at them) and one year database, the source with two sale invoices of 1405.</summary>
     public class TransferTests
     {
         const string Schema = @"CREATE TABLE Company (CompanyID int NOT NULL, CompName nvarchar(100) NULL, GCompanyID uniqueidentifier NOT NULL, CompStaf nvarchar(100) NULL,
@@ -60,27 +60,83 @@ CREATE TABLE SaleFactorToVisitor (GSaleFactorToVisitorId uniqueidentifier NOT NU
             using (var con = new SqlConnection(sb.ConnectionString)) { con.Open(); return new SqlCommand(sql, con).ExecuteScalar(); }
         }
 
+        static SqlConnectionStringBuilder OnServer(string catalog)
+        {
+            return new SqlConnectionStringBuilder(DORSANEX.CommonLibrary.ModuleConnection.Decript(ConfigurationManager.ConnectionStrings["SQLCON"].ConnectionString))
+            { InitialCatalog = catalog };
+        }
+
         /// <summary>A catalog with the tables, an admin user, the program's version stamp and one company whose year 1405 is
         /// the catalog itself.</summary>
         static SqlConnectionStringBuilder Catalog(string prefix, int companyId)
         {
-            var sb = new SqlConnectionStringBuilder(DORSANEX.CommonLibrary.ModuleConnection.Decript(ConfigurationManager.ConnectionStrings["SQLCON"].ConnectionString))
-            { InitialCatalog = prefix + DateTime.Now.Ticks };
+            var sb = OnServer(prefix + DateTime.Now.Ticks);
             Run(sb, Schema);
             Run(sb, @"INSERT INTO Company (CompanyID, CompName, GCompanyID) VALUES (@p0, @p1, NEWID()); INSERT INTO Years (CompanyID, yYear, DBName) VALUES (@p0, '1405', @p2);
 INSERT INTO TUA_User (uID, uName, GuCode, isAdmin) VALUES ('admin', N'مدیر', NEWID(), 1); INSERT INTO NegareshDB VALUES (@p3)", companyId, "Company " + companyId, sb.InitialCatalog, Version);
             return sb;
         }
 
-        static void WriteCfg(string file, SqlConnectionStringBuilder sb)
+        static void WriteCfg(string path, SqlConnectionStringBuilder sb)
         {
-            File.WriteAllLines(Path.Combine(Application.StartupPath, file), new[] { sb.DataSource, sb.UserID, sb.Password, sb.InitialCatalog }
-                .Select(FormTransferData.Encript), Encoding.UTF8);
+            File.WriteAllLines(path, new[] { sb.DataSource, sb.UserID, sb.Password, sb.InitialCatalog }.Select(FormTransferData.Encript), Encoding.UTF8);
+        }
+
+        /// <summary>Opens the screen with the sorc.cfg and dest.cfg that write puts beside the running program (as the build puts
+        /// them beside the exe), closes each message box as soon as it shows, and puts the files back afterwards.</summary>
+        static void WithScreen(Action<string[]> write, Action<FormTransferData> body)
+        {
+            var paths = new[] { "sorc.cfg", "dest.cfg" }.Select(f => Path.Combine(Application.StartupPath, f)).ToArray();
+            var saved = paths.Select(p => File.Exists(p) ? File.ReadAllBytes(p) : null).ToArray();
+            var closer = new Timer { Interval = 200 };
+            closer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) f.Close(); };
+            FormTransferData form = null;
+            try
+            {
+                write(paths);
+                closer.Start();
+                form = new FormTransferData(Version);
+                form.Show();
+                body(form);
+            }
+            finally
+            {
+                closer.Dispose();
+                form?.Dispose();
+                for (int i = 0; i < paths.Length; i++)
+                    if (saved[i] == null) File.Delete(paths[i]); else File.WriteAllBytes(paths[i], saved[i]);
+            }
+        }
+
+        /// <summary>The shipped setup: the sorc.cfg and dest.cfg that the build copies beside the program.</summary>
+        static void Shipped(string[] paths)
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            foreach (var p in paths) File.Copy(Path.Combine(dir, Path.GetFileName(p)), p, true);
         }
 
         static T Field<T>(FormTransferData form, string name)
         {
             return (T)typeof(FormTransferData).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        /// <summary>The shipped setup: company 1's year 1403 (Dorsanex1403) to company 2's (Dorsanex1403B). Each basic transfer of
+        /// the menu brings the seed's rows of its kind across: details and customers, goods and services, users.</summary>
+        [Fact]
+        public void BasicTransfersBringTheSeedsRowsIntoTheDestinationYear()
+        {
+            WithScreen(Shipped, form =>
+            {
+                Assert.Equal("Dorsanex1403", Field<ComboBox>(form, "CmbYear").SelectedValue);
+                Assert.Equal("Dorsanex1403B", Field<ComboBox>(form, "CmbDestYear").SelectedValue);
+                foreach (var item in new[] { "btnSendTafsil", "btnSendKalaService", "btnSendUser" })
+                    Field<ToolStripMenuItem>(form, item).PerformClick();
+            });
+            var dst = OnServer("Dorsanex1403B");
+            foreach (string rows in new[] { "tblDetailGroup WHERE GDetailID = '5d0a1f3c-0000-4000-8000-000000000051'", "tblCustomer WHERE CustNo = '1001'",
+                "SubDetailUser WHERE GSubDetailId = '5d0a1f3c-0000-4000-8000-000000000052'", "ServiceGroup WHERE SGroupID = '5d0a1f3c-0000-4000-8000-000000000053'",
+                "tblKala WHERE GGroupID = '5d0a1f3c-0000-4000-8000-000000000054'", "KalaGroup WHERE GGroupID = '5d0a1f3c-0000-4000-8000-000000000054'", "TUA_User WHERE uID = 'sales'" })
+                Assert.True((int)Scalar(dst, "SELECT COUNT(*) FROM " + rows) > 0, rows);
         }
 
         [Fact]
@@ -97,25 +153,23 @@ INSERT INTO SaleFactorDetailElement VALUES (NEWID(), @p2, NEWID(), 9, 180);
 INSERT INTO SaleFactorElement VALUES (NEWID(), @p0, NEWID(), 0, 50, N'حمل');
 INSERT INTO SaleFactorToVisitor VALUES (NEWID(), @p0, 0, NEWID(), 2, 40)", master, i.ToString(), detail);
             }
-            string[] cfg = { "sorc.cfg", "dest.cfg" };
-            var saved = cfg.Select(f => Path.Combine(Application.StartupPath, f)).Select(p => File.Exists(p) ? File.ReadAllBytes(p) : null).ToArray();
-            WriteCfg("sorc.cfg", src);
-            WriteCfg("dest.cfg", dst);
-            // The screen ends a transfer with a message box; it is closed as soon as it shows.
-            var closer = new Timer { Interval = 200 };
-            closer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) f.Close(); };
-            closer.Start();
-            var form = new FormTransferData(Version);
-            try
+            WithScreen(p => { WriteCfg(p[0], src); WriteCfg(p[1], dst); }, form =>
             {
-                form.Show();
                 Field<ComboBox>(form, "CmbInfoType").SelectedIndex = 1;
                 Field<TextBox>(form, "txtStartDate").Text = "1405/01/01";
                 Field<TextBox>(form, "txtEndDate").Text = "1405/12/29";
                 Field<ToolStripButton>(form, "btnShowData").PerformClick();
                 var grid = Field<GridEX>(form, "GrdTransferData");
                 Assert.Equal(2, grid.GetRows().Length);
-                foreach (var row in grid.GetRows()) row.CheckState = RowCheckState.Checked;
+                // Each row is ticked with a click on its check box; after the last tick nothing else is clicked.
+                var view = (DataGridView)typeof(GridEX).GetField("Grid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(grid);
+                foreach (DataGridViewRow row in view.Rows)
+                {
+                    var cell = view.GetCellDisplayRectangle(0, row.Index, false);
+                    var click = new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
+                    foreach (string step in new[] { "OnMouseDown", "OnMouseClick", "OnMouseUp" })
+                        typeof(DataGridView).GetMethod(step, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { click });
+                }
 
                 typeof(FormTransferData).GetMethod("SendFactors", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
 
@@ -126,17 +180,7 @@ INSERT INTO SaleFactorToVisitor VALUES (NEWID(), @p0, 0, NEWID(), 2, 40)", maste
                 // Shown again, the invoices already in the destination are left out.
                 Field<ToolStripButton>(form, "btnShowData").PerformClick();
                 Assert.Empty(grid.GetRows());
-            }
-            finally
-            {
-                closer.Dispose();
-                form.Dispose();
-                for (int i = 0; i < cfg.Length; i++)
-                {
-                    string path = Path.Combine(Application.StartupPath, cfg[i]);
-                    if (saved[i] == null) File.Delete(path); else File.WriteAllBytes(path, saved[i]);
-                }
-            }
+            });
         }
     }
 }

@@ -1,4 +1,5 @@
 using System.Data.SqlClient;
+using JalnovoAccData;
 
 namespace DORSANEX.IndustrialAcc
 {

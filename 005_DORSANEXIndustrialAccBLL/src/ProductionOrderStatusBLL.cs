@@ -4,6 +4,8 @@ using System.ComponentModel;
 using DORSANEX.IndustrialAccModel;
 using DORSANEX.IndustrialAccDAL;
 using DORSANEX.CommonLibrary;
+using JalnovoAccModel;
+using JalnovoAccModel;
 using System.Transactions;
 
 namespace DORSANEX.IndustrialAccBLL

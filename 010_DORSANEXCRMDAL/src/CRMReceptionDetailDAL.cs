@@ -4,6 +4,7 @@ using DORSANEX.CommonLibrary;
 using DORSANEX.CRMModel;
 using System.Collections.Generic;
 using System.Data.SqlClient;
+using BuyAndSale.Data;
 namespace DORSANEX.CRMDAL
 {
 	public sealed class CRMReceptionDetailDAL

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using DORSANEX.CRMModel;
 using System.Data.SqlClient;
+using BuyAndSale.Data;
 using System.Data;
 using BuyAndSale.Entity;
 using DORSANEX.CommonLibrary;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Data;
 using DORSANEX.CRMModel;
+using BuyAndSale.Data;
 namespace DORSANEX.CRMDAL
 {
     /// Class to Data Accress Layer for   [RFMReprot]

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Data;
+using Secretariat;
 using DORSANEX.CRMModel;
 
 namespace DORSANEX.CRMDAL

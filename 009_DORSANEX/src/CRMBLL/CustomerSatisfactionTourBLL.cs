@@ -8,6 +8,7 @@ using System.Linq.Expressions;
 using System.Transactions;
 using System.Data;
 using System.Data.SqlClient;
+using BuyAndSale.Data;
 using BuyAndSale.Entity;
 
 namespace DORSANEX.CRMBLL

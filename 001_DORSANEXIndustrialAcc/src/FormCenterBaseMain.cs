@@ -13,7 +13,7 @@ namespace DORSANEX.IndustrialAcc
         {
             Load += (s, e) =>
             {
-                var cmd = ModuleConnection.Command(null, null);
+                var cmd = ModuleConnection.Command(null, null, CGolobalValue.sqlconectionString);
                 cmd.CommandText = "SELECT GcbID, cbCode, cbName FROM dbo.tblCenterBase WHERE @Kind = 0 OR CenterBaseTypeCode = @Kind ORDER BY cbCode";
                 cmd.Parameters.AddWithValue("@Kind", Kind);
                 Show(ModuleRows.Read<CenterBaseModel>(cmd, null), "cbCode", "کد مرکز", "cbName", "نام مرکز");

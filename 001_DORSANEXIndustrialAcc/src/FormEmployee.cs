@@ -12,7 +12,7 @@ namespace DORSANEX.IndustrialAcc
         {
             Load += (s, e) =>
             {
-                var cmd = ModuleConnection.Command(null, null);
+                var cmd = ModuleConnection.Command(null, null, CGolobalValue.sqlconectionString);
                 cmd.CommandText = "SELECT GempID, empCode, empName, empFamily FROM dbo.tblEmploy ORDER BY empCode";
                 Show(ModuleRows.Read<EmployeeModel>(cmd, null), "empCode", "کد پرسنلی", "empName", "نام", "empFamily", "نام خانوادگی");
             };

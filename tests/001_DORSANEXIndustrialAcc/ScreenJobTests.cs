@@ -17,6 +17,8 @@ namespace Tests.IndustrialAcc
     [Collection("IndustrialAcc database")]
     public class ScreenJobTests
     {
+        public ScreenJobTests() { ProgramStart.IndustrialAcc(); }
+
         internal static readonly Lazy<string> Db = new Lazy<string>(() =>
         {
             string cs = DorsanexConnectionManager.Decript(ConfigurationManager.ConnectionStrings["SQLCON"].ConnectionString);

@@ -64,7 +64,7 @@ CREATE TABLE SaleFactorToVisitor (GSaleFactorToVisitorId uniqueidentifier NOT NU
         /// the catalog itself.</summary>
         static SqlConnectionStringBuilder Catalog(string prefix, int companyId)
         {
-            var sb = new SqlConnectionStringBuilder(DORSANEX.CommonLibrary.ModuleConnection.Decript(ConfigurationManager.ConnectionStrings["SQLCON"].ConnectionString))
+            var sb = new SqlConnectionStringBuilder(Dorsanex.Data.DorsanexConnectionManager.Decript(ConfigurationManager.ConnectionStrings["SQLCON"].ConnectionString))
             { InitialCatalog = prefix + DateTime.Now.Ticks };
             Run(sb, Schema);
             Run(sb, @"INSERT INTO Company (CompanyID, CompName, GCompanyID) VALUES (@p0, @p1, NEWID()); INSERT INTO Years (CompanyID, yYear, DBName) VALUES (@p0, '1405', @p2);

@@ -15,6 +15,8 @@ namespace Tests.IndustrialAccBLL
     [Collection("IndustrialAcc database")]
     public class BllDbRulesTests
     {
+        public BllDbRulesTests() { ProgramStart.IndustrialAcc(); }
+
         static List<Tuple<Guid, decimal, decimal>> Kardex(Guid operation)
         {
             var rows = new List<Tuple<Guid, decimal, decimal>>();

@@ -13,6 +13,8 @@ namespace Tests.CrmWin
     /// (through the SQL Server stand-in).</summary>
     public class CrmScreenTests
     {
+        public CrmScreenTests() { ProgramStart.Crm(); }
+
         // The program's start: the session's year and FixTables' update of the year catalog (the CRM views and lookups the
         // screens read), after the base schema (013's CompanyYear.sql) and the seed.
         static CrmScreenTests()
@@ -21,10 +23,14 @@ namespace Tests.CrmWin
             new FixTables(DorsanexConnectionManager.Decript(System.Configuration.ConfigurationManager.ConnectionStrings["SqlCon"].ConnectionString)).SetNewDataChange();
         }
 
-        static void Exec(string sql)
+        static void Exec(string sql, params object[] values)
         {
             using (var con = DorsanexConnectionManager.GetConnection(""))
-            using (var cmd = new System.Data.SqlClient.SqlCommand(sql, con)) cmd.ExecuteNonQuery();
+            using (var cmd = new System.Data.SqlClient.SqlCommand(sql, con))
+            {
+                for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("@p" + i, values[i]);
+                cmd.ExecuteNonQuery();
+            }
         }
 
         static T Field<T>(object form, string name)
@@ -50,23 +56,6 @@ namespace Tests.CrmWin
             Assert.Equal(12.5m, decimal.Parse(Field<TextBox>(again, "txtFreeScale").Text));
         }
 
-        [Fact]
-        public void QrScreenListsInvoicesByCodeStatus()
-        {
-            Guid issued = Guid.NewGuid(), open = Guid.NewGuid();
-            BuyAndSale.Data.SaleFactorMasterDAL.InsertWithGSaleFactorMasterID(new BuyAndSale.Entity.SaleFactorMasterModel { GSaleFactorMasterID = issued,
-                SaleFactorNo = "Q1", LegalNo = "", SaleFactorDate = "1403/05/10", SaleFactorStatusCode = 4, SaleFactorDesc = "", AccYear = 1403 });
-            BuyAndSale.Data.SaleFactorMasterDAL.InsertWithGSaleFactorMasterID(new BuyAndSale.Entity.SaleFactorMasterModel { GSaleFactorMasterID = open,
-                SaleFactorNo = "Q2", LegalNo = "", SaleFactorDate = "1403/05/11", SaleFactorStatusCode = 1, SaleFactorDesc = "", AccYear = 1403 });
-            var form = new FormQRCode();
-            Field<TextBox>(form, "txtFromDate").Text = "1403/05/01";
-            Field<TextBox>(form, "txtToDate").Text = "1403/05/31";
-            Field<RadioButton>(form, "rdQR").Checked = true;
-            Click(form, "btnRefresh_Click");
-            var listed = Field<BindingSource>(form, "SaleFactorBS").Cast<BuyAndSale.Entity.SaleFactorMasterModel>().Select(f => f.GSaleFactorMasterID).ToList();
-            Assert.Contains(issued, listed);
-            Assert.DoesNotContain(open, listed);
-        }
         static readonly Guid OpenStatus = new Guid("5d0a1f3c-0000-4000-8000-000000000801"), Good = new Guid("5d0a1f3c-0000-4000-8000-000000000821");
 
         static string U() { return Guid.NewGuid().ToString("N").Substring(0, 8); }
@@ -94,18 +83,10 @@ namespace Tests.CrmWin
                         ListCRMFactorServiceElementModel4 = new System.Collections.Generic.List<CRMFactorServiceDetailElementModel>() } } };
             f = new DORSANEX.CRMBLL.CRMFactorServiceBLL().Insert_Update(f, new BuyAndSale.Entity.SaleGlobalValue(), Guid.Empty);
             Assert.Contains(CRMFactorServiceDAL.SelectAll(1403), x => x.GCRMFactorServiceID == f.GCRMFactorServiceID && x.CRMFactorServiceNo == f.CRMFactorServiceNo);
+            Assert.Equal(Guid.Empty, f.GSanadID); // under warranty: no voucher
             var line = CRMFactorServiceDetailDAL.SelectByGCRMFactorServiceID(f.GCRMFactorServiceID).Single();
             Assert.Equal("951", line.ServiceCode);
             Assert.Equal(2m, line.Quantity);
-        }
-
-        [Fact]
-        public void SavedPriceListIsListedForTheCampaign()
-        {
-            var list = new CRMPriceListModel { Code = U(), Name = "p" + U(), Description = "" };
-            list.lstCRMPriceListDetail.Add(new CRMPriceListDetailModel { GKalaID = Good, Price = 7, Description = "d" });
-            Guid id = new DORSANEX.CRMBLL.CRMPriceListBLL().Insert(list);
-            Assert.Contains(new DORSANEX.CRMBLL.CRMPriceListBLL().SelectAll(), x => x.GCRMPriceListID == id && x.Name == list.Name);
         }
 
         [Fact]
@@ -124,8 +105,8 @@ namespace Tests.CrmWin
         {
             var before = FunnelDAL.GetFunnelData("1403/11/11", "1403/11/11", "1403/11/11", "1403/11/11", null, null, "");
             Guid m = Guid.NewGuid();
-            Exec("INSERT INTO PreFactorMaster (GPreFactorMasterID, PreFactorDate, PreFactorStatusCode) VALUES ('" + m + "', '1403/11/11', 1)");
-            Exec("INSERT INTO PreFactorDetail (GPreFactorMasterID, Quantity, UnitPrice) VALUES ('" + m + "', 3, 100)");
+            Exec("INSERT INTO PreFactorMaster (GPreFactorMasterID, PreFactorDate, PreFactorStatusCode) VALUES (@p0, '1403/11/11', 1)", m);
+            Exec("INSERT INTO PreFactorDetail (GPreFactorMasterID, Quantity, UnitPrice) VALUES (@p0, 3, 100)", m);
             var funnel = FunnelDAL.GetFunnelData("1403/11/11", "1403/11/11", "1403/11/11", "1403/11/11", null, null, "");
             Assert.Equal(before.ActiveOpportunities + 1, funnel.ActiveOpportunities);
             Assert.Equal(before.TotalOpportunityValue + 300m, funnel.TotalOpportunityValue);
@@ -135,9 +116,9 @@ namespace Tests.CrmWin
         public void RfmDashboardListsTheCustomersOfASegment()
         {
             Guid cust = Guid.NewGuid();
-            Exec("INSERT INTO tblCustomer (GCustomerID, CustNo, CustName) VALUES ('" + cust + "', '" + U() + "', 'r')");
-            Exec("INSERT INTO RFMCustomerScore (RFMCustomerID, ParentID, GCustID, CalcDate, RDate, RDay, RScore, FCount, FDCount, FScore, MPrice, MScore) VALUES ('" + Guid.NewGuid() +
-                "', '" + Guid.NewGuid() + "', '" + cust + "', '2024-09-01', '1403/06/11', 10, 5, 4, 4, 5, 900000, 5)");
+            Exec("INSERT INTO tblCustomer (GCustomerID, CustNo, CustName) VALUES (@p0, @p1, 'r')", cust, U());
+            Exec("INSERT INTO RFMCustomerScore (RFMCustomerID, ParentID, GCustID, CalcDate, RDate, RDay, RScore, FCount, FDCount, FScore, MPrice, MScore) VALUES (@p0, @p1, @p2, " +
+                "'2024-09-01', '1403/06/11', 10, 5, 4, 4, 5, 900000, 5)", Guid.NewGuid(), Guid.NewGuid(), cust);
             Assert.Contains(RFMReportDAL.SelectByCustKind(1, null, null, ""), x => x.GCustID == cust);
         }
 

@@ -10,6 +10,8 @@ namespace Tests.CrmWin
     /// Server stand-in with its seed: the persons' detail group and the customer tables).</summary>
     public class CustomerCrmTests
     {
+        public CustomerCrmTests() { ProgramStart.Crm(); }
+
         static T Field<T>(object form, string name)
         {
             return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);

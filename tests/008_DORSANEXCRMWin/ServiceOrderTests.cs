@@ -14,6 +14,8 @@ namespace Tests.CrmWin
     /// sale elements.</summary>
     public class ServiceOrderTests
     {
+        public ServiceOrderTests() { ProgramStart.Crm(); }
+
         // The seeded customer, its reception line (the fridge), the service centre, the operator and the repair service.
         static readonly Guid Customer = new Guid("5d0a1f3c-0000-4000-8000-000000000021"), ReceptionLine = new Guid("5d0a1f3c-0000-4000-8000-000000000b12"),
             Branch = new Guid("5d0a1f3c-0000-4000-8000-000000000b01"), Operator = new Guid("5d0a1f3c-0000-4000-8000-000000000b21"),

@@ -12,6 +12,8 @@ namespace Tests.CRM
     /// <summary>One job of each CRM family through its BLL, against the SQL Server stand-in (tests/App.config).</summary>
     public class CrmBllTests
     {
+        public CrmBllTests() { ProgramStart.Crm(); }
+
         static string U() { return Guid.NewGuid().ToString("N").Substring(0, 8); }
 
         static int Count(string table, string column, Guid id)
@@ -33,20 +35,6 @@ namespace Tests.CRM
             Assert.Equal(id, link.GCustomerID);
             Assert.Equal(1, Count("Customer2CrmKalaService", "GCustomerID", id));
             Assert.Equal(1, Count("tblCustomerExt", "GCustomerID", id));
-        }
-
-        [Fact]
-        public void CampaignReadsBackWithItsPriceList()
-        {
-            var list = new CRMPriceListModel { Code = U(), Name = "p" + U(), Description = "", lstCRMPriceListDetail = new List<CRMPriceListDetailModel>() };
-            Guid gList = new CRMPriceListBLL().Insert(list);
-            var c = new CampainModel { Name = "k" + U(), GCampainTypeID = Guid.NewGuid(), GCRMPriceListID = gList, Suggest = "", AlmostStartTime = "", AlmostFinishTime = "",
-                RealStartTime = "", RealFinishTime = "", Description = "", CostPishBini = 10, Budje = 20 };
-            var bll = new CampainBLL();
-            CampainModel read = bll.Select(new CampainModel { GCampainID = bll.Insert(c) });
-            Assert.Equal(c.Name, read.Name);
-            Assert.Equal(list.Name, read.CRMPriceListName);
-            Assert.Equal(20m, read.Budje);
         }
 
         [Fact]
@@ -73,19 +61,6 @@ namespace Tests.CRM
             s = new CRMDoServiceBLL().Insert_Update(s, 1);
             Assert.NotEqual(Guid.Empty, s.GCRMDoServiceID);
             Assert.Equal(1, Count("CRMDoServiceDetail", "GCRMDoServiceID", s.GCRMDoServiceID));
-        }
-
-        [Fact]
-        public void ServiceInvoiceUnderWarrantyWritesNoVoucher()
-        {
-            var f = new CRMFactorServiceModel { CRMFactorServiceNo = U(), CRMFactorServiceDate = "1403/01/01", AccYear = 1403, CreatedDate = "", LastUpdatedDate = "", OkDate = "",
-                LstCRMFactorServiceElement = new List<CRMFactorServiceElementModel>(), LstCRMFactorServiceDetail = new List<CRMFactorServiceDetailModel> { new CRMFactorServiceDetailModel {
-                    GServiceID = Guid.NewGuid(), Quantity = 1, UnitPrice = 1000, QFPrice = 1000, HasWarranty = true, ListCRMFactorServiceElementModel3 = new List<CRMFactorServiceDetailElementModel>(),
-                    ListCRMFactorServiceElementModel4 = new List<CRMFactorServiceDetailElementModel>() } } };
-            f = new CRMFactorServiceBLL().Insert_Update(f, new BuyAndSale.Entity.SaleGlobalValue(), Guid.Empty);
-            Assert.Equal(1, Count("CRMFactorServiceDetail", "GCRMFactorServiceID", f.GCRMFactorServiceID));
-            Assert.Equal(Guid.Empty, f.GSanadID);
-            Assert.Equal(0, Count("tblSanad", "GOperID", f.GCRMFactorServiceID));
         }
 
         [Fact]

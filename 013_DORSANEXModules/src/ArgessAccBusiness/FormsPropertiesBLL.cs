@@ -13,7 +13,7 @@ namespace ArgessAccBusiness
         /// or, without a template, for the form and user GuCode.</summary>
         public void Insert_UpdateGridEx(List<FormGridExPropertiesModel> Items, Guid GuCode, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(null, null, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(null, null, ArgessAccWin.CGolobalValue.sqlconectionString);
             SqlTransaction tran = cmd.Connection.BeginTransaction();
             cmd.Transaction = tran;
             try
@@ -52,7 +52,7 @@ VALUES (NEWID(), @Template, @GuCode, @NameSpaceName, @FormName, @GridExName, @Co
 
         public List<FormGridExPropertiesModel> SelectGridExProperties(Guid TemplateID, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(null, null, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(null, null, ArgessAccWin.CGolobalValue.sqlconectionString);
             cmd.CommandText = "SELECT * FROM dbo.FormGridExProperties WHERE TemplateID = @TemplateID";
             cmd.Parameters.AddWithValue("@TemplateID", TemplateID);
             return ModuleConnection.Read(cmd, null, r => new FormGridExPropertiesModel
@@ -67,7 +67,7 @@ VALUES (NEWID(), @Template, @GuCode, @NameSpaceName, @FormName, @GridExName, @Co
         /// <summary>The template user GuCode marked as default for the form; null when there is none.</summary>
         public FormPropertyTemplatesModel SelectDefualtTemplate(string NameSpace, string FormName, Guid GuCode, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(null, null, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(null, null, ArgessAccWin.CGolobalValue.sqlconectionString);
             cmd.CommandText = "SELECT * FROM dbo.FormPropertyTemplates WHERE NameSpaceName = @NameSpaceName AND FormName = @FormName AND GuCode = @GuCode AND IsDefualt = 1";
             cmd.Parameters.AddWithValue("@NameSpaceName", NameSpace ?? "");
             cmd.Parameters.AddWithValue("@FormName", FormName ?? "");

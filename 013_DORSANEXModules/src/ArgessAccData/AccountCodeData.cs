@@ -10,7 +10,7 @@ namespace ArgessAccData
         /// <summary>The account with code AccCode; null when there is none.</summary>
         public static AccountCodeModel SelectByCode(string AccCode, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, ArgessAccWin.CGolobalValue.sqlconectionString);
             cmd.CommandText = "SELECT GAccID, AccCode, AccName FROM dbo.tblCoding WHERE AccCode = @AccCode";
             cmd.Parameters.AddWithValue("@AccCode", AccCode ?? "");
             List<AccountCodeModel> list = ModuleRows.Read<AccountCodeModel>(cmd, sqlTran);
@@ -20,7 +20,7 @@ namespace ArgessAccData
         /// <summary>The sub-detail levels that account GAccID carries (dbo.Coding2DetailGroup).</summary>
         public static List<Coding2DetailGroupModel> SelectCoding2DetailGroup(System.Guid GAccID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, ArgessAccWin.CGolobalValue.sqlconectionString);
             cmd.CommandText = "SELECT GAccID, LevelCode FROM dbo.Coding2DetailGroup WHERE GAccID = @GAccID";
             cmd.Parameters.AddWithValue("@GAccID", GAccID);
             return ModuleRows.Read<Coding2DetailGroupModel>(cmd, sqlTran);
@@ -29,7 +29,7 @@ namespace ArgessAccData
         /// <summary>All accounts, by code.</summary>
         public static System.Data.DataTable SelectAll(SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, ArgessAccWin.CGolobalValue.sqlconectionString);
             cmd.CommandText = "SELECT GAccID, AccCode, AccName FROM dbo.tblCoding ORDER BY AccCode";
             var table = new System.Data.DataTable();
             using (var reader = cmd.ExecuteReader()) table.Load(reader);

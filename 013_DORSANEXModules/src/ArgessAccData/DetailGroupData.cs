@@ -12,7 +12,7 @@ namespace ArgessAccData
         /// <summary>Every group; GDetailID other than Guid.Empty keeps that group only.</summary>
         public static List<DetailGroupModel> SelectAll(Guid GDetailID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, ArgessAccWin.CGolobalValue.sqlconectionString);
             cmd.CommandText = "SELECT * FROM dbo.tblDetailGroup WHERE @GDetailID = @Empty OR GDetailID = @GDetailID ORDER BY DetailName";
             cmd.Parameters.AddWithValue("@GDetailID", GDetailID);
             cmd.Parameters.AddWithValue("@Empty", Guid.Empty);

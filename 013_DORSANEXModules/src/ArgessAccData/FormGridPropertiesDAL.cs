@@ -12,7 +12,7 @@ namespace ArgessAccData
         /// <summary>The templates user GuCode keeps for form FormName of NameSpace.</summary>
         public static List<FormPropertyTemplatesModel> SelectAllTemplate(string NameSpace, string FormName, Guid GuCode, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, ArgessAccWin.CGolobalValue.sqlconectionString);
             cmd.CommandText = "SELECT TemplateID, TemplateName, GuCode, NameSpaceName, FormName, IsDefualt FROM dbo.FormPropertyTemplates WHERE NameSpaceName = @NameSpaceName AND FormName = @FormName AND GuCode = @GuCode ORDER BY TemplateName";
             cmd.Parameters.AddWithValue("@NameSpaceName", NameSpace ?? "");
             cmd.Parameters.AddWithValue("@FormName", FormName ?? "");
@@ -24,7 +24,7 @@ namespace ArgessAccData
         public static Guid InsertTemplate(FormPropertyTemplatesModel Model, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
             Model.TemplateID = Guid.NewGuid();
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, ArgessAccWin.CGolobalValue.sqlconectionString);
             cmd.CommandText = (Model.IsDefualt ? "UPDATE dbo.FormPropertyTemplates SET IsDefualt = 0 WHERE NameSpaceName = @NameSpaceName AND FormName = @FormName AND GuCode = @GuCode\n" : "")
                 + "INSERT INTO dbo.FormPropertyTemplates (TemplateID, TemplateName, GuCode, NameSpaceName, FormName, IsDefualt) VALUES (@TemplateID, @TemplateName, @GuCode, @NameSpaceName, @FormName, @IsDefualt)";
             cmd.Parameters.AddWithValue("@TemplateID", Model.TemplateID);

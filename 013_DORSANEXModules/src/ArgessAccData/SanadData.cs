@@ -10,7 +10,7 @@ namespace ArgessAccData
     {
         public static SanadModel Select(Guid GSanadID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, ArgessAccWin.CGolobalValue.sqlconectionString);
             cmd.CommandText = "SELECT * FROM dbo.tblSanad WHERE GSanadID = @GSanadID";
             cmd.Parameters.AddWithValue("@GSanadID", GSanadID);
             var list = ModuleConnection.Read(cmd, sqlTran, r => new SanadModel
@@ -30,7 +30,7 @@ namespace ArgessAccData
         public static Guid Insert(SanadModel Sanad, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
             Guid id = Sanad.GSanadID == Guid.Empty ? Guid.NewGuid() : Sanad.GSanadID;
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, ArgessAccWin.CGolobalValue.sqlconectionString);
             cmd.CommandText = @"DELETE FROM dbo.tblSanadrad WHERE GSanadID = @GSanadID
 DELETE FROM dbo.tblSanad WHERE GSanadID = @GSanadID
 INSERT INTO dbo.tblSanad (GSanadID, SanadNo, SanadDate, SanadDesc, FinancialYear, OperKind, GOperID, [Status], CreatedBy, CreatedDate, LastUpdatedBy, LastUpdatedDate, OkDate, GCompanyID, OkBy, SanadTime, SanadNote1, SanadNote2, SanadNote3)
@@ -83,7 +83,7 @@ VALUES (@GSanadID, @GAccID, @Debit, @Credit, @AccKind, @SerialId, @Description, 
         /// <summary>Deletes the voucher and its rows. GuCode is the user code of the caller.</summary>
         public static void Delete(Guid GSanadID, Guid GuCode, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, ArgessAccWin.CGolobalValue.sqlconectionString);
             cmd.CommandText = "DELETE FROM dbo.tblSanadrad WHERE GSanadID = @GSanadID\nDELETE FROM dbo.tblSanad WHERE GSanadID = @GSanadID";
             cmd.Parameters.AddWithValue("@GSanadID", GSanadID);
             ModuleConnection.Execute(cmd, sqlTran);
@@ -92,7 +92,7 @@ VALUES (@GSanadID, @GAccID, @Debit, @Credit, @AccKind, @SerialId, @Description, 
         /// <summary>Deletes the vouchers (and their rows) that operation GOperID of kind OperKind wrote.</summary>
         public static void DeleteByGOperId(Guid GOperID, byte OperKind, Guid GuCode, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, ArgessAccWin.CGolobalValue.sqlconectionString);
             cmd.CommandText = @"DELETE FROM dbo.tblSanadrad WHERE GSanadID IN (SELECT GSanadID FROM dbo.tblSanad WHERE GOperID = @GOperID AND OperKind = @OperKind)
 DELETE FROM dbo.tblSanad WHERE GOperID = @GOperID AND OperKind = @OperKind";
             cmd.Parameters.AddWithValue("@GOperID", GOperID);
@@ -103,7 +103,7 @@ DELETE FROM dbo.tblSanad WHERE GOperID = @GOperID AND OperKind = @OperKind";
         /// <summary>Merges the rows of one voucher that share account, sub-details and description (usp_ConvertTajmieSanadByGuid).</summary>
         public static void ConvertTajmieSanadByGuid(Guid GSanadID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, ArgessAccWin.CGolobalValue.sqlconectionString);
             cmd.CommandText = "usp_ConvertTajmieSanadByGuid";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GSanadID", GSanadID);
@@ -122,7 +122,7 @@ DELETE FROM dbo.tblSanad WHERE GOperID = @GOperID AND OperKind = @OperKind";
             string wrong = "";
             foreach (var acc in bal)
             {
-                SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+                SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, ArgessAccWin.CGolobalValue.sqlconectionString);
                 cmd.CommandText = @"SELECT C.CredKind, C.AccCode, C.AccName, (SELECT SUM(R.Debit - R.Credit) FROM dbo.tblSanadrad AS R INNER JOIN dbo.tblSanad AS S ON R.GSanadID = S.GSanadID
     WHERE R.GAccID = C.GAccID AND S.FinancialYear = @FinancialYear AND S.GSanadID <> @GSanadID) AS Remain FROM dbo.tblCoding AS C WHERE C.GAccID = @GAccID";
                 cmd.Parameters.AddWithValue("@FinancialYear", Sanad.FinancialYear);

@@ -11,7 +11,7 @@ namespace ArgessAccData
         /// <summary>The sub-detail with code SubDetailCode; null when there is none.</summary>
         public static SubDetailGroupModel SelectByCodeRecord(string SubDetailCode, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, ArgessAccWin.CGolobalValue.sqlconectionString);
             cmd.CommandText = "SELECT GSubDetailID, SubDetailCode, SubDetailName FROM dbo.tblSubDetailGroup WHERE SubDetailCode = @SubDetailCode";
             cmd.Parameters.AddWithValue("@SubDetailCode", SubDetailCode ?? "");
             List<SubDetailGroupModel> list = ModuleRows.Read<SubDetailGroupModel>(cmd, sqlTran);
@@ -27,7 +27,7 @@ namespace ArgessAccData
         /// <summary>All sub-details, by code.</summary>
         public static System.Data.DataTable SelectAll(SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, ArgessAccWin.CGolobalValue.sqlconectionString);
             cmd.CommandText = "SELECT GSubDetailID, SubDetailCode, SubDetailName FROM dbo.tblSubDetailGroup ORDER BY SubDetailCode";
             var table = new System.Data.DataTable();
             using (var reader = cmd.ExecuteReader()) table.Load(reader);

@@ -22,7 +22,7 @@ namespace ArgessAccWin
         /// ShowMessage tells the user when it is closed. Date and the third argument do not change the answer.</summary>
         public static string GetYearStatus(string Date = "", bool ShowMessage = false, string Kind = "")
         {
-            var cmd = ModuleConnection.Command(new System.Data.SqlClient.SqlConnection(sqlconectionString), null);
+            var cmd = ModuleConnection.Command(null, null, sqlconectionString);
             cmd.CommandText = @"SELECT COUNT(*) FROM dbo.tblGlobalValue WHERE (FinancialYear = @year OR AccYear = @year)
   AND (GCloseTempSanadID IS NOT NULL OR GCloseYearSanadID IS NOT NULL)";
             cmd.Parameters.AddWithValue("@year", year);
@@ -32,8 +32,8 @@ namespace ArgessAccWin
             return closed ? "3" : "1";
         }
 
-        /// <summary>Reads the user's key from the company database (App.config's SQLCON before sqlconectionString
-        /// is set); GuCode stays notFound when there is no such user.</summary>
+        /// <summary>Reads the user's key from the company database (sqlconectionString); GuCode is notFound when there
+        /// is no such user or sqlconectionString is not set yet.</summary>
         public static void getUCodeByID(string uID, Guid notFound)
         {
             string name;

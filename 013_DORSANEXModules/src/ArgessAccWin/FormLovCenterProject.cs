@@ -12,7 +12,7 @@ namespace ArgessAccWin
         {
             Load += (s, e) =>
             {
-                var cmd = ModuleConnection.Command(null, null);
+                var cmd = ModuleConnection.Command(null, null, CGolobalValue.sqlconectionString);
                 cmd.CommandText = @"SELECT V.gID AS GID, S.SubDetailCode, S.SubDetailName FROM dbo.View_CenterProjects AS V
 INNER JOIN dbo.tblSubDetailGroup AS S ON V.GSubDetailID = S.GSubDetailID ORDER BY S.SubDetailCode";
                 Show(ModuleRows.Read<CenterProjectModel>(cmd, null), "SubDetailCode", "کد", "SubDetailName", "نام");

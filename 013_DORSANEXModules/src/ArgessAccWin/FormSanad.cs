@@ -13,7 +13,7 @@ namespace ArgessAccWin
             Text = sanad == null ? "سند حسابداری" : "سند حسابداری " + sanad.SanadNo + " - " + sanad.SanadDate + " - " + sanad.SanadDesc;
             RightToLeft = RightToLeft.Yes;
             ClientSize = new System.Drawing.Size(760, 420);
-            var cmd = ModuleConnection.Command(null, null);
+            var cmd = ModuleConnection.Command(null, null, CGolobalValue.sqlconectionString);
             cmd.CommandText = "SELECT * FROM dbo.tblSanadrad WHERE GSanadID = @GSanadID";
             cmd.Parameters.AddWithValue("@GSanadID", GSanadID);
             var rows = new System.Data.DataTable();

@@ -10,7 +10,7 @@ namespace BuyAndSale.Data
     {
         public static BranchesModel Select(Guid GBranchID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.ConStr);
             cmd.CommandText = "SELECT GSubDetailID FROM dbo.Branches WHERE GBranchID = @GBranchID";
             cmd.Parameters.AddWithValue("@GBranchID", GBranchID);
             var list = ModuleConnection.Read(cmd, sqlTran, r => new BranchesModel { GSubDetailID = ModuleConnection.Get<Guid>(r, "GSubDetailID") });
@@ -20,7 +20,7 @@ namespace BuyAndSale.Data
         /// <summary>All branches by code.</summary>
         public static List<BranchesModel> SelectAll(SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.ConStr);
             cmd.CommandText = "SELECT GBranchId, BranchCode, BranchName FROM dbo.Branches ORDER BY BranchCode";
             return ModuleRows.Read<BranchesModel>(cmd, sqlTran);
         }

@@ -4,5 +4,9 @@ namespace BuyAndSale.Data
     public static class Config
     {
         public static string sqlconstr;
+
+        /// <summary>What the module's data classes connect with: sqlconstr, else BuyAndSale.CGolobalValue.sqlconectionString
+        /// (the production program hands the module only that one).</summary>
+        internal static string ConStr { get { return sqlconstr ?? CGolobalValue.sqlconectionString; } }
     }
 }

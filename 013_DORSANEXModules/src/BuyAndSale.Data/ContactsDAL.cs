@@ -14,7 +14,7 @@ namespace BuyAndSale.Data
 
         public static List<ContactsModel> SelectAllByCustomer(Guid GCustomerID)
         {
-            SqlCommand cmd = ModuleConnection.Command(null, null);
+            SqlCommand cmd = ModuleConnection.Command(null, null, Config.ConStr);
             cmd.CommandText = "SELECT * FROM dbo.Contacts WHERE GCustomerID = @GCustomerID ORDER BY ContactCode";
             cmd.Parameters.AddWithValue("@GCustomerID", GCustomerID);
             return ModuleRows.Read<ContactsModel>(cmd, null);
@@ -23,7 +23,7 @@ namespace BuyAndSale.Data
         public static void Insert(ContactsModel Contact)
         {
             Contact.GContactsID = Guid.NewGuid();
-            SqlCommand cmd = ModuleConnection.Command(null, null);
+            SqlCommand cmd = ModuleConnection.Command(null, null, Config.ConStr);
             ModuleRows.Insert(cmd, "dbo.Contacts", Contact, Columns);
             ModuleConnection.Close(cmd, null);
         }
@@ -31,7 +31,7 @@ namespace BuyAndSale.Data
         /// <summary>Stores the contact in place of its earlier row.</summary>
         public static void Update(ContactsModel Contact)
         {
-            SqlCommand cmd = ModuleConnection.Command(null, null);
+            SqlCommand cmd = ModuleConnection.Command(null, null, Config.ConStr);
             cmd.CommandText = "DELETE FROM dbo.Contacts WHERE GContactsID = @ID";
             cmd.Parameters.AddWithValue("@ID", Contact.GContactsID);
             cmd.ExecuteNonQuery();
@@ -46,7 +46,7 @@ namespace BuyAndSale.Data
 
         static void Run(string column, Guid id)
         {
-            SqlCommand cmd = ModuleConnection.Command(null, null);
+            SqlCommand cmd = ModuleConnection.Command(null, null, Config.ConStr);
             cmd.CommandText = "DELETE FROM dbo.Contacts WHERE " + column + " = @ID";
             cmd.Parameters.AddWithValue("@ID", id);
             ModuleConnection.Execute(cmd, null);

@@ -12,7 +12,7 @@ namespace BuyAndSale.Data
         /// <summary>The customer's group link; null when it has none.</summary>
         public static Customer2GroupModel SelectByCustomerID(Guid GCustomerID)
         {
-            SqlCommand cmd = ModuleConnection.Command(null, null);
+            SqlCommand cmd = ModuleConnection.Command(null, null, Config.ConStr);
             cmd.CommandText = "SELECT * FROM dbo.Customer2Group WHERE GCustomerID = @GCustomerID";
             cmd.Parameters.AddWithValue("@GCustomerID", GCustomerID);
             List<Customer2GroupModel> list = ModuleRows.Read<Customer2GroupModel>(cmd, null);

@@ -10,7 +10,7 @@ namespace BuyAndSale.Data
     {
         public static List<CustomerGroupModel> SelectAll()
         {
-            SqlCommand cmd = ModuleConnection.Command(null, null);
+            SqlCommand cmd = ModuleConnection.Command(null, null, Config.ConStr);
             cmd.CommandText = "SELECT * FROM dbo.CustomerGroup ORDER BY GroupName";
             return ModuleRows.Read<CustomerGroupModel>(cmd, null);
         }

@@ -13,7 +13,7 @@ namespace BuyAndSale.Data
 
         public static List<CustomertCompetitorModel> SelectAllByCustomer(Guid GCustomerID)
         {
-            SqlCommand cmd = ModuleConnection.Command(null, null);
+            SqlCommand cmd = ModuleConnection.Command(null, null, Config.ConStr);
             cmd.CommandText = "SELECT * FROM dbo.CustomertCompetitor WHERE GCustomerID = @GCustomerID ORDER BY CompanyName";
             cmd.Parameters.AddWithValue("@GCustomerID", GCustomerID);
             return ModuleRows.Read<CustomertCompetitorModel>(cmd, null);
@@ -22,7 +22,7 @@ namespace BuyAndSale.Data
         public static void Insert(CustomertCompetitorModel Competitor)
         {
             Competitor.GCCID = Guid.NewGuid();
-            SqlCommand cmd = ModuleConnection.Command(null, null);
+            SqlCommand cmd = ModuleConnection.Command(null, null, Config.ConStr);
             ModuleRows.Insert(cmd, "dbo.CustomertCompetitor", Competitor, Columns);
             ModuleConnection.Close(cmd, null);
         }
@@ -30,7 +30,7 @@ namespace BuyAndSale.Data
         /// <summary>Stores the competitor in place of its earlier row.</summary>
         public static void Update(CustomertCompetitorModel Competitor)
         {
-            SqlCommand cmd = ModuleConnection.Command(null, null);
+            SqlCommand cmd = ModuleConnection.Command(null, null, Config.ConStr);
             cmd.CommandText = "DELETE FROM dbo.CustomertCompetitor WHERE GCCID = @ID";
             cmd.Parameters.AddWithValue("@ID", Competitor.GCCID);
             cmd.ExecuteNonQuery();
@@ -45,7 +45,7 @@ namespace BuyAndSale.Data
 
         static void Run(string column, Guid id)
         {
-            SqlCommand cmd = ModuleConnection.Command(null, null);
+            SqlCommand cmd = ModuleConnection.Command(null, null, Config.ConStr);
             cmd.CommandText = "DELETE FROM dbo.CustomertCompetitor WHERE " + column + " = @ID";
             cmd.Parameters.AddWithValue("@ID", id);
             ModuleConnection.Execute(cmd, null);

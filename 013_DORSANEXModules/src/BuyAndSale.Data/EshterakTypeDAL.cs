@@ -10,7 +10,7 @@ namespace BuyAndSale.Data
     {
         public static List<EshterakTypeModel> SelectAll()
         {
-            SqlCommand cmd = ModuleConnection.Command(null, null);
+            SqlCommand cmd = ModuleConnection.Command(null, null, Config.ConStr);
             cmd.CommandText = "SELECT * FROM dbo.EshterakType ORDER BY EshterakTypeName";
             return ModuleRows.Read<EshterakTypeModel>(cmd, null);
         }

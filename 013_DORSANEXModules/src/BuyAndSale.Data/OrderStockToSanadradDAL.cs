@@ -10,7 +10,7 @@ namespace BuyAndSale.Data
         /// <summary>The voucher link of the stock issue, or null.</summary>
         public static OrderStockToSanadradModel SelectByGOrderStockID(Guid GOrderStockID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.ConStr);
             cmd.CommandText = "SELECT * FROM dbo.OrderStockToSanadrad WHERE GOrderStockID = @GOrderStockID";
             cmd.Parameters.AddWithValue("@GOrderStockID", GOrderStockID);
             var list = ModuleConnection.Read(cmd, sqlTran, r => new OrderStockToSanadradModel());

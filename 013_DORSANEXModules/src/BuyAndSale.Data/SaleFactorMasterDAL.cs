@@ -23,7 +23,7 @@ namespace BuyAndSale.Data
             Guid GCustomerID, Guid? GBranchID, byte TypeSaleCode, bool NeedToEditOnly, int Top,
             SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.ConStr);
             cmd.CommandText = string.Format(SelectSql, Top > 0 ? "TOP " + Top + " " : "") +
                 @"WHERE m.AccYear = @AccYear AND m.SaleFactorDate >= @FromDate AND m.SaleFactorDate <= @ToDate
   AND (@GuCode = @Empty OR m.GCreatedBy = @GuCode OR EXISTS (SELECT 1 FROM dbo.TUA_User u WHERE u.GuCode = @GuCode AND u.isAdmin = 1))
@@ -47,7 +47,7 @@ ORDER BY m.SaleFactorDate, m.SaleFactorNo";
         /// <summary>Invoices dated FromDate..ToDate whose status is one of Statuses (codes separated by commas, e.g. "4, 2, 1").</summary>
         public static List<SaleFactorMasterModel> SelectByDataForQR(string FromDate, string ToDate, string Statuses, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.ConStr);
             string[] codes = Statuses.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             for (int i = 0; i < codes.Length; i++) cmd.Parameters.AddWithValue("@S" + i, int.Parse(codes[i].Trim()));
             cmd.CommandText = string.Format(SelectSql, "") + "WHERE m.SaleFactorDate >= @FromDate AND m.SaleFactorDate <= @ToDate AND m.SaleFactorStatusCode IN (" +
@@ -60,7 +60,7 @@ ORDER BY m.SaleFactorDate, m.SaleFactorNo";
         /// <summary>The invoice with the given id, or null.</summary>
         public static SaleFactorMasterModel Select(Guid GSaleFactorMasterID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.ConStr);
             cmd.CommandText = string.Format(SelectSql, "") + "WHERE m.GSaleFactorMasterID = @GSaleFactorMasterID";
             cmd.Parameters.AddWithValue("@GSaleFactorMasterID", GSaleFactorMasterID);
             return ModuleRows.Read<SaleFactorMasterModel>(cmd, sqlTran).FirstOrDefault();
@@ -70,7 +70,7 @@ ORDER BY m.SaleFactorDate, m.SaleFactorNo";
         /// still match.</summary>
         public static void InsertWithGSaleFactorMasterID(SaleFactorMasterModel SaleFactorMaster, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.ConStr);
             ModuleRows.Insert(cmd, "dbo.SaleFactorMaster", SaleFactorMaster, Columns);
             ModuleConnection.Close(cmd, sqlTran);
         }

@@ -10,7 +10,7 @@ namespace BuyAndSale.Data
         /// <summary>Sets the status of the lines of request GSaleRequestMasterID that carry item GKalaID (usp_SaleRequestDetailUpdateStatusByKala).</summary>
         public static void UpdateStatusByKala(Guid GSaleRequestMasterID, Guid GKalaID, byte SaleRequestDetailStatusCode, decimal Quantity, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.ConStr);
             cmd.CommandText = "usp_SaleRequestDetailUpdateStatusByKala";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GSaleRequestMasterID", GSaleRequestMasterID);
@@ -22,7 +22,7 @@ namespace BuyAndSale.Data
         /// <summary>The lines of sale request GSaleRequestMasterID with their goods and award goods.</summary>
         public static System.Collections.Generic.List<BuyAndSale.Entity.SaleRequestDetailModel> SelectBySaleRequestMasterID(Guid GSaleRequestMasterID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.ConStr);
             cmd.CommandText = @"SELECT D.GKalaID, K.KalaNo, K.KalaName, K.vahed1, D.Quantity, D.Descript, D.SaleRequestDetailStatusCode, CASE WHEN K.GKalaID IS NULL THEN 0 ELSE 1 END AS GroupId,
     D.GAwardKalaID, A.KalaNo AS AwardKalaNo, A.KalaName AS AwardKalaName, A.vahed1 AS AwardVahed1, D.AwardAmount, CASE WHEN A.GKalaID IS NULL THEN 0 ELSE 1 END AS AwGroupId
 FROM dbo.SaleRequestDetail AS D LEFT OUTER JOIN dbo.tblKala AS K ON D.GKalaID = K.GKalaID LEFT OUTER JOIN dbo.tblKala AS A ON D.GAwardKalaID = A.GKalaID

@@ -10,7 +10,7 @@ namespace BuyAndSale.Data
     {
         public static void Insert(TakmilDetailModel Model, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.ConStr);
             string cols = "", vals = "";
             for (int i = 1; i <= 26; i++)
             {
@@ -27,7 +27,7 @@ namespace BuyAndSale.Data
 
         public static void Delete(Guid GOperID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.ConStr);
             cmd.CommandText = "DELETE FROM dbo.TakmilDetail WHERE GOperID = @GOperID";
             cmd.Parameters.AddWithValue("@GOperID", GOperID);
             ModuleConnection.Execute(cmd, sqlTran);
@@ -35,7 +35,7 @@ namespace BuyAndSale.Data
         /// <summary>The extra fields of document or line GOperID; an empty model when it has none.</summary>
         public static TakmilDetailModel SelectByGOperID(Guid GOperID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.ConStr);
             cmd.CommandText = "SELECT * FROM dbo.TakmilDetail WHERE GOperID = @GOperID";
             cmd.Parameters.AddWithValue("@GOperID", GOperID);
             var list = ModuleConnection.Read(cmd, sqlTran, r =>

@@ -12,7 +12,7 @@ namespace BuyAndSale.Data
         /// <summary>The customer's further addresses; an empty model when none are stored.</summary>
         public static CustomerAddressModel SelectCustomerAddress(Guid GCustomerID)
         {
-            SqlCommand cmd = ModuleConnection.Command(null, null);
+            SqlCommand cmd = ModuleConnection.Command(null, null, Config.ConStr);
             cmd.CommandText = "SELECT * FROM dbo.CustomerAddress WHERE GCustomerID = @GCustomerID";
             cmd.Parameters.AddWithValue("@GCustomerID", GCustomerID);
             List<CustomerAddressModel> list = ModuleRows.Read<CustomerAddressModel>(cmd, null);
@@ -22,7 +22,7 @@ namespace BuyAndSale.Data
         /// <summary>Stores the four addresses in place of the customer's earlier ones.</summary>
         public static void UpdateCustomerAddress(CustomerAddressModel Address)
         {
-            SqlCommand cmd = ModuleConnection.Command(null, null);
+            SqlCommand cmd = ModuleConnection.Command(null, null, Config.ConStr);
             cmd.CommandText = "DELETE FROM dbo.CustomerAddress WHERE GCustomerID = @GCustomerID";
             cmd.Parameters.AddWithValue("@GCustomerID", Address.GCustomerID);
             cmd.ExecuteNonQuery();

@@ -14,10 +14,10 @@ namespace BuyAndSale
         /// <summary>The year's sale settings, read by getGlobalValue.</summary>
         public static BuyAndSale.Entity.SaleGlobalValue globalValue = new BuyAndSale.Entity.SaleGlobalValue();
 
-        /// <summary>Reads the settings row of the year (dbo.tblGlobalValue, AccYear = year) through Data.Config.sqlconstr, else sqlconectionString.</summary>
+        /// <summary>Reads the settings row of the year (dbo.tblGlobalValue, AccYear = year) through Data.Config.ConStr.</summary>
         public static void getGlobalValue()
         {
-            var cmd = DORSANEX.CommonLibrary.ModuleConnection.Command(new System.Data.SqlClient.SqlConnection(Data.Config.sqlconstr ?? sqlconectionString), null);
+            var cmd = DORSANEX.CommonLibrary.ModuleConnection.Command(null, null, Data.Config.ConStr);
             cmd.CommandText = "SELECT * FROM dbo.tblGlobalValue WHERE AccYear = @AccYear";
             cmd.Parameters.AddWithValue("@AccYear", year);
             foreach (var v in DORSANEX.CommonLibrary.ModuleRows.Read<BuyAndSale.Entity.SaleGlobalValue>(cmd, null)) globalValue = v;
@@ -26,7 +26,7 @@ namespace BuyAndSale
         /// <summary>The titles of the extra fields (dbo.Takmil) for reports: one parameter per field, named by its column (TakEng).</summary>
         public static System.Collections.Generic.List<DORSANEX.CommonLibrary.DORSANEXParameter> GetTakmilReportHeader()
         {
-            var cmd = DORSANEX.CommonLibrary.ModuleConnection.Command(new System.Data.SqlClient.SqlConnection(Data.Config.sqlconstr ?? sqlconectionString), null);
+            var cmd = DORSANEX.CommonLibrary.ModuleConnection.Command(null, null, Data.Config.ConStr);
             cmd.CommandText = "SELECT TakEng, TakmilTitle FROM dbo.Takmil ORDER BY TakOrder";
             return DORSANEX.CommonLibrary.ModuleConnection.Read(cmd, null, r => new DORSANEX.CommonLibrary.DORSANEXParameter { ParameterName = r["TakEng"].ToString(), ParameterValue = r["TakmilTitle"] });
         }

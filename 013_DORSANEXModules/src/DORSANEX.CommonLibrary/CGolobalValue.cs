@@ -24,14 +24,15 @@ namespace DORSANEX.CommonLibrary
             GUCode = ReadUser(sqlconectionString, uID, GUCode, out User_Name);
         }
 
-        /// <summary>TUA_User.GuCode (and uName) of login name uID in the database of conStr (App.config's SQLCON
-        /// when empty); notFound when there is no such user.</summary>
+        /// <summary>TUA_User.GuCode (and uName) of login name uID in the database of conStr; notFound when there is
+        /// no such user or no conStr (a module not handed its connection yet).</summary>
         public static System.Guid ReadUser(string conStr, string uID, System.Guid notFound, out string uName)
         {
-            var cmd = ModuleConnection.Command(string.IsNullOrEmpty(conStr) ? null : new System.Data.SqlClient.SqlConnection(conStr), null);
+            uName = null;
+            if (string.IsNullOrEmpty(conStr)) return notFound;
+            var cmd = ModuleConnection.Command(null, null, conStr);
             cmd.CommandText = "SELECT uName, GuCode FROM dbo.TUA_User WHERE uID = @uID";
             cmd.Parameters.AddWithValue("@uID", uID ?? string.Empty);
-            uName = null;
             foreach (var r in ModuleConnection.Read(cmd, null, r => new { Name = ModuleConnection.Get<string>(r, "uName"), Code = ModuleConnection.Get<System.Guid>(r, "GuCode") }))
             {
                 uName = r.Name;
@@ -43,7 +44,7 @@ namespace DORSANEX.CommonLibrary
         /// <summary>True when the company has its chart of accounts (dbo.tblCoding); else tells the user and returns false.</summary>
         public static bool HaveACoding()
         {
-            var cmd = ModuleConnection.Command(null, null);
+            var cmd = ModuleConnection.Command(null, null, CGolobalValue.sqlconectionString);
             cmd.CommandText = "SELECT COUNT(*) FROM dbo.tblCoding";
             int count = System.Convert.ToInt32(cmd.ExecuteScalar());
             ModuleConnection.Close(cmd, null);
@@ -58,7 +59,7 @@ namespace DORSANEX.CommonLibrary
         /// "00000000" when no group grants it. Character n-1 is "1" where button n is allowed.</summary>
         public static string SetUserAccess(string mCode)
         {
-            var cmd = ModuleConnection.Command(null, null);
+            var cmd = ModuleConnection.Command(null, null, CGolobalValue.sqlconectionString);
             try
             {
                 cmd.CommandText = @"SELECT dbo.TUA_GroupMenuAccess.aType FROM dbo.TUA_GroupMenuAccess INNER JOIN dbo.TUA_GroupUser

@@ -27,7 +27,7 @@ namespace DORSANEX.CommonLibrary
 
         public bool Check(string password)
         {
-            var cmd = ModuleConnection.Command(null, null);
+            var cmd = ModuleConnection.Command(null, null, CGolobalValue.sqlconectionString);
             try
             {
                 cmd.CommandText = "SELECT COUNT(*) FROM TUA_User WHERE uID = @uID AND uPW = @uPW";

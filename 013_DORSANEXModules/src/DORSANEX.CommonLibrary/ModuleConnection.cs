@@ -1,22 +1,15 @@
-using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 
 namespace DORSANEX.CommonLibrary
 {
     /// <summary>Commands of the module data classes: on the caller's connection and transaction, or on a new
-    /// connection from SQLCON (encoded, as the DAL parts read it), or from SQLCOM with the catalog DatabaseName.</summary>
+    /// connection from conStr, the connection string that the program handed the calling module at start.</summary>
     public static class ModuleConnection
     {
-        public static SqlCommand Command(SqlConnection con, SqlTransaction tran, string DatabaseName = "")
+        public static SqlCommand Command(SqlConnection con, SqlTransaction tran, string conStr)
         {
-            if (con == null)
-            {
-                var cs = ConfigurationManager.ConnectionStrings["SQLCON"];
-                con = cs == null
-                    ? new SqlConnection(new SqlConnectionStringBuilder(ConfigurationManager.ConnectionStrings["SQLCOM"].ConnectionString) { InitialCatalog = DatabaseName }.ConnectionString)
-                    : new SqlConnection(Decript(cs.ConnectionString));
-            }
+            if (con == null) con = new SqlConnection(conStr);
             if (con.State != ConnectionState.Open) con.Open();
             SqlCommand cmd = con.CreateCommand();
             cmd.Transaction = tran;
@@ -54,13 +47,6 @@ namespace DORSANEX.CommonLibrary
         {
             cmd.ExecuteNonQuery();
             Close(cmd, tran);
-        }
-
-        public static string Decript(string pass)
-        {
-            var str = new System.Text.StringBuilder();
-            for (int i = 0; i < pass.Length; i++) str.Append((char)((pass[i] - 12) / (i + 1)));
-            return str.ToString();
         }
     }
 }

@@ -25,7 +25,7 @@ namespace DORSANEX.SendAndReceive
         public void Send()
         {
             if (txtAddress.Text.Trim() == "") { MessageBox.Show("آدرس ایمیل را وارد نمایید"); return; }
-            var cmd = ModuleConnection.Command(null, null);
+            var cmd = ModuleConnection.Command(null, null, CommonLibrary.CGolobalValue.sqlconectionString);
             try
             {
                 cmd.CommandText = "SELECT EmailAddress FROM TUA_User WHERE GuCode = @GuCode";

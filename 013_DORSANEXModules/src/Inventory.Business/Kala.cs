@@ -45,7 +45,7 @@ namespace Inventory.Business
                 .GroupBy(r => new { r.GKalaID, r.GInvID }).Select(g => new { g.Key.GKalaID, g.Key.GInvID, Net = g.Sum(r => r.Net) });
             foreach (var c in change.Where(c => c.Net < 0))
             {
-                var cmd = ModuleConnection.Command(null, null, DatabaseName);
+                var cmd = ModuleConnection.Command(null, null, Inventory.Data.Config.sqlconstr);
                 cmd.CommandText = @"SELECT K.KalaNo, K.KalaName, K.MojodiCtrl, (SELECT SUM(S.Varede - S.Sadere) FROM dbo.SanadKala AS S
     WHERE S.GKalaID = K.GKalaID AND S.GInvID = @GInvID AND S.FinancialYear = @FinancialYear) AS Stock FROM dbo.tblKala AS K WHERE K.GKalaID = @GKalaID";
                 cmd.Parameters.AddWithValue("@GKalaID", c.GKalaID);

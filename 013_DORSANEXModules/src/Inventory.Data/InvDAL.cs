@@ -12,7 +12,7 @@ namespace Inventory.Data
         /// the user's own sub-details (dbo.SubDetailUser).</summary>
         public static List<InvModel> SelectAll(Guid GuCode, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.sqlconstr);
             cmd.CommandText = @"SELECT GInvID, InvCode, InvName FROM dbo.tblInv
 WHERE @GuCode = @Empty OR EXISTS (SELECT 1 FROM dbo.TUA_User u WHERE u.GuCode = @GuCode AND u.isAdmin = 1)
    OR GTafzilID IN (SELECT GSubDetailId FROM dbo.SubDetailUser WHERE GuCode = @GuCode)
@@ -29,7 +29,7 @@ ORDER BY InvCode";
         /// <summary>The stores of sub-detail (contractor) GTafzilID.</summary>
         public static List<InvModel> SelectByGTafzilID(Guid GTafzilID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.sqlconstr);
             cmd.CommandText = "SELECT GInvID, InvCode, InvName FROM dbo.tblInv WHERE GTafzilID = @GTafzilID ORDER BY InvCode";
             cmd.Parameters.AddWithValue("@GTafzilID", GTafzilID);
             return ModuleRows.Read<InvModel>(cmd, sqlTran);
@@ -37,7 +37,7 @@ ORDER BY InvCode";
         /// <summary>The store GInvID; null when there is none.</summary>
         public static InvModel Select(Guid GInvID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.sqlconstr);
             cmd.CommandText = "SELECT GInvID, InvCode, InvName FROM dbo.tblInv WHERE GInvID = @GInvID";
             cmd.Parameters.AddWithValue("@GInvID", GInvID);
             List<InvModel> list = ModuleRows.Read<InvModel>(cmd, sqlTran);

@@ -10,7 +10,7 @@ namespace Inventory.Data
         /// of operation GOperID (the document being edited).</summary>
         public static decimal SelectByKalaIDForSale(Guid GKalaID, Guid GInvID, int FinancialYear, Guid GOperID, string Date, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.sqlconstr);
             cmd.CommandText = "SELECT ISNULL(SUM(Varede - Sadere), 0) FROM dbo.SanadKala WHERE GKalaID = @GKalaID AND GInvID = @GInvID AND FinancialYear = @FinancialYear " +
                 "AND GOperID <> @GOperID AND OperDate <= @Date";
             cmd.Parameters.AddWithValue("@GKalaID", GKalaID); cmd.Parameters.AddWithValue("@GInvID", GInvID);

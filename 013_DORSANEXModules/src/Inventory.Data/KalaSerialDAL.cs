@@ -11,7 +11,7 @@ namespace Inventory.Data
     {
         public static void DeleteByOperation(Guid GOperID, byte OperKind, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.sqlconstr);
             cmd.CommandText = "DELETE FROM dbo.KalaSerial WHERE GOperID = @GOperID AND OperKind = @OperKind";
             cmd.Parameters.AddWithValue("@GOperID", GOperID);
             cmd.Parameters.AddWithValue("@OperKind", OperKind);
@@ -22,7 +22,7 @@ namespace Inventory.Data
         /// stays on the model so its movement rows (SerialDAL.InsertByKalaSerial) point at it.</summary>
         public static void Insert(List<KalaSerialModel> Items, byte OperKind, Guid GOperID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.sqlconstr);
             cmd.CommandText = @"INSERT INTO dbo.KalaSerial (GKalaSerialID, GKalaID, OperKind, GOperID, SerialNo, Quantity, GSecUnitID, SecUnitQuantity, SerialDate, [Description], ExpDate, WarrantyDate, GCreatedBy, CreatedDate)
 VALUES (@GKalaSerialID, @GKalaID, @OperKind, @GOperID, @SerialNo, @Quantity, @GSecUnitID, @SecUnitQuantity, @SerialDate, @Description, @ExpDate, @WarrantyDate, @GCreatedBy, @CreatedDate)";
             foreach (KalaSerialModel it in Items)
@@ -52,7 +52,7 @@ VALUES (@GKalaSerialID, @GKalaID, @OperKind, @GOperID, @SerialNo, @Quantity, @GS
         /// <summary>The serial movements of operation GOperID of kind OperKind in store GInvID and year FinancialYear, each with its serial.</summary>
         public static List<KalaSerialModel> SelectAllByOperation(Guid GOperID, Guid GInvID, int FinancialYear, byte OperKind, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.sqlconstr);
             cmd.CommandText = @"SELECT KS.GKalaSerialID, KS.GKalaID, KS.SerialNo, KS.SerialDate, KS.[Description], KS.ExpDate, KS.WarrantyDate, KS.GCreatedBy, KS.CreatedDate,
     S.GInvID, S.OperKind, S.GOperID, S.Varede, S.Sadere, S.GSecUnitID, S.SecUnitQuantity, S.FinancialYear
 FROM dbo.Serial AS S INNER JOIN dbo.KalaSerial AS KS ON S.GKalaSerialId = KS.GKalaSerialID

@@ -10,7 +10,7 @@ namespace Inventory.Data
         /// <summary>Each unit named by a good (dbo.tblKala.vahed1), once.</summary>
         public static List<KalaUnitEntity> SelectAll()
         {
-            var cmd = ModuleConnection.Command(null, null);
+            var cmd = ModuleConnection.Command(null, null, Config.sqlconstr);
             cmd.CommandText = "SELECT DISTINCT vahed1 AS UnitName FROM dbo.tblKala WHERE vahed1 IS NOT NULL ORDER BY vahed1";
             return ModuleRows.Read<KalaUnitEntity>(cmd, null);
         }

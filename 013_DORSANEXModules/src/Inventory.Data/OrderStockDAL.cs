@@ -20,7 +20,7 @@ namespace Inventory.Data
 
         public static OrderStockModel Select(Guid GOrderStockID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.sqlconstr);
             cmd.CommandText = "SELECT GOrderStockID, " + Columns + " FROM dbo.tblOrderStock WHERE GOrderStockID = @GOrderStockID";
             cmd.Parameters.AddWithValue("@GOrderStockID", GOrderStockID);
             var list = ModuleConnection.Read(cmd, sqlTran, r => new OrderStockModel
@@ -45,7 +45,7 @@ namespace Inventory.Data
         /// <summary>The next issue number of the financial year: the largest number plus one.</summary>
         public static string GetNextNo(int FinancialYear, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.sqlconstr);
             cmd.CommandText = "SELECT ISNULL(MAX(CAST(OrderStockNo AS BIGINT)), 0) + 1 FROM dbo.tblOrderStock WHERE FinancialYear = @FinancialYear";
             cmd.Parameters.AddWithValue("@FinancialYear", FinancialYear);
             string no = cmd.ExecuteScalar().ToString();
@@ -56,7 +56,7 @@ namespace Inventory.Data
         public static Guid Insert(OrderStockModel OrderStock, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
             OrderStock.GOrderStockID = Guid.NewGuid();
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.sqlconstr);
             cmd.CommandText = "INSERT INTO dbo.tblOrderStock (GOrderStockID, " + Columns + ") VALUES (@GOrderStockID, @" + Columns.Replace(", ", ", @") + ")";
             AddParameters(cmd, OrderStock);
             ModuleConnection.Execute(cmd, sqlTran);
@@ -65,7 +65,7 @@ namespace Inventory.Data
 
         public static void Update(OrderStockModel OrderStock, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.sqlconstr);
             cmd.CommandText = "UPDATE dbo.tblOrderStock SET " + string.Join(", ", Array.ConvertAll(Columns.Split(','), c => c.Trim() + " = @" + c.Trim())) + " WHERE GOrderStockID = @GOrderStockID";
             AddParameters(cmd, OrderStock);
             ModuleConnection.Execute(cmd, sqlTran);
@@ -74,7 +74,7 @@ namespace Inventory.Data
         /// <summary>Deletes the issue. GuCode is the user code of the caller.</summary>
         public static void Delete(Guid GOrderStockID, Guid GuCode, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.sqlconstr);
             cmd.CommandText = "DELETE FROM dbo.tblOrderStock WHERE GOrderStockID = @GOrderStockID";
             cmd.Parameters.AddWithValue("@GOrderStockID", GOrderStockID);
             ModuleConnection.Execute(cmd, sqlTran);

@@ -9,7 +9,7 @@ namespace Inventory.Data
     {
         public static void Insert(OrderStockItemsModel Item, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.sqlconstr);
             cmd.CommandText = @"INSERT INTO dbo.tblOrderStockItems (GOrderStockItemsID, GOrderStockID, GSubDetailID, GKalaID, Quantityv1, QualityCode, UnitPrice, RadyabiNo, SefareshNo, GKalaSecUnitID, SecUnitQuantity, IsAward)
 VALUES (NEWID(), @GOrderStockID, @GSubDetailID, @GKalaID, @Quantityv1, @QualityCode, @UnitPrice, @RadyabiNo, @SefareshNo, @GKalaSecUnitID, @SecUnitQuantity, @IsAward)";
             cmd.Parameters.AddWithValue("@GOrderStockID", Item.GOrderStockID);
@@ -28,7 +28,7 @@ VALUES (NEWID(), @GOrderStockID, @GSubDetailID, @GKalaID, @Quantityv1, @QualityC
 
         public static void DeleteByGOrderStockID(Guid GOrderStockID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.sqlconstr);
             cmd.CommandText = "DELETE FROM dbo.tblOrderStockItems WHERE GOrderStockID = @GOrderStockID";
             cmd.Parameters.AddWithValue("@GOrderStockID", GOrderStockID);
             ModuleConnection.Execute(cmd, sqlTran);

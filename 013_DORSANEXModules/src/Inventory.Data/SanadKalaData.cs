@@ -11,7 +11,7 @@ namespace Inventory.Data
     {
         public static void DeleteSanadKalaByGOperID(Guid GOperID, byte OperKind, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.sqlconstr);
             cmd.CommandText = "DELETE FROM dbo.SanadKala WHERE GOperID = @GOperID AND OperKind = @OperKind";
             cmd.Parameters.AddWithValue("@GOperID", GOperID);
             cmd.Parameters.AddWithValue("@OperKind", OperKind);
@@ -20,7 +20,7 @@ namespace Inventory.Data
 
         public static void InsertSanadKala_Guid(List<SanadKalaEntity> Items, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.sqlconstr);
             cmd.CommandText = @"INSERT INTO dbo.SanadKala (GSanadKalaID, FinancialYear, GCompanyID, GInvID, GKalaID, OperDate, GOperID, OperKind, OperNo, OtherCost, RadyabiNo, SefareshNo, Varede, Sadere, UnitPrice, IsAward, GKalaSecUnitID, SecUnitVarede, SecUnitSadere, TotalPrice, Descript)
 VALUES (NEWID(), @FinancialYear, @GCompanyID, @GInvID, @GKalaID, @OperDate, @GOperID, @OperKind, @OperNo, @OtherCost, @RadyabiNo, @SefareshNo, @Varede, @Sadere, @UnitPrice, @IsAward, @GKalaSecUnitID, @SecUnitVarede, @SecUnitSadere, @TotalPrice, @Descript)";
             foreach (SanadKalaEntity it in Items)

@@ -10,7 +10,7 @@ namespace Inventory.Data
         /// <summary>Deletes the serials that operation GOperID of kind OperKind wrote (usp_SerialDeleteByOperation).</summary>
         public static void DeleteByOperation(Guid GOperID, byte OperKind, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.sqlconstr);
             cmd.CommandText = "usp_SerialDeleteByOperation";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GOperID", GOperID);
@@ -21,7 +21,7 @@ namespace Inventory.Data
         /// <summary>Writes a movement row (usp_SerialInsert) of operation GOperID for each serial, in (Varede) or out (Sadere).</summary>
         public static void InsertByKalaSerial(System.Collections.Generic.List<Inventory.Entity.KalaSerialModel> Items, byte OperKind, Guid GOperID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.sqlconstr);
             cmd.CommandText = "usp_SerialInsert";
             cmd.CommandType = CommandType.StoredProcedure;
             foreach (Inventory.Entity.KalaSerialModel it in Items)
@@ -46,7 +46,7 @@ namespace Inventory.Data
         /// <summary>The serial movements (dbo.Serial) operation GOperID of kind OperKind wrote.</summary>
         public static System.Collections.Generic.List<Inventory.Entity.KalaSerialModel> SelectByGOPerId(Guid GOperID, byte OperKind, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.sqlconstr);
             cmd.CommandText = "SELECT * FROM dbo.Serial WHERE GOperID = @GOperID AND OperKind = @OperKind";
             cmd.Parameters.AddWithValue("@GOperID", GOperID);
             cmd.Parameters.AddWithValue("@OperKind", OperKind);

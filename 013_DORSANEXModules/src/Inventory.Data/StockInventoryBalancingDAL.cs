@@ -15,7 +15,7 @@ namespace Inventory.Data
         /// <summary>The next adjustment number, six digits (000001, 000002, ...).</summary>
         public static string SelectNewCode(SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.sqlconstr);
             cmd.CommandText = "SELECT MAX(StockInventoryBalancingNo) FROM dbo.StockInventoryBalancing";
             object max = cmd.ExecuteScalar();
             ModuleConnection.Close(cmd, sqlTran);
@@ -32,7 +32,7 @@ namespace Inventory.Data
             SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
             if (GStockInventoryBalancingID == Guid.Empty) GStockInventoryBalancingID = Guid.NewGuid();
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.sqlconstr);
             cmd.CommandText = "usp_StockInventoryBalancingInsert";
             cmd.CommandType = CommandType.StoredProcedure;
             var p = new Dictionary<string, object> {
@@ -54,7 +54,7 @@ namespace Inventory.Data
         {
             SanadKalaData.DeleteSanadKalaByGOperID(Model.GStockInventoryBalancingID, OperKind, SqlCon, sqlTran, DatabaseName);
             Guid id = Guid.Empty;
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.sqlconstr);
             if (Type == 1)
             {
                 id = Guid.NewGuid();
@@ -90,7 +90,7 @@ VALUES (@GSanadKalaID, @FinancialYear, @GInvID, @GKalaID, @OperDate, @GOperID, @
         /// <summary>Deletes the adjustment; its stock ledger row is removed by the caller (SanadKalaData).</summary>
         public static void Delete(Guid GStockInventoryBalancingID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.sqlconstr);
             cmd.CommandText = "DELETE FROM dbo.StockInventoryBalancing WHERE GStockInventoryBalancingID = @ID";
             cmd.Parameters.AddWithValue("@ID", GStockInventoryBalancingID);
             ModuleConnection.Execute(cmd, sqlTran);

@@ -10,7 +10,7 @@ namespace Inventory.Data
         public static bool SelectByInvDate(string InvDate, Guid GStoreWieldID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null)
         {
             DateTime d = AHelper.ToMiladi(InvDate).Date;
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.sqlconstr);
             cmd.CommandText = "SELECT COUNT(*) FROM dbo.StoreWield WHERE DateRegister >= @From AND DateRegister < @To AND GStoreWieldID <> @GStoreWieldID";
             cmd.Parameters.AddWithValue("@From", d);
             cmd.Parameters.AddWithValue("@To", d.AddDays(1));

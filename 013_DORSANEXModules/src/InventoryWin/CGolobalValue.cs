@@ -14,7 +14,7 @@ namespace InventoryWin
         /// <summary>True (and the user is told) when Date falls on or before a store's close date (dbo.tblInv.CloseInvDate).</summary>
         public static bool CheckInvCloseDate(string Date)
         {
-            var cmd = DORSANEX.CommonLibrary.ModuleConnection.Command(new System.Data.SqlClient.SqlConnection(sqlconectionString), null);
+            var cmd = DORSANEX.CommonLibrary.ModuleConnection.Command(null, null, sqlconectionString);
             cmd.CommandText = "SELECT COUNT(*) FROM dbo.tblInv WHERE CloseInvDate IS NOT NULL AND CloseInvDate <> '' AND CloseInvDate >= @Date";
             cmd.Parameters.AddWithValue("@Date", Date ?? "");
             bool closed = Convert.ToInt32(cmd.ExecuteScalar()) > 0;

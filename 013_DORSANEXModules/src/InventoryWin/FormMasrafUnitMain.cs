@@ -12,7 +12,7 @@ namespace InventoryWin
         {
             Load += (s, e) =>
             {
-                var cmd = ModuleConnection.Command(null, null);
+                var cmd = ModuleConnection.Command(null, null, CGolobalValue.sqlconectionString);
                 cmd.CommandText = "SELECT MasrafUnitId, MasrafUnitCode, MasrafUnitName FROM dbo.MasrafUnit ORDER BY MasrafUnitCode";
                 Show(ModuleRows.Read<MasrafUnitModel>(cmd, null), "MasrafUnitCode", "کد", "MasrafUnitName", "نام واحد مصرف کننده");
             };

@@ -22,7 +22,7 @@ namespace InventoryWin
 
         public static System.Collections.Generic.List<KalaSerialModel> Search(string serial)
         {
-            var cmd = ModuleConnection.Command(null, null);
+            var cmd = ModuleConnection.Command(null, null, CGolobalValue.sqlconectionString);
             cmd.CommandText = "SELECT * FROM dbo.Serial WHERE SerialNo LIKE @SerialNo ORDER BY SerialNo, SerialDate";
             cmd.Parameters.AddWithValue("@SerialNo", "%" + serial + "%");
             return ModuleRows.Read<KalaSerialModel>(cmd, null);

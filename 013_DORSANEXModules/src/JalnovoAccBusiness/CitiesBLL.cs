@@ -11,7 +11,7 @@ namespace JalnovoAccBusiness
     {
         public List<CitiesModel> SelectAllByProvince(Guid GProvinceID, string DatabaseName)
         {
-            SqlCommand cmd = ModuleConnection.Command(null, null);
+            SqlCommand cmd = ModuleConnection.Command(null, null, JalnovoAccWin.CGolobalValue.sqlconectionString);
             cmd.CommandText = "SELECT * FROM dbo.Cities WHERE GProvinceID = @GProvinceID ORDER BY CityNameFarsi";
             cmd.Parameters.AddWithValue("@GProvinceID", GProvinceID);
             return ModuleRows.Read<CitiesModel>(cmd, null);

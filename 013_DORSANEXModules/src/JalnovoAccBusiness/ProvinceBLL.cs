@@ -10,7 +10,7 @@ namespace JalnovoAccBusiness
     {
         public List<ProvinceModel> SelectAll(string DatabaseName)
         {
-            SqlCommand cmd = ModuleConnection.Command(null, null);
+            SqlCommand cmd = ModuleConnection.Command(null, null, JalnovoAccWin.CGolobalValue.sqlconectionString);
             cmd.CommandText = "SELECT * FROM dbo.Province ORDER BY ProvinceName";
             return ModuleRows.Read<ProvinceModel>(cmd, null);
         }

@@ -10,7 +10,7 @@ namespace JalnovoAccBusiness
         /// <summary>Whether another sub-detail than GSubDetailID has the code SubDetailCode.</summary>
         public bool SelectTekrarCode(string SubDetailCode, Guid GSubDetailID, string DatabaseName)
         {
-            SqlCommand cmd = ModuleConnection.Command(null, null);
+            SqlCommand cmd = ModuleConnection.Command(null, null, JalnovoAccWin.CGolobalValue.sqlconectionString);
             cmd.CommandText = "SELECT COUNT(*) FROM dbo.tblSubDetailGroup WHERE SubDetailCode = @Code AND GSubDetailID <> @GSubDetailID";
             cmd.Parameters.AddWithValue("@Code", SubDetailCode);
             cmd.Parameters.AddWithValue("@GSubDetailID", GSubDetailID);

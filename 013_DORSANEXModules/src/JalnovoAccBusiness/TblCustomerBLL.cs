@@ -62,7 +62,7 @@ namespace JalnovoAccBusiness
         /// <summary>Whether another customer than GCustomerID has the code CustNo.</summary>
         public bool TekrarCustomerCode(Guid GCustomerID, string CustNo, string DatabaseName)
         {
-            SqlCommand cmd = ModuleConnection.Command(null, null);
+            SqlCommand cmd = ModuleConnection.Command(null, null, JalnovoAccWin.CGolobalValue.sqlconectionString);
             cmd.CommandText = "SELECT COUNT(*) FROM dbo.tblCustomer WHERE CustNo = @CustNo AND GCustomerID <> @GCustomerID";
             cmd.Parameters.AddWithValue("@CustNo", CustNo);
             cmd.Parameters.AddWithValue("@GCustomerID", GCustomerID);
@@ -89,7 +89,7 @@ namespace JalnovoAccBusiness
 
         static void InTransaction(Action<SqlCommand> work)
         {
-            SqlCommand cmd = ModuleConnection.Command(null, null);
+            SqlCommand cmd = ModuleConnection.Command(null, null, JalnovoAccWin.CGolobalValue.sqlconectionString);
             SqlTransaction tran = cmd.Connection.BeginTransaction();
             cmd.Transaction = tran;
             try

@@ -13,14 +13,14 @@ namespace JalnovoAccData
         public static void Insert(AccountsModel Account)
         {
             Account.AccountsId = Guid.NewGuid();
-            SqlCommand cmd = ModuleConnection.Command(null, null);
+            SqlCommand cmd = ModuleConnection.Command(null, null, JalnovoAccWin.CGolobalValue.sqlconectionString);
             ModuleRows.Insert(cmd, "dbo.Accounts", Account, Columns);
             ModuleConnection.Close(cmd, null);
         }
 
         public static void Update(AccountsModel Account)
         {
-            SqlCommand cmd = ModuleConnection.Command(null, null);
+            SqlCommand cmd = ModuleConnection.Command(null, null, JalnovoAccWin.CGolobalValue.sqlconectionString);
             cmd.CommandText = "UPDATE dbo.Accounts SET AccountName = @AccountName, ShebaNo = @ShebaNo, OwnerName = @OwnerName, AccountNo = @AccountNo, CardNo = @CardNo, Active = @Active, ADefualt = @ADefualt WHERE AccountsId = @AccountsId";
             foreach (string c in Columns)
                 if (c != "GSubDetailId") cmd.Parameters.AddWithValue("@" + c, typeof(AccountsModel).GetProperty(c).GetValue(Account) ?? "");
@@ -33,7 +33,7 @@ namespace JalnovoAccData
 
         static void Run(string sql, Guid id)
         {
-            SqlCommand cmd = ModuleConnection.Command(null, null);
+            SqlCommand cmd = ModuleConnection.Command(null, null, JalnovoAccWin.CGolobalValue.sqlconectionString);
             cmd.CommandText = sql;
             cmd.Parameters.AddWithValue("@ID", id);
             ModuleConnection.Execute(cmd, null);

@@ -12,7 +12,7 @@ namespace JalnovoAccData
         /// <summary>The groups of one kind (1: persons and companies), by name. GuCode is the asking user.</summary>
         public static List<DetailGroupModel> SelectAllByGroupType(Guid GuCode, int GroupType)
         {
-            SqlCommand cmd = ModuleConnection.Command(null, null);
+            SqlCommand cmd = ModuleConnection.Command(null, null, JalnovoAccWin.CGolobalValue.sqlconectionString);
             cmd.CommandText = "SELECT * FROM dbo.tblDetailGroup WHERE GroupType = @GroupType ORDER BY DetailName";
             cmd.Parameters.AddWithValue("@GroupType", GroupType);
             return ModuleRows.Read<DetailGroupModel>(cmd, null);

@@ -23,7 +23,7 @@ WHERE (@Status = '3' OR c.Status = @Status) AND ";
 
         static TblCustomerModel First(string where, string Status, string name, object value, SqlConnection SqlCon, SqlTransaction sqlTran)
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, JalnovoAccWin.CGolobalValue.sqlconectionString);
             cmd.CommandText = Query + where;
             cmd.Parameters.AddWithValue("@Status", Status ?? "3");
             cmd.Parameters.AddWithValue(name, value);
@@ -46,7 +46,7 @@ WHERE (@Status = '3' OR c.Status = @Status) AND ";
         /// <summary>Whether another customer (another sub-detail than GSubDetailID) has this name.</summary>
         public static bool SelectByName(string CustName, Guid GSubDetailID)
         {
-            SqlCommand cmd = ModuleConnection.Command(null, null);
+            SqlCommand cmd = ModuleConnection.Command(null, null, JalnovoAccWin.CGolobalValue.sqlconectionString);
             cmd.CommandText = "SELECT COUNT(*) FROM dbo.tblCustomer WHERE CustName = @CustName AND (GSubDetailID IS NULL OR GSubDetailID <> @GSubDetailID)";
             cmd.Parameters.AddWithValue("@CustName", CustName);
             cmd.Parameters.AddWithValue("@GSubDetailID", GSubDetailID);
@@ -58,7 +58,7 @@ WHERE (@Status = '3' OR c.Status = @Status) AND ";
         /// <summary>A model holding the next free subscription number (EshterakNo) of the customers.</summary>
         public static TblCustomerModel SelectNextCustomer()
         {
-            SqlCommand cmd = ModuleConnection.Command(null, null);
+            SqlCommand cmd = ModuleConnection.Command(null, null, JalnovoAccWin.CGolobalValue.sqlconectionString);
             cmd.CommandText = "SELECT ISNULL(MAX(CAST(EshterakNo AS BIGINT)), 0) + 1 FROM dbo.tblCustomer WHERE EshterakNo <> ''";
             var m = new TblCustomerModel { EshterakNo = Convert.ToString(cmd.ExecuteScalar()) };
             ModuleConnection.Close(cmd, null);
@@ -69,7 +69,7 @@ WHERE (@Status = '3' OR c.Status = @Status) AND ";
         /// group's range is used up.</summary>
         public static string MaxCustomerNo(DetailGroupModel DetailGroup)
         {
-            SqlCommand cmd = ModuleConnection.Command(null, null);
+            SqlCommand cmd = ModuleConnection.Command(null, null, JalnovoAccWin.CGolobalValue.sqlconectionString);
             cmd.CommandText = "SELECT MAX(CAST(SubDetailCode AS BIGINT)) FROM dbo.tblSubDetailGroup WHERE GDetailID = @GDetailID";
             cmd.Parameters.AddWithValue("@GDetailID", DetailGroup.GDetailID);
             object max = cmd.ExecuteScalar();
@@ -81,7 +81,7 @@ WHERE (@Status = '3' OR c.Status = @Status) AND ";
 
         public static void DeleteCustomerGroup(Guid GCustomerID)
         {
-            SqlCommand cmd = ModuleConnection.Command(null, null);
+            SqlCommand cmd = ModuleConnection.Command(null, null, JalnovoAccWin.CGolobalValue.sqlconectionString);
             cmd.CommandText = "DELETE FROM dbo.Customer2Group WHERE GCustomerID = @GCustomerID";
             cmd.Parameters.AddWithValue("@GCustomerID", GCustomerID);
             ModuleConnection.Execute(cmd, null);
@@ -89,7 +89,7 @@ WHERE (@Status = '3' OR c.Status = @Status) AND ";
 
         public static void InsertCustomerGroup(Guid GCustomerID, Guid GCustomerGroupID)
         {
-            SqlCommand cmd = ModuleConnection.Command(null, null);
+            SqlCommand cmd = ModuleConnection.Command(null, null, JalnovoAccWin.CGolobalValue.sqlconectionString);
             cmd.CommandText = "INSERT INTO dbo.Customer2Group (GCustomerID, GCustomerGroupID) VALUES (@GCustomerID, @GCustomerGroupID)";
             cmd.Parameters.AddWithValue("@GCustomerID", GCustomerID);
             cmd.Parameters.AddWithValue("@GCustomerGroupID", GCustomerGroupID);

@@ -13,7 +13,7 @@ namespace SalMaliDAL
         /// <summary>The companies user uID has a year in (dbo.UComp); an empty uID or an admin gets all.</summary>
         public static List<CompanyModel> SelectAllCompany(string ConStr, string SystemType, string uID)
         {
-            SqlCommand cmd = ModuleConnection.Command(new SqlConnection(ConStr), null);
+            SqlCommand cmd = ModuleConnection.Command(null, null, ConStr);
             cmd.CommandText = @"SELECT CompanyID, CompName, CompStaf, CompTel, CompFax, CompAdress FROM dbo.Company c
 WHERE @uID = '' OR EXISTS (SELECT 1 FROM dbo.TUA_User u WHERE u.uID = @uID AND (u.isAdmin = 1
    OR EXISTS (SELECT 1 FROM dbo.UComp uc WHERE uc.GuCode = u.GuCode AND uc.GCompanyID = c.GCompanyID)))
@@ -25,7 +25,7 @@ ORDER BY CompanyID";
         /// <summary>The years of company CompanyID that user uID may open (dbo.UComp); an empty uID or an admin gets all.</summary>
         public static List<YearModel> SelectAllYear(string ConStr, string CompanyID, string uID, string SystemType)
         {
-            SqlCommand cmd = ModuleConnection.Command(new SqlConnection(ConStr), null);
+            SqlCommand cmd = ModuleConnection.Command(null, null, ConStr);
             cmd.CommandText = @"SELECT y.CompanyID, y.yYear, y.DBName, y.FromDate, y.ToDate FROM dbo.Years y INNER JOIN dbo.Company c ON c.CompanyID = y.CompanyID
 WHERE y.CompanyID = @CompanyID AND (@uID = '' OR EXISTS (SELECT 1 FROM dbo.TUA_User u WHERE u.uID = @uID AND (u.isAdmin = 1
    OR EXISTS (SELECT 1 FROM dbo.UComp uc WHERE uc.GuCode = u.GuCode AND uc.GCompanyID = c.GCompanyID AND uc.yYear = y.yYear))))
@@ -38,8 +38,7 @@ ORDER BY y.yYear";
         /// <summary>The version stamp of year database DBName on the server of ConStr, or null when it has none.</summary>
         public static NegareshDBModel SelectNegareshDB(string ConStr, string DBName)
         {
-            var con = new SqlConnection(new SqlConnectionStringBuilder(ConStr) { InitialCatalog = DBName }.ConnectionString);
-            SqlCommand cmd = ModuleConnection.Command(con, null);
+            SqlCommand cmd = ModuleConnection.Command(null, null, new SqlConnectionStringBuilder(ConStr) { InitialCatalog = DBName }.ConnectionString);
             cmd.CommandText = "SELECT TOP 1 BatchId FROM dbo.NegareshDB";
             return ModuleRows.Read<NegareshDBModel>(cmd, null).FirstOrDefault();
         }

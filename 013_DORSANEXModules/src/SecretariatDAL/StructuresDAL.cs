@@ -10,7 +10,7 @@ namespace SecretariatDAL
         /// <summary>The unit with id GstID, or null.</summary>
         public static StructuresModel Select(Guid GstID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DORSANEX.CommonLibrary.CGolobalValue.sqlconectionString);
             cmd.CommandText = "SELECT stName FROM dbo.Structures WHERE GstID = @GstID";
             cmd.Parameters.AddWithValue("@GstID", GstID);
             StructuresModel model = null;

@@ -46,7 +46,7 @@ namespace UserAccess
         /// <summary>True (and uID set) when an active user has this name and password.</summary>
         public bool CheckUser(string user, string password)
         {
-            SqlCommand cmd = ModuleConnection.Command(new SqlConnection(conStr), null);
+            SqlCommand cmd = ModuleConnection.Command(null, null, conStr);
             try
             {
                 cmd.CommandText = "SELECT COUNT(*) FROM dbo.TUA_User WHERE uID = @uID AND uPW = @uPW AND uActive = 1";

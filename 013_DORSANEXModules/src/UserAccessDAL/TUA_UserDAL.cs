@@ -13,7 +13,7 @@ namespace UserAccessDAL
         /// <summary>The user with login name uID, or null.</summary>
         public static TUA_UserModel SelectByUID(string uID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DORSANEX.CommonLibrary.CGolobalValue.sqlconectionString);
             cmd.CommandText = SelectSql + "WHERE uID = @uID";
             cmd.Parameters.AddWithValue("@uID", uID);
             return ModuleRows.Read<TUA_UserModel>(cmd, sqlTran).FirstOrDefault();
@@ -21,7 +21,7 @@ namespace UserAccessDAL
 
         public static List<TUA_UserModel> SelectAll(SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
+            SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DORSANEX.CommonLibrary.CGolobalValue.sqlconectionString);
             cmd.CommandText = SelectSql + "ORDER BY uID";
             return ModuleRows.Read<TUA_UserModel>(cmd, sqlTran);
         }

@@ -62,7 +62,7 @@ CREATE TABLE SaleFactorToVisitor (GSaleFactorToVisitorId uniqueidentifier NOT NU
 
         static SqlConnectionStringBuilder OnServer(string catalog)
         {
-            return new SqlConnectionStringBuilder(DORSANEX.CommonLibrary.ModuleConnection.Decript(ConfigurationManager.ConnectionStrings["SQLCON"].ConnectionString))
+            return new SqlConnectionStringBuilder(Dorsanex.Data.DorsanexConnectionManager.Decript(ConfigurationManager.ConnectionStrings["SQLCON"].ConnectionString))
             { InitialCatalog = catalog };
         }
 

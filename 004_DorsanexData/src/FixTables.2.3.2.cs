@@ -4,7 +4,7 @@ namespace Dorsanex.Data {
         /// Steps run in order: new columns, key rebuild, procedures, then the view. Later
         /// procedures and the view read columns added here.
         /// </summary>
-        private void CRMActivity() {
+        public void CRMActivity() {
             string commandText = @"ALTER TABLE dbo.CRMActivity ADD
 	GCRMActivityResultID uniqueidentifier NULL,
 	CRMActivityResultDesc nvarchar(500) NULL,

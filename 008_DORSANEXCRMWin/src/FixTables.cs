@@ -32,7 +32,7 @@ namespace DORSANEX.CRM.Win
             CustomerSatisfaction();
             CRMActivityStatus();
             CRMActivityResult();
-            CRMActivity();
+            new Dorsanex.Data.FixTables(SqlCon.ConnectionString, Guid.Empty).CRMActivity();
             CRMActivityNote();
             CRMFactorService();
             CRMFactorServiceDetail();

@@ -199,6 +199,8 @@ namespace DORSANEX.CRM.Win
             ContactsBS.DataSource = ContactsDAL.SelectAllByCustomer(m_currentCustomer.GCustomerID);
             CustomerCompetBS.DataSource = CustomertCompetitorDAL.SelectAllByCustomer(m_currentCustomer.GCustomerID);
             CustomerCreditBS.DataSource = CustomerCreditDAL.SelectByCustomerID(m_currentCustomer.GCustomerID);
+            // The activities tab, which the Designer leaves empty: the customer's CRM activities (010's CRMActivityDAL).
+            TbCrmActivity.Controls.Add(new Janus.Windows.GridEX.GridEX { Dock = DockStyle.Fill, DataSource = DORSANEX.CRMDAL.CRMActivityDAL.SelectAllByCustomerID(m_currentCustomer.GCustomerID) });
             // A customer has at most one group link here. When none exists, the group combo keeps
             // its default selection.
             Customer2GroupModel c2gM = Customer2GroupDAL.SelectByCustomerID(m_currentCustomer.GCustomerID);

@@ -21,7 +21,7 @@ CREATE TABLE tblInv (GInvID uniqueidentifier, InvCode nvarchar(10), InvName nvar
 CREATE TABLE Branches (GBranchId uniqueidentifier, BranchCode nvarchar(10), BranchName nvarchar(50), GSubDetailID uniqueidentifier)
 CREATE TABLE SubDetailUser (GuCode uniqueidentifier, GSubDetailId uniqueidentifier)
 CREATE TABLE SaleFactorMaster (GSaleFactorMasterID uniqueidentifier, SaleFactorNo nvarchar(20), LegalNo nvarchar(20), SaleFactorDate nvarchar(10), GBranchID uniqueidentifier, GInvID uniqueidentifier, GCustomerID uniqueidentifier, SaleFactorStatusCode tinyint, TypeSaleCode tinyint, SaleFactorDesc nvarchar(500), AccYear int, Discount decimal(18, 0), GCreatedBy uniqueidentifier, NeedToEdit bit, MabnaKind tinyint, GMabnaOperID uniqueidentifier)
-CREATE TABLE SaleFactorDetail (GSaleFactorDetailID uniqueidentifier, GSaleFactorMasterID uniqueidentifier, GKalaID uniqueidentifier, GInvId uniqueidentifier, Quantity decimal(18, 3), UnitPrice decimal(18, 0), Discount decimal(18, 0), Descript nvarchar(200))
+CREATE TABLE SaleFactorDetail (GSaleFactorDetailID uniqueidentifier, GSaleFactorMasterID uniqueidentifier, GKalaID uniqueidentifier, GInvId uniqueidentifier, Quantity decimal(18, 3), UnitPrice decimal(18, 0), Discount decimal(18, 0), Descript nvarchar(200), Discount_Koli decimal(18, 0) DEFAULT 0, OtherCost_Koli decimal(18, 0) DEFAULT 0)
 CREATE TABLE SaleFactorDetailElement (GSaleFactorDetailElementID uniqueidentifier, GSaleFactorDetailID uniqueidentifier, GElementID uniqueidentifier, ElementPercent decimal(18, 2), ElementPrice decimal(18, 0))
 CREATE TABLE SaleFactorElement (GSaleFactorElementID uniqueidentifier, GSaleFactorMasterID uniqueidentifier, GSaleElementID uniqueidentifier, ElementPercent decimal(18, 2), ElementPrice decimal(18, 0), ReasonTitle nvarchar(100))
 CREATE TABLE SaleFactorToVisitor (GSaleFactorToVisitorId uniqueidentifier, GSaleFactorId uniqueidentifier, SaleReturn bit, GVisitorID uniqueidentifier, Porsant decimal(18, 2), PorsantPrice decimal(18, 0))
@@ -36,7 +36,7 @@ CREATE TABLE CampainType (CampainTypeID int IDENTITY(1, 1), GCampainTypeID uniqu
 CREATE TABLE Campain (CampainID int IDENTITY(1, 1), GCampainID uniqueidentifier DEFAULT (newid()), Name nvarchar(100), GCampainTypeID uniqueidentifier, GCRMPriceListID uniqueidentifier, status int, AnswerCount int, Suggest nvarchar(500), AlmostStartTime nvarchar(10), AlmostFinishTime nvarchar(10), RealStartTime nvarchar(10), RealFinishTime nvarchar(10), Description nvarchar(500), CostPishBini decimal(18, 2), Budje decimal(18, 2))
 CREATE TABLE CRMPriceList (CRMPriceListID int IDENTITY(1, 1), GCRMPriceListID uniqueidentifier DEFAULT (newid()), Code nvarchar(100), Name nvarchar(100), Description nvarchar(500))
 CREATE TABLE CRMPriceListDetail (CRMPriceListDetailID int IDENTITY(1, 1), GCRMPriceListDetailID uniqueidentifier DEFAULT (newid()), GCRMPriceListID uniqueidentifier, GKalaID uniqueidentifier, Price decimal(18, 2), Description nvarchar(500))
-CREATE TABLE CRMActivityKind (CRMActivityKindID int IDENTITY(1, 1), GCRMActivityKindID uniqueidentifier DEFAULT (newid()), CRMActivityKindName nvarchar(100), IsSystem bit)
+CREATE TABLE CRMActivityKind (CRMActivityKindID int IDENTITY(1, 1), GCRMActivityKindID uniqueidentifier DEFAULT (newid()), CRMActivityKindName nvarchar(100), IsSystem bit DEFAULT 0)
 CREATE TABLE ResponseType (ResponseTypeID int IDENTITY(1, 1), GResponseTypeID uniqueidentifier DEFAULT (newid()), ResponseTypeName nvarchar(100))
 CREATE TABLE CrmRequestType (CrmRequestTypeID int IDENTITY(1, 1), GCrmRequestTypeID uniqueidentifier DEFAULT (newid()), CrmRequestTypeTitle nvarchar(100))
 CREATE TABLE CRMReceptionStatus (ReceptionStatusID int IDENTITY(1, 1), GReceptionStatusID uniqueidentifier DEFAULT (newid()), ReceptionStatusCode nvarchar(10), ReceptionStatusDes nvarchar(100), EndWorking bit, IsSystem bit)
@@ -452,3 +452,70 @@ ALTER TABLE tblKala ADD GGroupID uniqueidentifier
 EXEC('ALTER VIEW View_KalaService AS SELECT 1 AS GroupID, KG.GroupCode, KG.GroupName, Kl.* FROM dbo.tblKala AS Kl LEFT OUTER JOIN dbo.KalaGroup AS KG ON Kl.GGroupID = KG.GGroupID')
 -- The sub-detail columns dbo.SubDetailGroup reads (the customer list of the CRM pickers).
 ALTER TABLE tblSubDetailGroup ADD DetailId int, CostKindID int
+-- 008 CRM price lists, campaigns, requests, customers, campaign responses and the RFM score: the procedures that 010's DAL
+-- calls for these jobs of the CRM main window and that no FixTables step of 008 creates, with the parameters the DAL sends
+-- (an insert returns the new key as its one column; a list returns the table's rows); the communication reasons that the
+-- later View_CRMActivity joins (004's text of the CRMActivity step, which the CRM program runs at start) and the customer's
+-- activities that the customer card lists (that step only alters the procedure); and the Shamsi ('yyyy/mm/dd') to Gregorian
+-- date function that usp_RFMCustomerScore (008's FixTables) calls: days of the 33-year leap cycle from 1403/01/01 (2024-03-20).
+EXEC('CREATE PROCEDURE usp_CRMPriceListInsert @Code nvarchar(100), @Name nvarchar(100), @Description nvarchar(500) AS
+DECLARE @GCRMPriceListID uniqueidentifier
+SET @GCRMPriceListID = NEWID()
+INSERT INTO CRMPriceList (GCRMPriceListID, Code, Name, Description) VALUES (@GCRMPriceListID, @Code, @Name, @Description)
+SELECT @GCRMPriceListID AS GCRMPriceListID')
+EXEC('CREATE PROCEDURE usp_CRMPriceListSelectAll AS SELECT * FROM CRMPriceList')
+EXEC('CREATE PROCEDURE usp_CRMPriceListDetailInsert @GCRMPriceListID uniqueidentifier, @GKalaID uniqueidentifier, @Price decimal(18, 2), @Description nvarchar(500) AS
+DECLARE @GCRMPriceListDetailID uniqueidentifier
+SET @GCRMPriceListDetailID = NEWID()
+INSERT INTO CRMPriceListDetail (GCRMPriceListDetailID, GCRMPriceListID, GKalaID, Price, Description) VALUES (@GCRMPriceListDetailID, @GCRMPriceListID, @GKalaID, @Price, @Description)
+SELECT @GCRMPriceListDetailID AS GCRMPriceListDetailID')
+EXEC('CREATE PROCEDURE usp_CampainInsert @Name nvarchar(100), @GCampainTypeID uniqueidentifier, @GCRMPriceListID uniqueidentifier, @status int, @AnswerCount int,
+    @Suggest nvarchar(500), @AlmostStartTime nvarchar(10), @AlmostFinishTime nvarchar(10), @RealStartTime nvarchar(10), @RealFinishTime nvarchar(10),
+    @Description nvarchar(500), @CostPishBini decimal(18, 2), @Budje decimal(18, 2) AS
+DECLARE @GCampainID uniqueidentifier
+SET @GCampainID = NEWID()
+INSERT INTO Campain (GCampainID, Name, GCampainTypeID, GCRMPriceListID, status, AnswerCount, Suggest, AlmostStartTime, AlmostFinishTime, RealStartTime, RealFinishTime, Description, CostPishBini, Budje)
+VALUES (@GCampainID, @Name, @GCampainTypeID, @GCRMPriceListID, @status, @AnswerCount, @Suggest, @AlmostStartTime, @AlmostFinishTime, @RealStartTime, @RealFinishTime, @Description, @CostPishBini, @Budje)
+SELECT @GCampainID AS GCampainID')
+EXEC('CREATE PROCEDURE usp_CampainTypeSelectAll AS SELECT * FROM CampainType')
+EXEC('CREATE PROCEDURE usp_ResponseTypeSelectAll AS SELECT * FROM ResponseType')
+EXEC('CREATE PROCEDURE usp_CRMActivityKindSelectAll AS SELECT * FROM CRMActivityKind')
+EXEC('CREATE PROCEDURE usp_CrmRequestInsert @CrmRequestNo nvarchar(100), @RequestDate datetime, @AtfNo nvarchar(100), @DeclarationType tinyint, @GDeclarationTypeID uniqueidentifier,
+    @DeclarationWay tinyint, @StartTime nvarchar(10), @EndTime nvarchar(10) AS
+DECLARE @GCrmRequestID uniqueidentifier
+SET @GCrmRequestID = NEWID()
+INSERT INTO CrmRequest (GCrmRequestID, CrmRequestNo, RequestDate, AtfNo, DeclarationType, GDeclarationTypeID, DeclarationWay, StartTime, EndTime)
+VALUES (@GCrmRequestID, @CrmRequestNo, @RequestDate, @AtfNo, @DeclarationType, @GDeclarationTypeID, @DeclarationWay, @StartTime, @EndTime)
+SELECT @GCrmRequestID AS GCrmRequestID')
+EXEC('CREATE PROCEDURE usp_CrmRequestDetailInsert @GCrmRequestID uniqueidentifier, @CrmRequestDetailNo nvarchar(100), @GKalaID uniqueidentifier, @GCrmRequestTypeID uniqueidentifier,
+    @Description nvarchar(500), @RespondDate datetime, @Forcible bit AS
+DECLARE @GCrmRequestDetailID uniqueidentifier
+SET @GCrmRequestDetailID = NEWID()
+INSERT INTO CrmRequestDetail (GCrmRequestDetailID, GCrmRequestID, CrmRequestDetailNo, GKalaID, GCrmRequestTypeID, Description, RespondDate, Forcible)
+VALUES (@GCrmRequestDetailID, @GCrmRequestID, @CrmRequestDetailNo, @GKalaID, @GCrmRequestTypeID, @Description, @RespondDate, @Forcible)
+SELECT @GCrmRequestDetailID AS GCrmRequestDetailID')
+EXEC('CREATE PROCEDURE usp_CrmRequestTypeSelectAll AS SELECT * FROM CrmRequestType')
+EXEC('CREATE PROCEDURE usp_tblCustomerInsert @CustNo nvarchar(20), @CustName nvarchar(100), @Address nvarchar(250), @Phone nvarchar(50), @Mobile nvarchar(50), @FaxNo nvarchar(50),
+    @GSubDetailID uniqueidentifier, @Status char(1), @SaleStatus tinyint, @EshterakNo nvarchar(20), @Credit decimal(18, 0), @Debit decimal(18, 0), @CompanyName nvarchar(100),
+    @EconomNo nvarchar(50), @RegistNo nvarchar(50), @PostCode nvarchar(50), @GProvinceID uniqueidentifier, @GCityID uniqueidentifier, @Email nvarchar(100), @WebSite nvarchar(100),
+    @CustDesc nvarchar(500), @CityTelCode nvarchar(10), @CreditChkd decimal(18, 0), @Semat nvarchar(100), @UserCount int, @CallStatus tinyint, @Ranking tinyint,
+    @CallWithEmailSend bit, @CallWithTel bit, @CallWithFax bit, @CallWithLetter bit, @GCrmIndustryID uniqueidentifier, @CustTypeCode tinyint, @CreatedBy uniqueidentifier,
+    @CreatedDate nvarchar(10), @LastUpdatedBy uniqueidentifier, @LastUpdatedDate nvarchar(10), @GKnowModeID uniqueidentifier, @GCampainID uniqueidentifier, @uID nvarchar(10),
+    @GRouteID uniqueidentifier, @GAreaGeoghrafiID uniqueidentifier AS
+DECLARE @GCustomerID uniqueidentifier
+SET @GCustomerID = NEWID()
+INSERT INTO tblCustomer (GCustomerID, CustNo, CustName, Address, Phone, Mobile, FaxNo, GSubDetailID, Status, SaleStatus, EshterakNo, Credit, Debit, CompanyName, EconomNo, RegistNo,
+    PostCode, GProvinceID, GCityID, Email, WebSite, CustDesc, CityTelCode, CreditChkd, Semat, UserCount, CallStatus, Ranking, CallWithEmailSend, CallWithTel, CallWithFax,
+    CallWithLetter, GCrmIndustryID, CustTypeCode, CreatedBy, CreatedDate, LastUpdatedBy, LastUpdatedDate, GKnowModeID, GCampainID, uID, GRouteID, GAreaGeoghrafiID)
+VALUES (@GCustomerID, @CustNo, @CustName, @Address, @Phone, @Mobile, @FaxNo, @GSubDetailID, @Status, @SaleStatus, @EshterakNo, @Credit, @Debit, @CompanyName, @EconomNo, @RegistNo,
+    @PostCode, @GProvinceID, @GCityID, @Email, @WebSite, @CustDesc, @CityTelCode, @CreditChkd, @Semat, @UserCount, @CallStatus, @Ranking, @CallWithEmailSend, @CallWithTel, @CallWithFax,
+    @CallWithLetter, @GCrmIndustryID, @CustTypeCode, @CreatedBy, @CreatedDate, @LastUpdatedBy, @LastUpdatedDate, @GKnowModeID, @GCampainID, @uID, @GRouteID, @GAreaGeoghrafiID)
+SELECT @GCustomerID AS GCustomerID')
+CREATE TABLE CommunicationReason (CommunicationReasonId int IDENTITY(1, 1), CommunicationReasonTitle nvarchar(100), IsPermanent bit DEFAULT 0)
+EXEC('CREATE PROCEDURE usp_CRMActivitySelectAllByCustomerID @GCustomerID uniqueidentifier AS SELECT * FROM View_CRMActivity WHERE GCustomerID = @GCustomerID')
+EXEC('CREATE FUNCTION dbo.DateSHDTOMD (@Date nvarchar(10)) RETURNS datetime AS
+BEGIN
+DECLARE @Year int, @Month int, @Day int
+SELECT @Year = CAST(LEFT(@Date, 4) AS int) + 1595, @Month = CAST(SUBSTRING(@Date, 6, 2) AS int), @Day = CAST(RIGHT(@Date, 2) AS int)
+RETURN DATEADD(day, 365 * @Year + (@Year / 33) * 8 + ((@Year % 33) + 3) / 4 + @Day + CASE WHEN @Month < 7 THEN (@Month - 1) * 31 ELSE (@Month - 7) * 30 + 186 END - 1049629, 0)
+END')

@@ -330,7 +330,7 @@ namespace SqlServerStandIn
                 if (!aliased && !table.EndsWith(target, StringComparison.OrdinalIgnoreCase)) table = Lexer.Text(sql, t, tg, te + 1);
                 return "DELETE FROM " + table + " WHERE rowid IN (SELECT " + (target.Contains(" ") ? "[" + target + "]" : target) + ".rowid " + sql.Substring(t[from].Pos) + ")";
             }
-            if (!(aliased ? t[al].Name : t[ae].Name).Equals(target, StringComparison.OrdinalIgnoreCase)) return sql;
+            if (!(aliased ? t[al].Name : t[ae].Name).Equals(target, StringComparison.OrdinalIgnoreCase)) return TargetJoined(sql, t, te, from, w, target, where);
             int next = aliased ? al + 1 : ae + 1;
             if (next < w && t[next].Is("WITH") && next + 1 < w && t[next + 1].T == "(") next = Lexer.Close(t, next + 1) + 1;
             string head = "UPDATE " + table + (aliased ? " AS " + t[al].T : "") + " " + Lexer.Text(sql, t, te + 1, from), rest = "", cond = null;
@@ -344,6 +344,26 @@ namespace SqlServerStandIn
             }
             where = cond == null ? where : where == null ? cond : "(" + cond + ") AND (" + where + ")";
             return head + rest + (where == null ? "" : " WHERE " + where);
+        }
+
+        /// <summary>UPDATE T SET ... FROM X [INNER] JOIN T [AS] a ON c ... WHERE w (the target joined after another item) becomes
+        /// UPDATE T AS a SET ... FROM X ... WHERE c AND w; otherwise the statement is kept.</summary>
+        static string TargetJoined(string sql, List<Tok> t, int te, int from, int w, string target, string where)
+        {
+            for (int j = from + 2; j < w; j++)
+            {
+                if (t[j].Depth != 0 || t[j].K != 'w' || !t[j - 1].Is("JOIN") || t[j - 2].Is("LEFT", "RIGHT", "FULL", "CROSS", "OUTER")) continue;
+                int je = j; while (je + 1 < w && t[je + 1].T == ".") je += 2;
+                if (!t[je].Name.Equals(target, StringComparison.OrdinalIgnoreCase)) continue;
+                int ja = je + 1 < w && t[je + 1].Is("AS") ? je + 2 : je + 1, on = ja < w && !t[ja].Is(Joins) ? ja + 1 : je + 1;
+                if (on >= w || !t[on].Is("ON")) return sql;
+                int k = on + 1; while (k < w && !(t[k].Depth == 0 && t[k].Is(Joins))) k++;
+                string cond = Lexer.Text(sql, t, on + 1, k);
+                return "UPDATE " + Lexer.Text(sql, t, j, je + 1) + (on > ja ? " AS " + t[ja].T : "") + " " + Lexer.Text(sql, t, te + 1, from)
+                    + " FROM " + Lexer.Text(sql, t, from + 1, t[j - 2].Is("INNER") ? j - 2 : j - 1) + " " + Lexer.Text(sql, t, k, w)
+                    + " WHERE " + (where == null ? cond : "(" + cond + ") AND (" + where + ")");
+            }
+            return sql;
         }
 
         /// <summary>Whether the '+' at i joins strings: a string literal is one of the terms of its chain of operators.</summary>

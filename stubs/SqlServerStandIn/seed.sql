@@ -29,8 +29,8 @@ INSERT INTO [Dorsanex1403B].dbo.NegareshDB VALUES ('1.0.0.0')
 INSERT INTO [Dorsanex1403].dbo.tblCustomer (GCustomerID, CustNo, CustName) VALUES ('5d0a1f3c-0000-4000-8000-000000000021', '1001', N'مشتری نمونه')
 INSERT INTO [Dorsanex1403].dbo.SaleFactorMaster VALUES ('5d0a1f3c-0000-4000-8000-000000000031', '1', '1', '1403/05/10', NULL, NULL, '5d0a1f3c-0000-4000-8000-000000000021', 1, 1, N'فروش نقدی', 1403, 0, '5d0a1f3c-0000-4000-8000-000000000001', 0, 0, NULL)
 INSERT INTO [Dorsanex1403].dbo.SaleFactorMaster VALUES ('5d0a1f3c-0000-4000-8000-000000000032', '2', '2', '1403/06/20', NULL, NULL, '5d0a1f3c-0000-4000-8000-000000000021', 1, 1, N'فروش نسیه', 1403, 0, '5d0a1f3c-0000-4000-8000-000000000001', 0, 0, NULL)
-INSERT INTO [Dorsanex1403].dbo.SaleFactorDetail VALUES ('5d0a1f3c-0000-4000-8000-000000000041', '5d0a1f3c-0000-4000-8000-000000000031', NULL, NULL, 2, 150000, 0, NULL)
-INSERT INTO [Dorsanex1403].dbo.SaleFactorDetail VALUES ('5d0a1f3c-0000-4000-8000-000000000042', '5d0a1f3c-0000-4000-8000-000000000032', NULL, NULL, 1, 420000, 0, NULL)
+INSERT INTO [Dorsanex1403].dbo.SaleFactorDetail (GSaleFactorDetailID, GSaleFactorMasterID, GKalaID, GInvId, Quantity, UnitPrice, Discount, Descript) VALUES ('5d0a1f3c-0000-4000-8000-000000000041', '5d0a1f3c-0000-4000-8000-000000000031', NULL, NULL, 2, 150000, 0, NULL)
+INSERT INTO [Dorsanex1403].dbo.SaleFactorDetail (GSaleFactorDetailID, GSaleFactorMasterID, GKalaID, GInvId, Quantity, UnitPrice, Discount, Descript) VALUES ('5d0a1f3c-0000-4000-8000-000000000042', '5d0a1f3c-0000-4000-8000-000000000032', NULL, NULL, 1, 420000, 0, NULL)
 -- 008 rights: every button of the CRM screens for the admin's group (reception 0569, service invoices 0571,
 -- campaign response report 0471, QR codes 0743, users 0803).
 INSERT INTO [Dorsanex1403].dbo.TUA_GroupMenuAccess VALUES (1, '0569', '11111111')

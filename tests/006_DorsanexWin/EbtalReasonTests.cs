@@ -115,6 +115,23 @@ namespace Tests.DorsanexWin
         }
 
         [Fact]
+        public void RunQueryKeepsUpWithTypingInALongQuery()
+        {
+            var form = new FormRunQuery();
+            form.Show();
+            var box = Field<RichTextBox>(form, "richTextBox1");
+            box.Text = string.Concat(Enumerable.Repeat("SELECT KalaNo, KalaName FROM tblKala WHERE KalaNo IS NOT NULL AND SCALE > 0 ", 13));
+            box.Select(box.TextLength, 0);
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            foreach (char c in "ORDER BY KalaNo") box.SelectedText = c.ToString();
+            watch.Stop();
+            form.Close();
+            box.Select(box.TextLength - 15, 5);
+            Assert.Equal(System.Drawing.Color.Blue.ToArgb(), box.SelectionColor.ToArgb());
+            Assert.True(watch.ElapsedMilliseconds < 5000, "15 keystrokes took " + watch.ElapsedMilliseconds + " ms");
+        }
+
+        [Fact]
         public void FormRolesFindTheWorkflowFormByCodeAndId()
         {
             FormRole customer = FormRoles.GetRole((int)WfForms.Customer);

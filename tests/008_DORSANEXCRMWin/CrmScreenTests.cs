@@ -134,11 +134,31 @@ namespace Tests.CrmWin
         [Fact]
         public void RfmDashboardListsTheCustomersOfASegment()
         {
-            Guid cust = Guid.NewGuid();
-            Exec("INSERT INTO tblCustomer (GCustomerID, CustNo, CustName) VALUES ('" + cust + "', '" + U() + "', 'r')");
-            Exec("INSERT INTO RFMCustomerScore (RFMCustomerID, ParentID, GCustID, CalcDate, RDate, RDay, RScore, FCount, FDCount, FScore, MPrice, MScore) VALUES ('" + Guid.NewGuid() +
-                "', '" + Guid.NewGuid() + "', '" + cust + "', '2024-09-01', '1403/06/11', 10, 5, 4, 4, 5, 900000, 5)");
-            Assert.Contains(RFMReportDAL.SelectByCustKind(1, null, null, ""), x => x.GCustID == cust);
+            // A customer (kind 2) with one sale invoice of today: usp_RFMCustomerScore scores it recent, once, small (a newcomer).
+            Guid cust = Guid.NewGuid(), invoice = Guid.NewGuid();
+            string today = DORSANEX.CommonLibrary.AHelper.ToShamsi(DateTime.Today);
+            Exec("INSERT INTO tblCustomer (GCustomerID, CustNo, CustName, CustTypeCode) VALUES ('" + cust + "', '" + U() + "', 'r', 2)");
+            Exec("INSERT INTO SaleFactorMaster (GSaleFactorMasterID, SaleFactorDate, GCustomerID, SaleFactorStatusCode) VALUES ('" + invoice + "', '" + today + "', '" + cust + "', 1)");
+            Exec("INSERT INTO SaleFactorDetail (GSaleFactorDetailID, GSaleFactorMasterID, Quantity, UnitPrice, Discount, Discount_Koli, OtherCost_Koli) VALUES ('" + Guid.NewGuid() +
+                "', '" + invoice + "', 2, 1000, 100, 50, 30)");
+            RFMReportDAL.SelectVazn("1403/01/01", today);
+            var form = new FormRFMDashboard();
+            Click(form, "picTazeVared_Click");
+            Assert.Equal(1880m, Field<BindingSource>(form, "CustomerBS").Cast<RFMReportModel>().Single(x => x.GCustID == cust).MPrice);
+        }
+
+        [Fact]
+        public void CampaignResponseReportListsTheStoredActivityOfTheCampaign()
+        {
+            Guid campaign = Guid.NewGuid(), response = new Guid("5d0a1f3c-0000-4000-8000-000000000812"), activity = Guid.NewGuid();
+            Exec("INSERT INTO CRMActivity (GCRMActivityID, CRMActivityKindID, CRMActivityStatusCode, DueDate, GCampainID, GResponseTypeID, IsCampainResponseType) VALUES ('" +
+                activity + "', 3, 1, '1403/06/01', '" + campaign + "', '" + response + "', 1)");
+            var form = new FormReportCampainResponse();
+            // The campaign and response type as their pickers leave them.
+            Field<TextBox>(form, "txtCampain").Tag = campaign;
+            Field<TextBox>(form, "txtResponseType").Tag = response;
+            Click(form, "btnReport_Click");
+            Assert.Equal(activity, Field<BindingSource>(form, "CRMActivityBS").Cast<CRMActivityModel>().Single().GCRMActivityID);
         }
 
         [Fact]

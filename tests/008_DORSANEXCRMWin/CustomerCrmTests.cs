@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DORSANEX.CRM.Win;
@@ -10,6 +11,12 @@ namespace Tests.CrmWin
     /// Server stand-in with its seed: the persons' detail group and the customer tables).</summary>
     public class CustomerCrmTests
     {
+        // The program's start: FixTables' update of the year catalog (the CRM activities view the card reads).
+        static CustomerCrmTests()
+        {
+            new FixTables(DORSANEX.CRMDAL.DorsanexConnectionManager.Decript(System.Configuration.ConfigurationManager.ConnectionStrings["SqlCon"].ConnectionString)).SetNewDataChange();
+        }
+
         static T Field<T>(object form, string name)
         {
             return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
@@ -33,6 +40,18 @@ namespace Tests.CrmWin
             Assert.Equal(customer.Mobile, Field<TextBox>(form, "txtMobile").Text);
             Assert.Equal("Store 2", Field<TextBox>(form, "txtAddress1").Text);
             Assert.Single(Field<BindingSource>(form, "CustomerCreditBS"));
+        }
+
+        [Fact]
+        public void StoredActivityShowsOnTheActivitiesTab()
+        {
+            Guid customer = new Guid("5d0a1f3c-0000-4000-8000-000000000a22"), activity = Guid.NewGuid();
+            using (var con = DORSANEX.CRMDAL.DorsanexConnectionManager.GetConnection(""))
+            using (var cmd = new System.Data.SqlClient.SqlCommand("INSERT INTO CRMActivity (GCRMActivityID, GCustomerID, CRMActivityKindID, CRMActivityStatusCode, DueDate) VALUES ('" +
+                activity + "', '" + customer + "', 3, 1, '1403/06/01')", con)) cmd.ExecuteNonQuery();
+            var form = new FormCustomerCrm(new JalnovoAccModel.TblCustomerModel { GCustomerID = customer });
+            var grid = (Janus.Windows.GridEX.GridEX)Field<TabPage>(form, "TbCrmActivity").Controls[0];
+            Assert.Contains(((System.Collections.IEnumerable)grid.DataSource).Cast<DORSANEX.CRMModel.CRMActivityModel>(), x => x.GCRMActivityID == activity);
         }
     }
 }

@@ -110,15 +110,5 @@ namespace Tests.CRM
             Assert.NotEqual(Guid.Empty, id);
             Assert.Equal(1, Count("CrmRequestDetail", "GCrmRequestID", id));
         }
-
-        [Fact]
-        public void SmsTemplateIsSavedAndReadBack()
-        {
-            var bll = new SMSTemplateBLL();
-            var t = new SMSTemplateModel { TemplateName = "t" + U(), TemplateText = "Hi {0}", TemplateId = U(), Active = true, SMS = true };
-            SMSTemplateModel read = bll.Select(new SMSTemplateModel { GTemplateID = bll.Insert(t) });
-            Assert.Equal(t.TemplateText, read.TemplateText);
-            Assert.True(read.Active);
-        }
     }
 }

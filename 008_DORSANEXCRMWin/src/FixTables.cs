@@ -7,6 +7,9 @@ namespace DORSANEX.CRM.Win
     public partial class FixTables
     {
         private System.Data.SqlClient.SqlConnection SqlCon;
+        // 004's update on the same catalog, whose later text of the CRMActivity step SetNewDataChange runs; made from the
+        // connection string itself, which an opened SqlConnection gives back without its password.
+        private readonly Dorsanex.Data.FixTables Later;
         /// <summary>
         /// Only the connection object is built here. It is opened when commands run, not in the
         /// constructor.
@@ -14,6 +17,7 @@ namespace DORSANEX.CRM.Win
         public FixTables(string SqlConnectionString)
         {
             SqlCon = new System.Data.SqlClient.SqlConnection(SqlConnectionString);
+            Later = new Dorsanex.Data.FixTables(SqlConnectionString, Guid.Empty);
         }
 
         public void SetNewDataChange()
@@ -32,7 +36,7 @@ namespace DORSANEX.CRM.Win
             CustomerSatisfaction();
             CRMActivityStatus();
             CRMActivityResult();
-            new Dorsanex.Data.FixTables(SqlCon.ConnectionString, Guid.Empty).CRMActivity();
+            Later.CRMActivity();
             CRMActivityNote();
             CRMFactorService();
             CRMFactorServiceDetail();

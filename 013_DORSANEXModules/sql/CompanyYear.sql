@@ -499,8 +499,8 @@ EXEC('CREATE PROCEDURE usp_tblCustomerInsert @CustNo nvarchar(20), @CustName nva
     @GSubDetailID uniqueidentifier, @Status char(1), @SaleStatus tinyint, @EshterakNo nvarchar(20), @Credit decimal(18, 0), @Debit decimal(18, 0), @CompanyName nvarchar(100),
     @EconomNo nvarchar(50), @RegistNo nvarchar(50), @PostCode nvarchar(50), @GProvinceID uniqueidentifier, @GCityID uniqueidentifier, @Email nvarchar(100), @WebSite nvarchar(100),
     @CustDesc nvarchar(500), @CityTelCode nvarchar(10), @CreditChkd decimal(18, 0), @Semat nvarchar(100), @UserCount int, @CallStatus tinyint, @Ranking tinyint,
-    @CallWithEmailSend bit, @CallWithTel bit, @CallWithFax bit, @CallWithLetter bit, @GCrmIndustryID uniqueidentifier, @CustTypeCode tinyint, @CreatedBy uniqueidentifier,
-    @CreatedDate nvarchar(10), @LastUpdatedBy uniqueidentifier, @LastUpdatedDate nvarchar(10), @GKnowModeID uniqueidentifier, @GCampainID uniqueidentifier, @uID nvarchar(10),
+    @CallWithEmailSend bit, @CallWithTel bit, @CallWithFax bit, @CallWithLetter bit, @GCrmIndustryID uniqueidentifier, @CustTypeCode tinyint, @CreatedBy nvarchar(100),
+    @CreatedDate nvarchar(10), @LastUpdatedBy nvarchar(100), @LastUpdatedDate nvarchar(10), @GKnowModeID uniqueidentifier, @GCampainID uniqueidentifier, @uID nvarchar(10),
     @GRouteID uniqueidentifier, @GAreaGeoghrafiID uniqueidentifier AS
 DECLARE @GCustomerID uniqueidentifier
 SET @GCustomerID = NEWID()

@@ -452,3 +452,179 @@ ALTER TABLE tblKala ADD GGroupID uniqueidentifier
 EXEC('ALTER VIEW View_KalaService AS SELECT 1 AS GroupID, KG.GroupCode, KG.GroupName, Kl.* FROM dbo.tblKala AS Kl LEFT OUTER JOIN dbo.KalaGroup AS KG ON Kl.GGroupID = KG.GGroupID')
 -- The sub-detail columns dbo.SubDetailGroup reads (the customer list of the CRM pickers).
 ALTER TABLE tblSubDetailGroup ADD DetailId int, CostKindID int
+-- 008 CRM receptions, service orders and service invoices: the insert, update and delete procedures their BLL and DAL call
+-- (each with the parameters the DAL sends; the inserts give the new key as their one result), the line-element lists
+-- and the pickers of the reception screen (statuses, defects). 008's FixTables alter the reception-line, service-order
+-- and service-invoice-line inserts at start; they are created here so that those ALTERs find them. The serials of an
+-- operation are deleted as 004's FixTables text does (the service invoice's delete and 001's screens call it).
+EXEC('CREATE PROCEDURE usp_CRMReceptionInsert @CRMReceptionNo nvarchar(100), @CRMReceptionDate nvarchar(10), @CRMReceptionAtf nvarchar(100), @FinancialYear int,
+    @GCustomerID uniqueidentifier, @CustomerName nvarchar(100), @CustomerPhone nvarchar(100), @CustomerMobile nvarchar(100), @CustomerAddress nvarchar(100),
+    @InstallationRequest bit, @GCRMReceptionStatusID uniqueidentifier, @CRMReceptionDesc nvarchar(500), @ExitDate nvarchar(10), @CreatedBy uniqueidentifier,
+    @LastUpdatedBy uniqueidentifier, @CreatedDate nvarchar(10), @LastUpdatedDate nvarchar(10) AS
+SET NOCOUNT ON
+DECLARE @GCRMReceptionID uniqueidentifier
+SET @GCRMReceptionID = NEWID()
+INSERT INTO CRMReception (GCRMReceptionID, CRMReceptionNo, CRMReceptionDate, CRMReceptionAtf, FinancialYear, GCustomerID, CustomerName, CustomerPhone, CustomerMobile,
+    CustomerAddress, InstallationRequest, GCRMReceptionStatusID, CRMReceptionDesc, ExitDate, CreatedBy, LastUpdatedBy, CreatedDate, LastUpdatedDate)
+VALUES (@GCRMReceptionID, @CRMReceptionNo, @CRMReceptionDate, @CRMReceptionAtf, @FinancialYear, @GCustomerID, @CustomerName, @CustomerPhone, @CustomerMobile,
+    @CustomerAddress, @InstallationRequest, @GCRMReceptionStatusID, @CRMReceptionDesc, @ExitDate, @CreatedBy, @LastUpdatedBy, @CreatedDate, @LastUpdatedDate)
+SELECT @GCRMReceptionID AS GCRMReceptionID')
+EXEC('CREATE PROCEDURE usp_CRMReceptionUpdate @GCRMReceptionID uniqueidentifier, @CRMReceptionNo nvarchar(100), @CRMReceptionDate nvarchar(10), @CRMReceptionAtf nvarchar(100),
+    @FinancialYear int, @GCustomerID uniqueidentifier, @CustomerName nvarchar(100), @CustomerPhone nvarchar(100), @CustomerMobile nvarchar(100), @CustomerAddress nvarchar(100),
+    @InstallationRequest bit, @GCRMReceptionStatusID uniqueidentifier, @CRMReceptionDesc nvarchar(500), @ExitDate nvarchar(10), @CreatedBy uniqueidentifier,
+    @LastUpdatedBy uniqueidentifier, @CreatedDate nvarchar(10), @LastUpdatedDate nvarchar(10) AS
+SET NOCOUNT ON
+UPDATE CRMReception SET CRMReceptionNo = @CRMReceptionNo, CRMReceptionDate = @CRMReceptionDate, CRMReceptionAtf = @CRMReceptionAtf, FinancialYear = @FinancialYear,
+    GCustomerID = @GCustomerID, CustomerName = @CustomerName, CustomerPhone = @CustomerPhone, CustomerMobile = @CustomerMobile, CustomerAddress = @CustomerAddress,
+    InstallationRequest = @InstallationRequest, GCRMReceptionStatusID = @GCRMReceptionStatusID, CRMReceptionDesc = @CRMReceptionDesc, ExitDate = @ExitDate,
+    CreatedBy = @CreatedBy, LastUpdatedBy = @LastUpdatedBy, CreatedDate = @CreatedDate, LastUpdatedDate = @LastUpdatedDate
+WHERE GCRMReceptionID = @GCRMReceptionID')
+EXEC('CREATE PROCEDURE usp_CRMReceptionDelete @GCRMReceptionID uniqueidentifier AS DELETE FROM CRMReception WHERE GCRMReceptionID = @GCRMReceptionID')
+EXEC('CREATE PROCEDURE usp_CRMReceptionDetailInsert @GCRMReceptionID uniqueidentifier, @GDefectID uniqueidentifier, @DefectDesc nvarchar(500), @GSerialID uniqueidentifier,
+    @SerialNo nvarchar(100), @GKalaID uniqueidentifier, @HasWarranty bit, @WarrantyCardNo nvarchar(100), @WarrantyExpireDate nvarchar(10), @GSaleFactorID uniqueidentifier,
+    @SaleFactorNo nvarchar(100), @SaleFactorDate nvarchar(10), @EstimatedDate nvarchar(10), @EstimatedPrice decimal(18, 2) AS
+SET NOCOUNT ON
+DECLARE @GCRMReceptionDetailID uniqueidentifier
+SET @GCRMReceptionDetailID = NEWID()
+INSERT INTO CRMReceptionDetail (GCRMReceptionDetailID, GCRMReceptionID, GDefectID, DefectDesc, GSerialID, SerialNo, GKalaID, HasWarranty, WarrantyCardNo, WarrantyExpireDate,
+    GSaleFactorID, SaleFactorNo, SaleFactorDate, EstimatedDate, EstimatedPrice)
+VALUES (@GCRMReceptionDetailID, @GCRMReceptionID, @GDefectID, @DefectDesc, @GSerialID, @SerialNo, @GKalaID, @HasWarranty, @WarrantyCardNo, @WarrantyExpireDate,
+    @GSaleFactorID, @SaleFactorNo, @SaleFactorDate, @EstimatedDate, @EstimatedPrice)
+SELECT @GCRMReceptionDetailID AS GCRMReceptionDetailID')
+EXEC('CREATE PROCEDURE usp_CRMReceptionDetailDeleteByGCRMReceptionID @GCRMReceptionID uniqueidentifier AS DELETE FROM CRMReceptionDetail WHERE GCRMReceptionID = @GCRMReceptionID')
+EXEC('CREATE PROCEDURE usp_CRMReceptionStatusSelectAll AS SELECT * FROM CRMReceptionStatus ORDER BY ReceptionStatusCode')
+EXEC('CREATE PROCEDURE usp_CRMDefectSelectAll AS SELECT * FROM CRMDefect ORDER BY DefectCode')
+EXEC('CREATE PROCEDURE usp_CRMDoServiceInsert @CRMDoServiceNo nvarchar(50), @CRMDoServiceDate nvarchar(10), @GCRMReceptionDetailID uniqueidentifier, @GBranchID uniqueidentifier,
+    @GCustomerID uniqueidentifier, @CRMDoServiceStatusCode tinyint, @CRMDoServiceDesc nvarchar(150), @GOperatorID uniqueidentifier, @GCRMFactorServiceID uniqueidentifier,
+    @AccYear int, @GCompanyID uniqueidentifier, @GCreatedBy uniqueidentifier, @CreatedDate nvarchar(10), @GLastUpdatedBy uniqueidentifier, @LastUpdatedDate nvarchar(10),
+    @GOkBy uniqueidentifier, @OkDate nvarchar(10), @CRMDoServiceDescript1 nvarchar(1000), @CRMDoServiceDescript2 nvarchar(1000), @CRMDoServiceDescript3 nvarchar(1000),
+    @CRMDoServiceDescript4 nvarchar(1000), @CRMDoServiceDescript5 nvarchar(1000) AS
+SET NOCOUNT ON
+DECLARE @GCRMDoServiceID uniqueidentifier
+SET @GCRMDoServiceID = NEWID()
+INSERT INTO CRMDoService (GCRMDoServiceID, CRMDoServiceNo, CRMDoServiceDate, GCRMReceptionDetailID, GBranchID, GCustomerID, CRMDoServiceStatusCode, CRMDoServiceDesc,
+    GOperatorID, GCRMFactorServiceID, AccYear, GCompanyID, GCreatedBy, CreatedDate, GLastUpdatedBy, LastUpdatedDate, GOkBy, OkDate, CRMDoServiceDescript1,
+    CRMDoServiceDescript2, CRMDoServiceDescript3, CRMDoServiceDescript4, CRMDoServiceDescript5)
+VALUES (@GCRMDoServiceID, @CRMDoServiceNo, @CRMDoServiceDate, @GCRMReceptionDetailID, @GBranchID, @GCustomerID, @CRMDoServiceStatusCode, @CRMDoServiceDesc,
+    @GOperatorID, @GCRMFactorServiceID, @AccYear, @GCompanyID, @GCreatedBy, @CreatedDate, @GLastUpdatedBy, @LastUpdatedDate, @GOkBy, @OkDate, @CRMDoServiceDescript1,
+    @CRMDoServiceDescript2, @CRMDoServiceDescript3, @CRMDoServiceDescript4, @CRMDoServiceDescript5)
+SELECT @GCRMDoServiceID AS GCRMDoServiceID')
+EXEC('CREATE PROCEDURE usp_CRMDoServiceUpdate @GCRMDoServiceID uniqueidentifier, @CRMDoServiceNo nvarchar(50), @CRMDoServiceDate nvarchar(10), @GCRMReceptionDetailID uniqueidentifier,
+    @GBranchID uniqueidentifier, @GCustomerID uniqueidentifier, @CRMDoServiceStatusCode tinyint, @CRMDoServiceDesc nvarchar(150), @GOperatorID uniqueidentifier,
+    @GCRMFactorServiceID uniqueidentifier, @AccYear int, @GCompanyID uniqueidentifier, @GCreatedBy uniqueidentifier, @CreatedDate nvarchar(10), @GLastUpdatedBy uniqueidentifier,
+    @LastUpdatedDate nvarchar(10), @GOkBy uniqueidentifier, @OkDate nvarchar(10), @CRMDoServiceDescript1 nvarchar(1000), @CRMDoServiceDescript2 nvarchar(1000),
+    @CRMDoServiceDescript3 nvarchar(1000), @CRMDoServiceDescript4 nvarchar(1000), @CRMDoServiceDescript5 nvarchar(1000) AS
+SET NOCOUNT ON
+UPDATE CRMDoService SET CRMDoServiceNo = @CRMDoServiceNo, CRMDoServiceDate = @CRMDoServiceDate, GCRMReceptionDetailID = @GCRMReceptionDetailID, GBranchID = @GBranchID,
+    GCustomerID = @GCustomerID, CRMDoServiceStatusCode = @CRMDoServiceStatusCode, CRMDoServiceDesc = @CRMDoServiceDesc, GOperatorID = @GOperatorID,
+    GCRMFactorServiceID = @GCRMFactorServiceID, AccYear = @AccYear, GCompanyID = @GCompanyID, GCreatedBy = @GCreatedBy, CreatedDate = @CreatedDate,
+    GLastUpdatedBy = @GLastUpdatedBy, LastUpdatedDate = @LastUpdatedDate, GOkBy = @GOkBy, OkDate = @OkDate, CRMDoServiceDescript1 = @CRMDoServiceDescript1,
+    CRMDoServiceDescript2 = @CRMDoServiceDescript2, CRMDoServiceDescript3 = @CRMDoServiceDescript3, CRMDoServiceDescript4 = @CRMDoServiceDescript4,
+    CRMDoServiceDescript5 = @CRMDoServiceDescript5
+WHERE GCRMDoServiceID = @GCRMDoServiceID')
+EXEC('CREATE PROCEDURE usp_CRMDoServiceDelete @GCRMDoServiceID uniqueidentifier AS DELETE FROM CRMDoService WHERE GCRMDoServiceID = @GCRMDoServiceID')
+EXEC('CREATE PROCEDURE usp_CRMDoServiceDetailInsert @GCRMDoServiceID uniqueidentifier, @GInvID uniqueidentifier, @GServiceID uniqueidentifier, @Quantity decimal(18, 3),
+    @UnitPrice decimal(18, 2), @GKalaSecUnitID uniqueidentifier, @SecUnitQuantity decimal(18, 3), @SecUnitPrice decimal(18, 2), @OtherCost decimal(18, 2),
+    @Discount decimal(18, 2), @OtherCost_Koli decimal(18, 2), @Discount_Koli decimal(18, 2), @GCompanyID uniqueidentifier, @SefareshNo nvarchar(50),
+    @RadyabiNo nvarchar(50), @Descript nvarchar(500) AS
+SET NOCOUNT ON
+DECLARE @GCRMDoServiceDetailID uniqueidentifier
+SET @GCRMDoServiceDetailID = NEWID()
+INSERT INTO CRMDoServiceDetail (GCRMDoServiceDetailID, GCRMDoServiceID, GInvID, GServiceID, Quantity, UnitPrice, GKalaSecUnitID, SecUnitQuantity, SecUnitPrice,
+    OtherCost, Discount, OtherCost_Koli, Discount_Koli, GCompanyID, SefareshNo, RadyabiNo, Descript)
+VALUES (@GCRMDoServiceDetailID, @GCRMDoServiceID, @GInvID, @GServiceID, @Quantity, @UnitPrice, @GKalaSecUnitID, @SecUnitQuantity, @SecUnitPrice,
+    @OtherCost, @Discount, @OtherCost_Koli, @Discount_Koli, @GCompanyID, @SefareshNo, @RadyabiNo, @Descript)
+SELECT @GCRMDoServiceDetailID AS GCRMDoServiceDetailID')
+EXEC('CREATE PROCEDURE usp_CRMDoServiceDetailDeleteByGCRMDoServiceID @GCRMDoServiceID uniqueidentifier AS DELETE FROM CRMDoServiceDetail WHERE GCRMDoServiceID = @GCRMDoServiceID')
+EXEC('CREATE PROCEDURE usp_CRMDoServiceElementInsert @GCRMDoServiceID uniqueidentifier, @GSaleElementID uniqueidentifier, @ElementPercent decimal(18, 2),
+    @ElementPrice decimal(18, 2), @GCompanyID uniqueidentifier AS
+SET NOCOUNT ON
+DECLARE @GCRMDoServiceElementID uniqueidentifier
+SET @GCRMDoServiceElementID = NEWID()
+INSERT INTO CRMDoServiceElement (GCRMDoServiceElementID, GCRMDoServiceID, GSaleElementID, ElementPercent, ElementPrice, GCompanyID)
+VALUES (@GCRMDoServiceElementID, @GCRMDoServiceID, @GSaleElementID, @ElementPercent, @ElementPrice, @GCompanyID)
+SELECT @GCRMDoServiceElementID AS GCRMDoServiceElementID')
+EXEC('CREATE PROCEDURE usp_CRMDoServiceElementDeleteByGCRMDoServiceID @GCRMDoServiceID uniqueidentifier AS DELETE FROM CRMDoServiceElement WHERE GCRMDoServiceID = @GCRMDoServiceID')
+EXEC('CREATE PROCEDURE usp_CRMDoServiceDetailElementInsert @GCRMDoServiceDetailID uniqueidentifier, @GCRMDoServiceID uniqueidentifier, @GElementID uniqueidentifier,
+    @CalcKindCode tinyint, @ElementPercent decimal(18, 2), @ElementPrice decimal(18, 2), @GCompanyID uniqueidentifier AS
+SET NOCOUNT ON
+DECLARE @GCRMDoServiceDetailElementID uniqueidentifier
+SET @GCRMDoServiceDetailElementID = NEWID()
+INSERT INTO CRMDoServiceDetailElement (GCRMDoServiceDetailElementID, GCRMDoServiceDetailID, GCRMDoServiceID, GElementID, CalcKindCode, ElementPercent, ElementPrice, GCompanyID)
+VALUES (@GCRMDoServiceDetailElementID, @GCRMDoServiceDetailID, @GCRMDoServiceID, @GElementID, @CalcKindCode, @ElementPercent, @ElementPrice, @GCompanyID)
+SELECT @GCRMDoServiceDetailElementID AS GCRMDoServiceDetailElementID')
+EXEC('CREATE PROCEDURE usp_CRMDoServiceDetailElementDeleteByGCRMDoServiceID @GCRMDoServiceID uniqueidentifier AS DELETE FROM CRMDoServiceDetailElement WHERE GCRMDoServiceID = @GCRMDoServiceID')
+EXEC('CREATE PROCEDURE usp_CRMDoServiceDetailElementSelectByGCRMDoServiceID @GCRMDoServiceID uniqueidentifier AS
+SELECT * FROM CRMDoServiceDetailElement WHERE GCRMDoServiceID = @GCRMDoServiceID ORDER BY CRMDoServiceDetailElementID')
+EXEC('CREATE PROCEDURE usp_CRMFactorServiceInsert @CRMFactorServiceNo nvarchar(100), @CRMFactorServiceDate nvarchar(10), @GCRMReceptionID uniqueidentifier,
+    @GBranchID uniqueidentifier, @GCustomerID uniqueidentifier, @CRMFactorServiceStatusCode tinyint, @CRMFactorServiceDesc nvarchar(500), @AccYear int,
+    @GMDaryaftAccID uniqueidentifier, @GOrderStockID uniqueidentifier, @GSanadID uniqueidentifier, @GSubDetailID uniqueidentifier, @GCompanyID uniqueidentifier,
+    @GCreatedBy uniqueidentifier, @CreatedDate nvarchar(10), @GLastUpdatedBy uniqueidentifier, @LastUpdatedDate nvarchar(10), @GOkBy uniqueidentifier, @OkDate nvarchar(10),
+    @CRMFactorServiceDescript1 nvarchar(500), @CRMFactorServiceDescript2 nvarchar(500), @CRMFactorServiceDescript3 nvarchar(500), @CRMFactorServiceDescript4 nvarchar(500),
+    @CRMFactorServiceDescript5 nvarchar(500) AS
+SET NOCOUNT ON
+DECLARE @GCRMFactorServiceID uniqueidentifier
+SET @GCRMFactorServiceID = NEWID()
+INSERT INTO CRMFactorService (GCRMFactorServiceID, CRMFactorServiceNo, CRMFactorServiceDate, GCRMReceptionID, GBranchID, GCustomerID, CRMFactorServiceStatusCode,
+    CRMFactorServiceDesc, AccYear, GMDaryaftAccID, GOrderStockID, GSanadID, GSubDetailID, GCompanyID, GCreatedBy, CreatedDate, GLastUpdatedBy, LastUpdatedDate, GOkBy,
+    OkDate, CRMFactorServiceDescript1, CRMFactorServiceDescript2, CRMFactorServiceDescript3, CRMFactorServiceDescript4, CRMFactorServiceDescript5)
+VALUES (@GCRMFactorServiceID, @CRMFactorServiceNo, @CRMFactorServiceDate, @GCRMReceptionID, @GBranchID, @GCustomerID, @CRMFactorServiceStatusCode,
+    @CRMFactorServiceDesc, @AccYear, @GMDaryaftAccID, @GOrderStockID, @GSanadID, @GSubDetailID, @GCompanyID, @GCreatedBy, @CreatedDate, @GLastUpdatedBy, @LastUpdatedDate, @GOkBy,
+    @OkDate, @CRMFactorServiceDescript1, @CRMFactorServiceDescript2, @CRMFactorServiceDescript3, @CRMFactorServiceDescript4, @CRMFactorServiceDescript5)
+SELECT @GCRMFactorServiceID AS GCRMFactorServiceID')
+EXEC('CREATE PROCEDURE usp_CRMFactorServiceUpdate @GCRMFactorServiceID uniqueidentifier, @CRMFactorServiceNo nvarchar(100), @CRMFactorServiceDate nvarchar(10),
+    @GCRMReceptionID uniqueidentifier, @GBranchID uniqueidentifier, @GCustomerID uniqueidentifier, @CRMFactorServiceStatusCode tinyint, @CRMFactorServiceDesc nvarchar(500),
+    @AccYear int, @GMDaryaftAccID uniqueidentifier, @GOrderStockID uniqueidentifier, @GSanadID uniqueidentifier, @GSubDetailID uniqueidentifier, @GCompanyID uniqueidentifier,
+    @GCreatedBy uniqueidentifier, @CreatedDate nvarchar(10), @GLastUpdatedBy uniqueidentifier, @LastUpdatedDate nvarchar(10), @GOkBy uniqueidentifier, @OkDate nvarchar(10),
+    @CRMFactorServiceDescript1 nvarchar(500), @CRMFactorServiceDescript2 nvarchar(500), @CRMFactorServiceDescript3 nvarchar(500), @CRMFactorServiceDescript4 nvarchar(500),
+    @CRMFactorServiceDescript5 nvarchar(500) AS
+SET NOCOUNT ON
+UPDATE CRMFactorService SET CRMFactorServiceNo = @CRMFactorServiceNo, CRMFactorServiceDate = @CRMFactorServiceDate, GCRMReceptionID = @GCRMReceptionID, GBranchID = @GBranchID,
+    GCustomerID = @GCustomerID, CRMFactorServiceStatusCode = @CRMFactorServiceStatusCode, CRMFactorServiceDesc = @CRMFactorServiceDesc, AccYear = @AccYear,
+    GMDaryaftAccID = @GMDaryaftAccID, GOrderStockID = @GOrderStockID, GSanadID = @GSanadID, GSubDetailID = @GSubDetailID, GCompanyID = @GCompanyID, GCreatedBy = @GCreatedBy,
+    CreatedDate = @CreatedDate, GLastUpdatedBy = @GLastUpdatedBy, LastUpdatedDate = @LastUpdatedDate, GOkBy = @GOkBy, OkDate = @OkDate,
+    CRMFactorServiceDescript1 = @CRMFactorServiceDescript1, CRMFactorServiceDescript2 = @CRMFactorServiceDescript2, CRMFactorServiceDescript3 = @CRMFactorServiceDescript3,
+    CRMFactorServiceDescript4 = @CRMFactorServiceDescript4, CRMFactorServiceDescript5 = @CRMFactorServiceDescript5
+WHERE GCRMFactorServiceID = @GCRMFactorServiceID')
+EXEC('CREATE PROCEDURE usp_CRMFactorServiceDelete @GCRMFactorServiceID uniqueidentifier AS DELETE FROM CRMFactorService WHERE GCRMFactorServiceID = @GCRMFactorServiceID')
+EXEC('CREATE PROCEDURE usp_CRMFactorServiceDetailInsert @GCRMFactorServiceID uniqueidentifier, @SerialNo nvarchar(100), @GKalaID uniqueidentifier, @GOperatorID uniqueidentifier,
+    @GInvID uniqueidentifier, @GServiceID uniqueidentifier, @Quantity decimal(18, 2), @UnitPrice decimal(18, 2), @GKalaSecUnitID uniqueidentifier, @SecUnitQuantity decimal(18, 2),
+    @SecUnitPrice decimal(18, 2), @OtherCost decimal(18, 2), @Discount decimal(18, 2), @OtherCost_Koli decimal(18, 2), @Discount_Koli decimal(18, 2), @GCompanyID uniqueidentifier,
+    @SefareshNo nvarchar(100), @RadyabiNo nvarchar(100), @Descript nvarchar(500), @WarrantyCardNo nvarchar(100), @WarrantyExpireDate nvarchar(10), @HasWarranty bit AS
+SET NOCOUNT ON
+DECLARE @GCRMFactorServiceDetailID uniqueidentifier
+SET @GCRMFactorServiceDetailID = NEWID()
+INSERT INTO CRMFactorServiceDetail (GCRMFactorServiceDetailID, GCRMFactorServiceID, SerialNo, GKalaID, GOperatorID, GInvID, GServiceID, Quantity, UnitPrice, GKalaSecUnitID,
+    SecUnitQuantity, SecUnitPrice, OtherCost, Discount, OtherCost_Koli, Discount_Koli, GCompanyID, SefareshNo, RadyabiNo, Descript, WarrantyCardNo, WarrantyExpireDate, HasWarranty)
+VALUES (@GCRMFactorServiceDetailID, @GCRMFactorServiceID, @SerialNo, @GKalaID, @GOperatorID, @GInvID, @GServiceID, @Quantity, @UnitPrice, @GKalaSecUnitID,
+    @SecUnitQuantity, @SecUnitPrice, @OtherCost, @Discount, @OtherCost_Koli, @Discount_Koli, @GCompanyID, @SefareshNo, @RadyabiNo, @Descript, @WarrantyCardNo, @WarrantyExpireDate, @HasWarranty)
+SELECT @GCRMFactorServiceDetailID AS GCRMFactorServiceDetailID')
+EXEC('CREATE PROCEDURE usp_CRMFactorServiceDetailDeleteByGCRMFactorServiceID @GCRMFactorServiceID uniqueidentifier AS DELETE FROM CRMFactorServiceDetail WHERE GCRMFactorServiceID = @GCRMFactorServiceID')
+EXEC('CREATE PROCEDURE usp_CRMFactorServiceElementInsert @GCRMFactorServiceID uniqueidentifier, @GSaleElementID uniqueidentifier, @ElementPercent decimal(18, 2),
+    @ElementPrice decimal(18, 2), @GCompanyID uniqueidentifier AS
+SET NOCOUNT ON
+DECLARE @GCRMFactorServiceElementID uniqueidentifier
+SET @GCRMFactorServiceElementID = NEWID()
+INSERT INTO CRMFactorServiceElement (GCRMFactorServiceElementID, GCRMFactorServiceID, GSaleElementID, ElementPercent, ElementPrice, GCompanyID)
+VALUES (@GCRMFactorServiceElementID, @GCRMFactorServiceID, @GSaleElementID, @ElementPercent, @ElementPrice, @GCompanyID)
+SELECT @GCRMFactorServiceElementID AS GCRMFactorServiceElementID')
+EXEC('CREATE PROCEDURE usp_CRMFactorServiceElementDeleteByGCRMFactorServiceID @GCRMFactorServiceID uniqueidentifier AS DELETE FROM CRMFactorServiceElement WHERE GCRMFactorServiceID = @GCRMFactorServiceID')
+EXEC('CREATE PROCEDURE usp_CRMFactorServiceElementSelectByGCRMFactorServiceID @GCRMFactorServiceID uniqueidentifier AS
+SELECT E.*, SE.ElementName, SE.CalcKindCode, SE.CalcPreority, SE.ElementKindCode FROM CRMFactorServiceElement AS E INNER JOIN SaleElement AS SE ON E.GSaleElementID = SE.GSaleElementsID
+WHERE E.GCRMFactorServiceID = @GCRMFactorServiceID ORDER BY SE.CalcPreority')
+EXEC('CREATE PROCEDURE usp_CRMFactorServiceDetailElementInsert @GCRMFactorServiceDetailID uniqueidentifier, @GCRMFactorServiceID uniqueidentifier, @GElementID uniqueidentifier,
+    @CalcKindCode tinyint, @ElementPercent decimal(18, 2), @ElementPrice decimal(18, 2), @GCompanyID uniqueidentifier AS
+SET NOCOUNT ON
+DECLARE @GCRMFactorServiceDetailElementID uniqueidentifier
+SET @GCRMFactorServiceDetailElementID = NEWID()
+INSERT INTO CRMFactorServiceDetailElement (GCRMFactorServiceDetailElementID, GCRMFactorServiceDetailID, GCRMFactorServiceID, GElementID, CalcKindCode, ElementPercent,
+    ElementPrice, GCompanyID)
+VALUES (@GCRMFactorServiceDetailElementID, @GCRMFactorServiceDetailID, @GCRMFactorServiceID, @GElementID, @CalcKindCode, @ElementPercent, @ElementPrice, @GCompanyID)
+SELECT @GCRMFactorServiceDetailElementID AS GCRMFactorServiceDetailElementID')
+EXEC('CREATE PROCEDURE usp_CRMFactorServiceDetailElementDeleteByGCRMFactorServiceID @GCRMFactorServiceID uniqueidentifier AS
+DELETE FROM CRMFactorServiceDetailElement WHERE GCRMFactorServiceID = @GCRMFactorServiceID')
+EXEC('CREATE PROCEDURE usp_CRMFactorServiceDetailElementSelectByGCRMFactorServiceID @GCRMFactorServiceID uniqueidentifier AS
+SELECT * FROM CRMFactorServiceDetailElement WHERE GCRMFactorServiceID = @GCRMFactorServiceID ORDER BY CRMFactorServiceDetailElementID')
+EXEC('CREATE PROCEDURE usp_SerialDeleteByOperation @GOperID uniqueidentifier, @OperKind tinyint AS
+SET NOCOUNT ON
+DELETE FROM Serial WHERE ISNULL(GOperID, ''00000000-0000-0000-0000-000000000000'') = @GOperID AND OperKind = @OperKind')

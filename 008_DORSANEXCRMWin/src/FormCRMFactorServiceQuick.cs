@@ -79,13 +79,14 @@ namespace DORSANEX.CRM.Win
             head.Controls.AddRange(new Control[] { new Label { Text = "شماره", AutoSize = true }, txtNo, new Label { Text = "تاریخ", AutoSize = true }, txtDate,
                 new Label { Text = "مشتری", AutoSize = true }, txtCustomer, pickCustomer, new Label { Text = "شرح", AutoSize = true }, txtDesc, pickOperator, ok });
             var grid = new DataGridView { Dock = DockStyle.Fill, DataSource = lines, ReadOnly = mode == FormMode.Show || mode == FormMode.Delete };
-            // A line's service is found by the code typed in ServiceCode (goods of tblKala are group 1, as in View_KalaService).
+            // A line's service is found by the code typed in ServiceCode (goods of tblKala are group 1, as in View_KalaService);
+            // its additions and deductions follow its service, quantity and price.
             grid.CellEndEdit += (s, e) =>
             {
                 var line = lines[e.RowIndex];
                 var k = grid.Columns[e.ColumnIndex].DataPropertyName == "ServiceCode" ? Inventory.Data.KalaDAL.SelectByKalaNo(line.ServiceCode ?? "", AHelper.GuCode) : null;
-                if (k == null || k.GKalaID == Guid.Empty) return;
-                line.GServiceID = k.GKalaID; line.ServiceName = k.KalaName; line.Vahed = k.vahed1; line.GroupId = k.GroupID;
+                if (k != null && k.GKalaID != Guid.Empty) { line.GServiceID = k.GKalaID; line.ServiceName = k.KalaName; line.Vahed = k.vahed1; line.GroupId = k.GroupID; }
+                Calculate(line);
                 grid.Refresh();
             };
             Controls.Add(grid);
@@ -100,7 +101,19 @@ namespace DORSANEX.CRM.Win
             };
         }
 
-        /// <summary>Saves (or deletes) the invoice with its lines; each line's price is its quantity times its unit price.</summary>
+        /// <summary>A line's additions and deductions: the sale elements of the invoice's branch on its date, as for the lines of a
+        /// service order (SaleElementBLL.Calculate34Sale).</summary>
+        void Calculate(CRMFactorServiceDetailModel line)
+        {
+            decimal otherCost = 0, discount = 0;
+            new BuyAndSale.Business.SaleElementBLL().Calculate34Sale(line.GServiceID, CRMFactorService.GCustomerID, CRMFactorService.GBranchID, line.Quantity, line.UnitPrice, txtDate.Text,
+                ref otherCost, ref discount, line);
+            line.OtherCost = otherCost;
+            line.Discount = discount;
+        }
+
+        /// <summary>Saves (or deletes) the invoice with its lines and their additions and deductions. A save that fails is undone
+        /// whole, and the invoice keeps the keys it had, so that the next save stores it again.</summary>
         public void Save()
         {
             if (mode == FormMode.Delete)
@@ -122,14 +135,11 @@ namespace DORSANEX.CRM.Win
             CRMFactorService.GLastUpdatedBy = CGolobalValue.GUCode;
             CRMFactorService.LastUpdatedDate = AHelper.ToShamsi(DateTime.Now);
             foreach (var line in lines)
-            {
-                line.QFPrice = line.Quantity * line.UnitPrice;
-                line.ListCRMFactorServiceElementModel3 = line.ListCRMFactorServiceElementModel3 ?? new System.Collections.Generic.List<CRMFactorServiceDetailElementModel>();
-                line.ListCRMFactorServiceElementModel4 = line.ListCRMFactorServiceElementModel4 ?? new System.Collections.Generic.List<CRMFactorServiceDetailElementModel>();
-            }
+                Calculate(line);
             CRMFactorService.LstCRMFactorServiceDetail = lines.ToList();
             if (CRMFactorService.LstCRMFactorServiceElement == null)
                 CRMFactorService.LstCRMFactorServiceElement = new System.Collections.Generic.List<CRMFactorServiceElementModel>();
+            Guid id = CRMFactorService.GCRMFactorServiceID, stock = CRMFactorService.GOrderStockID, sanad = CRMFactorService.GSanadID;
             try
             {
                 CRMFactorService = new CRMFactorServiceBLL().Insert_Update(CRMFactorService, BuyAndSale.CGolobalValue.globalValue, CGolobalValue.GUCode);
@@ -137,6 +147,9 @@ namespace DORSANEX.CRM.Win
             }
             catch (Exception ex)
             {
+                CRMFactorService.GCRMFactorServiceID = id;
+                CRMFactorService.GOrderStockID = stock;
+                CRMFactorService.GSanadID = sanad;
                 FMessageBox.Show("خطا در ثبت فاکتور\r\n" + ex.Message, "خطا", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }

@@ -29,8 +29,11 @@ namespace DORSANEX.CRMModel
         public string SefareshNo { get; set; }
         public string RadyabiNo { get; set; }
         public string Descript { get; set; }
-        public decimal QFPrice { get; set; }
-        public decimal TotalPrice { get; set; }
+        /// <summary>Always Quantity * UnitPrice; assigning it does not change the value returned.</summary>
+        public decimal QFPrice { get => Quantity * UnitPrice; set { } }
+        /// <summary>Always QFPrice + OtherCost - Discount (the line's additions and deductions), also for a line read back from
+        /// the database; assigning it does not change the value returned.</summary>
+        public decimal TotalPrice { get => QFPrice + OtherCost - Discount; set { } }
         public List<CRMDoServiceDetailElementModel> ListCRMDoServiceElementModel3 { get; set; } = new List<CRMDoServiceDetailElementModel>();
         public List<CRMDoServiceDetailElementModel> ListCRMDoServiceElementModel4 { get; set; } = new List<CRMDoServiceDetailElementModel>();
     }

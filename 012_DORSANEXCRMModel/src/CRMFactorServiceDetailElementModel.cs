@@ -13,6 +13,7 @@ namespace DORSANEX.CRMModel
         public byte CalcKindCode { get; set; }
         public decimal ElementPercent { get; set; }
         public decimal ElementPrice { get; set; }
+        public string ElementName { get; set; }
         public Guid GCompanyID { get; set; }
     }
 }

@@ -18,9 +18,12 @@ namespace DORSANEX.CRMModel
         public string SecUnitName { get; set; }
         public decimal SecUnitQuantity { get; set; }
         public decimal UnitPrice { get; set; }
-        public decimal QFPrice { get; set; }
+        /// <summary>Always Quantity * UnitPrice; assigning it does not change the value returned.</summary>
+        public decimal QFPrice { get => Quantity * UnitPrice; set { } }
         public decimal OtherCost { get; set; }
         public decimal Discount { get; set; }
+        /// <summary>Always QFPrice + OtherCost - Discount (the line's additions and deductions).</summary>
+        public decimal TotalPrice { get => QFPrice + OtherCost - Discount; set { } }
         public decimal OtherCost_Koli { get; set; }
         public decimal Discount_Koli { get; set; }
         public bool HasWarranty { get; set; }

@@ -63,7 +63,24 @@ namespace Janus.Windows.GridEX
 
         // ---- data ----
         [DefaultValue(null)]
-        public object DataSource { get => dataSource; set { dataSource = value; EnsureColumns(); Grid.DataSource = value; if (value is BindingSource bs) bs.DataSourceChanged += OnSourceTyped; } }
+        public object DataSource { get => dataSource; set { dataSource = value; EnsureColumns(); Watch(); Grid.DataSource = value; if (value is BindingSource bs) bs.DataSourceChanged += OnSourceTyped; } }
+
+        // Mono's CurrencyManager keeps its position when its list is replaced by a shorter one, and the grid's rows follow that
+        // position: the current row is brought within the rows before the grid sees the change (this handler precedes the grid's).
+        void Watch()
+        {
+            if (dataSource == null || !(Grid.BindingContext?[dataSource, dataMember] is CurrencyManager cm)) return;
+            cm.ListChanged -= KeepPosition;
+            cm.ListChanged += KeepPosition;
+        }
+
+        static readonly System.Reflection.FieldInfo ListPosition = typeof(CurrencyManager).GetField("listposition", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+
+        static void KeepPosition(object s, ListChangedEventArgs e)
+        {
+            var cm = (CurrencyManager)s;
+            if (ListPosition != null && (int)ListPosition.GetValue(cm) >= cm.Count) ListPosition.SetValue(cm, cm.Count - 1);
+        }
 
         // A BindingSource bound before it has a list gets its columns, and the grid its rows, once a list is put in it.
         void OnSourceTyped(object s, EventArgs e)
@@ -185,7 +202,7 @@ namespace Janus.Windows.GridEX
         {
             base.OnHandleCreated(e);
             // Binds again now that the form gives the grid its binding context.
-            if (dataSource != null) { Grid.DataSource = null; Grid.DataMember = dataMember; Grid.DataSource = dataSource; }
+            if (dataSource != null) { Grid.DataSource = null; Grid.DataMember = dataMember; Watch(); Grid.DataSource = dataSource; }
             ShowTotals();
         }
         public bool AutoEdit { get; set; }
@@ -354,6 +371,7 @@ namespace Janus.Windows.GridEX
         {
             var cm = Manager;
             if (allowAddNew != InheritableBoolean.True || allowEdit == InheritableBoolean.False || pendingNew >= 0 && !rowDirty || cm == null || Grid.Columns.Count == 0) return;
+            if (pendingNew >= 0 && !LeaveRow(pendingNew)) return;
             try { cm.AddNew(); } catch (Exception) { return; }
             pendingNew = cm.Position;
             pendingItem = cm.Current;
@@ -363,8 +381,10 @@ namespace Janus.Windows.GridEX
         }
 
         // Leaving a row: an untouched new row is dropped; a changed one is offered to AddingRecord or UpdatingRecord,
-        // whose Cancel brings the cursor back to it.
-        bool LeaveRow(int row)
+        // whose Cancel brings the cursor back to it. As in Janus, a new record is added when its row is left with its
+        // values: AddingRecord, then the record joins the list (its position is announced, as for an added record, while
+        // the cursor is still on it), then RecordAdded.
+        internal bool LeaveRow(int row)
         {
             bool isNew = row >= 0 && row == pendingNew, dirty = rowDirty;
             var list = Manager?.List;
@@ -400,6 +420,11 @@ namespace Janus.Windows.GridEX
                     Grid.CurrentCell = Grid.Rows[i].Cells[FirstVisible(Grid.CurrentCell?.ColumnIndex ?? -1)];
                 });
                 return false;
+            }
+            if (isNew && Manager is CurrencyManager cm && cm.Position == list.IndexOf(item))
+            {
+                try { cm.EndCurrentEdit(); } catch (Exception) { }
+                typeof(CurrencyManager).GetMethod("OnPositionChanged", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.Invoke(cm, new object[] { EventArgs.Empty });
             }
             (isNew ? RecordAdded : RecordUpdated)?.Invoke(this, EventArgs.Empty);
             Later(Sync);
@@ -531,6 +556,13 @@ namespace Janus.Windows.GridEX
                 int rows = Rows.Count;
                 owner.AddNewRow();
                 return Rows.Count > rows;
+            }
+            // A new row is left (and its record added) before the cursor moves to another row.
+            protected override bool SetCurrentCellAddressCore(int columnIndex, int rowIndex, bool setAnchorCellAddress, bool validateCurrentCell, bool throughMouseClick)
+            {
+                int row = CurrentCellAddress.Y;
+                if (rowIndex >= 0 && rowIndex != row && owner.IsNew(row)) owner.LeaveRow(row);
+                return base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick);
             }
             protected override bool ProcessDialogKey(Keys keyData) => NewRowKey(keyData) || base.ProcessDialogKey(EnterAsTab(keyData) ? Keys.Tab : keyData);
             protected override bool ProcessDataGridViewKey(KeyEventArgs e)

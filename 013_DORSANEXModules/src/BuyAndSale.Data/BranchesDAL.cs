@@ -11,9 +11,9 @@ namespace BuyAndSale.Data
         public static BranchesModel Select(Guid GBranchID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
             SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, DatabaseName);
-            cmd.CommandText = "SELECT GSubDetailID FROM dbo.Branches WHERE GBranchID = @GBranchID";
+            cmd.CommandText = "SELECT GBranchId, BranchCode, BranchName, GSubDetailID FROM dbo.Branches WHERE GBranchID = @GBranchID";
             cmd.Parameters.AddWithValue("@GBranchID", GBranchID);
-            var list = ModuleConnection.Read(cmd, sqlTran, r => new BranchesModel { GSubDetailID = ModuleConnection.Get<Guid>(r, "GSubDetailID") });
+            var list = ModuleRows.Read<BranchesModel>(cmd, sqlTran);
             return list.Count != 0 ? list[0] : null;
         }
 

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using DORSANEX.CRM.Win;
 using DORSANEX.CRMDAL;
 using DORSANEX.CRMModel;
+using Dorsanex.Win;
 using Xunit;
 
 namespace Tests.CrmWin
@@ -18,6 +19,7 @@ namespace Tests.CrmWin
         static CrmScreenTests()
         {
             DORSANEX.CommonLibrary.CGolobalValue.year = 1403;
+            BuyAndSale.CGolobalValue.GuCode = new Guid("5d0a1f3c-0000-4000-8000-000000000001");
             new FixTables(DorsanexConnectionManager.Decript(System.Configuration.ConfigurationManager.ConnectionStrings["SqlCon"].ConnectionString)).SetNewDataChange();
         }
 
@@ -67,7 +69,8 @@ namespace Tests.CrmWin
             Assert.Contains(issued, listed);
             Assert.DoesNotContain(open, listed);
         }
-        static readonly Guid OpenStatus = new Guid("5d0a1f3c-0000-4000-8000-000000000801"), Good = new Guid("5d0a1f3c-0000-4000-8000-000000000821");
+        static readonly Guid OpenStatus = new Guid("5d0a1f3c-0000-4000-8000-000000000801"), EndedStatus = new Guid("5d0a1f3c-0000-4000-8000-000000000802"),
+            Good = new Guid("5d0a1f3c-0000-4000-8000-000000000821");
 
         static string U() { return Guid.NewGuid().ToString("N").Substring(0, 8); }
 
@@ -77,26 +80,53 @@ namespace Tests.CrmWin
             var r = new CRMReceptionModel { CRMReceptionNo = U(), CRMReceptionDate = "1403/06/10", FinancialYear = 1403, CustomerName = "Ali", GCRMReceptionStatusID = OpenStatus,
                 LstCRMReceptionDetail = new System.Collections.Generic.List<CRMReceptionDetailModel> { new CRMReceptionDetailModel { GKalaID = Good, DefectDesc = "noise", EstimatedDate = "" } } };
             Guid id = new DORSANEX.Bussiness.CRMReceptionBLL().Insert(r);
-            Assert.Contains(CRMReceptionDAL.SelectAll(1403, false), x => x.GCRMReceptionID == id && x.CRMReceptionNo == r.CRMReceptionNo && !x.CRMReceptionStatusEnd);
-            Assert.DoesNotContain(CRMReceptionDAL.SelectAll(1403, true), x => x.GCRMReceptionID == id);
+            Guid ended = new DORSANEX.Bussiness.CRMReceptionBLL().Insert(new CRMReceptionModel { CRMReceptionNo = U(), CRMReceptionDate = "1403/06/11", FinancialYear = 1403,
+                CustomerName = "Reza", GCRMReceptionStatusID = EndedStatus, LstCRMReceptionDetail = new System.Collections.Generic.List<CRMReceptionDetailModel>() });
+
+            // The list screen lists it with the other open receptions; with its second row selected, the finished ones are shown.
+            var form = new FormCRMReceptionMain();
+            form.Show();
+            var list = Field<BindingSource>(form, "CRMReceptionBS");
+            Assert.Contains(list.Cast<CRMReceptionModel>(), x => x.GCRMReceptionID == id && x.CRMReceptionNo == r.CRMReceptionNo && !x.CRMReceptionStatusEnd);
+            Field<Janus.Windows.GridEX.GridEX>(form, "grdCRMReception").Row = 1;
+            Field<RadioButton>(form, "rdEnded").Checked = true;
+            Assert.Equal(ended, ((CRMReceptionModel)list.Current).GCRMReceptionID);
+            Assert.DoesNotContain(list.Cast<CRMReceptionModel>(), x => x.GCRMReceptionID == id);
+            form.Close();
             Assert.Equal("101", CRMReceptionDetailDAL.SelectByGCRMReceptionID(id).Single().KalaNo);
         }
 
         [Fact]
         public void ServiceInvoiceListShowsASavedInvoiceWithItsServiceLine()
         {
-            // A reception, branch, serviceman and service of the seed (the list joins them).
-            var f = new CRMFactorServiceModel { CRMFactorServiceNo = U(), CRMFactorServiceDate = "1403/06/10", AccYear = 1403, CreatedDate = "", LastUpdatedDate = "", OkDate = "",
-                GCRMReceptionID = new Guid("5d0a1f3c-0000-4000-8000-000000000b11"), GBranchID = new Guid("5d0a1f3c-0000-4000-8000-000000000b01"),
-                LstCRMFactorServiceElement = new System.Collections.Generic.List<CRMFactorServiceElementModel>(), LstCRMFactorServiceDetail = new System.Collections.Generic.List<CRMFactorServiceDetailModel> {
-                    new CRMFactorServiceDetailModel { GServiceID = new Guid("5d0a1f3c-0000-4000-8000-000000000b51"), GOperatorID = new Guid("5d0a1f3c-0000-4000-8000-000000000b21"), Quantity = 2, UnitPrice = 5000, QFPrice = 10000, HasWarranty = true,
-                        ListCRMFactorServiceElementModel3 = new System.Collections.Generic.List<CRMFactorServiceDetailElementModel>(),
-                        ListCRMFactorServiceElementModel4 = new System.Collections.Generic.List<CRMFactorServiceDetailElementModel>() } } };
-            f = new DORSANEX.CRMBLL.CRMFactorServiceBLL().Insert_Update(f, new BuyAndSale.Entity.SaleGlobalValue(), Guid.Empty);
-            Assert.Contains(CRMFactorServiceDAL.SelectAll(1403), x => x.GCRMFactorServiceID == f.GCRMFactorServiceID && x.CRMFactorServiceNo == f.CRMFactorServiceNo);
-            var line = CRMFactorServiceDetailDAL.SelectByGCRMFactorServiceID(f.GCRMFactorServiceID).Single();
-            Assert.Equal("951", line.ServiceCode);
-            Assert.Equal(2m, line.Quantity);
+            // Entered from a reception of the seed (the reception list's "فاکتور سرویس"), at the user's service centre. Saved with
+            // no line it fails and leaves nothing stored, so the next save stores it whole.
+            var form = new FormCRMFactorServiceQuick(FormMode.New, new CRMFactorServiceModel(), CRMReceptionDAL.Select(new Guid("5d0a1f3c-0000-4000-8000-000000000b11")));
+            Field<TextBox>(form, "txtDate").Text = "1403/06/10";
+            UserInput.Answer<Form>(form.Save);
+            Assert.Equal(Guid.Empty, form.CRMFactorService.GCRMFactorServiceID);
+            var lines = Field<System.ComponentModel.BindingList<CRMFactorServiceDetailModel>>(form, "lines");
+            lines.Add(new CRMFactorServiceDetailModel { ServiceCode = "951", GServiceID = new Guid("5d0a1f3c-0000-4000-8000-000000000b51"), Quantity = 2, UnitPrice = 500000 });
+            lines.Add(new CRMFactorServiceDetailModel { ServiceCode = "201", GServiceID = new Guid("5d0a1f3c-0000-4000-8000-000000000911"), Quantity = 3, UnitPrice = 150000 });
+            // The serviceman of the lines, picked with its button.
+            form.Show();
+            var serviceman = form.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<Button>()).Single(b => b.Text == "سرویسکار");
+            UserInput.Answer<FormPersonToOperator>(serviceman.PerformClick);
+            form.Save();
+            form.Close();
+            var f = form.CRMFactorService;
+
+            // The list screen's load lists it; with it current, each line shows its deduction (10%), addition (9% of the rest) and total.
+            var list = new FormCRMFactorServiceMain();
+            list.GetType().GetMethod("LoadData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, null);
+            var invoices = Field<BindingSource>(list, "CRMFactorServiceBS");
+            invoices.Position = invoices.IndexOf(invoices.Cast<CRMFactorServiceModel>().Single(x => x.GCRMFactorServiceID == f.GCRMFactorServiceID && x.CRMFactorServiceNo == f.CRMFactorServiceNo));
+            Click(list, "CRMFactorServiceBS_PositionChanged");
+            var shown = Field<BindingSource>(list, "CRMFactorServiceDetailBS").Cast<CRMFactorServiceDetailModel>().OrderBy(l => l.ServiceCode).ToList();
+            Assert.Equal(new[] { "201", "951" }, shown.Select(l => l.ServiceCode));
+            Assert.Equal(new[] { 45000m, 100000m }, shown.Select(l => l.Discount));
+            Assert.Equal(new[] { 36450m, 81000m }, shown.Select(l => l.OtherCost));
+            Assert.Equal(new[] { 441450m, 981000m }, shown.Select(l => l.TotalPrice));
         }
 
         [Fact]

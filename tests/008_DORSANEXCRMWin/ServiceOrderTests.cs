@@ -5,19 +5,33 @@ using System.Windows.Forms;
 using DORSANEX.CRM.Win;
 using DORSANEX.CRMDAL;
 using DORSANEX.CRMModel;
+using Dorsanex.Win;
+using Janus.Windows.GridEX;
 using Xunit;
 
 namespace Tests.CrmWin
 {
     /// <summary>The service-order screens (FormCRMDoServiceMain / FormCRMDoServiceQuick) through the SQL Server stand-in
-    /// with its seed: a saved order shows in the list again; the line's additions and deductions follow the branch's
-    /// sale elements.</summary>
+    /// with its seed: an order entered on the screen is stored with each line's own additions and deductions, listed, and
+    /// reopened with its branch and totals; the line's additions and deductions follow the branch's sale elements.</summary>
     public class ServiceOrderTests
     {
-        // The seeded customer, its reception line (the fridge), the service centre, the operator and the repair service.
-        static readonly Guid Customer = new Guid("5d0a1f3c-0000-4000-8000-000000000021"), ReceptionLine = new Guid("5d0a1f3c-0000-4000-8000-000000000b12"),
-            Branch = new Guid("5d0a1f3c-0000-4000-8000-000000000b01"), Operator = new Guid("5d0a1f3c-0000-4000-8000-000000000b21"),
-            Service = new Guid("5d0a1f3c-0000-4000-8000-000000000b51");
+        // The seeded customer.
+        static readonly Guid Customer = new Guid("5d0a1f3c-0000-4000-8000-000000000021");
+        const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+
+        // The program's start: the session values the screens read and FixTables' update of the year catalog.
+        static ServiceOrderTests()
+        {
+            string cs = DorsanexConnectionManager.Decript(System.Configuration.ConfigurationManager.ConnectionStrings["SqlCon"].ConnectionString);
+            DORSANEX.CommonLibrary.CGolobalValue.year = BuyAndSale.CGolobalValue.year = 1403;
+            BuyAndSale.Data.Config.sqlconstr = Inventory.Data.Config.sqlconstr = cs;
+            BuyAndSale.CGolobalValue.FromDate = "1403/01/01";
+            BuyAndSale.CGolobalValue.ToDate = "1403/12/29";
+            BuyAndSale.CGolobalValue.GuCode = new Guid("5d0a1f3c-0000-4000-8000-000000000001");
+            DORSANEX.CommonLibrary.AHelper.GuCode = Guid.Empty;
+            new FixTables(cs).SetNewDataChange();
+        }
 
         static void Exec(string sql, params object[] values)
         {
@@ -29,35 +43,63 @@ namespace Tests.CrmWin
             }
         }
 
+        static T Field<T>(object form, string name) { return (T)form.GetType().GetField(name, Any).GetValue(form); }
+
+        // Types text into a line's cell as the user does: the screen's own editor (InitCustomEdit), then Enter.
+        static void Type(GridEX grid, string column, TextBox editor, string text)
+        {
+            var cells = Field<DataGridView>(grid, "Grid");
+            cells.CurrentCell = cells.Rows[cells.RowCount - 1].Cells[column];
+            cells.BeginEdit(true);
+            Application.DoEvents();
+            editor.Text = text;
+            UserInput.Key(editor, Keys.Enter);
+        }
+
         [Fact]
         public void SavedServiceOrderIsListedAgainWithItsLine()
         {
-            DORSANEX.CommonLibrary.CGolobalValue.year = 1403;
-            // What the entry screen's save gathers (SaveSaleFacture) and stores (MSave: Insert_Update kind 1).
-            var line = new CRMDoServiceDetailModel { GServiceID = Service, Quantity = 2, UnitPrice = 500000, Descript = "", SefareshNo = "", RadyabiNo = "" };
-            line.ListCRMDoServiceElementModel4.Add(new CRMDoServiceDetailElementModel { GElementID = Guid.NewGuid(), CalcKindCode = 4, ElementPercent = 10, ElementPrice = 100000 });
-            new BuyAndSale.Business.SaleElementBLL().ReCalculate34Sale(line.GServiceID, Customer, Branch, 2, 500000, "1403/06/15", 0, 100000, line);
-            string no = CRMDoServiceDAL.SelectNextNo(1403);
-            var order = new CRMDoServiceModel { CRMDoServiceNo = no, CRMDoServiceDate = "1403/06/15", GCustomerID = Customer, GCRMReceptionDetailID = ReceptionLine,
-                GBranchID = Branch, GOperatorID = Operator, CRMDoServiceStatusCode = 1, AccYear = 1403,
-                CRMDoServiceDesc = "", CreatedDate = "1403/06/15", LastUpdatedDate = "", OkDate = "", CRMDoServiceDescript1 = "", CRMDoServiceDescript2 = "",
-                CRMDoServiceDescript3 = "", CRMDoServiceDescript4 = "", CRMDoServiceDescript5 = "",
-                LstCRMDoServiceDetail = new[] { line }.ToList(), LstCRMDoServiceElement = new System.Collections.Generic.List<CRMDoServiceElementModel>() };
-            Guid id = new DORSANEX.CRMBLL.CRMDoServiceBLL().Insert_Update(order, 1).GCRMDoServiceID;
-            Assert.Equal(900000, line.TotalPrice);
+            // Entered as the user does: the reception and operator picked, then two lines typed (store, service, quantity, price),
+            // the second opened with Down at the end of the first.
+            var form = new FormCRMDoServiceQuick(FormMode.New, new CRMDoServiceModel());
+            form.Show();
+            Field<Control>(form, "txtDate").Text = "1403/06/15";
+            UserInput.Answer<FormReceptionList>(() => Field<Button>(form, "btnReception").PerformClick());
+            UserInput.Answer<FormPersonToOperator>(() => Field<Button>(form, "btnOperator").PerformClick());
+            var grid = Field<GridEX>(form, "grdCRMDoServiceDetail");
+            var cells = Field<DataGridView>(grid, "Grid");
+            cells.Focus();
+            foreach (var line in new[] { new[] { "951", "2", "" }, new[] { "201", "3", "150000" } })
+            {
+                if (line[0] == "201") cells.GetType().GetMethod("ProcessDialogKey", Any).Invoke(cells, new object[] { Keys.Down });
+                cells.CurrentCell = cells.Rows[cells.RowCount - 1].Cells["InvName"];
+                UserInput.Answer<InventoryWin.FormLookUpInv>(() => UserInput.Key(grid, Keys.F3));
+                Type(grid, "ServiceCode", Field<TextBox>(form, "txtKalaNo"), line[0]);
+                Type(grid, "Quantity", Field<TextBox>(form, "txtQuantity"), line[1]);
+                if (line[2] != "") Type(grid, "UnitPrice", Field<TextBox>(form, "txtQuantity"), line[2]);
+            }
+            UserInput.Answer<Form>(() => Field<Button>(form, "btnSave").PerformClick());
+            Guid id = form.CRMDoService.GCRMDoServiceID;
 
-            // The list screen's load (LoadData); the order's lines and line elements as the list reads them.
+            // Each line is stored with its own deduction (10%) and addition (9% of the rest).
+            var lines = CRMDoServiceDetailDAL.SelectByGCRMDoServiceID(id);
+            var elements = CRMDoServiceDetailElementDAL.SelectByGCRMDoServiceID(id);
+            Assert.Equal(new[] { "951", "201" }, lines.Select(l => l.ServiceCode));
+            Assert.Equal(new[] { 100000m, 81000m, 45000m, 36450m }, lines.SelectMany(l => elements.Where(e => e.GCRMDoServiceDetailID == l.GCRMDoServiceDetailID)
+                .OrderByDescending(e => e.CalcKindCode).Select(e => e.ElementPrice)));
+
+            // The list screen's load (LoadData) lists it with its customer and the reception's serial.
             var list = new FormCRMDoServiceMain();
-            list.GetType().GetMethod("LoadData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, null);
-            var bs = (BindingSource)list.GetType().GetField("CRMDoServiceBS", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(list);
-            var listed = bs.Cast<CRMDoServiceModel>().Single(o => o.GCRMDoServiceID == id);
-            Assert.Equal(no, listed.CRMDoServiceNo);
+            list.GetType().GetMethod("LoadData", Any).Invoke(list, null);
+            var listed = Field<BindingSource>(list, "CRMDoServiceBS").Cast<CRMDoServiceModel>().Single(o => o.GCRMDoServiceID == id);
+            Assert.Equal(form.CRMDoService.CRMDoServiceNo, listed.CRMDoServiceNo);
             Assert.Equal("مشتری نمونه", listed.CustName);
             Assert.Equal("SN-1001", listed.SerialNo);
-            var lines = CRMDoServiceDetailDAL.SelectByGCRMDoServiceID(id);
-            Assert.Equal(2, Assert.Single(lines).Quantity);
-            Assert.Equal("951", lines[0].ServiceCode);
-            Assert.Equal(100000, Assert.Single(CRMDoServiceDetailElementDAL.SelectByGCRMDoServiceID(id)).ElementPrice);
+
+            // Reopened, it shows its service centre and its lines' totals: 981000 + 441450.
+            var again = new FormCRMDoServiceQuick(FormMode.Show, listed);
+            Assert.Equal("مرکز خدمات تهران", Field<Label>(again, "lblBranchName").Text);
+            Assert.Equal(1422450m, decimal.Parse(Field<Control>(again, "txtSumDetail").Text));
         }
 
         [Fact]
@@ -80,6 +122,30 @@ namespace Tests.CrmWin
             var addition = Assert.Single(line.ListCRMDoServiceElementModel3);
             Assert.Equal(tax, addition.GElementID);
             Assert.Equal(9, addition.ElementPercent);
+        }
+    }
+
+    /// <summary>What the user does that tests repeat: a key pressed in a control, a dialog answered.</summary>
+    static class UserInput
+    {
+        const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+
+        internal static void Key(Control c, Keys k) { typeof(Control).GetMethod("OnKeyDown", Any).Invoke(c, new object[] { new KeyEventArgs(k) }); Application.DoEvents(); }
+
+        /// <summary>Runs open while the dialog of type T that it shows is answered with its first button (OK); other dialogs
+        /// (message boxes), and one that OK does not close, are closed.</summary>
+        internal static void Answer<T>(Action open) where T : Form
+        {
+            EventHandler idle = (s, e) =>
+            {
+                foreach (var d in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToList())
+                {
+                    if (d is T) (d.AcceptButton as Button ?? d.Controls.OfType<Button>().First()).PerformClick();
+                    if (d.DialogResult == DialogResult.None) d.Close();
+                }
+            };
+            Application.Idle += idle;
+            try { open(); } finally { Application.Idle -= idle; }
         }
     }
 }

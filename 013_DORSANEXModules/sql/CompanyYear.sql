@@ -428,3 +428,63 @@ ALTER TABLE tblKala ADD GGroupID uniqueidentifier
 EXEC('ALTER VIEW View_KalaService AS SELECT 1 AS GroupID, KG.GroupCode, KG.GroupName, Kl.* FROM dbo.tblKala AS Kl LEFT OUTER JOIN dbo.KalaGroup AS KG ON Kl.GGroupID = KG.GGroupID')
 -- The sub-detail columns dbo.SubDetailGroup reads (the customer list of the CRM pickers).
 ALTER TABLE tblSubDetailGroup ADD DetailId int, CostKindID int
+-- 001 production: the procedures that 001's jobs call and no FixTables step that the production program runs creates, with the
+-- parameters 003's DAL sends: formula and production edits and deletes (their lines deleted by formula or production), the
+-- serials of an operation (as 004's FixTables alters usp_SerialDeleteByOperation), the shifts, work station types, production
+-- units, order create types and weekly schedules the screens pick from, work stations with their staff, the weekly schedule's
+-- pauses, and one cost-centre row of a production (as usp_ProductionToCenterBaseSelectAllByProductionId reads them).
+EXEC('CREATE PROCEDURE usp_FormulaDelete (@GFormulaId uniqueidentifier) AS SET NOCOUNT ON DELETE FROM [Formula] WHERE [GFormulaId] = @GFormulaId')
+EXEC('CREATE PROCEDURE usp_IngredientsDeleteByFormulaId (@GFormulaId uniqueidentifier) AS SET NOCOUNT ON DELETE FROM [Ingredients] WHERE [GFormulaId] = @GFormulaId')
+EXEC('CREATE PROCEDURE usp_LossProductDeleteByFormulaId (@GFormulaId uniqueidentifier) AS SET NOCOUNT ON DELETE FROM [LossProduct] WHERE [GFormulaId] = @GFormulaId')
+EXEC('CREATE PROCEDURE usp_ProductionDelete (@GProductionId uniqueidentifier) AS SET NOCOUNT ON DELETE FROM [Production] WHERE [GProductionId] = @GProductionId')
+EXEC('CREATE PROCEDURE usp_ProductionIngredientsDeleteByProductionId (@GProductionId uniqueidentifier) AS SET NOCOUNT ON DELETE FROM [ProductionIngredients] WHERE [GProductionId] = @GProductionId')
+EXEC('CREATE PROCEDURE usp_ProductionLossProductDeleteByProductionId (@GProductionId uniqueidentifier) AS SET NOCOUNT ON DELETE FROM [ProductionLossProduct] WHERE [GProductionId] = @GProductionId')
+EXEC('CREATE PROCEDURE usp_SerialDeleteByOperation (@GOperID uniqueidentifier, @OperKind tinyint) AS SET NOCOUNT ON DELETE FROM [Serial] WHERE ISNULL([GOperID], ''00000000-0000-0000-0000-000000000000'') = @GOperID AND [OperKind] = @OperKind')
+EXEC('CREATE PROCEDURE usp_WorkShiftSelect (@GWorkShiftId uniqueidentifier) AS SET NOCOUNT ON SELECT [WorkShiftId], [GWorkShiftId], [WorkShiftCode], [WorkShiftTitle], [FromHour], [ToHour] FROM [WorkShift] WHERE [GWorkShiftId] = @GWorkShiftId')
+EXEC('CREATE PROCEDURE usp_WorkShiftSelectAll AS SET NOCOUNT ON SELECT [WorkShiftId], [GWorkShiftId], [WorkShiftCode], [WorkShiftTitle], [FromHour], [ToHour] FROM [WorkShift]')
+EXEC('CREATE PROCEDURE usp_WorkStationTypeSelectAll AS SET NOCOUNT ON SELECT [WorkStationTypeCode], [WorkStationTypeTitle] FROM [WorkStationType]')
+EXEC('CREATE PROCEDURE usp_ProductionUnitSelectAll AS SET NOCOUNT ON SELECT [ProductionUnitID], [GProductionUnitID], [ProductionUnitTitle] FROM [ProductionUnit]')
+EXEC('CREATE PROCEDURE usp_CreateTypeSelectAll AS SET NOCOUNT ON SELECT [CreateTypeCode], [CreateTypeTitle] FROM [CreateType]')
+EXEC('CREATE PROCEDURE usp_WeeklyScheduleMasterSelectAll AS SET NOCOUNT ON SELECT [WeeklyScheduleMasterId], [GWeeklyScheduleMasterId], [ProgramCode], [ProgramTitle] FROM [WeeklyScheduleMaster]')
+EXEC('CREATE PROCEDURE usp_WorkStationInsert (@WorkStationTypeCode tinyint, @WorkStationCode nvarchar(20), @WorkStationName nvarchar(100), @GMachineId uniqueidentifier, @PersonCount int, @GProductionUnitID uniqueidentifier) AS
+SET NOCOUNT ON
+DECLARE @GWorkStationId uniqueidentifier
+SET @GWorkStationId = NEWID()
+INSERT INTO [WorkStation] ([GWorkStationId], [WorkStationTypeCode], [WorkStationCode], [WorkStationName], [GMachineId], [PersonCount], [GProductionUnitID])
+VALUES (@GWorkStationId, @WorkStationTypeCode, @WorkStationCode, @WorkStationName, @GMachineId, @PersonCount, @GProductionUnitID)
+SELECT @GWorkStationId AS GWorkStationId')
+EXEC('CREATE PROCEDURE usp_WorkStationUpdate (@GWorkStationId uniqueidentifier, @WorkStationTypeCode tinyint, @WorkStationCode nvarchar(20), @WorkStationName nvarchar(100), @GMachineId uniqueidentifier, @PersonCount int, @GProductionUnitID uniqueidentifier) AS
+SET NOCOUNT ON
+UPDATE [WorkStation] SET [WorkStationTypeCode] = @WorkStationTypeCode, [WorkStationCode] = @WorkStationCode, [WorkStationName] = @WorkStationName, [GMachineId] = @GMachineId,
+    [PersonCount] = @PersonCount, [GProductionUnitID] = @GProductionUnitID
+WHERE [GWorkStationId] = @GWorkStationId')
+EXEC('CREATE PROCEDURE usp_WorkStationDelete (@GWorkStationId uniqueidentifier) AS SET NOCOUNT ON DELETE FROM [WorkStation] WHERE [GWorkStationId] = @GWorkStationId')
+EXEC('CREATE PROCEDURE usp_WorkStationToPersonsInsert (@GPersonId uniqueidentifier, @GWorkStationId uniqueidentifier) AS
+SET NOCOUNT ON
+DECLARE @GWorkStationToPersonsId uniqueidentifier
+SET @GWorkStationToPersonsId = NEWID()
+INSERT INTO [WorkStationToPersons] ([GWorkStationToPersonsId], [GWorkStationId], [GPersonId]) VALUES (@GWorkStationToPersonsId, @GWorkStationId, @GPersonId)
+SELECT @GWorkStationToPersonsId AS GWorkStationToPersonsId')
+EXEC('CREATE PROCEDURE usp_WorkStationToPersonsSelectByWorkStationIdTop (@GWorkStationId uniqueidentifier) AS SET NOCOUNT ON SELECT TOP 1 1 FROM [WorkStationToPersons] WHERE [GWorkStationId] = @GWorkStationId')
+EXEC('CREATE PROCEDURE usp_WeeklyScheduleSubDetailInsert (@GWeeklyScheduleDetailId uniqueidentifier, @GPauseId uniqueidentifier, @FromHour nvarchar(5), @ToHour nvarchar(5), @TimeCount nvarchar(5)) AS
+SET NOCOUNT ON
+DECLARE @GWeeklyScheduleSubDetailId uniqueidentifier
+SET @GWeeklyScheduleSubDetailId = NEWID()
+INSERT INTO [WeeklyScheduleSubDetail] ([GWeeklyScheduleSubDetailId], [GWeeklyScheduleDetailId], [GPauseId], [FromHour], [ToHour], [TimeCount])
+VALUES (@GWeeklyScheduleSubDetailId, @GWeeklyScheduleDetailId, @GPauseId, @FromHour, @ToHour, @TimeCount)
+SELECT @GWeeklyScheduleSubDetailId AS GWeeklyScheduleSubDetailId')
+EXEC('CREATE PROCEDURE usp_WeeklyScheduleSubDetailUpdate (@GWeeklyScheduleSubDetailId uniqueidentifier, @WeeklyScheduleDetailId uniqueidentifier, @GPauseId uniqueidentifier, @FromHour nvarchar(5), @ToHour nvarchar(5), @TimeCount nvarchar(5)) AS
+SET NOCOUNT ON
+UPDATE [WeeklyScheduleSubDetail] SET [GWeeklyScheduleDetailId] = @WeeklyScheduleDetailId, [GPauseId] = @GPauseId, [FromHour] = @FromHour, [ToHour] = @ToHour, [TimeCount] = @TimeCount
+WHERE [GWeeklyScheduleSubDetailId] = @GWeeklyScheduleSubDetailId')
+EXEC('CREATE PROCEDURE usp_WeeklyScheduleSubDetailDelete (@GWeeklyScheduleSubDetailId uniqueidentifier) AS SET NOCOUNT ON DELETE FROM [WeeklyScheduleSubDetail] WHERE [GWeeklyScheduleSubDetailId] = @GWeeklyScheduleSubDetailId')
+EXEC('CREATE PROCEDURE usp_ProductionToCenterBaseSelect (@GProductionToCenterBaseId uniqueidentifier) AS
+SET NOCOUNT ON
+SELECT ProductionToCenterBase.*, dbo.tblCenterBase.cbCode, dbo.tblCenterBase.cbName, Sr.SaleRequestNo, Sr.CustName AS SaleReqCustName, Mu.MasrafUnitCode, Vcp1.SubDetailCode AS VcpCode1,
+    Vcp1.SubDetailName AS VcpName1, Vcp2.SubDetailCode AS VcpCode2, Vcp2.SubDetailName AS VcpName2, Mu.MasrafUnitName
+FROM dbo.ProductionToCenterBase INNER JOIN dbo.tblCenterBase ON dbo.ProductionToCenterBase.GCbId = dbo.tblCenterBase.GCbId LEFT OUTER JOIN
+    dbo.View_SaleRequestMaster AS Sr ON ProductionToCenterBase.GSaleRequestID = Sr.GSaleRequestMasterID LEFT OUTER JOIN
+    dbo.View_CenterProjects AS Vcp1 ON ProductionToCenterBase.CenterProjectId1 = Vcp1.gID LEFT OUTER JOIN
+    dbo.View_CenterProjects AS Vcp2 ON ProductionToCenterBase.CenterProjectId2 = Vcp2.gID LEFT OUTER JOIN
+    dbo.MasrafUnit AS Mu ON ProductionToCenterBase.MasrafUnitId = Mu.MasrafUnitId
+WHERE GProductionToCenterBaseId = @GProductionToCenterBaseId')

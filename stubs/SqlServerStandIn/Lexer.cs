@@ -90,7 +90,7 @@ namespace SqlServerStandIn
                 else if (u == "ADD") altered = true;
                 else if (StatementStarts.Contains(u))
                 {
-                    if ((u == "UPDATE" || u == "DELETE") && t[i - 1].Is("ON", "FOR") || first == "GRANT" || first == "DENY" || first == "REVOKE") continue;
+                    if ((u == "UPDATE" || u == "DELETE") && t[i - 1].Is("ON", "FOR") && first != "SET" || first == "GRANT" || first == "DENY" || first == "REVOKE") continue;
                     if (first == "WITH" && !sawSelect && (u == "INSERT" || u == "UPDATE" || u == "DELETE")) { first = u; continue; }
                     if ((u == "ALTER" || u == "DROP") && first == "ALTER" && !altered) { altered = true; continue; }
                     if ((u == "EXEC" || u == "EXECUTE") && first == "INSERT" && !sawSelect) { sawSelect = true; continue; }

@@ -128,10 +128,10 @@ namespace Tests.IndustrialAcc
         public void WeeklySchedulePauseIsSavedAndListedUnderItsDay()
         {
             Assert.NotNull(Db.Value);
-            Guid day = WeeklyScheduleDetailDAL.Insert(WeeklyScheduleMasterDAL.Insert("P1", "Plan"), "1", Guid.Empty, new DateTime(2024, 3, 20), new DateTime(2025, 3, 20), "08:00", "16:00", "08:00");
-            Guid id = new WeeklyScheduleSubDetailBLL().Insert(new WeeklyScheduleSubDetailModel { GWeeklyScheduleDetailId = day, GPauseId = Guid.NewGuid(), FromHour = "12:00", ToHour = "13:00", TimeCount = "01:00" });
-            var pause = WeeklyScheduleSubDetailDAL.SelectByWeeklyScheduleDetailId(day).Single();
-            Assert.Equal(id, pause.GWeeklyScheduleSubDetailId);
+            // FormMain opens the first schedule; its screen lists the schedule's days and each day's pauses.
+            Guid day = WeeklyScheduleDetailDAL.SelectByWeeklyScheduleMasterId(WeeklyScheduleMasterDAL.SelectAll().First().GWeeklyScheduleMasterId).First().GWeeklyScheduleDetailId;
+            Guid id = new WeeklyScheduleSubDetailBLL().Insert(new WeeklyScheduleSubDetailModel { GWeeklyScheduleDetailId = day, GPauseId = PauseDAL.SelectAll().First().GPauseId, FromHour = "12:00", ToHour = "13:00", TimeCount = "01:00" });
+            var pause = WeeklyScheduleSubDetailDAL.SelectByWeeklyScheduleDetailId(day).Single(p => p.GWeeklyScheduleSubDetailId == id);
             Assert.Equal("12:00", pause.FromHour);
         }
 
@@ -139,7 +139,7 @@ namespace Tests.IndustrialAcc
         public void ClosedPreProductionIsListedWithItsWorkTimes()
         {
             Assert.NotNull(Db.Value);
-            Guid id = PreProductionDAL.Insert("08:00", "12:00", Guid.Empty, Goods("PR"), Guid.Empty, WorkShiftDAL.Insert("1", "Morning", "08:00", "16:00"), Store(), Guid.Empty, 3, 3, "", "04:00", "02:00", Guid.Empty);
+            Guid id = PreProductionDAL.Insert("08:00", "12:00", Guid.Empty, Goods("PR"), Guid.Empty, WorkShiftDAL.SelectAll().First().GWorkShiftId, Store(), Guid.Empty, 3, 3, "", "04:00", "02:00", Guid.Empty);
             PreProductionDAL.Close(id);
             var listed = PreProductionDAL.SelectAllIsOk().Single(p => p.GPreProductionId == id);
             Assert.Equal("04:00", listed.PersonelFunction);
@@ -217,7 +217,7 @@ namespace Tests.IndustrialAcc
             var bll = new IndAggregateProductionBLL();
             Guid master = bll.InsertMaster(new IndAggregateProductionMasterModel { FinancialYear = 1403, IndAggregateProductionDate = new DateTime(2024, 7, 23), IndAggregateProductionNo = "1" });
             bll.Insert(new IndAggregateProductionModel { GIndAggregateProductionMasterId = master, GFormulaId = gFormula, Amount = 6, StartTime = "08:00", EndTime = "12:00",
-                GWorkShiftId = WorkShiftDAL.Insert("2", "Evening", "16:00", "24:00"), AtfNo = "", SefareshNo = "", RadyabiNo = "" });
+                GWorkShiftId = WorkShiftDAL.SelectAll().First().GWorkShiftId, AtfNo = "", SefareshNo = "", RadyabiNo = "" });
             var line = bll.SelectAll(master).Single();
             Assert.Equal(formula.FormulaCode, line.FormulaCode);
             Assert.Equal(6m, line.Amount);

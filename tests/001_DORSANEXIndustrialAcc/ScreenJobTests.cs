@@ -20,43 +20,6 @@ namespace Tests.IndustrialAcc
         internal static readonly Lazy<string> Db = new Lazy<string>(() =>
         {
             string cs = DorsanexConnectionManager.Decript(ConfigurationManager.ConnectionStrings["SQLCON"].ConnectionString);
-            // Tables and views of the rest of the back office (stores, goods, customers, units, sale requests, inventory
-            // documents, cost centres) that the production procedures join, with the columns they read; what is missing
-            // is added (G uniqueidentifier, S text, N number, I integer, I+ identity).
-            var types = new Dictionary<string, string> { { "G", "uniqueidentifier" }, { "S", "nvarchar(200)" }, { "N", "decimal(20, 8)" }, { "I", "int" }, { "I+", "int IDENTITY(1,1)" }, { "B", "bit" } };
-            using (var con = new SqlConnection(cs))
-            {
-                con.Open();
-                foreach (string table in new[] {
-                    "tblKala: GKalaID G, KalaNo S, KalaName S, SCALE N, vahed1 S, FaniNo S",
-                    "tblInv: GInvID G, InvCode S, InvName S",
-                    "InvUser: GInvID G, GuCode G",
-                    "tblCustomer: GCustomerID G, CustNo S, CustName S, Address S, Phone S, Mobile S",
-                    "tblSecondaryUnits: GSecUnitID G, SecUnitName S",
-                    "View_SaleRequestMaster: GSaleRequestMasterID G, SaleRequestNo S, CustName S",
-                    "SaleRequestMaster: GSaleRequestMasterID G, SaleRequestNo S, SaleRequestStatusCode I, GLastUpdatedBy G, LastUpdatedDate S, Descriptions S",
-                    "Serial: GSerialID G, GOperID G, OperKind I",
-                    "KalaSerial: GKalaSerialID G, GKalaID G, OperKind I, GOperID G, SerialNo S, Quantity N, GSecUnitID G, SecUnitQuantity N, SerialDate S, Description S, ExpDate S, WarrantyDate S, GCreatedBy G, CreatedDate S",
-                    "SanadKala: GSanadKalaID G, FinancialYear I, GCompanyID G, GInvID G, GKalaID G, OperDate S, GOperID G, OperKind I, OperNo S, OtherCost N, RadyabiNo S, SefareshNo S, Varede N, Sadere N, UnitPrice N, IsAward B, GKalaSecUnitID G, SecUnitVarede N, SecUnitSadere N, TotalPrice N, Descript S",
-                    "View_CenterProjects: gID G, SubDetailCode S, SubDetailName S",
-                    "ProductionOrder: ProductionOrderId I+, GProductionOrderId G, OrderNo S, OrderDate S, AtfNo S, GSaleRequestID G, GCustomerID G, OrderDescription S, GInvID G, OrderCreateTypeCode I, GFPCMasterID G",
-                    "Production: ProductionId I+, GProductionId G, ProductionNo S, FinancialYear I",
-                    "FPCMaster: GFPCMasterID G, DiagramNo S, Title S",
-                    "CreateType: CreateTypeCode I+, CreateTypeTitle S",
-                    "Capsule: GCapsuleId G, GFormulaId G",
-                    "LossProduct: GLossProductId G, GFormulaId G",
-                    "QualityControl: QualityControlID G, GFormulaID G",
-                    "FormulaToCenterBase: GFormulaToCenterBaseId G, GFormulaId G",
-                    "FormulaToWorkStation: GFormulaToWorkStationId G, GFormulaId G",
-                    "MasrafUnit: MasrafUnitId G, MasrafUnitCode S, MasrafUnitName S",
-                    "TakmilDetail: OperKindCode I, MasterDetailKind I, GOperID G" + string.Concat(Enumerable.Range(1, 26).Select(i => ", C" + i.ToString("0000") + " S")) })
-                {
-                    string name = table.Split(':')[0];
-                    var cols = table.Split(':')[1].Split(',').Select(c => c.Trim().Split(' ')).Select(c => "[" + c[0] + "] " + types[c[1]] + " NULL").ToArray();
-                    foreach (string sql in new[] { "CREATE TABLE [dbo].[" + name + "] (" + cols[0] + ")" }.Concat(cols.Skip(1).Select(c => "ALTER TABLE [dbo].[" + name + "] ADD " + c)))
-                        try { new SqlCommand(sql, con).ExecuteNonQuery(); } catch (SqlException) { }
-                }
-            }
             new DORSANEX.IndustrialAcc.FixTables(cs).SetNewDataChange();
             return cs;
         });

@@ -41,17 +41,22 @@ namespace Tests.IndustrialAcc
         internal static Guid Goods(string name) { return Row("tblKala", "GKalaID", name, name); }
 
         [Fact]
-        public void FormulaIsSavedWithItsIngredientsAndReadBack()
+        public void FormulaIsSavedAndEditedWithItsIngredients()
         {
             string code = (DateTime.Now.Ticks % 100000000).ToString();
             var formula = new FormulaModel { FormulaCode = code, FormulaName = "F" + code, FormulaDesc = "", FormulaDate = "1403/05/01", GInvID = Store(),
                 GProductId = Goods("P" + code), Amount = 10, FormulaStatusCode = 1 };
-            formula.LstIngredients.Add(new IngredientsModel { GKalaId = Goods("M" + code), GInvID = formula.GInvID, Amount = 4 });
+            formula.LstIngredients.Add(new IngredientsModel { GKalaId = Goods("M" + code), GInvID = formula.GInvID, Amount = 2 });
+            formula.LstIngredients.Add(new IngredientsModel { GKalaId = Goods("N" + code), GInvID = formula.GInvID, Amount = 8 });
             Guid id = new FormulaBLL().Insert(formula, "");
+            Assert.Equal(code, FormulaDAL.Select(id).FormulaCode);
+            // The edit (FormFormula in Update mode): a new title and the second line's amount.
+            formula.GFormulaId = id; formula.FormulaName = "F" + code + " B2"; formula.LstIngredients[1].Amount = 6;
+            new FormulaBLL().Update(formula, "");
             var saved = FormulaDAL.Select(id);
-            Assert.Equal(code, saved.FormulaCode);
+            Assert.Equal(formula.FormulaName, saved.FormulaName);
             Assert.Equal(10m, saved.Amount);
-            Assert.Equal(4m, IngredientsDAL.SelectAllByFormulaId(id).Single().Amount);
+            Assert.Equal(new[] { 2m, 6m }, IngredientsDAL.SelectAllByFormulaId(id).Select(i => i.Amount).OrderBy(a => a));
         }
 
         [Fact]

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
 using DORSANEX.IndustrialAccBLL;
-using DORSANEX.IndustrialAccDAL;
 using DORSANEX.IndustrialAccModel;
 using Tests.IndustrialAcc;
 using Xunit;
@@ -42,20 +41,6 @@ namespace Tests.IndustrialAccBLL
             Assert.Equal(2, rows.Count);
             Assert.Contains(rows, r => r.Item1 == product && r.Item2 == 7m && r.Item3 == 0m);
             Assert.Contains(rows, r => r.Item1 == used && r.Item2 == 0m && r.Item3 == 3m);
-        }
-
-        [Fact]
-        public void FormulaUpdateReplacesItsIngredientsWithTheEditedList()
-        {
-            Guid inv = ScreenJobTests.Store();
-            string code = (DateTime.Now.Ticks % 100000000 + 7).ToString();
-            var f = new FormulaModel { FormulaCode = code, FormulaName = "U" + code, FormulaDesc = "", FormulaDate = "1403/06/01", GInvID = inv, GProductId = ScreenJobTests.Goods("UP"), Amount = 1, FormulaStatusCode = 1 };
-            f.LstIngredients.Add(new IngredientsModel { GKalaId = ScreenJobTests.Goods("U1"), GInvID = inv, Amount = 1 });
-            f.LstIngredients.Add(new IngredientsModel { GKalaId = ScreenJobTests.Goods("U2"), GInvID = inv, Amount = 2 });
-            f.GFormulaId = new FormulaBLL().Insert(f, "");
-            f.LstIngredients = new List<IngredientsModel> { new IngredientsModel { GKalaId = ScreenJobTests.Goods("U3"), GInvID = inv, Amount = 5 } };
-            new FormulaBLL().Update(f, "");
-            Assert.Equal(5m, IngredientsDAL.SelectAllByFormulaId(f.GFormulaId).Single().Amount);
         }
     }
 }

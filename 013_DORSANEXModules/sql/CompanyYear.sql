@@ -432,7 +432,9 @@ ALTER TABLE tblSubDetailGroup ADD DetailId int, CostKindID int
 -- parameters 003's DAL sends: formula and production edits and deletes (their lines deleted by formula or production), the
 -- serials of an operation (as 004's FixTables alters usp_SerialDeleteByOperation), the shifts, work station types, production
 -- units, order create types and weekly schedules the screens pick from, work stations with their staff, the weekly schedule's
--- pauses, and one cost-centre row of a production (as usp_ProductionToCenterBaseSelectAllByProductionId reads them).
+-- pauses, and one cost-centre row of a production (as usp_ProductionToCenterBaseSelectAllByProductionId reads them); the
+-- services' production flag (as 004's FixTables adds it), by which the work station's service picker lists them.
+ALTER TABLE ServiceInfo ADD IsTolid bit
 EXEC('CREATE PROCEDURE usp_FormulaDelete (@GFormulaId uniqueidentifier) AS SET NOCOUNT ON DELETE FROM [Formula] WHERE [GFormulaId] = @GFormulaId')
 EXEC('CREATE PROCEDURE usp_IngredientsDeleteByFormulaId (@GFormulaId uniqueidentifier) AS SET NOCOUNT ON DELETE FROM [Ingredients] WHERE [GFormulaId] = @GFormulaId')
 EXEC('CREATE PROCEDURE usp_LossProductDeleteByFormulaId (@GFormulaId uniqueidentifier) AS SET NOCOUNT ON DELETE FROM [LossProduct] WHERE [GFormulaId] = @GFormulaId')
@@ -473,10 +475,6 @@ SET @GWeeklyScheduleSubDetailId = NEWID()
 INSERT INTO [WeeklyScheduleSubDetail] ([GWeeklyScheduleSubDetailId], [GWeeklyScheduleDetailId], [GPauseId], [FromHour], [ToHour], [TimeCount])
 VALUES (@GWeeklyScheduleSubDetailId, @GWeeklyScheduleDetailId, @GPauseId, @FromHour, @ToHour, @TimeCount)
 SELECT @GWeeklyScheduleSubDetailId AS GWeeklyScheduleSubDetailId')
-EXEC('CREATE PROCEDURE usp_WeeklyScheduleSubDetailUpdate (@GWeeklyScheduleSubDetailId uniqueidentifier, @WeeklyScheduleDetailId uniqueidentifier, @GPauseId uniqueidentifier, @FromHour nvarchar(5), @ToHour nvarchar(5), @TimeCount nvarchar(5)) AS
-SET NOCOUNT ON
-UPDATE [WeeklyScheduleSubDetail] SET [GWeeklyScheduleDetailId] = @WeeklyScheduleDetailId, [GPauseId] = @GPauseId, [FromHour] = @FromHour, [ToHour] = @ToHour, [TimeCount] = @TimeCount
-WHERE [GWeeklyScheduleSubDetailId] = @GWeeklyScheduleSubDetailId')
 EXEC('CREATE PROCEDURE usp_WeeklyScheduleSubDetailDelete (@GWeeklyScheduleSubDetailId uniqueidentifier) AS SET NOCOUNT ON DELETE FROM [WeeklyScheduleSubDetail] WHERE [GWeeklyScheduleSubDetailId] = @GWeeklyScheduleSubDetailId')
 EXEC('CREATE PROCEDURE usp_ProductionToCenterBaseSelect (@GProductionToCenterBaseId uniqueidentifier) AS
 SET NOCOUNT ON

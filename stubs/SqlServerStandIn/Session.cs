@@ -220,7 +220,7 @@ namespace SqlServerStandIn
         void Tran(string u, List<Tok> t)
         {
             // inside a procedure's savepoint SQLite has a transaction already: the procedure's own one is a savepoint
-            if (u == "BEGIN") { if (TranCount++ == 0) { tranSp = inProc > 0; Exec(cn, tranSp ? "SAVEPOINT tran" : "BEGIN IMMEDIATE"); TxId = ++txSeq; txChange = 1; } }
+            if (u == "BEGIN") { if (TranCount++ == 0) { tranSp = inProc > 0; Exec(cn, tranSp ? "SAVEPOINT tran" : "BEGIN"); TxId = ++txSeq; txChange = 1; } }
             else if (u == "COMMIT") { if (TranCount > 0 && --TranCount == 0) { Exec(cn, tranSp ? "RELEASE tran" : "COMMIT"); txChange = 2; } }
             else if (u == "ROLLBACK") { if (TranCount > 0) { if (tranSp) Exec(cn, "ROLLBACK TO tran"); Exec(cn, tranSp ? "RELEASE tran" : "ROLLBACK"); TranCount = 0; txChange = 3; } }
         }

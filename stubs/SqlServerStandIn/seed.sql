@@ -164,9 +164,10 @@ INSERT INTO [Dorsanex1403].dbo.CustomerAddress (GCustomerID, Address1, Address2,
 INSERT INTO [Dorsanex1403].dbo.CustomerCredit (GCustomerCreditID, GCustomerID, CashCredit, ChkdCredit, CreditDate, ShamsiCreditDate, CreditDesc, CreatedBy, CreatedDate, ShamsiCreatedDate) VALUES ('5d0a1f3c-0000-4000-8000-000000000a23', '5d0a1f3c-0000-4000-8000-000000000a22', 5000000, 2000000, '2024-07-22', '1403/05/01', N'اعتبار اولیه', '5d0a1f3c-0000-4000-8000-000000000001', '2024-07-22', '1403/05/01')
 INSERT INTO [Dorsanex1403].dbo.Contacts (GContactsID, GCustomerID, ContactCode, ContactName, Semat, Mobile, Status) VALUES ('5d0a1f3c-0000-4000-8000-000000000a24', '5d0a1f3c-0000-4000-8000-000000000a22', '1', N'رضا احمدی', N'مدیر خرید', '09120000000', 1)
 INSERT INTO [Dorsanex1403].dbo.CustomertCompetitor (GCCID, GCustomerID, CompanyName, CompTel, CompStaf, CompPartsType, CompBuyPrice, CompDesc) VALUES ('5d0a1f3c-0000-4000-8000-000000000a25', '5d0a1f3c-0000-4000-8000-000000000a22', N'شرکت بتا', '02133445566', N'سعیدی', N'قطعات یدکی', 1000000, '')
--- 001 more rows: a contractor's service (code 61) with its price, the payables and contract-wage accounts, and the year's
+-- 001 more rows: a contractor's service (code 61) with its price, a production service (code 62) for the work stations, the payables and contract-wage accounts, and the year's
 -- payables account in the sale settings (tblGlobalValue.GMPardakhtAccCodeID), which the goods-from-contractor screen requires and credits.
 INSERT INTO [Dorsanex1403].dbo.ServiceInfo (GServiceId, ServiceCode, ServiceName, vahed1, Price) VALUES ('5d0a1f3c-0000-4000-8000-000000000971', '61', N'مونتاژ میز', N'عدد', 200000)
+INSERT INTO [Dorsanex1403].dbo.ServiceInfo (GServiceId, ServiceCode, ServiceName, vahed1, Price, IsTolid) VALUES ('5d0a1f3c-0000-4000-8000-000000000974', '62', N'برش', N'عدد', 50000, 1)
 INSERT INTO [Dorsanex1403].dbo.tblCoding (GAccID, AccCode, AccName) VALUES ('5d0a1f3c-0000-4000-8000-000000000972', '3101', N'حسابهای پرداختنی')
 INSERT INTO [Dorsanex1403].dbo.tblCoding (GAccID, AccCode, AccName) VALUES ('5d0a1f3c-0000-4000-8000-000000000973', '8101', N'هزینه دستمزد پیمانکاری')
 ALTER TABLE [Dorsanex1403].dbo.tblGlobalValue ADD GMPardakhtAccCodeID uniqueidentifier

@@ -22,43 +22,6 @@ namespace Tests.IndustrialAcc
         internal static readonly Lazy<string> Db = new Lazy<string>(() =>
         {
             string cs = DorsanexConnectionManager.Decript(ConfigurationManager.ConnectionStrings["SQLCON"].ConnectionString);
-            // Tables and views of the rest of the back office (stores, goods, customers, units, sale requests, inventory
-            // documents, cost centres) that the production procedures join, with the columns they read; what is missing
-            // is added (G uniqueidentifier, S text, N number, I integer, I+ identity).
-            var types = new Dictionary<string, string> { { "G", "uniqueidentifier" }, { "S", "nvarchar(200)" }, { "N", "decimal(20, 8)" }, { "I", "int" }, { "I+", "int IDENTITY(1,1)" }, { "B", "bit" } };
-            using (var con = new SqlConnection(cs))
-            {
-                con.Open();
-                foreach (string table in new[] {
-                    "tblKala: GKalaID G, KalaNo S, KalaName S, SCALE N, vahed1 S, FaniNo S",
-                    "tblInv: GInvID G, InvCode S, InvName S",
-                    "InvUser: GInvID G, GuCode G",
-                    "tblCustomer: GCustomerID G, CustNo S, CustName S, Address S, Phone S, Mobile S",
-                    "tblSecondaryUnits: GSecUnitID G, SecUnitName S",
-                    "View_SaleRequestMaster: GSaleRequestMasterID G, SaleRequestNo S, CustName S",
-                    "SaleRequestMaster: GSaleRequestMasterID G, SaleRequestNo S, SaleRequestStatusCode I, GLastUpdatedBy G, LastUpdatedDate S, Descriptions S",
-                    "Serial: GSerialID G, GOperID G, OperKind I",
-                    "KalaSerial: GKalaSerialID G, GKalaID G, OperKind I, GOperID G, SerialNo S, Quantity N, GSecUnitID G, SecUnitQuantity N, SerialDate S, Description S, ExpDate S, WarrantyDate S, GCreatedBy G, CreatedDate S",
-                    "SanadKala: GSanadKalaID G, FinancialYear I, GCompanyID G, GInvID G, GKalaID G, OperDate S, GOperID G, OperKind I, OperNo S, OtherCost N, RadyabiNo S, SefareshNo S, Varede N, Sadere N, UnitPrice N, IsAward B, GKalaSecUnitID G, SecUnitVarede N, SecUnitSadere N, TotalPrice N, Descript S",
-                    "View_CenterProjects: gID G, SubDetailCode S, SubDetailName S",
-                    "ProductionOrder: ProductionOrderId I+, GProductionOrderId G, OrderNo S, OrderDate S, AtfNo S, GSaleRequestID G, GCustomerID G, OrderDescription S, GInvID G, OrderCreateTypeCode I, GFPCMasterID G",
-                    "Production: ProductionId I+, GProductionId G, ProductionNo S, FinancialYear I",
-                    "FPCMaster: GFPCMasterID G, DiagramNo S, Title S",
-                    "CreateType: CreateTypeCode I+, CreateTypeTitle S",
-                    "Capsule: GCapsuleId G, GFormulaId G",
-                    "LossProduct: GLossProductId G, GFormulaId G",
-                    "QualityControl: QualityControlID G, GFormulaID G",
-                    "FormulaToCenterBase: GFormulaToCenterBaseId G, GFormulaId G",
-                    "FormulaToWorkStation: GFormulaToWorkStationId G, GFormulaId G",
-                    "MasrafUnit: MasrafUnitId G, MasrafUnitCode S, MasrafUnitName S",
-                    "TakmilDetail: OperKindCode I, MasterDetailKind I, GOperID G" + string.Concat(Enumerable.Range(1, 26).Select(i => ", C" + i.ToString("0000") + " S")) })
-                {
-                    string name = table.Split(':')[0];
-                    var cols = table.Split(':')[1].Split(',').Select(c => c.Trim().Split(' ')).Select(c => "[" + c[0] + "] " + types[c[1]] + " NULL").ToArray();
-                    foreach (string sql in new[] { "CREATE TABLE [dbo].[" + name + "] (" + cols[0] + ")" }.Concat(cols.Skip(1).Select(c => "ALTER TABLE [dbo].[" + name + "] ADD " + c)))
-                        try { new SqlCommand(sql, con).ExecuteNonQuery(); } catch (SqlException) { }
-                }
-            }
             new DORSANEX.IndustrialAcc.FixTables(cs).SetNewDataChange();
             return cs;
         });
@@ -80,17 +43,22 @@ namespace Tests.IndustrialAcc
         internal static Guid Goods(string name) { return Row("tblKala", "GKalaID", name, name); }
 
         [Fact]
-        public void FormulaIsSavedWithItsIngredientsAndReadBack()
+        public void FormulaIsSavedAndEditedWithItsIngredients()
         {
             string code = (DateTime.Now.Ticks % 100000000).ToString();
             var formula = new FormulaModel { FormulaCode = code, FormulaName = "F" + code, FormulaDesc = "", FormulaDate = "1403/05/01", GInvID = Store(),
                 GProductId = Goods("P" + code), Amount = 10, FormulaStatusCode = 1 };
-            formula.LstIngredients.Add(new IngredientsModel { GKalaId = Goods("M" + code), GInvID = formula.GInvID, Amount = 4 });
+            formula.LstIngredients.Add(new IngredientsModel { GKalaId = Goods("M" + code), GInvID = formula.GInvID, Amount = 2 });
+            formula.LstIngredients.Add(new IngredientsModel { GKalaId = Goods("N" + code), GInvID = formula.GInvID, Amount = 8 });
             Guid id = new FormulaBLL().Insert(formula, "");
+            Assert.Equal(code, FormulaDAL.Select(id).FormulaCode);
+            // The edit (FormFormula in Update mode): a new title and the second line's amount.
+            formula.GFormulaId = id; formula.FormulaName = "F" + code + " B2"; formula.LstIngredients[1].Amount = 6;
+            new FormulaBLL().Update(formula, "");
             var saved = FormulaDAL.Select(id);
-            Assert.Equal(code, saved.FormulaCode);
+            Assert.Equal(formula.FormulaName, saved.FormulaName);
             Assert.Equal(10m, saved.Amount);
-            Assert.Equal(4m, IngredientsDAL.SelectAllByFormulaId(id).Single().Amount);
+            Assert.Equal(new[] { 2m, 6m }, IngredientsDAL.SelectAllByFormulaId(id).Select(i => i.Amount).OrderBy(a => a));
         }
 
         [Fact]
@@ -130,10 +98,10 @@ namespace Tests.IndustrialAcc
         public void WeeklySchedulePauseIsSavedAndListedUnderItsDay()
         {
             Assert.NotNull(Db.Value);
-            Guid day = WeeklyScheduleDetailDAL.Insert(WeeklyScheduleMasterDAL.Insert("P1", "Plan"), "1", Guid.Empty, new DateTime(2024, 3, 20), new DateTime(2025, 3, 20), "08:00", "16:00", "08:00");
-            Guid id = new WeeklyScheduleSubDetailBLL().Insert(new WeeklyScheduleSubDetailModel { GWeeklyScheduleDetailId = day, GPauseId = Guid.NewGuid(), FromHour = "12:00", ToHour = "13:00", TimeCount = "01:00" });
-            var pause = WeeklyScheduleSubDetailDAL.SelectByWeeklyScheduleDetailId(day).Single();
-            Assert.Equal(id, pause.GWeeklyScheduleSubDetailId);
+            // FormMain opens the first schedule; its screen lists the schedule's days and each day's pauses.
+            Guid day = WeeklyScheduleDetailDAL.SelectByWeeklyScheduleMasterId(WeeklyScheduleMasterDAL.SelectAll().First().GWeeklyScheduleMasterId).First().GWeeklyScheduleDetailId;
+            Guid id = new WeeklyScheduleSubDetailBLL().Insert(new WeeklyScheduleSubDetailModel { GWeeklyScheduleDetailId = day, GPauseId = PauseDAL.SelectAll().First().GPauseId, FromHour = "12:00", ToHour = "13:00", TimeCount = "01:00" });
+            var pause = WeeklyScheduleSubDetailDAL.SelectByWeeklyScheduleDetailId(day).Single(p => p.GWeeklyScheduleSubDetailId == id);
             Assert.Equal("12:00", pause.FromHour);
         }
 
@@ -141,7 +109,7 @@ namespace Tests.IndustrialAcc
         public void ClosedPreProductionIsListedWithItsWorkTimes()
         {
             Assert.NotNull(Db.Value);
-            Guid id = PreProductionDAL.Insert("08:00", "12:00", Guid.Empty, Goods("PR"), Guid.Empty, WorkShiftDAL.Insert("1", "Morning", "08:00", "16:00"), Store(), Guid.Empty, 3, 3, "", "04:00", "02:00", Guid.Empty);
+            Guid id = PreProductionDAL.Insert("08:00", "12:00", Guid.Empty, Goods("PR"), Guid.Empty, WorkShiftDAL.SelectAll().First().GWorkShiftId, Store(), Guid.Empty, 3, 3, "", "04:00", "02:00", Guid.Empty);
             PreProductionDAL.Close(id);
             var listed = PreProductionDAL.SelectAllIsOk().Single(p => p.GPreProductionId == id);
             Assert.Equal("04:00", listed.PersonelFunction);
@@ -219,7 +187,7 @@ namespace Tests.IndustrialAcc
             var bll = new IndAggregateProductionBLL();
             Guid master = bll.InsertMaster(new IndAggregateProductionMasterModel { FinancialYear = 1403, IndAggregateProductionDate = new DateTime(2024, 7, 23), IndAggregateProductionNo = "1" });
             bll.Insert(new IndAggregateProductionModel { GIndAggregateProductionMasterId = master, GFormulaId = gFormula, Amount = 6, StartTime = "08:00", EndTime = "12:00",
-                GWorkShiftId = WorkShiftDAL.Insert("2", "Evening", "16:00", "24:00"), AtfNo = "", SefareshNo = "", RadyabiNo = "" });
+                GWorkShiftId = WorkShiftDAL.SelectAll().First().GWorkShiftId, AtfNo = "", SefareshNo = "", RadyabiNo = "" });
             var line = bll.SelectAll(master).Single();
             Assert.Equal(formula.FormulaCode, line.FormulaCode);
             Assert.Equal(6m, line.Amount);

@@ -30,8 +30,8 @@ CREATE TABLE SaleFactorToVisitor (GSaleFactorToVisitorId uniqueidentifier, GSale
 -- accounts, visitors, QR codes, pre-invoice lines, stock issues, voucher rows, customers' industries, products and budget
 -- groups, operation kinds, the users under each CRM manager), and the list procedures whose columns the DAL reads: the
 -- reception list as the DAL's own query; usp_CRMReceptionDetailSelectByGCRMReceptionID, usp_CRMFactorServiceSelectAll and
--- its detail as 004's FixTables alter them (008's FixTables alter them again at start). Insert, update and delete
--- procedures take the usp_<Table> naming convention.
+-- its detail as 004's FixTables alter them (008's FixTables alter them again at start). The insert, update and delete
+-- procedures of each job stand in that job's section below.
 CREATE TABLE CampainType (CampainTypeID int IDENTITY(1, 1), GCampainTypeID uniqueidentifier DEFAULT (newid()), CampainTypeName nvarchar(100))
 CREATE TABLE Campain (CampainID int IDENTITY(1, 1), GCampainID uniqueidentifier DEFAULT (newid()), Name nvarchar(100), GCampainTypeID uniqueidentifier, GCRMPriceListID uniqueidentifier, status int, AnswerCount int, Suggest nvarchar(500), AlmostStartTime nvarchar(10), AlmostFinishTime nvarchar(10), RealStartTime nvarchar(10), RealFinishTime nvarchar(10), Description nvarchar(500), CostPishBini decimal(18, 2), Budje decimal(18, 2))
 CREATE TABLE CRMPriceList (CRMPriceListID int IDENTITY(1, 1), GCRMPriceListID uniqueidentifier DEFAULT (newid()), Code nvarchar(100), Name nvarchar(100), Description nvarchar(500))

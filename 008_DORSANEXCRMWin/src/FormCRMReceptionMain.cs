@@ -36,7 +36,7 @@ namespace DORSANEX.CRM.Win {
             // Clearing comes before the empty check so the detail grid never keeps items of a
             // reception that is no longer listed.
             CRMReceptionDetailBS.Clear();
-            if (CRMReceptionBS.Count == 0)
+            if (CRMReceptionBS.Count == 0 || CRMReceptionBS.Position < 0) // Mono: -1 while a new list binds
                 return;
             CRMReceptionModel _CRMReception = (CRMReceptionModel)CRMReceptionBS.Current;
             // Detail rows are always fetched fresh by the reception's ID rather than held in the

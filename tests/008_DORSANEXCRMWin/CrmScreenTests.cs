@@ -81,6 +81,12 @@ namespace Tests.CrmWin
             Field<RadioButton>(form, "rdEnded").Checked = true;
             Assert.Equal(ended, ((CRMReceptionModel)list.Current).GCRMReceptionID);
             Assert.DoesNotContain(list.Cast<CRMReceptionModel>(), x => x.GCRMReceptionID == id);
+            // A year with no reception empties the list; back in 1403 the refresh lists the open ones again.
+            DORSANEX.CommonLibrary.CGolobalValue.year = InventoryWin.CGolobalValue.year = 1399;
+            Field<RadioButton>(form, "rdNotEnd").Checked = true;
+            DORSANEX.CommonLibrary.CGolobalValue.year = InventoryWin.CGolobalValue.year = 1403;
+            Click(form, "btnUpdate_Click");
+            Assert.Contains(list.Cast<CRMReceptionModel>(), x => x.GCRMReceptionID == id);
             form.Close();
             Assert.Equal("101", CRMReceptionDetailDAL.SelectByGCRMReceptionID(id).Single().KalaNo);
         }

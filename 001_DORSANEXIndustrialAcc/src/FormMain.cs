@@ -31,6 +31,7 @@ namespace DORSANEX.IndustrialAcc
             // The cost report is of one good: the good is chosen first.
             Add("بهای تمام شده تولید", () => { var k = new BuyAndSale.FormKalaList(); return k.ShowDialog(this) == DialogResult.OK ? new FormProductionCostReportRiz(CGolobalValue.FromDate, CGolobalValue.ToDate, Guid.Empty, k.KalaSelect.KalaNo) : null; });
             Add("دریافت کالا از پیمانکار", () => new FormGetKalaFromPymankar(FormMode.Insert, new GetKalaFromPymankarModel()), true);
+            menu.LayoutStyle = ToolStripLayoutStyle.Flow; // the items wrap onto more lines when the window is narrow
             MainMenuStrip = menu;
             Controls.Add(menu);
             Load += (s, e) => new FixTables(CGolobalValue.sqlconectionString).SetNewDataChange();

@@ -5,9 +5,14 @@ namespace DORSANEX.IndustrialAcc
     public partial class FixTables
     {
         private SqlConnection SqlCon;
+        // 004's update on the same catalog, whose later texts of the GetKalaFromPymankar, Alter_Formula and
+        // Alter_FormulaIngredients steps SetNewDataChange runs (their procedures take the GKalaId, FormulaDate and
+        // SefareshNo that 003's data classes send).
+        private readonly Dorsanex.Data.FixTables Later;
         public FixTables(string SqlConnectionString)
         {
             SqlCon = new SqlConnection(SqlConnectionString);
+            Later = new Dorsanex.Data.FixTables(SqlConnectionString, System.Guid.Empty);
         }
 
         /// <summary>
@@ -24,7 +29,7 @@ namespace DORSANEX.IndustrialAcc
             PymankarToPymankarStatement();
             SendKalaToPymankar();
             SendKalaToPymankarDetail();
-            GetKalaFromPymankar();
+            Later.GetKalaFromPymankar();
             GetKalaFromPymankarService();
             PeymankarSanadSetting();
             AlterTable_IndustrySanad();
@@ -38,8 +43,8 @@ namespace DORSANEX.IndustrialAcc
             CreateType();
             Alter_TestMethod();
             Alter_QCIndex();
-            Alter_Formula();
-            Alter_FormulaIngredients();
+            Later.Alter_Formula();
+            Later.Alter_FormulaIngredients();
             Alter_FormulaCapsule();
             Alter_FormulaLossProduct();
             Alter_FormulaToCenterBase();

@@ -19,7 +19,7 @@ namespace Dorsanex.Data
         /// current column set, then defines the views and the insert, update and delete procedures
         /// over them.
         /// </summary>
-        void GetKalaFromPymankar()
+        public void GetKalaFromPymankar()
         {
             // Quantity is decimal(20, 8), which gives 12 digits before the point and 8 after, so
             // the largest value is 999999999999.99999999. The date columns are plain 10-character

@@ -366,7 +366,7 @@ namespace Dorsanex.Data
         /// the clustered primary key on GFormulaId. It then rewrites the insert, update and select
         /// procedures to read and write the full new column set.
         /// </summary>
-        private void Alter_Formula()
+        public void Alter_Formula()
         {
             // Both columns are nullable. SecUnitQuantity is widened again to decimal(20, 8) in a
             // later step, together with Amount.

@@ -22,7 +22,7 @@ namespace Dorsanex.Data
         /// defaults, wider decimals, a clustered primary key on GIngredientsId, and finally the
         /// insert and per-formula listing procedures that use all of these columns.
         /// </summary>
-        private void Alter_FormulaIngredients()
+        public void Alter_FormulaIngredients()
         {
             // Both secondary-unit columns are nullable, so existing ingredient rows stay valid
             // without a value for them.

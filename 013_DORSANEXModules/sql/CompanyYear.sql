@@ -215,8 +215,8 @@ COMMIT')
 -- text holds (weekly schedule days and pauses, pause kinds, machines, work-station staff); and what 004's FixTables makes
 -- but 001's does not run (MasrafUnit, View_CenterProjects, FormPropertyTemplates / FormGridExProperties); the date function
 -- dbo.DateMDToSHD2 (Shamsi 'yyyy/mm/dd': the body of 004's dbo.DateMDToSHD with the return its text keeps commented out).
-CREATE TABLE Formula (FormulaCode nvarchar(10), FormulaName nvarchar(100), GFormulaId uniqueidentifier, Amount decimal(20,8), FormulaId int IDENTITY(1,1), GCompanyID uniqueidentifier, FormulaDate nvarchar(10))
-CREATE TABLE Ingredients (GIngredientsId uniqueidentifier, Amount decimal(20,8), IngredientsId int IDENTITY(1,1), GCompanyID uniqueidentifier, SefareshNo nvarchar(50), RadyabiNo nvarchar(50))
+CREATE TABLE Formula (FormulaCode nvarchar(10), FormulaName nvarchar(100), GFormulaId uniqueidentifier, Amount decimal(20,8), FormulaId int IDENTITY(1,1), GCompanyID uniqueidentifier, GInvID uniqueidentifier, GProductId uniqueidentifier)
+CREATE TABLE Ingredients (GIngredientsId uniqueidentifier, Amount decimal(20,8), IngredientsId int IDENTITY(1,1), GCompanyID uniqueidentifier, GKalaId uniqueidentifier, GFormulaId uniqueidentifier, GInvId uniqueidentifier)
 CREATE TABLE LossProduct (LossProductId int IDENTITY(1,1), GLossProductId uniqueidentifier, GFormulaId uniqueidentifier, GKalaId uniqueidentifier, Amount decimal(20,8), GInvID uniqueidentifier, Cost decimal(18,0), ProductionLossKindId int)
 CREATE TABLE Capsule (GCapsuleId uniqueidentifier, GFormulaId uniqueidentifier, GKalaId uniqueidentifier, Amount decimal(20,8), GInvID uniqueidentifier, GKalaSecUnitID uniqueidentifier, SecUnitQuantity decimal(20,8), CapsuleId int IDENTITY(1,1), GCompanyID uniqueidentifier)
 CREATE TABLE QualityControl (QualityControlID uniqueidentifier, GFormulaID uniqueidentifier, QCIndexID uniqueidentifier, TestMethodID uniqueidentifier, StandardRange nvarchar(200), TestResources nvarchar(200), QualityControlDesc nvarchar(500))

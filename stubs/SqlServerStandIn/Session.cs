@@ -498,8 +498,8 @@ namespace SqlServerStandIn
         {
             var t = Lexer.Lex(body); int i = 0;
             while (i < t.Count && !t[i].Is("PROC", "PROCEDURE", "FUNCTION")) i++;
-            i += 2; while (i < t.Count && t[i].T == ".") i += 2;
-            int a = i; while (i < t.Count && !(t[i].Depth == 0 && t[i].Is("AS", "RETURNS"))) i++;
+            int s = ++i; i++; while (i < t.Count && t[i].T == ".") i += 2;
+            string proc = Rewrite.BareName(Lexer.Text(body, t, s, i)); int a = i; while (i < t.Count && !(t[i].Depth == 0 && t[i].Is("AS", "RETURNS"))) i++;
             int b = i; while (i < t.Count && !(t[i].Depth == 0 && t[i].Is("AS"))) i++;
             if (i >= t.Count) throw new SqlError("No AS in the procedure text");
             if (a < b && t[a].T == "(" && Lexer.Close(t, a) == b - 1) { a++; b--; }
@@ -514,8 +514,10 @@ namespace SqlServerStandIn
             }
             for (int k = 0; k < ps.Count; k++)
             {
-                string pn = ps[k].Name ?? (k < names.Count ? names[k] : "@p" + k);
+                if (k >= names.Count && ps[k].Name == null) throw new SqlError("Procedure or function " + proc + " has too many arguments specified.", 8144);
+                string pn = ps[k].Name ?? names[k];
                 if (!pn.StartsWith("@")) pn = "@" + pn;
+                if (!names.Contains(pn, StringComparer.OrdinalIgnoreCase)) throw new SqlError(pn + " is not a parameter for procedure " + proc + ".", 8145);
                 ps[k].Name = ps[k].Name ?? pn; if (!ps[k].Default || !ctx.Vars.ContainsKey(pn)) ctx.Vars[pn] = ps[k].Value;
             }
             Block(body, t, i + 1, t.Count, ctx);

@@ -52,11 +52,12 @@ namespace Tests.IndustrialAcc
             formula.LstIngredients.Add(new IngredientsModel { GKalaId = Goods("N" + code), GInvID = formula.GInvID, Amount = 8 });
             Guid id = new FormulaBLL().Insert(formula, "");
             Assert.Equal(code, FormulaDAL.Select(id).FormulaCode);
-            // The edit (FormFormula in Update mode): a new title and the second line's amount.
-            formula.GFormulaId = id; formula.FormulaName = "F" + code + " B2"; formula.LstIngredients[1].Amount = 6;
+            // The edit (FormFormula in Update mode): a new title and date and the second line's amount.
+            formula.GFormulaId = id; formula.FormulaName = "F" + code + " B2"; formula.FormulaDate = "1403/05/02"; formula.LstIngredients[1].Amount = 6;
             new FormulaBLL().Update(formula, "");
             var saved = FormulaDAL.Select(id);
             Assert.Equal(formula.FormulaName, saved.FormulaName);
+            Assert.Equal("1403/05/02", saved.FormulaDate);
             Assert.Equal(10m, saved.Amount);
             Assert.Equal(new[] { 2m, 6m }, IngredientsDAL.SelectAllByFormulaId(id).Select(i => i.Amount).OrderBy(a => a));
         }

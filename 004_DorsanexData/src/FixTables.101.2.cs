@@ -10,7 +10,7 @@ namespace Dorsanex.Data
         /// before its default is added. Each procedure or view is created before it is altered. The
         /// tables the views join must exist before the ALTER VIEW statements run.
         /// </summary>
-        private void CustomerSatisfaction()
+        public void CustomerSatisfaction()
         {
 
             string sql = @"CREATE TABLE [dbo].[CustomerSatisfactionParams](

@@ -9,7 +9,7 @@ namespace Dorsanex.Data
         /// of the others. CREATE statements fail at the server once their object exists. The ALTER
         /// statements that follow are what bring an existing database up to date.
         /// </summary>
-        private void SMSSettings()
+        public void SMSSettings()
         {
             string command;
             // Links a template parameter (GParameterID) to the action field (ActionFieldID) that

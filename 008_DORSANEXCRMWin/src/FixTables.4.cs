@@ -103,6 +103,7 @@ END";
         }
 
 
+#if false // built from 004's FixTables.101.2.cs, the later text of this step (SetNewDataChange runs it)
         /// <summary>
         /// Builds the satisfaction schema in dependency order: tables, then defaults, the added
         /// column, procedures, and finally views that join these tables.
@@ -454,5 +455,6 @@ FROM    dbo.CustomerSatisfactionResult INNER JOIN dbo.CustomerSatisfactionParams
         dbo.CustomerSatisfactionResult.LastUpdatedBy = TUA_User_1.GuCode";
             ExecuteCommand(views);//--19
         }
+#endif
     }
 }

@@ -7,8 +7,9 @@ namespace DORSANEX.CRM.Win
     public partial class FixTables
     {
         private System.Data.SqlClient.SqlConnection SqlCon;
-        // 004's update on the same catalog, whose later text of the CRMActivity step SetNewDataChange runs; made from the
-        // connection string itself, which an opened SqlConnection gives back without its password.
+        // 004's update on the same catalog, whose later texts of the CRMActivity, CustomerSatisfaction and SMSSettings
+        // steps SetNewDataChange runs; made from the connection string itself, which an opened SqlConnection gives back
+        // without its password.
         private readonly Dorsanex.Data.FixTables Later;
         /// <summary>
         /// Only the connection object is built here. It is opened when commands run, not in the
@@ -33,7 +34,7 @@ namespace DORSANEX.CRM.Win
             Operators();
             KartableForms();
             UserToKartableForms();
-            CustomerSatisfaction();
+            Later.CustomerSatisfaction();
             CRMActivityStatus();
             CRMActivityResult();
             Later.CRMActivity();
@@ -47,7 +48,7 @@ namespace DORSANEX.CRM.Win
             CrmMarketing();
 
 
-            SMSSettings();
+            Later.SMSSettings();
             WhatsappSetting();
             CRMReceptionSetting();
         }

@@ -210,9 +210,9 @@ namespace SqlServerStandIn
             catch (SqliteException e)
             {
                 string msg = e.Message.Replace("\r", "").Replace("\n", " ");
-                var nt = Regex.Match(msg, @"no such (table|column): ([\w.\[\]""]+)");
-                if (nt.Success) msg = (nt.Groups[1].Value == "table" ? "Invalid object name '" : "Invalid column name '") + nt.Groups[2].Value.Trim('"') + "'. (" + msg + ")";
-                throw new SqlError("Statement failed: " + Short(sql) + " -- " + msg, nt.Success && nt.Groups[1].Value == "column" ? 207 : 208);
+                var nt = Regex.Match(msg, @"(?:no such (table|column):|has no (column) named) ([\w.\[\]""]+)");
+                if (nt.Success) msg = (nt.Groups[1].Value == "table" ? "Invalid object name '" : "Invalid column name '") + nt.Groups[3].Value.Trim('"') + "'. (" + msg + ")";
+                throw new SqlError("Statement failed: " + Short(sql) + " -- " + msg, nt.Success && nt.Groups[1].Value != "table" ? 207 : 208);
             }
             catch (Exception e) when (!(e is SqlError)) { throw new SqlError("Statement failed: " + Short(sql) + " -- " + e.Message); }
         }

@@ -530,6 +530,11 @@ namespace SqlServerStandIn
         {
             int i = t.Count > 2 && t[1].Is("OR") ? 3 : 1; string kind = t[i].U, verb = t[0].U;
             if (verb == "TRUNCATE") { Query("DELETE FROM " + Lexer.Text(sql, t, 2, t.Count), ctx); return; }
+            if (verb == "ALTER" && t[i].Is("PROC", "PROCEDURE", "FUNCTION", "VIEW"))
+            {
+                string n = Rewrite.BareName(NameAt(sql, t, i + 1)), q = n.Replace("'", "''");
+                if (Rows("SELECT name FROM __procs WHERE name = '" + q + "' UNION SELECT name FROM sqlite_master WHERE type = 'view' AND name = '" + q + "' COLLATE NOCASE").Count == 0) throw new SqlError("Invalid object name '" + n + "'.", 208);
+            }
             if ((verb == "CREATE" || verb == "ALTER") && (kind == "PROC" || kind == "PROCEDURE" || kind == "FUNCTION"))
             {
                 string n = Rewrite.BareName(NameAt(sql, t, i + 1));

@@ -737,6 +737,7 @@ DECLARE @GWorkStationToPersonsId uniqueidentifier
 SET @GWorkStationToPersonsId = NEWID()
 INSERT INTO [WorkStationToPersons] ([GWorkStationToPersonsId], [GWorkStationId], [GPersonId]) VALUES (@GWorkStationToPersonsId, @GWorkStationId, @GPersonId)
 SELECT @GWorkStationToPersonsId AS GWorkStationToPersonsId')
+EXEC('CREATE PROCEDURE usp_WorkStationToPersonsDelete (@GWorkStationToPersonsId uniqueidentifier) AS SET NOCOUNT ON DELETE FROM [WorkStationToPersons] WHERE [GWorkStationToPersonsId] = @GWorkStationToPersonsId')
 EXEC('CREATE PROCEDURE usp_WorkStationToPersonsSelectByWorkStationIdTop (@GWorkStationId uniqueidentifier) AS SET NOCOUNT ON SELECT TOP 1 1 FROM [WorkStationToPersons] WHERE [GWorkStationId] = @GWorkStationId')
 EXEC('CREATE PROCEDURE usp_WeeklyScheduleSubDetailInsert (@GWeeklyScheduleDetailId uniqueidentifier, @GPauseId uniqueidentifier, @FromHour nvarchar(5), @ToHour nvarchar(5), @TimeCount nvarchar(5)) AS
 SET NOCOUNT ON

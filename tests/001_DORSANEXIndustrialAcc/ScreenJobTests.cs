@@ -93,6 +93,15 @@ namespace Tests.IndustrialAcc
             var ws = new WorkStationModel { WorkStationTypeCode = 1, WorkStationCode = "W" + DateTime.Now.Ticks % 100000, WorkStationName = "Cutting", PersonCount = 2 };
             Guid id = new WorkStationBLL().Insert(ws);
             Assert.Contains(new WorkStationBLL().SelectAll(""), w => w.GWorkStationId == id && w.WorkStationCode == ws.WorkStationCode && w.PersonCount == 2);
+            // A staff member of the station is removed on its screen once the question is confirmed.
+            new WorkStationToPersonsBLL().Insert(new WorkStationToPersonsModel { GWorkStationId = id, GPersonId = Guid.NewGuid() }, "");
+            var form = new DORSANEX.IndustrialAcc.FormWorkStationMain();
+            const System.Reflection.BindingFlags Own = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            var stations = (System.Windows.Forms.BindingSource)form.GetType().GetField("WorkStationBS", Own).GetValue(form);
+            stations.Position = stations.IndexOf(stations.Cast<WorkStationModel>().Single(w => w.GWorkStationId == id));
+            Tests.CrmWin.UserInput.Answer<System.Windows.Forms.Form>(() => form.GetType().GetMethod("btnDeletePersonel_Click", Own).Invoke(form, new object[] { null, EventArgs.Empty }));
+            Assert.Empty(new WorkStationToPersonsBLL().SelectAll(id, ""));
+            form.Dispose();
         }
 
         [Fact]

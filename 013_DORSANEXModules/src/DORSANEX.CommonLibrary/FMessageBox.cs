@@ -15,10 +15,12 @@ namespace DORSANEX.CommonLibrary
             return Show(text, caption, buttons, MessageBoxIcon.None);
         }
 
+        /// <summary>The confirming answer of an OK / Cancel question comes back as Yes, as the program's callers read it.</summary>
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
-            return MessageBox.Show(text, caption, buttons, icon, MessageBoxDefaultButton.Button1,
+            DialogResult r = MessageBox.Show(text, caption, buttons, icon, MessageBoxDefaultButton.Button1,
                 MessageBoxOptions.RightAlign | MessageBoxOptions.RtlReading);
+            return buttons == MessageBoxButtons.OKCancel && r == DialogResult.OK ? DialogResult.Yes : r;
         }
         /// <summary>The message laid out right to left when RightToLeft is true, else left to right.</summary>
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, bool RightToLeft)

@@ -144,33 +144,5 @@ namespace SqlServerStandIn
                 if (ident) { Identity(cn, prefix, table, t[s].Name); Exec(cn, "UPDATE " + prefix + "\"" + table + "\" SET \"" + t[s].Name + "\" = rowid"); }
             }
         }
-
-        // ------------------------------------------------------------ the naming convention
-        public static string Decl(Param p)
-        {
-            switch (p.Type)
-            {
-                case 0x26: case 0x30: case 0x34: case 0x38: case 0x7F:
-                    return p.MaxLen == 1 ? "tinyint" : p.MaxLen == 2 ? "smallint" : p.MaxLen == 8 ? "bigint" : "int";
-                case 0x68: case 0x32: return "bit";
-                case 0x6D: case 0x3E: case 0x3B: return "float";
-                case 0x6E: case 0x3C: return "money";
-                case 0x6F: case 0x3D: case 0x28: case 0x2A: case 0x2B: return "datetime";
-                case 0x24: return "uniqueidentifier";
-                case 0x6A: case 0x6C: return "decimal(38," + p.Scale + ")";
-                case 0xA5: case 0xAD: case 0x22: return "varbinary";
-                default: return "nvarchar";
-            }
-        }
-
-        public static string FindTable(SqliteConnection cn, string name)
-        {
-            using (var cmd = cn.CreateCommand())
-            {
-                cmd.CommandText = "SELECT name FROM sqlite_master WHERE type IN ('table','view') AND name = @n COLLATE NOCASE";
-                cmd.Parameters.Add(new SqliteParameter("@n", name));
-                return cmd.ExecuteScalar() as string;
-            }
-        }
     }
 }

@@ -103,7 +103,6 @@ END";
         }
 
 
-#if false // built from 004's FixTables.101.2.cs, the later text of this step (SetNewDataChange runs it)
         /// <summary>
         /// Builds the satisfaction schema in dependency order: tables, then defaults, the added
         /// column, procedures, and finally views that join these tables.
@@ -397,7 +396,7 @@ SELECT * FROM [CustomerSatisfactionTour]";
             string views = @"ALTER VIEW [dbo].[View_CustomerSatisfactionTour]
 AS
 SELECT CSTour.CustomerSatisfactionTourID, CSTour.GCustomerSatisfactionTourID, CSTour.CSTourNumber, CSTour.CSTourDesc, CSTour.CSTourYear, CSTour.CSTourFromDate, 
-    CSTour.CSTourToDate, CASE CSTour.CSTourStatusCode WHEN 1 THEN N'ثبت شده' WHEN 2 THEN N'تائید شده' ELSE N'تکمیل شده' END AS CSTourStatusTitle, 
+    CSTour.CSTourToDate, CASE CSTour.CSTourStatusCode WHEN 1 THEN ثبت شده' WHEN 2 THEN تائید شده' ELSE تKamیل شده' END AS CSTourStatusTitle, 
 	CSTour.GuCode, CSTour.CRMActivityKindCode, CSTour.SaveToCRM, CSTour.GCreatedBy, CSTour.CreatedDate, CSTour.GLastUpdatedBy, CSTour.LastUpdatedDate, 
 	CSTour.CSTourStatusCode, CSTour.GOkBy, CSTour.OkDate, CSTour.GTakmilBy, CSTour.LastTakmilDate, Karshenas.uID AS UserId, Creator.uName AS CreatedByName, 
 	dbo.CRMActivityKind.CRMActivityKindName, Updator.uName AS LastUpdatedByName, Okeyer.uName AS OkByName, Takmiler.uName AS TakmilByName
@@ -425,7 +424,7 @@ AS
 SELECT  CSTourDetail.GCSTourDetailID, CSTourDetail.GCustomerSatisfactionTourID, CSTourDetail.GCustomerID, CSTourDetail.TourDate, CSTourDetail.RowNo, 
     CSTourDetail.LastBedehiPrice, CSTourDetail.LastFactorDate, CSTourDetail.CSTourDetailStatusCode, Cust.Code AS CustNo, Cust.PreName, Cust.Name AS CustName, 
     Cust.Address, Cust.Phone, Cust.Mobile, Cust.FaxNo, Cust.EshterakNo, Cust.CompanyName, Cust.RegistNo, Cust.PostCode, Cust.CityTelCode, Cust.ProvinceName, 
-    Cust.CityNameFarsi, CASE CSTourDetail.CSTourDetailStatusCode WHEN 1 THEN N'ویزیت نشده' ELSE N'ویزیت شده' END AS CSTourDetailStatusTitle, 
+    Cust.CityNameFarsi, CASE CSTourDetail.CSTourDetailStatusCode WHEN 1 THEN ویزیت نشده' ELSE ویزیت شده' END AS CSTourDetailStatusTitle, 
     dbo.CustomerSatisfactionTour.CSTourNumber, dbo.CustomerSatisfactionTour.CSTourYear, dbo.CustomerSatisfactionTour.CSTourFromDate, 
     dbo.CustomerSatisfactionTour.CSTourToDate, dbo.CustomerSatisfactionTour.CSTourStatusCode, dbo.CustomerSatisfactionTour.CSTourDesc
 FROM  dbo.CustomerSatisfactionTourDetail AS CSTourDetail INNER JOIN
@@ -455,6 +454,5 @@ FROM    dbo.CustomerSatisfactionResult INNER JOIN dbo.CustomerSatisfactionParams
         dbo.CustomerSatisfactionResult.LastUpdatedBy = TUA_User_1.GuCode";
             ExecuteCommand(views);//--19
         }
-#endif
     }
 }

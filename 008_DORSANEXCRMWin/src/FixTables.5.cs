@@ -14,7 +14,6 @@ namespace DORSANEX.CRM.Win
         SqlConnection SqlCon;
 #endif
 
-#if false // built from 004's FixTables.2.3.2.cs, the later text of this step (SetNewDataChange runs it)
         private void CRMActivity()
         {
             // The new columns are nullable, so existing rows get NULL and no default is needed. If
@@ -425,7 +424,6 @@ SELECT * FROM View_CRMActivity WHERE GCRMActivityID = @GCRMActivityID";
             ExecuteCommand(CommandStr);
 
         }
-#endif
 
         /// <summary>
         /// Seeds status codes 1 to 6, which the view's inner join on CRMActivityStatus needs. On a

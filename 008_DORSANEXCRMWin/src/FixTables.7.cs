@@ -7,7 +7,6 @@ namespace DORSANEX.CRM.Win
 {
     public partial class FixTables
     {
-#if false // built from 004's FixTables.103.2.cs, the later text of this step (SetNewDataChange runs it)
         /// <summary>
         /// This method creates the notification schema, seeds the actions, and installs the stored
         /// procedures, in a fixed order. Tables come first, then column additions, defaults and
@@ -1235,6 +1234,5 @@ WHERE
 	[ActionFieldID] = @ActionFieldID";
             ExecuteCommand(temp);
         }
-#endif
     }
 }

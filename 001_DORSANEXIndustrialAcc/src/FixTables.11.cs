@@ -344,7 +344,6 @@ ALTER TABLE [dbo].[ProductionToOperator] ALTER COLUMN LossQuantity decimal(20, 8
             ExecuteCommand(query);
         }
 
-#if false // built from 004's FixTables.121.cs, the later text of this step (SetNewDataChange runs it)
         /// <summary>
         /// Upgrade steps for Formula. Columns are added before the procedures below refer to them,
         /// so reordering these steps can make the ALTER PROCEDURE statements fail.
@@ -566,6 +565,5 @@ FROM  dbo.Formula INNER JOIN
 WHERE [GFormulaId] = @GFormulaId";
             ExecuteCommand(query);
         }
-#endif
     }
 }

@@ -2,7 +2,6 @@ namespace DORSANEX.IndustrialAcc
 {
     public partial class FixTables
     {
-#if false // built from 004's FixTables.122.cs, the later text of this step (SetNewDataChange runs it)
         /// <summary>
         /// Upgrades the Ingredients table and its stored procedures. Each step is sent as a
         /// separate command, so the order matters: later statements refer to columns added by
@@ -235,7 +234,6 @@ FROM   dbo.Ingredients INNER JOIN
 WHERE  dbo.Ingredients.GFormulaId = @GFormulaId";
 		this.ExecuteCommand(commandText);
         }
-#endif
 
         /// <summary>
         /// Creates the Capsule table and its procedures for a database that does not have them yet.

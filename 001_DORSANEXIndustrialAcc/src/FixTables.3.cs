@@ -127,7 +127,6 @@ DELETE FROM [SendKalaToPymankarDetail] WHERE GSendKalaToPymankarID = @GSendKalaT
             ExecuteCommand(sql);
         }
 
-#if false // built from 004's FixTables.113.cs, the later text of this step (SetNewDataChange runs it)
         /// <summary>
         /// Creates the receipt-from-subcontractor header and its ingredient and loss child tables,
         /// then their views and procedures. Statement order matters: columns are added before any
@@ -583,7 +582,6 @@ WHERE
 	[GGetKalaFromPymankarID] = @GGetKalaFromPymankarID";
             ExecuteCommand(sql);
         }
-#endif
 
         /// <summary>
         /// Creates the table of services charged on a receipt, its view and its insert and delete

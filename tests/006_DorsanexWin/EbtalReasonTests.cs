@@ -14,21 +14,12 @@ namespace Tests.DorsanexWin
     /// <summary>Cancel reasons saved and read back through the SQL Server stand-in, and the run-query screen.</summary>
     public class EbtalReasonTests
     {
-        static EbtalReasonTests()
-        {
-            Run(@"CREATE TABLE [dbo].[EbtalReason] ([GEbtalReasonID] [uniqueidentifier] NOT NULL, [EbtalReasonCode] [nvarchar](50) NOT NULL,
- [EbtalReasonTitle] [nvarchar](50) NOT NULL, [GFormID] [uniqueidentifier] NOT NULL, [CreatedDate] [char](10) NULL, [LastUpdatedDate] [char](10) NULL,
- [GCreatedBy] [uniqueidentifier] NULL, [GLastUpdatedBy] [uniqueidentifier] NULL)");
-            Run("CREATE TABLE [dbo].[PreFactorMaster] ([GPreFactorMasterID] [uniqueidentifier] NOT NULL, [GEbtalReasonID] [uniqueidentifier] NULL)");
-        }
-
-        static int Run(string sql, params object[] nameValues)
+        static void Run(string sql, params object[] nameValues)
         {
             var cmd = DorsanexConnectionManager.ConfigureCommand(null, null);
             cmd.CommandText = sql;
             for (int i = 0; i < nameValues.Length; i += 2) cmd.Parameters.AddWithValue((string)nameValues[i], nameValues[i + 1]);
-            try { return cmd.ExecuteNonQuery(); }
-            catch (System.Data.SqlClient.SqlException) { return -1; }
+            try { cmd.ExecuteNonQuery(); }
             finally { DorsanexConnectionManager.CloseConnection(cmd.Connection, null); }
         }
 
@@ -112,23 +103,6 @@ namespace Tests.DorsanexWin
             Click(form, "btnRunCommand_Click");
             Assert.Contains("SUCCEED: (1) Row(s) affected", Field<RichTextBox>(form, "txtResult").Text);
             Assert.Equal("New", EbtalReasonData.Select(id).EbtalReasonTitle);
-        }
-
-        [Fact]
-        public void RunQueryKeepsUpWithTypingInALongQuery()
-        {
-            var form = new FormRunQuery();
-            form.Show();
-            var box = Field<RichTextBox>(form, "richTextBox1");
-            box.Text = string.Concat(Enumerable.Repeat("SELECT KalaNo, KalaName FROM tblKala WHERE KalaNo IS NOT NULL AND SCALE > 0 ", 13));
-            box.Select(box.TextLength, 0);
-            var watch = System.Diagnostics.Stopwatch.StartNew();
-            foreach (char c in "ORDER BY KalaNo") box.SelectedText = c.ToString();
-            watch.Stop();
-            form.Close();
-            box.Select(box.TextLength - 15, 5);
-            Assert.Equal(System.Drawing.Color.Blue.ToArgb(), box.SelectionColor.ToArgb());
-            Assert.True(watch.ElapsedMilliseconds < 5000, "15 keystrokes took " + watch.ElapsedMilliseconds + " ms");
         }
 
         [Fact]

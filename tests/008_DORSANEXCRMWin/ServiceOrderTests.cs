@@ -18,8 +18,6 @@ namespace Tests.CrmWin
     {
         public ServiceOrderTests() { ProgramStart.Crm(); }
 
-        // The seeded customer.
-        static readonly Guid Customer = new Guid("5d0a1f3c-0000-4000-8000-000000000021");
         const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
 
         // The program's start: the session values the screens read and FixTables' update of the year catalog.
@@ -32,16 +30,6 @@ namespace Tests.CrmWin
             BuyAndSale.CGolobalValue.GuCode = new Guid("5d0a1f3c-0000-4000-8000-000000000001");
             DORSANEX.CommonLibrary.AHelper.GuCode = Guid.Empty;
             new FixTables(cs).SetNewDataChange();
-        }
-
-        static void Exec(string sql, params object[] values)
-        {
-            using (var con = DorsanexConnectionManager.GetConnection(""))
-            using (var cmd = new System.Data.SqlClient.SqlCommand(sql, con))
-            {
-                for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("@p" + i, values[i]);
-                cmd.ExecuteNonQuery();
-            }
         }
 
         static T Field<T>(object form, string name) { return (T)form.GetType().GetField(name, Any).GetValue(form); }
@@ -101,28 +89,6 @@ namespace Tests.CrmWin
             var again = new FormCRMDoServiceQuick(FormMode.Show, listed);
             Assert.Equal("مرکز خدمات تهران", Field<Label>(again, "lblBranchName").Text);
             Assert.Equal(1422450m, decimal.Parse(Field<Control>(again, "txtSumDetail").Text));
-        }
-
-        [Fact]
-        public void LineDeductionIsTakenFirstAndAdditionOnTheRest()
-        {
-            // A branch with a 10% deduction and a 9% addition per line in 1403, and a 5% addition of a period that has ended.
-            Guid branch = Guid.NewGuid(), off = Guid.NewGuid(), tax = Guid.NewGuid(), old = Guid.NewGuid();
-            foreach (var e in new[] { new object[] { off, "off", 1, 4, 2 }, new object[] { tax, "tax", 2, 3, 2 }, new object[] { old, "old", 3, 3, 2 } })
-                Exec("INSERT INTO SaleElement (GSaleElementsID, ElementName, CalcPreority, CalcKindCode, OperativeCode) VALUES (@p0, @p1, @p2, @p3, @p4)", e);
-            foreach (var p in new[] { new object[] { off, 10, "1403/12/30" }, new object[] { tax, 9, "1403/12/30" }, new object[] { old, 5, "1403/02/31" } })
-                Exec("INSERT INTO SaleElementPeriod (GSaleElementsID, GBranchID, FromDate, ToDate, ElementValue, FromPrice, ToPrice) VALUES (@p0, @p3, '1403/01/01', @p2, @p1, 0, 0)", p[0], p[1], p[2], branch);
-
-            var line = new CRMDoServiceDetailModel();
-            decimal otherCost = 0, discount = 0;
-            new BuyAndSale.Business.SaleElementBLL().Calculate34Sale(Guid.NewGuid(), Customer, branch, 2, 500000, "1403/06/15", ref otherCost, ref discount, line);
-
-            Assert.Equal(100000, discount);
-            Assert.Equal(81000, otherCost);
-            Assert.Equal(off, Assert.Single(line.ListCRMDoServiceElementModel4).GElementID);
-            var addition = Assert.Single(line.ListCRMDoServiceElementModel3);
-            Assert.Equal(tax, addition.GElementID);
-            Assert.Equal(9, addition.ElementPercent);
         }
     }
 

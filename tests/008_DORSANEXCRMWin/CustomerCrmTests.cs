@@ -48,8 +48,12 @@ namespace Tests.CrmWin
         {
             Guid customer = new Guid("5d0a1f3c-0000-4000-8000-000000000a22"), activity = Guid.NewGuid();
             using (var con = DORSANEX.CRMDAL.DorsanexConnectionManager.GetConnection(""))
-            using (var cmd = new System.Data.SqlClient.SqlCommand("INSERT INTO CRMActivity (GCRMActivityID, GCustomerID, CRMActivityKindID, CRMActivityStatusCode, DueDate) VALUES ('" +
-                activity + "', '" + customer + "', 3, 1, '1403/06/01')", con)) cmd.ExecuteNonQuery();
+            using (var cmd = new System.Data.SqlClient.SqlCommand("INSERT INTO CRMActivity (GCRMActivityID, GCustomerID, CRMActivityKindID, CRMActivityStatusCode, DueDate) VALUES (@a, @c, 3, 1, '1403/06/01')", con))
+            {
+                cmd.Parameters.AddWithValue("@a", activity);
+                cmd.Parameters.AddWithValue("@c", customer);
+                cmd.ExecuteNonQuery();
+            }
             var form = new FormCustomerCrm(new JalnovoAccModel.TblCustomerModel { GCustomerID = customer });
             var grid = (Janus.Windows.GridEX.GridEX)Field<TabPage>(form, "TbCrmActivity").Controls[0];
             Assert.Contains(((System.Collections.IEnumerable)grid.DataSource).Cast<DORSANEX.CRMModel.CRMActivityModel>(), x => x.GCRMActivityID == activity);

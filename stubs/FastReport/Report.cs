@@ -92,11 +92,6 @@ namespace FastReport
 
         public void SetParameterValue(string name, object value) { parameters[name] = value; }
 
-        public object GetParameterValue(string name)
-        {
-            object v; return parameters.TryGetValue(name, out v) ? v : null;
-        }
-
         public Base FindObject(string name) { return pages.FirstOrDefault(p => p.Name == name); }
 
         /// <summary>The rendered report: watermarks, parameters, then each enabled data source's rows.</summary>

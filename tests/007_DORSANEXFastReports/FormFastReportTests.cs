@@ -102,8 +102,9 @@ namespace Tests.FastReports
             using (var form = new FormFastReportAutoGenerate(t, Template("Auto.frx", true), Params(), "", ""))
             {
                 Assert.True(form.FReport.GetDataSource("Customers").Enabled);
-                Assert.Equal("Acme", form.FReport.GetParameterValue("نام شرکت"));
-                Assert.Contains("Sara", form.FReport.Render());
+                string text = form.FReport.Render();
+                Assert.Contains("Sara", text);
+                Assert.Contains("نام شرکت: Acme", text);
             }
         }
 
@@ -134,7 +135,8 @@ namespace Tests.FastReports
             using (var form = new FormFastReport(new DataSet(), Folder + "\\" + name, null, "", ""))
             {
                 Assert.Equal(File.ReadAllBytes(other), File.ReadAllBytes(Path.Combine(Folder, name)));
-                Assert.Equal("database", form.FReport.GetParameterValue("From"));
+                form.PreviewReport();
+                Assert.Contains("From: database", Shown(form));
             }
         }
     }

@@ -1,5 +1,6 @@
-// Stand-in for SQL Server: CREATE TABLE / ALTER TABLE ADD mapped to SQLite, and the procedures that
-// run by the DAL naming convention (usp_<T>Insert, Update, Delete, DeleteBy<C>, Select, SelectBy<C>, SelectAll).
+// Stand-in for SQL Server: CREATE TABLE / ALTER TABLE ADD mapped to SQLite tables and columns (types kept, IDENTITY
+// by a trigger, DEFAULT, PRIMARY KEY and UNIQUE kept; NOT NULL, foreign keys and checks dropped). ALTER TABLE ADD of a
+// missing table is refused (4902); other ALTER TABLE forms and added constraints are accepted without effect.
 using System;
 using System.Collections.Generic;
 using System.Linq;

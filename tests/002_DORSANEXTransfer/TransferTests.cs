@@ -13,35 +13,11 @@ using Xunit;
 
 namespace Tests.Transfer
 {
-    /// <summary>The transfer screen on the shipped setup, and on two new catalogs of the SQL Server stand-in: each holds its own
-    /// company list (sorc.cfg and dest.cfg point at them) and one year database, the source with two sale invoices of 1405.</summary>
+    /// <summary>The transfer screen on the shipped setup, and on new catalogs of the SQL Server stand-in made from the shipped base
+    /// schema: a source and a destination, each a company list (sorc.cfg and dest.cfg point at it) with one year database, the
+    /// source's with two sale invoices of 1405.</summary>
     public class TransferTests
     {
-        const string Schema = @"CREATE TABLE Company (CompanyID int NOT NULL, CompName nvarchar(100) NULL, GCompanyID uniqueidentifier NOT NULL, CompStaf nvarchar(100) NULL,
-  CompTel nvarchar(50) NULL, CompFax nvarchar(50) NULL, CompAdress nvarchar(250) NULL);
-CREATE TABLE Years (CompanyID int NOT NULL, yYear nvarchar(4) NOT NULL, DBName nvarchar(100) NOT NULL, FromDate nvarchar(10) NULL, ToDate nvarchar(10) NULL);
-CREATE TABLE UComp (GUCompID uniqueidentifier NOT NULL, GCompanyID uniqueidentifier NULL, GuCode uniqueidentifier NULL, yYear nvarchar(4) NULL);
-CREATE TABLE TUA_User (uID nvarchar(10) NOT NULL, uPW nvarchar(10) NULL, uName nvarchar(50) NULL, uTitle nvarchar(50) NULL, uActive bit NULL, uCode int NULL,
-  GuCode uniqueidentifier NOT NULL, isAdmin bit NOT NULL);
-CREATE TABLE NegareshDB (BatchId nvarchar(50) NULL);
-CREATE TABLE tblCustomer (GCustomerID uniqueidentifier NOT NULL, CustNo nvarchar(20) NULL, CustName nvarchar(100) NULL);
-CREATE TABLE tblInv (GInvID uniqueidentifier NOT NULL, InvCode nvarchar(10) NULL, InvName nvarchar(50) NULL, GTafzilID uniqueidentifier NULL);
-CREATE TABLE Branches (GBranchId uniqueidentifier NOT NULL, BranchCode nvarchar(10) NULL, BranchName nvarchar(50) NULL, GSubDetailID uniqueidentifier NULL);
-CREATE TABLE SubDetailUser (GuCode uniqueidentifier NULL, GSubDetailId uniqueidentifier NULL);
-CREATE TABLE SaleFactorMaster (GSaleFactorMasterID uniqueidentifier NOT NULL, SaleFactorNo nvarchar(20) NULL, LegalNo nvarchar(20) NULL,
-  SaleFactorDate nvarchar(10) NULL, GBranchID uniqueidentifier NULL, GInvID uniqueidentifier NULL, GCustomerID uniqueidentifier NULL,
-  SaleFactorStatusCode tinyint NOT NULL, TypeSaleCode tinyint NOT NULL, SaleFactorDesc nvarchar(500) NULL, AccYear int NOT NULL,
-  Discount decimal(18, 0) NOT NULL, GCreatedBy uniqueidentifier NULL, NeedToEdit bit NOT NULL, MabnaKind tinyint NOT NULL, GMabnaOperID uniqueidentifier NULL);
-CREATE TABLE SaleFactorDetail (GSaleFactorDetailID uniqueidentifier NOT NULL, GSaleFactorMasterID uniqueidentifier NOT NULL, GKalaID uniqueidentifier NULL,
-  GInvId uniqueidentifier NULL, Quantity decimal(18, 3) NOT NULL, UnitPrice decimal(18, 0) NOT NULL, Discount decimal(18, 0) NOT NULL, Descript nvarchar(200) NULL);
-CREATE TABLE tblKala (GKalaID uniqueidentifier NOT NULL, KalaNo nvarchar(20) NULL, KalaName nvarchar(100) NULL);
-CREATE TABLE SaleFactorDetailElement (GSaleFactorDetailElementID uniqueidentifier NOT NULL, GSaleFactorDetailID uniqueidentifier NOT NULL,
-  GElementID uniqueidentifier NULL, ElementPercent decimal(18, 2) NOT NULL, ElementPrice decimal(18, 0) NOT NULL);
-CREATE TABLE SaleFactorElement (GSaleFactorElementID uniqueidentifier NOT NULL, GSaleFactorMasterID uniqueidentifier NOT NULL, GSaleElementID uniqueidentifier NULL,
-  ElementPercent decimal(18, 2) NOT NULL, ElementPrice decimal(18, 0) NOT NULL, ReasonTitle nvarchar(100) NULL);
-CREATE TABLE SaleFactorToVisitor (GSaleFactorToVisitorId uniqueidentifier NOT NULL, GSaleFactorId uniqueidentifier NOT NULL, SaleReturn bit NOT NULL,
-  GVisitorID uniqueidentifier NULL, Porsant decimal(18, 2) NOT NULL, PorsantPrice decimal(18, 0) NOT NULL)";
-
         static readonly string Version = typeof(FormTransferData).Assembly.GetName().Version.ToString();
 
         static void Run(SqlConnectionStringBuilder sb, string sql, params object[] values)
@@ -66,14 +42,24 @@ CREATE TABLE SaleFactorToVisitor (GSaleFactorToVisitorId uniqueidentifier NOT NU
             { InitialCatalog = catalog };
         }
 
-        /// <summary>A catalog with the tables, an admin user, the program's version stamp and one company whose year 1405 is
-        /// the catalog itself.</summary>
-        static SqlConnectionStringBuilder Catalog(string prefix, int companyId)
+        /// <summary>The text of a base schema file of 013_DORSANEXModules/sql, which the build copies beside the tests.</summary>
+        static string Schema(string file)
+        {
+            return File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file));
+        }
+
+        /// <summary>A year catalog (CompanyYear.sql) with an admin user and the program's version stamp, and its configuration
+        /// catalog (ArgessConfig.sql) whose one company has the year catalog as its year 1405.</summary>
+        static SqlConnectionStringBuilder Catalog(string prefix, int companyId, out SqlConnectionStringBuilder config)
         {
             var sb = OnServer(prefix + DateTime.Now.Ticks);
-            Run(sb, Schema);
-            Run(sb, @"INSERT INTO Company (CompanyID, CompName, GCompanyID) VALUES (@p0, @p1, NEWID()); INSERT INTO Years (CompanyID, yYear, DBName) VALUES (@p0, '1405', @p2);
-INSERT INTO TUA_User (uID, uName, GuCode, isAdmin) VALUES ('admin', N'مدیر', NEWID(), 1); INSERT INTO NegareshDB VALUES (@p3)", companyId, "Company " + companyId, sb.InitialCatalog, Version);
+            config = OnServer(sb.InitialCatalog + "cfg");
+            const string admin = "INSERT INTO TUA_User (uID, uName, GuCode, isAdmin) VALUES ('admin', N'مدیر', NEWID(), 1);";
+            Run(sb, Schema("CompanyYear.sql"));
+            Run(sb, admin + "INSERT INTO NegareshDB VALUES (@p0)", Version);
+            Run(config, Schema("ArgessConfig.sql"));
+            Run(config, admin + @"INSERT INTO Company (CompanyID, CompName, GCompanyID) VALUES (@p0, @p1, NEWID());
+INSERT INTO Years (CompanyID, yYear, DBName) VALUES (@p0, '1405', @p2)", companyId, "Company " + companyId, sb.InitialCatalog);
             return sb;
         }
 
@@ -142,18 +128,19 @@ INSERT INTO TUA_User (uID, uName, GuCode, isAdmin) VALUES ('admin', N'مدیر',
         [Fact]
         public void CheckedSaleInvoicesOfTheSourceYearReachTheDestinationYear()
         {
-            var src = Catalog("Dx002s_", 1);
-            var dst = Catalog("Dx002d_", 2);
+            SqlConnectionStringBuilder srcConfig, dstConfig;
+            var src = Catalog("Dx002s_", 1, out srcConfig);
+            var dst = Catalog("Dx002d_", 2, out dstConfig);
             for (int i = 1; i <= 2; i++)
             {
                 Guid master = Guid.NewGuid(), detail = Guid.NewGuid();
                 Run(src, @"INSERT INTO SaleFactorMaster VALUES (@p0, @p1, NULL, '1405/02/1' + @p1, NULL, NULL, NULL, 1, 1, N'فروش', 1405, 0, NULL, 0, 0, NULL);
-INSERT INTO SaleFactorDetail VALUES (@p2, @p0, NEWID(), NULL, 2, 1000, 0, NULL);
+INSERT INTO SaleFactorDetail VALUES (@p2, @p0, NEWID(), NEWID(), 2, 1000, 100, N'نقدی', 500, 300);
 INSERT INTO SaleFactorDetailElement VALUES (NEWID(), @p2, NEWID(), 9, 180);
 INSERT INTO SaleFactorElement VALUES (NEWID(), @p0, NEWID(), 0, 50, N'حمل');
 INSERT INTO SaleFactorToVisitor VALUES (NEWID(), @p0, 0, NEWID(), 2, 40)", master, i.ToString(), detail);
             }
-            WithScreen(p => { WriteCfg(p[0], src); WriteCfg(p[1], dst); }, form =>
+            WithScreen(p => { WriteCfg(p[0], srcConfig); WriteCfg(p[1], dstConfig); }, form =>
             {
                 Field<ComboBox>(form, "CmbInfoType").SelectedIndex = 1;
                 Field<TextBox>(form, "txtStartDate").Text = "1405/01/01";

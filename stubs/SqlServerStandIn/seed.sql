@@ -2,12 +2,12 @@
 -- does not exist yet, after the base schema of 013_DORSANEXModules/sql (ArgessConfig.sql, CompanyYear.sql). One user,
 -- one company and its financial year, as the login and company forms read them (config catalog ArgessConfig), and the
 -- rows the programs read at start in the company catalog named by Years.DBName (Dorsanex1403).
-INSERT INTO TUA_User (uID, uPW, uName, uTitle, uActive, uCode, isAdmin, GuCode) VALUES ('admin', '1234', N'مدیر سیستم', N'مدیر سیستم', 1, 1, 1, '5d0a1f3c-0000-4000-8000-000000000001')
+INSERT INTO TUA_User (uID, uPW, uName, uTitle, uActive, isAdmin, GuCode) VALUES ('admin', '1234', N'مدیر سیستم', N'مدیر سیستم', 1, 1, '5d0a1f3c-0000-4000-8000-000000000001')
 INSERT INTO Company VALUES (1, '5d0a1f3c-0000-4000-8000-000000000002', N'شرکت نمونه', N'مدیر عامل', '021-1234', '021-5678', N'تهران')
 INSERT INTO Years VALUES (1, '1403', 'Dorsanex1403', '1403/01/01', '1403/12/30', NULL)
 INSERT INTO UComp VALUES ('5d0a1f3c-0000-4000-8000-000000000003', '5d0a1f3c-0000-4000-8000-000000000002', '5d0a1f3c-0000-4000-8000-000000000001', '1403')
 
-INSERT INTO [Dorsanex1403].dbo.TUA_User SELECT * FROM TUA_User
+INSERT INTO [Dorsanex1403].dbo.TUA_User (uID, uPW, uName, uTitle, uActive, isAdmin, GuCode) SELECT uID, uPW, uName, uTitle, uActive, isAdmin, GuCode FROM TUA_User
 INSERT INTO [Dorsanex1403].dbo.tblGlobalValue (AccYear) VALUES (1403)
 INSERT INTO [Dorsanex1403].dbo.tblOrganDesc VALUES (0, 0)
 -- The year catalog's users, settings and version stamp; screen rights read as each screen loads: the user's group,
@@ -20,10 +20,10 @@ INSERT INTO [Dorsanex1403].dbo.TUA_GroupMenuAccess VALUES (1, '0837', '11111111'
 INSERT INTO Company (CompanyID, GCompanyID, CompName) VALUES (2, '5d0a1f3c-0000-4000-8000-000000000012', N'شرکت مقصد')
 INSERT INTO Years VALUES (2, '1403', 'Dorsanex1403B', '1403/01/01', '1403/12/30', NULL)
 -- The destination server's configuration catalog (dest.cfg of 002): the same user, and the second company only.
-INSERT INTO [ArgessConfigDest].dbo.TUA_User SELECT * FROM TUA_User
+INSERT INTO [ArgessConfigDest].dbo.TUA_User (uID, uPW, uName, uTitle, uActive, isAdmin, GuCode) SELECT uID, uPW, uName, uTitle, uActive, isAdmin, GuCode FROM TUA_User
 INSERT INTO [ArgessConfigDest].dbo.Company SELECT * FROM Company WHERE CompanyID = 2
 INSERT INTO [ArgessConfigDest].dbo.Years SELECT * FROM Years WHERE CompanyID = 2
-INSERT INTO [Dorsanex1403B].dbo.TUA_User SELECT * FROM TUA_User
+INSERT INTO [Dorsanex1403B].dbo.TUA_User (uID, uPW, uName, uTitle, uActive, isAdmin, GuCode) SELECT uID, uPW, uName, uTitle, uActive, isAdmin, GuCode FROM TUA_User
 INSERT INTO [Dorsanex1403].dbo.NegareshDB VALUES ('1.0.0.0')
 INSERT INTO [Dorsanex1403B].dbo.NegareshDB VALUES ('1.0.0.0')
 INSERT INTO [Dorsanex1403].dbo.tblCustomer (GCustomerID, CustNo, CustName) VALUES ('5d0a1f3c-0000-4000-8000-000000000021', '1001', N'مشتری نمونه')
@@ -134,4 +134,4 @@ INSERT INTO [Dorsanex1403].dbo.tblSubDetailGroup (GSubDetailID, GDetailID, SubDe
 INSERT INTO [Dorsanex1403].dbo.ServiceGroup (SGroupID, SGroupCode, SGroupName) VALUES ('5d0a1f3c-0000-4000-8000-000000000053', '1', N'خدمات پس از فروش')
 INSERT INTO [Dorsanex1403].dbo.KalaGroup (GGroupID, GroupCode, GroupName, GroupKind) VALUES ('5d0a1f3c-0000-4000-8000-000000000054', '1', N'لوازم خانگی', 1)
 INSERT INTO [Dorsanex1403].dbo.tblKala (GKalaID, KalaNo, KalaName, vahed1, GGroupID) VALUES ('5d0a1f3c-0000-4000-8000-000000000056', '401', N'جاروبرقی', N'عدد', '5d0a1f3c-0000-4000-8000-000000000054')
-INSERT INTO [Dorsanex1403].dbo.TUA_User (uID, uPW, uName, uTitle, uActive, uCode, isAdmin, GuCode) VALUES ('sales', '1234', N'کاربر فروش', N'کارشناس فروش', 1, 2, 0, '5d0a1f3c-0000-4000-8000-000000000055')
+INSERT INTO [Dorsanex1403].dbo.TUA_User (uID, uPW, uName, uTitle, uActive, isAdmin, GuCode) VALUES ('sales', '1234', N'کاربر فروش', N'کارشناس فروش', 1, 0, '5d0a1f3c-0000-4000-8000-000000000055')

@@ -107,7 +107,8 @@ INSERT INTO Years (CompanyID, yYear, DBName) VALUES (@p0, '1405', @p2)", company
         }
 
         /// <summary>The shipped setup: company 1's year 1403 (Dorsanex1403) to company 2's (Dorsanex1403B). Each basic transfer of
-        /// the menu brings the seed's rows of its kind across: details and customers, goods and services, users.</summary>
+        /// the menu brings the seed's rows of its kind across: details and customers, goods and services, users; the destination
+        /// gives the users, customers and goods their numbers.</summary>
         [Fact]
         public void BasicTransfersBringTheSeedsRowsIntoTheDestinationYear()
         {
@@ -123,6 +124,14 @@ INSERT INTO Years (CompanyID, yYear, DBName) VALUES (@p0, '1405', @p2)", company
                 "SubDetailUser WHERE GSubDetailId = '5d0a1f3c-0000-4000-8000-000000000052'", "ServiceGroup WHERE SGroupID = '5d0a1f3c-0000-4000-8000-000000000053'",
                 "tblKala WHERE GGroupID = '5d0a1f3c-0000-4000-8000-000000000054'", "KalaGroup WHERE GGroupID = '5d0a1f3c-0000-4000-8000-000000000054'", "TUA_User WHERE uID = 'sales'" })
                 Assert.True((int)Scalar(dst, "SELECT COUNT(*) FROM " + rows) > 0, rows);
+            // The destination numbers the users, customers and goods it receives, and the CRM program's data classes read them there
+            // (after its start's update of the company's year catalog).
+            new DORSANEX.CRM.Win.FixTables(dst.ConnectionString).SetNewDataChange();
+            var users = DORSANEX.CRMDAL.UserDAL.SelectAll(new SqlConnection(dst.ConnectionString));
+            Assert.Contains(users, u => u.uID == "sales");
+            Assert.Equal(users.Count, users.Select(u => u.uCode).Distinct().Count());
+            Assert.NotEqual(0, DORSANEX.CRMDAL.TblCustomerDAL.Select(new Guid("5d0a1f3c-0000-4000-8000-000000000021"), new SqlConnection(dst.ConnectionString)).CustomerID);
+            Assert.Equal(0, (int)Scalar(dst, "SELECT COUNT(*) FROM tblKala WHERE KalaID IS NULL"));
         }
 
         [Fact]

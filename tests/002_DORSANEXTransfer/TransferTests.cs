@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Data.SqlClient;
 using System.IO;
@@ -34,6 +35,19 @@ namespace Tests.Transfer
         static object Scalar(SqlConnectionStringBuilder sb, string sql)
         {
             using (var con = new SqlConnection(sb.ConnectionString)) { con.Open(); return new SqlCommand(sql, con).ExecuteScalar(); }
+        }
+
+        /// <summary>Every column of each sale-invoice line, in the lines' order.</summary>
+        static string[] Lines(SqlConnectionStringBuilder sb)
+        {
+            using (var con = new SqlConnection(sb.ConnectionString))
+            {
+                con.Open();
+                var r = new SqlCommand("SELECT * FROM SaleFactorDetail ORDER BY GSaleFactorDetailID", con).ExecuteReader();
+                var lines = new List<string>();
+                while (r.Read()) lines.Add(string.Join("|", Enumerable.Range(0, r.FieldCount).Select(i => r.GetName(i) + "=" + r[i])));
+                return lines.ToArray();
+            }
         }
 
         static SqlConnectionStringBuilder OnServer(string catalog)
@@ -173,6 +187,8 @@ INSERT INTO SaleFactorToVisitor VALUES (NEWID(), @p0, 0, NEWID(), 2, 40)", maste
                 Assert.Equal(2, (int)Scalar(dst, "SELECT COUNT(*) FROM SaleFactorMaster WHERE AccYear = 1405 AND NeedToEdit = 1 AND MabnaKind = 1"));
                 foreach (string table in new[] { "SaleFactorDetail", "SaleFactorDetailElement", "SaleFactorElement", "SaleFactorToVisitor" })
                     Assert.Equal(2, (int)Scalar(dst, "SELECT COUNT(*) FROM " + table));
+                // Each line arrives as it stands in the source, its shares of the invoice's deductions and additions too.
+                Assert.Equal(Lines(src), Lines(dst));
                 // Shown again, the invoices already in the destination are left out.
                 Field<ToolStripButton>(form, "btnShowData").PerformClick();
                 Assert.Empty(grid.GetRows());

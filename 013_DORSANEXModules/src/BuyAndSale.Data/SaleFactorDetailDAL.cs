@@ -51,7 +51,7 @@ namespace BuyAndSale.Data
         {
             SqlCommand cmd = ModuleConnection.Command(SqlCon, sqlTran, Config.ConStr);
             ModuleRows.Insert(cmd, "dbo.SaleFactorDetail", SaleFactorDetail, "GSaleFactorDetailID", "GSaleFactorMasterID", "GKalaID",
-                "GInvID", "Quantity", "UnitPrice", "Discount", "Descript");
+                "GInvID", "Quantity", "UnitPrice", "Discount", "Descript", "Discount_Koli", "OtherCost_Koli");
             ModuleConnection.Close(cmd, sqlTran);
         }
     }

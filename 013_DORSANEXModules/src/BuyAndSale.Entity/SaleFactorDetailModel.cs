@@ -18,5 +18,8 @@ namespace BuyAndSale.Entity
         public decimal UnitPrice { get; set; }
         public decimal Discount { get; set; }
         public string Descript { get; set; }
+        /// <summary>The line's share of the invoice's deductions and additions.</summary>
+        public decimal Discount_Koli { get; set; }
+        public decimal OtherCost_Koli { get; set; }
     }
 }

@@ -90,12 +90,22 @@ namespace SqlServerStandIn
                 + "\" IS NULL BEGIN UPDATE \"" + table + "\" SET \"" + col + "\" = NEW.rowid WHERE rowid = NEW.rowid; END");
         }
 
+        /// <summary>Text that is no date going into a date/time column is refused, as SQL Server refuses it (241).</summary>
+        static void DateCheck(SqliteConnection cn, string prefix, string table, string col, string type)
+        {
+            if (!Regex.IsMatch(type, @"^(small)?date(time2?)?$", RegexOptions.IgnoreCase)) return;
+            string when = " ON \"" + table + "\" WHEN typeof(NEW.\"" + col + "\") = 'text' AND NEW.\"" + col + "\" <> '' AND julianday(NEW.\"" + col
+                + "\") IS NULL BEGIN SELECT RAISE(ABORT, 'Conversion failed when converting date and/or time from character string.'); END";
+            Exec(cn, "CREATE TRIGGER IF NOT EXISTS " + prefix + "\"" + table + "__" + col + "_date\" BEFORE INSERT" + when);
+            Exec(cn, "CREATE TRIGGER IF NOT EXISTS " + prefix + "\"" + table + "__" + col + "_date2\" BEFORE UPDATE OF \"" + col + "\"" + when);
+        }
+
         public static void CreateTable(SqliteConnection cn, string sql, List<Tok> t, Session ses)
         {
             string prefix, table; int open = Name(sql, t, 2, ses, out prefix, out table);
             int close = Lexer.Close(t, open);
             var existing = Columns(cn, prefix, table);
-            var defs = new List<string>(); var idents = new List<string>();
+            var defs = new List<string>(); var idents = new List<string>(); var types = new Dictionary<string, string>();
             var items = new List<int[]>();
             foreach (var it in Lexer.SplitCommas(t, open + 1, close))
             {   // a table constraint written after the last column without a comma: "... NOT NULL CONSTRAINT PK PRIMARY KEY (c)"
@@ -120,11 +130,13 @@ namespace SqlServerStandIn
                 bool ident; string def = ColumnDef(sql, t, s, e, ses, existing.Count > 0, out ident);
                 if (def == null) continue;
                 if (ident) idents.Add(t[s].Name);
+                if (existing.Count == 0 || !existing.Contains(t[s].Name)) types[t[s].Name] = t[s + 1].Name;
                 if (existing.Count == 0) defs.Add(def);
                 else if (!existing.Contains(t[s].Name)) Exec(cn, "ALTER TABLE " + prefix + "\"" + table + "\" ADD COLUMN " + def);
             }
             if (existing.Count == 0) Exec(cn, "CREATE TABLE " + prefix + "\"" + table + "\" (" + string.Join(", ", defs) + ")");
             foreach (var c in idents) Identity(cn, prefix, table, c);
+            foreach (var c in types) DateCheck(cn, prefix, table, c.Key, c.Value);
         }
 
         public static void AlterTable(SqliteConnection cn, string sql, List<Tok> t, Session ses)
@@ -141,6 +153,7 @@ namespace SqlServerStandIn
                 bool ident; string def = ColumnDef(sql, t, s, it[1], ses, true, out ident);
                 if (def == null || existing.Contains(t[s].Name)) continue;
                 Exec(cn, "ALTER TABLE " + prefix + "\"" + table + "\" ADD COLUMN " + def);
+                DateCheck(cn, prefix, table, t[s].Name, t[s + 1].Name);
                 if (ident) { Identity(cn, prefix, table, t[s].Name); Exec(cn, "UPDATE " + prefix + "\"" + table + "\" SET \"" + t[s].Name + "\" = rowid"); }
             }
         }

@@ -122,6 +122,13 @@ namespace Tests.CrmWin
             Assert.Equal(new[] { 45000m, 100000m }, shown.Select(l => l.Discount));
             Assert.Equal(new[] { 36450m, 81000m }, shown.Select(l => l.OtherCost));
             Assert.Equal(new[] { 441450m, 981000m }, shown.Select(l => l.TotalPrice));
+
+            // Reopened from the list for edit (its stock issue read back as stored), a line's quantity changed, saved again.
+            var edit = new FormCRMFactorServiceQuick(FormMode.Edit, (CRMFactorServiceModel)invoices.Current);
+            Field<System.ComponentModel.BindingList<CRMFactorServiceDetailModel>>(edit, "lines").Single(l => l.ServiceCode == "201").Quantity = 4;
+            UserInput.Answer<Form>(edit.Save);
+            Assert.Equal(DialogResult.OK, edit.DialogResult);
+            Assert.Equal(4m, CRMFactorServiceDetailDAL.SelectByGCRMFactorServiceID(f.GCRMFactorServiceID).Single(l => l.ServiceCode == "201").Quantity);
         }
 
         [Fact]

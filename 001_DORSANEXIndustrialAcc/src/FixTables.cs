@@ -7,7 +7,7 @@ namespace DORSANEX.IndustrialAcc
         private SqlConnection SqlCon;
         // 004's update on the same catalog, whose later texts of the GetKalaFromPymankar, Alter_Formula and
         // Alter_FormulaIngredients steps SetNewDataChange runs (their procedures take the GKalaId, FormulaDate and
-        // SefareshNo that 003's data classes send).
+        // SefareshNo that 003's data classes send), and its fax and mail tables for the report preview.
         private readonly Dorsanex.Data.FixTables Later;
         public FixTables(string SqlConnectionString)
         {
@@ -76,6 +76,10 @@ namespace DORSANEX.IndustrialAcc
             Create_PreProduction();
             Alter_Reports();
             ProductionCostReport();
+            Later.FaxStatus();
+            Later.SendFax();
+            Later.MailStatus();
+            Later.SendMail();
         }
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace Dorsanex.Data
        /// <summary>
        /// Creates the status lookup for outgoing mail and seeds its fixed codes.
        /// </summary>
-       private void MailStatus()
+       public void MailStatus()
        {
             string Sql = @"CREATE TABLE [dbo].[MailStatus](
 	[MailStatusCode] [tinyint] NOT NULL,
@@ -42,7 +42,7 @@ namespace Dorsanex.Data
         /// Creates SendMail and its view; OperKind and TUA_User must already exist before the view
         /// is created.
         /// </summary>
-        private void SendMail()
+        public void SendMail()
        {
             string Sql = @"CREATE TABLE [dbo].[SendMail](
 	[GSendMailID] [uniqueidentifier] ROWGUIDCOL  NOT NULL,
@@ -95,7 +95,7 @@ FROM         dbo.SendMail INNER JOIN
         #endregion
         
         #region Fax
-       private void FaxStatus()
+       public void FaxStatus()
        {
             string Sql = @"CREATE TABLE [dbo].[FaxStatus](
 	[FaxStatusCode] [tinyint] NOT NULL,
@@ -126,7 +126,7 @@ FROM         dbo.SendMail INNER JOIN
         /// <summary>
         /// Creates SendFax and its view; OperKind and TUA_User must already exist.
         /// </summary>
-        private void SendFax()
+        public void SendFax()
        {
             string Sql = @"CREATE TABLE [dbo].[SendFax](
 	[GSendFaxID] [uniqueidentifier] ROWGUIDCOL  NOT NULL,

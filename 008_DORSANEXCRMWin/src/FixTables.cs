@@ -8,7 +8,7 @@ namespace DORSANEX.CRM.Win
     {
         private System.Data.SqlClient.SqlConnection SqlCon;
         // 004's update on the same catalog, whose later texts of the CRMActivity, CustomerSatisfaction and SMSSettings
-        // steps SetNewDataChange runs; made from the connection string itself, which an opened SqlConnection gives back
+        // steps SetNewDataChange runs, and its fax and mail tables for the report preview; made from the connection string itself, which an opened SqlConnection gives back
         // without its password.
         private readonly Dorsanex.Data.FixTables Later;
         /// <summary>
@@ -51,6 +51,10 @@ namespace DORSANEX.CRM.Win
             Later.SMSSettings();
             WhatsappSetting();
             CRMReceptionSetting();
+            Later.FaxStatus();
+            Later.SendFax();
+            Later.MailStatus();
+            Later.SendMail();
         }
 
         private void CreateTicket()

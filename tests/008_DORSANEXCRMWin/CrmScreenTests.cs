@@ -212,5 +212,27 @@ namespace Tests.CrmWin
             Click(form, "btnRefresh_Click");
             Assert.Contains(Field<BindingSource>(form, "CrmChildUserBS").Cast<DORSANEX.CRM.Model.CRMChildUserModel>(), x => x.GuCode == manager.GuCode && x.CanView);
         }
+
+        [Fact]
+        public void FaxOfAReportPreviewIsQueuedInSendFax()
+        {
+            // The preview writes its PDF into C:/EmailPDF of the working folder (README); the fax dialog's OK stores the row in
+            // SendFax, which the start makes through 004's step.
+            System.IO.Directory.CreateDirectory("C:/EmailPDF");
+            string number = U(), report = System.IO.Path.GetTempPath().TrimEnd('/') + "\\Fax" + number + ".frx";
+            new FastReport.Report().Save(report.Replace('\\', '/'));
+            DORSANEX.CommonLibrary.AHelper.LocalPrintFile = true;
+            using (var preview = new DORSANEX.FastReports.FormFastReport(new System.Data.DataSet(), report, null, "", number))
+            {
+                preview.Show();
+                UserInput.Answer<DORSANEX.SendAndReceive.FormFaxInfo>(() => Click(preview, "btnSendFax_Click"));
+            }
+            using (var con = DorsanexConnectionManager.GetConnection(""))
+            using (var cmd = new System.Data.SqlClient.SqlCommand("SELECT COUNT(*) FROM SendFax WHERE FaxNumber = @n", con))
+            {
+                cmd.Parameters.AddWithValue("@n", number);
+                Assert.Equal(1, Convert.ToInt32(cmd.ExecuteScalar()));
+            }
+        }
     }
 }

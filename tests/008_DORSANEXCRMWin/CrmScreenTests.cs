@@ -122,6 +122,13 @@ namespace Tests.CrmWin
             Assert.Equal(new[] { 45000m, 100000m }, shown.Select(l => l.Discount));
             Assert.Equal(new[] { 36450m, 81000m }, shown.Select(l => l.OtherCost));
             Assert.Equal(new[] { 441450m, 981000m }, shown.Select(l => l.TotalPrice));
+
+            // Reopened from the list for edit (its stock issue read back as stored), a line's quantity changed, saved again.
+            var edit = new FormCRMFactorServiceQuick(FormMode.Edit, (CRMFactorServiceModel)invoices.Current);
+            Field<System.ComponentModel.BindingList<CRMFactorServiceDetailModel>>(edit, "lines").Single(l => l.ServiceCode == "201").Quantity = 4;
+            UserInput.Answer<Form>(edit.Save);
+            Assert.Equal(DialogResult.OK, edit.DialogResult);
+            Assert.Equal(4m, CRMFactorServiceDetailDAL.SelectByGCRMFactorServiceID(f.GCRMFactorServiceID).Single(l => l.ServiceCode == "201").Quantity);
         }
 
         [Fact]
@@ -204,6 +211,28 @@ namespace Tests.CrmWin
             new UserAccessBLL.TUA_UserBLL().InsertCrmChildUser(new DORSANEX.CRM.Model.CRMChildUserModel { ParentGuCode = manager.GuCode, GuCode = manager.GuCode, CanView = true }, "");
             Click(form, "btnRefresh_Click");
             Assert.Contains(Field<BindingSource>(form, "CrmChildUserBS").Cast<DORSANEX.CRM.Model.CRMChildUserModel>(), x => x.GuCode == manager.GuCode && x.CanView);
+        }
+
+        [Fact]
+        public void FaxOfAReportPreviewIsQueuedInSendFax()
+        {
+            // The preview writes its PDF into C:/EmailPDF of the working folder (README); the fax dialog's OK stores the row in
+            // SendFax, which the start makes through 004's step.
+            System.IO.Directory.CreateDirectory("C:/EmailPDF");
+            string number = U(), report = System.IO.Path.GetTempPath().TrimEnd('/') + "\\Fax" + number + ".frx";
+            new FastReport.Report().Save(report.Replace('\\', '/'));
+            DORSANEX.CommonLibrary.AHelper.LocalPrintFile = true;
+            using (var preview = new DORSANEX.FastReports.FormFastReport(new System.Data.DataSet(), report, null, "", number))
+            {
+                preview.Show();
+                UserInput.Answer<DORSANEX.SendAndReceive.FormFaxInfo>(() => Click(preview, "btnSendFax_Click"));
+            }
+            using (var con = DorsanexConnectionManager.GetConnection(""))
+            using (var cmd = new System.Data.SqlClient.SqlCommand("SELECT COUNT(*) FROM SendFax WHERE FaxNumber = @n", con))
+            {
+                cmd.Parameters.AddWithValue("@n", number);
+                Assert.Equal(1, Convert.ToInt32(cmd.ExecuteScalar()));
+            }
         }
     }
 }

@@ -213,7 +213,7 @@ namespace SqlServerStandIn
                 var nt = Regex.Match(msg, @"(?:no such (table|column):|has no (column) named) ([\w.\[\]""]+)");
                 if (msg.Contains("Conversion failed when converting date")) msg = "Conversion failed when converting date and/or time from character string.";
                 if (nt.Success) msg = (nt.Groups[1].Value == "table" ? "Invalid object name '" : "Invalid column name '") + nt.Groups[3].Value.Trim('"') + "'. (" + msg + ")";
-                throw new SqlError("Statement failed: " + Short(sql) + " -- " + msg, msg.Contains("Conversion failed when converting date") ? 241 : nt.Success && nt.Groups[1].Value != "table" ? 207 : 208);
+                throw new SqlError("Statement failed: " + Short(sql) + " -- " + msg, msg.Contains("Conversion failed when converting date") ? 241 : msg.Contains("UNIQUE constraint failed") ? 2627 : nt.Success && nt.Groups[1].Value != "table" ? 207 : 208);
             }
             catch (Exception e) when (!(e is SqlError)) { throw new SqlError("Statement failed: " + Short(sql) + " -- " + e.Message); }
         }

@@ -14,20 +14,12 @@ namespace Tests.FastReports
     {
         static readonly string Folder = Path.Combine(Path.GetTempPath(), "rep" + Guid.NewGuid().ToString("N"));
 
-        static FormFastReportTests()
-        {
-            Run(@"CREATE TABLE [dbo].[ReportFile] ([ReportFileName] [nvarchar](150) NOT NULL, [ReportFileDoc] [varbinary](max) NULL,
- [GCreatedBy] [uniqueidentifier] NULL, [CreatedDate] [nvarchar](10) NULL, [GLastUpdatedBy] [uniqueidentifier] NULL,
- [LastUpdatedDate] [nvarchar](10) NULL, [ChangeDate] [nvarchar](10) NULL)");
-        }
-
         static object Run(string sql, params object[] nameValues)
         {
             var cmd = Dorsanex.Data.DorsanexConnectionManager.ConfigureCommand(null, null);
             cmd.CommandText = sql;
             for (int i = 0; i < nameValues.Length; i += 2) cmd.Parameters.AddWithValue((string)nameValues[i], nameValues[i + 1]);
             try { return cmd.ExecuteScalar(); }
-            catch (System.Data.SqlClient.SqlException) { return null; }
             finally { Dorsanex.Data.DorsanexConnectionManager.CloseConnection(cmd.Connection, null); }
         }
 

@@ -93,8 +93,9 @@ namespace DORSANEX.IndustrialAcc
             ProductionIngredientsBS.Clear();
             ProductionLossProductBS.Clear();
 
-            // An empty list leaves the detail grids empty, and Current is never read.
-            if (ProductionBS.Count == 0) return;
+            // An empty list leaves the detail grids empty, and Current is never read (nor while Mono
+            // binds a new list, at position -1).
+            if (ProductionBS.Count == 0 || ProductionBS.Position < 0) return;
             DORSANEX.IndustrialAccModel.PreProductionModel current =
                 (DORSANEX.IndustrialAccModel.PreProductionModel)this.ProductionBS.Current;
 

@@ -119,10 +119,18 @@ namespace Tests.IndustrialAcc
         public void ClosedPreProductionIsListedWithItsWorkTimes()
         {
             Assert.NotNull(Db.Value);
+            // The list opens empty (earlier runs' closed ones confirmed, as its production step does); one is closed, and the
+            // list's refresh (به روز رسانی) shows it: Mono moves to position -1 while the rows bind.
+            foreach (var old in PreProductionDAL.SelectAllIsOk()) PreProductionDAL.Confirm(old.GPreProductionId);
+            var form = new DORSANEX.IndustrialAcc.FormPreProductionMain(DORSANEX.IndustrialAcc.SoftwareType.Namadpa);
+            form.Show();
             Guid id = PreProductionDAL.Insert("08:00", "12:00", Guid.Empty, Goods("PR"), Guid.Empty, WorkShiftDAL.SelectAll().First().GWorkShiftId, Store(), Guid.Empty, 3, 3, "", "04:00", "02:00", Guid.Empty);
             PreProductionDAL.Close(id);
-            var listed = PreProductionDAL.SelectAllIsOk().Single(p => p.GPreProductionId == id);
-            Assert.Equal("04:00", listed.PersonelFunction);
+            const System.Reflection.BindingFlags Own = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            form.GetType().GetMethod("btnVakeshi_Click", Own).Invoke(form, new object[] { null, EventArgs.Empty });
+            var list = (System.Windows.Forms.BindingSource)form.GetType().GetField("ProductionBS", Own).GetValue(form);
+            Assert.Equal("04:00", list.Cast<PreProductionModel>().Single(p => p.GPreProductionId == id).PersonelFunction);
+            form.Dispose();
         }
 
         [Fact]

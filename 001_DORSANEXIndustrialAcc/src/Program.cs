@@ -42,6 +42,7 @@ namespace DORSANEX.IndustrialAcc
                     CGolobalValue.sqlconectionString = CompanySqlCon;
                     ArgessAccWin.CGolobalValue.ConfigConStr = ConfigSqlCon;
 
+                    CGolobalValue.CompName = fCompany.CompanyName;
                     CGolobalValue.CompStaf = fCompany.CompStaf;
                     CGolobalValue.CompTel = fCompany.CompTel;
                     CGolobalValue.CompFax = fCompany.CompFax;

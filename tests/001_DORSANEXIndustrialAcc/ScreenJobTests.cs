@@ -43,6 +43,29 @@ namespace Tests.IndustrialAcc
         internal static Guid Goods(string name) { return Row("tblKala", "GKalaID", name, name); }
 
         [Fact]
+        public void StartShowsTheChosenCompanyInTheMainWindowTitle()
+        {
+            // Program.Main as the user starts it: login admin / 1234, the company and year, then the main window.
+            const System.Reflection.BindingFlags Own = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            string title = null;
+            EventHandler idle = (s, e) =>
+            {
+                foreach (var f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Visible).ToList())
+                {
+                    if (f is UserAccess.FormLgin)
+                        foreach (var box in new[] { "txtUser", "txtPass" })
+                            ((System.Windows.Forms.TextBox)typeof(UserAccess.FormLgin).GetField(box, Own).GetValue(f)).Text = box == "txtUser" ? "admin" : "1234";
+                    if (f is DORSANEX.IndustrialAcc.FormMain) { title = f.Text; f.Close(); }
+                    else f.AcceptButton?.PerformClick();
+                }
+            };
+            System.Windows.Forms.Application.Idle += idle;
+            try { typeof(DORSANEX.IndustrialAcc.FormMain).Assembly.EntryPoint.Invoke(null, null); }
+            finally { System.Windows.Forms.Application.Idle -= idle; }
+            Assert.Equal("حسابداری صنعتی - شرکت نمونه - 1403", title);
+        }
+
+        [Fact]
         public void FormulaIsSavedAndEditedWithItsIngredients()
         {
             string code = (DateTime.Now.Ticks % 100000000).ToString();

@@ -495,12 +495,20 @@ namespace Janus.Windows.GridEX
 
         void CustomLeave(object s, EventArgs e) => EndCustom(true);
 
-        void CustomKeyDown(object s, KeyEventArgs e)
+        void CustomKeyDown(object s, KeyEventArgs e) { if (CustomKey(e.KeyData)) e.Handled = e.SuppressKeyPress = true; }
+
+        // Enter and Escape end a screen's edit box, Up and Down also move the row (Down on the last row opens a new one), as in
+        // the grid's own box. Taken before Mono hands the form (KeyPreview) the Enter's character, which moves the focus on.
+        protected override bool ProcessDialogKey(Keys keyData) => custom != null && CustomKey(keyData) || base.ProcessDialogKey(keyData);
+
+        bool CustomKey(Keys k)
         {
-            if (e.KeyCode != Keys.Enter && e.KeyCode != Keys.Escape) return;
-            e.Handled = e.SuppressKeyPress = true;
-            EndCustom(e.KeyCode == Keys.Enter);
+            bool move = k == Keys.Down || k == Keys.Up;
+            if ((k & Keys.KeyCode) != Keys.Enter && (k & Keys.KeyCode) != Keys.Escape && !move) return false;
+            EndCustom((k & Keys.KeyCode) != Keys.Escape);
             Grid.Focus();
+            if (move) Grid.Move(k);
+            return true;
         }
 
         void EndCustom(bool commit)
@@ -565,6 +573,7 @@ namespace Janus.Windows.GridEX
                 return base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick);
             }
             protected override bool ProcessDialogKey(Keys keyData) => NewRowKey(keyData) || base.ProcessDialogKey(EnterAsTab(keyData) ? Keys.Tab : keyData);
+            internal void Move(Keys k) => ProcessDataGridViewKey(new KeyEventArgs(k));
             protected override bool ProcessDataGridViewKey(KeyEventArgs e)
             {
                 if (e.KeyData == Keys.Delete && !IsCurrentCellInEditMode && owner.AllowDelete == InheritableBoolean.True) { owner.DeleteCurrent(); return true; }

@@ -86,12 +86,34 @@ namespace Tests.IndustrialAcc
         }
 
         [Fact]
-        public void ProductionOrderIsSavedAndListedAmongTheOpenOnes()
+        public void ProductionOrderOfTwoGoodsIsSavedAndListedWithBothLines()
         {
             Assert.NotNull(Db.Value);
-            var order = new ProductionOrderModel { OrderNo = ProductionOrderDAL.GetNextCode(), OrderDate = "1403/05/02", AtfNo = "", OrderDescription = "", CreatedDate = "1403/05/02", LastUpdateDate = "", OkDate = "", ReturnOkDate = "", OrderStatusCode = (byte)Orderstatus.Shode };
-            Guid id = new ProductionOrderBLL().Insert(order);
-            Assert.Contains(ProductionOrderDAL.SelectAll(), o => o.GProductionOrderId == id && o.OrderNo == order.OrderNo);
+            // Typed on its screen as the user does: each line's good, amount and delivery date (the last column, in the screen's
+            // date box); Down there opens the second line.
+            const System.Reflection.BindingFlags Any = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance;
+            var form = new DORSANEX.IndustrialAcc.FormProductionOrder(DORSANEX.IndustrialAcc.FormMode.Insert, new ProductionOrderModel());
+            form.Show();
+            Func<string, object> field = name => form.GetType().GetField(name, Any).GetValue(form);
+            var grid = (Janus.Windows.GridEX.GridEX)field("GrdDetail");
+            var cells = (System.Windows.Forms.DataGridView)grid.GetType().GetField("Grid", Any).GetValue(grid);
+            cells.Focus();
+            foreach (var line in new[] { new[] { "201", "5", "1403/08/01" }, new[] { "301", "3", "1403/08/15" } })
+            {
+                Tests.CrmWin.ServiceOrderTests.Type(grid, "KalaNo", (System.Windows.Forms.TextBox)field("txtKalaNo"), line[0]);
+                cells.CurrentCell = cells.Rows[cells.RowCount - 1].Cells["OrderAmount"];
+                cells.BeginEdit(true);
+                cells.EditingControl.Text = line[1];
+                cells.EndEdit();
+                Tests.CrmWin.ServiceOrderTests.Type(grid, "OrderTahvilDate", (System.Windows.Forms.TextBox)field("txtTahvilDate"), line[2],
+                    line[0] == "201" ? System.Windows.Forms.Keys.Down : System.Windows.Forms.Keys.Enter);
+            }
+            Tests.CrmWin.UserInput.Answer<System.Windows.Forms.Form>(() => ((System.Windows.Forms.Button)field("btnSave")).PerformClick());
+            Guid id = form.ProductionOrder.GProductionOrderId;
+            // The order list (FormProductionOrderMain) shows it, and its lines under it.
+            Assert.Contains(ProductionOrderDAL.SelectAll(), o => o.GProductionOrderId == id && o.OrderNo == form.ProductionOrder.OrderNo);
+            Assert.Equal(new[] { "201 5 1403/08/01", "301 3 1403/08/15" }, ProductionOrderDetailDAL.SelectByGProductionOrderId(id)
+                .Select(l => l.KalaNo + " " + l.OrderAmount.ToString("0") + " " + l.OrderTahvilDate));
         }
 
         [Fact]

@@ -46,15 +46,15 @@ namespace Tests.CrmWin
 
         static T Field<T>(object form, string name) { return (T)form.GetType().GetField(name, Any).GetValue(form); }
 
-        // Types text into a line's cell as the user does: the screen's own editor (InitCustomEdit), then Enter.
-        static void Type(GridEX grid, string column, TextBox editor, string text)
+        // Types text into a line's cell as the user does: the screen's own editor (InitCustomEdit), then Enter (or the key given).
+        internal static void Type(GridEX grid, string column, TextBox editor, string text, Keys end = Keys.Enter)
         {
             var cells = Field<DataGridView>(grid, "Grid");
             cells.CurrentCell = cells.Rows[cells.RowCount - 1].Cells[column];
             cells.BeginEdit(true);
             Application.DoEvents();
             editor.Text = text;
-            UserInput.Key(editor, Keys.Enter);
+            UserInput.Key(editor, end);
         }
 
         [Fact]

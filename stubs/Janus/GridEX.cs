@@ -116,7 +116,9 @@ namespace Janus.Windows.GridEX
                         var t = Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType;
                         cols.Add(new GridEXColumn(p.Name) { visible = t != typeof(Guid) && t != typeof(byte[]) });
                     }
-                foreach (GridEXColumn c in cols)
+                // Hidden columns go after the shown ones: Mono's horizontal scroll bar spans the shown columns' widths but
+                // places its value across all columns by index, so hidden ones in between kept the last ones out of reach.
+                foreach (GridEXColumn c in cols.Cast<GridEXColumn>().OrderBy(c => !c.Visible).ToList())
                 {
                     var p = props.Find(c.DataMember ?? "", true);
                     if (p == null || c.View != null) continue;

@@ -43,6 +43,29 @@ namespace Tests.IndustrialAcc
         internal static Guid Goods(string name) { return Row("tblKala", "GKalaID", name, name); }
 
         [Fact]
+        public void StartShowsTheChosenCompanyInTheMainWindowTitle()
+        {
+            // Program.Main as the user starts it: login admin / 1234, the company and year, then the main window.
+            const System.Reflection.BindingFlags Own = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            string title = null;
+            EventHandler idle = (s, e) =>
+            {
+                foreach (var f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Visible).ToList())
+                {
+                    if (f is UserAccess.FormLgin)
+                        foreach (var box in new[] { "txtUser", "txtPass" })
+                            ((System.Windows.Forms.TextBox)typeof(UserAccess.FormLgin).GetField(box, Own).GetValue(f)).Text = box == "txtUser" ? "admin" : "1234";
+                    if (f is DORSANEX.IndustrialAcc.FormMain) { title = f.Text; f.Close(); }
+                    else f.AcceptButton?.PerformClick();
+                }
+            };
+            System.Windows.Forms.Application.Idle += idle;
+            try { typeof(DORSANEX.IndustrialAcc.FormMain).Assembly.EntryPoint.Invoke(null, null); }
+            finally { System.Windows.Forms.Application.Idle -= idle; }
+            Assert.Equal("حسابداری صنعتی - شرکت نمونه - 1403", title);
+        }
+
+        [Fact]
         public void FormulaIsSavedAndEditedWithItsIngredients()
         {
             string code = (DateTime.Now.Ticks % 100000000).ToString();
@@ -63,12 +86,34 @@ namespace Tests.IndustrialAcc
         }
 
         [Fact]
-        public void ProductionOrderIsSavedAndListedAmongTheOpenOnes()
+        public void ProductionOrderOfTwoGoodsIsSavedAndListedWithBothLines()
         {
             Assert.NotNull(Db.Value);
-            var order = new ProductionOrderModel { OrderNo = ProductionOrderDAL.GetNextCode(), OrderDate = "1403/05/02", AtfNo = "", OrderDescription = "", CreatedDate = "1403/05/02", LastUpdateDate = "", OkDate = "", ReturnOkDate = "", OrderStatusCode = (byte)Orderstatus.Shode };
-            Guid id = new ProductionOrderBLL().Insert(order);
-            Assert.Contains(ProductionOrderDAL.SelectAll(), o => o.GProductionOrderId == id && o.OrderNo == order.OrderNo);
+            // Typed on its screen as the user does: each line's good, amount and delivery date (the last column, in the screen's
+            // date box); Down there opens the second line.
+            const System.Reflection.BindingFlags Any = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance;
+            var form = new DORSANEX.IndustrialAcc.FormProductionOrder(DORSANEX.IndustrialAcc.FormMode.Insert, new ProductionOrderModel());
+            form.Show();
+            Func<string, object> field = name => form.GetType().GetField(name, Any).GetValue(form);
+            var grid = (Janus.Windows.GridEX.GridEX)field("GrdDetail");
+            var cells = (System.Windows.Forms.DataGridView)grid.GetType().GetField("Grid", Any).GetValue(grid);
+            cells.Focus();
+            foreach (var line in new[] { new[] { "201", "5", "1403/08/01" }, new[] { "301", "3", "1403/08/15" } })
+            {
+                Tests.CrmWin.ServiceOrderTests.Type(grid, "KalaNo", (System.Windows.Forms.TextBox)field("txtKalaNo"), line[0]);
+                cells.CurrentCell = cells.Rows[cells.RowCount - 1].Cells["OrderAmount"];
+                cells.BeginEdit(true);
+                cells.EditingControl.Text = line[1];
+                cells.EndEdit();
+                Tests.CrmWin.ServiceOrderTests.Type(grid, "OrderTahvilDate", (System.Windows.Forms.TextBox)field("txtTahvilDate"), line[2],
+                    line[0] == "201" ? System.Windows.Forms.Keys.Down : System.Windows.Forms.Keys.Enter);
+            }
+            Tests.CrmWin.UserInput.Answer<System.Windows.Forms.Form>(() => ((System.Windows.Forms.Button)field("btnSave")).PerformClick());
+            Guid id = form.ProductionOrder.GProductionOrderId;
+            // The order list (FormProductionOrderMain) shows it, and its lines under it.
+            Assert.Contains(ProductionOrderDAL.SelectAll(), o => o.GProductionOrderId == id && o.OrderNo == form.ProductionOrder.OrderNo);
+            Assert.Equal(new[] { "201 5 1403/08/01", "301 3 1403/08/15" }, ProductionOrderDetailDAL.SelectByGProductionOrderId(id)
+                .Select(l => l.KalaNo + " " + l.OrderAmount.ToString("0") + " " + l.OrderTahvilDate));
         }
 
         [Fact]
@@ -119,10 +164,18 @@ namespace Tests.IndustrialAcc
         public void ClosedPreProductionIsListedWithItsWorkTimes()
         {
             Assert.NotNull(Db.Value);
+            // The list opens empty (earlier runs' closed ones confirmed, as its production step does); one is closed, and the
+            // list's refresh (به روز رسانی) shows it: Mono moves to position -1 while the rows bind.
+            foreach (var old in PreProductionDAL.SelectAllIsOk()) PreProductionDAL.Confirm(old.GPreProductionId);
+            var form = new DORSANEX.IndustrialAcc.FormPreProductionMain(DORSANEX.IndustrialAcc.SoftwareType.Namadpa);
+            form.Show();
             Guid id = PreProductionDAL.Insert("08:00", "12:00", Guid.Empty, Goods("PR"), Guid.Empty, WorkShiftDAL.SelectAll().First().GWorkShiftId, Store(), Guid.Empty, 3, 3, "", "04:00", "02:00", Guid.Empty);
             PreProductionDAL.Close(id);
-            var listed = PreProductionDAL.SelectAllIsOk().Single(p => p.GPreProductionId == id);
-            Assert.Equal("04:00", listed.PersonelFunction);
+            const System.Reflection.BindingFlags Own = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            form.GetType().GetMethod("btnVakeshi_Click", Own).Invoke(form, new object[] { null, EventArgs.Empty });
+            var list = (System.Windows.Forms.BindingSource)form.GetType().GetField("ProductionBS", Own).GetValue(form);
+            Assert.Equal("04:00", list.Cast<PreProductionModel>().Single(p => p.GPreProductionId == id).PersonelFunction);
+            form.Dispose();
         }
 
         [Fact]

@@ -175,9 +175,10 @@ namespace DORSANEX.IndustrialAcc
         private void PinpFormulaBS_PositionChanged(object sender, EventArgs e)
         {
             // The detail grid is cleared before the empty-list check, so an empty formula list
-            // also leaves the detail grid empty.
+            // also leaves the detail grid empty (nor is Current read while Mono binds a new list,
+            // at position -1).
             PinpFormulaDetailBS.Clear();
-            if (PinpFormulaBS.Count == 0)
+            if (PinpFormulaBS.Count == 0 || PinpFormulaBS.Position < 0)
                 return;
             DORSANEX.IndustrialAccModel.PinpFormulaModel PinpFormula = (IndustrialAccModel.PinpFormulaModel)PinpFormulaBS.Current;
             PinpFormulaDetailBS.DataSource = PinpFormulaDetailDAL.SelectAll(PinpFormula.GPinpFormulaID);

@@ -62,9 +62,10 @@ namespace DORSANEX.IndustrialAcc
         void ProductionOrderBS_PositionChanged(object sender, EventArgs e)
         {
             // The details are cleared before the empty check, so an empty order list also leaves
-            // the detail grid empty rather than showing the previous order's lines.
+            // the detail grid empty rather than showing the previous order's lines (nor is Current
+            // read while Mono binds a new list, at position -1).
             ProductionOrderDetailBS.Clear();
-            if (ProductionOrderBS.Count == 0)
+            if (ProductionOrderBS.Count == 0 || ProductionOrderBS.Position < 0)
                 return;
             ProductionOrderModel model = (ProductionOrderModel) ProductionOrderBS.Current;
             // Detail lines are fetched from the database each time the selected order changes.

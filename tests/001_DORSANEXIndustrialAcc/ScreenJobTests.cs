@@ -92,6 +92,8 @@ namespace Tests.IndustrialAcc
             // Typed on its screen as the user does: each line's good, amount and delivery date (the last column, in the screen's
             // date box); Down there opens the second line.
             const System.Reflection.BindingFlags Any = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance;
+            var main = new DORSANEX.IndustrialAcc.FormProductionOrderMain();
+            main.Show();
             var form = new DORSANEX.IndustrialAcc.FormProductionOrder(DORSANEX.IndustrialAcc.FormMode.Insert, new ProductionOrderModel());
             form.Show();
             Func<string, object> field = name => form.GetType().GetField(name, Any).GetValue(form);
@@ -110,8 +112,12 @@ namespace Tests.IndustrialAcc
             }
             Tests.CrmWin.UserInput.Answer<System.Windows.Forms.Form>(() => ((System.Windows.Forms.Button)field("btnSave")).PerformClick());
             Guid id = form.ProductionOrder.GProductionOrderId;
-            // The order list (FormProductionOrderMain) shows it, and its lines under it.
-            Assert.Contains(ProductionOrderDAL.SelectAll(), o => o.GProductionOrderId == id && o.OrderNo == form.ProductionOrder.OrderNo);
+            // The order list (FormProductionOrderMain, open since before, empty on a new catalog: Mono moves to position -1 while
+            // the rows bind) shows it on its refresh, and its lines under it.
+            main.GetType().GetMethod("btnVakeshi_Click", Any).Invoke(main, new object[] { null, EventArgs.Empty });
+            Assert.Contains(((System.Windows.Forms.BindingSource)main.GetType().GetField("ProductionOrderBS", Any).GetValue(main)).Cast<ProductionOrderModel>(),
+                o => o.GProductionOrderId == id && o.OrderNo == form.ProductionOrder.OrderNo);
+            main.Dispose();
             Assert.Equal(new[] { "201 5 1403/08/01", "301 3 1403/08/15" }, ProductionOrderDetailDAL.SelectByGProductionOrderId(id)
                 .Select(l => l.KalaNo + " " + l.OrderAmount.ToString("0") + " " + l.OrderTahvilDate));
         }
@@ -191,8 +197,17 @@ namespace Tests.IndustrialAcc
                 cmd.Parameters.AddWithValue("@inv", store); cmd.Parameters.AddWithValue("@user", User);
                 cmd.ExecuteNonQuery();
             }
+            // The list (FormPinpFormulaMain), open since before and empty on a new catalog, shows it on its refresh (Mono moves to
+            // position -1 while the rows bind).
+            DORSANEX.CommonLibrary.CGolobalValue.GUCode = User;
+            var main = new DORSANEX.IndustrialAcc.FormPinpFormulaMain();
+            main.Show();
             Guid id = new PinpFormulaBLL().Insert(f);
-            Assert.Contains(new PinpFormulaBLL().SelectAll(User, 1), p => p.GPinpFormulaID == id && p.FormulaCode == f.FormulaCode);
+            const System.Reflection.BindingFlags Own = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            main.GetType().GetMethod("btnVakeshi_Click", Own).Invoke(main, new object[] { null, EventArgs.Empty });
+            Assert.Contains(((System.Windows.Forms.BindingSource)main.GetType().GetField("PinpFormulaBS", Own).GetValue(main)).Cast<PinpFormulaModel>(),
+                p => p.GPinpFormulaID == id && p.FormulaCode == f.FormulaCode);
+            main.Dispose();
             Assert.Single(PinpFormulaDetailDAL.SelectAll(id));
         }
 

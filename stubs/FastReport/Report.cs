@@ -44,7 +44,6 @@ namespace FastReport
         public PreviewControl Preview { get; set; }
         public bool IsRunning { get; private set; }
         public string FileName { get; private set; }
-        public IEnumerable<ReportPage> Pages { get { return pages; } }
 
         /// <summary>Reads the pages and parameters of a report file (.frx XML); registered data is dropped.</summary>
         public void Load(string fileName)

@@ -460,7 +460,7 @@ KeyEventArgs e, long masterRecordCount, long? detailRecordCount)
         }
         /// <summary>
         /// Builds the standard header values for printed reports: company name, Shamsi print date,
-        /// phone, address and fax. The Persian parameter names must match the names used in the
+        /// phone, address, fax and manager. The Persian parameter names must match the names used in the
         /// report files. A new object is created for each entry so the list items do not share one
         /// instance.
         /// </summary>
@@ -491,7 +491,7 @@ KeyEventArgs e, long masterRecordCount, long? detailRecordCount)
             lPar.Add(par);
             par = new DORSANEXParameter();
             par.ParameterName = "نام مدیر";
-            par.ParameterValue = CGolobalValue.CompFax;
+            par.ParameterValue = CGolobalValue.CompStaf;
             lPar.Add(par);
 
             return lPar;

@@ -100,15 +100,20 @@ namespace DORSANEX.CRM.Win
         }
         /// <summary>
         /// Runs on progressThread, not the UI thread. Loads jobs of the current fiscal year
-        /// (CGolobalValue.year) and reapplies the filter editor's conditions to the new data.
+        /// (CGolobalValue.year), then binds them and reapplies the filter editor's conditions to the
+        /// new data on the UI thread.
         /// </summary>
         private void LoadData()
         {
-            CRMDoServiceBS.DataSource = CRMDoServiceDAL.SelectAll(CGolobalValue.year, m_GCRMReceptionID );
-            Invalidate();
-            filterEditor1.ApplyFilter();
-            // Must stay the last step, since timer1_Tick treats false as loading finished.
-            isLoad = false;
+            var rows = CRMDoServiceDAL.SelectAll(CGolobalValue.year, m_GCRMReceptionID );
+            BeginInvoke((MethodInvoker)delegate
+            {
+                CRMDoServiceBS.DataSource = rows;
+                Invalidate();
+                filterEditor1.ApplyFilter();
+                // Must stay the last step, since timer1_Tick treats false as loading finished.
+                isLoad = false;
+            });
         }
         private void btnDelete_Click(object sender, EventArgs e)
         {

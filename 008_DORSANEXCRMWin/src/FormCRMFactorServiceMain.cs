@@ -104,21 +104,25 @@ namespace DORSANEX.CRM.Win
 
         /// <summary>
         /// Runs on progressThread, not on the UI thread. It loads only invoices of the year held in
-        /// CGolobalValue.year, then reapplies the filter editor's current conditions to the new
-        /// rows.
+        /// CGolobalValue.year, then, on the UI thread, binds them and reapplies the filter editor's
+        /// current conditions to the new rows.
         /// </summary>
         private void LoadData()
         {
 
-            CRMFactorServiceBS.DataSource = CRMFactorServiceDAL.SelectAll(CGolobalValue.year);
-            this.Invalidate();
+            var rows = CRMFactorServiceDAL.SelectAll(CGolobalValue.year);
+            BeginInvoke((MethodInvoker)delegate
+            {
+                CRMFactorServiceBS.DataSource = rows;
+                this.Invalidate();
 
-            filterEditor1.ApplyFilter();
+                filterEditor1.ApplyFilter();
 
-            // This must stay the last step. Clearing it is the signal timer1_Tick waits for to
-            // hide the loading image, so clearing it earlier would hide the image before the data
-            // and filter are in place.
-            isLoad = false;
+                // This must stay the last step. Clearing it is the signal timer1_Tick waits for to
+                // hide the loading image, so clearing it earlier would hide the image before the data
+                // and filter are in place.
+                isLoad = false;
+            });
         }
 
         /// <summary>

@@ -103,6 +103,7 @@ namespace DORSANEX.CRM.Win
             BuyAndSale.CGolobalValue.getUCodeByID(frmLogin.uID);
             InventoryWin.CGolobalValue.getUCodeByID(frmLogin.uID);
             ArgessPayroll.CGolobalValue.getUCodeByID(frmLogin.uID);
+            DORSANEX.FastReports.CGlobalValue.GuCode = CGolobalValue.GUCode;
             // Runs once per start, before the main form opens.
             FixTables objFixtbl = new FixTables(SqlCon);
             objFixtbl.SetNewDataChange();

@@ -43,26 +43,18 @@ namespace Tests.IndustrialAcc
         internal static Guid Goods(string name) { return Row("tblKala", "GKalaID", name, name); }
 
         [Fact]
-        public void StartShowsTheChosenCompanyInTheMainWindowTitle()
+        public void StartShowsTheChosenCompanyInTheMainWindowTitleAndReportHeaders()
         {
             // Program.Main as the user starts it: login admin / 1234, the company and year, then the main window.
-            const System.Reflection.BindingFlags Own = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-            string title = null;
-            EventHandler idle = (s, e) =>
+            Assert.Equal("حسابداری صنعتی - شرکت نمونه - 1403", ProgramStart.Run<DORSANEX.IndustrialAcc.FormMain>());
+            // A list's print hands its report the chosen company's header values, its manager among them.
+            using (var list = new DORSANEX.IndustrialAcc.FormWorkStationMain())
             {
-                foreach (var f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Visible).ToList())
-                {
-                    if (f is UserAccess.FormLgin)
-                        foreach (var box in new[] { "txtUser", "txtPass" })
-                            ((System.Windows.Forms.TextBox)typeof(UserAccess.FormLgin).GetField(box, Own).GetValue(f)).Text = box == "txtUser" ? "admin" : "1234";
-                    if (f is DORSANEX.IndustrialAcc.FormMain) { title = f.Text; f.Close(); }
-                    else f.AcceptButton?.PerformClick();
-                }
-            };
-            System.Windows.Forms.Application.Idle += idle;
-            try { typeof(DORSANEX.IndustrialAcc.FormMain).Assembly.EntryPoint.Invoke(null, null); }
-            finally { System.Windows.Forms.Application.Idle -= idle; }
-            Assert.Equal("حسابداری صنعتی - شرکت نمونه - 1403", title);
+                var header = (List<DORSANEX.CommonLibrary.DORSANEXParameter>)typeof(DORSANEX.IndustrialAcc.frmBase)
+                    .GetMethod("SetReportParameters", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(list, null);
+                Assert.Equal("مدیر عامل", header.Single(p => p.ParameterName == "نام مدیر").ParameterValue);
+                Assert.Equal("021-5678", header.Single(p => p.ParameterName == "فکس شرکت").ParameterValue);
+            }
         }
 
         [Fact]

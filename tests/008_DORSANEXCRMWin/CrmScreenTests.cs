@@ -14,14 +14,17 @@ namespace Tests.CrmWin
     /// (through the SQL Server stand-in).</summary>
     public class CrmScreenTests
     {
-        public CrmScreenTests() { ProgramStart.Crm(); }
+        // The program's start: the session's year and user (set for each test), and FixTables' update of the year catalog (the
+        // CRM views and lookups the screens read), after the base schema (013's CompanyYear.sql) and the seed.
+        public CrmScreenTests()
+        {
+            ProgramStart.Crm();
+            DORSANEX.CommonLibrary.CGolobalValue.year = InventoryWin.CGolobalValue.year = 1403;
+            BuyAndSale.CGolobalValue.GuCode = new Guid("5d0a1f3c-0000-4000-8000-000000000001");
+        }
 
-        // The program's start: the session's year and FixTables' update of the year catalog (the CRM views and lookups the
-        // screens read), after the base schema (013's CompanyYear.sql) and the seed.
         static CrmScreenTests()
         {
-            DORSANEX.CommonLibrary.CGolobalValue.year = 1403;
-            BuyAndSale.CGolobalValue.GuCode = new Guid("5d0a1f3c-0000-4000-8000-000000000001");
             new FixTables(DorsanexConnectionManager.Decript(System.Configuration.ConfigurationManager.ConnectionStrings["SqlCon"].ConnectionString)).SetNewDataChange();
         }
 
@@ -43,6 +46,18 @@ namespace Tests.CrmWin
         static void Click(Form form, string handler)
         {
             form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, null });
+        }
+
+        /// <summary>A list screen opened as the user opens it: its load's refresh reads the rows on its worker thread and binds them
+        /// on the screen's thread; returns the list once the loading image is hidden.</summary>
+        internal static BindingSource Opened(Form list, string rows)
+        {
+            var bound = new System.Collections.Generic.List<System.Threading.Thread>();
+            Field<BindingSource>(list, rows).DataSourceChanged += (s, e) => bound.Add(System.Threading.Thread.CurrentThread);
+            list.Show();
+            while (Field<PictureBox>(list, "pictureBox1").Visible) Application.DoEvents();
+            Assert.Equal(new[] { System.Threading.Thread.CurrentThread }, bound);
+            return Field<BindingSource>(list, rows);
         }
 
         [Fact]
@@ -102,7 +117,7 @@ namespace Tests.CrmWin
             Assert.Equal(Guid.Empty, form.CRMFactorService.GCRMFactorServiceID);
             var lines = Field<System.ComponentModel.BindingList<CRMFactorServiceDetailModel>>(form, "lines");
             lines.Add(new CRMFactorServiceDetailModel { ServiceCode = "951", GServiceID = new Guid("5d0a1f3c-0000-4000-8000-000000000b51"), Quantity = 2, UnitPrice = 500000 });
-            lines.Add(new CRMFactorServiceDetailModel { ServiceCode = "201", GServiceID = new Guid("5d0a1f3c-0000-4000-8000-000000000911"), Quantity = 3, UnitPrice = 150000 });
+            lines.Add(new CRMFactorServiceDetailModel { ServiceCode = "201", GServiceID = new Guid("5d0a1f3c-0000-4000-8000-000000000911"), Quantity = 3, UnitPrice = 150000, GroupId = 1 });
             // The serviceman of the lines, picked with its button.
             form.Show();
             var serviceman = form.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<Button>()).Single(b => b.Text == "سرویسکار");
@@ -110,11 +125,17 @@ namespace Tests.CrmWin
             form.Save();
             form.Close();
             var f = form.CRMFactorService;
+            // The part (a good: GroupId 1, as the screen's goods lookup gives it) leaves stock on the invoice's stock issue.
+            using (var con = DorsanexConnectionManager.GetConnection(""))
+            using (var cmd = new System.Data.SqlClient.SqlCommand("SELECT GKalaID FROM tblOrderStockItems WHERE GOrderStockID = @p0", con))
+            {
+                cmd.Parameters.AddWithValue("@p0", f.GOrderStockID);
+                Assert.Equal(new Guid("5d0a1f3c-0000-4000-8000-000000000911"), (Guid)cmd.ExecuteScalar());
+            }
 
-            // The list screen's load lists it; with it current, each line shows its deduction (10%), addition (9% of the rest) and total.
+            // The list screen, opened, lists it; with it current, each line shows its deduction (10%), addition (9% of the rest) and total.
             var list = new FormCRMFactorServiceMain();
-            list.GetType().GetMethod("LoadData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, null);
-            var invoices = Field<BindingSource>(list, "CRMFactorServiceBS");
+            var invoices = Opened(list, "CRMFactorServiceBS");
             invoices.Position = invoices.IndexOf(invoices.Cast<CRMFactorServiceModel>().Single(x => x.GCRMFactorServiceID == f.GCRMFactorServiceID && x.CRMFactorServiceNo == f.CRMFactorServiceNo));
             Click(list, "CRMFactorServiceBS_PositionChanged");
             var shown = Field<BindingSource>(list, "CRMFactorServiceDetailBS").Cast<CRMFactorServiceDetailModel>().OrderBy(l => l.ServiceCode).ToList();
@@ -214,8 +235,10 @@ namespace Tests.CrmWin
         }
 
         [Fact]
-        public void FaxOfAReportPreviewIsQueuedInSendFax()
+        public void FaxOfAReportPreviewIsQueuedInSendFaxUnderItsSender()
         {
+            // The program started as the user starts it (admin / 1234) hands the user on to the reports.
+            ProgramStart.Run<FormMain>();
             // The preview writes its PDF into C:/EmailPDF of the working folder (README); the fax dialog's OK stores the row in
             // SendFax, which the start makes through 004's step.
             System.IO.Directory.CreateDirectory("C:/EmailPDF");
@@ -228,10 +251,10 @@ namespace Tests.CrmWin
                 UserInput.Answer<DORSANEX.SendAndReceive.FormFaxInfo>(() => Click(preview, "btnSendFax_Click"));
             }
             using (var con = DorsanexConnectionManager.GetConnection(""))
-            using (var cmd = new System.Data.SqlClient.SqlCommand("SELECT COUNT(*) FROM SendFax WHERE FaxNumber = @n", con))
+            using (var cmd = new System.Data.SqlClient.SqlCommand("SELECT U.uID FROM SendFax F JOIN TUA_User U ON U.GuCode = F.GuCode WHERE F.FaxNumber = @n", con))
             {
                 cmd.Parameters.AddWithValue("@n", number);
-                Assert.Equal(1, Convert.ToInt32(cmd.ExecuteScalar()));
+                Assert.Equal("admin", cmd.ExecuteScalar());
             }
         }
     }

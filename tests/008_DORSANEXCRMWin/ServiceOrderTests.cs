@@ -16,20 +16,22 @@ namespace Tests.CrmWin
     /// reopened with its branch and totals; the line's additions and deductions follow the branch's sale elements.</summary>
     public class ServiceOrderTests
     {
-        public ServiceOrderTests() { ProgramStart.Crm(); }
-
-        const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
-
-        // The program's start: the session values the screens read and FixTables' update of the year catalog.
-        static ServiceOrderTests()
+        // The program's start: the session values the screens read (set for each test) and FixTables' update of the year catalog.
+        public ServiceOrderTests()
         {
-            string cs = DorsanexConnectionManager.Decript(System.Configuration.ConfigurationManager.ConnectionStrings["SqlCon"].ConnectionString);
+            ProgramStart.Crm();
             DORSANEX.CommonLibrary.CGolobalValue.year = BuyAndSale.CGolobalValue.year = 1403;
             BuyAndSale.CGolobalValue.FromDate = "1403/01/01";
             BuyAndSale.CGolobalValue.ToDate = "1403/12/29";
             BuyAndSale.CGolobalValue.GuCode = new Guid("5d0a1f3c-0000-4000-8000-000000000001");
             DORSANEX.CommonLibrary.AHelper.GuCode = Guid.Empty;
-            new FixTables(cs).SetNewDataChange();
+        }
+
+        const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+
+        static ServiceOrderTests()
+        {
+            new FixTables(DorsanexConnectionManager.Decript(System.Configuration.ConfigurationManager.ConnectionStrings["SqlCon"].ConnectionString)).SetNewDataChange();
         }
 
         static T Field<T>(object form, string name) { return (T)form.GetType().GetField(name, Any).GetValue(form); }
@@ -77,10 +79,8 @@ namespace Tests.CrmWin
             Assert.Equal(new[] { 100000m, 81000m, 45000m, 36450m }, lines.SelectMany(l => elements.Where(e => e.GCRMDoServiceDetailID == l.GCRMDoServiceDetailID)
                 .OrderByDescending(e => e.CalcKindCode).Select(e => e.ElementPrice)));
 
-            // The list screen's load (LoadData) lists it with its customer and the reception's serial.
-            var list = new FormCRMDoServiceMain();
-            list.GetType().GetMethod("LoadData", Any).Invoke(list, null);
-            var listed = Field<BindingSource>(list, "CRMDoServiceBS").Cast<CRMDoServiceModel>().Single(o => o.GCRMDoServiceID == id);
+            // The list screen, opened, lists it with its customer and the reception's serial.
+            var listed = CrmScreenTests.Opened(new FormCRMDoServiceMain(), "CRMDoServiceBS").Cast<CRMDoServiceModel>().Single(o => o.GCRMDoServiceID == id);
             Assert.Equal(form.CRMDoService.CRMDoServiceNo, listed.CRMDoServiceNo);
             Assert.Equal("مشتری نمونه", listed.CustName);
             Assert.Equal("SN-1001", listed.SerialNo);

@@ -262,7 +262,7 @@ namespace DORSANEX.CRMBLL
                         OrderStockItemsModel objOSItems = new OrderStockItemsModel();
                         objOSItems.GOrderStockID = objOrderStock.GOrderStockID;
                         objOSItems.GSubDetailID = objOrderStock.GTafzilID;
-                        objOSItems.GKalaID = item.GKalaID;
+                        objOSItems.GKalaID = item.GServiceID;
                         objOSItems.Quantityv1 = item.Quantity;
                         objOSItems.QualityCode = 1;
                         // Stock items and ledger rows carry a unit price of zero. Only quantities

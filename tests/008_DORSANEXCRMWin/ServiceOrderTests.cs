@@ -90,6 +90,44 @@ namespace Tests.CrmWin
             Assert.Equal("مرکز خدمات تهران", Field<Label>(again, "lblBranchName").Text);
             Assert.Equal(1422450m, decimal.Parse(Field<Control>(again, "txtSumDetail").Text));
         }
+
+        [Fact]
+        public void AnEntryScreenThatShowedAMessageIsNotLaidOutByItsFinalizer()
+        {
+            // The list's add button opens the entry screen modal and drops it undisposed; there save is refused with a message
+            // (no service centre), answered, and the screen closed.
+            DORSANEX.CommonLibrary.CGolobalValue.User_Code = "admin";
+            var laidOutOn = new System.Collections.Concurrent.ConcurrentBag<int>();
+            var list = new FormCRMDoServiceMain();
+            CrmScreenTests.Opened(list, "CRMDoServiceBS");
+            AddRefusedAndClose(list, laidOutOn);
+            list.Close();
+
+            // Collected, the screen lays nothing out off this thread (Mono's finalizer would, for a message form left owned).
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Assert.All(laidOutOn, thread => Assert.Equal(System.Threading.Thread.CurrentThread.ManagedThreadId, thread));
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        static void AddRefusedAndClose(FormCRMDoServiceMain list, System.Collections.Concurrent.ConcurrentBag<int> laidOutOn)
+        {
+            bool saved = false;
+            EventHandler idle = (s, e) =>
+            {
+                foreach (var d in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).ToList())
+                    if (!(d is FormCRMDoServiceQuick)) d.Close();
+                    else if (!saved)
+                    {
+                        saved = true;
+                        d.Layout += (o, a) => laidOutOn.Add(System.Threading.Thread.CurrentThread.ManagedThreadId);
+                        Field<Button>(d, "btnSave").PerformClick();
+                        d.Close();
+                    }
+            };
+            Application.Idle += idle;
+            try { Field<ToolStripButton>(list, "btnADDQuick").PerformClick(); } finally { Application.Idle -= idle; }
+        }
     }
 
     /// <summary>What the user does that tests repeat: a key pressed in a control, a dialog answered.</summary>

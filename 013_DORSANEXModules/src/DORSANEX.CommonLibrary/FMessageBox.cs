@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 
 namespace DORSANEX.CommonLibrary
@@ -18,14 +19,27 @@ namespace DORSANEX.CommonLibrary
         /// <summary>The confirming answer of an OK / Cancel question comes back as Yes, as the program's callers read it.</summary>
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
-            DialogResult r = MessageBox.Show(text, caption, buttons, icon, MessageBoxDefaultButton.Button1,
-                MessageBoxOptions.RightAlign | MessageBoxOptions.RtlReading);
+            DialogResult r = Shown(() => MessageBox.Show(text, caption, buttons, icon, MessageBoxDefaultButton.Button1,
+                MessageBoxOptions.RightAlign | MessageBoxOptions.RtlReading));
             return buttons == MessageBoxButtons.OKCancel && r == DialogResult.OK ? DialogResult.Yes : r;
         }
         /// <summary>The message laid out right to left when RightToLeft is true, else left to right.</summary>
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, bool RightToLeft)
         {
-            return RightToLeft ? Show(text, caption, buttons, icon) : MessageBox.Show(text, caption, buttons, icon);
+            return RightToLeft ? Show(text, caption, buttons, icon) : Shown(() => MessageBox.Show(text, caption, buttons, icon));
+        }
+        /// <summary>Runs show, then disposes on this thread the message form it left among the open forms' owned forms: Mono leaves
+        /// a closed message box owned, and the finalizer of a screen never disposed would otherwise lay it out off the screen's thread.</summary>
+        static DialogResult Shown(System.Func<DialogResult> show)
+        {
+            var before = OwnedForms();
+            DialogResult r = show();
+            foreach (Form left in OwnedForms().Except(before)) left.Dispose();
+            return r;
+        }
+        static System.Collections.Generic.List<Form> OwnedForms()
+        {
+            return Application.OpenForms.Cast<Form>().SelectMany(f => f.OwnedForms).ToList();
         }
         /// <summary>The message with the problems of Items listed under it, one a line (unless ShowItems is false).</summary>
         public static DialogResult Show(string text, string caption, MessageBoxIcon icon, System.Collections.Generic.List<ErrorEntity> Items, bool ShowItems = true)

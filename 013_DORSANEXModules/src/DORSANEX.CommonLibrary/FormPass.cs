@@ -16,7 +16,7 @@ namespace DORSANEX.CommonLibrary
             Text = title;
             RightToLeft = RightToLeft.Yes;
             var ok = new Button { Text = "تایید" };
-            ok.Click += (s, e) => { if (Check(txtPass.Text)) DialogResult = DialogResult.OK; else MessageBox.Show("کلمه عبور اشتباه است"); };
+            ok.Click += (s, e) => { if (Check(txtPass.Text)) DialogResult = DialogResult.OK; else FMessageBox.Show("کلمه عبور اشتباه است"); };
             var cancel = new Button { Text = "انصراف", DialogResult = DialogResult.Cancel };
             var panel = new FlowLayoutPanel { Dock = DockStyle.Fill };
             panel.Controls.AddRange(new Control[] { new Label { Text = "کلمه عبور", AutoSize = true }, txtPass, ok, cancel });

@@ -25,7 +25,7 @@ namespace DORSANEX.SendAndReceive
         public void Send()
         {
             fax.FaxNumber = txtNumber.Text.Trim();
-            if (fax.FaxNumber == "") { MessageBox.Show("شماره فكس را وارد نمایید"); return; }
+            if (fax.FaxNumber == "") { FMessageBox.Show("شماره فكس را وارد نمایید"); return; }
             var cmd = ModuleConnection.Command(null, null, CommonLibrary.CGolobalValue.sqlconectionString);
             cmd.CommandText = @"INSERT INTO SendFax (GSendFaxID, GCustomerID, FaxNumber, FaxSubject, RecieverName, FDescription, FaxFileName, FaxFileDoc,
  FinancialYear, RegisterDateTime, OperKind, GOperID, GuCode, FaxStatusCode)

@@ -24,7 +24,7 @@ namespace DORSANEX.SendAndReceive
 
         public void Send()
         {
-            if (txtAddress.Text.Trim() == "") { MessageBox.Show("آدرس ایمیل را وارد نمایید"); return; }
+            if (txtAddress.Text.Trim() == "") { FMessageBox.Show("آدرس ایمیل را وارد نمایید"); return; }
             var cmd = ModuleConnection.Command(null, null, CommonLibrary.CGolobalValue.sqlconectionString);
             try
             {

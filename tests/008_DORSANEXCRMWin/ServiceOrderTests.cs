@@ -95,7 +95,7 @@ namespace Tests.CrmWin
         public void AnEntryScreenThatShowedAMessageIsNotLaidOutByItsFinalizer()
         {
             // The list's add button opens the entry screen modal and drops it undisposed; there save is refused with a message
-            // (no service centre), answered, and the screen closed.
+            // (its date, today, is outside the session year), answered, and the screen closed.
             DORSANEX.CommonLibrary.CGolobalValue.User_Code = "admin";
             var laidOutOn = new System.Collections.Concurrent.ConcurrentBag<int>();
             var list = new FormCRMDoServiceMain();

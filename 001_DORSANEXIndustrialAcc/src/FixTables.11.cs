@@ -326,7 +326,7 @@ DELETE FROM dbo.ProductionToWorkStation WHERE GProductionId = @GProductionId";
             query = "ALTER TABLE [dbo].[ProductionToOperator] ADD  CONSTRAINT [DF_ProductionToOperator_GProductionToOperatorID]  DEFAULT (newid()) FOR [GProductionToOperatorID]";
             ExecuteCommand(query);
 
-            query = @"ALTER TABLE [dbo].[ProductionToOperator] ALTER COLUMN ProductQuantity decimal(20, 8)
+            query = @"ALTER TABLE [dbo].[ProductionToOperator] ALTER COLUMN ProductQuantity decimal(20, 8) NOT NULL
 ALTER TABLE [dbo].[ProductionToOperator] ALTER COLUMN LossQuantity decimal(20, 8)";
             ExecuteCommand(query);
 
@@ -484,15 +484,14 @@ INSERT INTO [Formula] (
 SELECT @GFormulaId AS FormulaId";
             ExecuteCommand(query);
 
-            // @FormulaDesc is declared here as nvarchar(50), while the column and the insert
-            // procedure use nvarchar(500). Any value passed to this parameter is cut to 50
-            // characters.
+            // @FormulaDesc is declared here as nvarchar(500), matching the column and the insert
+            // procedure.
             query =
 @"ALTER PROCEDURE [dbo].[usp_FormulaUpdate] (
 	@GFormulaId uniqueidentifier,
 	@FormulaCode nvarchar(20),
 	@FormulaName nvarchar(50),
-	@FormulaDesc nvarchar(50),
+	@FormulaDesc nvarchar(500),
 	@GInvID uniqueidentifier,
 	@GProductId uniqueidentifier,
 	@Amount decimal(20, 8),

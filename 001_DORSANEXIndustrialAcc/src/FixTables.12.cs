@@ -51,7 +51,7 @@ FROM   dbo.Formula INNER JOIN dbo.Ingredients ON dbo.Formula.GFormulaId = dbo.In
 		this.ExecuteCommand(commandText);
             
             
-		commandText = @"UPDATE Ingredients SET KalaStandard = Amount WHERE KalaStandard = 0";
+		commandText = @"UPDATE Ingredients SET KalaStandard = Amount WHERE KalaStandard IS NULL";
 		this.ExecuteCommand(commandText);
             
             
@@ -415,8 +415,8 @@ WHERE dbo.Capsule.GFormulaId = @GFormulaId";
             this.ExecuteCommand(commandText);
 
 
-            commandText = @"ALTER TABLE [dbo].[Capsule] ALTER COLUMN Amount decimal(20, 8)
-ALTER TABLE [dbo].[Capsule] ALTER COLUMN SecUnitQuantity decimal(20, 8)";
+            commandText = @"ALTER TABLE [dbo].[LossProduct] ALTER COLUMN Amount decimal(20, 8)
+ALTER TABLE [dbo].[LossProduct] ALTER COLUMN SecUnitQuantity decimal(20, 8)";
             this.ExecuteCommand(commandText);
 
 

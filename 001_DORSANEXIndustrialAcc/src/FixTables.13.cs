@@ -190,8 +190,8 @@ SELECT @GEstimatePlanningDetailID AS GEstimatePlanningDetailID";
 
             // Restates both quantity columns as decimal(20, 8), matching the parameters of the
             // insert procedure.
-            cmd = @"ALTER TABLE [dbo].[IndEstimatePlanningDetail] ALTER COLUMN Amount decimal(20, 8)
-ALTER TABLE [dbo].[IndEstimatePlanningDetail] ALTER COLUMN AmountInWay decimal(20, 8)";
+            cmd = @"ALTER TABLE [dbo].[IndEstimatePlanningDetail] ALTER COLUMN Amount decimal(20, 8) NOT NULL
+ALTER TABLE [dbo].[IndEstimatePlanningDetail] ALTER COLUMN AmountInWay decimal(20, 8) NOT NULL";
             this.ExecuteCommand(cmd);
 
 
@@ -304,8 +304,7 @@ SELECT Iepd.GEstimatePlanningDetailID, Iepd.EstimatePlanningDetailID, Iepd.GEsti
 FROM  dbo.IndEstimatePlanningDetail Iepd INNER JOIN dbo.tblInv ON Iepd.GInvID = dbo.tblInv.GInvID INNER JOIN
       dbo.tblKala ON Iepd.GKalaID = dbo.tblKala.GKalaID INNER JOIN 
 	  InvKalaType ON InvKalaType.InvKalaTypeID = dbo.tblKala.InvKalaTypeID LEFT OUTER JOIN
-	  View_CenterProjects AS VCP ON VCp.gID = Iepd.GCbId
-WHERE [GEstimatePlanningID] = @GEstimatePlanningID";
+	  View_CenterProjects AS VCP ON VCp.gID = Iepd.GCbId";
             this.ExecuteCommand(cmd);
 
 
@@ -325,8 +324,7 @@ FROM  dbo.IndEstimatePlanningDetail Iepd INNER JOIN dbo.tblInv ON Iepd.GInvID = 
     dbo.View_SaleRequestMaster AS Sr ON Iepd.GSaleRequestID = Sr.GSaleRequestMasterID LEFT OUTER JOIN
     dbo.View_CenterProjects AS Vcp1 ON Iepd.CenterProjectId1 = Vcp1.gID LEFT OUTER JOIN
     dbo.View_CenterProjects AS Vcp2 ON Iepd.CenterProjectId2 = Vcp2.gID LEFT OUTER JOIN
-    dbo.MasrafUnit AS Mu ON Iepd.MasrafUnitId = Mu.MasrafUnitId
-WHERE [GEstimatePlanningID] = @GEstimatePlanningID";
+    dbo.MasrafUnit AS Mu ON Iepd.MasrafUnitId = Mu.MasrafUnitId";
             this.ExecuteCommand(cmd);
             
 
@@ -594,7 +592,7 @@ WHERE
             cmd = @"CREATE PROCEDURE [dbo].[usp_ProductionOrderPriorityInsert] (
 	@ProductionOrderPriorityNo nvarchar(10),
 	@ProductionOrderPriorityDate nvarchar(10),
-	@PriorityDesc nvarchar(200),
+	@PriorityDesc nvarchar(200)
    
 )
 AS
@@ -824,7 +822,7 @@ INSERT INTO [ProductionOrderPriorityDetail] (
 	@GProductionOrderPriorityID,
 	@PriorityNo,
 	@GProductionOrderId,
-	@PriorityDetailDesc,
+	@PriorityDetailDesc
    
 )
 
@@ -1112,8 +1110,20 @@ SELECT @GEstimatePlanningDetailInvId AS GEstimatePlanningDetailInvId";
 
             // numeric and decimal are the same type in SQL Server. This keeps the declared types
             // in line with the procedure parameters.
-            cmd = @"ALTER TABLE [dbo].[IndEstimatePlanningDetailInv] ALTER COLUMN Amount decimal(20, 8)
-ALTER TABLE [dbo].[IndEstimatePlanningDetailInv] ALTER COLUMN TransferAmount decimal(20, 8)";
+            cmd = @"ALTER TABLE [dbo].[IndEstimatePlanningDetailInv] ALTER COLUMN Amount decimal(20, 8) NOT NULL
+ALTER TABLE [dbo].[IndEstimatePlanningDetailInv] DROP CONSTRAINT [DF_EstimatePlanningDetailInv_TransferAmount]
+ALTER TABLE [dbo].[IndEstimatePlanningDetailInv] ALTER COLUMN TransferAmount decimal(20, 8) NOT NULL
+ALTER TABLE [dbo].[IndEstimatePlanningDetailInv] ADD  CONSTRAINT [DF_EstimatePlanningDetailInv_TransferAmount]  DEFAULT ((0)) FOR [TransferAmount]";
+            this.ExecuteCommand(cmd);
+
+
+            // These are the same optional links at stock-row level. They are nullable so existing
+            // rows accept them.
+            cmd = @"ALTER TABLE dbo.IndEstimatePlanningDetailInv ADD
+	GSaleRequestID uniqueidentifier NULL,
+	CenterProjectId1 uniqueidentifier NULL,
+    CenterProjectId2 uniqueidentifier NULL,
+    MasrafUnitId uniqueidentifier NULL";
             this.ExecuteCommand(cmd);
 
 
@@ -1274,6 +1284,7 @@ BEGIN
 			WHERE TransferAmount > 0 AND Iev.GInvId <> Ied.GInvID AND Ied.GEstimatePlanningID = @GEstimatePlanningID
 			GROUP BY Ied.GEstimatePlanningID, [GKalaID], GCbId, Iev.GInvId, Ied.GInvID) AS prt INNER JOIN 
 		TransferRequest AS Tr ON prt.GEstimatePlanningID = Tr.GEstimatePlanningId AND prt.GFromInvID = Tr.GFromInvID AND prt.GToInvID = Tr.GToInvID
+			AND (prt.CenterProjectId1 = Tr.CenterProjectId1 OR (prt.CenterProjectId1 IS NULL AND Tr.CenterProjectId1 IS NULL))
 	WHERE prt.GEstimatePlanningID = @GEstimatePlanningId
 	
 
@@ -1330,7 +1341,8 @@ BEGIN
 									 [SecUnitRequestAmount], [SecUnitApprovedAmount], [SecUnitOrderedAmount])
 	SELECT [GRequestKalaMasterID], Ied.GKalaID, Ied.Amount - Mojodi AS [RequestAmount], 0, 0, Ied.GCbID, '', 0, 0, 0
 	FROM IndEstimatePlanningDetail AS Ied INNER JOIN tblKala AS Kala ON Ied.GKalaID = Kala.GKalaID  INNER JOIN 
-		[RequestKalaMaster] AS Tr ON Ied.GEstimatePlanningID = Tr.GEstimatePlanningId AND Ied.GInvID = Tr.GInvID OUTER APPLY (
+		[RequestKalaMaster] AS Tr ON Ied.GEstimatePlanningID = Tr.GEstimatePlanningId AND Ied.GInvID = Tr.GInvID
+			AND (Ied.GCbId = Tr.CenterProjectId1 OR (Ied.GCbId IS NULL AND Tr.CenterProjectId1 IS NULL)) OUTER APPLY (
 			SELECT SUM(Amount) AS Mojodi FROM IndEstimatePlanningDetailInv AS Iev WHERE Ied.GEstimatePlanningDetailID = Iev.GEstimatePlanningDetailId) AS MM
 	WHERE Kala.InvKalaTypeID IN (2, 6) AND Ied.Amount > Mojodi AND Ied.GEstimatePlanningID = @GEstimatePlanningId
 	
@@ -1386,7 +1398,8 @@ BEGIN
 	INSERT INTO [ProductionOrderDetail] ([GProductionOrderId], [GKalaID], [OrderAmount], [OrderDetailDesc], [ProductionOrderStatusCode], [CenterProjectId1], [OrderTahvilDate])
 	SELECT [GProductionOrderId], Ied.GKalaID, Ied.Amount - Mojodi AS [OrderAmount], '', 1, Ied.GCbID, ''
 	FROM IndEstimatePlanningDetail AS Ied INNER JOIN tblKala AS Kala ON Ied.GKalaID = Kala.GKalaID  INNER JOIN 
-		[ProductionOrder] AS Tr ON Ied.GEstimatePlanningID = Tr.GEstimatePlanningId AND Ied.GInvID = Tr.GInvID OUTER APPLY (
+		[ProductionOrder] AS Tr ON Ied.GEstimatePlanningID = Tr.GEstimatePlanningId AND Ied.GInvID = Tr.GInvID
+			AND (Ied.GCbId = Tr.CenterProjectId1 OR (Ied.GCbId IS NULL AND Tr.CenterProjectId1 IS NULL)) OUTER APPLY (
 			SELECT SUM(Amount) AS Mojodi FROM IndEstimatePlanningDetailInv AS Iev WHERE Ied.GEstimatePlanningDetailID = Iev.GEstimatePlanningDetailId) AS MM
 	WHERE Kala.InvKalaTypeID IN (1, 3) AND Ied.Amount > Mojodi AND Ied.GEstimatePlanningID = @GEstimatePlanningId
 	

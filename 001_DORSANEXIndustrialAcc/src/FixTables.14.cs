@@ -368,7 +368,7 @@ FROM         dbo.IndSerialRings INNER JOIN
                       dbo.IndKalaSerialRingStatus ON dbo.IndSerialRings.KalaSerialRingStatusCode = dbo.IndKalaSerialRingStatus.KalaSerialRingStatusCode LEFT OUTER JOIN
                       dbo.IndProductionLine ON dbo.IndSerialRings.GIndProductionLineID = dbo.IndProductionLine.GIndProductionLineID
 WHERE
-	[GIndProductionLineID] = @GIndProductionLineID";
+	IndSerialRings.[GIndProductionLineID] = @GIndProductionLineID";
             ExecuteCommand(sql);
 
             // The WHERE column is qualified because KalaSerialRingStatusCode exists in both joined

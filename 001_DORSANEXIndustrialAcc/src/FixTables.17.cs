@@ -21,14 +21,19 @@ namespace DORSANEX.IndustrialAcc
 	[KardexDate] [nvarchar](10) NOT NULL,
 	[Amount] [decimal](20, 8) NOT NULL,
 	[SecUnitAmount] [decimal](20, 8) NOT NULL,
-	[RadyabiNo] [nvarchar](20) NOT NULL,
-	[SefareshNo] [nvarchar](20) NOT NULL,
+	[RadyabiNo] [nvarchar](50) NOT NULL,
+	[SefareshNo] [nvarchar](50) NOT NULL,
 	[KardexDesc] [nvarchar](200) NOT NULL,
  CONSTRAINT [PK_ProductionKardex] PRIMARY KEY CLUSTERED 
 (
 	[ProductionKardexId] ASC
 )WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]
 ) ON [PRIMARY]";
+
+            ExecuteCommand(sqlQuery);
+
+            sqlQuery = @"ALTER TABLE [dbo].[ProductionKardex] ALTER COLUMN RadyabiNo nvarchar(50) NOT NULL
+ALTER TABLE [dbo].[ProductionKardex] ALTER COLUMN SefareshNo nvarchar(50) NOT NULL";
 
             ExecuteCommand(sqlQuery);
 
@@ -484,7 +489,7 @@ FROM (	SELECT ProductionId, GProductionId, GFormulaId, GInvID, GProductId, Produ
 
             ExecuteCommand(sqlQuery);
 
-            sqlQuery = @"ALTER TABLE LossToOperator ALTER COLUMN LossQuantity decimal(20, 8) ";
+            sqlQuery = @"ALTER TABLE LossToOperator ALTER COLUMN LossQuantity decimal(20, 8) NOT NULL";
 
             ExecuteCommand(sqlQuery);
 

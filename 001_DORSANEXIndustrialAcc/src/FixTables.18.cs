@@ -349,6 +349,9 @@ namespace DORSANEX.IndustrialAcc
             //------ قسمت جزئیات سفارش تولید
             //------ ایجاد پروسه افزودن سفارش تولید
            
+                sqlCommand = "ALTER TABLE dbo.ProductionOrderDetail ADD GProductionID uniqueidentifier NULL";
+                ExecuteCommand(sqlCommand);
+
                 sqlCommand = "CREATE PROCEDURE [dbo].[usp_ProductionOrderDetailInsert] (\r\n" +
                     "	@GProductionOrderId uniqueidentifier,\r\n" +
                     "	@GKalaID uniqueidentifier,\r\n" +
@@ -767,7 +770,7 @@ namespace DORSANEX.IndustrialAcc
             ExecuteCommand(sqlCommand);
             // This sets OrderAmount to decimal(20, 8), the same type the create statement used.
             // Values keep up to 8 decimal places and up to 12 digits before the point.
-            sqlCommand = "ALTER TABLE ProductionOrderDetail ALTER COLUMN OrderAmount decimal(20, 8) ";
+            sqlCommand = "ALTER TABLE ProductionOrderDetail ALTER COLUMN OrderAmount decimal(20, 8) NOT NULL";
             ExecuteCommand(sqlCommand);
             //------ ایجاد پروسه افزودن سفارش تولید
             sqlCommand = "ALTER PROCEDURE [dbo].[usp_ProductionOrderDetailInsert] \r\n" +

@@ -94,13 +94,13 @@ ALTER TABLE [dbo].[PinpProductDetail] CHECK CONSTRAINT [FK_PinpProductDetail_Pin
             
             // ALTER COLUMN restates the type decimal(20, 8): 12 digits before the point and 8
             // after, so at most 999999999999.99999999.
-            sql = @"ALTER TABLE [dbo].[PinpProduct] ALTER COLUMN Amount decimal(20, 8)
-ALTER TABLE [dbo].[PinpProduct] ALTER COLUMN SecUnitQuantity decimal(20, 8)";
+            sql = @"ALTER TABLE [dbo].[PinpProduct] ALTER COLUMN Amount decimal(20, 8) NOT NULL
+ALTER TABLE [dbo].[PinpProduct] ALTER COLUMN SecUnitQuantity decimal(20, 8) NOT NULL";
             ExecuteCommand(sql);
             
-            sql = @"ALTER TABLE [dbo].[PinpProductDetail] ALTER COLUMN Amount decimal(20, 8)
-ALTER TABLE [dbo].[PinpProductDetail] ALTER COLUMN SecUnitQuantity decimal(20, 8)
-ALTER TABLE [dbo].[PinpProductDetail] ALTER COLUMN PinpProductAmount decimal(20, 8)";
+            sql = @"ALTER TABLE [dbo].[PinpProductDetail] ALTER COLUMN Amount decimal(20, 8) NOT NULL
+ALTER TABLE [dbo].[PinpProductDetail] ALTER COLUMN SecUnitQuantity decimal(20, 8) NOT NULL
+ALTER TABLE [dbo].[PinpProductDetail] ALTER COLUMN PinpProductAmount decimal(20, 8) NOT NULL";
             ExecuteCommand(sql);
             
             // The procedure makes the GUID itself and returns it as a one-row result named

@@ -274,7 +274,7 @@ namespace DORSANEX.IndustrialAcc
                      "\t  FROM  (SELECT GProductId, GInvID, HavePeymankar, Vpd.Amount, IngPrices.IngAmount * TPrcnt AS IngAmount," +
                      " IngPrices.IngAmount_Pert * TPrcnt AS IngAmount_Pert,  \r\n" +
                      "\t\t\t\tISNULL(LossP.LosAmount, 0) * TPrcnt AS LosAmount, IngPrices.IngPrice * TPrcnt AS IngPrice, \r\n" +
-                     "\t\t\t\tIngPrices.IngPrice_Pert * TPrcnt AS IngPrice_Pert, ISNULL(LossP.LosPrice, 0 * TPrcnt) AS LossPrice,\r\n" +
+                     "\t\t\t\tIngPrices.IngPrice_Pert * TPrcnt AS IngPrice_Pert, ISNULL(LossP.LosPrice, 0) * TPrcnt AS LossPrice,\r\n" +
                      "\t\t\t\tISNULL(SarbarPrice, 0) * TPrcnt AS SarbarPrice, 0 AS VaredeBs, 0 AS VaredePriceBs, 0 AS SadereBs," +
                      " 0 AS SaderePriceBs, 0 AS ServicePriceBs,\r\n" +
                      "\t\t\t\tCASE Vpd.HavePeymankar WHEN 1 THEN 0 ELSE ISNULL(PTCB.PersonalFuncPrice, 0) * TPrcnt END " +
@@ -301,9 +301,9 @@ namespace DORSANEX.IndustrialAcc
                      "\t\t\t\t\t\t  FROM dbo.ProductionToCenterBase AS Ptc INNER JOIN Production AS Prdd ON Ptc.GProductionId = Prdd.GProductionId\r\n" +
                      "\t\t\t\t\t\t  GROUP BY Prdd.GProductionId, GCbId, SUBSTRING(dbo.DateMDToSHD2(ProductionDate), 6, 2)) AS PrToCb INNER JOIN\r\n" +
                      "\t\t\t\t\t\t dbo.tblCenterBase AS Cnb ON PrToCb.GCbId = Cnb.GcbID LEFT OUTER JOIN\r\n" +
-                     "\t\t\t\t\t\t dbo.CenterBaseHourRate AS CnbR ON PrToCb.GCbId = CnbR.GCbID AND PrToCb.PrMonth = CnbR.[Month]\r\n" +
-                     "\t\t\t\t\t  WHERE PrToCb.GProductionId = Vpd.GProductionId AND\r\n" +
-                     "\t\t\t\t\t\t\tVpd.FinancialYear = CnbR.yYear) AS PTCB OUTER APPLY\r\n" +
+                     "\t\t\t\t\t\t dbo.CenterBaseHourRate AS CnbR ON PrToCb.GCbId = CnbR.GCbID AND PrToCb.PrMonth = CnbR.[Month] AND\r\n" +
+                     "\t\t\t\t\t\t\tVpd.FinancialYear = CnbR.yYear\r\n" +
+                     "\t\t\t\t\t  WHERE PrToCb.GProductionId = Vpd.GProductionId) AS PTCB OUTER APPLY\r\n" +
                      "\t\t\t\t\t(SELECT SUM(SaderePrice * KalaStandard / (Case When FIng.Amount = 0 Then 1 Else FIng.Amount End)) AS IngPrice, " +
                      "SUM(SaderePrice * KalaLoss / (CASE WHEN FIng.Amount = 0 Then 1 Else FIng.Amount End)) AS IngPrice_Pert,\r\n" +
                      "\t\t\t\t\t\t\tSUM(Sadere * KalaStandard / (Case When FIng.Amount = 0 Then 1 Else FIng.Amount End)) AS IngAmount," +

@@ -110,7 +110,7 @@ FROM  dbo.WorkStation LEFT OUTER JOIN
 
             // Each ALTER step after a CREATE brings a table made by an earlier run up to the
             // current column types, because CREATE fails when the table already exists.
-            sqlCommand = @"ALTER TABLE PreProduction ALTER COLUMN Amount decimal(20, 8) NULL,
+            sqlCommand = @"ALTER TABLE PreProduction ALTER COLUMN Amount decimal(20, 8) NULL
 ALTER TABLE PreProduction ALTER COLUMN RealAmount decimal(20, 8) NULL";
             ExecuteCommand(sqlCommand);
 
@@ -128,9 +128,9 @@ ALTER TABLE PreProduction ALTER COLUMN RealAmount decimal(20, 8) NULL";
     [Charge3] [decimal](20, 8) DEFAULT ((0)) NOT NULL)";
             ExecuteCommand(sqlCommand);
 
-            sqlCommand = @"ALTER TABLE PreProductionIngredients ALTER COLUMN Charge1 decimal(20, 8),
-ALTER TABLE PreProductionIngredients ALTER COLUMN Charge2 decimal(20, 8) 
-ALTER TABLE PreProductionIngredients ALTER COLUMN Charge3 decimal(20, 8)";
+            sqlCommand = @"ALTER TABLE PreProductionIngredients ALTER COLUMN Charge1 decimal(20, 8) NOT NULL
+ALTER TABLE PreProductionIngredients ALTER COLUMN Charge2 decimal(20, 8) NOT NULL
+ALTER TABLE PreProductionIngredients ALTER COLUMN Charge3 decimal(20, 8) NOT NULL";
             ExecuteCommand(sqlCommand);
 
 
@@ -146,7 +146,7 @@ ALTER TABLE PreProductionIngredients ALTER COLUMN Charge3 decimal(20, 8)";
     [Amount] [decimal](20, 8) DEFAULT ((0)) NOT NULL)";
             ExecuteCommand(sqlCommand);
 
-            sqlCommand = "ALTER TABLE PreProductionLoss ALTER COLUMN Amount decimal(20, 8)";
+            sqlCommand = "ALTER TABLE PreProductionLoss ALTER COLUMN Amount decimal(20, 8) NOT NULL";
             ExecuteCommand(sqlCommand);
 
         }
@@ -179,7 +179,7 @@ ALTER TABLE PreProductionIngredients ALTER COLUMN Charge3 decimal(20, 8)";
             sqlCommand = @"ALTER TABLE [dbo].[PinpProductIng] ALTER COLUMN UnitPrice decimal(18, 0) NOT NULL";
             ExecuteCommand(sqlCommand);
 
-            sqlCommand = @"ALTER TABLE [dbo].[PinpProductIng] ALTER COLUMN IngAmount decimal(20, 8)
+            sqlCommand = @"ALTER TABLE [dbo].[PinpProductIng] ALTER COLUMN IngAmount decimal(20, 8) NOT NULL
 ALTER TABLE [dbo].[PinpProductIng] ALTER COLUMN SecUnitQuantity decimal(20, 8)";
             ExecuteCommand(sqlCommand);
 
@@ -294,7 +294,7 @@ WHERE
             sqlCommand = @"ALTER TABLE [dbo].[PinpFormulaIng] ADD  CONSTRAINT [DF_PinpFormulaIng_GPinpFormulaIngID]  DEFAULT (newid()) FOR [GPinpFormulaIngID]";
             ExecuteCommand(sqlCommand);
 
-            sqlCommand = @"ALTER TABLE [dbo].[PinpFormulaIng] ALTER COLUMN IngAmount decimal(20, 8)
+            sqlCommand = @"ALTER TABLE [dbo].[PinpFormulaIng] ALTER COLUMN IngAmount decimal(20, 8) NOT NULL
 ALTER TABLE [dbo].[PinpFormulaIng] ALTER COLUMN SecUnitQuantity decimal(20, 8)";
             ExecuteCommand(sqlCommand);
 

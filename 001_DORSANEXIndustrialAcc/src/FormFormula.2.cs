@@ -45,7 +45,7 @@ namespace DORSANEX.IndustrialAcc
 
             Formula.FormulaName = txtFormulaName.Text;
             Formula.FormulaDate = txtFormulaDate.Text;
-            // Validation only ensures this text is not empty. It is not checked to be numeric.
+            // Validation ensures this text is not empty and is numeric.
             Formula.Amount = decimal.Parse(txtAmount.Text);
             Formula.GInvID = new System.Guid(txtInvCode.Tag.ToString());
             Formula.InvCode = txtInvCode.Text;
@@ -240,6 +240,7 @@ namespace DORSANEX.IndustrialAcc
         #region IsInputDataValid
         private bool IsInputDataValid()
         {
+            decimal parsedAmount;
             // The duplicate check passes the current formula's id, which lets an update keep its
             // own code. It runs before the empty-code check, so an empty code is also looked up.
             if (FormulaDAL.IsDuplicate(txtFormulaCode.Text.Trim(), CurrentFormula.GFormulaId, null, null, ""))
@@ -267,7 +268,7 @@ namespace DORSANEX.IndustrialAcc
                 FMessageBox.Show("محصول وارد شده معتبر نمیباشد", "اخطار", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return false;
             }
-            else if (txtAmount.Text == string.Empty)
+            else if (txtAmount.Text == string.Empty || !decimal.TryParse(txtAmount.Text, out parsedAmount))
             {
                 FMessageBox.Show("مقدار وارد شده معتبر نمیباشد", "اخطار", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return false;

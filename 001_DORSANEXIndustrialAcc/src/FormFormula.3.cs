@@ -205,7 +205,7 @@ namespace DORSANEX.IndustrialAcc
         /// </summary>
         private void AutoOpenKalaListLoss(Guid GInvID)
         {
-            txtKalaIng.Text = "";
+            txtKalaLoss.Text = "";
             grdLossProduct.SetValue("KalaNo", "");
             grdLossProduct.SetValue("GKalaId", new Guid());
             grdLossProduct.SetValue("KalaName", "");
@@ -227,7 +227,7 @@ namespace DORSANEX.IndustrialAcc
                 }
                 else
                 {
-                    txtKalaIng.Text = frmKala.KalaSelect.KalaNo;
+                    txtKalaLoss.Text = frmKala.KalaSelect.KalaNo;
                     grdLossProduct.SetValue("KalaNo", frmKala.KalaSelect.KalaNo);
                     grdLossProduct.SetValue("GKalaId", frmKala.KalaSelect.GKalaID);
                     grdLossProduct.SetValue("KalaName", frmKala.KalaSelect.KalaName);
@@ -293,7 +293,7 @@ namespace DORSANEX.IndustrialAcc
                     {
                         // When no item is found, a not-found message is shown in the name column,
                         // and both the code cell and the edit box are cleared.
-                        e.Row.Cells["GKalaId"].Value = "0";
+                        e.Row.Cells["GKalaId"].Value = Guid.Empty;
                         e.Row.Cells["KalaName"].Value = "این کالا موجود نمیباشد";
                         txtKalaLoss.Text = string.Empty;
                         e.Row.Cells["KalaNo"].Value = string.Empty;
@@ -419,7 +419,7 @@ namespace DORSANEX.IndustrialAcc
                     }
                     else
                     {
-                        e.Row.Cells["GKalaId"].Value = "0";
+                        e.Row.Cells["GKalaId"].Value = Guid.Empty;
                         e.Row.Cells["KalaName"].Value = "این کالا موجود نمیباشد";
                         txtKalaIng.Text = string.Empty;
                         e.Row.Cells["KalaNo"].Value = string.Empty;

@@ -381,7 +381,7 @@ namespace DORSANEX.IndustrialAcc
         {
             // A row without a cost center Guid is rejected. Missing times default to zero so saved
             // rows always have both time values.
-            if (new System.Guid(GrdFormulaToCenterBase.GetValue("GCbId").ToString()) == default(System.Guid))
+            if (GrdFormulaToCenterBase.GetValue("GCbId") == null || new System.Guid(GrdFormulaToCenterBase.GetValue("GCbId").ToString()) == default(System.Guid))
                 return false;
 
             if (GrdFormulaToCenterBase.GetValue("PersonelFunction") == null)
@@ -453,9 +453,9 @@ namespace DORSANEX.IndustrialAcc
 
         private void txtAmount_Enter(object sender, EventArgs e)
         {
-            // This captures the amount before editing, so Leave can compute the scaling ratio. A
-            // non-numeric or empty text throws here.
-            old_Amount = decimal.Parse(txtAmount.Text);
+            // This captures the amount before editing, so Leave can compute the scaling ratio. An
+            // empty text is taken as zero; a non-numeric text throws here.
+            old_Amount = txtAmount.Text == "" ? 0 : decimal.Parse(txtAmount.Text);
         }
 
         /// <summary>
@@ -465,7 +465,7 @@ namespace DORSANEX.IndustrialAcc
         /// </summary>
         private void txtAmount_Leave(object sender, EventArgs e)
         {
-            new_Amount = decimal.Parse(txtAmount.Text);
+            new_Amount = txtAmount.Text == "" ? 0 : decimal.Parse(txtAmount.Text);
             // If the old amount is zero, there is no ratio to apply, so quantities are left as
             // they are. Without this check the division would throw.
             if (old_Amount == 0)
@@ -704,10 +704,10 @@ namespace DORSANEX.IndustrialAcc
                 // here and StandardAmount keeps its previous value.
                 if (ssm == null)
                     return;
-                // This assumes FromTime and ToTime are already non-null on the row. GetValue
-                // returning null would throw on ToString before GetHours can catch anything.
-                decimal Hours = GetHours(GrdWorkStation.GetValue("FromTime").ToString(),
-                    GrdWorkStation.GetValue("ToTime").ToString());
+                // A missing FromTime or ToTime on the row is read as an empty string, which
+                // GetHours treats as zero hours.
+                decimal Hours = GetHours(Convert.ToString(GrdWorkStation.GetValue("FromTime")),
+                    Convert.ToString(GrdWorkStation.GetValue("ToTime")));
                 // With a rate of 120 per hour and 2.5 hours, StandardAmount is 300.
                 decimal StandardAmount = Hours * ssm.AmountPerHour;
                 GrdWorkStation.SetValue("StandardAmount", StandardAmount);

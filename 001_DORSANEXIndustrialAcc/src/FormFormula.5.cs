@@ -24,15 +24,14 @@ namespace DORSANEX.IndustrialAcc
         /// </summary>
         private bool FormulaToWorkStation_DataValid()
         {
-            // new Guid throws if the cell text is not a Guid, and ToString throws if the cell is
-            // null.
-            if (new Guid(GrdWorkStation.GetValue("GWorkStationId").ToString()) == new Guid())
+            // new Guid throws if the cell text is not a Guid; a null cell counts as empty.
+            if (GrdWorkStation.GetValue("GWorkStationId") == null || new Guid(GrdWorkStation.GetValue("GWorkStationId").ToString()) == new Guid())
                 return false;
 
-            if (new Guid(GrdWorkStation.GetValue("GServiceId").ToString()) == new Guid())
+            if (GrdWorkStation.GetValue("GServiceId") == null || new Guid(GrdWorkStation.GetValue("GServiceId").ToString()) == new Guid())
                 return false;
 
-            if (new Guid(GrdWorkStation.GetValue("GMachineId").ToString()) == new Guid())
+            if (GrdWorkStation.GetValue("GMachineId") == null || new Guid(GrdWorkStation.GetValue("GMachineId").ToString()) == new Guid())
                 return false;
 
             if (GrdWorkStation.GetValue("WFunction") == null)

@@ -243,9 +243,8 @@ namespace DORSANEX.IndustrialAcc
             entity.SefareshNo = "";
             entity.Sadere = 0;
             entity.SecUnitSadere = 0;
-            // Varede comes from the model, not from txtQuantity. The model is the one loaded in
-            // UpdateInitForm, or the empty model built in InsertInitForm.
-            entity.Varede = GetKalaFromPymankar.Quantity;
+            // Varede comes from txtQuantity, the quantity entered on the form.
+            entity.Varede = decimal.Parse(txtQuantity.Value.ToString());
             entity.SecUnitVarede = 0;
             entity.UnitPrice = 0;
             entity.OtherCost = 0;
@@ -364,8 +363,8 @@ namespace DORSANEX.IndustrialAcc
             // Tags with Guid.Empty, so a form that never picked a lookup still parses.
             tmp.GSendKalaToPymankarID = new Guid(txtSendNo.Tag.ToString());
             tmp.SendKalaToPymankarNo = txtSendNo.Text;
-            // SendKalaToPymankarDate is filled from the receipt date box, not from TxtSendDate.
-            tmp.SendKalaToPymankarDate = txtGetKalaFromPymankarDate.Text;
+            // SendKalaToPymankarDate is filled from the dispatch date box.
+            tmp.SendKalaToPymankarDate = TxtSendDate.Text;
             tmp.AtfNo = txtAtfNo.Text;
             tmp.SendAtfNo = txtSendAtfNo.Text;
 
@@ -433,7 +432,7 @@ namespace DORSANEX.IndustrialAcc
                         // load, because another user may have taken the number shown since the
                         // form opened.
                         txtNo.Text = GetKalaFromPymankarDAL.SelectNextNo();
-                        tmp.SendKalaToPymankarNo = txtNo.Text;
+                        tmp.GetKalaFromPymankarNo = txtNo.Text;
                         // The returned model replaces the form's model, so the caller reads the
                         // ids and voucher data that were assigned during insert.
                         tmp = bll.Insert(tmp, AHelper.FinancialYear, BuyAndSale.CGolobalValue.globalValue.GMPardakhtAccCodeID);
@@ -451,7 +450,7 @@ namespace DORSANEX.IndustrialAcc
 
                         tmp.LastUpdatedBy = AHelper.GuCode;
                         tmp.LastUpdatedDate = AHelper.ToShamsi(DateTime.Now);
-                        tmp.SendKalaToPymankarNo = txtNo.Text;
+                        tmp.GetKalaFromPymankarNo = txtNo.Text;
 
                         tmp = bll.Update(tmp, AHelper.FinancialYear, BuyAndSale.CGolobalValue.globalValue.GMPardakhtAccCodeID);
                         GetKalaFromPymankar = tmp;
@@ -718,7 +717,7 @@ namespace DORSANEX.IndustrialAcc
                 {
                     GrdInvName.SetValue("SecUnitName", frm.SecondaryUnit.SecUnitName);
                     GrdInvName.SetValue("GSecUnitID", frm.SecondaryUnit.GSecUnitID);
-                    if (GrdKalaName.CurrentRow.RowType == Janus.Windows.GridEX.RowType.Record)
+                    if (GrdInvName.CurrentRow.RowType == Janus.Windows.GridEX.RowType.Record)
                     {
                         ((GetKalaFromPymankarLossModel)GetKalaFromPymankarlossBS.Current).SecUnitName = frm.SecondaryUnit.SecUnitName;
                         ((GetKalaFromPymankarLossModel)GetKalaFromPymankarlossBS.Current).GSecUnitID = frm.SecondaryUnit.GSecUnitID;
@@ -1050,7 +1049,10 @@ namespace DORSANEX.IndustrialAcc
                     // 40 * 150 / 200 = 30. A dispatch quantity of zero keeps the dispatched
                     // amounts unscaled and avoids dividing by zero.
                     if (frm.SendKalaToPymankar.Quantity > 0)
+                    {
                         ging.Quantity = (dioSendKala.Quantity * dquantity) / frm.SendKalaToPymankar.Quantity;
+                        ging.SecUnitQuantity = (dioSendKala.SecUnitQuantity * dquantity) / frm.SendKalaToPymankar.Quantity;
+                    }
 
                     // Rows are appended to the grid. Picking a dispatch again adds a second set
                     // rather than replacing the first.
@@ -1155,11 +1157,11 @@ namespace DORSANEX.IndustrialAcc
                 if (GrdKalaName.GetValue("GKalaID") == null ||
                     GrdKalaName.GetValue("GKalaID").ToString() == Guid.Empty.ToString())
                     return;
-                FormkalaUnit frm = new FormkalaUnit(new Guid());
+                FormkalaUnit frm = new FormkalaUnit(new Guid(GrdKalaName.GetValue("GKalaID").ToString()));
                 if (frm.ShowDialog() == DialogResult.OK)
                 {
-                    GrdInvName.SetValue("SecUnitName", frm.SecondaryUnit.SecUnitName);
-                    GrdInvName.SetValue("GSecUnitID", frm.SecondaryUnit.GSecUnitID);
+                    GrdKalaName.SetValue("SecUnitName", frm.SecondaryUnit.SecUnitName);
+                    GrdKalaName.SetValue("GSecUnitID", frm.SecondaryUnit.GSecUnitID);
                     if (GrdKalaName.CurrentRow.RowType == Janus.Windows.GridEX.RowType.Record)
                     {
                         ((GetKalaFromPymankarIngModel)GetKalaFromPymankarIngBS.Current).SecUnitName = frm.SecondaryUnit.SecUnitName;
@@ -1360,9 +1362,9 @@ namespace DORSANEX.IndustrialAcc
         private void txtQuantity_Leave(object sender, EventArgs e)
         {
             New_Quantity = decimal.Parse(txtQuantity.Value.ToString());
-            // Empty text is parsed as zero because the "0" prefix turns "" into "0". Non-empty
-            // text keeps its value, for example "150" becomes "0150".
-            txtRemainQuantity.Text = (decimal.Parse("0" + txtSendRemainQuantity.Value.ToString()) - New_Quantity).ToString();
+            // Empty text is parsed as zero. Non-empty text, including a negative remainder, keeps
+            // its value.
+            txtRemainQuantity.Text = (decimal.Parse(txtSendRemainQuantity.Value.ToString() == "" ? "0" : txtSendRemainQuantity.Value.ToString()) - New_Quantity).ToString();
             if (Old_Quantity == 0)
                 return;
             decimal dchanged = New_Quantity / Old_Quantity;
@@ -1588,9 +1590,8 @@ namespace DORSANEX.IndustrialAcc
         /// </summary>
         private bool CanSaveRowGrdService()
         {
-            // GServiceID must hold a Guid string on the new-row line. A null value makes ToString
-            // throw before the check runs.
-            if (new Guid(GrdService.GetValue("GServiceID").ToString()) == Guid.Empty)
+            // GServiceID may be null or hold a Guid string on the new-row line.
+            if (GrdService.GetValue("GServiceID") == null || new Guid(GrdService.GetValue("GServiceID").ToString()) == Guid.Empty)
             {
                 FMessageBox.Show("لطفا خدمات را انتخاب نمایید", "خطا", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return false;
@@ -1737,7 +1738,7 @@ namespace DORSANEX.IndustrialAcc
         private void txtQuantity_TextChanged(object sender, EventArgs e)
         {
             New_Quantity = decimal.Parse(txtQuantity.Value.ToString());
-            txtRemainQuantity.Text = (decimal.Parse("0" + txtSendRemainQuantity.Value.ToString()) - New_Quantity).ToString();
+            txtRemainQuantity.Text = (decimal.Parse(txtSendRemainQuantity.Value.ToString() == "" ? "0" : txtSendRemainQuantity.Value.ToString()) - New_Quantity).ToString();
         }
 
         /// <summary>
@@ -1763,13 +1764,13 @@ namespace DORSANEX.IndustrialAcc
                     price=decimal.Parse(GrdService.GetValue("UnitPrice").ToString());
                 // lstPyst is the tariff list loaded for the chosen contractor and date. The first
                 // matching service wins.
-                foreach (PymankarStatmentDetailModel item in lstPyst)
+                foreach (PymankarStatmentDetailModel item in lstPyst ?? new List<PymankarStatmentDetailModel>())
                 {
                     if (GserviceId == item.GServiceID)
                     {
                         if (price != item.Price && price !=0)
                          if  (FMessageBox.Show("مبلغ واحد وارد شده مغایر با مبلغ تعرفه است.\r\nآیا جایگزین گردد؟","سوال-جایگزینی",MessageBoxButtons.YesNo,MessageBoxIcon.Question)!=DialogResult.Yes)
-                             return;
+                             break;
                         price = item.Price;
                         break;
                     }
@@ -1878,6 +1879,11 @@ namespace DORSANEX.IndustrialAcc
         /// </summary>
         private void btnProduct_Click(object sender, EventArgs e)
         {
+            if (txtInvCode.Tag == null)
+            {
+                FMessageBox.Show("انبار را انتخاب کنید", "خطا", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
             BuyAndSale.FormKalaList frm = new BuyAndSale.FormKalaList(new Guid(), new Guid(txtInvCode.Tag.ToString()), false, "", 0, new Guid(), new Guid(), "",false);
             if (frm.ShowDialog() == DialogResult.OK)
             {

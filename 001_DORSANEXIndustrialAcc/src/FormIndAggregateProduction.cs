@@ -379,7 +379,6 @@ namespace DORSANEX.IndustrialAcc
                     Itm.Varede = Rate * LossProduct.Amount;
                     LstInsertSanadKala.Add(Itm);
                 }
-                SanadKalaData.InsertSanadKala_Guid(LstInsertSanadKala);
             }
                         
             Kala BLL = new Kala();
@@ -562,8 +561,8 @@ namespace DORSANEX.IndustrialAcc
 
                     Itm.GKalaSecUnitID = LossProduct.GKalaSecUnitID;
                     Itm.SecUnitName = LossProduct.SecUnitName;
-                    Itm.SecUnitVarede = 0;
-                    Itm.SecUnitSadere = LossProduct.SecUnitQuantity;
+                    Itm.SecUnitVarede = LossProduct.SecUnitQuantity;
+                    Itm.SecUnitSadere = 0;
 
                     LstInsertSanadKala.Add(Itm);
                 }

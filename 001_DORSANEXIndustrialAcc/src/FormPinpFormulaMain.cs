@@ -247,6 +247,9 @@ namespace DORSANEX.IndustrialAcc
 
 
             DataSet ds3 = new DataSet();
+            ds3.Merge(ds);
+            ds3.Merge(ds1);
+            ds3.Merge(ds2);
             FastReports.FormFastReport frm = new FastReports.FormFastReport(ds3, ReportPath + "PinpFormula.frx", SetReportParameters(), LogoPath, "");
             frm.ShowDialog();
         }
@@ -284,6 +287,9 @@ namespace DORSANEX.IndustrialAcc
 
         private void btnStatusChange_Click(object sender, EventArgs e)
         {
+            if (!UserHasAccess(UserButtonAccess.Edit))
+                return;
+
             if (PinpFormulaBS.Count == 0)
                 return;
             IndustrialAccModel.PinpFormulaModel accModel = (IndustrialAccModel.PinpFormulaModel)PinpFormulaBS.Current;

@@ -439,7 +439,7 @@ namespace DORSANEX.IndustrialAcc
             foreach (PinpFormulaDetailModel Pfd in lstPfd)
             {
                 PinpProductDetailModel PFormulaDetail = new PinpProductDetailModel();
-                PFormulaDetail.Amount = Pfd.Amount;
+                PFormulaDetail.Amount = Pfd.Amount * F;
                 PFormulaDetail.GInvID = Pfd.GInvID;
                 PFormulaDetail.InvName = Pfd.InvName;
                 PFormulaDetail.GKalaID = Pfd.GKalaID;
@@ -464,7 +464,7 @@ namespace DORSANEX.IndustrialAcc
                     PFormulaIng.GInvID = Pfi.GInvID;
                     PFormulaIng.GKalaID = Pfi.GKalaID;
                     PFormulaIng.GSecUnitId = Pfi.GSecUnitId;
-                    PFormulaIng.IngAmount = Pfi.IngAmount;
+                    PFormulaIng.IngAmount = Pfi.IngAmount * F;
                     PFormulaIng.InvCode = Pfi.InvCode;
                     PFormulaIng.InvName = Pfi.InvName;
                     PFormulaIng.KalaName = Pfi.KalaName;
@@ -577,6 +577,7 @@ namespace DORSANEX.IndustrialAcc
                     ks.GKalaID = item.GKalaID;
                     ks.GOperID = item.GOperID;
                     ks.GSecUnitID = item.GSecUnitID;
+                    ks.SecUnitQuantity = item.SecUnitQuantity;
                     ks.GKalaSerialID = item.GKalaSerialID;
                     ks.SerialDate = txtDate.Text;
                     ks.Sadere = item.Sadere;
@@ -1077,9 +1078,8 @@ namespace DORSANEX.IndustrialAcc
                 else
                 {
                     // An unknown code clears the code and puts a notice in the name column. The
-                    // Guid column gets "0", which IsPinpProductDetail_DataValid cannot parse into
-                    // a Guid.
-                    e.Row.Cells["GKalaId"].Value ="0";
+                    // Guid column gets the empty Guid, which IsPinpProductDetail_DataValid refuses.
+                    e.Row.Cells["GKalaId"].Value = Guid.Empty;
                     e.Row.Cells["KalaName"].Value = "این کالا موجود نمیباشد";
                     txtKalaIng.Text = string.Empty;
                     e.Row.Cells["KalaNo"].Value = string.Empty;
@@ -1187,11 +1187,11 @@ namespace DORSANEX.IndustrialAcc
                 string SefareshNo = txtSefareshNo.Text;
                 string RadyabiNo = txtRadyabiNo.Text;
 
-                // For the new-record row the last detail model is reused, or a new one is made,
+                // For the new-record row an unbound detail model is kept, or a new one is made,
                 // because the row has no bound model yet.
                 if (GrdPinpProductDetail.CurrentRow.RowType == Janus.Windows.GridEX.RowType.NewRecord)
                 {
-                    if (PinpProductDetail == null)
+                    if (PinpProductDetail == null || PinpProductDetailBS.Contains(PinpProductDetail))
                         PinpProductDetail = new PinpProductDetailModel();
                 }
                 else
@@ -1228,6 +1228,7 @@ namespace DORSANEX.IndustrialAcc
                         ks.GKalaID = item.GKalaID;
                         ks.GOperID = item.GOperID;
                         ks.GSecUnitID = item.GSecUnitID;
+                        ks.SecUnitQuantity = item.SecUnitQuantity;
                         ks.GKalaSerialID = item.GKalaSerialID;
                         ks.SerialDate = txtDate.Text;
                         ks.Sadere = item.Sadere;
@@ -1273,8 +1274,8 @@ namespace DORSANEX.IndustrialAcc
         }
 
         /// <summary>
-        /// A row needs goods, a warehouse and a non-zero amount. An amount shown as "0.00" passes
-        /// the text test against "0".
+        /// A row needs goods, a warehouse and a non-zero amount. The amount is compared by value,
+        /// so "0.00" also counts as zero.
         /// </summary>
         private bool IsPinpProductDetail_DataValid()
         {
@@ -1290,7 +1291,7 @@ namespace DORSANEX.IndustrialAcc
             }
             else
                 return false;
-            if (GrdPinpProductDetail.GetValue("Amount").ToString() == string.Empty || GrdPinpProductDetail.GetValue("Amount").ToString() == "0")
+            if (GrdPinpProductDetail.GetValue("Amount").ToString() == string.Empty || Convert.ToDecimal(GrdPinpProductDetail.GetValue("Amount")) == 0)
                 return false;
             return true;
         }
@@ -1321,7 +1322,8 @@ namespace DORSANEX.IndustrialAcc
         private void GrdPinpProductDetail_RecordAdded(object sender, EventArgs e)
         {
             m_PinpProductDetail = PinpProductDetailBS.Current as PinpProductDetailModel;
-            m_PinpProductDetail.LstKalaSerials = this.PpdListKalaSerials;
+            bool shared = PinpProductDetailBS.Cast<PinpProductDetailModel>().Any(p => p != m_PinpProductDetail && p.LstKalaSerials == this.PpdListKalaSerials);
+            m_PinpProductDetail.LstKalaSerials = shared ? new List<KalaSerialModel>() : this.PpdListKalaSerials;
         }
 
         /// <summary>
@@ -1391,7 +1393,7 @@ namespace DORSANEX.IndustrialAcc
                     }
                     else
                     {
-                        e.Row.Cells["GKalaId"].Value = "0";
+                        e.Row.Cells["GKalaId"].Value = Guid.Empty;
                         e.Row.Cells["KalaName"].Value = "این کالا موجود نمیباشد";
                         txtKalaIng.Text = string.Empty;
                         e.Row.Cells["KalaNo"].Value = string.Empty;
@@ -1417,7 +1419,7 @@ namespace DORSANEX.IndustrialAcc
                     // parses it back and also rejects "" and "0".
                     GrdPinpProductIng.SetValue("GInvId", ffi.CurrentInv.GInvID.ToString());
 
-                    if (GrdPinpProductDetail.CurrentRow.RowType == Janus.Windows.GridEX.RowType.Record)
+                    if (GrdPinpProductIng.CurrentRow.RowType == Janus.Windows.GridEX.RowType.Record)
                     {
                         (PinpProductIngBS.Current as PinpProductIngModel).GInvID = ffi.CurrentInv.GInvID;
                         (PinpProductIngBS.Current as PinpProductIngModel).InvName = ffi.CurrentInv.InvName;

@@ -126,7 +126,8 @@ namespace DORSANEX.IndustrialAcc
             if (!UserHasAccess(UserButtonAccess.Edit)) return;
 
             if (ProductionBS.Count == 0) return;
-            DORSANEX.IndustrialAccModel.ProductionModel current = (DORSANEX.IndustrialAccModel.ProductionModel)ProductionBS.Current;
+            DORSANEX.IndustrialAccModel.ProductionModel current = ProductionBS.Current as DORSANEX.IndustrialAccModel.ProductionModel;
+            if (current == null) return;
             // Records with StatusCode above 1 cannot be edited. Only status 0 or 1 passes.
             if (current.StatusCode > 1)
             {
@@ -176,7 +177,8 @@ namespace DORSANEX.IndustrialAcc
             if (!UserHasAccess(UserButtonAccess.Delete)) return;
             if (ProductionBS.Count == 0) return;
             DORSANEX.IndustrialAccModel.ProductionModel current =
-                (DORSANEX.IndustrialAccModel.ProductionModel)this.ProductionBS.Current;
+                this.ProductionBS.Current as DORSANEX.IndustrialAccModel.ProductionModel;
+            if (current == null) return;
             // Uses the same StatusCode rule as editing. After that, the stock check has to pass
             // before the delete dialog is even opened.
             if (current.StatusCode > 1)
@@ -205,7 +207,8 @@ namespace DORSANEX.IndustrialAcc
             if (ProductionBS.Count == 0) return;
             // Sets DialogResult to OK so that a caller showing this form as a dialog can read
             // CurrentProductionModel. Nothing happens when the list is empty.
-            this.CurrentProductionModel = (DORSANEX.IndustrialAccModel.ProductionModel)this.ProductionBS.Current;
+            this.CurrentProductionModel = this.ProductionBS.Current as DORSANEX.IndustrialAccModel.ProductionModel;
+            if (this.CurrentProductionModel == null) return;
             this.DialogResult = DialogResult.OK;
         }
 
@@ -294,7 +297,8 @@ namespace DORSANEX.IndustrialAcc
         private void btnShow_Click(object sender, System.EventArgs e)
         {
             if (ProductionBS.Count == 0) return;
-            DORSANEX.IndustrialAccModel.ProductionModel current = (DORSANEX.IndustrialAccModel.ProductionModel)ProductionBS.Current;
+            DORSANEX.IndustrialAccModel.ProductionModel current = ProductionBS.Current as DORSANEX.IndustrialAccModel.ProductionModel;
+            if (current == null) return;
             FormProduction frmEdit = new FormProduction(FormMode.View, current, m_SoftwareType, HavePaymankar, ForQC, false, 1);
             frmEdit.ShowDialog();
         }
@@ -308,7 +312,8 @@ namespace DORSANEX.IndustrialAcc
             if (!UserHasAccess(UserButtonAccess.Print)) return;
 
             if (ProductionBS.Count == 0) return;
-            DORSANEX.IndustrialAccModel.ProductionModel current = (DORSANEX.IndustrialAccModel.ProductionModel)ProductionBS.Current;
+            DORSANEX.IndustrialAccModel.ProductionModel current = ProductionBS.Current as DORSANEX.IndustrialAccModel.ProductionModel;
+            if (current == null) return;
 
 
             System.Data.DataSet dst = new DORSANEX.IndustrialAccBLL.ProductionBLL().SelectForPrint(current.GProductionId, current.ShamsiProductionDate);

@@ -147,7 +147,7 @@ namespace DORSANEX.IndustrialAcc
 				P.pDesc = this.txtpDesc.Text;
 				P.RealAmount = decimal.Parse(this.txtRealAmount.Value.ToString());
 				P.GKalaSecUnitID = new Guid(this.txtSecUnitName.Tag.ToString());
-				P.SecUnitName = txtKalaNo.Text;
+				P.SecUnitName = txtSecUnitName.Text;
 				P.SecUnitQuantity = decimal.Parse(this.txtSecUnitQuantity.Value.ToString());
 				P.GLastProductId = new Guid(this.txtLastProductCode.Tag.ToString());
 				P.LastProductCode = this.txtLastProductCode.Text;

@@ -251,6 +251,7 @@ namespace DORSANEX.IndustrialAcc
                 txtLastProductName.Text = frm.CurrentFormulaModel.LastProductName;
                 IngredientsBLL IngredientsBLL = new IngredientsBLL();
                 List<IngredientsModel> IM = IngredientsBLL.SelectAllByFormulaId(frm.CurrentFormulaModel.GFormulaId);
+                ProductionIngredientsBS.Clear();
                 foreach (IngredientsModel FM in IM)
                 {
                     ProductionIngredientsModel PFM = new ProductionIngredientsModel();
@@ -278,6 +279,7 @@ namespace DORSANEX.IndustrialAcc
                 GrdProductionIngredients.Refetch();
                 LossProductBLL LossProductBLL = new LossProductBLL();
                 List<LossProductModel> LM = LossProductBLL.SelectAllByFormulaId(frm.CurrentFormulaModel.GFormulaId);
+                ProductionLossProductBS.Clear();
                 foreach (LossProductModel FM in LM)
                 {
                     ProductionLossProductModel PFM = new ProductionLossProductModel();
@@ -299,6 +301,7 @@ namespace DORSANEX.IndustrialAcc
                 }
                 grdProductionLossProduct.Refetch();
                 List<FormulaToWorkStationModel> FTWModelList = FormulaToWorkStationDAL.SelectAllByFormulaId(frm.CurrentFormulaModel.GFormulaId);
+                ProductionToWorkStationBS.Clear();
                 foreach (FormulaToWorkStationModel FTWModel in FTWModelList)
                 {
                     ProductionToWorkStationModel FModel = new ProductionToWorkStationModel();
@@ -336,9 +339,8 @@ namespace DORSANEX.IndustrialAcc
                 }
                 List<FormulaToCenterBaseModel> FTCModelList = FormulaToCenterBaseDAL.SelectAllByFormulaId(frm.CurrentFormulaModel.GFormulaId);
 
-                // Only the cost-center list is cleared before loading. Materials, waste and
-                // workstations are appended to whatever rows already exist, so choosing a formula
-                // twice adds its rows twice.
+                // The cost-center list is cleared before loading, like the materials, waste and
+                // workstation lists, so choosing a formula again replaces the earlier rows.
                 ProductionToCenterBaseBS.Clear();
                 foreach (FormulaToCenterBaseModel FTCModel in FTCModelList)
                 {
@@ -425,9 +427,9 @@ namespace DORSANEX.IndustrialAcc
                 }
                 else
                 {
-                    // The not-found row keeps the text "0" in GKalaId, and its name cell carries
+                    // The not-found row gets the empty Guid in GKalaId, and its name cell carries
                     // the not-found message.
-                    e.Row.Cells["GKalaId"].Value = "0";
+                    e.Row.Cells["GKalaId"].Value = Guid.Empty;
                     e.Row.Cells["KalaName"].Value = @"مواد مصرفی مورد نظر یافت نشد.";
                     txtKalaIng.Text = string.Empty;
                     e.Row.Cells["KalaNo"].Value = string.Empty;

@@ -149,7 +149,7 @@ namespace DORSANEX.IndustrialAcc
                     // A new grid row has no bound model yet, so the field ProductionIngredients
                     // holds its serials until the row is added; an existing instance is kept so
                     // serials picked earlier for the same new row are not lost.
-                    if (ProductionIngredients == null) ProductionIngredients = new ProductionIngredientsModel();
+                    if (ProductionIngredients == null || ProductionIngredientsBS.Contains(ProductionIngredients)) ProductionIngredients = new ProductionIngredientsModel();
                 }
                 else ProductionIngredients = (ProductionIngredientsModel)ProductionIngredientsBS.Current;
                 List<Inventory.Entity.KalaSerialModel> lstKalaSerial = new List<Inventory.Entity.KalaSerialModel>();
@@ -187,6 +187,7 @@ namespace DORSANEX.IndustrialAcc
                         M.GKalaID = it.GKalaID;
                         M.GOperID = it.GOperID;
                         M.GSecUnitID = it.GSecUnitID;
+                        M.SecUnitQuantity = it.SecUnitQuantity;
                         M.GKalaSerialID = it.GKalaSerialID;
 
                         // Every chosen serial takes the date of this production document rather
@@ -242,8 +243,14 @@ namespace DORSANEX.IndustrialAcc
             BuyAndSale.FormKalaList K = new BuyAndSale.FormKalaList(new Guid(), GInvID, false, KalaName, 0, new Guid(), new Guid(), "");
             if (K.ShowDialog() == DialogResult.OK)
             {
+                if (K.KalaSelect.InvKalaTypeID == 1)
+                {
+                    FMessageBox.Show("شما مجاز به انتخاب محصول نیستید.", "اخطار", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
                 txtKalaIng.Text = K.KalaSelect.KalaNo;
                 GrdProductionIngredients.SetValue("KalaNo", K.KalaSelect.KalaNo);
+                GrdProductionIngredients.SetValue("FaniNo", K.KalaSelect.FaniNo);
                 GrdProductionIngredients.SetValue("GKalaId", K.KalaSelect.GKalaID);
                 GrdProductionIngredients.SetValue("KalaName", K.KalaSelect.KalaName);
                 GrdProductionIngredients.SetValue("Effective", K.KalaSelect.Effective);
@@ -265,6 +272,7 @@ namespace DORSANEX.IndustrialAcc
                     ((ProductionIngredientsModel)ProductionIngredientsBS.Current).Scale = (decimal)K.KalaSelect.SCALE;
                     ((ProductionIngredientsModel)ProductionIngredientsBS.Current).KalaUnitName = K.KalaSelect.vahed1;
                     ((ProductionIngredientsModel)ProductionIngredientsBS.Current).KalaNo = K.KalaSelect.KalaNo;
+                    ((ProductionIngredientsModel)ProductionIngredientsBS.Current).FaniNo = K.KalaSelect.FaniNo;
                     ((ProductionIngredientsModel)ProductionIngredientsBS.Current).UsingUnit = "";
                     ((ProductionIngredientsModel)ProductionIngredientsBS.Current).SefareshNo = K.KalaSelect.SefareshNo;
                     ((ProductionIngredientsModel)ProductionIngredientsBS.Current).RadyabiNo = K.KalaSelect.RadyabiNo;
@@ -289,7 +297,7 @@ namespace DORSANEX.IndustrialAcc
         /// </summary>
         private bool IsProductionIngredients_DataValid()
         {
-            if (new Guid(GrdProductionIngredients.GetValue("GKalaId").ToString()) == new Guid())
+            if (GrdProductionIngredients.GetValue("GKalaId") == null || new Guid(GrdProductionIngredients.GetValue("GKalaId").ToString()) == new Guid())
                 return false;
             if (GrdProductionIngredients.GetValue("GInvId") != null)
             {
@@ -299,7 +307,7 @@ namespace DORSANEX.IndustrialAcc
             else return false;
             // Amount is compared as text, so a value that prints differently from "0", such as
             // "0.00", passes this check.
-            if (GrdProductionIngredients.GetValue("Amount").ToString() == string.Empty || GrdProductionIngredients.GetValue("Amount").ToString() == "0") return false;
+            if (GrdProductionIngredients.GetValue("Amount") == null || GrdProductionIngredients.GetValue("Amount").ToString() == string.Empty || GrdProductionIngredients.GetValue("Amount").ToString() == "0") return false;
             return true;
         }
 
@@ -346,7 +354,7 @@ namespace DORSANEX.IndustrialAcc
         /// </summary>
         private bool IsProductionLossProduct_DataValid()
         {
-            if (new Guid(grdProductionLossProduct.GetValue("GKalaId").ToString()) == new Guid())
+            if (grdProductionLossProduct.GetValue("GKalaId") == null || new Guid(grdProductionLossProduct.GetValue("GKalaId").ToString()) == new Guid())
                 return false;
             if (grdProductionLossProduct.GetValue("GInvId") != null)
             {
@@ -359,7 +367,7 @@ namespace DORSANEX.IndustrialAcc
             if (grdProductionLossProduct.GetValue("ProductionLossKindId") == null || grdProductionLossProduct.GetValue("ProductionLossKindId").ToString() == string.Empty || grdProductionLossProduct.GetValue("ProductionLossKindId").ToString() == "0")
                 grdProductionLossProduct.SetValue("ProductionLossKindId", 1);
 
-            if (grdProductionLossProduct.GetValue("Amount").ToString() == string.Empty || grdProductionLossProduct.GetValue("Amount").ToString() == "0")
+            if (grdProductionLossProduct.GetValue("Amount") == null || grdProductionLossProduct.GetValue("Amount").ToString() == string.Empty || grdProductionLossProduct.GetValue("Amount").ToString() == "0")
                 return false;
 
             // An empty cost is stored as 0 so the row can still be added without a cost.

@@ -109,6 +109,7 @@ namespace DORSANEX.IndustrialAcc
                             ProductionLossProduct.FaniNo = openFormkala.KalaSelect.FaniNo;
                         }
                     }
+                    openFormkala.Dispose();
                 }
             }
                 #region انبار
@@ -143,6 +144,7 @@ namespace DORSANEX.IndustrialAcc
                     // belong to it.
                     AutoOpenKalaListLoss(lookup.CurrentInv.GInvID);
                 }
+                lookup.Dispose();
             }
 
                 #endregion
@@ -176,6 +178,7 @@ namespace DORSANEX.IndustrialAcc
                         grdProductionLossProduct.Refetch();
                     }
                 }
+                frm.Dispose();
             }
 
                 #endregion
@@ -272,6 +275,7 @@ namespace DORSANEX.IndustrialAcc
                         kalaSerialModel.GKalaID = kalaSerial.GKalaID;
                         kalaSerialModel.GOperID = kalaSerial.GOperID;
                         kalaSerialModel.GSecUnitID = kalaSerial.GSecUnitID;
+                        kalaSerialModel.SecUnitQuantity = kalaSerial.SecUnitQuantity;
                         kalaSerialModel.GKalaSerialID = kalaSerial.GKalaSerialID;
                         kalaSerialModel.SerialDate = txtDate.Text;
                         kalaSerialModel.Sadere = kalaSerial.Sadere;
@@ -311,6 +315,7 @@ namespace DORSANEX.IndustrialAcc
                         ((ProductionLossProductModel)ProductionLossProductBS.Current).Amount = amount;
                     }
                 }
+                frmSerial.Dispose();
             }
 
             else if (grdProductionLossProduct.CurrentColumn.DataMember == "OperatorCount")
@@ -383,6 +388,7 @@ namespace DORSANEX.IndustrialAcc
                         ((ProductionLossProductModel)ProductionLossProductBS.Current).OperatorCount = ProductionLossProduct.LstLossToOperator.Count;
                     }
                 }
+                frmOprator.Dispose();
 
             }
 
@@ -436,6 +442,7 @@ namespace DORSANEX.IndustrialAcc
                         {
                             FMessageBox.Show("کالا با ماهیت مواد اولیه را نمی توانید انتخاب نمائید.", "اخطار",
                                              MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                            e.DataChanged = false;
                             return;
                         }
                         e.Row.Cells["GKalaId"].Value = kala.GKalaID;
@@ -449,9 +456,8 @@ namespace DORSANEX.IndustrialAcc
                     else
                     {
                         // An unknown code clears the number and puts a message in the name cell.
-                        // GKalaId gets the text "0", which the empty-Guid checks elsewhere do not
-                        // treat as empty.
-                        e.Row.Cells["GKalaId"].Value = "0";
+                        // GKalaId is reset to the empty Guid.
+                        e.Row.Cells["GKalaId"].Value = Guid.Empty;
                         e.Row.Cells["KalaName"].Value = "این کالا موجود نمیباشد";
                         txtKalaLoss.Text = String.Empty;
                         e.Row.Cells["KalaNo"].Value = String.Empty;
@@ -522,10 +528,10 @@ namespace DORSANEX.IndustrialAcc
         /// </summary>
         private void AutoOpenKalaListLoss(Guid GInvID)
         {
-            // This clears txtKalaIng, not txtKalaLoss.
-            txtKalaIng.Text = "";
+            // This clears txtKalaLoss, the editor of the item column.
+            txtKalaLoss.Text = "";
             grdProductionLossProduct.SetValue("KalaNo", "");
-            grdProductionLossProduct.SetValue("GKalaId", "");
+            grdProductionLossProduct.SetValue("GKalaId", Guid.Empty);
             grdProductionLossProduct.SetValue("KalaName", "");
             grdProductionLossProduct.SetValue("KalaUnitName", "");
 
@@ -549,7 +555,7 @@ namespace DORSANEX.IndustrialAcc
                 }
                 else
                 {
-                    txtKalaIng.Text = openFormkala.KalaSelect.KalaNo;
+                    txtKalaLoss.Text = openFormkala.KalaSelect.KalaNo;
                     grdProductionLossProduct.SetValue("KalaNo", openFormkala.KalaSelect.KalaNo);
                     grdProductionLossProduct.SetValue("GKalaId", openFormkala.KalaSelect.GKalaID);
                     grdProductionLossProduct.SetValue("KalaName", openFormkala.KalaSelect.KalaName);
@@ -576,6 +582,7 @@ namespace DORSANEX.IndustrialAcc
                     }
                 }
             }
+            openFormkala.Dispose();
         }
 
         #endregion

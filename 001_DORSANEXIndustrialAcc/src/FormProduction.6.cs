@@ -144,8 +144,8 @@ namespace DORSANEX.IndustrialAcc
             }
             // This pricing step runs after every column button, not only the service one, so a
             // change of times or service recomputes StandardAmount. It reads FromTime and ToTime
-            // with ToString, so both cells must hold a value once a service is set.
-            if (GrdWorkStation.GetValue("GServiceID") != null)
+            // with ToString, so pricing is skipped until both cells hold a value.
+            if (GrdWorkStation.GetValue("GServiceID") != null && GrdWorkStation.GetValue("FromTime") != null && GrdWorkStation.GetValue("ToTime") != null)
             {
                 Guid gSID = new Guid(GrdWorkStation.GetValue("GServiceID").ToString());
                 ServiceStandardModel mdlSS = ServiceStandardDAL.SelectByGServiceId(gSID);

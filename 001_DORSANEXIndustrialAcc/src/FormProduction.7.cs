@@ -254,7 +254,8 @@ namespace DORSANEX.IndustrialAcc
 		private bool CanSaveRowGrdPardakhtDetail()
 		{
 			// An empty Guid in the cell means the field was never chosen.
-			Guid PeymankarID = new Guid(GrdOtherCostStock.GetValue("GPeymankarID").ToString());
+			Guid PeymankarID;
+			Guid.TryParse(Convert.ToString(GrdOtherCostStock.GetValue("GPeymankarID")), out PeymankarID);
 
 			if (PeymankarID == default(Guid))
 			{
@@ -415,9 +416,12 @@ namespace DORSANEX.IndustrialAcc
 							return;
 						}
 						AccCode = txtCodeIng.Text;
-						((ProductionServiceModel)ProductionServiceBS.Current).AccCode = model.AccCode;
-						((ProductionServiceModel)ProductionServiceBS.Current).AccName = model.AccName;
-						((ProductionServiceModel)ProductionServiceBS.Current).GDebitAccID = model.GAccID;
+						if (GrdOtherCostStock.CurrentRow.RowType == RowType.Record)
+						{
+							((ProductionServiceModel)ProductionServiceBS.Current).AccCode = model.AccCode;
+							((ProductionServiceModel)ProductionServiceBS.Current).AccName = model.AccName;
+							((ProductionServiceModel)ProductionServiceBS.Current).GDebitAccID = model.GAccID;
+						}
 						// Opening the account's follow-up windows happens only after the model
 						// holds the new account.
 						AutomaticOpenWindows(model.GAccID);
@@ -430,9 +434,12 @@ namespace DORSANEX.IndustrialAcc
 						e.Row.Cells["GDebitAccID"].Value = default(Guid);
 						e.Row.Cells["AccCode"].Value = string.Empty;
 						e.Value = string.Empty;
-						((ProductionServiceModel)ProductionServiceBS.Current).AccCode = string.Empty;
-						((ProductionServiceModel)ProductionServiceBS.Current).AccName = string.Empty;
-						((ProductionServiceModel)ProductionServiceBS.Current).GDebitAccID = default(Guid);
+						if (GrdOtherCostStock.CurrentRow.RowType == RowType.Record)
+						{
+							((ProductionServiceModel)ProductionServiceBS.Current).AccCode = string.Empty;
+							((ProductionServiceModel)ProductionServiceBS.Current).AccName = string.Empty;
+							((ProductionServiceModel)ProductionServiceBS.Current).GDebitAccID = default(Guid);
+						}
 					}
 					GrdOtherCostStock.Refresh();
 				}

@@ -138,6 +138,22 @@ namespace DORSANEX.IndustrialAcc
                             }
 
                         }
+                        else
+                        {
+                            GrdOtherCostStock.SetValue("SubDetailCode5", "");
+                            GrdOtherCostStock.SetValue("SubDetailCode6", "");
+                            GrdOtherCostStock.SetValue("GSubDetailID5", new Guid());
+                            GrdOtherCostStock.SetValue("GSubDetailID6", new Guid());
+                            if (GrdOtherCostStock.CurrentRow.RowType == Janus.Windows.GridEX.RowType.Record)
+                            {
+                                ((ProductionServiceModel)ProductionServiceBS.Current).SubDetailCode5 = "";
+                                ((ProductionServiceModel)ProductionServiceBS.Current).SubDetailCode6 = "";
+                                ((ProductionServiceModel)ProductionServiceBS.Current).SubDetailName5 = "";
+                                ((ProductionServiceModel)ProductionServiceBS.Current).SubDetailName6 = "";
+                                ((ProductionServiceModel)ProductionServiceBS.Current).GSubDetailID5 = new Guid();
+                                ((ProductionServiceModel)ProductionServiceBS.Current).GSubDetailID6 = new Guid();
+                            }
+                        }
                     }
                 }
             }
@@ -227,6 +243,7 @@ namespace DORSANEX.IndustrialAcc
                     NewProductSerial.GKalaID = ProductSerial.GKalaID;
                     NewProductSerial.GOperID = ProductSerial.GOperID;
                     NewProductSerial.GSecUnitID = ProductSerial.GSecUnitID;
+                    NewProductSerial.SecUnitQuantity = ProductSerial.SecUnitQuantity;
                     NewProductSerial.GKalaSerialID = ProductSerial.GKalaSerialID;
                     NewProductSerial.SerialDate = txtDate.Text;
                     NewProductSerial.Varede = ProductSerial.Varede;
@@ -410,7 +427,7 @@ namespace DORSANEX.IndustrialAcc
         private bool ProductionToCenterBase_DataValid()
         {
             // A row whose center lookup failed carries the empty id and is refused here.
-            if (new Guid(GrdProductionToCenterBase.GetValue("GCbId").ToString()) == new Guid())
+            if (GrdProductionToCenterBase.GetValue("GCbId") == null || new Guid(GrdProductionToCenterBase.GetValue("GCbId").ToString()) == new Guid())
             {
                 return false;
             }

@@ -133,7 +133,7 @@ namespace DORSANEX.IndustrialAcc
 
             foreach (ProductionLossProductModel _ProductionLossProductModel in ProductionLossProductBS)
             {
-                _ProductionLossProductModel.SefareshNo = txtSefareshNo.Text;
+                _ProductionLossProductModel.RadyabiNo = txtRadyabiNo.Text;
             }
 
             GrdProductionIngredients.Refetch();

@@ -373,10 +373,12 @@ namespace DORSANEX.IndustrialAcc
         {
             ProductionBLL _ProductionBLL = new ProductionBLL();
             ProductionModel productionModel = _ProductionBLL.Select(CurrentProduction);
-            // When Select returns null, CurrentProduction keeps the passed-in model, but the next
-            // lines still read productionModel and would throw on null.
+            // When Select returns null, CurrentProduction keeps the passed-in model, and the next
+            // lines read that model instead.
             if (productionModel != null)
                 CurrentProduction = productionModel;
+            else
+                productionModel = CurrentProduction;
             this.txtAmount.Text = productionModel.Amount.ToString();
             this.txtKalaName.Text = productionModel.ProductName;
             this.txtKalaNo.Text = productionModel.ProductCode;
@@ -387,13 +389,12 @@ namespace DORSANEX.IndustrialAcc
             this.txtDate.Text = productionModel.ShamsiProductionDate;
             this.txtInv.Tag = productionModel.GInvID;
             this.txtInv.Text = productionModel.InvName;
-            // Both the order-card number and the production order number are written to
-            // txtKartSefareshNo. The second pair of assignments overwrites the first, so the box
-            // ends up holding the production order values.
+            // The order-card number goes to txtKartSefareshNo and the production order number
+            // goes to txtProductionOrderNo.
             this.txtKartSefareshNo.Text = productionModel.KartSefareshNo;
             this.txtKartSefareshNo.Tag = productionModel.GKartSefareshId;
-            this.txtKartSefareshNo.Text = productionModel.ProductionOrderNo;
-            this.txtKartSefareshNo.Tag = productionModel.GProductionOrderId;
+            this.txtProductionOrderNo.Text = productionModel.ProductionOrderNo;
+            this.txtProductionOrderNo.Tag = productionModel.GProductionOrderId;
             this.txtpDesc.Text = productionModel.pDesc;
             this.txtFaniNo.Text = productionModel.FaniNo;
             this.txtSecUnitName.Tag = productionModel.GKalaSecUnitID;

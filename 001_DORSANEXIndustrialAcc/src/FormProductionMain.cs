@@ -707,7 +707,7 @@ namespace DORSANEX.IndustrialAcc
                 lst.Add(m);
                 foreach (ProductionLossProductModel lost in Production.LstProductionLossProduct)
                 {
-                    if (lost.ProductionLossKindId != ((Byte)DORSANEX.IndustrialAccModel.ProductionLossKind.Lost)) return;
+                    if (lost.ProductionLossKindId != ((Byte)DORSANEX.IndustrialAccModel.ProductionLossKind.Lost)) continue;
                     m = new KalaInOutModel();
                     m.GKalaID = lost.GKalaId;
                     m.KalaNo = lost.KalaNo;
@@ -731,6 +731,7 @@ namespace DORSANEX.IndustrialAcc
                     foreach (KalaInOutModel k in frm.LstKalaInOut)
                     {
                         KalaSerialModel m1 = new KalaSerialModel();
+                        m1.GInvID = Production.GInvID;
                         foreach (ProductionLossProductModel lost in Production.LstProductionLossProduct)
                         {
                             if (k.GKalaID == lost.GKalaId)
@@ -746,7 +747,6 @@ namespace DORSANEX.IndustrialAcc
                         m1.GCreatedBy = CGolobalValue.GUCode;
                         m1.GKalaID = k.GKalaID;
                         m1.GOperID = Production.GProductionId;
-                        m1.GInvID = Production.GInvID;
                         m1.OperKind = (Byte)enumOperKind.Tolid;
                         m1.SerialNo = k.SerialNo;
                         m1.WarrantyDate = "";

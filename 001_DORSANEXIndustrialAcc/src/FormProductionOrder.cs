@@ -254,13 +254,17 @@ namespace DORSANEX.IndustrialAcc
         private void CheckSaleRequest()
         {
             // The grid lock below applies only when AHelper.SystemType is 0. Other system types
-            // keep whatever the designer and DeleteInitForm set.
+            // keep whatever the designer and DeleteInitForm set. Delete and View modes are not
+            // opened here, only locked below.
             if (AHelper.SystemType != (Aplus)0) return;
-            this.GrdDetail.AllowAddNew = InheritableBoolean.True;
-            this.GrdDetail.AllowDelete = InheritableBoolean.True;
-            this.GrdDetail.AllowEdit = InheritableBoolean.True;
-            this.GrdDetail.RootTable.Columns["KalaNo"].ButtonStyle = ButtonStyle.Ellipsis;
-            this.GrdDetail.RootTable.Columns["KalaNo"].EditType = EditType.Custom;
+            if (_showFormMode != FormMode.Delete && _showFormMode != FormMode.View)
+            {
+                this.GrdDetail.AllowAddNew = InheritableBoolean.True;
+                this.GrdDetail.AllowDelete = InheritableBoolean.True;
+                this.GrdDetail.AllowEdit = InheritableBoolean.True;
+                this.GrdDetail.RootTable.Columns["KalaNo"].ButtonStyle = ButtonStyle.Ellipsis;
+                this.GrdDetail.RootTable.Columns["KalaNo"].EditType = EditType.Custom;
+            }
             // Tag must hold a Guid-formatted value or be null. btnDelSaleReq sets it to Guid.Empty
             // rather than null so this parse still succeeds and the test fails. The grid is locked
             // only when a request is linked and at least one line exists.

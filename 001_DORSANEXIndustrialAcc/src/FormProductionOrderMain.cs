@@ -275,6 +275,7 @@ namespace DORSANEX.IndustrialAcc
             report.Tables.Add(details.Tables[0].Copy());
             FormFastReport rep = new FormFastReport(report, ReportPath + "ProductionOrder.frx", param, LogoPath, "");
             rep.ShowDialog();
+            rep.Dispose();
 
 
         }
@@ -306,7 +307,7 @@ namespace DORSANEX.IndustrialAcc
             System.Reflection.Assembly Asm = System.Reflection.Assembly.LoadFile(Application.StartupPath + "\\DORSANEX.General.Attachments.dll");
             Type type = Asm.GetType("DORSANEX.General.Attachments.frmAttachedFiles");
             Form objFrm = (Form)Activator.CreateInstance(type, new Object[] { model.GProductionOrderId, model.OrderNo, model.AtfNo, model.OrderDescription, CGolobalValue.CompName,FormMode.Add });
-            if (objFrm != null) objFrm.ShowDialog();
+            if (objFrm != null) { objFrm.ShowDialog(); objFrm.Dispose(); }
         }
 
         /// <summary>

@@ -149,10 +149,10 @@ namespace DORSANEX.IndustrialAcc
                     btnCancel_Click(null, null);
                     break;
                 case Keys.F4:
-                    btnAddSubDetail_Click(null, null);
+                    btnAddSubDetail.PerformClick();
                     break;
                 case Keys.F8:
-                    btnDelSubDetail_Click(null, null);
+                    btnDelSubDetail.PerformClick();
                     break;
             }
         }
@@ -330,6 +330,7 @@ namespace DORSANEX.IndustrialAcc
             this.Padding = new System.Windows.Forms.Padding(5, 7, 5, 7);
             this.Text = "جزئیات توقف هفتگی";
             this.Load += new System.EventHandler(this.FormWeeklyScheduleSubDetailMain_Load);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.FormFormulaMain_KeyDown);
             ((System.ComponentModel.ISupportInitialize)(this.grdWeeklyScheduleSubDetail)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.WeeklyScheduleSubDetailMainBS)).EndInit();
             this.groupBox1.ResumeLayout(false);

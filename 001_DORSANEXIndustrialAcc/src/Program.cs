@@ -72,7 +72,7 @@ namespace DORSANEX.IndustrialAcc
                     Inventory.Data.Config.sqlconstr = CompanySqlCon;
 
                     InventoryWin.CGolobalValue.sqlconectionString = CompanySqlCon;
-                    CGolobalValue.CompStaf = fCompany.CompStaf;
+                    InventoryWin.CGolobalValue.CompStaf = fCompany.CompStaf;
                     InventoryWin.CGolobalValue.CompTel = fCompany.CompTel;
                     InventoryWin.CGolobalValue.CompFax = fCompany.CompFax;
                     InventoryWin.CGolobalValue.CompAddress = fCompany.CompAdress;

@@ -444,9 +444,9 @@ KeyEventArgs e, long masterRecordCount, long? detailRecordCount)
                 GridEXExporter gridEXExp = new GridEXExporter();
                 gridEXExp.GridEX = gridEX;
                 gridEXExp.ExportMode = exportMode;
-                // The stream from OpenFile is not closed here, so the file may still be open when
-                // the associated program starts.
-                gridEXExp.Export(sfdXLSExport.OpenFile());
+                // The stream from OpenFile is closed before the associated program starts.
+                using (Stream xlsStream = sfdXLSExport.OpenFile())
+                    gridEXExp.Export(xlsStream);
                 Process p = new Process();
                 p.StartInfo.FileName = sfdXLSExport.FileName;
                 // Starting a document path opens it with the shell's associated program; if no

@@ -224,7 +224,7 @@ namespace DORSANEX.Transfer
                 return false;
             }
 
-            if (CmbYear.SelectedValue.ToString() == CmbDestYear.SelectedValue.ToString())
+            if (sqldata_source_Src.ToLower() == sqldata_source_dst.ToLower() && CmbYear.SelectedValue.ToString() == CmbDestYear.SelectedValue.ToString())
             {
                 FMessageBox.Show("دیتابیس مبدا و مقصد نباید یکی باشد.", "خطا", MessageBoxButtons.OK);
                 return false;
@@ -366,7 +366,7 @@ namespace DORSANEX.Transfer
             txtStartDate.Text = AHelper.ToShamsi(DateTime.Now.AddMonths(-1));
 
             if (int.Parse(txtStartDate.Text.Substring(0, 4)) != int.Parse(CmbYear.Text))
-                txtStartDate.Text = txtStartDate.Text.Substring(0, 5) + "01/01";
+                txtStartDate.Text = CmbYear.Text + "/01/01";
 
 
             LoadSetting();
@@ -650,8 +650,9 @@ namespace DORSANEX.Transfer
                 FMessageBox.Show("تنظیمات با موفقیت ذخیره شد", "اطلاع", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                FMessageBox.Show("کاربر گرامی...\r\nدر ذخیره تنظیمات مشکل ایجاد شده است:\r\n" + ex.Message, "خطا", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
             }
 
@@ -783,6 +784,7 @@ namespace DORSANEX.Transfer
         {
             if (!isSend)
             {
+                isSend = true;
                 var t = new Thread(SendFactors);
                 t.Start();
             }
@@ -792,7 +794,8 @@ namespace DORSANEX.Transfer
         {
             isSend = true;
 
-            foreach (var rowsSrc in GrdTransferData.GetCheckedRows().ToList())
+            var checkedRows = (List<GridEXRow>)Invoke(new Func<List<GridEXRow>>(() => GrdTransferData.GetCheckedRows().ToList()));
+            foreach (var rowsSrc in checkedRows)
             {
                 var error = SendFactor((SaleFactorMasterModel)rowsSrc.DataRow);
 
@@ -805,10 +808,19 @@ namespace DORSANEX.Transfer
                 }
             }
 
-            isSend = false;
-            TimerSend.Enabled = false;
-            FMessageBox.Show("انتقال اطلاعات با موفقیت انجام گردید.", "توجه", MessageBoxButtons.OK,
-                            MessageBoxIcon.Asterisk);
+            // A screen closed during the send has no window left to report to.
+            if (IsDisposed)
+            {
+                isSend = false;
+                return;
+            }
+            Invoke(new MethodInvoker(() =>
+            {
+                isSend = false;
+                TimerSend.Enabled = false;
+                FMessageBox.Show("انتقال اطلاعات با موفقیت انجام گردید.", "توجه", MessageBoxButtons.OK,
+                                MessageBoxIcon.Asterisk);
+            }));
         }
 
         string SendFactor(SaleFactorMasterModel SaleFactorMaster)
@@ -919,8 +931,10 @@ namespace DORSANEX.Transfer
         private void CalcRemain()
         {
             var any = new List<SaleFactorMasterModel>();
+            if (IsDisposed)
+                return;
 
-            foreach (GridEXRow rowsSrc in GrdTransferData.GetCheckedRows().ToList())
+            foreach (GridEXRow rowsSrc in (List<GridEXRow>)Invoke(new Func<List<GridEXRow>>(() => GrdTransferData.GetCheckedRows().ToList())))
             {
                 any.Add((SaleFactorMasterModel)rowsSrc.DataRow);
             }
@@ -935,7 +949,7 @@ namespace DORSANEX.Transfer
                 any.Where(p => p.SaleFactorStatusCode == 88 ||
                                p.SaleFactorStatusCode == 55).Count();
 
-            GrdTransferData.Refresh();
+            BeginInvoke(new MethodInvoker(GrdTransferData.Refresh));
         }
 
         private void btnSendTafsil_Click(object sender, EventArgs e)

@@ -5,8 +5,8 @@ namespace DORSANEX.Transfer
 {
     /// <summary>
     /// Copies master data between two databases on the same SQL Server instance. Three-part names
-    /// let one connection reach both. Apart from the SubDetailUser step, each query inserts only
-    /// source rows whose key is absent from the target, so a repeat run adds only new rows.
+    /// let one connection reach both. Each query inserts only rows whose key is absent from
+    /// the target, so a repeat run adds only new rows.
     /// </summary>
     static public class TransferData
     {
@@ -136,14 +136,16 @@ WHERE GSubDetailID NOT IN (SELECT GSubDetailID FROM [" + DBName_dst + @"].[dbo].
         }
         /// <summary>
         /// GuCode must exist only in TUA_User and GSubDetailId only in tblSubDetailGroup, because
-        /// the unqualified column names would otherwise be ambiguous. Unlike the other queries this
-        /// one has no NOT IN filter, so each run inserts one row per user and sub-detail pair.
+        /// the unqualified column names would otherwise be ambiguous. Only user and sub-detail
+        /// pairs not yet present in SubDetailUser are inserted.
         /// </summary>
         private static string GetDetailSubDetailUserQuery(string DBName_dst)
         {
             return @"INSERT INTO [" + DBName_dst + @"].[dbo].[SubDetailUser] ([GuCode], [GSubDetailId])
 SELECT [GuCode], [GSubDetailId]
-FROM [" + DBName_dst + @"].[dbo].TUA_User, [" + DBName_dst + @"].[dbo].[tblSubDetailGroup]";
+FROM [" + DBName_dst + @"].[dbo].TUA_User u, [" + DBName_dst + @"].[dbo].[tblSubDetailGroup] g
+WHERE NOT EXISTS (SELECT 1 FROM [" + DBName_dst + @"].[dbo].[SubDetailUser] s
+                  WHERE s.[GuCode] = u.[GuCode] AND s.[GSubDetailId] = g.[GSubDetailId])";
         }
         /// <summary>
         /// CustomerTypeCode and CustomerTaxType are set to the constants 1 and 8 for every copied

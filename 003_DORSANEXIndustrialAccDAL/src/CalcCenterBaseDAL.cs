@@ -51,13 +51,20 @@ namespace DORSANEX.IndustrialAccDAL
             var command = DorsanexConnectionManager.ConfigureCommand(sqlcon, sqlTran, DatabaseName);
             command.CommandText = commandText;
             var lst = new List<CenterBaseModel>();
-            var iDataReader = command.ExecuteReader();
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = command.ExecuteReader();
 
-            while (iDataReader.Read())
-                lst.Add(ConvertDataRowToObject(iDataReader));
-
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+                while (iDataReader.Read())
+                    lst.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return lst;
         }
 

@@ -24,15 +24,22 @@ namespace DORSANEX.IndustrialAccDAL
             // A fresh connection is always opened from conStr, so passed connection, transaction
             // and database name are overridden or unused.
             sqlcon = new SqlConnection(conStr);
-            sqlcon.Open();
-            var sqlcom = sqlcon.CreateCommand();
-            sqlcom.CommandText = "Select Top 1 1 From tblReceiptStock Where ReciveKindCode = 1 And FinalStatusCode < 5 AND FinancialYear = @FinancialYear AND ReceiptStockDate < @ReceiptStockDate";
-            sqlcom.Parameters.AddWithValue("FinancialYear", year);
-            // The cutoff is built as text: year 1402 and month 3 give "1402/03/01", compared as a
-            // string with the stored date.
-            sqlcom.Parameters.AddWithValue("ReceiptStockDate", year + "/" + (month++).ToString().PadLeft(2, '0') + @"/01");
-            var iDataReader = sqlcom.ExecuteScalar();
-            sqlcon.Close();
+            object iDataReader;
+            try
+            {
+                sqlcon.Open();
+                var sqlcom = sqlcon.CreateCommand();
+                sqlcom.CommandText = "Select Top 1 1 From tblReceiptStock Where ReciveKindCode = 1 And FinalStatusCode < 5 AND FinancialYear = @FinancialYear AND ReceiptStockDate < @ReceiptStockDate";
+                sqlcom.Parameters.AddWithValue("FinancialYear", year);
+                // The cutoff is built as text: year 1402 and month 3 give "1402/03/01", compared as a
+                // string with the stored date.
+                sqlcom.Parameters.AddWithValue("ReceiptStockDate", year + "/" + (month++).ToString().PadLeft(2, '0') + @"/01");
+                iDataReader = sqlcom.ExecuteScalar();
+            }
+            finally
+            {
+                sqlcon.Close();
+            }
 
             if (iDataReader != null && iDataReader.ToString() == "1")
             {
@@ -50,13 +57,20 @@ namespace DORSANEX.IndustrialAccDAL
             var Is = false;
 
             sqlcon = new SqlConnection(conStr);
-            sqlcon.Open();
-            var sqlcom = sqlcon.CreateCommand();
-            sqlcom.CommandText = "SELECT TOP 1 1 From tblOrderStock Where OrderKindCode = 2 And FinalStatusCode < 5  AND FinancialYear = @FinancialYear AND OrderStockDate < @OrderStockDate";
-            sqlcom.Parameters.AddWithValue("FinancialYear", year);
-            sqlcom.Parameters.AddWithValue("OrderStockDate", year + "/" + (month++).ToString().PadLeft(2, '0') + @"/01");
-            var iDataReader = sqlcom.ExecuteScalar();
-            sqlcon.Close();
+            object iDataReader;
+            try
+            {
+                sqlcon.Open();
+                var sqlcom = sqlcon.CreateCommand();
+                sqlcom.CommandText = "SELECT TOP 1 1 From tblOrderStock Where OrderKindCode = 2 And FinalStatusCode < 5  AND FinancialYear = @FinancialYear AND OrderStockDate < @OrderStockDate";
+                sqlcom.Parameters.AddWithValue("FinancialYear", year);
+                sqlcom.Parameters.AddWithValue("OrderStockDate", year + "/" + (month++).ToString().PadLeft(2, '0') + @"/01");
+                iDataReader = sqlcom.ExecuteScalar();
+            }
+            finally
+            {
+                sqlcon.Close();
+            }
 
             if (iDataReader != null && iDataReader.ToString() == "1")
             {

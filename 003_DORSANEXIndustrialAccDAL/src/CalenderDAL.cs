@@ -60,12 +60,19 @@ namespace DORSANEX.IndustrialAccDAL
             sqlCommand.Parameters.AddWithValue("@Holiday", holiday);
             sqlCommand.Parameters.AddWithValue("@Descriptopn", descriptopn);
 
-            // ExecuteScalar returns null when no row comes back, and ToString on it throws before
-            // the connection is closed.
-            var newId = new Guid(sqlCommand.ExecuteScalar().ToString());
-            // The connection is passed with the transaction so the manager can decide whether the
-            // caller still owns it.
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            // ExecuteScalar returns null when no row comes back, and ToString on it throws; the
+            // connection is still closed in the finally block.
+            Guid newId;
+            try
+            {
+                newId = new Guid(sqlCommand.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                // The connection is passed with the transaction so the manager can decide whether the
+                // caller still owns it.
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
             return newId;
         }
 

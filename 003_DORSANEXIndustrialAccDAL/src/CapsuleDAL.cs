@@ -112,12 +112,18 @@ namespace DORSANEX.IndustrialAccDAL
             if (Capsule.MasrafUnitId == new Guid()) sqlComm.Parameters.AddWithValue("@MasrafUnitId", System.DBNull.Value);
             else sqlComm.Parameters.AddWithValue("@MasrafUnitId", Capsule.MasrafUnitId);
                         
-            // If ExecuteScalar returns null, this line throws before the connection is closed. The
-            // close step also runs only on success in the other methods.
-            var id = new Guid(sqlComm.ExecuteScalar().ToString());
-            // The connection is closed only when no transaction was passed in; with a transaction,
-            // the caller keeps ownership of the connection, judging by the tran argument.
-            DorsanexConnectionManager.CloseConnection(sqlComm.Connection, sqlTran);
+            // If ExecuteScalar returns null, this line throws; the close step still runs.
+            Guid id;
+            try
+            {
+                id = new Guid(sqlComm.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                // The connection is closed only when no transaction was passed in; with a transaction,
+                // the caller keeps ownership of the connection, judging by the tran argument.
+                DorsanexConnectionManager.CloseConnection(sqlComm.Connection, sqlTran);
+            }
             return (id);
         }
 
@@ -135,14 +141,18 @@ namespace DORSANEX.IndustrialAccDAL
             sqlComm.Parameters.AddWithValue("@GFormulaId", GFormulaId);
 
             var list = new List<CapsuleModel>();
-            // The reader is not closed before CloseConnection. When a transaction is shared, the
-            // caller must finish with this reader before running the next command on that
-            // connection.
+            // The reader is closed before CloseConnection, so a shared transaction can run the
+            // next command on that connection.
             var iDataReader = sqlComm.ExecuteReader();
-
-            while (iDataReader.Read()) list.Add(ConvertDataRowToObject(iDataReader));
-            
-            DorsanexConnectionManager.CloseConnection(sqlComm.Connection, sqlTran);
+            try
+            {
+                while (iDataReader.Read()) list.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlComm.Connection, sqlTran);
+            }
             return (list);
         }
 
@@ -217,6 +227,7 @@ namespace DORSANEX.IndustrialAccDAL
                 list.Add(Capsule);
             }
 
+            iDataReader.Close();
             DorsanexConnectionManager.CloseConnection(sqlComm.Connection, sqlTran);
             return list;
         }

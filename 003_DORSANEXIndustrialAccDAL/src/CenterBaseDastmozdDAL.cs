@@ -59,21 +59,27 @@ namespace DORSANEX.IndustrialAccDAL
             cmd.CommandText = @"INSERT INTO CenterBaseDastmozd (GCbId, GAccId, GSubDetailId, GSubDetailId5, GSubDetailId6)
 VALUES (@GCbId, @GAccId, @GSubDetailId, @GSubDetailId5, @GSubDetailId6)";
 
-            foreach (CenterBaseDastmozdModel objCenterBaseDastmozd in LstCenterBaseDastmozd)
+            try
             {
-                // Without the clear, the second AddWithValue for the same name would add a
-                // duplicate parameter and the command would fail.
-                cmd.Parameters.Clear();
-                cmd.Parameters.AddWithValue("@GCbId", objCenterBaseDastmozd.GCbId);
-                cmd.Parameters.AddWithValue("@GAccId", objCenterBaseDastmozd.GAccId);
-                cmd.Parameters.AddWithValue("@GSubDetailId", objCenterBaseDastmozd.GSubDetailId);
-                cmd.Parameters.AddWithValue("@GSubDetailId5", objCenterBaseDastmozd.GSubDetailId5);
-                cmd.Parameters.AddWithValue("@GSubDetailId6", objCenterBaseDastmozd.GSubDetailId6);
-                cmd.ExecuteNonQuery();
+                foreach (CenterBaseDastmozdModel objCenterBaseDastmozd in LstCenterBaseDastmozd)
+                {
+                    // Without the clear, the second AddWithValue for the same name would add a
+                    // duplicate parameter and the command would fail.
+                    cmd.Parameters.Clear();
+                    cmd.Parameters.AddWithValue("@GCbId", objCenterBaseDastmozd.GCbId);
+                    cmd.Parameters.AddWithValue("@GAccId", objCenterBaseDastmozd.GAccId);
+                    cmd.Parameters.AddWithValue("@GSubDetailId", objCenterBaseDastmozd.GSubDetailId);
+                    cmd.Parameters.AddWithValue("@GSubDetailId5", objCenterBaseDastmozd.GSubDetailId5);
+                    cmd.Parameters.AddWithValue("@GSubDetailId6", objCenterBaseDastmozd.GSubDetailId6);
+                    cmd.ExecuteNonQuery();
+                }
             }
-            // The connection is handed to CloseConnection together with the transaction, so a
-            // caller-owned transaction keeps control of its own connection.
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            finally
+            {
+                // The connection is handed to CloseConnection together with the transaction, so a
+                // caller-owned transaction keeps control of its own connection.
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -95,9 +101,16 @@ WHERE Cbd.GCbId = @GCbId";
             cmd.Parameters.AddWithValue("@GCbId", GCbId);
             IDataReader dr = cmd.ExecuteReader();
             List<CenterBaseDastmozdModel> lstCenterBaseDastmozd = new List<CenterBaseDastmozdModel>();
-            while (dr.Read())
-                lstCenterBaseDastmozd.Add(ConvertDataRowToObject(dr));
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                while (dr.Read())
+                    lstCenterBaseDastmozd.Add(ConvertDataRowToObject(dr));
+            }
+            finally
+            {
+                dr.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return lstCenterBaseDastmozd;
         }
 
@@ -106,13 +119,19 @@ WHERE Cbd.GCbId = @GCbId";
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(sqlcon, sqlTran, DatabaseName);
             cmd.CommandText = "DELETE FROM CenterBaseDastmozd WHERE GCenterBaseDastmozdId = @GCenterBaseDastmozdId";
 
-            foreach (CenterBaseDastmozdModel objCenterBaseDastmozd in LstCenterBaseDastmozd)
+            try
             {
-                cmd.Parameters.Clear();
-                cmd.Parameters.AddWithValue("@GCenterBaseDastmozdId", objCenterBaseDastmozd.GCenterBaseDastmozdId);
-                cmd.ExecuteNonQuery();
+                foreach (CenterBaseDastmozdModel objCenterBaseDastmozd in LstCenterBaseDastmozd)
+                {
+                    cmd.Parameters.Clear();
+                    cmd.Parameters.AddWithValue("@GCenterBaseDastmozdId", objCenterBaseDastmozd.GCenterBaseDastmozdId);
+                    cmd.ExecuteNonQuery();
+                }
             }
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -126,13 +145,13 @@ WHERE Cbd.GCbId = @GCbId";
 
 
             // A voucher line counts only when its account and all three sub-details equal the
-            // link's. The inner join on every column means a null sub-detail on either side never
-            // matches. YearMonth is the first 7 characters of the date, for example "1402/05".
+            // link's. A null sub-detail matches only a null sub-detail on the other side.
+            // YearMonth is the first 7 characters of the date, for example "1402/05".
             // SumWork is grouped as well, since it is a per-month scalar from OUTER APPLY.
             cmd.CommandText = @"SELECT CB.GcbID, SUBSTRING(Snd.SanadDate, 1, 7) AS YearMonth, CB.cbCode, CB.cbName, CBT.CenterBaseTypeTitle, SUM(Srad.Debit - Srad.Credit) AS SumDastmozd, ISNULL(PCB.SumWork, 0) AS SumWork
 FROM   dbo.tblSanad AS Snd INNER JOIN
     dbo.tblSanadrad AS Srad ON Snd.GSanadID = Srad.GSanadID INNER JOIN
-    dbo.CenterBaseDastmozd AS CBD ON Srad.GAccID = CBD.GAccId AND Srad.GSubDetailID = CBD.GSubDetailId AND Srad.GSubDetailID5 = CBD.GSubDetailId5 AND Srad.GSubDetailID6 = CBD.GSubDetailId6 INNER JOIN
+    dbo.CenterBaseDastmozd AS CBD ON Srad.GAccID = CBD.GAccId AND (Srad.GSubDetailID = CBD.GSubDetailId OR (Srad.GSubDetailID IS NULL AND CBD.GSubDetailId IS NULL)) AND (Srad.GSubDetailID5 = CBD.GSubDetailId5 OR (Srad.GSubDetailID5 IS NULL AND CBD.GSubDetailId5 IS NULL)) AND (Srad.GSubDetailID6 = CBD.GSubDetailId6 OR (Srad.GSubDetailID6 IS NULL AND CBD.GSubDetailId6 IS NULL)) INNER JOIN
     dbo.tblCenterBase AS CB ON CBD.GCbId = CB.GcbID INNER JOIN
     dbo.CenterBaseType AS CBT ON CB.CenterBaseTypeCode = CBT.CenterBaseTypeCode OUTER APPLY
 	(SELECT SUM(dbo.TimeToDec(PersonelFunction)) AS SumWork
@@ -148,31 +167,37 @@ ORDER BY CB.cbCode, YearMonth";
             IDataReader dr = cmd.ExecuteReader();
             List<CenterBaseForCalcModel> lstCenterBaseForCalc = new List<CenterBaseForCalcModel>();
 
-            while (dr.Read())
+            try
             {
-                CenterBaseForCalcModel objCenterBaseForCalc = new CenterBaseForCalcModel();
+                while (dr.Read())
+                {
+                    CenterBaseForCalcModel objCenterBaseForCalc = new CenterBaseForCalcModel();
 
-                // The DBNull check reads "GcbID" while the value is read from "GCbId". Lookup by
-                // name in the reader ignores case here, so both refer to the same column.
-                if (dr["GcbID"] != System.DBNull.Value)
-                    objCenterBaseForCalc.GcbID = new Guid(dr["GCbId"].ToString());
-                objCenterBaseForCalc.cbCode = dr["CbCode"].ToString();
-                objCenterBaseForCalc.cbName = dr["CbName"].ToString();
-                objCenterBaseForCalc.CenterBaseTypeTitle = dr["CenterBaseTypeTitle"].ToString();
-                objCenterBaseForCalc.YearMonth = dr["YearMonth"].ToString();
-                if (dr["SumDastmozd"] != System.DBNull.Value)
-                    objCenterBaseForCalc.SumDastmozd = decimal.Parse(dr["SumDastmozd"].ToString());
-                if (dr["SumWork"] != System.DBNull.Value)
-                    objCenterBaseForCalc.SumWork = decimal.Parse(dr["SumWork"].ToString());
+                    // The DBNull check reads "GcbID" while the value is read from "GCbId". Lookup by
+                    // name in the reader ignores case here, so both refer to the same column.
+                    if (dr["GcbID"] != System.DBNull.Value)
+                        objCenterBaseForCalc.GcbID = new Guid(dr["GCbId"].ToString());
+                    objCenterBaseForCalc.cbCode = dr["CbCode"].ToString();
+                    objCenterBaseForCalc.cbName = dr["CbName"].ToString();
+                    objCenterBaseForCalc.CenterBaseTypeTitle = dr["CenterBaseTypeTitle"].ToString();
+                    objCenterBaseForCalc.YearMonth = dr["YearMonth"].ToString();
+                    if (dr["SumDastmozd"] != System.DBNull.Value)
+                        objCenterBaseForCalc.SumDastmozd = decimal.Parse(dr["SumDastmozd"].ToString());
+                    if (dr["SumWork"] != System.DBNull.Value)
+                        objCenterBaseForCalc.SumWork = decimal.Parse(dr["SumWork"].ToString());
 
-                // When no hours are posted, HourDastmozd keeps its default instead of dividing by
-                // zero. For example, 12,000,000 of cost over 400 hours gives 30,000 per hour.
-                if (objCenterBaseForCalc.SumWork > 0)
-                    objCenterBaseForCalc.HourDastmozd = objCenterBaseForCalc.SumDastmozd / objCenterBaseForCalc.SumWork;
-                lstCenterBaseForCalc.Add(objCenterBaseForCalc);
+                    // When no hours are posted, HourDastmozd keeps its default instead of dividing by
+                    // zero. For example, 12,000,000 of cost over 400 hours gives 30,000 per hour.
+                    if (objCenterBaseForCalc.SumWork > 0)
+                        objCenterBaseForCalc.HourDastmozd = objCenterBaseForCalc.SumDastmozd / objCenterBaseForCalc.SumWork;
+                    lstCenterBaseForCalc.Add(objCenterBaseForCalc);
+                }
             }
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            finally
+            {
+                dr.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return lstCenterBaseForCalc;
         }
 

@@ -76,6 +76,7 @@ namespace DORSANEX.IndustrialAccDAL
             CenterBaseHourRateModel objCenterBaseHourRate = null;
             if (dr.Read())
                 objCenterBaseHourRate = ConvertDataRowToObject(dr);
+            dr.Close();
             DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
             return objCenterBaseHourRate;
         }
@@ -89,6 +90,7 @@ namespace DORSANEX.IndustrialAccDAL
             List<CenterBaseHourRateModel> lstCenterBaseHourRate = new List<CenterBaseHourRateModel>();
             while (dr.Read())
                 lstCenterBaseHourRate.Add(ConvertDataRowToObject(dr));
+            dr.Close();
             DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
             return lstCenterBaseHourRate;
         }
@@ -131,6 +133,7 @@ namespace DORSANEX.IndustrialAccDAL
             List<CenterBaseHourRateModel> lstCenterBaseHourRate = new List<CenterBaseHourRateModel>();
             while (dr.Read())
                 lstCenterBaseHourRate.Add(ConvertDataRowToObject(dr));
+            dr.Close();
             DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
             return lstCenterBaseHourRate;
         }
@@ -158,9 +161,8 @@ namespace DORSANEX.IndustrialAccDAL
             // the same connection.
             dr.Close();
             DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-            // Payroll-hours mode. WageRate is Price / Karkard with no zero check, so a month where
-            // a center has zero summed hours makes the whole statement fail, and the delete before
-            // it is then rolled back only if it runs inside a transaction.
+            // Payroll-hours mode. WageRate is Price / Karkard, and a center with zero summed hours
+            // gets a WageRate of 0.
             string Qry = @"DELETE FROM [CenterBaseHourRate] WHERE [yYear] = @yYear AND [Month] = @Month
 INSERT INTO [CenterBaseHourRate]
 (
@@ -171,7 +173,7 @@ INSERT INTO [CenterBaseHourRate]
 	,[WageRate]
 	,[GCbID]
 )
-SELECT sYear, sMonth, Price, Karkard, Price / Karkard AS WageRate, GCenterBaseID
+SELECT sYear, sMonth, Price, Karkard, CASE Karkard WHEN 0 THEN 0 ELSE Price / Karkard END AS WageRate, GCenterBaseID
 FROM (SELECT sYear, sMonth, (SUM(sTotalPrice + sKarfarInsurance + sBikaryInsurance" + TotalC + @")) AS Price, (SUM(sWrkHrs) + SUM(sExtraPub) + SUM(sExtraTatil)) AS Karkard, GCenterBaseID
 		FROM   dbo.tblSalary
 		GROUP BY sYear, sMonth, GCenterBaseID

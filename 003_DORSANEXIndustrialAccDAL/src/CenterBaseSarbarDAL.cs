@@ -62,19 +62,25 @@ namespace DORSANEX.IndustrialAccDAL
             sqlCommand.CommandText = @"INSERT INTO CenterBaseSarbar (GCbId, GAccId, GSubDetailId, GSubDetailId5, GSubDetailId6)
 VALUES (@GCbId, @GAccId, @GSubDetailId, @GSubDetailId5, @GSubDetailId6)";
 
-            foreach (CenterBaseSarbarModel item in LstCenterBaseSarbar)
+            try
             {
-                // Parameters must be cleared each time or the second AddWithValue of the same name
-                // throws.
-                sqlCommand.Parameters.Clear();
-                sqlCommand.Parameters.AddWithValue("@GCbId", item.GCbId);
-                sqlCommand.Parameters.AddWithValue("@GAccId", item.GAccId);
-                sqlCommand.Parameters.AddWithValue("@GSubDetailId", item.GSubDetailId);
-                sqlCommand.Parameters.AddWithValue("@GSubDetailId5", item.GSubDetailId5);
-                sqlCommand.Parameters.AddWithValue("@GSubDetailId6", item.GSubDetailId6);
-                sqlCommand.ExecuteNonQuery();
+                foreach (CenterBaseSarbarModel item in LstCenterBaseSarbar)
+                {
+                    // Parameters must be cleared each time or the second AddWithValue of the same name
+                    // throws.
+                    sqlCommand.Parameters.Clear();
+                    sqlCommand.Parameters.AddWithValue("@GCbId", item.GCbId);
+                    sqlCommand.Parameters.AddWithValue("@GAccId", item.GAccId);
+                    sqlCommand.Parameters.AddWithValue("@GSubDetailId", item.GSubDetailId);
+                    sqlCommand.Parameters.AddWithValue("@GSubDetailId5", item.GSubDetailId5);
+                    sqlCommand.Parameters.AddWithValue("@GSubDetailId6", item.GSubDetailId6);
+                    sqlCommand.ExecuteNonQuery();
+                }
             }
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
         }
 
         public static List<CenterBaseSarbarModel> SelectAll(Guid GCbId, SqlConnection sqlcon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -93,10 +99,10 @@ FROM dbo.CenterBaseSarbar AS Cbd INNER JOIN
     dbo.tblSubDetailGroup AS Sdtl6 ON Cbd.GSubDetailId6 = Sdtl6.GSubDetailID
 WHERE Cbd.GCbId = @GCbId";
             sqlCommand.Parameters.AddWithValue("@GCbId", GCbId);
-            IDataReader iDataReader = sqlCommand.ExecuteReader();
             var lstCenterBaseSarbar = new List<CenterBaseSarbarModel>();
-            while (iDataReader.Read())
-                lstCenterBaseSarbar.Add(ConvertDataRowToObject(iDataReader));
+            using (IDataReader iDataReader = sqlCommand.ExecuteReader())
+                while (iDataReader.Read())
+                    lstCenterBaseSarbar.Add(ConvertDataRowToObject(iDataReader));
             DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
             return lstCenterBaseSarbar;
         }
@@ -162,8 +168,10 @@ ORDER BY cbCode, YearMonth";
             // Passed as strings, so the comparison is textual, not by date.
             sqlCommand.Parameters.AddWithValue("@FromDate", FromDate);
             sqlCommand.Parameters.AddWithValue("@ToDate", ToDate);
-            IDataReader iDataReader = sqlCommand.ExecuteReader();
             var lstModel = new List<CenterBaseForCalcModel>();
+            try
+            {
+            using (IDataReader iDataReader = sqlCommand.ExecuteReader())
             while (iDataReader.Read())
             {
                 var domainObject = new CenterBaseForCalcModel();
@@ -185,7 +193,11 @@ ORDER BY cbCode, YearMonth";
                     domainObject.HourSarbar = domainObject.SumSarbar / domainObject.SumWork;
                 lstModel.Add(domainObject);
             }
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
             return lstModel;
         }
 

@@ -59,8 +59,15 @@ namespace DORSANEX.IndustrialAccDAL
             command.Parameters.AddWithValue("@GCbID", GCbID);
             command.Parameters.AddWithValue("@cPercent", cPercent);
             // A null scalar would throw here, so the procedure must always return the new id.
-            var result = new Guid(command.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            Guid result;
+            try
+            {
+                result = new Guid(command.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return result;
         }
 
@@ -81,11 +88,13 @@ namespace DORSANEX.IndustrialAccDAL
             command.CommandText = "usp_CenterBaseSharingDetailSelect";
             command.CommandType = CommandType.StoredProcedure;
             command.Parameters.AddWithValue("@GCenterBaseSharingDetailId", GcenterBaseSharingDetailId);
-            var iDataReader = command.ExecuteReader();
-            // Only the first row is read; the reader is not closed before the connection is handed
-            // back.
-            if (iDataReader.Read())
-                obj = ConvertDataRowToObject(iDataReader);
+            using (var iDataReader = command.ExecuteReader())
+            {
+                // Only the first row is read; the reader is closed before the connection is handed
+                // back.
+                if (iDataReader.Read())
+                    obj = ConvertDataRowToObject(iDataReader);
+            }
             DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
             return obj;
         }
@@ -107,9 +116,11 @@ namespace DORSANEX.IndustrialAccDAL
             command.CommandType = CommandType.StoredProcedure;
             command.Parameters.AddWithValue("@GCenterBaseSharingMasterId", GCenterBaseSharingMasterId);
             var total = new List<CenterBaseSharingDetailModel>();
-            var iDataReader = command.ExecuteReader();
-            while (iDataReader.Read())
-                total.Add(ConvertDataRowToObject(iDataReader));
+            using (var iDataReader = command.ExecuteReader())
+            {
+                while (iDataReader.Read())
+                    total.Add(ConvertDataRowToObject(iDataReader));
+            }
             DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
             return total;
         }
@@ -182,13 +193,14 @@ WHERE GCenterBaseSharingMasterID IN (SELECT GCenterBaseSharingMasterID FROM Cent
         {
             var names = new List<string>();
             // An empty string still splits into one empty entry, so the IN list gets a single
-            // empty value and matches nothing that is numeric.
+            // NULL value and matches nothing.
             foreach (var month in Months.Split(','))
             {
                 // Names use the running count, so each entry gets a distinct index even if two
                 // months repeat.
                 var name = "@Month" + names.Count;
-                command.Parameters.AddWithValue(name, month.Trim());
+                var value = month.Trim();
+                command.Parameters.AddWithValue(name, value.Length == 0 ? (object)DBNull.Value : value);
                 names.Add(name);
             }
             return string.Join(", ", names);
@@ -216,17 +228,25 @@ WHERE CBSM.GCbID = @GCenterBaseId AND CBSM.yYear = @FinancialYear AND CBSM.[Mont
             command.Parameters.AddWithValue("@GCenterBaseId", GCenterBaseID);
             command.Parameters.AddWithValue("@FinancialYear", FinancialYear);
             command.Parameters.AddWithValue("@cMonth", cMonth);
-            var iDataReader = command.ExecuteReader();
             var Lst = new List<CenterBaseSharingDetailModel>();
-            while (iDataReader.Read())
+            try
             {
-                var Ds = ConvertDataRowToObject(iDataReader);
-                // The type code is parsed without a NULL check, so a target center lacking a type
-                // makes byte.Parse throw.
-                Ds.CenterBaseTypeCode = byte.Parse(iDataReader["CenterBaseTypeCode"].ToString());
-                Lst.Add(Ds);
+                using (var iDataReader = command.ExecuteReader())
+                {
+                    while (iDataReader.Read())
+                    {
+                        var Ds = ConvertDataRowToObject(iDataReader);
+                        // The type code is parsed without a NULL check, so a target center lacking a type
+                        // makes byte.Parse throw.
+                        Ds.CenterBaseTypeCode = byte.Parse(iDataReader["CenterBaseTypeCode"].ToString());
+                        Lst.Add(Ds);
+                    }
+                }
             }
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return Lst;
         }
 

@@ -54,9 +54,14 @@ namespace DORSANEX.IndustrialAccDAL
             command.Parameters.AddWithValue("@GCbID", GCbID);
             command.Parameters.AddWithValue("@yYear", yYear);
             command.Parameters.AddWithValue("@Month", Month);
-            var result = new Guid(command.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
-            return result;
+            try
+            {
+                return new Guid(command.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
         }
 
         #endregion

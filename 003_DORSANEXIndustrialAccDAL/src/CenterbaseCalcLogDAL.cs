@@ -59,8 +59,14 @@ VALUES (@Dastmozd, @FromMonth, @ToMonth, @IsDelete, @IsCalc, @IsSave, @GuCode, @
             sqlCommand.Parameters.AddWithValue("@IsSave", CenterbaseCalcLog.IsSave);
             sqlCommand.Parameters.AddWithValue("@GuCode", CenterbaseCalcLog.GuCode);
             sqlCommand.Parameters.AddWithValue("@uName", CenterbaseCalcLog.uName);
-            sqlCommand.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            try
+            {
+                sqlCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -73,10 +79,12 @@ VALUES (@Dastmozd, @FromMonth, @ToMonth, @IsDelete, @IsCalc, @IsSave, @GuCode, @
             // the table.
             sqlCommand.CommandText = @"SELECT * FROM dbo.CenterbaseCalcLog WHERE Dastmozd = @Dastmozd";
             sqlCommand.Parameters.AddWithValue("@Dastmozd", Dastmozd);
-            IDataReader iDataReader = sqlCommand.ExecuteReader();
             var lstAccCenterbaseCalcLog = new List<CenterbaseCalcLogModel>();
-            while (iDataReader.Read())
-                lstAccCenterbaseCalcLog.Add(ConvertDataRowToObject(iDataReader));
+            using (IDataReader iDataReader = sqlCommand.ExecuteReader())
+            {
+                while (iDataReader.Read())
+                    lstAccCenterbaseCalcLog.Add(ConvertDataRowToObject(iDataReader));
+            }
             DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
             return lstAccCenterbaseCalcLog;
         }

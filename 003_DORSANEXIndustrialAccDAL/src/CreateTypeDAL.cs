@@ -36,12 +36,17 @@ namespace DORSANEX.IndustrialAccDAL
             Guid id;
 
             // The insert procedure must return a Guid-formatted first column; a null result or
-            // other text throws before the connection is closed.
-            id = new Guid(sqlCmd.ExecuteScalar().ToString());
-
-            // Passing sqlTran lets the manager decide whether the connection belongs to the
-            // caller's transaction before closing it.
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            // other text throws.
+            try
+            {
+                id = new Guid(sqlCmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                // Passing sqlTran lets the manager decide whether the connection belongs to the
+                // caller's transaction before closing it.
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return id;
         }
 
@@ -52,13 +57,15 @@ namespace DORSANEX.IndustrialAccDAL
             sqlCmd.CommandText = "usp_CreateTypeSelect";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@CreateTypeCode", createTypeCode);
-            // The reader is left open when CloseConnection is called, so the connection must not
-            // be reused for another command until this reader is released.
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
-            // Only the first row is read, so a missing code yields null and any extra rows are
-            // ignored.
-            if (iDataReader.Read())
-                createTypeModel = ConvertDataRowToObject(iDataReader);
+            // The reader is released before CloseConnection is called, so the connection can be
+            // reused for another command.
+            using (IDataReader iDataReader = sqlCmd.ExecuteReader())
+            {
+                // Only the first row is read, so a missing code yields null and any extra rows are
+                // ignored.
+                if (iDataReader.Read())
+                    createTypeModel = ConvertDataRowToObject(iDataReader);
+            }
 
             DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
             return createTypeModel;
@@ -71,9 +78,11 @@ namespace DORSANEX.IndustrialAccDAL
             sqlCmd.CommandType = CommandType.StoredProcedure;
             List<CreateTypeModel> createTypeModelCollection = new List<CreateTypeModel>();
             // An empty result gives an empty list, never null.
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
-            while (iDataReader.Read())
-                createTypeModelCollection.Add(ConvertDataRowToObject(iDataReader));
+            using (IDataReader iDataReader = sqlCmd.ExecuteReader())
+            {
+                while (iDataReader.Read())
+                    createTypeModelCollection.Add(ConvertDataRowToObject(iDataReader));
+            }
 
             DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
             return createTypeModelCollection;

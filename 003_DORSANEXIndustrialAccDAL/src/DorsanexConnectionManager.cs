@@ -26,17 +26,9 @@ namespace DORSANEX.IndustrialAccDAL
 			// Under Mono a connection enlisted in a TransactionScope fails when the scope commits (mono/mono#16440).
 			if (System.Type.GetType("Mono.Runtime") != null) sqlcon.ConnectionString += ";Enlist=false";
 
-			try
-			{
-				if (sqlcon.State == System.Data.ConnectionState.Closed)
-					sqlcon.Open();
-			}
-			catch
-			{
-				// Any failure to open yields null instead of an exception, so callers must check
-				// the result.
-				sqlcon = null;
-			}
+			// A failure to open reaches the caller with its own error.
+			if (sqlcon.State == System.Data.ConnectionState.Closed)
+				sqlcon.Open();
 
 			return sqlcon;
 		}
@@ -55,14 +47,7 @@ namespace DORSANEX.IndustrialAccDAL
 			// Under Mono a connection enlisted in a TransactionScope fails when the scope commits (mono/mono#16440).
 			if (System.Type.GetType("Mono.Runtime") != null) sqlcon.ConnectionString += ";Enlist=false";
 
-			try
-			{
-				sqlcon.Open();
-			}
-			catch
-			{
-				sqlcon = null;
-			}
+			sqlcon.Open();
 
 			return sqlcon;
 		}

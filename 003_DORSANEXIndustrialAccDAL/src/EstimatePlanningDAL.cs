@@ -103,9 +103,15 @@ namespace DORSANEX.IndustrialAccDAL
 			command.Parameters.AddWithValue("@CenterProjectId1", EstimatePlanning.CenterProjectId1);
 			command.Parameters.AddWithValue("@CenterProjectId2", EstimatePlanning.CenterProjectId2);
 			command.Parameters.AddWithValue("@MasrafUnitId", EstimatePlanning.MasrafUnitId);
-			Guid GEstimatePlanningId = new Guid(Convert.ToString(command.ExecuteScalar()));
-			
-			DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+			Guid GEstimatePlanningId;
+			try
+			{
+				GEstimatePlanningId = new Guid(Convert.ToString(command.ExecuteScalar()));
+			}
+			finally
+			{
+				DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+			}
             return GEstimatePlanningId;
         }
 
@@ -124,8 +130,10 @@ namespace DORSANEX.IndustrialAccDAL
 			else
 				command.Parameters.AddWithValue("@GEstimatePlanningID", gEstimatePlanningID);
 
-			IDataReader idataReader = command.ExecuteReader();
-			if (idataReader.Read()) estimateplanningModel = ConvertDataRowToObject(idataReader);
+			using (IDataReader idataReader = command.ExecuteReader())
+			{
+				if (idataReader.Read()) estimateplanningModel = ConvertDataRowToObject(idataReader);
+			}
 			
 			DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
 			return estimateplanningModel;
@@ -141,8 +149,10 @@ namespace DORSANEX.IndustrialAccDAL
 			else
 				command.Parameters.AddWithValue("@GProductionOrderPriorityID", gProductionOrderPriorityID);
 			List<EstimatePlanningModel> estimateplanningModelList = new List<EstimatePlanningModel>();
-			IDataReader idataReader = command.ExecuteReader();
-			while (idataReader.Read()) estimateplanningModelList.Add(ConvertDataRowToObject(idataReader));
+			using (IDataReader idataReader = command.ExecuteReader())
+			{
+				while (idataReader.Read()) estimateplanningModelList.Add(ConvertDataRowToObject(idataReader));
+			}
 			
 			DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
 			return estimateplanningModelList;
@@ -154,8 +164,10 @@ namespace DORSANEX.IndustrialAccDAL
 			 command.CommandText = "usp_IndEstimatePlanningSelectAll";
 			 command.CommandType = CommandType.StoredProcedure;
 			List<EstimatePlanningModel> estimateplanningModelList = new List<EstimatePlanningModel>();
-			IDataReader idataReader = command.ExecuteReader();
-			while (idataReader.Read()) estimateplanningModelList.Add(ConvertDataRowToObject(idataReader));
+			using (IDataReader idataReader = command.ExecuteReader())
+			{
+				while (idataReader.Read()) estimateplanningModelList.Add(ConvertDataRowToObject(idataReader));
+			}
 			
 			DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
             return estimateplanningModelList;

@@ -91,8 +91,15 @@ namespace DORSANEX.IndustrialAccDAL
             _SqlCommand.Parameters.AddWithValue("@CenterProjectId1", CenterProjectId1);
             _SqlCommand.Parameters.AddWithValue("@CenterProjectId2", CenterProjectId2);
             _SqlCommand.Parameters.AddWithValue("@MasrafUnitId", MasrafUnitId);
-            Guid NewGuid = new Guid(_SqlCommand.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(_SqlCommand.Connection, sqlTran);
+            Guid NewGuid;
+            try
+            {
+                NewGuid = new Guid(_SqlCommand.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(_SqlCommand.Connection, sqlTran);
+            }
             return NewGuid;
         }
         /// <summary>
@@ -105,11 +112,11 @@ namespace DORSANEX.IndustrialAccDAL
             _SqlCommand.CommandText = "usp_FPCDetailSelect";
             _SqlCommand.CommandType = CommandType.StoredProcedure;
             _SqlCommand.Parameters.AddWithValue("@GFPCDetailID", GFPCDetailID);
-            // The reader is left open. On a caller's connection, close or read it to the end
-            // before the next command unless MARS is enabled.
+            // The reader is closed before the connection is released.
             IDataReader _IDataReader = _SqlCommand.ExecuteReader();
             if (_IDataReader.Read())
                 _result = ConvertDataRowToObject(_IDataReader);
+            _IDataReader.Close();
             DorsanexConnectionManager.CloseConnection(_SqlCommand.Connection, sqlTran);
             return _result;
         }
@@ -124,6 +131,7 @@ namespace DORSANEX.IndustrialAccDAL
             {
                 _result.Add(ConvertDataRowToObject(_IDataReader));
             }
+            _IDataReader.Close();
             DorsanexConnectionManager.CloseConnection(_SqlCommand.Connection, sqlTran);
             return _result;
         }
@@ -143,6 +151,7 @@ namespace DORSANEX.IndustrialAccDAL
             {
                 _result.Add(ConvertDataRowToObject(_IDataReader));
             }
+            _IDataReader.Close();
             DorsanexConnectionManager.CloseConnection(_SqlCommand.Connection, sqlTran);
             return _result;
         }
@@ -170,8 +179,14 @@ namespace DORSANEX.IndustrialAccDAL
                 _SqlCommand.Parameters.AddWithValue("@ExecuteTime", executeTime);
             _SqlCommand.Parameters.AddWithValue("@DisplacmentAmount", displacmentAmount);
             _SqlCommand.Parameters.AddWithValue("@DisplacmentType", displacmentType);
-            _SqlCommand.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(_SqlCommand.Connection, sqlTran);
+            try
+            {
+                _SqlCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(_SqlCommand.Connection, sqlTran);
+            }
         }
         public static void Delete(Guid GFPCDetailID, SqlConnection sqlcon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {

@@ -152,9 +152,16 @@ namespace DORSANEX.IndustrialAccDAL
             command.Parameters.AddWithValue("@FormulaStatusCode", Formula.FormulaStatusCode);
 
             // The procedure is expected to return the new GFormulaId as its first column. A null
-            // result makes ToString throw before the connection is closed.
-            var GFormulaId = new Guid(command.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            // result makes ToString throw, and the connection is still closed.
+            Guid GFormulaId;
+            try
+            {
+                GFormulaId = new Guid(command.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return GFormulaId;
         }
 
@@ -414,9 +421,9 @@ WHERE tblKala.InvKalaTypeID = 1";
             SqlTransaction sqlTran = null, string DatabaseName = "")
         {
             var command = DorsanexConnectionManager.ConfigureCommand(sqlcon, sqlTran, DatabaseName);
-            // The code is taken as the largest FormulaCode already stored for this product, cast
-            // to bigint. A code that is not all digits makes the cast fail inside the query.
-            command.CommandText = @"SELECT ISNULL(MAX(CAST(FormulaCode AS bigint)), 0) AS NewCode
+            // The code is one more than the largest FormulaCode already stored for this product,
+            // cast to bigint. A code that is not all digits makes the cast fail inside the query.
+            command.CommandText = @"SELECT ISNULL(MAX(CAST(FormulaCode AS bigint)) + 1, 0) AS NewCode
 FROM  dbo.Formula 
 WHERE GProductId = @GProductId";
             command.Parameters.AddWithValue("@GProductId", GKalaID);

@@ -92,10 +92,16 @@ namespace DORSANEX.IndustrialAccDAL
                 _SqlCommand.Parameters.AddWithValue("@MasrafUnitId", DBNull.Value);
             else
                 _SqlCommand.Parameters.AddWithValue("@MasrafUnitId", FormulaToCenterBase.MasrafUnitId);
-            // CloseConnection is reached only when the call succeeds. An exception here leaves the
-            // command's connection to the caller.
-            Guid NewGuid = new Guid(_SqlCommand.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(_SqlCommand.Connection, sqlTran);
+            // CloseConnection is reached whether or not the call succeeds.
+            Guid NewGuid;
+            try
+            {
+                NewGuid = new Guid(_SqlCommand.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(_SqlCommand.Connection, sqlTran);
+            }
             return NewGuid;
         }
         /// <summary>
@@ -108,11 +114,12 @@ namespace DORSANEX.IndustrialAccDAL
             _SqlCommand.CommandText = "usp_FormulaToCenterBaseSelect";
             _SqlCommand.CommandType = CommandType.StoredProcedure;
             _SqlCommand.Parameters.AddWithValue("@GFormulaToCenterBaseId", GformulaToCenterBaseId);
-            // The reader is not closed before CloseConnection. On a connection shared by the
-            // caller, an open reader blocks further commands unless MARS is enabled.
+            // The reader is closed before CloseConnection, so a connection shared by the
+            // caller is free for further commands.
             IDataReader _IDataReader = _SqlCommand.ExecuteReader();
             if (_IDataReader.Read())
                 _result = ConvertDataRowToObject(_IDataReader);
+            _IDataReader.Close();
             DorsanexConnectionManager.CloseConnection(_SqlCommand.Connection, sqlTran);
             return _result;
         }
@@ -128,6 +135,7 @@ namespace DORSANEX.IndustrialAccDAL
             IDataReader _IDataReader = _SqlCommand.ExecuteReader();
             while (_IDataReader.Read())
                 _result.Add(ConvertDataRowToObject(_IDataReader));
+            _IDataReader.Close();
             DorsanexConnectionManager.CloseConnection(_SqlCommand.Connection, sqlTran);
             return _result;
         }
@@ -141,6 +149,7 @@ namespace DORSANEX.IndustrialAccDAL
             List<FormulaToCenterBaseModel> _result = new List<FormulaToCenterBaseModel>();
             while (_IDataReader.Read())
                 _result.Add(ConvertDataRowToObject(_IDataReader));
+            _IDataReader.Close();
             DorsanexConnectionManager.CloseConnection(_SqlCommand.Connection, sqlTran);
             return _result;
         }

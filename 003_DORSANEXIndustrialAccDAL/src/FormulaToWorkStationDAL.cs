@@ -85,8 +85,15 @@ namespace DORSANEX.IndustrialAccDAL
             _SqlCommand.Parameters.AddWithValue("@MasrafUnitId", FormulaToWorkStation.MasrafUnitId);
             // The procedure must select the new Guid as its first column. Without it,
             // ExecuteScalar returns null and the next call throws.
-            Guid NewGuid = new Guid(_SqlCommand.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(_SqlCommand.Connection, sqlTran);
+            Guid NewGuid;
+            try
+            {
+                NewGuid = new Guid(_SqlCommand.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(_SqlCommand.Connection, sqlTran);
+            }
             return NewGuid;
         }
         /// <summary>
@@ -108,14 +115,22 @@ namespace DORSANEX.IndustrialAccDAL
             _SqlCommand.CommandText = "usp_FormulaToWorkStationSelectAllByFormulaId";
             _SqlCommand.CommandType = CommandType.StoredProcedure;
             _SqlCommand.Parameters.AddWithValue("@GFormulaId", GFormulaId);
-            IDataReader _IDataReader = _SqlCommand.ExecuteReader();
+            IDataReader _IDataReader = null;
             List<FormulaToWorkStationModel> _result = new List<FormulaToWorkStationModel>();
-            while (_IDataReader.Read())
-                _result.Add(ConvertDataRowToObject(_IDataReader));
-            // Closing the reader first frees a shared connection so the caller can run another
-            // command in the same transaction.
-            _IDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(_SqlCommand.Connection, sqlTran);
+            try
+            {
+                _IDataReader = _SqlCommand.ExecuteReader();
+                while (_IDataReader.Read())
+                    _result.Add(ConvertDataRowToObject(_IDataReader));
+            }
+            finally
+            {
+                // Closing the reader first frees a shared connection so the caller can run another
+                // command in the same transaction.
+                if (_IDataReader != null)
+                    _IDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(_SqlCommand.Connection, sqlTran);
+            }
             return _result;
         }
     }

@@ -69,8 +69,15 @@ namespace DORSANEX.IndustrialAccDAL
             else sqlcmd.Parameters.AddWithValue("@SefareshNo", GetKalaFromPymankarIng.SefareshNo);
             
             // Throws if the procedure returns no key, because an empty string is not a valid Guid.
-            Guid tmpID = new Guid(Convert.ToString(sqlcmd.ExecuteScalar()));
-            DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            Guid tmpID;
+            try
+            {
+                tmpID = new Guid(Convert.ToString(sqlcmd.ExecuteScalar()));
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            }
             return tmpID;
         }
 
@@ -98,14 +105,21 @@ namespace DORSANEX.IndustrialAccDAL
             SqlCommand sqlcmd = DorsanexConnectionManager.ConfigureCommand(sqlcon, sqlTran, DatabaseName);
             sqlcmd.CommandText = "SELECT * FROM View_GetKalaFromPymankarIng WHERE GGetKalaFromPymankarID = @GGetKalaFromPymankarID";
             sqlcmd.Parameters.AddWithValue("@GGetKalaFromPymankarID", GGetKalaFromPymankarID);
-            IDataReader iDataReader = sqlcmd.ExecuteReader();
+            IDataReader iDataReader = null;
             List<GetKalaFromPymankarIngModel> GetKalaFromPymankarIngs = new List<GetKalaFromPymankarIngModel>();
-            while (iDataReader.Read())
+            try
             {
-                GetKalaFromPymankarIngs.Add(ConvertDataRowToObject(iDataReader));
+                iDataReader = sqlcmd.ExecuteReader();
+                while (iDataReader.Read())
+                {
+                    GetKalaFromPymankarIngs.Add(ConvertDataRowToObject(iDataReader));
+                }
             }
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            }
             return GetKalaFromPymankarIngs;
         }
     }

@@ -69,10 +69,17 @@ namespace DORSANEX.IndustrialAccDAL
             if (GetKalaFromPymankarLoss.Descript == null)  sqlComm.Parameters.AddWithValue("@Descript", ""); else sqlComm.Parameters.AddWithValue("@Descript", GetKalaFromPymankarLoss.Descript);
             if (GetKalaFromPymankarLoss.RadyabiNo == null) sqlComm.Parameters.AddWithValue("@RadyabiNo", ""); else sqlComm.Parameters.AddWithValue("@RadyabiNo", GetKalaFromPymankarLoss.RadyabiNo);
             if (GetKalaFromPymankarLoss.SefareshNo == null) sqlComm.Parameters.AddWithValue("@SefareshNo", ""); else sqlComm.Parameters.AddWithValue("@SefareshNo", GetKalaFromPymankarLoss.SefareshNo);
-            Guid GGetKalaFromPymankarLossID = new Guid(Convert.ToString(sqlComm.ExecuteScalar()));
-            // Closing is delegated together with the transaction, so a caller-supplied transaction
-            // decides whether the connection stays open.
-            DorsanexConnectionManager.CloseConnection(sqlComm.Connection, sqlTran);
+            Guid GGetKalaFromPymankarLossID;
+            try
+            {
+                GGetKalaFromPymankarLossID = new Guid(Convert.ToString(sqlComm.ExecuteScalar()));
+            }
+            finally
+            {
+                // Closing is delegated together with the transaction, so a caller-supplied transaction
+                // decides whether the connection stays open.
+                DorsanexConnectionManager.CloseConnection(sqlComm.Connection, sqlTran);
+            }
 
             return GGetKalaFromPymankarLossID;
         }
@@ -98,10 +105,17 @@ namespace DORSANEX.IndustrialAccDAL
             // @GGetKalaFromPymankarID.
             sqlComm.Parameters.AddWithValue("GGetKalaFromPymankarID", GGetKalaFromPymankarID);
             List<GetKalaFromPymankarLossModel> retList = new List<GetKalaFromPymankarLossModel>();
-            IDataReader iDataReader = sqlComm.ExecuteReader();
-            while (iDataReader.Read()) retList.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlComm.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlComm.ExecuteReader();
+                while (iDataReader.Read()) retList.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlComm.Connection, sqlTran);
+            }
             return retList;
         }
     }

@@ -54,10 +54,17 @@ namespace DORSANEX.IndustrialAccDAL
 
             // Convert.ToString turns a null scalar into an empty string, so the Guid constructor
             // throws if the procedure returns no row.
-            Guid tmpID = new Guid(Convert.ToString(sqlcmd.ExecuteScalar()));
-            // The connection is closed only when no transaction is given. An exception before this
-            // line skips the close.
-            DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            Guid tmpID;
+            try
+            {
+                tmpID = new Guid(Convert.ToString(sqlcmd.ExecuteScalar()));
+            }
+            finally
+            {
+                // The connection is closed only when no transaction is given, whether or not the
+                // call above throws.
+                DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            }
             return tmpID;
         }
 
@@ -85,14 +92,21 @@ namespace DORSANEX.IndustrialAccDAL
             SqlCommand sqlcmd = DorsanexConnectionManager.ConfigureCommand(sqlcon, sqlTran, DatabaseName);
             sqlcmd.CommandText = "SELECT * FROM View_GetKalaFromPymankarService WHERE GGetKalaFromPymankarID = @GGetKalaFromPymankarID";
             sqlcmd.Parameters.AddWithValue("GGetKalaFromPymankarID", GGetKalaFromPymankarID);
-            IDataReader iDataReader = sqlcmd.ExecuteReader();
+            IDataReader iDataReader = null;
             List<GetKalaFromPymankarServiceModel> GetKalaFromPymankarServices = new List<GetKalaFromPymankarServiceModel>();
-            while (iDataReader.Read())
+            try
             {
-                GetKalaFromPymankarServices.Add(ConvertDataRowToObject(iDataReader));
+                iDataReader = sqlcmd.ExecuteReader();
+                while (iDataReader.Read())
+                {
+                    GetKalaFromPymankarServices.Add(ConvertDataRowToObject(iDataReader));
+                }
             }
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            }
             return GetKalaFromPymankarServices;
         }
     }

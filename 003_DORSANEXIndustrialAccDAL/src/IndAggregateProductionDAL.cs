@@ -100,10 +100,16 @@ namespace DORSANEX.IndustrialAccDAL
             cmd.Parameters.AddWithValue("@RadyabiNo", IndAggregateProduction.RadyabiNo);
             cmd.Parameters.AddWithValue("@AtfNo", IndAggregateProduction.AtfNo);
 
-            cmd.ExecuteNonQuery();
-            // CloseConnection receives the transaction so a connection that belongs to a running
-            // transaction is not closed in the middle of it.
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                // CloseConnection receives the transaction so a connection that belongs to a running
+                // transaction is not closed in the middle of it.
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
             // The Guid built by NEWID() is never read back; callers get Guid.Empty, not the new
             // row's id.
@@ -128,6 +134,7 @@ namespace DORSANEX.IndustrialAccDAL
             {
                 list.Add(ConvertDataRowToObject(reader));
             }
+            reader.Close();
             DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
             return list;
         }
@@ -197,6 +204,7 @@ namespace DORSANEX.IndustrialAccDAL
 
                 list.Add(obj);
             }
+            reader.Close();
 
 
             DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
@@ -346,6 +354,7 @@ namespace DORSANEX.IndustrialAccDAL
 
                 list.Add(obj);
             }
+            reader.Close();
 
             DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
 

@@ -70,8 +70,14 @@ namespace DORSANEX.IndustrialAccDAL
             cmd.Parameters.AddWithValue("@Amount", IndAggregateProductionIngredients.Amount);
             cmd.Parameters.AddWithValue("@GInvID", IndAggregateProductionIngredients.GInvID);
 
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
             // Returns Guid.Empty, not the new row's id.
             return new Guid();
@@ -102,13 +108,20 @@ namespace DORSANEX.IndustrialAccDAL
             cmd.Parameters.AddWithValue("@GIndAggregateProductionMasterId", GIndAggregateProductionMasterId);
 
             List<IndAggregateProductionIngredientsModel> list = new List<IndAggregateProductionIngredientsModel>();
-            IDataReader reader = cmd.ExecuteReader();
-            while (reader.Read())
+            try
             {
-                list.Add(ConvertDataRowToObject(reader));
+                using (IDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        list.Add(ConvertDataRowToObject(reader));
+                    }
+                }
             }
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return list;
         }
         #endregion

@@ -73,8 +73,14 @@ namespace DORSANEX.IndustrialAccDAL
             cmd.Parameters.AddWithValue("@Amount", IndAggregateProductionLossProduct.Amount);
             cmd.Parameters.AddWithValue("@GInvID", IndAggregateProductionLossProduct.GInvID);
             cmd.Parameters.AddWithValue("@Cost", IndAggregateProductionLossProduct.Cost);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
             // Returns Guid.Empty, not the new row's id.
             return new Guid();
@@ -121,13 +127,20 @@ namespace DORSANEX.IndustrialAccDAL
             cmd.Parameters.AddWithValue("@GIndAggregateProductionMasterId", GIndAggregateProductionMasterId);
 
             List<IndAggregateProductionLossProductModel> list = new List<IndAggregateProductionLossProductModel>();
-            IDataReader reader = cmd.ExecuteReader();
-            while (reader.Read())
+            try
             {
-                list.Add(ConvertDataRowToObject(reader));
+                using (IDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        list.Add(ConvertDataRowToObject(reader));
+                    }
+                }
             }
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return list;
         }
         #endregion

@@ -57,8 +57,15 @@ namespace DORSANEX.IndustrialAccDAL
 
             // Convert.ToString turns a null scalar into an empty string, and the Guid constructor
             // then throws a FormatException.
-            Guid gINDBarcodeSettingID = new Guid(Convert.ToString(sqlCommand.ExecuteScalar()));
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            Guid gINDBarcodeSettingID;
+            try
+            {
+                gINDBarcodeSettingID = new Guid(Convert.ToString(sqlCommand.ExecuteScalar()));
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
             return gINDBarcodeSettingID;
         }
         #endregion
@@ -74,13 +81,20 @@ namespace DORSANEX.IndustrialAccDAL
             SqlCommand sqlCommand = DorsanexConnectionManager.ConfigureCommand(sqlcon, sqlTran, DatabaseName);
             sqlCommand.CommandText = "usp_IndBarcodeSettingSelect";
             sqlCommand.CommandType = CommandType.StoredProcedure;
-            IDataReader iDataReader = sqlCommand.ExecuteReader();
-
-            if (iDataReader.Read())
+            try
             {
-                indbarcodesettingModel = ConvertDataRowToObject(iDataReader);
+                using (IDataReader iDataReader = sqlCommand.ExecuteReader())
+                {
+                    if (iDataReader.Read())
+                    {
+                        indbarcodesettingModel = ConvertDataRowToObject(iDataReader);
+                    }
+                }
             }
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
             return indbarcodesettingModel;
         }
         #endregion

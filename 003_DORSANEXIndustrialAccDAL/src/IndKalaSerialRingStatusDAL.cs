@@ -31,12 +31,20 @@ namespace DORSANEX.IndustrialAccDAL
             sqlcmd.CommandText = "usp_IndKalaSerialRingStatusSelectAll";
             sqlcmd.CommandType = CommandType.StoredProcedure;
             System.Collections.Generic.List<IndKalaSerialRingStatusModel> indKalaSerialRingStatusModels = new System.Collections.Generic.List<IndKalaSerialRingStatusModel>();
-            IDataReader reader = sqlcmd.ExecuteReader();
-            while (reader.Read())
-            {                
-                indKalaSerialRingStatusModels.Add(ConvertDataRowToObject(reader));
+            IDataReader reader = null;
+            try
+            {
+                reader = sqlcmd.ExecuteReader();
+                while (reader.Read())
+                {                
+                    indKalaSerialRingStatusModels.Add(ConvertDataRowToObject(reader));
+                }
             }
-            DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);//<-This is for close connection            
+            finally
+            {
+                if (reader != null) reader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);//<-This is for close connection            
+            }
             return indKalaSerialRingStatusModels;
         }
 

@@ -67,11 +67,12 @@ namespace DORSANEX.IndustrialAccDAL
                 sqlCommand.Parameters.AddWithValue("@GIndProductionLineID", DBNull.Value);
             else
                 sqlCommand.Parameters.AddWithValue("@GIndProductionLineID", gIndProductionLineID);
-            IDataReader iDataReader = sqlCommand.ExecuteReader();
-
-            if (iDataReader.Read())
+            using (IDataReader iDataReader = sqlCommand.ExecuteReader())
             {
-                indproductionlineModel = ConvertDataRowToObject(iDataReader);
+                if (iDataReader.Read())
+                {
+                    indproductionlineModel = ConvertDataRowToObject(iDataReader);
+                }
             }
             DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
             return indproductionlineModel;
@@ -88,12 +89,20 @@ namespace DORSANEX.IndustrialAccDAL
             sqlCommand.CommandText = "usp_IndProductionLineSelectAll";
             sqlCommand.CommandType = CommandType.StoredProcedure;
             List<IndProductionLineModel> listINDProductionLine = new List<IndProductionLineModel>();
-            IDataReader iDataReader = sqlCommand.ExecuteReader();
-            while (iDataReader.Read())
+            try
             {
-                listINDProductionLine.Add(ConvertDataRowToObject(iDataReader));
+                using (IDataReader iDataReader = sqlCommand.ExecuteReader())
+                {
+                    while (iDataReader.Read())
+                    {
+                        listINDProductionLine.Add(ConvertDataRowToObject(iDataReader));
+                    }
+                }
             }
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
             return listINDProductionLine;
         }
         #endregion

@@ -56,16 +56,23 @@ namespace DORSANEX.IndustrialAccDAL
 
             List<IndSerialRingStatusModel> IndSerialRingStatusModelCollection = new List<IndSerialRingStatusModel>();
 
-            // The reader is never closed here, so with a shared connection it must be finished
-            // before the caller runs another command on it.
-            IDataReader dataReader = cmd.ExecuteReader();
-            while (dataReader.Read())
+            // The reader is closed once all rows are read, so a shared connection is free
+            // for the caller's next command.
+            try
             {
-                IndSerialRingStatusModelCollection.Add(ConvertDataRowToObject(dataReader));
+                using (IDataReader dataReader = cmd.ExecuteReader())
+                {
+                    while (dataReader.Read())
+                    {
+                        IndSerialRingStatusModelCollection.Add(ConvertDataRowToObject(dataReader));
+                    }
+                }
             }
-
-            // The transaction is passed so a caller-held connection can stay open.
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            finally
+            {
+                // The transaction is passed so a caller-held connection can stay open.
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return IndSerialRingStatusModelCollection;
         }
 

@@ -81,6 +81,7 @@ namespace DORSANEX.IndustrialAccDAL
             {
                 industrySanadModel = ConvertDataRowToObject(reader);
             }
+            reader.Close();
             DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);//<-This is for close connection            
             return industrySanadModel;
         }
@@ -100,8 +101,8 @@ namespace DORSANEX.IndustrialAccDAL
         /// </summary>
         public static void Update(IndustrySanadModel IndustrySanad, SqlConnection sqlcon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            Delete(IndustrySanad.GIndustrySanadId);
-            Insert(IndustrySanad.SanadYear, IndustrySanad.SanadMonth, IndustrySanad.GSanadId);
+            Delete(IndustrySanad.GIndustrySanadId, sqlcon, sqlTran, DatabaseName);
+            Insert(IndustrySanad.SanadYear, IndustrySanad.SanadMonth, IndustrySanad.GSanadId, sqlcon, sqlTran, DatabaseName);
         }
 
         /// <summary>

@@ -124,10 +124,17 @@ namespace DORSANEX.IndustrialAccDAL
 
             // The procedure must return the new key as its first column, first row. A null scalar
             // would throw on ToString(), and text that isn't a Guid makes new Guid throw.
-            var result = new Guid(cmd.ExecuteScalar().ToString());
-            // The transaction is passed so CloseConnection can tell whether the connection still
-            // belongs to a running transaction. This line is skipped when the execute throws.
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            Guid result;
+            try
+            {
+                result = new Guid(cmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                // The transaction is passed so CloseConnection can tell whether the connection still
+                // belongs to a running transaction. This line also runs when the execute throws.
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return result;
         }
 
@@ -141,10 +148,12 @@ namespace DORSANEX.IndustrialAccDAL
             cmd.CommandText = "usp_IndustrySanadSettingSelect";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GIndustrySanadSettingId", GIndustrySanadSettingId);
-            IDataReader iDataReader = cmd.ExecuteReader();
-            // Only the first row is mapped. A second row with the same key would be ignored
-            // silently.
-            if (iDataReader.Read()) IndustrySanadSetting = ConvertDataRowToObject(iDataReader);
+            using (IDataReader iDataReader = cmd.ExecuteReader())
+            {
+                // Only the first row is mapped. A second row with the same key would be ignored
+                // silently.
+                if (iDataReader.Read()) IndustrySanadSetting = ConvertDataRowToObject(iDataReader);
+            }
             DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
             return IndustrySanadSetting;
         }
@@ -159,8 +168,10 @@ namespace DORSANEX.IndustrialAccDAL
             cmd.CommandText = "usp_IndustrySanadSettingSelectAll";
             cmd.CommandType = CommandType.StoredProcedure;
             var IndustrySanadSetting = new IndustrySanadSettingModel();
-            IDataReader iDataReader = cmd.ExecuteReader();
-            if (iDataReader.Read()) IndustrySanadSetting = ConvertDataRowToObject(iDataReader);
+            using (IDataReader iDataReader = cmd.ExecuteReader())
+            {
+                if (iDataReader.Read()) IndustrySanadSetting = ConvertDataRowToObject(iDataReader);
+            }
             DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
             return IndustrySanadSetting;
         }
@@ -210,8 +221,14 @@ namespace DORSANEX.IndustrialAccDAL
             cmd.Parameters.AddWithValue("@GAbsHeadSubDetailId5", GAbsHeadSubDetailId5);
             cmd.Parameters.AddWithValue("@GAbsHeadSubDetailId6", GAbsHeadSubDetailId6);
             // No affected-row count is checked, so a key that matches no row passes without error.
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -224,8 +241,14 @@ namespace DORSANEX.IndustrialAccDAL
             cmd.CommandText = "usp_IndustrySanadSettingDelete";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GIndustrySanadSettingId", GIndustrySanadSettingId);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
     }

@@ -201,10 +201,17 @@ namespace DORSANEX.IndustrialAccDAL
             
             // The procedure is expected to return the new row's unique key as its first result
             // value. A NULL result would make ToString fail here.
-            Guid GIngredientsId = new Guid(sqlCommand.ExecuteScalar().ToString());
-            // The transaction is passed along so the manager can decide whether the connection
-            // belongs to an outer transaction.
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            Guid GIngredientsId;
+            try
+            {
+                GIngredientsId = new Guid(sqlCommand.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                // The transaction is passed along so the manager can decide whether the connection
+                // belongs to an outer transaction.
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
 
             return GIngredientsId;
         }
@@ -257,15 +264,23 @@ namespace DORSANEX.IndustrialAccDAL
             sqlCommmand.Parameters.AddWithValue("@GFormulaId", GFormulaId);
 
             // داده ها پشت لایهIDataReader این تابع استفاده می کند تا 
-            IDataReader iDataReader = sqlCommmand.ExecuteReader();
+            IDataReader iDataReader = null;
             // شیئ ایجاد می شود List یک
             List<IngredientsModel> lstIngredients = new List<IngredientsModel>();
-            //و داده های اجرا شده از پایگاه داده به آنها تبدیل می شود Ingredients پشت لایه ایجاد می شود و هر کدام به یک ازنمونه های شیئ IDataReader شیئ 
-            while (iDataReader.Read())
-                lstIngredients.Add(ConvertDataRowToObject(iDataReader));
-            //این متد یک لیست از اشیاء را بر می گرداند که می تواند به لایه برنامه ارسال شود
-
-            DorsanexConnectionManager.CloseConnection(sqlCommmand.Connection, sqlTran);
+            try
+            {
+                iDataReader = sqlCommmand.ExecuteReader();
+                //و داده های اجرا شده از پایگاه داده به آنها تبدیل می شود Ingredients پشت لایه ایجاد می شود و هر کدام به یک ازنمونه های شیئ IDataReader شیئ 
+                while (iDataReader.Read())
+                    lstIngredients.Add(ConvertDataRowToObject(iDataReader));
+                //این متد یک لیست از اشیاء را بر می گرداند که می تواند به لایه برنامه ارسال شود
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCommmand.Connection, sqlTran);
+            }
 
             return lstIngredients;
         }
@@ -336,7 +351,10 @@ WHERE dbo.Formula.GProductID = @GProductID";
             sqlCommmand.Parameters.AddWithValue("@GProductID", GProductID);
 
             // داده ها پشت لایهIDataReader این تابع استفاده می کند تا 
-            IDataReader iDataReader = sqlCommmand.ExecuteReader();
+            IDataReader iDataReader = null;
+            try
+            {
+            iDataReader = sqlCommmand.ExecuteReader();
             // شیئ ایجاد می شود List یک
             List<IngredientsModel> lstIngredients = new List<IngredientsModel>();
             //و داده های اجرا شده از پایگاه داده به آنها تبدیل می شود Ingredients پشت لایه ایجاد می شود و هر کدام به یک ازنمونه های شیئ IDataReader شیئ 
@@ -434,9 +452,14 @@ WHERE dbo.Formula.GProductID = @GProductID";
             }
             //این متد یک لیست از اشیاء را بر می گرداند که می تواند به لایه برنامه ارسال شود
 
-            DorsanexConnectionManager.CloseConnection(sqlCommmand.Connection, sqlTran);
-
             return lstIngredients;
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCommmand.Connection, sqlTran);
+            }
         }
         #endregion
 

@@ -270,7 +270,7 @@ ORDER BY CAST(KartSefareshNo AS INT) DESC";
             }
             if (month == 12)
             {
-                toDateStr += "/29";
+                toDateStr += new System.Globalization.PersianCalendar().IsLeapYear(year) ? "/30" : "/29";
             }
             DateTime fromDate = DORSANEX.CommonLibrary.AHelper.ToMiladi(fromDateStr);
             DateTime toDate = DORSANEX.CommonLibrary.AHelper.ToMiladi(toDateStr).AddDays(1);
@@ -464,9 +464,9 @@ Where KartSefareshDate >= @FromDate And KartSefareshDate < @ToDate";
         ISNULL(dbo.CenterBaseHourRate.WageRate, 0) * KartSefareshn.PersonelJob AS دستمزد, 
         ISNULL(dbo.CenterBaseHourRate.OverheadRate, 0) * (CASE dbo.tblCenterBase.SharingBaseCode WHEN 1 THEN KartSefareshn.PersonelJob WHEN 2 THEN KartSefareshn.MachineJob ELSE 0 END) AS سربار, 
         PaymankarCost AS [دستمزد پیمانکار], KartSefareshn.PersonelJob AS [کارکرد پرسنل], KartSefareshn.MachineJob AS [کارکرد ماشین], 
-        PaymankarCost + (KartSefareshn.IngPrice + ISNULL(dbo.CenterBaseHourRate.WageRate, 0) * KartSefareshn.PersonelJob) + ISNULL(dbo.CenterBaseHourRate.OverheadRate, 0) * KartSefareshn.PersonelJob AS [قیمت تمام شده], 
+        PaymankarCost + (KartSefareshn.IngPrice + ISNULL(dbo.CenterBaseHourRate.WageRate, 0) * KartSefareshn.PersonelJob) + ISNULL(dbo.CenterBaseHourRate.OverheadRate, 0) * (CASE dbo.tblCenterBase.SharingBaseCode WHEN 1 THEN KartSefareshn.PersonelJob WHEN 2 THEN KartSefareshn.MachineJob ELSE 0 END) AS [قیمت تمام شده], 
         (PaymankarCost + (KartSefareshn.IngPrice + ISNULL(dbo.CenterBaseHourRate.WageRate, 0) * KartSefareshn.PersonelJob) 
-        + ISNULL(dbo.CenterBaseHourRate.OverheadRate, 0) * KartSefareshn.PersonelJob) / (CASE KartSefareshn.SumAmount WHEN 0 THEN 1 ELSE KartSefareshn.SumAmount END) AS [قیمت واحد]
+        + ISNULL(dbo.CenterBaseHourRate.OverheadRate, 0) * (CASE dbo.tblCenterBase.SharingBaseCode WHEN 1 THEN KartSefareshn.PersonelJob WHEN 2 THEN KartSefareshn.MachineJob ELSE 0 END)) / (CASE KartSefareshn.SumAmount WHEN 0 THEN 1 ELSE KartSefareshn.SumAmount END) AS [قیمت واحد]
 FROM (SELECT     Kala.KalaNo, Kala.KalaName, Kala.vahed1, dbo.tblInv.InvCode, dbo.tblInv.InvName, SUM(dbo.KartSefaresh.Amount) AS SumAmount, SUM(IngPrices.SaderePrice) AS IngPrice, 
         CASE KartSefaresh.HavePeymankar WHEN 1 THEN 0 ELSE SUM(CAST(SUBSTRING(PTCB.PersonelFunction, 1, 4) AS DECIMAL)) / 1 + (SUM(CAST(SUBSTRING(PTCB.PersonelFunction, 6, 2) AS DECIMAL)) 
         + SUM(CAST(SUBSTRING(PTCB.PersonelFunction, 9, 2) AS DECIMAL)) / 60) / 60 END AS PersonelJob, 
@@ -585,10 +585,10 @@ ORDER BY KartSefareshNo DESC";
         CASE SharingBaseCode WHEN 1 THEN SUM(PersonelFunctionDigit * OverheadRate) WHEN 2 THEN SUM(MachineFunctionDigit * OverheadRate) ELSE 0 END AS [مبلغ جذب سربار],
         SUM(PersonelFunctionDigit * WageRate) + CASE SharingBaseCode WHEN 1 THEN SUM(PersonelFunctionDigit * OverheadRate) WHEN 2 THEN SUM(MachineFunctionDigit * OverheadRate) ELSE SUM(OtherCost) END AS [جمع کل]
 FROM (SELECT     dbo.tblCenterBase.cbCode, dbo.tblCenterBase.cbName, dbo.KartSefareshToCenterBase.PersonelFunction, dbo.KartSefareshToCenterBase.MachineFunction, 
-			    dbo.SharingBase.SharingBaseTitle, ISNULL(CBHourRate.WageRate, 0) AS WageRate, (SUBSTRING(dbo.KartSefareshToCenterBase.PersonelFunction, 1, 4) 
-			    + SUBSTRING(dbo.KartSefareshToCenterBase.PersonelFunction, 6, 2) / 60) + SUBSTRING(dbo.KartSefareshToCenterBase.PersonelFunction, 9, 2) 
-			    / 3600 AS PersonelFunctionDigit, (SUBSTRING(dbo.KartSefareshToCenterBase.MachineFunction, 1, 4) 
-			    + SUBSTRING(dbo.KartSefareshToCenterBase.MachineFunction, 6, 2) / 60) + SUBSTRING(dbo.KartSefareshToCenterBase.MachineFunction, 9, 2) 
+			    dbo.SharingBase.SharingBaseTitle, ISNULL(CBHourRate.WageRate, 0) AS WageRate, (CAST(SUBSTRING(dbo.KartSefareshToCenterBase.PersonelFunction, 1, 4) AS DECIMAL) 
+			    + CAST(SUBSTRING(dbo.KartSefareshToCenterBase.PersonelFunction, 6, 2) AS DECIMAL) / 60) + CAST(SUBSTRING(dbo.KartSefareshToCenterBase.PersonelFunction, 9, 2) AS DECIMAL) 
+			    / 3600 AS PersonelFunctionDigit, (CAST(SUBSTRING(dbo.KartSefareshToCenterBase.MachineFunction, 1, 4) AS DECIMAL) 
+			    + CAST(SUBSTRING(dbo.KartSefareshToCenterBase.MachineFunction, 6, 2) AS DECIMAL) / 60) + CAST(SUBSTRING(dbo.KartSefareshToCenterBase.MachineFunction, 9, 2) AS DECIMAL) 
 			    / 3600 AS MachineFunctionDigit, KartSefaresh.KartSefareshNo, dbo.DateMDToSHD2(KartSefaresh.KartSefareshDate) AS ShamsiKartSefareshDate, 
 			    KartSefaresh.Atf, dbo.tblCenterBase.SharingBaseCode, CBHourRate.OverheadRate, 0 AS OtherCost
 	FROM  dbo.KartSefareshToCenterBase INNER JOIN
@@ -681,11 +681,9 @@ WHERE  KartSefaresh.FinancialYear = @FinancialYear AND KartSefareshNo = @KartSef
         public static List<KartSefareshModel> SelectAllWithotQualityControl(int FinancialYear, Guid GuCode, SqlConnection sqlcon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
             string sqlStatement = @"SELECT dbo.KartSefaresh.*, dbo.tblKala.KalaNo, dbo.tblKala.KalaName, dbo.tblKala.vahed1, dbo.Formula.FormulaCode, dbo.Formula.FormulaName, dbo.tblInv.InvCode, 
-	dbo.tblInv.InvName, dbo.WorkShift.WorkShiftTitle, dbo.tblSecondaryUnits.SecUnitName, dbo.tblCustomer.CustNo, dbo.tblCustomer.CustName, dbo.tblCenterBase.cbCode, dbo.tblCenterBase.cbName,
+	dbo.tblInv.InvName, dbo.WorkShift.WorkShiftTitle, dbo.tblSecondaryUnits.SecUnitName, dbo.tblCustomer.CustNo, dbo.tblCustomer.CustName, CenterBase.cbCode, CenterBase.cbName,
     OrderCust.CustNo AS OrderCustNo, OrderCust.CustName AS OrderCustName, '' AS OrderNo, dbo.tblKala.FaniNo
-FROM  dbo.tblCenterBase INNER JOIN
-        dbo.KartSefareshToCenterBase ON dbo.tblCenterBase.GcbID = dbo.KartSefareshToCenterBase.GCbId RIGHT OUTER JOIN
-        dbo.KartSefaresh ON dbo.KartSefareshToCenterBase.GKartSefareshId = dbo.KartSefaresh.GKartSefareshId LEFT OUTER JOIN
+FROM  dbo.KartSefaresh LEFT OUTER JOIN
         dbo.tblInv ON dbo.KartSefaresh.GInvID = dbo.tblInv.GInvID LEFT OUTER JOIN
         dbo.tblKala ON dbo.KartSefaresh.GProductId = dbo.tblKala.GKalaID LEFT OUTER JOIN
         dbo.WorkShift ON dbo.KartSefaresh.GWorkShiftId = dbo.WorkShift.GWorkShiftId INNER JOIN
@@ -693,7 +691,10 @@ FROM  dbo.tblCenterBase INNER JOIN
         dbo.tblCustomer ON dbo.KartSefaresh.GCustomerID = dbo.tblCustomer.GCustomerID LEFT OUTER JOIN
         dbo.tblSecondaryUnits ON dbo.KartSefaresh.GKalaSecUnitID = dbo.tblSecondaryUnits.GSecUnitID LEFT OUTER JOIN
         dbo.Formula ON dbo.KartSefaresh.GFormulaId = dbo.Formula.GFormulaId LEFT OUTER JOIN
-        dbo.tblCustomer AS OrderCust ON dbo.Formula.GCustomerID = OrderCust.GCustomerID
+        dbo.tblCustomer AS OrderCust ON dbo.Formula.GCustomerID = OrderCust.GCustomerID OUTER APPLY
+		(SELECT TOP 1 CB.cbCode, CB.cbName
+			FROM dbo.tblCenterBase AS CB INNER JOIN dbo.KartSefareshToCenterBase AS PTCB ON CB.GcbID = PTCB.GCbId
+			WHERE PTCB.GKartSefareshId = KartSefaresh.GKartSefareshId) AS CenterBase
 WHERE  KartSefaresh.FinancialYear = @FinancialYear AND InvUser.GuCode = @GuCode AND 
     KartSefaresh.GKartSefareshId NOT IN (SELECT GKartSefareshId FROM KartSefareshQC)
 ORDER BY KartSefareshNo DESC";

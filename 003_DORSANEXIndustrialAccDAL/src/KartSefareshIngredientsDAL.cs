@@ -87,10 +87,17 @@ namespace DORSANEX.IndustrialAccDAL
             objCommand.Parameters.AddWithValue("@UnitPrice", KartSefareshIngredients.UnitPrice);
             // ExecuteScalar must return a value whose text is a Guid. A null result makes ToString
             // throw, and any other text makes the Guid constructor throw.
-            Guid GKartSefareshIngredientsId = new Guid(objCommand.ExecuteScalar().ToString());
-            // The transaction is passed along so the connection manager can tell a caller-owned
-            // transaction from a connection this method opened itself.
-            DorsanexConnectionManager.CloseConnection(objCommand.Connection, sqlTran);
+            Guid GKartSefareshIngredientsId;
+            try
+            {
+                GKartSefareshIngredientsId = new Guid(objCommand.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                // The transaction is passed along so the connection manager can tell a caller-owned
+                // transaction from a connection this method opened itself.
+                DorsanexConnectionManager.CloseConnection(objCommand.Connection, sqlTran);
+            }
             return GKartSefareshIngredientsId;
         }
 
@@ -107,6 +114,7 @@ namespace DORSANEX.IndustrialAccDAL
             KartSefareshIngredientsModel KartSefareshIngredients = null;
             if (iDataReader.Read())
                 KartSefareshIngredients = ConvertDataRowToObject(iDataReader);
+            iDataReader.Close();
             DorsanexConnectionManager.CloseConnection(objCommand.Connection, sqlTran);
             return KartSefareshIngredients;
         }
@@ -123,6 +131,7 @@ namespace DORSANEX.IndustrialAccDAL
             List<KartSefareshIngredientsModel> KartSefareshIngredientss = new List<KartSefareshIngredientsModel>();
             while (iDataReader.Read())
                 KartSefareshIngredientss.Add(ConvertDataRowToObject(iDataReader));
+            iDataReader.Close();
             DorsanexConnectionManager.CloseConnection(objCommand.Connection, sqlTran);
             return KartSefareshIngredientss;
         }
@@ -141,6 +150,7 @@ namespace DORSANEX.IndustrialAccDAL
             List<KartSefareshIngredientsModel> KartSefareshIngredientss = new List<KartSefareshIngredientsModel>();
             while (iDataReader.Read())
                 KartSefareshIngredientss.Add(ConvertDataRowToObject(iDataReader));
+            iDataReader.Close();
             DorsanexConnectionManager.CloseConnection(objCommand.Connection, sqlTran);
             return KartSefareshIngredientss;
         }

@@ -110,13 +110,21 @@ namespace DORSANEX.IndustrialAccDAL
 
             com.Parameters.AddWithValue("@GKartSefareshToCenterBaseId", GKartSefareshToCenterBaseId);
 
-            IDataReader iDataReader = com.ExecuteReader();
             KartSefareshToCenterBaseModel result = null;
-            if (iDataReader.Read())
+            try
             {
-                result = ConvertDataRowToObject(iDataReader);
+                using (IDataReader iDataReader = com.ExecuteReader())
+                {
+                    if (iDataReader.Read())
+                    {
+                        result = ConvertDataRowToObject(iDataReader);
+                    }
+                }
             }
-            DorsanexConnectionManager.CloseConnection(com.Connection, sqlTran);
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(com.Connection, sqlTran);
+            }
             return result;
         }
 
@@ -143,13 +151,21 @@ namespace DORSANEX.IndustrialAccDAL
 
             com.Parameters.AddWithValue("@GKartSefareshId", GKartSefareshId);
 
-            IDataReader iDataReader = com.ExecuteReader();
             List<KartSefareshToCenterBaseModel> lst = new List<KartSefareshToCenterBaseModel>();
-            while (iDataReader.Read())
+            try
             {
-                lst.Add(ConvertDataRowToObject(iDataReader));
+                using (IDataReader iDataReader = com.ExecuteReader())
+                {
+                    while (iDataReader.Read())
+                    {
+                        lst.Add(ConvertDataRowToObject(iDataReader));
+                    }
+                }
             }
-            DorsanexConnectionManager.CloseConnection(com.Connection, sqlTran);
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(com.Connection, sqlTran);
+            }
             return lst;
         }
 
@@ -263,22 +279,30 @@ namespace DORSANEX.IndustrialAccDAL
             com.Parameters.AddWithValue("@GKartSefareshId", GKartSefareshId);
             com.Parameters.AddWithValue("@GKala_Gheteh_Id", GKala_Gheteh_Id);
 
-            IDataReader iDataReader = com.ExecuteReader();
             List<KartSefareshToCenterBaseModel> lst = new List<KartSefareshToCenterBaseModel>();
-            while (iDataReader.Read())
+            try
             {
-                KartSefareshToCenterBaseModel model = new KartSefareshToCenterBaseModel();
-                if (iDataReader["GCbId"] != DBNull.Value) model.GCbId = new Guid(iDataReader["GCbId"].ToString());
-                model.CbCode = iDataReader["CbCode"].ToString();
-                model.CbName = iDataReader["CbName"].ToString();
-                if (iDataReader["ServiceQuantity"] != DBNull.Value) model.ServiceQuantity = decimal.Parse(iDataReader["ServiceQuantity"].ToString());
-                // The totals are parsed as int, so they must fit in the int range.
-                if (iDataReader["PFSecound"] != DBNull.Value) model.PFSecound = int.Parse(iDataReader["PFSecound"].ToString());
-                if (iDataReader["MFSecound"] != DBNull.Value) model.MFSecound = int.Parse(iDataReader["MFSecound"].ToString());
+                using (IDataReader iDataReader = com.ExecuteReader())
+                {
+                    while (iDataReader.Read())
+                    {
+                        KartSefareshToCenterBaseModel model = new KartSefareshToCenterBaseModel();
+                        if (iDataReader["GCbId"] != DBNull.Value) model.GCbId = new Guid(iDataReader["GCbId"].ToString());
+                        model.CbCode = iDataReader["CbCode"].ToString();
+                        model.CbName = iDataReader["CbName"].ToString();
+                        if (iDataReader["ServiceQuantity"] != DBNull.Value) model.ServiceQuantity = decimal.Parse(iDataReader["ServiceQuantity"].ToString());
+                        // The totals are parsed as int, so they must fit in the int range.
+                        if (iDataReader["PFSecound"] != DBNull.Value) model.PFSecound = int.Parse(iDataReader["PFSecound"].ToString());
+                        if (iDataReader["MFSecound"] != DBNull.Value) model.MFSecound = int.Parse(iDataReader["MFSecound"].ToString());
 
-                lst.Add(model);
+                        lst.Add(model);
+                    }
+                }
             }
-            DorsanexConnectionManager.CloseConnection(com.Connection, sqlTran);
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(com.Connection, sqlTran);
+            }
             return lst;
         }
     }

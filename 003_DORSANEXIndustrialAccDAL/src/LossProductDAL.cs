@@ -60,7 +60,7 @@ namespace DORSANEX.IndustrialAccDAL
 
         /// <summary>
         /// Returns the new row's Guid, taken from the first column of the procedure's result; a
-        /// null or non-Guid scalar throws before the connection is closed.
+        /// null or non-Guid scalar throws, and the connection is closed all the same.
         /// </summary>
         public static Guid Insert(LossProductModel lossproduct, SqlConnection sqlcon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
@@ -83,8 +83,15 @@ namespace DORSANEX.IndustrialAccDAL
 
             // CloseConnection receives the transaction, so it can leave a caller's transactional
             // connection open; it must run after the scalar is read.
-            Guid tmpResult = new Guid(command.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            Guid tmpResult;
+            try
+            {
+                tmpResult = new Guid(command.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return tmpResult;
         }
 
@@ -99,11 +106,19 @@ namespace DORSANEX.IndustrialAccDAL
             command.CommandText = "usp_LossProductSelect";
             command.CommandType = CommandType.StoredProcedure;
             command.Parameters.AddWithValue("@GLossProductId", GLossProductId);
-            // The reader is not closed here before CloseConnection, so with a caller-supplied
-            // connection a later command on it may need this reader to be finished first.
-            IDataReader dr = command.ExecuteReader();
-            if (dr.Read()) lossproduct = ConvertDataRowToObject(dr);
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            // The reader is closed here before CloseConnection, so with a caller-supplied
+            // connection a later command on it can run.
+            IDataReader dr = null;
+            try
+            {
+                dr = command.ExecuteReader();
+                if (dr.Read()) lossproduct = ConvertDataRowToObject(dr);
+            }
+            finally
+            {
+                if (dr != null) dr.Close();
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return lossproduct;
         }
 
@@ -116,9 +131,17 @@ namespace DORSANEX.IndustrialAccDAL
             command.CommandText = "usp_LossProductSelectAll";
             command.CommandType = CommandType.StoredProcedure;
             List<LossProductModel> tmpResult = new List<LossProductModel>();
-            IDataReader dr = command.ExecuteReader();
-            while (dr.Read()) tmpResult.Add(ConvertDataRowToObject(dr));
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            IDataReader dr = null;
+            try
+            {
+                dr = command.ExecuteReader();
+                while (dr.Read()) tmpResult.Add(ConvertDataRowToObject(dr));
+            }
+            finally
+            {
+                if (dr != null) dr.Close();
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return tmpResult;
         }
 
@@ -158,9 +181,17 @@ namespace DORSANEX.IndustrialAccDAL
             command.CommandType = CommandType.StoredProcedure;
             command.Parameters.AddWithValue("@GFormulaId", GFormulaId);
             List<LossProductModel> tmpResult = new List<LossProductModel>();
-            IDataReader dr = command.ExecuteReader();
-            while (dr.Read()) tmpResult.Add(ConvertDataRowToObject(dr));
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            IDataReader dr = null;
+            try
+            {
+                dr = command.ExecuteReader();
+                while (dr.Read()) tmpResult.Add(ConvertDataRowToObject(dr));
+            }
+            finally
+            {
+                if (dr != null) dr.Close();
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return tmpResult;
         }
         //جدول ضرایب حسب فرمول تولید را حذف می کند

@@ -43,8 +43,14 @@ namespace DORSANEX.IndustrialAccDAL
             sqlComm.Parameters.AddWithValue("@LossQuantity", LossToOperator.LossQuantity);
             // The affected-row count is converted and then discarded, so an insert that adds no
             // row is not detected here.
-            sqlComm.ExecuteNonQuery().ToString();
-            DorsanexConnectionManager.CloseConnection(sqlComm.Connection, sqlTran);
+            try
+            {
+                sqlComm.ExecuteNonQuery().ToString();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlComm.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -81,6 +87,7 @@ namespace DORSANEX.IndustrialAccDAL
             List<LossToOperatorEntity> retList = new List<LossToOperatorEntity>();
             IDataReader iDataReader = sqlComm.ExecuteReader();
             while (iDataReader.Read()) retList.Add(ConvertDataRowToObject(iDataReader));
+            iDataReader.Close();
             DorsanexConnectionManager.CloseConnection(sqlComm.Connection, sqlTran);
 
             return retList;
@@ -103,6 +110,7 @@ WHERE GProductionId = @GProductionId";
             List<LossToOperatorEntity> retList = new List<LossToOperatorEntity>();
             IDataReader iDataReader = sqlComm.ExecuteReader();
             while (iDataReader.Read()) retList.Add(ConvertDataRowToObject(iDataReader));
+            iDataReader.Close();
             DorsanexConnectionManager.CloseConnection(sqlComm.Connection, sqlTran);
 
             return retList;

@@ -68,10 +68,17 @@ namespace DORSANEX.IndustrialAccDAL
             command.CommandText = "usp_MachineSelect";
             command.CommandType = CommandType.StoredProcedure;
             command.Parameters.AddWithValue("@GMachineId", GMachineId);
-            IDataReader dr = command.ExecuteReader();
-            if (dr.Read()) machine = ConvertDataRowToObject(dr);
-
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                using (IDataReader dr = command.ExecuteReader())
+                {
+                    if (dr.Read()) machine = ConvertDataRowToObject(dr);
+                }
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return machine;
         }
 
@@ -109,9 +116,17 @@ namespace DORSANEX.IndustrialAccDAL
             command.CommandText = "usp_MachineSelectAll";
             command.CommandType = CommandType.StoredProcedure;
             List<MachineModel> tmpResult = new List<MachineModel>();
-            IDataReader dr = command.ExecuteReader();
-            while (dr.Read()) tmpResult.Add(ConvertDataRowToObject(dr));
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                using (IDataReader dr = command.ExecuteReader())
+                {
+                    while (dr.Read()) tmpResult.Add(ConvertDataRowToObject(dr));
+                }
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return tmpResult;
         }
 

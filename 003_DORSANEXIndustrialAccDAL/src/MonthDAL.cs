@@ -53,10 +53,17 @@ namespace DORSANEX.IndustrialAccDAL
             command.CommandText = "usp_MonthSelect";
             command.CommandType = CommandType.StoredProcedure;
             command.Parameters.AddWithValue("@MonthCode", monthCode);
-            IDataReader dr = command.ExecuteReader();
-            if (dr.Read()) month = ConvertDataRowToObject(dr);
-
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                using (IDataReader dr = command.ExecuteReader())
+                {
+                    if (dr.Read()) month = ConvertDataRowToObject(dr);
+                }
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return month;
         }
 
@@ -69,9 +76,17 @@ namespace DORSANEX.IndustrialAccDAL
             command.CommandText = "usp_MonthSelectAll";
             command.CommandType = CommandType.StoredProcedure;
             List<MonthModel> tmpResult = new List<MonthModel>();
-            IDataReader dr = command.ExecuteReader();
-            while (dr.Read()) tmpResult.Add(ConvertDataRowToObject(dr));
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                using (IDataReader dr = command.ExecuteReader())
+                {
+                    while (dr.Read()) tmpResult.Add(ConvertDataRowToObject(dr));
+                }
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return tmpResult;
         }
 

@@ -41,8 +41,11 @@ namespace DORSANEX.IndustrialAccDAL {
             sqlCom.Parameters.AddWithValue("@NerkhJazbPrice", NerkhJazb.NerkhJazbPrice);
             sqlCom.Parameters.AddWithValue("@UpdateCB", NerkhJazb.UpdateCB);
 
-            sqlCom.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            try {
+                sqlCom.ExecuteNonQuery();
+            } finally {
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
             return NerkhJazb.NerkhJazbId;
         }
 
@@ -55,13 +58,16 @@ namespace DORSANEX.IndustrialAccDAL {
 
             sqlCom.Parameters.AddWithValue("@GcbId", GcbId);
             sqlCom.Parameters.AddWithValue("@FinancialYear", FinancialYear);
-            IDataReader iDataReader = sqlCom.ExecuteReader();
             NerkhJazbModel model = null;
-            if (iDataReader.Read()) {
-                model = ConvertDataRowToObject(iDataReader);
+            try {
+                using (IDataReader iDataReader = sqlCom.ExecuteReader()) {
+                    if (iDataReader.Read()) {
+                        model = ConvertDataRowToObject(iDataReader);
+                    }
+                }
+            } finally {
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
             }
-
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
             return model;
         }
 

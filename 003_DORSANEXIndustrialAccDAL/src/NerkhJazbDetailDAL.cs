@@ -58,13 +58,13 @@ FROM  dbo.NerkhJazbDetail INNER JOIN dbo.tblCoding ON dbo.NerkhJazbDetail.GAccId
 WHERE dbo.tblCoding.AccLevel = '3' AND dbo.NerkhJazbDetail.NerkhJazbId = @NerkhJazbId";
 
             sqlCom.Parameters.AddWithValue("@NerkhJazbId", NerkhJazbId);
-            // This reader is never closed explicitly, so it relies on CloseConnection. On a
-            // caller's connection it stays open until disposed.
-            IDataReader iDataReader = sqlCom.ExecuteReader();
-
+            // The reader is disposed before CloseConnection, so a caller's connection is free
+            // for its next command.
             List<DORSANEX.IndustrialAccModel.NerkhJazbDetailModel> list = new List<DORSANEX.IndustrialAccModel.NerkhJazbDetailModel>();
-            while (iDataReader.Read()) {
-                list.Add(ConvertDataRowToObject(iDataReader));
+            using (IDataReader iDataReader = sqlCom.ExecuteReader()) {
+                while (iDataReader.Read()) {
+                    list.Add(ConvertDataRowToObject(iDataReader));
+                }
             }
 
             DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
@@ -83,14 +83,16 @@ FROM  dbo.tblCoding INNER JOIN dbo.tblCoding AS tblCoding_1 ON dbo.tblCoding.GPa
 WHERE dbo.tblCoding.AccLevel = '3'
 ORDER BY AccCode";
 
-            IDataReader iDataReader = sqlCom.ExecuteReader();
-
             List<DORSANEX.IndustrialAccModel.NerkhJazbDetailModel> list = new List<DORSANEX.IndustrialAccModel.NerkhJazbDetailModel>();
-            while (iDataReader.Read()) {
-                list.Add(ConvertDataRowToObject(iDataReader));
+            try {
+                using (IDataReader iDataReader = sqlCom.ExecuteReader()) {
+                    while (iDataReader.Read()) {
+                        list.Add(ConvertDataRowToObject(iDataReader));
+                    }
+                }
+            } finally {
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
             }
-
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
             return list;
         }
     }

@@ -54,10 +54,17 @@ namespace DORSANEX.IndustrialAccDAL
             command.CommandText = "usp_OperationTypeSelect";
             command.CommandType = CommandType.StoredProcedure;
             command.Parameters.AddWithValue("@OperationTypeCode", operationTypeCode);
-            IDataReader dr = command.ExecuteReader();
-            if (dr.Read()) operationType = ConvertDataRowToObject(dr);
-
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                using (IDataReader dr = command.ExecuteReader())
+                {
+                    if (dr.Read()) operationType = ConvertDataRowToObject(dr);
+                }
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return operationType;
         }
 
@@ -70,9 +77,17 @@ namespace DORSANEX.IndustrialAccDAL
             command.CommandText = "usp_OperationTypeSelectAll";
             command.CommandType = CommandType.StoredProcedure;
             List<OperationTypeModel> tmpResult = new List<OperationTypeModel>();
-            IDataReader dr = command.ExecuteReader();
-            while (dr.Read()) tmpResult.Add(ConvertDataRowToObject(dr));
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                using (IDataReader dr = command.ExecuteReader())
+                {
+                    while (dr.Read()) tmpResult.Add(ConvertDataRowToObject(dr));
+                }
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return tmpResult;
         }
 

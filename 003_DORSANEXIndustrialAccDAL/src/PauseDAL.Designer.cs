@@ -33,9 +33,15 @@ namespace DORSANEX.IndustrialAccDAL
             command.Parameters.AddWithValue("@PauseTitle", pauseTitle);
             command.Parameters.AddWithValue("@PauseTypeCode", pauseTypeCode);
 
-            Guid result = new Guid(command.ExecuteScalar().ToString());
-
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            Guid result;
+            try
+            {
+                result = new Guid(command.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return result;
         }
 
@@ -50,10 +56,12 @@ namespace DORSANEX.IndustrialAccDAL
 
             command.Parameters.AddWithValue("@GPauseId", GPauseId);
 
-            IDataReader iDataReader = command.ExecuteReader();
-            if (iDataReader.Read())
+            using (IDataReader iDataReader = command.ExecuteReader())
             {
-                pauseModel = ConvertDataRowToObject(iDataReader);
+                if (iDataReader.Read())
+                {
+                    pauseModel = ConvertDataRowToObject(iDataReader);
+                }
             }
 
             DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
@@ -98,10 +106,12 @@ namespace DORSANEX.IndustrialAccDAL
 
             var pauseModels = new List<DORSANEX.IndustrialAccModel.PauseModel>();
 
-            IDataReader iDataReader = command.ExecuteReader();
-            while (iDataReader.Read())
+            using (IDataReader iDataReader = command.ExecuteReader())
             {
-                pauseModels.Add(ConvertDataRowToObject(iDataReader));
+                while (iDataReader.Read())
+                {
+                    pauseModels.Add(ConvertDataRowToObject(iDataReader));
+                }
             }
 
             DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);

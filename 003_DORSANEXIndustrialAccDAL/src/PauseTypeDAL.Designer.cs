@@ -52,6 +52,7 @@ namespace DORSANEX.IndustrialAccDAL
                 pauseTypeModel = ConvertDataRowToObject(iDataReader);
             }
 
+            iDataReader.Close();
             DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
             return pauseTypeModel;
         }
@@ -71,6 +72,7 @@ namespace DORSANEX.IndustrialAccDAL
                 pauseTypeModels.Add(ConvertDataRowToObject(iDataReader));
             }
 
+            iDataReader.Close();
             DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
             return pauseTypeModels;
         }

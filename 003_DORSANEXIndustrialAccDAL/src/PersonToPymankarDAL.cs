@@ -72,6 +72,7 @@ namespace DORSANEX.IndustrialAccDAL
             sqlComm.Parameters.AddWithValue("@GPersonToPymankarID", GPersonToPymankarID);
             IDataReader iDataReader = sqlComm.ExecuteReader();
             if (iDataReader.Read()) retModel = ConvertDataRowToObject(iDataReader);
+            iDataReader.Close();
             DorsanexConnectionManager.CloseConnection(sqlComm.Connection, sqlTran);
             return retModel;
         }
@@ -91,6 +92,7 @@ namespace DORSANEX.IndustrialAccDAL
             var retList = new List<PersonToPymankarModel>();
             IDataReader iDataReader = sqlComm.ExecuteReader();
             while (iDataReader.Read()) retList.Add(ConvertDataRowToObject(iDataReader));
+            iDataReader.Close();
             DorsanexConnectionManager.CloseConnection(sqlComm.Connection, sqlTran);
             return retList;
         }

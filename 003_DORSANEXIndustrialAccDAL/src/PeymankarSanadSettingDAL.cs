@@ -125,6 +125,7 @@ namespace DORSANEX.IndustrialAccDAL
             // Only the first row is read; any further rows are ignored.
             if (iDataReader.Read()) PeymankarSanadSetting = ConvertDataRowToObject(iDataReader);
 
+            iDataReader.Close();
             DorsanexConnectionManager.CloseConnection(sqlComm.Connection, sqlTran);
             return (PeymankarSanadSetting);
         }
@@ -148,7 +149,7 @@ namespace DORSANEX.IndustrialAccDAL
             if (iDataReader.Read()) PeymankarSanadSetting = ConvertDataRowToObject(iDataReader);
 
             // The reader is closed before the connection step, so a shared connection is free for
-            // the next command, unlike in Select.
+            // the next command, as in Select.
             iDataReader.Close();
             DorsanexConnectionManager.CloseConnection(sqlComm.Connection, sqlTran);
             return PeymankarSanadSetting;

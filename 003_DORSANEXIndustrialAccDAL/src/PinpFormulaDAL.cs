@@ -121,11 +121,16 @@ namespace DORSANEX.IndustrialAccDAL
             
             // The procedure must return the new row's key as its first column. If it returns
             // nothing, Convert.ToString gives an empty string and the Guid constructor throws.
-            Guid GPinpFormulaID = new Guid(Convert.ToString(SqlCmd.ExecuteScalar()));
-
-            // The connection is only released on the success path. An exception from ExecuteScalar
-            // leaves this call before it is reached.
-            DorsanexConnectionManager.CloseConnection(SqlCmd.Connection, sqlTran);
+            Guid GPinpFormulaID;
+            try
+            {
+                GPinpFormulaID = new Guid(Convert.ToString(SqlCmd.ExecuteScalar()));
+            }
+            finally
+            {
+                // The connection is released whether or not ExecuteScalar succeeds.
+                DorsanexConnectionManager.CloseConnection(SqlCmd.Connection, sqlTran);
+            }
 
             // The key comes from the database, not from the model. Any GPinpFormulaID already set
             // on the model is never sent.
@@ -149,18 +154,24 @@ namespace DORSANEX.IndustrialAccDAL
 
             // The reader is opened on the command's connection and must be closed before that
             // connection is released.
-            IDataReader iDataReader = SqlCmd.ExecuteReader();
+            IDataReader iDataReader = null;
 
             PinpFormulaModel PinpFormula = null;
-            // Only the first row is read. The result is null when no formula matches the given
-            // key.
-            if (iDataReader.Read()) PinpFormula = ConvertDataRowToObject(iDataReader);
+            try
+            {
+                iDataReader = SqlCmd.ExecuteReader();
+                // Only the first row is read. The result is null when no formula matches the given
+                // key.
+                if (iDataReader.Read()) PinpFormula = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                // The reader is closed before the connection helper runs, so the connection is free
+                // when it is handed back.
+                if (iDataReader != null) iDataReader.Close();
 
-            // The reader is closed before the connection helper runs, so the connection is free
-            // when it is handed back.
-            iDataReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(SqlCmd.Connection, sqlTran);
+                DorsanexConnectionManager.CloseConnection(SqlCmd.Connection, sqlTran);
+            }
 
             return PinpFormula;
         }
@@ -185,12 +196,18 @@ namespace DORSANEX.IndustrialAccDAL
             // list, never null.
             List<PinpFormulaModel> PinpFormularList = new List<PinpFormulaModel>();
 
-            IDataReader iDataReader = SqlCmd.ExecuteReader();
-            while (iDataReader.Read()) PinpFormularList.Add(ConvertDataRowToObject(iDataReader));
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = SqlCmd.ExecuteReader();
+                while (iDataReader.Read()) PinpFormularList.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
 
-            iDataReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(SqlCmd.Connection, sqlTran);
+                DorsanexConnectionManager.CloseConnection(SqlCmd.Connection, sqlTran);
+            }
 
             return PinpFormularList;
         }
@@ -210,9 +227,15 @@ namespace DORSANEX.IndustrialAccDAL
             SqlCmd.CommandType      = CommandType.StoredProcedure;
 		    SqlCmd.Parameters.AddWithValue("@GPinpFormulaID", GPinpFormulaID);
 
-            DataSet PinpFormularDataSet = DorsanexConnectionManager.ExecuteDataset(SqlCmd);
-
-            DorsanexConnectionManager.CloseConnection(SqlCmd.Connection, sqlTran);
+            DataSet PinpFormularDataSet;
+            try
+            {
+                PinpFormularDataSet = DorsanexConnectionManager.ExecuteDataset(SqlCmd);
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(SqlCmd.Connection, sqlTran);
+            }
 
             return PinpFormularDataSet;
         }
@@ -257,9 +280,14 @@ namespace DORSANEX.IndustrialAccDAL
 
             // The number of affected rows is ignored, so updating a key that does not exist
             // completes without any error.
-            SqlCmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(SqlCmd.Connection, sqlTran);
+            try
+            {
+                SqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(SqlCmd.Connection, sqlTran);
+            }
         }
 
 
@@ -278,9 +306,14 @@ namespace DORSANEX.IndustrialAccDAL
             // Only the header row is removed here. Ingredient lines are deleted through
             // PinpFormulaDetailDAL.Delete, and the order between the two calls is up to the
             // caller.
-            SqlCmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(SqlCmd.Connection, sqlTran);
+            try
+            {
+                SqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(SqlCmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>

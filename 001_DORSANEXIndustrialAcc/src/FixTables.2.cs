@@ -347,7 +347,7 @@ FROM  dbo.PeymankarSanadSetting AS Pss LEFT OUTER JOIN
             // This restates the decimal(20, 8) type from the CREATE TABLE, which matches the
             // @Quantity parameters of the procedures below. Eight decimal places are kept, so a
             // quantity such as 1.12345678 is stored exactly.
-            cmdText = @"ALTER TABLE SendKalaToPymankar ALTER COLUMN Quantity decimal(20, 8)";
+            cmdText = @"ALTER TABLE SendKalaToPymankar ALTER COLUMN Quantity decimal(20, 8) NOT NULL";
             ExecuteCommand(cmdText);
 
             // GInvId and GKalaId are added after the table exists and are nullable. They must be

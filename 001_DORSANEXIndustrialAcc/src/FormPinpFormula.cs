@@ -397,7 +397,7 @@ namespace DORSANEX.IndustrialAcc
 
                         // When the product is not found, the code cell is cleared and the name
                         // shows a not-found message, so the row cannot pass as a real product.
-                        e.Row.Cells["GKalaId"].Value = "0";
+                        e.Row.Cells["GKalaId"].Value = Guid.Empty;
                         e.Row.Cells["KalaName"].Value = "این کالا موجود نمیباشد";
                         txtKalaIng.Text = string.Empty;
                         e.Row.Cells["KalaNo"].Value = string.Empty;
@@ -716,7 +716,7 @@ namespace DORSANEX.IndustrialAcc
                     else
                     {
 
-                        e.Row.Cells["GKalaId"].Value = "0";
+                        e.Row.Cells["GKalaId"].Value = Guid.Empty;
                         e.Row.Cells["KalaName"].Value = "این کالا موجود نمیباشد";
                         txtKalaIng.Text = string.Empty;
                         e.Row.Cells["KalaNo"].Value = string.Empty;

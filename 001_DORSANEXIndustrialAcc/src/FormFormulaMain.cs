@@ -306,6 +306,7 @@ namespace DORSANEX.IndustrialAcc
 
         private void btnStatusChange_Click(object sender, EventArgs e)
         {
+            if (!UserHasAccess(UserButtonAccess.Edit)) return;
             if (FormulaBS.Count == 0) return;
 
             FormulaModel mdl = (FormulaModel)FormulaBS.Current;

@@ -136,13 +136,22 @@ namespace DORSANEX.IndustrialAccDAL
             sqlCommand.CommandText = "usp_FPCMasterSelectAll";
             sqlCommand.CommandType = CommandType.StoredProcedure;
 
-            IDataReader iDataReader = sqlCommand.ExecuteReader();
+            IDataReader iDataReader = null;
             List<FPCMasterModel> listFPCMaster = new List<FPCMasterModel>();
-            while (iDataReader.Read())
+            try
             {
-                listFPCMaster.Add(ConvertDataRowToObject(iDataReader));
+                iDataReader = sqlCommand.ExecuteReader();
+                while (iDataReader.Read())
+                {
+                    listFPCMaster.Add(ConvertDataRowToObject(iDataReader));
+                }
             }
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
             return listFPCMaster;
         }
         #endregion

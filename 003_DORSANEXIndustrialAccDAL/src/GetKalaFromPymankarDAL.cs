@@ -142,14 +142,21 @@ namespace DORSANEX.IndustrialAccDAL
             SqlCommand sqlcmd = DorsanexConnectionManager.ConfigureCommand(sqlcon, sqlTran, DatabaseName);
             sqlcmd.CommandText = "SELECT * FROM View_GetKalaFromPymankar WHERE GGetKalaFromPymankarID = @GGetKalaFromPymankarID ";
             sqlcmd.Parameters.AddWithValue("@GGetKalaFromPymankarID", gGetKalaFromPymankarID);
-            IDataReader iDataReader = sqlcmd.ExecuteReader();
+            IDataReader iDataReader = null;
             GetKalaFromPymankarModel GetKalaFromPymankar = null;
-            if (iDataReader.Read())
+            try
             {
-                GetKalaFromPymankar = ConvertDataRowToObject(iDataReader);
+                iDataReader = sqlcmd.ExecuteReader();
+                if (iDataReader.Read())
+                {
+                    GetKalaFromPymankar = ConvertDataRowToObject(iDataReader);
+                }
             }
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            }
             return GetKalaFromPymankar;
         }
 

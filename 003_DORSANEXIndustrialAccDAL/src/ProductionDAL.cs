@@ -325,7 +325,7 @@ ORDER BY CAST(ProductionNo AS INT) DESC";
             }
             if (month == 12)
             {
-                toDate += "/29";
+                toDate += new System.Globalization.PersianCalendar().IsLeapYear(year) ? "/30" : "/29";
             }
 
             DateTime miladiFromDate = AHelper.ToMiladi(fromDate);
@@ -554,9 +554,9 @@ FROM (SELECT Vpd.ProductionNo, Vpd.ProductionDate, Vpd.GProductionId ,Kala.KalaN
 					  FROM dbo.ProductionToCenterBase
 					  GROUP BY GProductionId, GCbId) AS PrToCb INNER JOIN
 					 dbo.tblCenterBase AS Cnb ON PrToCb.GCbId = Cnb.GcbID LEFT OUTER JOIN
-					 dbo.CenterBaseHourRate AS CnbR ON PrToCb.GCbId = CnbR.GCbID AND PrToCb.PrMonth = CnbR.[Month]
-				  WHERE PrToCb.GProductionId = Vpd.GProductionId AND
-						Vpd.FinancialYear = CnbR.yYear) AS PTCB OUTER APPLY
+					 dbo.CenterBaseHourRate AS CnbR ON PrToCb.GCbId = CnbR.GCbID AND PrToCb.PrMonth = CnbR.[Month] AND
+						Vpd.FinancialYear = CnbR.yYear
+				  WHERE PrToCb.GProductionId = Vpd.GProductionId) AS PTCB OUTER APPLY
 				(SELECT SUM(SaderePrice * KalaStandard / (Case When FIng.Amount = 0 Then 1 Else FIng.Amount End)) AS IngPrice, SUM(SaderePrice * KalaLoss / (Case When FIng.Amount = 0 Then 1 Else FIng.Amount End)) AS IngPrice_Pert,
 						SUM(Sadere * KalaStandard / (Case When FIng.Amount = 0 Then 1 Else FIng.Amount End)) AS IngAmount, SUM(Sadere * KalaLoss / (Case When FIng.Amount = 0 Then 1 Else FIng.Amount End)) AS IngAmount_Pert 
 				FROM    (SELECT PPP.GProductionId, ISNULL(IG.KalaStandard, PIG.Amount) AS KalaStandard, ISNULL(IG.KalaLoss, 0) AS KalaLoss, 

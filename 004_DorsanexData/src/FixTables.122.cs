@@ -46,9 +46,9 @@ namespace Dorsanex.Data
             sql = @"ALTER TABLE dbo.Ingredients ADD IndexSAD decimal(18, 2) NOT NULL CONSTRAINT DF_Ingredients_IndexSAD DEFAULT 0";
             ExecuteCommand(sql);
 
-            // Copies Amount into KalaStandard only where KalaStandard equals 0. Rows where it is
-            // NULL are left as they are, because comparing NULL with 0 is not true.
-            sql = "UPDATE Ingredients SET KalaStandard = Amount WHERE KalaStandard = 0";
+            // Copies Amount into KalaStandard where KalaStandard is still NULL, as it is in the
+            // rows that existed when the column was added.
+            sql = "UPDATE Ingredients SET KalaStandard = Amount WHERE KalaStandard IS NULL";
             ExecuteCommand(sql);
 
             // Like IndexSAD, KalaAmount is NOT NULL with a default, so existing rows start at 0

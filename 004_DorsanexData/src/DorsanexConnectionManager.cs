@@ -34,16 +34,9 @@ namespace Dorsanex.Data
                 // AHelper.SqlCon.
                 sqlcon = AHelper.SqlCon;
             }
-            try
-            {
-                if (sqlcon.State == ConnectionState.Closed)
-                    sqlcon.Open();
-            }
-            catch
-            {
-                // A connection that fails to open is returned as null, not thrown.
-                sqlcon = null;
-            }
+            // A failure to open reaches the caller with its own error.
+            if (sqlcon.State == ConnectionState.Closed)
+                sqlcon.Open();
             return sqlcon;
         }
 
@@ -63,15 +56,7 @@ namespace Dorsanex.Data
             else
                 sqlcon = new SqlConnection(Decript(ConfigurationManager.ConnectionStrings["SQLCON"].ConnectionString));
 
-            try
-            {
-                sqlcon.Open();
-            }
-            catch
-            {
-                // Returns null when opening fails.
-                sqlcon = null;
-            }
+            sqlcon.Open();
             return sqlcon;
         }
 

@@ -26,17 +26,9 @@ namespace DORSANEX.CRMDAL
             }
             else
             sqlcon = new SqlConnection(Decript(ConfigurationManager.ConnectionStrings["SQLCON"].ConnectionString));
-            try
-            {
-                if (sqlcon.State == ConnectionState.Closed)
-                    sqlcon.Open();
-            }
-            catch
-            {
-                // An open failure is swallowed and null is returned, so callers see a null
-                // connection instead of the exception.
-                sqlcon = null;
-            }
+            // A failure to open reaches the caller with its own error.
+            if (sqlcon.State == ConnectionState.Closed)
+                sqlcon.Open();
             return sqlcon;
         }
 
@@ -55,14 +47,7 @@ namespace DORSANEX.CRMDAL
             else
                  sqlcon = new SqlConnection(Decript(ConfigurationManager.ConnectionStrings["SQLCON"].ConnectionString));
 
-            try
-            {
-                sqlcon.Open();
-            }
-            catch
-            {
-                sqlcon = null;
-            }
+            sqlcon.Open();
             return sqlcon;
         }
         /// <summary>

@@ -67,6 +67,8 @@ namespace Tests.IndustrialAcc
             formula.LstIngredients.Add(new IngredientsModel { GKalaId = Goods("N" + code), GInvID = formula.GInvID, Amount = 8 });
             Guid id = new FormulaBLL().Insert(formula, "");
             Assert.Equal(code, FormulaDAL.Select(id).FormulaCode);
+            // FormFormula offers the product's next formula code, not the one its formula already has.
+            Assert.Equal((long.Parse(code) + 1).ToString(), FormulaDAL.SelectNewCode(formula.GProductId, "P" + code));
             // The edit (FormFormula in Update mode): a new title and date and the second line's amount.
             formula.GFormulaId = id; formula.FormulaName = "F" + code + " B2"; formula.FormulaDate = "1403/05/02"; formula.LstIngredients[1].Amount = 6;
             new FormulaBLL().Update(formula, "");
@@ -118,7 +120,7 @@ namespace Tests.IndustrialAcc
         public void ProductionIsSavedUnderTheNextNumberWithItsIngredients()
         {
             var p = new ProductionModel { FinancialYear = 1403, ProductionDate = new DateTime(2024, 7, 23), GInvID = Store(), GProductId = Goods("PP"), Amount = 5, RealAmount = 5,
-                StartTime = "08:00", EndTime = "16:00", Atf = "", pDesc = "" };
+                StartTime = "08:00", EndTime = "16:00", Atf = "", pDesc = "", GKartSefareshId = Guid.NewGuid() };
             p.LstProductionIngredients.Add(new ProductionIngredientsModel { GKalaId = Goods("PM"), GInvID = p.GInvID, Amount = 2 });
             string next = ProductionDAL.SelectNewCode(1403);
             Guid id = new ProductionBLL().Insert(p, new BuyAndSale.Entity.SaleGlobalValue(), "");
@@ -126,6 +128,11 @@ namespace Tests.IndustrialAcc
             Assert.Equal(long.Parse(next) + 1, long.Parse(ProductionDAL.SelectNewCode(1403)));
             // FormProduction binds the saved lines again when it opens the production.
             Assert.Equal(2m, new ProductionIngredientsBLL().SelectAllByProductionId(id).Single().Amount);
+            // Opened again for its edit, its order-card box holds its card, not its production order.
+            using (var form = new DORSANEX.IndustrialAcc.FormProduction(DORSANEX.IndustrialAcc.FormMode.Update, new ProductionModel { GProductionId = id },
+                DORSANEX.IndustrialAcc.SoftwareType.Namadpa, false, false, false))
+                Assert.Equal(p.GKartSefareshId, ((System.Windows.Forms.TextBox)form.GetType().GetField("txtKartSefareshNo",
+                    System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form)).Tag);
         }
     
 
@@ -173,6 +180,8 @@ namespace Tests.IndustrialAcc
             form.GetType().GetMethod("btnVakeshi_Click", Own).Invoke(form, new object[] { null, EventArgs.Empty });
             var list = (System.Windows.Forms.BindingSource)form.GetType().GetField("ProductionBS", Own).GetValue(form);
             Assert.Equal("04:00", list.Cast<PreProductionModel>().Single(p => p.GPreProductionId == id).PersonelFunction);
+            // Its view shortcut (F10) on a listed row leaves the list as it is.
+            form.GetType().GetMethod("btnShow_Click", Own).Invoke(form, new object[] { null, EventArgs.Empty });
             form.Dispose();
         }
 
@@ -261,6 +270,21 @@ namespace Tests.IndustrialAcc
             var line = bll.SelectAll(master).Single();
             Assert.Equal(formula.FormulaCode, line.FormulaCode);
             Assert.Equal(6m, line.Amount);
+            // The screen's save checks the stock first (CheckMojodiKala); that check writes no stock rows.
+            DORSANEX.CommonLibrary.CGolobalValue.year = 1403;
+            const System.Reflection.BindingFlags Own = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            using (var form = new DORSANEX.IndustrialAcc.FormIndAggregateProduction(DORSANEX.IndustrialAcc.FormMode.Insert, new IndAggregateProductionMasterModel()))
+            {
+                ((System.Windows.Forms.BindingSource)form.GetType().GetField("IndAggregateProductionBS", Own).GetValue(form)).Add(new IndAggregateProductionModel { GFormulaId = gFormula, Amount = 6 });
+                Assert.True((bool)form.GetType().GetMethod("CheckMojodiKala", Own).Invoke(form, new object[] { 1 }));
+            }
+            using (var con = new SqlConnection(Db.Value))
+            {
+                con.Open();
+                var cmd = new SqlCommand("SELECT COUNT(*) FROM dbo.SanadKala WHERE GKalaID = @kala AND GOperID = @none", con);
+                cmd.Parameters.AddWithValue("@kala", formula.GProductId); cmd.Parameters.AddWithValue("@none", Guid.Empty);
+                Assert.Equal(0, Convert.ToInt32(cmd.ExecuteScalar()));
+            }
         }
 
         [Fact]
@@ -270,12 +294,23 @@ namespace Tests.IndustrialAcc
             var p = new ProductionModel { FinancialYear = 1403, ProductionDate = new DateTime(2024, 9, 1), GInvID = store, GProductId = Goods("RP"), Amount = 3, RealAmount = 3,
                 StartTime = "08:00", EndTime = "10:00", Atf = "", pDesc = "" };
             p.LstProductionIngredients.Add(new ProductionIngredientsModel { GKalaId = Goods("RM"), GInvID = store, Amount = 1 });
+            // Two hours of staff work in a cost centre that has no hour rate for the month.
+            Guid cb = Guid.NewGuid();
+            using (var con = new SqlConnection(Db.Value))
+            {
+                con.Open();
+                var cmd = new SqlCommand("INSERT INTO dbo.tblCenterBase (GcbID, cbCode, cbName, SharingBaseCode) VALUES (@id, 'C1', 'Centre', 1)", con);
+                cmd.Parameters.AddWithValue("@id", cb);
+                cmd.ExecuteNonQuery();
+            }
+            p.LstProductionToCenterBase.Add(new ProductionToCenterBaseModel { GCbId = cb, PersonelFunction = "000002:00:00", MachineFunction = "000000:00:00" });
             Guid id = new ProductionBLL().Insert(p, new BuyAndSale.Entity.SaleGlobalValue(), "");
             // FormProductionCostReportRiz: the year's dates, the store and the product's code.
             var rows = ProductionDAL.SelectProductionCostReportRiz(new DateTime(2024, 3, 20), new DateTime(2025, 3, 20), store, "RP").Tables[0].Rows.Cast<System.Data.DataRow>();
             var row = rows.Single(r => new Guid(r["GProductionId"].ToString()) == id);
             Assert.Equal("1403/06/11", row[2].ToString());
             Assert.Equal(3m, Convert.ToDecimal(row[8]));
+            Assert.Equal(2m, Convert.ToDecimal(row[18])); // کارکرد پرسنل: the staff hours
         }
 
         static readonly Guid User = new Guid("5d0a1f3c-0000-4000-8000-000000000001");

@@ -1108,8 +1108,8 @@ SELECT @GEstimatePlanningDetailInvId AS GEstimatePlanningDetailInvId";
             this.ExecuteCommand(cmd);
 
 
-            // numeric and decimal are the same type in SQL Server. This keeps the declared types
-            // in line with the procedure parameters.
+            // This keeps the declared types in line with the procedure parameters and both columns
+            // NOT NULL; TransferAmount's default is dropped for its change and added again.
             cmd = @"ALTER TABLE [dbo].[IndEstimatePlanningDetailInv] ALTER COLUMN Amount decimal(20, 8) NOT NULL
 ALTER TABLE [dbo].[IndEstimatePlanningDetailInv] DROP CONSTRAINT [DF_EstimatePlanningDetailInv_TransferAmount]
 ALTER TABLE [dbo].[IndEstimatePlanningDetailInv] ALTER COLUMN TransferAmount decimal(20, 8) NOT NULL

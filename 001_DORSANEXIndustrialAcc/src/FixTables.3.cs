@@ -39,8 +39,8 @@ namespace DORSANEX.IndustrialAcc
             // This is a no-op on a freshly created table. On a table created earlier with a
             // different precision, it brings both quantity columns to decimal(20, 8) so they match
             // the procedure parameters.
-            sql = @"ALTER TABLE SendKalaToPymankarDetail ALTER COLUMN Quantity decimal(20, 8)
-ALTER TABLE SendKalaToPymankarDetail ALTER COLUMN SecUnitQuantity decimal(20, 8)";
+            sql = @"ALTER TABLE SendKalaToPymankarDetail ALTER COLUMN Quantity decimal(20, 8) NOT NULL
+ALTER TABLE SendKalaToPymankarDetail ALTER COLUMN SecUnitQuantity decimal(20, 8) NOT NULL";
             ExecuteCommand(sql);
 
             // Allows a detail row without a secondary unit. The insert procedure passes

@@ -86,9 +86,9 @@ ALTER TABLE [dbo].[KartSefaresh] ALTER COLUMN RealAmount decimal(20, 8)";
             // UnitPrice is deliberately left out and stays a whole number.
             query = @"ALTER TABLE [dbo].[KartSefareshIngredients] ALTER COLUMN Amount decimal(20, 8)
 ALTER TABLE [dbo].[KartSefareshIngredients] ALTER COLUMN SecUnitQuantity decimal(20, 8)
-ALTER TABLE [dbo].[KartSefareshIngredients] ALTER COLUMN Charge1 decimal(20, 8)
-ALTER TABLE [dbo].[KartSefareshIngredients] ALTER COLUMN Charge2 decimal(20, 8)
-ALTER TABLE [dbo].[KartSefareshIngredients] ALTER COLUMN Charge3 decimal(20, 8)";  
+ALTER TABLE [dbo].[KartSefareshIngredients] ALTER COLUMN Charge1 decimal(20, 8) NOT NULL
+ALTER TABLE [dbo].[KartSefareshIngredients] ALTER COLUMN Charge2 decimal(20, 8) NOT NULL
+ALTER TABLE [dbo].[KartSefareshIngredients] ALTER COLUMN Charge3 decimal(20, 8) NOT NULL";  
 
             ExecuteCommand(query);
 
@@ -120,7 +120,7 @@ ALTER TABLE [dbo].[KartSefareshIngredients] ALTER COLUMN Charge3 decimal(20, 8)"
                       
             // Only KalaQuantity is widened here. ServiceQuantity keeps scale 0 on both new and
             // upgraded databases.
-            query = @"ALTER TABLE [dbo].[KartSefareshToCenterBase] ALTER COLUMN KalaQuantity decimal(20, 8)";
+            query = @"ALTER TABLE [dbo].[KartSefareshToCenterBase] ALTER COLUMN KalaQuantity decimal(20, 8) NOT NULL";
 
             ExecuteCommand(query);      
             

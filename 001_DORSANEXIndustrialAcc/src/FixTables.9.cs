@@ -34,7 +34,7 @@ namespace DORSANEX.IndustrialAcc
             this.ExecuteCommand(sql);
             // Reapplies decimal(20, 8) so a table that already existed with other precisions ends
             // up with the same types the procedures declare.
-            sql = @"ALTER TABLE [dbo].[PinpFormula] ALTER COLUMN Amount decimal(20, 8)
+            sql = @"ALTER TABLE [dbo].[PinpFormula] ALTER COLUMN Amount decimal(20, 8) NOT NULL
 ALTER TABLE [dbo].[PinpFormula] ALTER COLUMN SecUnitQuantity decimal(20, 8)";
             this.ExecuteCommand(sql);
             sql = @"CREATE TABLE [dbo].[PinpFormulaDetail](
@@ -76,10 +76,10 @@ ALTER TABLE [dbo].[PinpFormulaDetail] CHECK CONSTRAINT [FK_PinpFormulaDetail_Pin
             this.ExecuteCommand(sql);
             // Same alignment for the detail table. KalaPercent and the three price columns keep
             // their original precision.
-            sql = @"ALTER TABLE [dbo].[PinpFormulaDetail] ALTER COLUMN Amount decimal(20, 8)
+            sql = @"ALTER TABLE [dbo].[PinpFormulaDetail] ALTER COLUMN Amount decimal(20, 8) NOT NULL
 ALTER TABLE [dbo].[PinpFormulaDetail] ALTER COLUMN SecUnitQuantity decimal(20, 8)
-ALTER TABLE [dbo].[PinpFormulaDetail] ALTER COLUMN KalaStandard decimal(20, 8)
-ALTER TABLE [dbo].[PinpFormulaDetail] ALTER COLUMN KalaLoss decimal(20, 8)";
+ALTER TABLE [dbo].[PinpFormulaDetail] ALTER COLUMN KalaStandard decimal(20, 8) NOT NULL
+ALTER TABLE [dbo].[PinpFormulaDetail] ALTER COLUMN KalaLoss decimal(20, 8) NOT NULL";
             this.ExecuteCommand(sql);
 
             //Stored procedures

@@ -37,10 +37,9 @@ namespace DORSANEX.IndustrialAcc {
     CenterProjectId2 uniqueidentifier NULL,
     MasrafUnitId uniqueidentifier NULL";
             this.ExecuteCommand(sqlCommand);
-            // ALTER COLUMN without NOT NULL makes these two columns nullable, even though the
-            // table was created with them as NOT NULL.
-            sqlCommand = @"ALTER TABLE [dbo].[ProductionQC] ALTER COLUMN LossAmount decimal(20, 8)
-ALTER TABLE [dbo].[ProductionQC] ALTER COLUMN QCOKAmount decimal(20, 8)";
+            // Both columns keep the NOT NULL that the table was created with.
+            sqlCommand = @"ALTER TABLE [dbo].[ProductionQC] ALTER COLUMN LossAmount decimal(20, 8) NOT NULL
+ALTER TABLE [dbo].[ProductionQC] ALTER COLUMN QCOKAmount decimal(20, 8) NOT NULL";
             this.ExecuteCommand(sqlCommand);
             // Creates a placeholder body, then the next step replaces it with ALTER. The ALTER
             // only succeeds because this procedure now exists.

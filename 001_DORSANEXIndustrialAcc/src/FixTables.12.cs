@@ -92,9 +92,9 @@ ALTER TABLE [dbo].[Ingredients] ALTER COLUMN SecUnitQuantity decimal(20, 8)
 ALTER TABLE [dbo].[Ingredients] ALTER COLUMN KalaPercent decimal(20, 8)
 ALTER TABLE [dbo].[Ingredients] ALTER COLUMN KalaStandard decimal(20, 8)
 ALTER TABLE [dbo].[Ingredients] ALTER COLUMN KalaLoss decimal(20, 8)
-ALTER TABLE [dbo].[Ingredients] ALTER COLUMN KalaAmount decimal(20, 8)
-ALTER TABLE [dbo].[Ingredients] ALTER COLUMN AvgUnitPrice decimal(20, 8)
-ALTER TABLE [dbo].[Ingredients] ALTER COLUMN StdUnitPrice decimal(20, 8)";
+ALTER TABLE [dbo].[Ingredients] ALTER COLUMN KalaAmount decimal(20, 8) NOT NULL
+ALTER TABLE [dbo].[Ingredients] ALTER COLUMN AvgUnitPrice decimal(20, 8) NOT NULL
+ALTER TABLE [dbo].[Ingredients] ALTER COLUMN StdUnitPrice decimal(20, 8) NOT NULL";
 		this.ExecuteCommand(commandText);
             
             

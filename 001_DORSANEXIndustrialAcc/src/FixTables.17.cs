@@ -166,9 +166,9 @@ DELETE FROM [ProductionKardex] WHERE [GProductionId] = @GProductionId";
             // Sets these quantity columns to the same decimal(20, 8) precision that the procedures
             // below declare for their parameters.
             sqlQuery = @"ALTER TABLE dbo.ProductionIngredients ALTER COLUMN Amount decimal(20, 8)
-ALTER TABLE dbo.ProductionIngredients ALTER COLUMN Charge1 decimal(20, 8)
-ALTER TABLE dbo.ProductionIngredients ALTER COLUMN Charge2 decimal(20, 8)
-ALTER TABLE dbo.ProductionIngredients ALTER COLUMN Charge3 decimal(20, 8)
+ALTER TABLE dbo.ProductionIngredients ALTER COLUMN Charge1 decimal(20, 8) NOT NULL
+ALTER TABLE dbo.ProductionIngredients ALTER COLUMN Charge2 decimal(20, 8) NOT NULL
+ALTER TABLE dbo.ProductionIngredients ALTER COLUMN Charge3 decimal(20, 8) NOT NULL
 ALTER TABLE dbo.ProductionIngredients ALTER COLUMN SecUnitQuantity decimal(20, 8)";
 
             ExecuteCommand(sqlQuery);

@@ -161,7 +161,7 @@ DELETE FROM [SendKalaToPymankarDetail] WHERE GSendKalaToPymankarID = @GSendKalaT
             ExecuteCommand(sql);
 
             // Widens Quantity on tables that were created earlier with a smaller precision.
-            sql = @"ALTER TABLE GetKalaFromPymankar ALTER COLUMN Quantity decimal(20, 8)";
+            sql = @"ALTER TABLE GetKalaFromPymankar ALTER COLUMN Quantity decimal(20, 8) NOT NULL";
             ExecuteCommand(sql);
 
             // GInvId and GSanadId are added as nullable columns after the CREATE, so tables that
@@ -197,8 +197,8 @@ DELETE FROM [SendKalaToPymankarDetail] WHERE GSendKalaToPymankarID = @GSendKalaT
 
             // Keeps the ingredient quantities at the same decimal(20, 8) scale as the procedure
             // parameters.
-            sql = @"ALTER TABLE GetKalaFromPymankarIng ALTER COLUMN Quantity decimal(20, 8)
-ALTER TABLE GetKalaFromPymankarIng ALTER COLUMN SecUnitQuantity decimal(20, 8)";
+            sql = @"ALTER TABLE GetKalaFromPymankarIng ALTER COLUMN Quantity decimal(20, 8) NOT NULL
+ALTER TABLE GetKalaFromPymankarIng ALTER COLUMN SecUnitQuantity decimal(20, 8) NOT NULL";
             ExecuteCommand(sql);
 
             sql = @"ALTER TABLE GetKalaFromPymankarIng ADD GInvId uniqueidentifier";
@@ -226,8 +226,8 @@ ALTER TABLE GetKalaFromPymankarIng ALTER COLUMN SecUnitQuantity decimal(20, 8)";
             sql = @"ALTER TABLE [dbo].[GetKalaFromPymankarLoss] ADD  CONSTRAINT [DF_GetKalaFromPymankarLoss_GGetKalaFromPymankarLossID]  DEFAULT (newid()) FOR [GGetKalaFromPymankarLossID]";
             ExecuteCommand(sql);
 
-            sql = @"ALTER TABLE GetKalaFromPymankarLoss ALTER COLUMN Quantity decimal(20, 8)
-ALTER TABLE GetKalaFromPymankarLoss ALTER COLUMN SecUnitQuantity decimal(20, 8)";
+            sql = @"ALTER TABLE GetKalaFromPymankarLoss ALTER COLUMN Quantity decimal(20, 8) NOT NULL
+ALTER TABLE GetKalaFromPymankarLoss ALTER COLUMN SecUnitQuantity decimal(20, 8) NOT NULL";
             ExecuteCommand(sql);
 
             // This placeholder body is replaced by the ALTER VIEW below. It exists only so that

@@ -343,7 +343,7 @@ FROM  dbo.PeymankarSanadSetting AS Pss LEFT OUTER JOIN
             // On a newly created table this leaves the type unchanged. On an existing table it
             // brings Quantity to decimal(20, 8), the type the procedures below take as a
             // parameter.
-            sql = @"ALTER TABLE SendKalaToPymankar ALTER COLUMN Quantity decimal(20, 8)";
+            sql = @"ALTER TABLE SendKalaToPymankar ALTER COLUMN Quantity decimal(20, 8) NOT NULL";
             this.ExecuteCommand(sql);
 
             // GInvId and GKalaId are added after the CREATE rather than inside it. They must exist

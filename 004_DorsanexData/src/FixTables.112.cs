@@ -285,7 +285,7 @@ FROM  dbo.PeymankarSanadSetting AS Pss LEFT OUTER JOIN
             // Reapplies the same decimal(20, 8) type that CREATE TABLE already gave Quantity, so
             // the column keeps eight decimal places.
             sql =
-            @"ALTER TABLE SendKalaToPymankar ALTER COLUMN Quantity decimal(20, 8)";
+            @"ALTER TABLE SendKalaToPymankar ALTER COLUMN Quantity decimal(20, 8) NOT NULL";
             this.ExecuteCommand(sql);
 
             // GInvId and GKalaId are added as nullable columns, so rows that existed before this
@@ -525,8 +525,8 @@ WHERE
             // Both ALTER COLUMN statements run in one batch and set the same decimal(20, 8) type
             // the table was created with.
             sql =
-            @"ALTER TABLE SendKalaToPymankarDetail ALTER COLUMN Quantity decimal(20, 8)
-ALTER TABLE SendKalaToPymankarDetail ALTER COLUMN SecUnitQuantity decimal(20, 8)";
+            @"ALTER TABLE SendKalaToPymankarDetail ALTER COLUMN Quantity decimal(20, 8) NOT NULL
+ALTER TABLE SendKalaToPymankarDetail ALTER COLUMN SecUnitQuantity decimal(20, 8) NOT NULL";
             this.ExecuteCommand(sql);
 
             // Makes GSecUnitID nullable so that a line with no second unit can be stored, and the

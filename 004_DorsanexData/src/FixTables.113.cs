@@ -52,7 +52,7 @@ namespace Dorsanex.Data
 
             // On a table created by an older definition, this brings Quantity to decimal(20, 8).
             // On a table just created above it changes nothing.
-            strQuery = "ALTER TABLE GetKalaFromPymankar ALTER COLUMN Quantity decimal(20, 8)";
+            strQuery = "ALTER TABLE GetKalaFromPymankar ALTER COLUMN Quantity decimal(20, 8) NOT NULL";
             this.ExecuteCommand(strQuery);
 
             // GInvId and GSanadId are not in the CREATE TABLE above, so every database gets them
@@ -107,8 +107,8 @@ FROM [GetKalaFromPymankar] AS GK INNER JOIN SendKalaToPymankar AS SK ON GK.GSend
 
             // Both statements run in one batch. On an older table they bring both quantity columns
             // to decimal(20, 8).
-            strQuery = @"ALTER TABLE GetKalaFromPymankarIng ALTER COLUMN Quantity decimal(20, 8)
-ALTER TABLE GetKalaFromPymankarIng ALTER COLUMN SecUnitQuantity decimal(20, 8)";
+            strQuery = @"ALTER TABLE GetKalaFromPymankarIng ALTER COLUMN Quantity decimal(20, 8) NOT NULL
+ALTER TABLE GetKalaFromPymankarIng ALTER COLUMN SecUnitQuantity decimal(20, 8) NOT NULL";
             this.ExecuteCommand(strQuery);
 
             // GInvId is added after creation rather than declared in the table. The line insert
@@ -140,8 +140,8 @@ ALTER TABLE GetKalaFromPymankarIng ALTER COLUMN SecUnitQuantity decimal(20, 8)";
             strQuery = @"ALTER TABLE [dbo].[GetKalaFromPymankarLoss] ADD  CONSTRAINT [DF_GetKalaFromPymankarLoss_GGetKalaFromPymankarLossID]  DEFAULT (newid()) FOR [GGetKalaFromPymankarLossID]";
             this.ExecuteCommand(strQuery);
 
-            strQuery = @"ALTER TABLE GetKalaFromPymankarLoss ALTER COLUMN Quantity decimal(20, 8)
-ALTER TABLE GetKalaFromPymankarLoss ALTER COLUMN SecUnitQuantity decimal(20, 8)";
+            strQuery = @"ALTER TABLE GetKalaFromPymankarLoss ALTER COLUMN Quantity decimal(20, 8) NOT NULL
+ALTER TABLE GetKalaFromPymankarLoss ALTER COLUMN SecUnitQuantity decimal(20, 8) NOT NULL";
             this.ExecuteCommand(strQuery);
 
 

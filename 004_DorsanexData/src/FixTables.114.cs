@@ -260,7 +260,7 @@ WHERE
             ExecuteCommand(_sql);
 
 
-            _sql = @"ALTER TABLE [dbo].[PinpFormulaIng] ALTER COLUMN IngAmount decimal(20, 8)
+            _sql = @"ALTER TABLE [dbo].[PinpFormulaIng] ALTER COLUMN IngAmount decimal(20, 8) NOT NULL
 ALTER TABLE [dbo].[PinpFormulaIng] ALTER COLUMN SecUnitQuantity decimal(20, 8)";
             ExecuteCommand(_sql);
 

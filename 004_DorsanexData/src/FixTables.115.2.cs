@@ -78,9 +78,9 @@ ALTER TABLE [dbo].[KartSefaresh] ALTER COLUMN RealAmount decimal(20, 8)";
             // UnitPrice is not listed, so it keeps decimal(18, 0).
             sqlQuery = @"ALTER TABLE [dbo].[KartSefareshIngredients] ALTER COLUMN Amount decimal(20, 8)
 ALTER TABLE [dbo].[KartSefareshIngredients] ALTER COLUMN SecUnitQuantity decimal(20, 8)
-ALTER TABLE [dbo].[KartSefareshIngredients] ALTER COLUMN Charge1 decimal(20, 8)
-ALTER TABLE [dbo].[KartSefareshIngredients] ALTER COLUMN Charge2 decimal(20, 8)
-ALTER TABLE [dbo].[KartSefareshIngredients] ALTER COLUMN Charge3 decimal(20, 8)";
+ALTER TABLE [dbo].[KartSefareshIngredients] ALTER COLUMN Charge1 decimal(20, 8) NOT NULL
+ALTER TABLE [dbo].[KartSefareshIngredients] ALTER COLUMN Charge2 decimal(20, 8) NOT NULL
+ALTER TABLE [dbo].[KartSefareshIngredients] ALTER COLUMN Charge3 decimal(20, 8) NOT NULL";
             ExecuteCommand(sqlQuery);
 
             // Work-center allocation rows also link to the order by GKartSefareshId, without a
@@ -110,7 +110,7 @@ ALTER TABLE [dbo].[KartSefareshIngredients] ALTER COLUMN Charge3 decimal(20, 8)"
             // Only KalaQuantity is widened. The service quantity and all unit prices stay
             // decimal(18, 0), so fractions passed to them are rounded to whole numbers, for
             // example 12.5 becomes 13.
-            sqlQuery = @"ALTER TABLE [dbo].[KartSefareshToCenterBase] ALTER COLUMN KalaQuantity decimal(20, 8)";
+            sqlQuery = @"ALTER TABLE [dbo].[KartSefareshToCenterBase] ALTER COLUMN KalaQuantity decimal(20, 8) NOT NULL";
             ExecuteCommand(sqlQuery);
 
             #region usp_KartSefareshDelete

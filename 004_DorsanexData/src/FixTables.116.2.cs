@@ -47,8 +47,8 @@ namespace Dorsanex.Data
 
             // decimal(20, 8) keeps 8 fractional digits for quantities, so 1.5 is stored as
             // 1.50000000.
-            strProcedure = @"ALTER TABLE [dbo].[ProductionQC] ALTER COLUMN LossAmount decimal(20, 8)
-ALTER TABLE [dbo].[ProductionQC] ALTER COLUMN QCOKAmount decimal(20, 8)";
+            strProcedure = @"ALTER TABLE [dbo].[ProductionQC] ALTER COLUMN LossAmount decimal(20, 8) NOT NULL
+ALTER TABLE [dbo].[ProductionQC] ALTER COLUMN QCOKAmount decimal(20, 8) NOT NULL";
             ExecuteCommand(strProcedure);
 
             // The stub gives the procedure a name so the ALTER that follows can set the real

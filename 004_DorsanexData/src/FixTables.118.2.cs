@@ -33,14 +33,12 @@ namespace Dorsanex.Data
             // NOT NULL add succeeds.
             str = "ALTER TABLE dbo.PinpProduct ADD UnitPrice decimal(20, 8) NOT NULL CONSTRAINT DF_PinpProduct_UnitPrice DEFAULT 0";
             ExecuteCommand(str);
-            // The ALTER COLUMN names no NULL or NOT NULL. SQL Server then treats the column as
-            // nullable under default ANSI settings, so Amount and SecUnitQuantity may lose their
-            // NOT NULL after this step.
-            str = "ALTER TABLE [dbo].[PinpProduct] ALTER COLUMN Amount decimal(20, 8)\r\nALTER TABLE [dbo].[PinpProduct] ALTER COLUMN SecUnitQuantity decimal(20, 8)";
+            // NOT NULL is named, or SQL Server would make the columns nullable under default ANSI
+            // settings.
+            str = "ALTER TABLE [dbo].[PinpProduct] ALTER COLUMN Amount decimal(20, 8) NOT NULL\r\nALTER TABLE [dbo].[PinpProduct] ALTER COLUMN SecUnitQuantity decimal(20, 8) NOT NULL";
             ExecuteCommand(str);
-            // Same re-declaration for the detail quantities and PinpProductAmount; the nullability
-            // rule noted above applies here too.
-            str = "ALTER TABLE [dbo].[PinpProductDetail] ALTER COLUMN Amount decimal(20, 8)\r\nALTER TABLE [dbo].[PinpProductDetail] ALTER COLUMN SecUnitQuantity decimal(20, 8)\r\nALTER TABLE [dbo].[PinpProductDetail] ALTER COLUMN PinpProductAmount decimal(20, 8)";
+            // Same re-declaration for the detail quantities and PinpProductAmount.
+            str = "ALTER TABLE [dbo].[PinpProductDetail] ALTER COLUMN Amount decimal(20, 8) NOT NULL\r\nALTER TABLE [dbo].[PinpProductDetail] ALTER COLUMN SecUnitQuantity decimal(20, 8) NOT NULL\r\nALTER TABLE [dbo].[PinpProductDetail] ALTER COLUMN PinpProductAmount decimal(20, 8) NOT NULL";
             ExecuteCommand(str);
             // The procedure generates the row guid itself with NEWID() and returns it as a one-row
             // result set. Callers must read that result to learn the new key, because the column

@@ -33,9 +33,8 @@ namespace Dorsanex.Data
             ExecuteCommand(sqlCommand);
 
             // This re-asserts the decimal(20, 8) precision on a table that already existed before
-            // this upgrade. On a fresh table it changes nothing. Because no NULL clause is given,
-            // it may change whether the column accepts NULL.
-            sqlCommand = @"ALTER TABLE [dbo].[PinpFormula] ALTER COLUMN Amount decimal(20, 8)
+            // this upgrade. On a fresh table it changes nothing. Amount keeps its NOT NULL.
+            sqlCommand = @"ALTER TABLE [dbo].[PinpFormula] ALTER COLUMN Amount decimal(20, 8) NOT NULL
 ALTER TABLE [dbo].[PinpFormula] ALTER COLUMN SecUnitQuantity decimal(20, 8)";
             ExecuteCommand(sqlCommand);
 
@@ -81,10 +80,10 @@ ALTER TABLE [dbo].[PinpFormulaDetail] CHECK CONSTRAINT [FK_PinpFormulaDetail_Pin
 
             // This brings the quantity columns of an existing detail table to decimal(20, 8). The
             // price and percent columns keep their created types.
-            sqlCommand = @"ALTER TABLE [dbo].[PinpFormulaDetail] ALTER COLUMN Amount decimal(20, 8)
+            sqlCommand = @"ALTER TABLE [dbo].[PinpFormulaDetail] ALTER COLUMN Amount decimal(20, 8) NOT NULL
 ALTER TABLE [dbo].[PinpFormulaDetail] ALTER COLUMN SecUnitQuantity decimal(20, 8)
-ALTER TABLE [dbo].[PinpFormulaDetail] ALTER COLUMN KalaStandard decimal(20, 8)
-ALTER TABLE [dbo].[PinpFormulaDetail] ALTER COLUMN KalaLoss decimal(20, 8)";
+ALTER TABLE [dbo].[PinpFormulaDetail] ALTER COLUMN KalaStandard decimal(20, 8) NOT NULL
+ALTER TABLE [dbo].[PinpFormulaDetail] ALTER COLUMN KalaLoss decimal(20, 8) NOT NULL";
             ExecuteCommand(sqlCommand);
 
             // The procedure is first created with a throwaway body so the ALTER that follows

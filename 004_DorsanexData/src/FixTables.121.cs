@@ -342,7 +342,7 @@ namespace Dorsanex.Data
             // This sets both quantity columns to decimal(20, 8), which allows up to twelve digits
             // before the decimal point and eight after.
             cmdText =
-                "ALTER TABLE [dbo].[ProductionToOperator] ALTER COLUMN ProductQuantity decimal(20, 8)\r\n" +
+                "ALTER TABLE [dbo].[ProductionToOperator] ALTER COLUMN ProductQuantity decimal(20, 8) NOT NULL\r\n" +
                 "ALTER TABLE [dbo].[ProductionToOperator] ALTER COLUMN LossQuantity decimal(20, 8)";
             ExecuteCommand(cmdText);
 

@@ -767,7 +767,7 @@ WHERE [GProductionOrderId] = @GProductionOrderId";
 
             // This keeps the amount at 20 digits with 8 after the point even on tables that were
             // not rebuilt by the branch above.
-            s = @"ALTER TABLE ProductionOrderDetail ALTER COLUMN OrderAmount decimal(20, 8) ";
+            s = @"ALTER TABLE ProductionOrderDetail ALTER COLUMN OrderAmount decimal(20, 8) NOT NULL ";
             ExecuteCommand(s);
 
             // The four new trailing parameters default to NULL, so a caller passing only the

@@ -243,7 +243,7 @@ ALTER TABLE [dbo].[PayrolSanavatDetail] CHECK CONSTRAINT [FK_PayrolSanavatDetail
 
 			// Morkhasi is widened to decimal(25, 10) so fractional leave days keep ten decimal
 			// places. It matches MorkhasiToNextMonth and KasrMorkhasi added below.
-			Query = @"ALTER TABLE PayrolSanavatDetail ALTER COLUMN Morkhasi decimal(25, 10)
+			Query = @"ALTER TABLE PayrolSanavatDetail ALTER COLUMN Morkhasi decimal(25, 10) NOT NULL
 ALTER TABLE PayrolSanavatDetail ADD MorkhasiHH decimal(18, 5) DEFAULT 7.33332";
 
 			ExecuteCommand(Query);

@@ -429,7 +429,7 @@ FROM  dbo.tblTransfer AS Tr LEFT OUTER JOIN
             sql = @"ALTER TABLE tblTransferItems ALTER COLUMN Quantityv1 decimal(20, 8)
 ALTER TABLE tblTransferItems ALTER COLUMN SecUnitQuantity decimal(20, 8)
 ALTER TABLE tblTransferItems ALTER COLUMN KalaMojodi decimal(20, 8)
-ALTER TABLE tblTransferItems ALTER COLUMN RequestKalaRemain decimal(20, 8)";
+ALTER TABLE tblTransferItems ALTER COLUMN RequestKalaRemain decimal(20, 8) NOT NULL";
             ExecuteCommand(sql);
 
             // The optional parameters default so that older callers keep working;

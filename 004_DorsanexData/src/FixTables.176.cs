@@ -46,8 +46,8 @@ FROM  dbo.[Serial] INNER JOIN dbo.KalaSerial ON dbo.[Serial].SerialNo = dbo.Kala
             }
             // Runs whether or not the ADD above succeeded, so a database that already had these
             // columns also gets the decimal(20, 8) precision.
-            sql = @"ALTER TABLE [Serial] ALTER COLUMN Varede decimal(20, 8)
-ALTER TABLE [Serial] ALTER COLUMN Sadere decimal(20, 8)";
+            sql = @"ALTER TABLE [Serial] ALTER COLUMN Varede decimal(20, 8) NOT NULL
+ALTER TABLE [Serial] ALTER COLUMN Sadere decimal(20, 8) NOT NULL";
             ExecuteCommand(sql);
 
             // The default gives existing rows a value so the NOT NULL column can be added; the

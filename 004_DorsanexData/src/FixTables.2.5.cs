@@ -84,7 +84,7 @@ namespace Dorsanex.Data
             query = "ALTER TABLE tblTransferItems ALTER COLUMN Quantityv1 decimal(20, 8)\r\n" +
                     "ALTER TABLE tblTransferItems ALTER COLUMN SecUnitQuantity decimal(20, 8)\r\n" +
                     "ALTER TABLE tblTransferItems ALTER COLUMN KalaMojodi decimal(20, 8)\r\n" +
-                    "ALTER TABLE tblTransferItems ALTER COLUMN RequestKalaRemain decimal(20, 8)";
+                    "ALTER TABLE tblTransferItems ALTER COLUMN RequestKalaRemain decimal(20, 8) NOT NULL";
             this.ExecuteCommand(query);
 
             // The procedure creates GTransferItemID with NEWID and returns it as a one-row result.

@@ -490,8 +490,8 @@ FROM   dbo.ServiceInfo INNER JOIN dbo.ServiceGroup ON dbo.ServiceInfo.SGroupID =
             // Both columns change from decimal(18, 4) to decimal(20, 8) in one batch. The new type
             // holds 12 digits before the point and 8 after, for example 123456789012.12345678, so
             // an existing value with more than 12 integer digits makes the conversion fail.
-            cmmText = @"ALTER TABLE SaleSerial ALTER COLUMN Quantity decimal(20, 8)
-ALTER TABLE SaleSerial ALTER COLUMN SecUnitQuantity decimal(20, 8)";
+            cmmText = @"ALTER TABLE SaleSerial ALTER COLUMN Quantity decimal(20, 8) NOT NULL
+ALTER TABLE SaleSerial ALTER COLUMN SecUnitQuantity decimal(20, 8) NOT NULL";
             ExecuteCommand(cmmText);
 
 

@@ -35,8 +35,8 @@ namespace Dorsanex.Data
             // Widens both quantities from decimal(18,4) to decimal(20,8), matching the parameter
             // types of usp_PreFactorSerialInsert, which would otherwise round to four decimal
             // places.
-            sql = @"ALTER TABLE PreFactorSerial ALTER COLUMN Quantity decimal(20, 8)
-ALTER TABLE PreFactorSerial ALTER COLUMN SecUnitQuantity decimal(20, 8)";
+            sql = @"ALTER TABLE PreFactorSerial ALTER COLUMN Quantity decimal(20, 8) NOT NULL
+ALTER TABLE PreFactorSerial ALTER COLUMN SecUnitQuantity decimal(20, 8) NOT NULL";
             ExecuteCommand(sql);
 
             sql = @"ALTER TABLE dbo.PreFactorSerial ADD

@@ -46,8 +46,8 @@ FROM dbo.ABCDirectZaribSahmGiriDetail AS Azgd INNER JOIN dbo.View_CenterProjects
             // decimal(18, 4) parameters, so values passed through them are rounded to those scales
             // before they are stored.
             query =
-                @"ALTER TABLE [ABCDirectZaribSahmGiriDetail] ALTER COLUMN [Zarib] decimal(22, 8)
-ALTER TABLE [ABCDirectZaribSahmGiriDetail] ALTER COLUMN [ZaribPercent] decimal(18, 8)";
+                @"ALTER TABLE [ABCDirectZaribSahmGiriDetail] ALTER COLUMN [Zarib] decimal(22, 8) NOT NULL
+ALTER TABLE [ABCDirectZaribSahmGiriDetail] ALTER COLUMN [ZaribPercent] decimal(18, 8) NOT NULL";
             ExecuteCommand(query);
 
             query =

@@ -60,9 +60,9 @@ FROM (SELECT Kala.KalaNo, Kala.KalaName, Kala.vahed1, dbo.tblInv.InvCode, dbo.tb
 						  FROM dbo.ProductionToCenterBase AS Ptc INNER JOIN Production AS Prdd ON Ptc.GProductionId = Prdd.GProductionId
 						  GROUP BY Prdd.GProductionId, GCbId, SUBSTRING(dbo.DateMDToSHD2(ProductionDate), 6, 2)) AS PrToCb INNER JOIN
 						 dbo.tblCenterBase AS Cnb ON PrToCb.GCbId = Cnb.GcbID LEFT OUTER JOIN
-						 dbo.CenterBaseHourRate AS CnbR ON PrToCb.GCbId = CnbR.GCbID AND PrToCb.PrMonth = CnbR.[Month]
-					  WHERE PrToCb.GProductionId = Vpd.GProductionId AND
-							Vpd.FinancialYear = CnbR.yYear) AS PTCB OUTER APPLY
+						 dbo.CenterBaseHourRate AS CnbR ON PrToCb.GCbId = CnbR.GCbID AND PrToCb.PrMonth = CnbR.[Month] AND
+							Vpd.FinancialYear = CnbR.yYear
+					  WHERE PrToCb.GProductionId = Vpd.GProductionId) AS PTCB OUTER APPLY
 					(SELECT SUM(SaderePrice * KalaStandard / (Case When FIng.Amount = 0 Then 1 Else FIng.Amount End)) AS IngPrice, SUM(SaderePrice * KalaLoss / (CASE WHEN FIng.Amount = 0 Then 1 Else FIng.Amount End)) AS IngPrice_Pert,
 							SUM(Sadere * KalaStandard / (Case When FIng.Amount = 0 Then 1 Else FIng.Amount End)) AS IngAmount, SUM(Sadere * KalaLoss / (CASE WHEN FIng.Amount = 0 Then 1 Else FIng.Amount End)) AS IngAmount_Pert
 					FROM    (SELECT PPP.GProductionId, ISNULL(IG.KalaStandard, PIG.Amount) AS KalaStandard, ISNULL(IG.KalaLoss, 0) AS KalaLoss, PIG.SefareshNo, PIG.RadyabiNo,

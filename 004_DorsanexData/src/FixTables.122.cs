@@ -92,9 +92,9 @@ ALTER TABLE [dbo].[Ingredients] ALTER COLUMN SecUnitQuantity decimal(20, 8)
 ALTER TABLE [dbo].[Ingredients] ALTER COLUMN KalaPercent decimal(20, 8)
 ALTER TABLE [dbo].[Ingredients] ALTER COLUMN KalaStandard decimal(20, 8)
 ALTER TABLE [dbo].[Ingredients] ALTER COLUMN KalaLoss decimal(20, 8)
-ALTER TABLE [dbo].[Ingredients] ALTER COLUMN KalaAmount decimal(20, 8)
-ALTER TABLE [dbo].[Ingredients] ALTER COLUMN AvgUnitPrice decimal(20, 8)
-ALTER TABLE [dbo].[Ingredients] ALTER COLUMN StdUnitPrice decimal(20, 8)";
+ALTER TABLE [dbo].[Ingredients] ALTER COLUMN KalaAmount decimal(20, 8) NOT NULL
+ALTER TABLE [dbo].[Ingredients] ALTER COLUMN AvgUnitPrice decimal(20, 8) NOT NULL
+ALTER TABLE [dbo].[Ingredients] ALTER COLUMN StdUnitPrice decimal(20, 8) NOT NULL";
             ExecuteCommand(sql);
 
             // Marks GIngredientsId as ROWGUIDCOL, gives it a newid() default for inserts that omit
@@ -379,7 +379,7 @@ WHERE dbo.Capsule.GFormulaId = @GFormulaId";
     MasrafUnitId uniqueidentifier NULL";
             ExecuteCommand(sql);
 
-            sql = "ALTER TABLE [dbo].[Capsule] ALTER COLUMN Amount decimal(20, 8)\r\nALTER TABLE [dbo].[Capsule] ALTER COLUMN SecUnitQuantity decimal(20, 8)";
+            sql = "ALTER TABLE [dbo].[LossProduct] ALTER COLUMN Amount decimal(20, 8)\r\nALTER TABLE [dbo].[LossProduct] ALTER COLUMN SecUnitQuantity decimal(20, 8)";
             ExecuteCommand(sql);
 
             // @Cost is decimal(18, 0), so any fraction is rounded when the value is passed in. For

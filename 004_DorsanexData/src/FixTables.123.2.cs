@@ -153,8 +153,8 @@ SELECT @GEstimatePlanningDetailID AS GEstimatePlanningDetailID";
 			ExecuteCommand(sqlCommand);
 			// This re-applies decimal(20, 8) so that databases that already had these columns with
 			// another type end up with the same precision the procedures use.
-			sqlCommand = @"ALTER TABLE [dbo].[IndEstimatePlanningDetail] ALTER COLUMN Amount decimal(20, 8)
-ALTER TABLE [dbo].[IndEstimatePlanningDetail] ALTER COLUMN AmountInWay decimal(20, 8)";
+			sqlCommand = @"ALTER TABLE [dbo].[IndEstimatePlanningDetail] ALTER COLUMN Amount decimal(20, 8) NOT NULL
+ALTER TABLE [dbo].[IndEstimatePlanningDetail] ALTER COLUMN AmountInWay decimal(20, 8) NOT NULL";
 			ExecuteCommand(sqlCommand);
 			// The added parameters all default to NULL. Callers that pass only the original five
 			// arguments still work and leave the new columns NULL.
@@ -247,8 +247,7 @@ SELECT Iepd.GEstimatePlanningDetailID, Iepd.EstimatePlanningDetailID, Iepd.GEsti
 FROM  dbo.IndEstimatePlanningDetail Iepd INNER JOIN dbo.tblInv ON Iepd.GInvID = dbo.tblInv.GInvID INNER JOIN
       dbo.tblKala ON Iepd.GKalaID = dbo.tblKala.GKalaID INNER JOIN
 	  InvKalaType ON InvKalaType.InvKalaTypeID = dbo.tblKala.InvKalaTypeID LEFT OUTER JOIN
-	  View_CenterProjects AS VCP ON VCp.gID = Iepd.GCbId
-WHERE [GEstimatePlanningID] = @GEstimatePlanningID";
+	  View_CenterProjects AS VCP ON VCp.gID = Iepd.GCbId";
 			ExecuteCommand(sqlCommand);
 			sqlCommand = @"ALTER PROCEDURE [dbo].[usp_IndEstimatePlanningDetailSelectAll] AS
 SET NOCOUNT ON
@@ -263,8 +262,7 @@ FROM  dbo.IndEstimatePlanningDetail Iepd INNER JOIN dbo.tblInv ON Iepd.GInvID = 
     dbo.View_SaleRequestMaster AS Sr ON Iepd.GSaleRequestID = Sr.GSaleRequestMasterID LEFT OUTER JOIN
     dbo.View_CenterProjects AS Vcp1 ON Iepd.CenterProjectId1 = Vcp1.gID LEFT OUTER JOIN
     dbo.View_CenterProjects AS Vcp2 ON Iepd.CenterProjectId2 = Vcp2.gID LEFT OUTER JOIN
-    dbo.MasrafUnit AS Mu ON Iepd.MasrafUnitId = Mu.MasrafUnitId
-WHERE [GEstimatePlanningID] = @GEstimatePlanningID";
+    dbo.MasrafUnit AS Mu ON Iepd.MasrafUnitId = Mu.MasrafUnitId";
 			ExecuteCommand(sqlCommand);
 			// This removes every line of a plan. Their IndEstimatePlanningDetailInv rows follow
 			// through the cascade on GEstimatePlanningDetailId.
@@ -886,8 +884,17 @@ SELECT @GEstimatePlanningDetailInvId AS GEstimatePlanningDetailInvId";
 			ExecuteCommand(sqlCommand);
 			// TransferAmount was created as numeric(20, 8). This brings both amounts to
 			// decimal(20, 8) to match the procedure parameters.
-			sqlCommand = @"ALTER TABLE [dbo].[IndEstimatePlanningDetailInv] ALTER COLUMN Amount decimal(20, 8)
-ALTER TABLE [dbo].[IndEstimatePlanningDetailInv] ALTER COLUMN TransferAmount decimal(20, 8)";
+			sqlCommand = @"ALTER TABLE [dbo].[IndEstimatePlanningDetailInv] ALTER COLUMN Amount decimal(20, 8) NOT NULL
+ALTER TABLE [dbo].[IndEstimatePlanningDetailInv] DROP CONSTRAINT [DF_EstimatePlanningDetailInv_TransferAmount]
+ALTER TABLE [dbo].[IndEstimatePlanningDetailInv] ALTER COLUMN TransferAmount decimal(20, 8) NOT NULL
+ALTER TABLE [dbo].[IndEstimatePlanningDetailInv] ADD  CONSTRAINT [DF_EstimatePlanningDetailInv_TransferAmount]  DEFAULT ((0)) FOR [TransferAmount]";
+			ExecuteCommand(sqlCommand);
+			// The insert procedure below stores the optional links at stock-row level too.
+			sqlCommand = @"ALTER TABLE dbo.IndEstimatePlanningDetailInv ADD
+	GSaleRequestID uniqueidentifier NULL,
+	CenterProjectId1 uniqueidentifier NULL,
+    CenterProjectId2 uniqueidentifier NULL,
+    MasrafUnitId uniqueidentifier NULL";
 			ExecuteCommand(sqlCommand);
 			// The four added parameters default to NULL, so calls with only the original five
 			// arguments still bind.
@@ -1026,6 +1033,7 @@ BEGIN
 			WHERE TransferAmount > 0 AND Iev.GInvId <> Ied.GInvID AND Ied.GEstimatePlanningID = @GEstimatePlanningID
 			GROUP BY Ied.GEstimatePlanningID, [GKalaID], GCbId, Iev.GInvId, Ied.GInvID) AS prt INNER JOIN
 		TransferRequest AS Tr ON prt.GEstimatePlanningID = Tr.GEstimatePlanningId AND prt.GFromInvID = Tr.GFromInvID AND prt.GToInvID = Tr.GToInvID
+			AND (prt.CenterProjectId1 = Tr.CenterProjectId1 OR (prt.CenterProjectId1 IS NULL AND Tr.CenterProjectId1 IS NULL))
 	WHERE prt.GEstimatePlanningID = @GEstimatePlanningId
 	SELECT COUNT(*) AS TCount FROM TransferRequest WHERE GEstimatePlanningId = @GEstimatePlanningId
 END";
@@ -1072,7 +1080,8 @@ BEGIN
 									 [SecUnitRequestAmount], [SecUnitApprovedAmount], [SecUnitOrderedAmount])
 	SELECT [GRequestKalaMasterID], Ied.GKalaID, Ied.Amount - Mojodi AS [RequestAmount], 0, 0, Ied.GCbID, '', 0, 0, 0
 	FROM IndEstimatePlanningDetail AS Ied INNER JOIN tblKala AS Kala ON Ied.GKalaID = Kala.GKalaID  INNER JOIN
-		[RequestKalaMaster] AS Tr ON Ied.GEstimatePlanningID = Tr.GEstimatePlanningId AND Ied.GInvID = Tr.GInvID OUTER APPLY (
+		[RequestKalaMaster] AS Tr ON Ied.GEstimatePlanningID = Tr.GEstimatePlanningId AND Ied.GInvID = Tr.GInvID
+			AND (Ied.GCbId = Tr.CenterProjectId1 OR (Ied.GCbId IS NULL AND Tr.CenterProjectId1 IS NULL)) OUTER APPLY (
 			SELECT SUM(Amount) AS Mojodi FROM IndEstimatePlanningDetailInv AS Iev WHERE Ied.GEstimatePlanningDetailID = Iev.GEstimatePlanningDetailId) AS MM
 	WHERE Kala.InvKalaTypeID IN (2, 6) AND Ied.Amount > Mojodi AND Ied.GEstimatePlanningID = @GEstimatePlanningId
 	SELECT COUNT(*) AS TCount FROM [RequestKalaMaster] WHERE GEstimatePlanningId = @GEstimatePlanningId
@@ -1115,7 +1124,8 @@ BEGIN
 	INSERT INTO [ProductionOrderDetail] ([GProductionOrderId], [GKalaID], [OrderAmount], [OrderDetailDesc], [ProductionOrderStatusCode], [CenterProjectId1], [OrderTahvilDate])
 	SELECT [GProductionOrderId], Ied.GKalaID, Ied.Amount - Mojodi AS [OrderAmount], '', 1, Ied.GCbID, ''
 	FROM IndEstimatePlanningDetail AS Ied INNER JOIN tblKala AS Kala ON Ied.GKalaID = Kala.GKalaID  INNER JOIN
-		[ProductionOrder] AS Tr ON Ied.GEstimatePlanningID = Tr.GEstimatePlanningId AND Ied.GInvID = Tr.GInvID OUTER APPLY (
+		[ProductionOrder] AS Tr ON Ied.GEstimatePlanningID = Tr.GEstimatePlanningId AND Ied.GInvID = Tr.GInvID
+			AND (Ied.GCbId = Tr.CenterProjectId1 OR (Ied.GCbId IS NULL AND Tr.CenterProjectId1 IS NULL)) OUTER APPLY (
 			SELECT SUM(Amount) AS Mojodi FROM IndEstimatePlanningDetailInv AS Iev WHERE Ied.GEstimatePlanningDetailID = Iev.GEstimatePlanningDetailId) AS MM
 	WHERE Kala.InvKalaTypeID IN (1, 3) AND Ied.Amount > Mojodi AND Ied.GEstimatePlanningID = @GEstimatePlanningId
 	SELECT COUNT(*) AS TCount FROM [ProductionOrder] WHERE GEstimatePlanningId = @GEstimatePlanningId

@@ -356,7 +356,7 @@ FROM         dbo.IndSerialRings INNER JOIN
                       dbo.IndKalaSerialRingStatus ON dbo.IndSerialRings.KalaSerialRingStatusCode = dbo.IndKalaSerialRingStatus.KalaSerialRingStatusCode LEFT OUTER JOIN
                       dbo.IndProductionLine ON dbo.IndSerialRings.GIndProductionLineID = dbo.IndProductionLine.GIndProductionLineID
 WHERE
-	[GIndProductionLineID] = @GIndProductionLineID";
+	IndSerialRings.[GIndProductionLineID] = @GIndProductionLineID";
             ExecuteCommand(sQuery);
             #endregion
             #region usp_IndSerialRingsSelectByKalaSerialRingStatusCode

@@ -22,7 +22,10 @@ namespace Dorsanex.Data
         /// </summary>
         private void Create_ProductionKardex()
         {
-            var cm = "CREATE TABLE [dbo].[ProductionKardex](\r\n\t[ProductionKardexId] [int] IDENTITY(1,1) NOT NULL,\r\n\t[GProductionId] [uniqueidentifier] NOT NULL,\r\n\t[KardexDate] [nvarchar](10) NOT NULL,\r\n\t[Amount] [decimal](20, 8) NOT NULL,\r\n\t[SecUnitAmount] [decimal](20, 8) NOT NULL,\r\n\t[RadyabiNo] [nvarchar](20) NOT NULL,\r\n\t[SefareshNo] [nvarchar](20) NOT NULL,\r\n\t[KardexDesc] [nvarchar](200) NOT NULL,\r\n CONSTRAINT [PK_ProductionKardex] PRIMARY KEY CLUSTERED\r\n(\r\n\t[ProductionKardexId] ASC\r\n)WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]\r\n) ON [PRIMARY]";
+            var cm = "CREATE TABLE [dbo].[ProductionKardex](\r\n\t[ProductionKardexId] [int] IDENTITY(1,1) NOT NULL,\r\n\t[GProductionId] [uniqueidentifier] NOT NULL,\r\n\t[KardexDate] [nvarchar](10) NOT NULL,\r\n\t[Amount] [decimal](20, 8) NOT NULL,\r\n\t[SecUnitAmount] [decimal](20, 8) NOT NULL,\r\n\t[RadyabiNo] [nvarchar](50) NOT NULL,\r\n\t[SefareshNo] [nvarchar](50) NOT NULL,\r\n\t[KardexDesc] [nvarchar](200) NOT NULL,\r\n CONSTRAINT [PK_ProductionKardex] PRIMARY KEY CLUSTERED\r\n(\r\n\t[ProductionKardexId] ASC\r\n)WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]\r\n) ON [PRIMARY]";
+            ExecuteCommand(cm);
+
+            cm = "ALTER TABLE [dbo].[ProductionKardex] ALTER COLUMN RadyabiNo nvarchar(50) NOT NULL\r\nALTER TABLE [dbo].[ProductionKardex] ALTER COLUMN SefareshNo nvarchar(50) NOT NULL";
             ExecuteCommand(cm);
 
             // ON DELETE CASCADE means deleting a Production row also deletes all of its ledger
@@ -87,7 +90,7 @@ namespace Dorsanex.Data
             cm = "ALTER TABLE dbo.ProductionIngredients ADD\r\n\tGSaleRequestID uniqueidentifier NULL,\r\n\tCenterProjectId1 uniqueidentifier NULL,\r\n    CenterProjectId2 uniqueidentifier NULL,\r\n    MasrafUnitId uniqueidentifier NULL";
             ExecuteCommand(cm);
 
-            cm = "ALTER TABLE dbo.ProductionIngredients ALTER COLUMN Amount decimal(20, 8)\r\nALTER TABLE dbo.ProductionIngredients ALTER COLUMN Charge1 decimal(20, 8)\r\nALTER TABLE dbo.ProductionIngredients ALTER COLUMN Charge2 decimal(20, 8)\r\nALTER TABLE dbo.ProductionIngredients ALTER COLUMN Charge3 decimal(20, 8)\r\nALTER TABLE dbo.ProductionIngredients ALTER COLUMN SecUnitQuantity decimal(20, 8)";
+            cm = "ALTER TABLE dbo.ProductionIngredients ALTER COLUMN Amount decimal(20, 8)\r\nALTER TABLE dbo.ProductionIngredients ALTER COLUMN Charge1 decimal(20, 8) NOT NULL\r\nALTER TABLE dbo.ProductionIngredients ALTER COLUMN Charge2 decimal(20, 8) NOT NULL\r\nALTER TABLE dbo.ProductionIngredients ALTER COLUMN Charge3 decimal(20, 8) NOT NULL\r\nALTER TABLE dbo.ProductionIngredients ALTER COLUMN SecUnitQuantity decimal(20, 8)";
             ExecuteCommand(cm);
 
             // Copies Amount into Charge1 on rows where no charge has been set. For example, Amount
@@ -186,7 +189,7 @@ namespace Dorsanex.Data
             cm = "ALTER TABLE [dbo].[LossToOperator] ADD  CONSTRAINT [DF_LossToOperator_GLossToOperatorId]  DEFAULT (newid()) FOR [GLossToOperatorId]";
             ExecuteCommand(cm);
 
-            cm = "ALTER TABLE LossToOperator ALTER COLUMN LossQuantity decimal(20, 8) ";
+            cm = "ALTER TABLE LossToOperator ALTER COLUMN LossQuantity decimal(20, 8) NOT NULL";
             ExecuteCommand(cm);
 
             // The link columns are nullable, so existing operator-loss rows keep NULL and new rows

@@ -104,9 +104,15 @@ namespace DORSANEX.IndustrialAccDAL
 
             // The value returned is whatever the procedure selects first, read here as the new
             // line's key. It must be parseable as a Guid.
-            Guid GPinpFormulaID = new Guid(Convert.ToString(SqlCmd.ExecuteScalar()));
-
-            DorsanexConnectionManager.CloseConnection(SqlCmd.Connection, sqlTran);
+            Guid GPinpFormulaID;
+            try
+            {
+                GPinpFormulaID = new Guid(Convert.ToString(SqlCmd.ExecuteScalar()));
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(SqlCmd.Connection, sqlTran);
+            }
 
             return GPinpFormulaID;
         }
@@ -125,16 +131,22 @@ namespace DORSANEX.IndustrialAccDAL
             SqlCmd.CommandType = CommandType.StoredProcedure;
             SqlCmd.Parameters.AddWithValue("@GPinpFormulaID", GPinpFormulaID);
 
-            IDataReader iDataReader = SqlCmd.ExecuteReader();
+            IDataReader iDataReader = null;
 
             // Rows are returned in the order the procedure yields them, and a formula with no
             // lines gives an empty list.
             List<PinpFormulaDetailModel> PinpFormularList = new List<PinpFormulaDetailModel>();
-            while (iDataReader.Read()) PinpFormularList.Add(ConvertDataRowToObject(iDataReader));
+            try
+            {
+                iDataReader = SqlCmd.ExecuteReader();
+                while (iDataReader.Read()) PinpFormularList.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
 
-            iDataReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(SqlCmd.Connection, sqlTran);
+                DorsanexConnectionManager.CloseConnection(SqlCmd.Connection, sqlTran);
+            }
 
             return PinpFormularList;
         }
@@ -154,9 +166,14 @@ namespace DORSANEX.IndustrialAccDAL
             SqlCmd.Parameters.AddWithValue("@GPinpFormulaID", GPinpFormulaID);
 
             // Deleting the lines of a formula that has none completes without an error.
-            SqlCmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(SqlCmd.Connection, sqlTran);
+            try
+            {
+                SqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(SqlCmd.Connection, sqlTran);
+            }
         }
 
 
@@ -174,9 +191,15 @@ namespace DORSANEX.IndustrialAccDAL
             SqlCmd.CommandType = CommandType.StoredProcedure;
             SqlCmd.Parameters.AddWithValue("@GPinpFormulaID", GPinpFormulaID);
 
-            DataSet PinpFormulaDetailSet = DorsanexConnectionManager.ExecuteDataset(SqlCmd);
-
-            DorsanexConnectionManager.CloseConnection(SqlCmd.Connection, sqlTran);
+            DataSet PinpFormulaDetailSet;
+            try
+            {
+                PinpFormulaDetailSet = DorsanexConnectionManager.ExecuteDataset(SqlCmd);
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(SqlCmd.Connection, sqlTran);
+            }
 
             return PinpFormulaDetailSet;
         }

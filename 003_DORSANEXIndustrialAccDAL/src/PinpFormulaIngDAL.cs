@@ -78,8 +78,12 @@ namespace DORSANEX.IndustrialAccDAL {
 
             // The procedure returns the new ingredient id. A null or empty scalar gives an empty
             // string, which makes the Guid constructor throw.
-            Guid GIngId = new Guid(Convert.ToString(sqlCom.ExecuteScalar()));
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            Guid GIngId;
+            try {
+                GIngId = new Guid(Convert.ToString(sqlCom.ExecuteScalar()));
+            } finally {
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
 
             return GIngId;
         }
@@ -94,14 +98,18 @@ namespace DORSANEX.IndustrialAccDAL {
             sqlCom.Parameters.AddWithValue("@GPinpFormulaID", GPinpFormulaID);
             // This reader serves the same procedure as SelectAllByDataSet, so both must expect the
             // same column set that ConvertDataRowToObject reads.
-            IDataReader iDataReader = sqlCom.ExecuteReader();
+            IDataReader iDataReader = null;
 
             List<DORSANEX.IndustrialAccModel.PinpFormulaIngModel> list = new List<DORSANEX.IndustrialAccModel.PinpFormulaIngModel>();
-            while (iDataReader.Read())
-                list.Add(ConvertDataRowToObject(iDataReader));
-
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            try {
+                iDataReader = sqlCom.ExecuteReader();
+                while (iDataReader.Read())
+                    list.Add(ConvertDataRowToObject(iDataReader));
+            } finally {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
 
             return list;
         }

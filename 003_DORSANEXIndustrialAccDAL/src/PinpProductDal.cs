@@ -184,9 +184,15 @@ namespace DORSANEX.IndustrialAccDAL
 
             // A missing scalar result makes Convert.ToString return "", and new Guid("") throws
             // FormatException.
-            Guid Result = new Guid(Convert.ToString(sqlCmd.ExecuteScalar()));
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            Guid Result;
+            try
+            {
+                Result = new Guid(Convert.ToString(sqlCmd.ExecuteScalar()));
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return Result;
         }
 
@@ -203,18 +209,26 @@ namespace DORSANEX.IndustrialAccDAL
 
             // The Guid is sent unmodified, so an empty Guid is queried literally rather than as
             // NULL.
-            IDataReader idr = sqlCmd.ExecuteReader();
+            IDataReader idr = null;
 
             PinpProductModel Result = null;
-            // Only the first row is read. No row leaves the result null, so callers must check for
-            // null.
-            if (idr.Read())
-                Result = ConvertDataRowToObject(idr);
-            // The reader is closed before the connection is released, for the same reason as in
-            // the list methods.
-            idr.Close();
+            try
+            {
+                idr = sqlCmd.ExecuteReader();
+                // Only the first row is read. No row leaves the result null, so callers must check for
+                // null.
+                if (idr.Read())
+                    Result = ConvertDataRowToObject(idr);
+            }
+            finally
+            {
+                // The reader is closed before the connection is released, for the same reason as in
+                // the list methods.
+                if (idr != null)
+                    idr.Close();
 
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return Result;
         }
 
@@ -236,12 +250,20 @@ namespace DORSANEX.IndustrialAccDAL
             List<PinpProductModel> Result = new List<PinpProductModel>();
             // Unlike the detail list, the list is created before the reader opens. An empty result
             // still returns an empty list.
-            IDataReader idr = sqlCmd.ExecuteReader();
-            while (idr.Read())
-                Result.Add(ConvertDataRowToObject(idr));
-            idr.Close();
+            IDataReader idr = null;
+            try
+            {
+                idr = sqlCmd.ExecuteReader();
+                while (idr.Read())
+                    Result.Add(ConvertDataRowToObject(idr));
+            }
+            finally
+            {
+                if (idr != null)
+                    idr.Close();
 
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return Result;
         }
 
@@ -281,8 +303,14 @@ namespace DORSANEX.IndustrialAccDAL
 
             // No row count is checked, so updating a record that does not exist completes
             // silently.
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -297,8 +325,14 @@ namespace DORSANEX.IndustrialAccDAL
             // Only the header row is targeted here. Its details are removed separately through
             // PinpProductDetailDAL.DeleteByGPinpProductID, and callers handle the order of the two
             // deletes.
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -316,8 +350,15 @@ namespace DORSANEX.IndustrialAccDAL
             // The padding only widens short values. For example, a maximum of 41 gives 42, which
             // becomes "00042", and an empty year gives "00001". A result of 123456 keeps all six
             // digits, because PadLeft never truncates.
-            string Result = sqlCmd.ExecuteScalar().ToString().PadLeft(5, '0');
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            string Result;
+            try
+            {
+                Result = sqlCmd.ExecuteScalar().ToString().PadLeft(5, '0');
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return Result;
         }
     }

@@ -148,12 +148,18 @@ namespace DORSANEX.IndustrialAccDAL
 
             // The procedure must return the new row's Guid as its first column. If it returns
             // nothing, Convert.ToString yields an empty string and the Guid constructor throws
-            // FormatException before the connection is closed.
-            Guid Result = new Guid(Convert.ToString(sqlCmd.ExecuteScalar()));
-
-            // The connection is closed only after the scalar has been read. The transaction is
-            // passed along so the helper sees whether the command was part of one.
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            // FormatException, and the connection is still closed.
+            Guid Result;
+            try
+            {
+                Result = new Guid(Convert.ToString(sqlCmd.ExecuteScalar()));
+            }
+            finally
+            {
+                // The connection is closed after the scalar has been read or has failed. The transaction is
+                // passed along so the helper sees whether the command was part of one.
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return Result;
         }
 
@@ -178,16 +184,24 @@ namespace DORSANEX.IndustrialAccDAL
             // The reader must be closed before the connection is handed back. A connection with an
             // open reader cannot run another command, which matters when a shared transaction
             // connection is reused.
-            IDataReader idr = sqlCmd.ExecuteReader();
+            IDataReader idr = null;
 
             List<PinpProductDetailModel> Result = new List<PinpProductDetailModel>();
-            // Each row becomes one model. No rows leaves the list empty, and the method never
-            // returns null.
-            while (idr.Read())
-                Result.Add(ConvertDataRowToObject(idr));
-            idr.Close();
+            try
+            {
+                idr = sqlCmd.ExecuteReader();
+                // Each row becomes one model. No rows leaves the list empty, and the method never
+                // returns null.
+                while (idr.Read())
+                    Result.Add(ConvertDataRowToObject(idr));
+            }
+            finally
+            {
+                if (idr != null)
+                    idr.Close();
 
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return Result;
         }
 

@@ -85,11 +85,18 @@ namespace DORSANEX.IndustrialAccDAL
         
                 
                 // The procedure is expected to return the new key as its first column; a null or
-                // non-Guid result makes the Guid constructor throw, and the close call below is
-                // then skipped.
-                Guid newID  = new Guid(Convert.ToString(myCommand.ExecuteScalar()));               
-                //Clean up
-                DorsanexConnectionManager.CloseConnection(myCommand.Connection, sqlTran);                
+                // non-Guid result makes the Guid constructor throw, and the close call below
+                // still runs.
+                Guid newID;
+                try
+                {
+                    newID  = new Guid(Convert.ToString(myCommand.ExecuteScalar()));
+                }
+                finally
+                {
+                    //Clean up
+                    DorsanexConnectionManager.CloseConnection(myCommand.Connection, sqlTran);
+                }
                 return newID;
             }
 
@@ -106,16 +113,21 @@ namespace DORSANEX.IndustrialAccDAL
                 myCommand.Parameters.AddWithValue("@GPinpProductID" , GPinpProductID );
         
                 // The reader is closed before the connection cleanup; if a row fails to convert,
-                // both steps are skipped.
+                // both steps still run.
                 System.Data.IDataReader iDataReader = myCommand.ExecuteReader();            
                 
                 List<PinpProductIngModel> PinpProductIngCollection = new List<PinpProductIngModel>();
-                while (iDataReader.Read())
-                    PinpProductIngCollection.Add(ConvertDataRowToObject(iDataReader));
-                
-                iDataReader.Close();
-                //Clean up
-                DorsanexConnectionManager.CloseConnection(myCommand.Connection, sqlTran);                
+                try
+                {
+                    while (iDataReader.Read())
+                        PinpProductIngCollection.Add(ConvertDataRowToObject(iDataReader));
+                }
+                finally
+                {
+                    iDataReader.Close();
+                    //Clean up
+                    DorsanexConnectionManager.CloseConnection(myCommand.Connection, sqlTran);
+                }
                 return PinpProductIngCollection;
             }
             /// <summary>

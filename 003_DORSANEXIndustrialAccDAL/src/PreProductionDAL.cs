@@ -5,7 +5,7 @@ using DORSANEX.IndustrialAccModel;
 namespace DORSANEX.IndustrialAccDAL
 {
     /// <summary>
-    /// Pre-production records are handled with inline SQL. Most calls swallow database errors and
+    /// Pre-production records are handled with inline SQL. Several calls swallow database errors and
     /// return a default value, so 0, Guid.Empty or an empty model or list can mean failure as well
     /// as no match.
     /// </summary>
@@ -82,8 +82,7 @@ namespace DORSANEX.IndustrialAccDAL
            cmd.Parameters.AddWithValue("@MachineFunction", MachineFunction);
            cmd.Parameters.AddWithValue("@GCreateByID", GCreateByID);
 
-           // Any failure, including a database error, leaves id at Guid.Empty; the exception is
-           // lost.
+           // A database error is passed on to the caller.
            try
            {
                var result = cmd.ExecuteScalar();
@@ -92,6 +91,11 @@ namespace DORSANEX.IndustrialAccDAL
            }
            catch
            {
+               throw;
+           }
+           finally
+           {
+               DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
 
            }
 
@@ -113,8 +117,7 @@ namespace DORSANEX.IndustrialAccDAL
            SqlConnection sqlcon = null, SqlTransaction sqlTran = null, string DatabaseName = ""
            )
        {
-           // A plain UPDATE returns no result set, so ExecuteScalar gives null here and result
-           // stays 0, whether a row changed or not.
+           // Holds the number of rows the UPDATE changed, 0 when no row matches.
            int result = 0;
            string sql = @"
                                 UPDATE  PreProduction SET
@@ -153,16 +156,18 @@ namespace DORSANEX.IndustrialAccDAL
            cmd.Parameters.AddWithValue("@MachineFunction", MachineFunction);
            cmd.Parameters.AddWithValue("@GLastUpdateByID", GLastUpdateByID);
                       
-           // An error is swallowed and also gives 0, so the return value cannot tell success from
-           // failure.
+           // An error is passed on to the caller, so 0 means only that no row matched.
            try
            {
-                object r = cmd.ExecuteScalar();
-                if (r != null)
-                    result = int.Parse(r.ToString());
+                result = cmd.ExecuteNonQuery();
            }
            catch
            {
+                throw;
+           }
+           finally
+           {
+               DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
 
            }
 
@@ -186,7 +191,7 @@ namespace DORSANEX.IndustrialAccDAL
            SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(sqlcon, sqlTran, DatabaseName);
            cmd.CommandText = sql;
 
-           // A failure part way through returns the rows read so far, not an exception.
+           // A failure part way through is passed on to the caller.
            try
            {
                System.Data.IDataReader dr = cmd.ExecuteReader();
@@ -196,7 +201,7 @@ namespace DORSANEX.IndustrialAccDAL
                }
            }
            catch
-           { }
+           { throw; }
            finally
            {
                // The reader is never closed here; only the connection is handed to
@@ -242,7 +247,7 @@ namespace DORSANEX.IndustrialAccDAL
 
        public static PreProductionModel Select(Guid GPreProductionId , SqlConnection sqlcon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
        {
-           // An unknown id, or any error, returns a new empty model instead of null.
+           // An unknown id returns a new empty model instead of null; an error is passed on.
            PreProductionModel list = new PreProductionModel();
            string sql = @"SELECT      PreProduction.GProductID, tblKala.KalaName as ProductName,Formula.FormulaName, tblInv.InvName, WorkShift.WorkShiftTitle, PreProduction.OkByDate, PreProduction.GOkByID, PreProduction.LastUpdateByDate, PreProduction.GLastUpdateByID, PreProduction.CreateByDate, PreProduction.Status, 
                          PreProduction.GCreateByID, PreProduction.MachineFunction,PreProduction.PersonelFunction, PreProduction.Description, PreProduction.RealAmount, PreProduction.Amount, PreProduction.GLastProductID, PreProduction.GInvID, PreProduction.GWorkShiftID, 
@@ -266,7 +271,7 @@ namespace DORSANEX.IndustrialAccDAL
                }
            }
            catch
-           { }
+           { throw; }
            finally
            {
                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);

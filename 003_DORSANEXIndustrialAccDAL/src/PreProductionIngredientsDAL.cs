@@ -82,8 +82,8 @@ namespace DORSANEX.IndustrialAccDAL
 
         #region Delete
         /// <summary>
-        /// Deletes one ingredient row by key. A DELETE returns no scalar, so the result is 0 both
-        /// on success and on a swallowed error.
+        /// Deletes one ingredient row by key. The result is the number of rows removed, or 0 when
+        /// nothing matched or an error was swallowed.
         /// </summary>
         public static int Delete(Guid GPreProductionIngredientsId
                             ,  SqlConnection sqlcon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -98,9 +98,7 @@ namespace DORSANEX.IndustrialAccDAL
 
             try
             {
-                object scalarResult = sqlcmd.ExecuteScalar();
-                if (scalarResult != null)
-                    result = int.Parse(scalarResult.ToString());
+                result = sqlcmd.ExecuteNonQuery();
             }
             catch
             {
@@ -126,9 +124,7 @@ namespace DORSANEX.IndustrialAccDAL
 
             try
             {
-                object scalarResult = sqlcmd.ExecuteScalar();
-                if (scalarResult != null)
-                    result = int.Parse(scalarResult.ToString());
+                result = sqlcmd.ExecuteNonQuery();
             }
             catch
             {
@@ -160,9 +156,9 @@ namespace DORSANEX.IndustrialAccDAL
 
             try
             {
-                IDataReader iDataReader = sqlcmd.ExecuteReader();
-                if (iDataReader.Read())
-                    preProductionIngredients = ConvertRowToObject(iDataReader);
+                using (IDataReader iDataReader = sqlcmd.ExecuteReader())
+                    if (iDataReader.Read())
+                        preProductionIngredients = ConvertRowToObject(iDataReader);
 
             }
             catch
@@ -189,9 +185,9 @@ namespace DORSANEX.IndustrialAccDAL
 
             try
             {
-                IDataReader iDataReader = sqlcmd.ExecuteReader();
-                while (iDataReader.Read())
-                    preProductionIngredientsList.Add(ConvertRowToObject(iDataReader));
+                using (IDataReader iDataReader = sqlcmd.ExecuteReader())
+                    while (iDataReader.Read())
+                        preProductionIngredientsList.Add(ConvertRowToObject(iDataReader));
             }
             catch
             {
@@ -262,13 +258,11 @@ namespace DORSANEX.IndustrialAccDAL
             sqlcmd.Parameters.AddWithValue("@Charge2", Charge2);
             sqlcmd.Parameters.AddWithValue("@Charge3", Charge3);
 
-            // An UPDATE yields no scalar, so the returned value is always 0 unless the statement
-            // is changed to select something.
+            // The returned value is the number of rows updated, or 0 when nothing matched or an
+            // error was swallowed.
             try
             {
-                object scalarResult = sqlcmd.ExecuteScalar();
-                if (scalarResult != null)
-                    result = int.Parse(scalarResult.ToString());
+                result = sqlcmd.ExecuteNonQuery();
             }
             catch
             {

@@ -98,8 +98,7 @@ namespace DORSANEX.IndustrialAccDAL
             sqlcmd.CommandText = query;
             sqlcmd.Parameters.AddWithValue("@GPreProductionLossId", GPreProductionLossId);
 
-            // Errors are swallowed, so a failure also returns 0 and looks the same as success to
-            // the caller.
+            // Errors are passed on to the caller.
             try
             {
                 object scalarResult = sqlcmd.ExecuteScalar();
@@ -108,7 +107,7 @@ namespace DORSANEX.IndustrialAccDAL
             }
             catch
             {
-
+                throw;
             }
 
             return result;
@@ -130,13 +129,11 @@ namespace DORSANEX.IndustrialAccDAL
 
             try
             {
-                object scalarResult = sqlcmd.ExecuteScalar();
-                if (scalarResult != null)
-                    result = int.Parse(scalarResult.ToString());
+                result = sqlcmd.ExecuteNonQuery();
             }
             catch
             {
-
+                throw;
             }
 
             return result;
@@ -167,9 +164,9 @@ namespace DORSANEX.IndustrialAccDAL
             {
                 // Only the first row is read. The key is unique per row, so at most one row is
                 // expected.
-                IDataReader iDataReader = sqlcmd.ExecuteReader();
-                if (iDataReader.Read())
-                    preProductionLoss = ConvertRowToObject(iDataReader);
+                using (IDataReader iDataReader = sqlcmd.ExecuteReader())
+                    if (iDataReader.Read())
+                        preProductionLoss = ConvertRowToObject(iDataReader);
 
             }
             catch
@@ -197,13 +194,13 @@ namespace DORSANEX.IndustrialAccDAL
 
             try
             {
-                IDataReader iDataReader = sqlcmd.ExecuteReader();
-                while (iDataReader.Read())
-                    preProductionLossList.Add(ConvertRowToObject(iDataReader));
+                using (IDataReader iDataReader = sqlcmd.ExecuteReader())
+                    while (iDataReader.Read())
+                        preProductionLossList.Add(ConvertRowToObject(iDataReader));
             }
             catch
             {
-
+                throw;
             }
 
             return preProductionLossList;
@@ -211,7 +208,7 @@ namespace DORSANEX.IndustrialAccDAL
 
         /// <summary>
         /// Column names here must match the SELECT lists above, including the joined KalaName,
-        /// KalaNo and ProductionLossKindName. A missing column throws, and the caller's empty catch
+        /// KalaNo and ProductionLossKindName. A missing column throws, and Select's empty catch
         /// then absorbs it.
         /// </summary>
         private static PreProductionLossModel ConvertRowToObject(IDataReader dr)
@@ -273,7 +270,7 @@ namespace DORSANEX.IndustrialAccDAL
             sqlcmd.Parameters.AddWithValue("@Amount", Amount);
 
             // An UPDATE returns no result set, so the result stays 0 even when the row changed.
-            // Errors are swallowed and also give 0.
+            // Errors are passed on to the caller.
             try
             {
                 object scalarResult = sqlcmd.ExecuteScalar();
@@ -282,7 +279,7 @@ namespace DORSANEX.IndustrialAccDAL
             }
             catch
             {
-
+                throw;
             }
 
             return result;

@@ -218,10 +218,10 @@ namespace DORSANEX.IndustrialAccDAL
         {
             var cmdSelect = DorsanexConnectionManager.ConfigureCommand(sqlcon, sqlTran, DatabaseName);
             // Unit price is the total issue value divided by total quantity; for 40 units costing
-            // 1000 in all it is 25. A group whose quantity sums to zero makes this division fail,
-            // unlike the guarded divisions in the standard reports.
+            // 1000 in all it is 25. A group whose quantity sums to zero divides by 1 instead, as
+            // the guarded divisions in the standard reports do.
             cmdSelect.CommandText = @"SELECT  NULL AS CPID, Kala.GKalaID, '' AS [کد], '' AS [مرکز/محصول], [InvKalaTypeName] AS [نوع کالا], Kala.KalaNo AS [کد کالا], Kala.KalaName AS [نام کالا], 
-	Kala.vahed1 AS واحد, Kala.GroupName AS [نام گروه], Kala.FaniNo AS [شماره فنی], SUM(PId.Amount) AS مقدار, SUM(Sk.SaderePrice) / SUM(PId.Amount) AS [مبلغ واحد], SUM(PId.Amount * Kala.SCALE) AS وزن, 
+	Kala.vahed1 AS واحد, Kala.GroupName AS [نام گروه], Kala.FaniNo AS [شماره فنی], SUM(PId.Amount) AS مقدار, SUM(Sk.SaderePrice) / (CASE SUM(PId.Amount) WHEN 0 THEN 1 ELSE SUM(PId.Amount) END) AS [مبلغ واحد], SUM(PId.Amount * Kala.SCALE) AS وزن, 
 	SUM(Sk.SaderePrice) AS [مبلغ کل], Kala.KalaDesc AS [شرح 1], Kala.KalaDesc2 AS [شرح 2], Kala.KalaDesc3 AS [شرح 3], Kala.KalaDesc4 AS [شرح 4], 
 	Kala.barCode AS بارکد, Kala.code1 AS [کد کلاس], Kala.name1 AS [نام کلاس], Kala.code2 AS [کد سرگروه], Kala.name2 AS [نام سرگروه], Kala.code3 AS [کد گروه], 
 	Kala.name3 AS [نام گروه1], Kala.code4 AS [کد زیرگروه], Kala.name4 AS [نام زیر گروه], Kala.code5 AS [کد دسته], Kala.name5 AS [نام دسته], 
@@ -296,7 +296,8 @@ FROM  dbo.Production INNER JOIN
     dbo.ProductionIngredients AS PIS ON dbo.Production.GProductionId = PIS.GProductionId INNER JOIN
     dbo.View_KalaServiceWithGroup AS Kala ON PIS.GKalaId = Kala.GKalaID INNER JOIN
     dbo.tblInv ON PIS.GInvID = dbo.tblInv.GInvID INNER JOIN
-    dbo.View_SanadKala ON PIS.GProductionId = dbo.View_SanadKala.GOperID AND PIS.GKalaId = dbo.View_SanadKala.GKalaID INNER JOIN
+    dbo.View_SanadKala ON PIS.GProductionId = dbo.View_SanadKala.GOperID AND PIS.GKalaId = dbo.View_SanadKala.GKalaID AND 
+	PIS.SefareshNo = dbo.View_SanadKala.SefareshNo AND PIS.RadyabiNo = dbo.View_SanadKala.RadyabiNo INNER JOIN
     dbo.tblKala ON dbo.Production.GProductId = dbo.tblKala.GKalaID INNER JOIN
     dbo.tblInv AS tblInv_1 ON dbo.Production.GInvID = tblInv_1.GInvID LEFT OUTER JOIN
     dbo.tblSecondaryUnits ON PIS.GKalaSecUnitID = dbo.tblSecondaryUnits.GSecUnitID

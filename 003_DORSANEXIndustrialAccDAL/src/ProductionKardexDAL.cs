@@ -46,11 +46,15 @@ namespace DORSANEX.IndustrialAccDAL {
             sqlCom.Parameters.AddWithValue("@RadyabiNo", ProductionKardex.RadyabiNo);
 
             // The procedure is expected to return the new ProductionKardexId as its first column.
-            // A null scalar throws here before the connection is closed.
-            int result = int.Parse(sqlCom.ExecuteScalar().ToString());
-            // Runs after the work so that a shared transaction stays open for the caller while a
-            // locally opened connection can be released.
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            // A null scalar throws here, and the finally block still closes the connection.
+            int result;
+            try {
+                result = int.Parse(sqlCom.ExecuteScalar().ToString());
+            } finally {
+                // Runs after the work so that a shared transaction stays open for the caller while a
+                // locally opened connection can be released.
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
 
             return result;
         }
@@ -65,14 +69,18 @@ namespace DORSANEX.IndustrialAccDAL {
             sqlCom.Parameters.AddWithValue("@GProductionId", GProductionId);
             // The reader must be closed before CloseConnection, because a connection with an open
             // reader cannot run another command.
-            IDataReader iDataReader = sqlCom.ExecuteReader();
+            IDataReader iDataReader = null;
 
             List<DORSANEX.IndustrialAccModel.ProductionKardexModel> list = new List<DORSANEX.IndustrialAccModel.ProductionKardexModel>();
-            while (iDataReader.Read())
-                list.Add(ConvertDataRowToObject(iDataReader));
-
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            try {
+                iDataReader = sqlCom.ExecuteReader();
+                while (iDataReader.Read())
+                    list.Add(ConvertDataRowToObject(iDataReader));
+            } finally {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
 
             return list;
         }

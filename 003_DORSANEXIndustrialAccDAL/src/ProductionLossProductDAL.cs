@@ -51,7 +51,7 @@ namespace DORSANEX.IndustrialAccDAL
             m.KalaName = iDataReader["KalaName"].ToString();
             m.KalaNo = iDataReader["KalaNo"].ToString();
             m.KalaUnitName = iDataReader["Vahed1"].ToString();
-            m.FaniNo = iDataReader["Vahed1"].ToString();
+            m.FaniNo = iDataReader["FaniNo"].ToString();
 
             m.SefareshNo = iDataReader["SefareshNo"].ToString();
             m.RadyabiNo = iDataReader["RadyabiNo"].ToString();
@@ -169,11 +169,13 @@ namespace DORSANEX.IndustrialAccDAL
 
 
             List<ProductionLossProductModel> list = new List<ProductionLossProductModel>();
-            IDataReader dataReader = sqlcmd.ExecuteReader();
-            // The whole reader is consumed before CloseConnection, so every row is read while the
-            // connection is still open.
-            while (dataReader.Read())
-                list.Add(ConvertDataRowToObject(dataReader));
+            using (IDataReader dataReader = sqlcmd.ExecuteReader())
+            {
+                // The whole reader is consumed before CloseConnection, so every row is read while the
+                // connection is still open.
+                while (dataReader.Read())
+                    list.Add(ConvertDataRowToObject(dataReader));
+            }
             DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
             return list; 
         }

@@ -279,6 +279,8 @@ namespace DORSANEX.IndustrialAccDAL
             if (dr.Read())
                 productionOrder = ConvertDataRowToObject(dr);
 
+            dr.Close();
+
             DorsanexConnectionManager.CloseConnection(Cmd.Connection, sqlTran);
             return productionOrder;
         }
@@ -306,6 +308,8 @@ namespace DORSANEX.IndustrialAccDAL
 
             while (dr.Read())
                 productionOrders.Add(ConvertDataRowToObject(dr));
+
+            dr.Close();
 
             DorsanexConnectionManager.CloseConnection(Cmd.Connection, sqlTran);
             return productionOrders;

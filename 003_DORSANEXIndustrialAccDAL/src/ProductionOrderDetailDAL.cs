@@ -147,11 +147,11 @@ namespace DORSANEX.IndustrialAccDAL
                 cmd.CommandText = "usp_ProductionOrderDetailSelectByGProductionOrderId";
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.Parameters.AddWithValue("@GProductionOrderId", gProductionOrderId);
-                // The reader is not disposed here. It is left to CloseConnection and the
-                // connection's lifetime.
-                var dataReader = cmd.ExecuteReader();
+                // The reader is disposed here, before CloseConnection, so the connection is free
+                // for the next command.
                 var lstProductionOrderDetail = new List<ProductionOrderDetailModel>();
-                while (dataReader.Read()) lstProductionOrderDetail.Add(ConvertDataRowToObject(dataReader));
+                using (var dataReader = cmd.ExecuteReader())
+                    while (dataReader.Read()) lstProductionOrderDetail.Add(ConvertDataRowToObject(dataReader));
                 DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
                 return lstProductionOrderDetail;
             }

@@ -94,10 +94,16 @@ namespace DORSANEX.IndustrialAccDAL
             SqlCommand.Parameters.AddWithValue("@MasrafUnitId", Popm.MasrafUnitId);
 
             // The procedure must return the new key as its first column. A null or malformed value
-            // throws before the connection is closed.
-            Guid resultGuid = new Guid(Convert.ToString(SqlCommand.ExecuteScalar()));
-
-            DorsanexConnectionManager.CloseConnection(SqlCommand.Connection, sqlTran);
+            // throws, and the connection is still closed.
+            Guid resultGuid;
+            try
+            {
+                resultGuid = new Guid(Convert.ToString(SqlCommand.ExecuteScalar()));
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(SqlCommand.Connection, sqlTran);
+            }
 
             return resultGuid;
         }
@@ -125,6 +131,7 @@ namespace DORSANEX.IndustrialAccDAL
                 ProductionOrderPriority = ConvertDataRowToObject(iDataReader);
             }
 
+            iDataReader.Close();
             DorsanexConnectionManager.CloseConnection(SqlCommand.Connection, sqlTran);
 
             return ProductionOrderPriority;
@@ -141,13 +148,19 @@ namespace DORSANEX.IndustrialAccDAL
 
             var list = new List<ProductionOrderPriorityModel>();
 
-            // Returns an empty list when the table has no rows.
-            while (iDataReader.Read())
+            try
             {
-                list.Add(ConvertDataRowToObject(iDataReader));
+                // Returns an empty list when the table has no rows.
+                while (iDataReader.Read())
+                {
+                    list.Add(ConvertDataRowToObject(iDataReader));
+                }
             }
-
-            DorsanexConnectionManager.CloseConnection(SqlCommand.Connection, sqlTran);
+            finally
+            {
+                iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(SqlCommand.Connection, sqlTran);
+            }
             return list;
         }
 
@@ -176,9 +189,14 @@ namespace DORSANEX.IndustrialAccDAL
             SqlCommand.Parameters.AddWithValue("@CenterProjectId2", Popm.CenterProjectId2);
             SqlCommand.Parameters.AddWithValue("@MasrafUnitId", Popm.MasrafUnitId);
 
-            SqlCommand.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(SqlCommand.Connection, sqlTran);
+            try
+            {
+                SqlCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(SqlCommand.Connection, sqlTran);
+            }
         }
 
         public static void Delete(Guid gProductionOrderPriorityID, SqlConnection sqlcon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -193,9 +211,14 @@ namespace DORSANEX.IndustrialAccDAL
             else
                 SqlCommand.Parameters.AddWithValue("@GProductionOrderPriorityID", gProductionOrderPriorityID);
 
-            SqlCommand.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(SqlCommand.Connection, sqlTran);
+            try
+            {
+                SqlCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(SqlCommand.Connection, sqlTran);
+            }
         }
 
         /// <summary>

@@ -110,9 +110,15 @@ namespace DORSANEX.IndustrialAccDAL
                 cmd.Parameters.AddWithValue("@CenterProjectId1", PopM.CenterProjectId1);
                 cmd.Parameters.AddWithValue("@CenterProjectId2", PopM.CenterProjectId2);
                 cmd.Parameters.AddWithValue("@MasrafUnitId", PopM.MasrafUnitId);
-                var id = new Guid(Convert.ToString(cmd.ExecuteScalar()));
-                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return id;
+                try
+                {
+                    var id = new Guid(Convert.ToString(cmd.ExecuteScalar()));
+                    return id;
+                }
+                finally
+                {
+                    DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+                }
             }
         }
 
@@ -137,8 +143,8 @@ namespace DORSANEX.IndustrialAccDAL
                 else
                     cmd.Parameters.AddWithValue("@GProductionOrderPriorityDetailID",
                         gProductionOrderPriorityDetailID);
-                var dataReader = cmd.ExecuteReader();
-                if (dataReader.Read()) productionOrderPriorityDetail = ConvertDataRowToObject(dataReader);
+                using (var dataReader = cmd.ExecuteReader())
+                    if (dataReader.Read()) productionOrderPriorityDetail = ConvertDataRowToObject(dataReader);
                 DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
                 return productionOrderPriorityDetail;
             }
@@ -161,9 +167,9 @@ namespace DORSANEX.IndustrialAccDAL
                 cmd.CommandText = "usp_ProductionOrderPriorityDetailSelectByGProductionOrderPriorityID";
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.Parameters.AddWithValue("@GProductionOrderPriorityID", gProductionOrderPriorityID);
-                var dataReader = cmd.ExecuteReader();
                 var lstProductionOrderPriorityDetail = new List<ProductionOrderPriorityDetailModel>();
-                while (dataReader.Read()) lstProductionOrderPriorityDetail.Add(ConvertDataRowToObject(dataReader));
+                using (var dataReader = cmd.ExecuteReader())
+                    while (dataReader.Read()) lstProductionOrderPriorityDetail.Add(ConvertDataRowToObject(dataReader));
                 DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
                 return lstProductionOrderPriorityDetail;
             }
@@ -184,8 +190,8 @@ namespace DORSANEX.IndustrialAccDAL
                 cmd.CommandText = "usp_ProductionOrderPriorityDetailSelectAll";
                 cmd.CommandType = CommandType.StoredProcedure;
                 var lstProductionOrderPriorityDetail = new List<ProductionOrderPriorityDetailModel>();
-                var dataReader = cmd.ExecuteReader();
-                while (dataReader.Read()) lstProductionOrderPriorityDetail.Add(ConvertDataRowToObject(dataReader));
+                using (var dataReader = cmd.ExecuteReader())
+                    while (dataReader.Read()) lstProductionOrderPriorityDetail.Add(ConvertDataRowToObject(dataReader));
                 DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
                 return lstProductionOrderPriorityDetail;
             }

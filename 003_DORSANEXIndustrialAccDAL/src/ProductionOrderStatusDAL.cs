@@ -78,8 +78,8 @@ namespace DORSANEX.IndustrialAccDAL
                 cmd.CommandText = "usp_ProductionOrderStatusSelect";
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.Parameters.AddWithValue("@ProductionOrderStatusCode", productionOrderStatusCode);
-                var dataReader = cmd.ExecuteReader();
-                if (dataReader.Read()) productionOrderStatusModel = ConvertDataRowToObject(dataReader);
+                using (var dataReader = cmd.ExecuteReader())
+                    if (dataReader.Read()) productionOrderStatusModel = ConvertDataRowToObject(dataReader);
                 DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
                 return productionOrderStatusModel;
             }
@@ -97,8 +97,8 @@ namespace DORSANEX.IndustrialAccDAL
                 cmd.CommandText = "usp_ProductionOrderStatusSelectAll";
                 cmd.CommandType = CommandType.StoredProcedure;
                 var lstTolId = new List<ProductionOrderStatusModel>();
-                var dataReader = cmd.ExecuteReader();
-                while (dataReader.Read()) lstTolId.Add(ConvertDataRowToObject(dataReader));
+                using (var dataReader = cmd.ExecuteReader())
+                    while (dataReader.Read()) lstTolId.Add(ConvertDataRowToObject(dataReader));
                 DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
                 return lstTolId;
             }
@@ -120,8 +120,14 @@ namespace DORSANEX.IndustrialAccDAL
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.Parameters.AddWithValue("@ProductionOrderStatusCode", productionOrderStatusCode);
                 cmd.Parameters.AddWithValue("@ProductionOrderStatusName", productionOrderStatusName);
-                cmd.ExecuteNonQuery();
-                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+                try
+                {
+                    cmd.ExecuteNonQuery();
+                }
+                finally
+                {
+                    DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+                }
             }
         }
 

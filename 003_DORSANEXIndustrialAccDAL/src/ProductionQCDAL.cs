@@ -89,9 +89,16 @@ namespace DORSANEX.IndustrialAccDAL
 			if (ProductionQC.LastUpdatedDate == null) objSqlCommand.Parameters.AddWithValue("@LastUpdatedDate", ""); else objSqlCommand.Parameters.AddWithValue("@LastUpdatedDate", ProductionQC.LastUpdatedDate);
 
 			// If the procedure returns no row or NULL, Convert.ToString yields an empty string and
-			// the Guid constructor throws. The connection is then left to the caller.
-			Guid id = new Guid(Convert.ToString(objSqlCommand.ExecuteScalar()));            
-			DorsanexConnectionManager.CloseConnection(objSqlCommand.Connection, sqlTran);
+			// the Guid constructor throws. CloseConnection still runs, as on the normal path.
+			Guid id;
+			try
+			{
+				id = new Guid(Convert.ToString(objSqlCommand.ExecuteScalar()));
+			}
+			finally
+			{
+				DorsanexConnectionManager.CloseConnection(objSqlCommand.Connection, sqlTran);
+			}
 			return id;
 		}
 

@@ -121,9 +121,14 @@ VALUES (@GProductionID, @Description, @GServiceId, @Quantity, @UnitPrice, @GSale
             sqlcmd.Parameters.AddWithValue("@GSubDetailID5", ProductionService.GSubDetailID5);
             sqlcmd.Parameters.AddWithValue("@GSubDetailID6", ProductionService.GSubDetailID6);
             // The returned row count is not used.
-            sqlcmd.ExecuteNonQuery().ToString();
-
-            DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            try
+            {
+                sqlcmd.ExecuteNonQuery().ToString();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -169,6 +174,7 @@ VALUES (@GProductionID, @Description, @GServiceId, @Quantity, @UnitPrice, @GSale
             var iDataReader = sqlcmd.ExecuteReader();
             var l = new List<ProductionServiceModel>();
             while (iDataReader.Read()) l.Add(ConvertDataRowToObject(iDataReader));
+            iDataReader.Close();
 
             DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
             return l;

@@ -99,9 +99,14 @@ p2oModel.EmpName = iDataReader[nameof(p2oModel.EmpName)].ToString();
             command.Parameters.AddWithValue("@CenterProjectId2", ProductionToOperator.CenterProjectId2);
             command.Parameters.AddWithValue("@MasrafUnitId", ProductionToOperator.MasrafUnitId);
             // The result of ToString is thrown away; the call only runs the insert.
-            command.ExecuteNonQuery().ToString();
-            
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                command.ExecuteNonQuery().ToString();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
         }
         
         /// <summary>
@@ -148,6 +153,7 @@ WHERE GProductionID = @GProductionID";
 			List<ProductionToOperatorEntity> ProductionToOperatorList = new List<ProductionToOperatorEntity>();
 			while (iDataReader.Read()) ProductionToOperatorList.Add(ConvertDataRowToObject(iDataReader));
 			
+			iDataReader.Close();
 			DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
             return ProductionToOperatorList;
             #endregion
@@ -190,6 +196,7 @@ FROM  dbo.TblEmploy";
 			List<ProductionToOperatorEntity> ProductionToOperatorList = new List<ProductionToOperatorEntity>();
 			while (iDataReader.Read()) ProductionToOperatorList.Add(ConvertDataRowToObject(iDataReader));
 			
+			iDataReader.Close();
 			DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
 			return ProductionToOperatorList;
             #endregion

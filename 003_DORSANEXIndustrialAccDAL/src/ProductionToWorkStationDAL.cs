@@ -129,10 +129,16 @@ namespace DORSANEX.IndustrialAccDAL
             cmd.Parameters.AddWithValue("@MasrafUnitId", Pws.MasrafUnitId);
 
             // The procedure must return the new row's Guid as a scalar. If it returns nothing,
-            // ToString throws before the connection is closed.
-            Guid result = new Guid( cmd.ExecuteScalar().ToString() );
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            // ToString throws, and the connection is still closed.
+            Guid result;
+            try
+            {
+                result = new Guid( cmd.ExecuteScalar().ToString() );
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
             return result;
         }

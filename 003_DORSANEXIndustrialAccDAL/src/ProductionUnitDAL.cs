@@ -66,11 +66,18 @@ namespace DORSANEX.IndustrialAccDAL
 
             // Only the first row is read. If the procedure returned more rows for one id, the rest
             // would be ignored.
-            IDataReader R = cmd.ExecuteReader();
-            if (R.Read())
-                productionUnitModel = ConvertDataRowToObject(R);
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                using (IDataReader R = cmd.ExecuteReader())
+                {
+                    if (R.Read())
+                        productionUnitModel = ConvertDataRowToObject(R);
+                }
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
             return productionUnitModel;
 
@@ -87,11 +94,18 @@ namespace DORSANEX.IndustrialAccDAL
             // Returns an empty list, never null, when there are no units.
             List<ProductionUnitModel> result = new List<ProductionUnitModel>();
 
-            IDataReader R = cmd.ExecuteReader();
-            while (R.Read())
-                result.Add(ConvertDataRowToObject(R));
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                using (IDataReader R = cmd.ExecuteReader())
+                {
+                    while (R.Read())
+                        result.Add(ConvertDataRowToObject(R));
+                }
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
             return result;
         }

@@ -52,14 +52,12 @@ namespace DORSANEX.IndustrialAccDAL
         /// <returns></returns>
         public static System.Guid Insert(PymankarStatmentDetailModel PymankarStatmentDetailModel, SqlConnection sqlcon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
-            // The script declares and returns a NEWID() value, but the INSERT does not write it to
-            // any column. The returned id therefore matches the stored row only if the table's own
-            // default happens to give the same value.
+            // The script declares a NEWID() value, writes it as the new row's id and returns it.
             string Str = @"DECLARE @GPymankarStatmentDetailID uniqueidentifier
 SET @GPymankarStatmentDetailID = NEWID()
 
-INSERT INTO PymankarStatmentDetail (GPymankarStatementID, GServiceID, Price) 
-VALUES  (@GPymankarStatementID, @GServiceID, @Price)
+INSERT INTO PymankarStatmentDetail (GPymankarStatmentDetailID, GPymankarStatementID, GServiceID, Price) 
+VALUES  (@GPymankarStatmentDetailID, @GPymankarStatementID, @GServiceID, @Price)
 
 SELECT @GPymankarStatmentDetailID AS GPymankarStatmentDetailID";
 
@@ -81,6 +79,8 @@ SELECT @GPymankarStatmentDetailID AS GPymankarStatmentDetailID";
             // ExecuteScalar returns the value from the final SELECT. Convert.ToString turns a null
             // result into an empty string, and the Guid constructor then throws on it.
             ReturnVal = new Guid(Convert.ToString(cmd.ExecuteScalar()));
+
+            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
 
             return ReturnVal;
         }

@@ -94,8 +94,9 @@ WHERE        (dbo.PymankarToPymankarStatement.GPymankarToPymankarStatemantID = @
             {
                 PyTOPystatM = ConvertDataRowToObject(iDataReader);
             }
-            // The reader is not closed before CloseConnection. When a transaction keeps the
-            // connection open, the reader stays open on it.
+            // The reader is closed before CloseConnection, so a connection that a transaction
+            // keeps open is free for the next command.
+            iDataReader.Close();
             DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
             return PyTOPystatM;
         }
@@ -120,7 +121,8 @@ FROM  dbo.PymankarToPymankarStatement INNER JOIN dbo.View_PersonToPymankar ON db
             {
                 listPyTOPystatM.Add(ConvertDataRowToObject(iDataReader));
             }
-            // The reader here is also left unclosed before CloseConnection.
+            // The reader here is also closed before CloseConnection.
+            iDataReader.Close();
             DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
             return listPyTOPystatM;
         }

@@ -147,9 +147,14 @@ namespace DORSANEX.IndustrialAccDAL
 
             cmd.Parameters.AddWithValue("@QCIndexID", qCIndexID);
 
-            cmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         //********************************************************************************
         public static string GetNewCode(SqlConnection sqlcon = null, SqlTransaction sqlTran = null, string DatabaseName = "")

@@ -89,11 +89,17 @@ namespace DORSANEX.IndustrialAccDAL
             // ExecuteScalar's first column is read back as text and parsed. If the procedure
             // returns no row, Convert.ToString gives an empty string and the Guid constructor
             // throws.
-            Guid retOut= new Guid( Convert.ToString(cmd.ExecuteScalar()));
-
+            Guid retOut;
+            try
+            {
+                retOut= new Guid( Convert.ToString(cmd.ExecuteScalar()));
+            }
+            finally
+            {
                               // The close happens only after the scalar has been read, because the
                               // result is still needed from the open command.
                               DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return retOut;
         }
 
@@ -111,14 +117,20 @@ namespace DORSANEX.IndustrialAccDAL
             
             var paramOut = new List<QualityControlModel>();
 
-            IDataReader iDataReader = cmd.ExecuteReader();
-            while (iDataReader.Read())
-                paramOut.Add(ConvertDataRowToObject(iDataReader));
-
-            // The reader is closed before the connection is handed back, so a shared connection
-            // can run the next command.
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
+                while (iDataReader.Read())
+                    paramOut.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                // The reader is closed before the connection is handed back, so a shared connection
+                // can run the next command.
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return paramOut;
         }
 

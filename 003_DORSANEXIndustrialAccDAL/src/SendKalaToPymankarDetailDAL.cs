@@ -79,8 +79,15 @@ namespace DORSANEX.IndustrialAccDAL
             if (SendKalaToPymankarDetail.SefareshNo == null) objCommand.Parameters.AddWithValue("@SefareshNo", ""); else objCommand.Parameters.AddWithValue("@SefareshNo", SendKalaToPymankarDetail.SefareshNo);
             // Throws FormatException when the procedure returns no row, because the empty string
             // is not a Guid.
-            Guid Result = new Guid(Convert.ToString(objCommand.ExecuteScalar()));
-            DorsanexConnectionManager.CloseConnection(objCommand.Connection, sqlTran);
+            Guid Result;
+            try
+            {
+                Result = new Guid(Convert.ToString(objCommand.ExecuteScalar()));
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(objCommand.Connection, sqlTran);
+            }
             return Result;
         }
         #endregion

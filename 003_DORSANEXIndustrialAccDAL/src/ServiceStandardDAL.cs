@@ -83,6 +83,7 @@ namespace DORSANEX.IndustrialAccDAL
             // Stays null when no row matches.
             ServiceStandardModel ServiceStandard = null;
             if (iDataReader.Read()) ServiceStandard = ConvertDataRowToObject(iDataReader);
+            iDataReader.Close();
             DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
             return ServiceStandard;
         }
@@ -109,6 +110,7 @@ namespace DORSANEX.IndustrialAccDAL
             // Null means the service has no standard row.
             ServiceStandardModel ServiceStandard = null;
             if (iDataReader.Read()) ServiceStandard = ConvertDataRowToObject(iDataReader);
+            iDataReader.Close();
             DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
             return ServiceStandard;
         }
@@ -130,6 +132,7 @@ namespace DORSANEX.IndustrialAccDAL
             List<ServiceStandardModel> colServiceStandard = new List<ServiceStandardModel>();
             while (iDataReader.Read())
                 colServiceStandard.Add(ConvertDataRowToObject(iDataReader));
+            iDataReader.Close();
 
             DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
             return colServiceStandard;

@@ -44,10 +44,17 @@ namespace DORSANEX.IndustrialAccDAL
             DBCmd.Parameters.AddWithValue("@SundryTitle", Sundry.SundryTitle);
 
             // ExecuteScalar must return the new row's key; a null result (no row selected) throws
-            // NullReferenceException, and text that is not a GUID throws FormatException, so the
-            // connection is left unclosed.
-            var newId = new Guid(DBCmd.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(DBCmd.Connection, sqlTran);
+            // NullReferenceException, and text that is not a GUID throws FormatException; the
+            // connection is still handed back to CloseConnection.
+            Guid newId;
+            try
+            {
+                newId = new Guid(DBCmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(DBCmd.Connection, sqlTran);
+            }
             return newId;
          }
 
@@ -66,8 +73,9 @@ namespace DORSANEX.IndustrialAccDAL
             // means no match.
             if (dr.Read())
                 model = ConvertDataRowToObject(dr);
-            // The reader is never closed here; the connection is handed back to CloseConnection
+            // The reader is closed here; the connection is handed back to CloseConnection
             // along with the transaction, which decides whether it may close.
+            dr.Close();
             DorsanexConnectionManager.CloseConnection(DBCmd.Connection, sqlTran);
             return model;
         }
@@ -86,6 +94,7 @@ namespace DORSANEX.IndustrialAccDAL
             {
                 itemList.Add(ConvertDataRowToObject(dr));
             }
+            dr.Close();
             DorsanexConnectionManager.CloseConnection(DBCmd.Connection, sqlTran);
             return itemList;
         }
@@ -101,8 +110,14 @@ namespace DORSANEX.IndustrialAccDAL
             DBCmd.Parameters.AddWithValue("@SundryCode", Sundry.SundryCode);
             DBCmd.Parameters.AddWithValue("@SundryTitle", Sundry.SundryTitle);
 
-            DBCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(DBCmd.Connection, sqlTran);
+            try
+            {
+                DBCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(DBCmd.Connection, sqlTran);
+            }
         }
 
         public static void Delete(Guid GSundryId, SqlConnection sqlcon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -133,6 +148,7 @@ namespace DORSANEX.IndustrialAccDAL
             // ORDER BY is given.
             if (dr.Read())
                 model = ConvertDataRowToObject(dr);
+            dr.Close();
             DorsanexConnectionManager.CloseConnection(DBCmd.Connection, sqlTran);
             return model;
         }

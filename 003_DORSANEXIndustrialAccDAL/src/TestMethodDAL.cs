@@ -51,9 +51,15 @@ namespace DORSANEX.IndustrialAccDAL
             
             // A missing scalar result turns into an empty string here, and the Guid constructor
             // throws on it.
-            Guid retOut= new Guid( Convert.ToString(cmd.ExecuteScalar()));
-
+            Guid retOut;
+            try
+            {
+                retOut= new Guid( Convert.ToString(cmd.ExecuteScalar()));
+            }
+            finally
+            {
                               DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return retOut;
         }
 
@@ -161,8 +167,15 @@ namespace DORSANEX.IndustrialAccDAL
 
             // CommandType is left at its default of Text because this statement is inline SQL, not
             // a procedure name.
-            string newcode = cmd.ExecuteScalar().ToString().PadLeft(3, '0');
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            string newcode;
+            try
+            {
+                newcode = cmd.ExecuteScalar().ToString().PadLeft(3, '0');
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return newcode;
         }
         #endregion

@@ -76,8 +76,8 @@ namespace DORSANEX.IndustrialAccDAL
         }
 
 		/// <summary>
-		/// Returns null when no row matches. The reader is not closed explicitly here, so it stays
-		/// open until CloseConnection ends the connection.
+		/// Returns null when no row matches. The reader is closed explicitly here, before
+		/// CloseConnection is called.
 		/// </summary>
 		public static WeeklyScheduleDetailModel Select(Guid GWeeklyScheduleDetailId, SqlConnection sqlcon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
 		{
@@ -94,7 +94,8 @@ namespace DORSANEX.IndustrialAccDAL
 				paramOut = ConvertDataRowToObject(iDataReader);
 
             // Closing the connection also ends the reader. With a caller-owned sqlTran, though,
-            // the reader stays open on that connection.
+            // the connection stays open, so the reader is closed here first.
+			iDataReader.Close();
             DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
 			return paramOut;
 		}
@@ -116,6 +117,7 @@ namespace DORSANEX.IndustrialAccDAL
 			while (iDataReader.Read())
 				paramOut.Add(ConvertDataRowToObject(iDataReader));
 
+			iDataReader.Close();
             DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
 			return paramOut;
 		}
@@ -187,6 +189,7 @@ namespace DORSANEX.IndustrialAccDAL
 			while (iDataReader.Read())
 				paramOut.Add(ConvertDataRowToObject(iDataReader));
 
+			iDataReader.Close();
             DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
 			return paramOut;
 		}

@@ -67,10 +67,17 @@ namespace DORSANEX.IndustrialAccDAL
 
             // The insert procedure must return the new row's Guid as the first column of the first
             // row. If it returns no row, ExecuteScalar gives null and ToString throws.
-            Guid iID = new Guid(sqlcmd.ExecuteScalar().ToString());
-            // The connection is handed back only after the result has been read. An exception in
-            // ExecuteScalar or the Guid parse means this call never runs.
-            DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            Guid iID;
+            try
+            {
+                iID = new Guid(sqlcmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                // The connection is handed back after the result has been read, and also when
+                // ExecuteScalar or the Guid parse throws.
+                DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            }
             return iID;
         }
 
@@ -94,6 +101,7 @@ namespace DORSANEX.IndustrialAccDAL
             IDataReader iDataReader = sqlcmd.ExecuteReader();
             // Only the first row is mapped; any further rows from the procedure are ignored.
             if (iDataReader.Read()) weeklyScheduleMaster = ConvertDataRowToObject(iDataReader);
+            iDataReader.Close();
             // The reader needs the connection open, so it has to be consumed before this call.
             DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
             return weeklyScheduleMaster;
@@ -116,6 +124,7 @@ namespace DORSANEX.IndustrialAccDAL
             IDataReader iDataReader = sqlcmd.ExecuteReader();
             while (iDataReader.Read())
                 colWeeklyScheduleMaster.Add(ConvertDataRowToObject(iDataReader));
+            iDataReader.Close();
 
             DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);	
             return colWeeklyScheduleMaster;
@@ -196,6 +205,7 @@ namespace DORSANEX.IndustrialAccDAL
 
             IDataReader iDataReader = sqlcmd.ExecuteReader();
             if (iDataReader.Read()) duplicate = true;
+            iDataReader.Close();
 
             DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
 

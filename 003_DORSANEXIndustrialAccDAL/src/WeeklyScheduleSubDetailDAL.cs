@@ -81,8 +81,15 @@ namespace DORSANEX.IndustrialAccDAL
 
             // The procedure must return the new Guid in the first column of the first row; no row
             // means null and then a NullReferenceException.
-            Guid iID = new Guid(sqlcmd.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            Guid iID;
+            try
+            {
+                iID = new Guid(sqlcmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            }
 
             return iID;
         }
@@ -104,10 +111,18 @@ namespace DORSANEX.IndustrialAccDAL
 
 
             sqlcmd.Parameters.AddWithValue("@GWeeklyScheduleSubDetailId", GWeeklyScheduleSubDetailId);
-            IDataReader iDataReader = sqlcmd.ExecuteReader();
-            // Only the first returned row is mapped.
-            if (iDataReader.Read()) weeklyScheduleSubDetail = ConvertDataRowToObject(iDataReader);
-            DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            try
+            {
+                using (IDataReader iDataReader = sqlcmd.ExecuteReader())
+                {
+                    // Only the first returned row is mapped.
+                    if (iDataReader.Read()) weeklyScheduleSubDetail = ConvertDataRowToObject(iDataReader);
+                }
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            }
 
             return weeklyScheduleSubDetail;
         }
@@ -130,10 +145,17 @@ namespace DORSANEX.IndustrialAccDAL
             List<WeeklyScheduleSubDetailModel> colWeeklyScheduleSubDetail = new List<WeeklyScheduleSubDetailModel>();
             // All rows are read before CloseConnection, because the reader depends on the open
             // connection.
-            IDataReader iDataReader = sqlcmd.ExecuteReader();
-            while (iDataReader.Read()) colWeeklyScheduleSubDetail.Add(ConvertDataRowToObject(iDataReader));
-
-            DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            try
+            {
+                using (IDataReader iDataReader = sqlcmd.ExecuteReader())
+                {
+                    while (iDataReader.Read()) colWeeklyScheduleSubDetail.Add(ConvertDataRowToObject(iDataReader));
+                }
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            }
             return colWeeklyScheduleSubDetail;
         }
 
@@ -212,11 +234,18 @@ namespace DORSANEX.IndustrialAccDAL
             
             // Holds every break entry across all details, each mapped with its pause columns.
             List<WeeklyScheduleSubDetailModel> colWeeklyScheduleSubDetail = new List<WeeklyScheduleSubDetailModel>();
-            IDataReader iDataReader = sqlcmd.ExecuteReader();
-            while (iDataReader.Read())
-                colWeeklyScheduleSubDetail.Add(ConvertDataRowToObject(iDataReader));
-
-            DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);	
+            try
+            {
+                using (IDataReader iDataReader = sqlcmd.ExecuteReader())
+                {
+                    while (iDataReader.Read())
+                        colWeeklyScheduleSubDetail.Add(ConvertDataRowToObject(iDataReader));
+                }
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            }
             return colWeeklyScheduleSubDetail;
         }
 

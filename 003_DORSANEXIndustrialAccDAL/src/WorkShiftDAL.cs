@@ -79,8 +79,15 @@ namespace DORSANEX.IndustrialAccDAL
 
             // The procedure must return the new Guid as its first scalar; otherwise ExecuteScalar
             // yields null and ToString throws.
-            Guid iID = new Guid(sqlcmd.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            Guid iID;
+            try
+            {
+                iID = new Guid(sqlcmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            }
             return iID;
         }
 
@@ -102,9 +109,11 @@ namespace DORSANEX.IndustrialAccDAL
             sqlcmd.CommandType = CommandType.StoredProcedure;
 
             sqlcmd.Parameters.AddWithValue("@GWorkShiftId", GWorkShiftId);
-            IDataReader iDataReader = sqlcmd.ExecuteReader();
-            // Only the first row is mapped.
-            if (iDataReader.Read()) workShift = ConvertDataRowToObject(iDataReader);
+            using (IDataReader iDataReader = sqlcmd.ExecuteReader())
+            {
+                // Only the first row is mapped.
+                if (iDataReader.Read()) workShift = ConvertDataRowToObject(iDataReader);
+            }
             DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
             return workShift;
         }
@@ -124,9 +133,11 @@ namespace DORSANEX.IndustrialAccDAL
             // An empty table gives an empty list, not null.
             List<WorkShiftModel> colWorkShift = new List<WorkShiftModel>();
             // All rows must be consumed before CloseConnection below.
-            IDataReader iDataReader = sqlcmd.ExecuteReader();
-            while (iDataReader.Read())
-                colWorkShift.Add(ConvertDataRowToObject(iDataReader));
+            using (IDataReader iDataReader = sqlcmd.ExecuteReader())
+            {
+                while (iDataReader.Read())
+                    colWorkShift.Add(ConvertDataRowToObject(iDataReader));
+            }
 
             DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
             return colWorkShift;

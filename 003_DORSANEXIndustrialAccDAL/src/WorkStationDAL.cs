@@ -81,12 +81,17 @@ namespace DORSANEX.IndustrialAccDAL
 
             // The procedure must return the new workstation's Guid as its first column; an empty
             // result makes ExecuteScalar return null and the ToString call throw.
-            System.Guid oGWorkStationId = new System.Guid(sqlcmd.ExecuteScalar().ToString());
-
-            // sqlTran is passed so the helper can tell whether the connection belongs to a
-            // caller's transaction; the call comes after the execute, so an exception leaves it
-            // unreached.
-            DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            System.Guid oGWorkStationId;
+            try
+            {
+                oGWorkStationId = new System.Guid(sqlcmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                // sqlTran is passed so the helper can tell whether the connection belongs to a
+                // caller's transaction; the call runs even when the execute throws.
+                DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            }
             return oGWorkStationId;
         }
 
@@ -105,13 +110,13 @@ namespace DORSANEX.IndustrialAccDAL
             sqlcmd.CommandType = CommandType.StoredProcedure;
             sqlcmd.Parameters.AddWithValue("@GWorkStationId", GworkStationId);
 
-            // The reader is never closed here; on a shared connection it must be closed by
-            // CloseConnection before another command can run.
+            // The reader is closed here so that another command can run on a shared connection.
             var iDataReader = sqlcmd.ExecuteReader();
             // Only the first row is read; any further rows from the procedure are ignored.
             if (iDataReader.Read())
                 oWorkStationModel = ConvertDataRowToObject(iDataReader);
 
+            iDataReader.Close();
             DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
             return oWorkStationModel;
         }
@@ -205,10 +210,16 @@ namespace DORSANEX.IndustrialAccDAL
             var oWorkStationModels = new List<WorkStationModel>();
             var iDataReader = sqlcmd.ExecuteReader();
 
-            while (iDataReader.Read())
-                oWorkStationModels.Add(ConvertDataRowToObject(iDataReader));
-
-            DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            try
+            {
+                while (iDataReader.Read())
+                    oWorkStationModels.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            }
             return oWorkStationModels;
         }
 
@@ -233,9 +244,14 @@ namespace DORSANEX.IndustrialAccDAL
 
             // The number of rows affected is discarded, so updating an unknown Guid raises no
             // error here.
-            sqlcmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            try
+            {
+                sqlcmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -250,9 +266,14 @@ namespace DORSANEX.IndustrialAccDAL
             sqlcmd.Parameters.AddWithValue("@GWorkStationId", GworkStationId);
 
             // Deleting a Guid that does not exist passes without any signal to the caller.
-            sqlcmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            try
+            {
+                sqlcmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -266,8 +287,14 @@ namespace DORSANEX.IndustrialAccDAL
             sqlcmd.Parameters.AddWithValue("@GMachineId", GMachineId);
 
             // Deletes every workstation of the machine in one call; the row count is not returned.
-            sqlcmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            try
+            {
+                sqlcmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -281,8 +308,14 @@ namespace DORSANEX.IndustrialAccDAL
             sqlcmd.Parameters.AddWithValue("@WorkStationTypeCode", workStationTypeCode);
 
             // Deletes all workstations of the given type; the count of removed rows is discarded.
-            sqlcmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            try
+            {
+                sqlcmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            }
         }
     }
 }

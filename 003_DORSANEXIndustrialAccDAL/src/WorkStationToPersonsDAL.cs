@@ -53,9 +53,15 @@ namespace DORSANEX.IndustrialAccDAL
 
             // Relies on the procedure returning the new link's Guid; no result makes ToString
             // throw on null.
-            System.Guid oGWorkStationToPersonsId = new System.Guid(sqlcmd.ExecuteScalar().ToString());
-
-            DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            System.Guid oGWorkStationToPersonsId;
+            try
+            {
+                oGWorkStationToPersonsId = new System.Guid(sqlcmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            }
             return oGWorkStationToPersonsId;
         }
 
@@ -92,10 +98,11 @@ namespace DORSANEX.IndustrialAccDAL
 
             // Empty list when the workstation has no permitted people.
             var oWorkStationModels = new List<WorkStationToPersonsModel>();
-            var iDataReader = sqlcmd.ExecuteReader();
-
-            while (iDataReader.Read())
-                oWorkStationModels.Add(ConvertDataRowToObject(iDataReader));
+            using (var iDataReader = sqlcmd.ExecuteReader())
+            {
+                while (iDataReader.Read())
+                    oWorkStationModels.Add(ConvertDataRowToObject(iDataReader));
+            }
 
             DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
             return oWorkStationModels;

@@ -99,8 +99,11 @@ namespace DORSANEX.IndustrialAccDAL
             // Gives an empty list when the workstation has no linked services.
             var oWorkStationModels = new List<WorkStationToServiceModel>();
 
-            while (iDataReader.Read())
-                oWorkStationModels.Add(ConvertDataRowToObject(iDataReader));
+            using (iDataReader)
+            {
+                while (iDataReader.Read())
+                    oWorkStationModels.Add(ConvertDataRowToObject(iDataReader));
+            }
 
             DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
             return oWorkStationModels;

@@ -81,6 +81,7 @@ namespace DORSANEX.IndustrialAccDAL
             if (iDataReader.Read())
                 oWorkStationTypeModel = ConvertDataRowToObject(iDataReader);
 
+            iDataReader.Close();
             DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
             return oWorkStationTypeModel;
         }
@@ -103,6 +104,7 @@ namespace DORSANEX.IndustrialAccDAL
             while (iDataReader.Read())
                 oWorkStationTypeModels.Add(ConvertDataRowToObject(iDataReader));
 
+            iDataReader.Close();
             DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
             return oWorkStationTypeModels;
         }

@@ -53,9 +53,15 @@ namespace Dorsanex.Data
 
             sqlcmmnd.Parameters.AddWithValue("@LavazemJanebiTitle", LavazemJanebiTitle);
 
-            Guid gid = new Guid(sqlcmmnd.ExecuteScalar().ToString());
-
-            DorsanexConnectionManager.CloseConnection(sqlcmmnd.Connection, sqlTran);
+            Guid gid;
+            try
+            {
+                gid = new Guid(sqlcmmnd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlcmmnd.Connection, sqlTran);
+            }
 
             return gid;
         }
@@ -73,12 +79,19 @@ namespace Dorsanex.Data
             sqlcmmnd.Parameters.AddWithValue("@GLavazemJanebiID", gid);
 
 
-            IDataReader iDataReader = sqlcmmnd.ExecuteReader();
-            if (iDataReader.Read())
-                cRMLavazemJanebiModel = ConvertDataRowToObject(iDataReader);
-            iDataReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(sqlcmmnd.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlcmmnd.ExecuteReader();
+                if (iDataReader.Read())
+                    cRMLavazemJanebiModel = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlcmmnd.Connection, sqlTran);
+            }
             return cRMLavazemJanebiModel;
         }
         public static List<CRMLavazemJanebiModel> SelectAll(SqlConnection sqlcon = null,
@@ -87,12 +100,19 @@ namespace Dorsanex.Data
             SqlCommand sqlcmmnd = DorsanexConnectionManager.ConfigureCommand(sqlcon, sqlTran, DatabaseName);
             sqlcmmnd.CommandText = @"Select * From CRMLavazemJanebi";
             List<CRMLavazemJanebiModel> lavazemJanebiList = new List<CRMLavazemJanebiModel>();
-            IDataReader iDataReader = sqlcmmnd.ExecuteReader();
-            while (iDataReader.Read())
-                lavazemJanebiList.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(sqlcmmnd.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlcmmnd.ExecuteReader();
+                while (iDataReader.Read())
+                    lavazemJanebiList.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlcmmnd.Connection, sqlTran);
+            }
             return lavazemJanebiList;
         }
          
@@ -113,8 +133,14 @@ namespace Dorsanex.Data
                 "Where  GLavazemJanebiID = @GLavazemJanebiID";
             sqlcmmnd.Parameters.AddWithValue("@GLavazemJanebiID", gid);
             sqlcmmnd.Parameters.AddWithValue("@LavazemJanebiTitle", LavazemJanebiTitle);
-            sqlcmmnd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlcmmnd.Connection, sqlTran);
+            try
+            {
+                sqlcmmnd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlcmmnd.Connection, sqlTran);
+            }
         }
 
         public static void Delete(Guid gid, SqlConnection sqlcon = null,
@@ -123,8 +149,14 @@ namespace Dorsanex.Data
             SqlCommand sqlcmmnd = DorsanexConnectionManager.ConfigureCommand(sqlcon, sqlTran, DatabaseName);
             sqlcmmnd.CommandText = @"Delete From CRMLavazemJanebi Where GLavazemJanebiID = @GLavazemJanebiID ";
             sqlcmmnd.Parameters.AddWithValue("@GLavazemJanebiID", gid);
-            sqlcmmnd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlcmmnd.Connection, sqlTran);
+            try
+            {
+                sqlcmmnd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlcmmnd.Connection, sqlTran);
+            }
         }
 
         #endregion

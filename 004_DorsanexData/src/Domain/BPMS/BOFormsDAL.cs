@@ -59,9 +59,15 @@ namespace Dorsanex.Data.Domain.BPMS
 
 
             // The scalar returned is the new GFormID.
-            Guid id = new Guid(cmd.ExecuteScalar().ToString());
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            Guid id;
+            try
+            {
+                id = new Guid(cmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
           
            return id;
         }
@@ -81,13 +87,20 @@ namespace Dorsanex.Data.Domain.BPMS
             cmd.CommandText = "Select * From BOForms Where GFormID = @GFormID";
             cmd.Parameters.AddWithValue("@GFormID", GFormID);
 
-            IDataReader idateReader = cmd.ExecuteReader();
+            IDataReader idateReader = null;
+            try
+            {
+                idateReader = cmd.ExecuteReader();
 
-            if (idateReader.Read())
-                tra = ConvertDataRowToObject(idateReader);
-            idateReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+                if (idateReader.Read())
+                    tra = ConvertDataRowToObject(idateReader);
+            }
+            finally
+            {
+                if (idateReader != null)
+                    idateReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
                
             return tra;
         }
@@ -107,13 +120,20 @@ namespace Dorsanex.Data.Domain.BPMS
 
             List<BOFormsModel> tras = new List<BOFormsModel>();
 
-            IDataReader idateReader = cmd.ExecuteReader();
+            IDataReader idateReader = null;
+            try
+            {
+                idateReader = cmd.ExecuteReader();
 
-            while (idateReader.Read())
-                tras.Add(ConvertDataRowToObject(idateReader));
-            idateReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+                while (idateReader.Read())
+                    tras.Add(ConvertDataRowToObject(idateReader));
+            }
+            finally
+            {
+                if (idateReader != null)
+                    idateReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             
             return tras;
         }
@@ -135,9 +155,14 @@ namespace Dorsanex.Data.Domain.BPMS
             cmd.Parameters.AddWithValue("@FormName", FormName);
             cmd.Parameters.AddWithValue("@FormDescription", FormDescription);
 
-            cmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
         }
         /// <summary>

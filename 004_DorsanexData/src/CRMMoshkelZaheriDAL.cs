@@ -43,11 +43,17 @@ namespace Dorsanex.Data
 
             // ExecuteScalar returns the single selected id; a failed insert raises a SqlException
             // before this point, so no row is ever half-read.
-            Guid Gid = new Guid(command.ExecuteScalar().ToString());
-                        
-            // The transaction is passed along so the manager can decide whether the connection
-            // belongs to the caller.
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            Guid Gid;
+            try
+            {
+                Gid = new Guid(command.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                // The transaction is passed along so the manager can decide whether the connection
+                // belongs to the caller.
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
 
             return Gid;
         }
@@ -62,14 +68,21 @@ namespace Dorsanex.Data
             command.CommandText = "Select * From CRMMoshkelZaheri Where GMoshkelZaheriID = @GMoshkelZaheriID";
             command.Parameters.AddWithValue("@GMoshkelZaheriID", gid);
 
-            IDataReader iDataReader = command.ExecuteReader();
-            if (iDataReader.Read())
-                CRMMoshkelZaheriModel = ConvertDataRowToObject(iDataReader);
-            // The reader must be closed before the connection is released, because an open reader
-            // keeps the connection busy.
-            iDataReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = command.ExecuteReader();
+                if (iDataReader.Read())
+                    CRMMoshkelZaheriModel = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                // The reader must be closed before the connection is released, because an open reader
+                // keeps the connection busy.
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
 
             return CRMMoshkelZaheriModel;
         }
@@ -81,12 +94,19 @@ namespace Dorsanex.Data
             command.CommandText = "Select * From CRMMoshkelZaheri";
 
             List<CRMMoshkelZaheriModel> ListCRMMoshkelZaheri = new List<CRMMoshkelZaheriModel>();
-            IDataReader iDataReader = command.ExecuteReader();
-            while (iDataReader.Read())
-                ListCRMMoshkelZaheri.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = command.ExecuteReader();
+                while (iDataReader.Read())
+                    ListCRMMoshkelZaheri.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
 
             return ListCRMMoshkelZaheri;
         }
@@ -103,8 +123,14 @@ namespace Dorsanex.Data
             command.Parameters.AddWithValue("@GMoshkelZaheriID", gid);
             command.Parameters.AddWithValue("@MoshkelZaheriTitle", MoshkelZaheriTitle);
             
-            command.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
         }
 
         public static void Delete(Guid gid, SqlConnection sqlcon = null, SqlTransaction sqlTran = null,
@@ -117,9 +143,14 @@ namespace Dorsanex.Data
             command.CommandText = "Delete From CRMMoshkelZaheri Where GMoshkelZaheriID = @GMoshkelZaheriID ";
 
             command.Parameters.AddWithValue("@GMoshkelZaheriID", gid);
-            command.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
         }
     }
 }

@@ -184,9 +184,14 @@ namespace Dorsanex.Data.Domain.BPMS
             cmd.Parameters.AddWithValue("@GFormID", GFormID);
 
 
-            cmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
     }
 }

@@ -86,9 +86,15 @@ IF (@Active = 1)
 
 
             // The batch ends by selecting @gid, so the scalar it returns is the new GWorkflowID.
-            Guid id = new Guid(cmd.ExecuteScalar().ToString());
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            Guid id;
+            try
+            {
+                id = new Guid(cmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
           
            return id;
         }
@@ -108,13 +114,21 @@ IF (@Active = 1)
             cmd.CommandText = "Select * From View_WorkflowBOForms Where GWorkflowID = @GWorkflowID";
             cmd.Parameters.AddWithValue("@GWorkflowID", GWorkflowID);
 
-            IDataReader idateReader = cmd.ExecuteReader();
+            IDataReader idateReader = null;
+            try
+            {
+                idateReader = cmd.ExecuteReader();
 
-            if (idateReader.Read())
-                tra = ConvertDataRowToObject(idateReader);
-            idateReader.Close();
+                if (idateReader.Read())
+                    tra = ConvertDataRowToObject(idateReader);
+            }
+            finally
+            {
+                if (idateReader != null)
+                    idateReader.Close();
 
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
              
 
             return tra;
@@ -136,13 +150,20 @@ IF (@Active = 1)
             cmd.CommandText = "Select top 1 * From View_WorkflowBOForms Where GFormID = @GFormID AND Active = 1";
             cmd.Parameters.AddWithValue("@GFormID", GFormID);
 
-            IDataReader idateReader = cmd.ExecuteReader();
+            IDataReader idateReader = null;
+            try
+            {
+                idateReader = cmd.ExecuteReader();
 
-            if (idateReader.Read())
-                tra = ConvertDataRowToObject(idateReader);
-            idateReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+                if (idateReader.Read())
+                    tra = ConvertDataRowToObject(idateReader);
+            }
+            finally
+            {
+                if (idateReader != null)
+                    idateReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
 
             return tra;
@@ -164,13 +185,20 @@ IF (@Active = 1)
             cmd.Parameters.AddWithValue("@GFormID", GFormID);
             List<WorkflowModel> tras = new List<WorkflowModel>();
 
-            IDataReader idateReader = cmd.ExecuteReader();
+            IDataReader idateReader = null;
+            try
+            {
+                idateReader = cmd.ExecuteReader();
 
-            while (idateReader.Read())
-                tras.Add(ConvertDataRowToObject(idateReader));
-            idateReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+                while (idateReader.Read())
+                    tras.Add(ConvertDataRowToObject(idateReader));
+            }
+            finally
+            {
+                if (idateReader != null)
+                    idateReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
 
             return tras;
@@ -191,13 +219,20 @@ IF (@Active = 1)
 
             List<WorkflowModel> tras = new List<WorkflowModel>();
 
-            IDataReader idateReader = cmd.ExecuteReader();
+            IDataReader idateReader = null;
+            try
+            {
+                idateReader = cmd.ExecuteReader();
 
-            while (idateReader.Read())
-                tras.Add(ConvertDataRowToObject(idateReader));
-            idateReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+                while (idateReader.Read())
+                    tras.Add(ConvertDataRowToObject(idateReader));
+            }
+            finally
+            {
+                if (idateReader != null)
+                    idateReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             
             return tras;
         }
@@ -223,9 +258,14 @@ IF (@Active = 1)
             cmd.Parameters.AddWithValue("@CreatedBy", CreatedBy);
             cmd.Parameters.AddWithValue("@Active", Active);
 
-            cmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
         }
         /// <summary>
@@ -245,9 +285,14 @@ IF (@Active = 1)
             cmd.Parameters.AddWithValue("@GWorkflowID", GWorkflowID);
 
 
-            cmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
     }
 }

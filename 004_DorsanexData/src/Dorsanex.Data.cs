@@ -303,7 +303,7 @@ namespace Dorsanex.Data
     "    @GSubDetailID6 uniqueidentifier,\r\n" +
     "    @DarsadMaliat int,\r\n" +
     "    @IsVAT bit,\r\n" +
-    "    @IsTAX bit,\r\n" +
+    "    @IsTAX bit = 0,\r\n" +
     "    @IsLoyal bit,\r\n" +
     "    @GCompanyID uniqueidentifier,\r\n" +
     "    @SubDetail4 int = 0,\r\n" +
@@ -388,7 +388,7 @@ namespace Dorsanex.Data
     "SELECT @GSaleElementsID AS GSaleElementsID";
             ExecuteCommand(sqlStr);
             // Acts as an upsert keyed on CalcKindCode, not on the @GSaleElementsID argument. If
-            // any element has that code, one matching row chosen by TOP 1 without ORDER BY gets
+            // any element has that code, one matching row chosen by TOP 1 with the highest Active gets
             // every field overwritten. Otherwise a row is inserted under a NEWID that replaces the
             // incoming @GSaleElementsID. Unlike the plain insert, GCompanyID is not set here.
             sqlStr =
@@ -430,6 +430,7 @@ namespace Dorsanex.Data
     "AS\r\n" +
     "IF EXISTS (SELECT TOP 1 1 FROM saleelement WHERE CalcKindcode = @CalcKindCode)\r\n" +
     "BEGIN\r\n" +
+	"	SET @GSaleElementsID = (SELECT TOP 1 [GSaleElementsID] FROM [SaleElement] WHERE [CalcKindCode] = @CalcKindCode ORDER BY Active DESC)\r\n" +
 	"	UPDATE [SaleElement] SET\r\n" +
 	"		[ElementCode] = @ElementCode,\r\n" +
 	"		[ElementName] = @ElementName,\r\n" +
@@ -462,7 +463,7 @@ namespace Dorsanex.Data
 	"		[SubDetail6] = @SubDetail6,\r\n" +
 	"		[IsDiscount] = @IsDiscount,\r\n" +
 	"		[IsClub] = @IsClub\r\n" +
-	"	WHERE [GSaleElementsID] = (SELECT TOP 1 [GSaleElementsID] FROM [SaleElement] WHERE [CalcKindCode] = @CalcKindCode)\r\n" +
+	"	WHERE [GSaleElementsID] = @GSaleElementsID\r\n" +
 	"	END\r\n" +
     "ELSE\r\n" +
     "BEGIN\r\n" +
@@ -535,7 +536,7 @@ namespace Dorsanex.Data
     "		@IsClub\r\n" +
 	"	)\r\n" +
     "END\r\n" +
-    "SELECT TOP 1 [GSaleElementsID] FROM [SaleElement] WHERE [CalcKindCode] = @CalcKindCode ORDER BY Active DESC";
+    "SELECT @GSaleElementsID AS GSaleElementsID";
             // Returns the id of an element with that CalcKindCode and prefers higher Active
             // values. For example, with two rows for code 3 whose Active values are 0 and 1, the
             // id of the row with Active 1 is returned.

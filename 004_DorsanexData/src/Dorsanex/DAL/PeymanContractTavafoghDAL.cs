@@ -97,11 +97,17 @@ namespace DORSANEX.DAL
                 cmd.Parameters.AddWithValue("@LastUpdatedDate", PeymanContractTavafogh.LastUpdatedDate);
             
 
-            // If ExecuteNonQuery throws, the close call below never runs.
-            cmd.ExecuteNonQuery();
-            // sqlTran is passed along so that the connection manager can decide whether to leave a
-            // connection open that a caller's transaction still needs.
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            // The close call below runs even if ExecuteNonQuery throws.
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                // sqlTran is passed along so that the connection manager can decide whether to leave a
+                // connection open that a caller's transaction still needs.
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -115,14 +121,22 @@ namespace DORSANEX.DAL
 
             cmd.Parameters.AddWithValue("@GPeymanContractTavafoghID", gPeymanContractTavafoghID);
 
-            IDataReader reader = cmd.ExecuteReader();
+            IDataReader reader = null;
             PeymanContractTavafoghModel item = null;
-            if (reader.Read())
-                item = ConvertDataRowToObject(reader);
-            // The reader has to be closed before the connection is handed back for closing,
-            // because an open reader keeps that connection busy.
-            reader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                reader = cmd.ExecuteReader();
+                if (reader.Read())
+                    item = ConvertDataRowToObject(reader);
+            }
+            finally
+            {
+                // The reader has to be closed before the connection is handed back for closing,
+                // because an open reader keeps that connection busy.
+                if (reader != null)
+                    reader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return item;
         }
 
@@ -138,12 +152,20 @@ namespace DORSANEX.DAL
 
             cmd.Parameters.AddWithValue("@GPeymanContractID", GPeymanContractID);
 
-            IDataReader reader = cmd.ExecuteReader();
+            IDataReader reader = null;
             List<PeymanContractTavafoghModel> items = new List<PeymanContractTavafoghModel>();
-            while (reader.Read())
-                items.Add(ConvertDataRowToObject(reader));
-            reader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                reader = cmd.ExecuteReader();
+                while (reader.Read())
+                    items.Add(ConvertDataRowToObject(reader));
+            }
+            finally
+            {
+                if (reader != null)
+                    reader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return items;
         }
 
@@ -192,8 +214,14 @@ namespace DORSANEX.DAL
 
             // No check is made on rows affected, so updating a key that does not exist passes
             // silently.
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -208,8 +236,14 @@ namespace DORSANEX.DAL
 
             cmd.Parameters.AddWithValue("@GPeymanContractTavafoghID", gPeymanContractTavafoghID);
 
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
 	}

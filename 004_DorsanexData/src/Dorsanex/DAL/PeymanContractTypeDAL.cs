@@ -84,8 +84,15 @@ namespace DORSANEX.DAL
             // ExecuteScalar reads the first column of the first row of the final SELECT, which is
             // the new id. The value goes through a string because Guid has a constructor that
             // takes a string.
-            Guid id = new Guid(Convert.ToString(cmd.ExecuteScalar()));
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            Guid id;
+            try
+            {
+                id = new Guid(Convert.ToString(cmd.ExecuteScalar()));
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return id;
         }
 
@@ -102,10 +109,16 @@ namespace DORSANEX.DAL
 
             IDataReader reader = cmd.ExecuteReader();
             PeymanContractTypeModel item = null;
-            if (reader.Read())
-                item = ConvertDataRowToObject(reader);
-            reader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                if (reader.Read())
+                    item = ConvertDataRowToObject(reader);
+            }
+            finally
+            {
+                reader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return item;
         }
 
@@ -121,10 +134,16 @@ namespace DORSANEX.DAL
 
             IDataReader reader = cmd.ExecuteReader();
             List<PeymanContractTypeModel> items = new List<PeymanContractTypeModel>();
-            while (reader.Read())
-                items.Add(ConvertDataRowToObject(reader));
-            reader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                while (reader.Read())
+                    items.Add(ConvertDataRowToObject(reader));
+            }
+            finally
+            {
+                reader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return items;
         }
 
@@ -167,8 +186,14 @@ namespace DORSANEX.DAL
                 cmd.Parameters.AddWithValue("@LastUpdatedDate", PeymanContractType.LastUpdatedDate);
             
 
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         public static void Delete( Guid gPeymanContractTypeID, SqlConnection sqlcon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -183,8 +208,14 @@ namespace DORSANEX.DAL
 
 			cmd.Parameters.AddWithValue("@GPeymanContractTypeID", gPeymanContractTypeID);
 
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -199,10 +230,17 @@ namespace DORSANEX.DAL
             cmd.Parameters.AddWithValue("@GContractTypeID", gPeymanContractTypeID);
             // ExecuteScalar returns null when no row matches. Finding the literal 1 means at least
             // one contract uses the type.
-            object scalar = cmd.ExecuteScalar();
-            if (scalar != null && scalar.ToString() == "1")
-                result = false;
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            object scalar;
+            try
+            {
+                scalar = cmd.ExecuteScalar();
+                if (scalar != null && scalar.ToString() == "1")
+                    result = false;
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return result;
         }
 

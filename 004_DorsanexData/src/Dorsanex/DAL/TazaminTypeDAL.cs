@@ -39,15 +39,23 @@ namespace DORSANEX.DAL
             cmd.CommandText = "Select * From TazaminType Where TazminTypeCode = @TazminTypeCode";
             cmd.Parameters.AddWithValue("@TazminTypeCode", TazminTypeCode);
 
-            IDataReader idateReader = cmd.ExecuteReader();
+            IDataReader idateReader = null;
             // Starts as null so that a code that is not found returns null, unlike the other DAL
             // Select methods, which return an empty model.
             TazaminTypeModel tm = null;
-            if (idateReader.Read())
-                tm = ConvertDataRowToObject(idateReader);
-            idateReader.Close();
+            try
+            {
+                idateReader = cmd.ExecuteReader();
+                if (idateReader.Read())
+                    tm = ConvertDataRowToObject(idateReader);
+            }
+            finally
+            {
+                if (idateReader != null)
+                    idateReader.Close();
 
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
            
             return tm;
@@ -67,16 +75,24 @@ namespace DORSANEX.DAL
             // No ORDER BY, so the list comes back in whatever order the server returns the rows.
             cmd.CommandText = "Select * From TazaminType ";
 
-            IDataReader idateReader = cmd.ExecuteReader();
+            IDataReader idateReader = null;
 
             List<TazaminTypeModel> tas = new List<TazaminTypeModel>();
 
-            while (idateReader.Read())
-                tas.Add(ConvertDataRowToObject(idateReader));
+            try
+            {
+                idateReader = cmd.ExecuteReader();
 
-            idateReader.Close();
+                while (idateReader.Read())
+                    tas.Add(ConvertDataRowToObject(idateReader));
+            }
+            finally
+            {
+                if (idateReader != null)
+                    idateReader.Close();
 
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
             return tas;
         }

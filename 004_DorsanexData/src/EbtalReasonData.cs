@@ -82,11 +82,15 @@ namespace Dorsanex.Data
             cmd.Parameters.AddWithValue("@CreatedDate", ebtalReason.CreatedDate);
             cmd.Parameters.AddWithValue("@GCreatedBy", ebtalReason.GCreatedBy);
 
-            cmd.ExecuteNonQuery();
-
-            // Runs after ExecuteNonQuery succeeds. If the insert throws, this line is skipped and
-            // the connection is left as it was.
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                // Runs whether or not the insert throws.
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
           
            return id;
@@ -108,19 +112,25 @@ namespace Dorsanex.Data
             cmd.CommandText = "Select * From [EbtalReason] Where GEbtalReasonID = @GEbtalReasonID";
             cmd.Parameters.AddWithValue("@GEbtalReasonID", GEbtalReasonID);
 
-            IDataReader idateReader = cmd.ExecuteReader();
+            IDataReader idateReader = null;
+            try
+            {
+                idateReader = cmd.ExecuteReader();
 
-            // GEbtalReasonID is the lookup key, so at most one row is expected and only the first
-            // is read.
-            if (idateReader.Read())
-                ermodel = ConvertDataRowToObject(idateReader);
+                // GEbtalReasonID is the lookup key, so at most one row is expected and only the first
+                // is read.
+                if (idateReader.Read())
+                    ermodel = ConvertDataRowToObject(idateReader);
+            }
+            finally
+            {
+                // The reader must be closed before CloseConnection, because an open reader holds the
+                // connection busy.
+                if (idateReader != null)
+                    idateReader.Close();
 
-            // The reader must be closed before CloseConnection, because an open reader holds the
-            // connection busy.
-            idateReader.Close();
-
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return ermodel;
         }
 
@@ -136,15 +146,21 @@ namespace Dorsanex.Data
 
             List <EbtalReasonModel> derms = new List<EbtalReasonModel>();
 
-            IDataReader idateReader = cmd.ExecuteReader();
+            IDataReader idateReader = null;
+            try
+            {
+                idateReader = cmd.ExecuteReader();
 
-            while (idateReader.Read())
-              derms.Add(ConvertDataRowToObject(idateReader));
+                while (idateReader.Read())
+                  derms.Add(ConvertDataRowToObject(idateReader));
+            }
+            finally
+            {
+                if (idateReader != null)
+                    idateReader.Close();
 
-            idateReader.Close();
-
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
            
             return derms;
         }
@@ -176,10 +192,14 @@ namespace Dorsanex.Data
             cmd.Parameters.AddWithValue("@LastUpdatedDate", ermodel.LastUpdatedDate);
             cmd.Parameters.AddWithValue("@GLastUpdatedBy", ermodel.GLastUpdatedBy);
 
-            cmd.ExecuteNonQuery();
-
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
             
         }
@@ -214,9 +234,15 @@ namespace Dorsanex.Data
             cmd.Parameters.AddWithValue("@GEbtalReasonID", GEbtalReasonID);
 
             // ExecuteScalar reads the single 1 or 0 that the batch selects.
-            int i = int.Parse(cmd.ExecuteScalar().ToString());
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            int i;
+            try
+            {
+                i = int.Parse(cmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
             return (i == 1)? true : false;
         }

@@ -41,7 +41,7 @@ BEGIN
 	UNION ALL
 	SELECT GAccID, 1, 1 FROM SaleSanadSettingDetail AS SSSD INNER JOIN SaleSanadSetting AS SSS ON SSSD.SaleSanadSettingID = SSS.SaleSanadSettingID WHERE FinancialYear = @FinancialYear AND GAccID IS NOT NULL
 	UNION ALL
-	SELECT CreditAccID, 1, 1 FROM SaleSanadSettingDetail AS SSSD INNER JOIN SaleSanadSetting AS SSS ON SSSD.SaleSanadSettingID = SSS.SaleSanadSettingID WHERE FinancialYear = @FinancialYear AND GAccID IS NOT NULL
+	SELECT CreditAccID, 1, 1 FROM SaleSanadSettingDetail AS SSSD INNER JOIN SaleSanadSetting AS SSS ON SSSD.SaleSanadSettingID = SSS.SaleSanadSettingID WHERE FinancialYear = @FinancialYear AND CreditAccID IS NOT NULL
 	UNION ALL
 	SELECT DISTINCT ForoshAccID, 1, 1 FROM KalaGroup WHERE ForoshAccID IS NOT NULL
 	UNION ALL

@@ -188,7 +188,7 @@ BEGIN
 END
 ELSE IF @BoudjectId = 52
 BEGIN
-    SELECT CustNo AS [کد مشتری], CustName AS [نام مشتری], Mobile AS [موبایل], SUM(Srd.Debit) AS [جمع بدهکار],  SUM(Srd.Credit)  AS [جمع بستانکار], SUM(Srd.Debit - Srd.Credit) AS [مانده]
+    SELECT CustNo AS [کد مشتری], CustName AS [نام مشتری], Mobile AS [موبایل], SUM(Srd.Debit) AS [جمع بدهکار],  SUM(Srd.Credit)  AS [جمع بستانکار], SUM(Srd.Credit - Srd.Debit) AS [مانده]
     FROM dbo.tblSanad AS Snd INNER JOIN dbo.tblSanadrad AS Srd ON Snd.GSanadID = Srd.GSanadID INNER JOIN
          dbo.tblCustomer AS Tk ON Srd.GAccID = @GPardakhtAccId AND Srd.GSubDetailID = Tk.GSubDetailID
     WHERE Snd.SanadDate BETWEEN @FromDate AND @ToDate AND Snd.FinancialYear = @FinancialYear
@@ -311,7 +311,7 @@ BEGIN
 	UNION ALL
 	SELECT GAccID, 1, 1 FROM SaleSanadSettingDetail AS SSSD INNER JOIN SaleSanadSetting AS SSS ON SSSD.SaleSanadSettingID = SSS.SaleSanadSettingID WHERE FinancialYear = @FinancialYear AND GAccID IS NOT NULL
 	UNION ALL
-	SELECT CreditAccID, 1, 1 FROM SaleSanadSettingDetail AS SSSD INNER JOIN SaleSanadSetting AS SSS ON SSSD.SaleSanadSettingID = SSS.SaleSanadSettingID WHERE FinancialYear = @FinancialYear AND GAccID IS NOT NULL
+	SELECT CreditAccID, 1, 1 FROM SaleSanadSettingDetail AS SSSD INNER JOIN SaleSanadSetting AS SSS ON SSSD.SaleSanadSettingID = SSS.SaleSanadSettingID WHERE FinancialYear = @FinancialYear AND GAccID IS NOT NULL AND CreditAccID IS NOT NULL
 	UNION ALL
 	SELECT DISTINCT ForoshAccID, 1, 1 FROM KalaGroup WHERE ForoshAccID IS NOT NULL
 	UNION ALL

@@ -192,10 +192,10 @@ namespace Dorsanex.Data
             InsertToTbBasicRFM(5, p1_R, 1, p4_R, 5, p1_R, 4, s4, k4); //تازه واردها
 
             //2 وفاداران
-            InsertToTbBasicRFM(4, p2_R, 2, p5_R, 5, p1_R, 1, s1, k3); // قهرمانان
+            InsertToTbBasicRFM(4, p2_R, 2, p5_R, 5, p1_R, 1, s1, k1); // قهرمانان
             InsertToTbBasicRFM(4, p2_R, 4, p2_R, 5, p1_R, 1, s1, k1); // قهرمانان
             InsertToTbBasicRFM(4, p2_R, 5, p1_R, 5, p1_R, 1, s1, k1); // قهرمانان
-            InsertToTbBasicRFM(4, p2_R, 5, p1_R, 4, p2_R, 1, s1, k2); // قهرمانان
+            InsertToTbBasicRFM(4, p2_R, 5, p1_R, 4, p2_R, 1, s1, k1); // قهرمانان
             InsertToTbBasicRFM(4, p2_R, 5, p1_R, 3, p3_R, 2, s2, k2); // وفاداران
             InsertToTbBasicRFM(4, p2_R, 1, p4_R, 4, p2_R, 2, s10, k10);  // امیدوار کنده
             InsertToTbBasicRFM(3, p3_R, 2, p5_R, 4, p2_R, 2, s6, k6);  // خواب آلود

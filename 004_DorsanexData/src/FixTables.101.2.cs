@@ -331,15 +331,15 @@ BEGIN
                 1 AS ActivityPlace,
                 1 AS ActivityPriority,
                 0 AS ActivityCost,
-                'تور نظرسنجی شماره ' + @CSTourNumber +
+                N'تور نظرسنجی شماره ' + @CSTourNumber +
                 CASE WHEN @CSTourDesc IS NOT NULL THEN ' ' + @CSTourDesc ELSE '' END AS CRMActivityDesc,
                 @CRMActivityKindCode AS CRMActivityKindID,
                 1 AS CRMActivityStatusCode,
             --    '08:00' AS CRMActivityTime,
                 '' AS TempNo,
                 '' AS TempDate,
-                'توزیع کالا' AS CRMActivityTitle,
-                'آدرس مشتری' AS DestinationAddress,
+                N'توزیع کالا' AS CRMActivityTitle,
+                N'آدرس مشتری' AS DestinationAddress,
                 d.TourDate AS DueDate,
                 '08:00' AS DueTime,
                 NEWID() AS GEshterakTypeId,
@@ -443,15 +443,15 @@ BEGIN
                 1 AS ActivityPlace,
                 1 AS ActivityPriority,
                 0 AS ActivityCost,
-                'تور نظرسنجی شماره ' + @CSTourNumber +
+                N'تور نظرسنجی شماره ' + @CSTourNumber +
                 CASE WHEN @CSTourDesc IS NOT NULL THEN ' ' + @CSTourDesc ELSE '' END AS CRMActivityDesc,
                 @CRMActivityKindCode AS CRMActivityKindID,
                 1 AS CRMActivityStatusCode,
             --    '08:00' AS CRMActivityTime,
                 '' AS TempNo,
                 '' AS TempDate,
-                'توزیع کالا' AS CRMActivityTitle,
-                'آدرس مشتری' AS DestinationAddress,
+                N'توزیع کالا' AS CRMActivityTitle,
+                N'آدرس مشتری' AS DestinationAddress,
                 d.TourDate AS DueDate,
                 '08:00' AS DueTime,
                 NEWID() AS GEshterakTypeId,
@@ -557,7 +557,7 @@ AS
 SELECT  CSTourDetail.GCSTourDetailID, CSTourDetail.GCustomerSatisfactionTourID, CSTourDetail.GCustomerID, CSTourDetail.TourDate, CSTourDetail.RowNo,
     CSTourDetail.LastBedehiPrice, CSTourDetail.LastFactorDate, CSTourDetail.CSTourDetailStatusCode, Cust.Code AS CustNo, Cust.PreName, Cust.Name AS CustName,
     Cust.Address, Cust.Phone, Cust.Mobile, Cust.FaxNo, Cust.EshterakNo, Cust.CompanyName, Cust.RegistNo, Cust.PostCode, Cust.CityTelCode, Cust.ProvinceName,
-    Cust.CityNameFarsi, CASE CSTourDetail.CSTourDetailStatusCode WHEN 1 THEN 'ویزیت نشده' ELSE 'ویزیت شده' END AS CSTourDetailStatusTitle,
+    Cust.CityNameFarsi, CASE CSTourDetail.CSTourDetailStatusCode WHEN 1 THEN N'ویزیت نشده' ELSE N'ویزیت شده' END AS CSTourDetailStatusTitle,
     dbo.CustomerSatisfactionTour.CSTourNumber, dbo.CustomerSatisfactionTour.CSTourYear, dbo.CustomerSatisfactionTour.CSTourFromDate,
     dbo.CustomerSatisfactionTour.CSTourToDate, dbo.CustomerSatisfactionTour.CSTourStatusCode, dbo.CustomerSatisfactionTour.CSTourDesc
 FROM  dbo.CustomerSatisfactionTourDetail AS CSTourDetail INNER JOIN

@@ -186,9 +186,9 @@ INSERT INTO [CRMDoService] (
 SELECT @GCRMDoServiceID AS GCRMDoServiceID";
             ExecuteCommand(createInsertProcedure);
 
-            // The WHERE clause on GCRMDoServiceID filters out the rows with no matching service
-            // that the RIGHT OUTER JOIN to TUA_User could add, so at most the one requested
-            // service comes back. The INNER JOINs drop a service whose reception detail,
+            // The WHERE clause on GCRMDoServiceID keeps only the requested service, and the LEFT
+            // OUTER JOIN to TUA_User keeps it even when its creator is missing, so at most the one
+            // requested service comes back. The INNER JOINs drop a service whose reception detail,
             // reception, branch or operator is missing.
             var createSelectProcedure =
 @"ALTER PROCEDURE [dbo].[usp_CRMDoServiceSelect]
@@ -207,7 +207,7 @@ SELECT dbo.CRMDoService.CRMDoServiceID, dbo.CRMDoService.GCRMDoServiceID, dbo.CR
     dbo.View_Operators.OperatorName, dbo.TUA_User.uName AS CreatedByName, TUA_User_1.uName AS LastUpdatedByName, TUA_User_2.uName AS OkByName,
     dbo.Branches.BranchCode, dbo.Branches.BranchName, dbo.tblCustomer.CustNo, dbo.tblCustomer.CustName, dbo.CRMReception.CRMReceptionNo, dbo.CRMReceptionDetail.GKalaID,
     dbo.CRMReception.CRMReceptionDate, dbo.CRMReception.CRMReceptionAtf, dbo.CRMReceptionDetail.SerialNo, dbo.tblKala.KalaNo, dbo.tblKala.KalaName, dbo.tblKala.vahed1
-FROM  dbo.CRMDoService RIGHT OUTER JOIN
+FROM  dbo.CRMDoService LEFT OUTER JOIN
     dbo.TUA_User ON dbo.TUA_User.GuCode = dbo.CRMDoService.GCreatedBy INNER JOIN
     dbo.CRMReceptionDetail ON dbo.CRMDoService.GCRMReceptionDetailID = dbo.CRMReceptionDetail.GCRMReceptionDetailID INNER JOIN
     dbo.CRMReception ON dbo.CRMReception.GCRMReceptionID = dbo.CRMReceptionDetail.GCRMReceptionID INNER JOIN

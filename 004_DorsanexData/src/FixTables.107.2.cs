@@ -350,9 +350,8 @@ namespace Dorsanex.Data
 
 
             // The final form of the update. UnitPrice and OtherCost are reset to 0 on every
-            // update, whatever they held before. @Quantity is decimal(18, 2) here, so a value sent
-            // with more than two decimal places is rounded before it is stored in the decimal(18,
-            // 4) column.
+            // update, whatever they held before. @Quantity is decimal(18, 4) here, the same scale
+            // as the column.
             sql = "ALTER PROCEDURE [dbo].[usp_FOPayKalaUpdate] (\r\n" +
                 "	@GFOPayKalaID uniqueidentifier,\r\n" +
                 "	@GFOPayMahmolehID uniqueidentifier,\r\n" +
@@ -362,7 +361,7 @@ namespace Dorsanex.Data
                 "	@Descript nvarchar(1500),\r\n" +
                 "    @GReceiptStockID uniqueidentifier,\r\n" +
                 "    @GReceiptStockItemID uniqueidentifier,\r\n" +
-                "    @Quantity decimal(18, 2)\r\n" +
+                "    @Quantity decimal(18, 4)\r\n" +
                 ")\r\n" +
                 "AS\r\n" +
                 "SET NOCOUNT ON\r\n" +

@@ -209,7 +209,7 @@ namespace Dorsanex.Data {
 				"    dbo.View_Operators.OperatorName, dbo.TUA_User.uName AS CreatedByName, TUA_User_1.uName AS LastUpdatedByName, TUA_User_2.uName AS OkByName,\r\n" +
 				"    dbo.Branches.BranchCode, dbo.Branches.BranchName, dbo.tblCustomer.CustNo, dbo.tblCustomer.CustName, dbo.CRMReception.CRMReceptionNo, dbo.CRMReceptionDetail.GKalaID,\r\n" +
 				"    dbo.CRMReception.CRMReceptionDate, dbo.CRMReception.CRMReceptionAtf, dbo.CRMReceptionDetail.SerialNo, dbo.tblKala.KalaNo, dbo.tblKala.KalaName, dbo.tblKala.vahed1\r\n" +
-				"FROM  dbo.CRMDoService RIGHT OUTER JOIN\r\n" +
+				"FROM  dbo.CRMDoService LEFT OUTER JOIN\r\n" +
 				"    dbo.TUA_User ON dbo.TUA_User.GuCode = dbo.CRMDoService.GCreatedBy INNER JOIN\r\n" +
 				"    dbo.CRMReceptionDetail ON dbo.CRMDoService.GCRMReceptionDetailID = dbo.CRMReceptionDetail.GCRMReceptionDetailID INNER JOIN\r\n" +
 				"    dbo.CRMReception ON dbo.CRMReception.GCRMReceptionID = dbo.CRMReceptionDetail.GCRMReceptionID INNER JOIN\r\n" +

@@ -377,10 +377,10 @@ SELECT
 	[CurrencyRate],
 	[GCurrencyTypeID],
 	[PardakhtTypeCode],
-	[GMoinId],
-	[GTafzilId],
-	[GTafzil5Id],
-	[GTafzil6Id],
+	[GMoeinID],
+	[GSubDetailID],
+	[GSubDetailID5],
+	[GSubDetailID6],
 	[GSanadID],
 	[Descript]
 FROM
@@ -401,10 +401,10 @@ SELECT
 	[CurrencyRate],
 	[GCurrencyTypeID],
 	[PardakhtTypeCode],
-	[GMoinId],
-	[GTafzilId],
-	[GTafzil5Id],
-	[GTafzil6Id],
+	[GMoeinID],
+	[GSubDetailID],
+	[GSubDetailID5],
+	[GSubDetailID6],
 	[GSanadID],
 	[Descript]
 FROM

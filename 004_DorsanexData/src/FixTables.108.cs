@@ -49,12 +49,12 @@ Select p.[ProfermaNo] , dbo.MiladiTOShamsi(p.[RegisterDate]) as RegisterDate ,
 	   kp.GKalaToProfermaID ,
 	   '00000000-0000-0000-0000-000000000000' as GKalaOrderID,
 	   Cast('' as nvarchar(10)) as Ko_OrderNo, Cast('' as nvarchar(10)) as Ko_RegisterDate,
-	   Cast('' as nvarchar(10)) as Ko_AtfNo, 0 as Ko_Amount,
-	   0 as Ko_CurrencyPrice, 0 as Ko_TotalPrice,
+	   Cast('' as nvarchar(10)) as Ko_AtfNo, Cast(0 as float) as Ko_Amount,
+	   Cast(0 as float) as Ko_CurrencyPrice, Cast(0 as float) as Ko_TotalPrice,
 	   '00000000-0000-0000-0000-000000000000' as FOPayMahmolehID ,
 	   Cast('' as nvarchar(50)) as MahmolehNo, Cast('' as nvarchar(200)) as MahmolehDescript,
-	   0 as mah_Amount, 0 as mah_CurrencyPrice , 0 as mah_TotalPrice  ,
-	   0 as rec_Amount
+	   Cast(0 as float) as mah_Amount, Cast(0 as float) as mah_CurrencyPrice , Cast(0 as float) as mah_TotalPrice  ,
+	   Cast(0 as float) as rec_Amount
 	   Into #Result
 From View_Proferma p Inner Join
 KalaToProferma kp On p.GProfermaID = kp.GProfermaID Inner Join
@@ -65,11 +65,11 @@ Declare @GKalaID uniqueidentifier = '00000000-0000-0000-0000-000000000000'
 Declare @GKalaOrderID uniqueidentifier = '00000000-0000-0000-0000-000000000000'
 Declare @FOPayMahmolehID uniqueidentifier = '00000000-0000-0000-0000-000000000000'
 Declare @OrderNo nvarchar(10) = '', @RegisterDate nvarchar(10) = '',
-@AtfNo nvarchar(10) = '', @Ko_Amount decimal = 0,
-@Ko_CurrencyPrice decimal = 0, @Ko_TotalPrice decimal = 0,
+@AtfNo nvarchar(10) = '', @Ko_Amount float = 0,
+@Ko_CurrencyPrice float = 0, @Ko_TotalPrice float = 0,
 @MahmolehNo nvarchar(50) = '', @MahmolehDescript nvarchar(200) = '',
-@mah_Amount decimal = 0, @mah_CurrencyPrice decimal = 0,
-@mah_TotalPrice decimal = 0, @rec_Amount decimal = 0
+@mah_Amount float = 0, @mah_CurrencyPrice float = 0,
+@mah_TotalPrice float = 0, @rec_Amount float = 0
 --------------------------------------------------------------
 --سفارش
 --------------------------------------------------------------

@@ -118,7 +118,7 @@ namespace Dorsanex.Data
 
             // Several statements are sent in one batch. A failure partway through can leave the
             // default added without the foreign key.
-            Dalili = "ALTER TABLE [dbo].[WorkStationToService] ADD  CONSTRAINT [DF_WorkStationToService_GWorkStationToServiceId]  DEFAULT (newid()) FOR [GWorkStationToServiceId]\r\nALTER TABLE [dbo].[WorkStationToService]  WITH CHECK ADD  CONSTRAINT [FK_WorkStationToService_WorkStation] FOREIGN KEY([WorkStationId])\r\nREFERENCES [dbo].[WorkStation] ([WorkStationId])\r\nALTER TABLE [dbo].[WorkStationToService] CHECK CONSTRAINT [FK_WorkStationToService_WorkStation]";
+            Dalili = "ALTER TABLE [dbo].[WorkStationToService] ADD  CONSTRAINT [DF_WorkStationToService_GWorkStationToServiceId]  DEFAULT (newid()) FOR [GWorkStationToServiceId]\r\nALTER TABLE [dbo].[WorkStationToService]  WITH CHECK ADD  CONSTRAINT [FK_WorkStationToService_WorkStation] FOREIGN KEY([GWorkStationId])\r\nREFERENCES [dbo].[WorkStation] ([GWorkStationId])\r\nALTER TABLE [dbo].[WorkStationToService] CHECK CONSTRAINT [FK_WorkStationToService_WorkStation]";
             this.ExecuteCommand(Dalili);
 
             Dalili = "CREATE PROCEDURE [dbo].[usp_WorkStationToServiceDelete]\r\n(\r\n\t@GWorkStationToServiceId uniqueidentifier\r\n)\r\nAS\r\nSET NOCOUNT ON\r\nDELETE FROM [WorkStationToService]\r\nWHERE [GWorkStationToServiceId] = @GWorkStationToServiceId";

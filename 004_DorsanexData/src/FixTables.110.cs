@@ -258,12 +258,14 @@ namespace Dorsanex.Data
             "	ELSE\r\n" +
             "	BEGIN\r\n" +
             "		DECLARE @SanadNo_i int, @SanadMosalsal int, @SanadNo nvarchar(10)\r\n" +
-            "		SELECT @SanadNo_i = ISNULL(MAX(CAST(SanadNo AS INT)), 0) FROM tblSanad  WHERE FinancialYear = @FinancialYear\r\n" +
-            "		SELECT @SanadMosalsal = ISNULL(MAX(SanadMosalsal), 0) + 1 FROM tblSanad  WHERE FinancialYear = @FinancialYear\r\n" +
+            "		BEGIN TRAN\r\n" +
+            "		SELECT @SanadNo_i = ISNULL(MAX(CAST(SanadNo AS INT)), 0) FROM tblSanad WITH (UPDLOCK, HOLDLOCK) WHERE FinancialYear = @FinancialYear\r\n" +
+            "		SELECT @SanadMosalsal = ISNULL(MAX(SanadMosalsal), 0) + 1 FROM tblSanad WITH (UPDLOCK, HOLDLOCK) WHERE FinancialYear = @FinancialYear\r\n" +
             "		SET @SanadNo = CAST(@SanadNo_i + 1 AS CHAR(6))\r\n" +
             "		SET @SanadNo = SUBSTRING('000000' + LTRIM(RTRIM(@SanadNo)),LEN(LTRIM(RTRIM(@SanadNo))) + 1,6)\r\n" +
             "		INSERT INTO tblSanad(GSanadID, SanadMosalsal, SanadNo, SanadDate, SanadDesc, OperKind, GOperID, OperID, [Status], CreatedBy, CreatedDate, FinancialYear)\r\n" +
             "			VALUES (@GSanadID, @SanadMosalsal, @SanadNo, @PayDate, @Descript + @SanadDescript, 112, @GFOPayID, 0, 0, @GCreatedBy, @CreatedDate, @FinancialYear)\r\n" +
+            "		COMMIT TRAN\r\n" +
             "		SELECT @GSanadID AS ID\r\n" +
             "	END\r\n" +
             "	Declare @GDebitAccID uniqueidentifier, @GDebitSubDetailID uniqueidentifier,\r\n" +
@@ -419,10 +421,10 @@ namespace Dorsanex.Data
             "	[CurrencyRate],\r\n" +
             "	[GCurrencyTypeID],\r\n" +
             "	[PardakhtTypeCode],\r\n" +
-            "	[GMoinId],\r\n" +
-            "	[GTafzilId],\r\n" +
-            "	[GTafzil5Id],\r\n" +
-            "	[GTafzil6Id],\r\n" +
+            "	[GMoeinID] AS [GMoinId],\r\n" +
+            "	[GSubDetailID] AS [GTafzilId],\r\n" +
+            "	[GSubDetailID5] AS [GTafzil5Id],\r\n" +
+            "	[GSubDetailID6] AS [GTafzil6Id],\r\n" +
             "	[GSanadID],\r\n" +
             "	[Descript]\r\n" +
             "FROM\r\n" +
@@ -443,10 +445,10 @@ namespace Dorsanex.Data
             "	[CurrencyRate],\r\n" +
             "	[GCurrencyTypeID],\r\n" +
             "	[PardakhtTypeCode],\r\n" +
-            "	[GMoinId],\r\n" +
-            "	[GTafzilId],\r\n" +
-            "	[GTafzil5Id],\r\n" +
-            "	[GTafzil6Id],\r\n" +
+            "	[GMoeinID] AS [GMoinId],\r\n" +
+            "	[GSubDetailID] AS [GTafzilId],\r\n" +
+            "	[GSubDetailID5] AS [GTafzil5Id],\r\n" +
+            "	[GSubDetailID6] AS [GTafzil6Id],\r\n" +
             "	[GSanadID],\r\n" +
             "	[Descript]\r\n" +
             "FROM\r\n" +

@@ -409,8 +409,8 @@ namespace Dorsanex.Data {
             // Gives GWorkStationToServiceId a NEWID() default. Several ALTER statements travel in
             // this one batch, separated only by line breaks.
             script = "ALTER TABLE [dbo].[WorkStationToService] ADD  CONSTRAINT [DF_WorkStationToService_GWorkStationToServiceId]  DEFAULT (newid()) FOR [GWorkStationToServiceId]\r\n" +
-                "ALTER TABLE [dbo].[WorkStationToService]  WITH CHECK ADD  CONSTRAINT [FK_WorkStationToService_WorkStation] FOREIGN KEY([WorkStationId])\r\n" +
-                "REFERENCES [dbo].[WorkStation] ([WorkStationId])\r\n" +
+                "ALTER TABLE [dbo].[WorkStationToService]  WITH CHECK ADD  CONSTRAINT [FK_WorkStationToService_WorkStation] FOREIGN KEY([GWorkStationId])\r\n" +
+                "REFERENCES [dbo].[WorkStation] ([GWorkStationId])\r\n" +
                 "ALTER TABLE [dbo].[WorkStationToService] CHECK CONSTRAINT [FK_WorkStationToService_WorkStation]";
             ExecuteCommand(script);
 

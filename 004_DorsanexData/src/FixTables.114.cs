@@ -85,9 +85,9 @@ ALTER TABLE PreProduction ALTER COLUMN RealAmount decimal(20, 8) NULL";
 
             // Puts all three charge columns at decimal(20, 8) in one batch, whatever precision
             // they had before.
-            _sql = @"ALTER TABLE PreProductionIngredients ALTER COLUMN Charge1 decimal(20, 8)
-ALTER TABLE PreProductionIngredients ALTER COLUMN Charge2 decimal(20, 8)
-ALTER TABLE PreProductionIngredients ALTER COLUMN Charge3 decimal(20, 8)";
+            _sql = @"ALTER TABLE PreProductionIngredients ALTER COLUMN Charge1 decimal(20, 8) NOT NULL
+ALTER TABLE PreProductionIngredients ALTER COLUMN Charge2 decimal(20, 8) NOT NULL
+ALTER TABLE PreProductionIngredients ALTER COLUMN Charge3 decimal(20, 8) NOT NULL";
             ExecuteCommand(_sql);
 
             // Loss rows mirror ingredient rows, with a quantity in Amount and an int
@@ -103,7 +103,7 @@ ALTER TABLE PreProductionIngredients ALTER COLUMN Charge3 decimal(20, 8)";
             ExecuteCommand(_sql);
 
 
-            _sql = @"ALTER TABLE PreProductionLoss ALTER COLUMN Amount decimal(20, 8)";
+            _sql = @"ALTER TABLE PreProductionLoss ALTER COLUMN Amount decimal(20, 8) NOT NULL";
             ExecuteCommand(_sql);
         }
 
@@ -141,7 +141,7 @@ ALTER TABLE PreProductionIngredients ALTER COLUMN Charge3 decimal(20, 8)";
             _sql = @"ALTER TABLE [dbo].[PinpProductIng] ALTER COLUMN UnitPrice decimal(18, 0) NOT NULL";
             ExecuteCommand(_sql);
 
-            _sql = @"ALTER TABLE [dbo].[PinpProductIng] ALTER COLUMN IngAmount decimal(20, 8)
+            _sql = @"ALTER TABLE [dbo].[PinpProductIng] ALTER COLUMN IngAmount decimal(20, 8) NOT NULL
 ALTER TABLE [dbo].[PinpProductIng] ALTER COLUMN SecUnitQuantity decimal(20, 8)";
             ExecuteCommand(_sql);
 

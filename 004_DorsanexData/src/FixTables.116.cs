@@ -308,7 +308,7 @@ INSERT INTO [ProductionQCDetail] (
 	@TestResources,
 	@QualityControlDesc
 )
-SELECT @ProductionQCID AS ProductionQCID";
+SELECT @ProductionQCDetailID AS ProductionQCDetailID";
             this.ExecuteCommand(strSql);
             // Every join is an outer join, so a line is still returned when a link is NULL or its
             // target row is absent; the joined fields are then NULL. View_CenterProjects is joined

@@ -106,14 +106,14 @@ ALTER TABLE [dbo].[PinpProductDetail] CHECK CONSTRAINT [FK_PinpProductDetail_Pin
             ExecuteCommand(cmd);
             // Sets the header quantities to decimal(20, 8). Values already stored keep their
             // digits, so 35.125 reads back as 35.12500000.
-            cmd = @"ALTER TABLE [dbo].[PinpProduct] ALTER COLUMN Amount decimal(20, 8)
-ALTER TABLE [dbo].[PinpProduct] ALTER COLUMN SecUnitQuantity decimal(20, 8)";
+            cmd = @"ALTER TABLE [dbo].[PinpProduct] ALTER COLUMN Amount decimal(20, 8) NOT NULL
+ALTER TABLE [dbo].[PinpProduct] ALTER COLUMN SecUnitQuantity decimal(20, 8) NOT NULL";
             ExecuteCommand(cmd);
             // Gives the detail quantities the same width, including the PinpProductAmount column
             // added above, so header and line quantities share one decimal type.
-            cmd = @"ALTER TABLE [dbo].[PinpProductDetail] ALTER COLUMN Amount decimal(20, 8)
-ALTER TABLE [dbo].[PinpProductDetail] ALTER COLUMN SecUnitQuantity decimal(20, 8)
-ALTER TABLE [dbo].[PinpProductDetail] ALTER COLUMN PinpProductAmount decimal(20, 8)";
+            cmd = @"ALTER TABLE [dbo].[PinpProductDetail] ALTER COLUMN Amount decimal(20, 8) NOT NULL
+ALTER TABLE [dbo].[PinpProductDetail] ALTER COLUMN SecUnitQuantity decimal(20, 8) NOT NULL
+ALTER TABLE [dbo].[PinpProductDetail] ALTER COLUMN PinpProductAmount decimal(20, 8) NOT NULL";
             ExecuteCommand(cmd);
             // Inserts a header and returns its key. The procedure generates the key with NEWID()
             // instead of relying on the column default, so the final SELECT can return it as a

@@ -400,7 +400,7 @@ UPDATE FormulaToWorkStation SET SetupTime = '00' + SetupTime WHERE LEN(SetupTime
 	StandardAmount decimal(18, 2) NULL";
             ExecuteCommand(command);
 
-            // Every parameter added in this batch except @GServiceID is given a default of NULL,
+            // Every parameter added in this batch is given a default of NULL,
             // so a caller that passes only the original five values still inserts a row, with the
             // new columns left null. As with the other inserts, the new key is generated here and
             // returned in a single-row result.
@@ -415,7 +415,7 @@ UPDATE FormulaToWorkStation SET SetupTime = '00' + SetupTime WHERE LEN(SetupTime
     @CenterProjectId1 uniqueidentifier = NULL,
     @CenterProjectId2 uniqueidentifier = NULL,
     @MasrafUnitId uniqueidentifier = NULL,
-	@GServiceID uniqueidentifier NULL,
+	@GServiceID uniqueidentifier = NULL,
 	@FromTime nvarchar(8) = NULL,
 	@ToTime nvarchar(8) = NULL,
 	@StandardAmount decimal(18, 2) = NULL

@@ -393,13 +393,12 @@ SELECT  dbo.Babat.*, dbo.BabatGroup.BGName, dbo.BabatGroup.BGCode
 FROM    dbo.BabatGroup INNER JOIN dbo.Babat ON dbo.BabatGroup.GBabatGroupID = dbo.Babat.GBabatGroupID";
             ExecuteCommand(sql);
 
-            // The creator uses an inner join, so Babat rows with a null or unknown CreatedBy are
-            // hidden. The last updater uses a left join, so those rows remain and the name is
-            // null.
+            // The creator and the last updater use left joins, so Babat rows with a null or
+            // unknown user remain and the name is null.
             sql = @"ALTER VIEW [dbo].[View_Babat]
 AS
 SELECT Bb.*, BG.BGName, BG.BGCode, Cr.uName AS CreatedByName, Lu.uName AS LastUpdatedByName
-FROM   dbo.BabatGroup AS BG INNER JOIN dbo.Babat AS Bb ON BG.GBabatGroupID = Bb.GBabatGroupID INNER JOIN
+FROM   dbo.BabatGroup AS BG INNER JOIN dbo.Babat AS Bb ON BG.GBabatGroupID = Bb.GBabatGroupID LEFT OUTER JOIN
 	TUA_User AS Cr ON Bb.CreatedBy = Cr.GuCode LEFT OUTER JOIN
 	TUA_User AS Lu ON Bb.LastUpdatedBy = Lu.GuCode";
             ExecuteCommand(sql);

@@ -208,7 +208,7 @@ namespace Dorsanex.Data
                 "    @CenterProjectId1 uniqueidentifier = NULL,\r\n" + 
                 "    @CenterProjectId2 uniqueidentifier = NULL,\r\n" + 
                 "    @MasrafUnitId uniqueidentifier = NULL,\r\n" + 
-                "\t@GServiceID uniqueidentifier NULL,\r\n" + 
+                "\t@GServiceID uniqueidentifier = NULL,\r\n" + 
                 "\t@FromTime nvarchar(8) = NULL,\r\n" + 
                 "\t@ToTime nvarchar(8) = NULL,\r\n" + 
                 "\t@StandardAmount decimal(18, 2) = NULL,\r\n" + 

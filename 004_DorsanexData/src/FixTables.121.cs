@@ -207,7 +207,7 @@ namespace Dorsanex.Data
             ExecuteCommand(cmdText);
 
             // Writes GEmpID and the service, time and amount columns added above. All the newer
-            // parameters except @GServiceID carry a default of NULL. Like the other insert
+            // parameters carry a default of NULL. Like the other insert
             // procedures, it makes the key with NEWID and returns it with a closing SELECT.
             cmdText =
                 "ALTER PROCEDURE [dbo].[usp_ProductionToWorkStationInsert]\r\n" +
@@ -221,7 +221,7 @@ namespace Dorsanex.Data
                 "    @CenterProjectId1 uniqueidentifier = NULL,\r\n" +
                 "    @CenterProjectId2 uniqueidentifier = NULL,\r\n" +
                 "    @MasrafUnitId uniqueidentifier = NULL,\r\n" +
-                "	@GServiceID uniqueidentifier NULL,\r\n" +
+                "	@GServiceID uniqueidentifier = NULL,\r\n" +
                 "	@FromTime nvarchar(8) = NULL,\r\n" +
                 "	@ToTime nvarchar(8) = NULL,\r\n" +
                 "	@StandardAmount decimal(18, 2) = NULL,\r\n" +

@@ -27,7 +27,7 @@ namespace Dorsanex.Data
             // with 0. Without it the ALTER fails on a table that already holds rows.
             commandText = "ALTER TABLE dbo.Ingredients ADD IndexSAD decimal(18, 2) NOT NULL CONSTRAINT DF_Ingredients_IndexSAD DEFAULT 0";
             ExecuteCommand(commandText);
-            commandText = "UPDATE Ingredients SET KalaStandard = Amount WHERE KalaStandard = 0";
+            commandText = "UPDATE Ingredients SET KalaStandard = Amount WHERE KalaStandard IS NULL OR KalaStandard = 0";
             ExecuteCommand(commandText);
             // Existing rows get KalaAmount = 0 through the named default. The insert procedure
             // always passes a value, so the default matters only for old rows and for direct
@@ -383,8 +383,8 @@ namespace Dorsanex.Data
 
             ExecuteCommand(commandText);
 
-            commandText = "ALTER TABLE [dbo].[Capsule] ALTER COLUMN Amount decimal(20, 8)\r\n"
-                        + "ALTER TABLE [dbo].[Capsule] ALTER COLUMN SecUnitQuantity decimal(20, 8)";
+            commandText = "ALTER TABLE [dbo].[LossProduct] ALTER COLUMN Amount decimal(20, 8)\r\n"
+                        + "ALTER TABLE [dbo].[LossProduct] ALTER COLUMN SecUnitQuantity decimal(20, 8)";
             ExecuteCommand(commandText);
 
 

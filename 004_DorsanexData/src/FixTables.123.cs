@@ -330,8 +330,7 @@ namespace Dorsanex.Data
                         "FROM  dbo.IndEstimatePlanningDetail Iepd INNER JOIN dbo.tblInv ON Iepd.GInvID = dbo.tblInv.GInvID INNER JOIN\r\n" +
                         "      dbo.tblKala ON Iepd.GKalaID = dbo.tblKala.GKalaID INNER JOIN\r\n" +
                         "	  InvKalaType ON InvKalaType.InvKalaTypeID = dbo.tblKala.InvKalaTypeID LEFT OUTER JOIN\r\n" +
-                        "	  View_CenterProjects AS VCP ON VCp.gID = Iepd.GCbId\r\n" +
-                        "WHERE [GEstimatePlanningID] = @GEstimatePlanningID";
+                        "	  View_CenterProjects AS VCP ON VCp.gID = Iepd.GCbId";
             ExecuteCommand(str);
 
             // Returns the same columns, in the same order, as the per-plan line select. It uses
@@ -350,8 +349,7 @@ namespace Dorsanex.Data
                   "    dbo.View_SaleRequestMaster AS Sr ON Iepd.GSaleRequestID = Sr.GSaleRequestMasterID LEFT OUTER JOIN\r\n" +
                   "    dbo.View_CenterProjects AS Vcp1 ON Iepd.CenterProjectId1 = Vcp1.gID LEFT OUTER JOIN\r\n" +
                   "    dbo.View_CenterProjects AS Vcp2 ON Iepd.CenterProjectId2 = Vcp2.gID LEFT OUTER JOIN\r\n" +
-                  "    dbo.MasrafUnit AS Mu ON Iepd.MasrafUnitId = Mu.MasrafUnitId\r\n" +
-                  "WHERE [GEstimatePlanningID] = @GEstimatePlanningID";
+                  "    dbo.MasrafUnit AS Mu ON Iepd.MasrafUnitId = Mu.MasrafUnitId";
             ExecuteCommand(str);
 
             #endregion
@@ -1138,7 +1136,12 @@ namespace Dorsanex.Data
             // Puts both quantity columns on decimal(20, 8), matching the line table's Amount and
             // the procedure parameters.
             str = "ALTER TABLE [dbo].[IndEstimatePlanningDetailInv] ALTER COLUMN Amount decimal(20, 8)\r\n" +
-                  "ALTER TABLE [dbo].[IndEstimatePlanningDetailInv] ALTER COLUMN TransferAmount decimal(20, 8)";
+                  "ALTER TABLE [dbo].[IndEstimatePlanningDetailInv] ALTER COLUMN TransferAmount decimal(20, 8)\r\n" +
+                  "ALTER TABLE dbo.IndEstimatePlanningDetailInv ADD\r\n" +
+                  "	GSaleRequestID uniqueidentifier NULL,\r\n" +
+                  "	CenterProjectId1 uniqueidentifier NULL,\r\n" +
+                  "    CenterProjectId2 uniqueidentifier NULL,\r\n" +
+                  "    MasrafUnitId uniqueidentifier NULL";
             ExecuteCommand(str);
 
             // Adds the four optional references after the five original arguments, each defaulting
@@ -1291,6 +1294,7 @@ namespace Dorsanex.Data
                   "			WHERE TransferAmount > 0 AND Iev.GInvId <> Ied.GInvID AND Ied.GEstimatePlanningID = @GEstimatePlanningID\r\n" +
                   "			GROUP BY Ied.GEstimatePlanningID, [GKalaID], GCbId, Iev.GInvId, Ied.GInvID) AS prt INNER JOIN\r\n" +
                   "		TransferRequest AS Tr ON prt.GEstimatePlanningID = Tr.GEstimatePlanningId AND prt.GFromInvID = Tr.GFromInvID AND prt.GToInvID = Tr.GToInvID\r\n" +
+                  "			AND (prt.CenterProjectId1 = Tr.CenterProjectId1 OR (prt.CenterProjectId1 IS NULL AND Tr.CenterProjectId1 IS NULL))\r\n" +
                   "	WHERE prt.GEstimatePlanningID = @GEstimatePlanningId\r\n" +
                   "	SELECT COUNT(*) AS TCount FROM TransferRequest WHERE GEstimatePlanningId = @GEstimatePlanningId\r\n" +
                   "END";
@@ -1298,7 +1302,7 @@ namespace Dorsanex.Data
             // RIGHT('00000' + n, 6) pads the result to six characters. With a maximum of 41 and
             // two new headers, the numbers become 000042 and 000043, and a seven-digit number
             // keeps only its last six digits. Each item sums TransferAmount per item, GCbId and
-            // warehouse pair, and attaches to the header with the same plan and warehouse pair.
+            // warehouse pair, and attaches to the header with the same plan, warehouse pair and GCbId.
             // Example: item X needed at B, with allocation A at TransferAmount 4, yields one
             // A-to-B header carrying 4. The procedure returns the plan's header count as TCount.
             ExecuteCommand(str);
@@ -1349,13 +1353,14 @@ namespace Dorsanex.Data
                   "									 [SecUnitRequestAmount], [SecUnitApprovedAmount], [SecUnitOrderedAmount])\r\n" +
                   "	SELECT [GRequestKalaMasterID], Ied.GKalaID, Ied.Amount - Mojodi AS [RequestAmount], 0, 0, Ied.GCbID, '', 0, 0, 0\r\n" +
                   "	FROM IndEstimatePlanningDetail AS Ied INNER JOIN tblKala AS Kala ON Ied.GKalaID = Kala.GKalaID  INNER JOIN\r\n" +
-                  "		[RequestKalaMaster] AS Tr ON Ied.GEstimatePlanningID = Tr.GEstimatePlanningId AND Ied.GInvID = Tr.GInvID OUTER APPLY (\r\n" +
+                  "		[RequestKalaMaster] AS Tr ON Ied.GEstimatePlanningID = Tr.GEstimatePlanningId AND Ied.GInvID = Tr.GInvID\r\n" +
+                  "			AND (Ied.GCbId = Tr.GCbID OR (Ied.GCbId IS NULL AND Tr.GCbID IS NULL)) OUTER APPLY (\r\n" +
                   "			SELECT SUM(Amount) AS Mojodi FROM IndEstimatePlanningDetailInv AS Iev WHERE Ied.GEstimatePlanningDetailID = Iev.GEstimatePlanningDetailId) AS MM\r\n" +
                   "	WHERE Kala.InvKalaTypeID IN (2, 6) AND Ied.Amount > Mojodi AND Ied.GEstimatePlanningID = @GEstimatePlanningId\r\n" +
                   "	SELECT COUNT(*) AS TCount FROM [RequestKalaMaster] WHERE GEstimatePlanningId = @GEstimatePlanningId\r\n" +
                   "END";
-            // Each qualifying line becomes a detail row under the header with the same plan and
-            // warehouse, and requests the shortfall. Example: a line with Amount 10 and
+            // Each qualifying line becomes a detail row under the header with the same plan,
+            // warehouse and GCbId, and requests the shortfall. Example: a line with Amount 10 and
             // allocations of 4 and 3 has Mojodi 7 and requests 3. Approved, ordered and
             // second-unit amounts start at 0. The procedure returns the plan's header count as
             // TCount, which is 0 when no line qualifies.
@@ -1405,13 +1410,14 @@ namespace Dorsanex.Data
                   "	INSERT INTO [ProductionOrderDetail] ([GProductionOrderId], [GKalaID], [OrderAmount], [OrderDetailDesc], [ProductionOrderStatusCode], [CenterProjectId1], [OrderTahvilDate])\r\n" +
                   "	SELECT [GProductionOrderId], Ied.GKalaID, Ied.Amount - Mojodi AS [OrderAmount], '', 1, Ied.GCbID, ''\r\n" +
                   "	FROM IndEstimatePlanningDetail AS Ied INNER JOIN tblKala AS Kala ON Ied.GKalaID = Kala.GKalaID  INNER JOIN\r\n" +
-                  "		[ProductionOrder] AS Tr ON Ied.GEstimatePlanningID = Tr.GEstimatePlanningId AND Ied.GInvID = Tr.GInvID OUTER APPLY (\r\n" +
+                  "		[ProductionOrder] AS Tr ON Ied.GEstimatePlanningID = Tr.GEstimatePlanningId AND Ied.GInvID = Tr.GInvID\r\n" +
+                  "			AND (Ied.GCbId = Tr.CenterProjectId1 OR (Ied.GCbId IS NULL AND Tr.CenterProjectId1 IS NULL)) OUTER APPLY (\r\n" +
                   "			SELECT SUM(Amount) AS Mojodi FROM IndEstimatePlanningDetailInv AS Iev WHERE Ied.GEstimatePlanningDetailID = Iev.GEstimatePlanningDetailId) AS MM\r\n" +
                   "	WHERE Kala.InvKalaTypeID IN (1, 3) AND Ied.Amount > Mojodi AND Ied.GEstimatePlanningID = @GEstimatePlanningId\r\n" +
                   "	SELECT COUNT(*) AS TCount FROM [ProductionOrder] WHERE GEstimatePlanningId = @GEstimatePlanningId\r\n" +
                   "END";
-            // Each qualifying line adds a detail row under the order for the same plan and
-            // warehouse. Its OrderAmount is the line's Amount minus the summed allocation Amount;
+            // Each qualifying line adds a detail row under the order for the same plan,
+            // warehouse and GCbId. Its OrderAmount is the line's Amount minus the summed allocation Amount;
             // for example, 12 minus 5 gives 7. Each row gets status 1 and an empty
             // OrderTahvilDate. Lines without allocation rows are skipped, as in the material
             // request procedure. The result is the plan's order count, returned as TCount.

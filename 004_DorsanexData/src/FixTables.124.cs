@@ -413,7 +413,7 @@ namespace Dorsanex.Data
                 "                      dbo.IndKalaSerialRingStatus ON dbo.IndSerialRings.KalaSerialRingStatusCode = dbo.IndKalaSerialRingStatus.KalaSerialRingStatusCode LEFT OUTER JOIN\r\n" +
                 "                      dbo.IndProductionLine ON dbo.IndSerialRings.GIndProductionLineID = dbo.IndProductionLine.GIndProductionLineID\r\n" +
                 "WHERE\r\n" +
-                "\t[GIndProductionLineID] = @GIndProductionLineID";
+                "\tIndSerialRings.[GIndProductionLineID] = @GIndProductionLineID";
             ExecuteCommand(sql);
 
             // Lists the ranges in one status. The WHERE clause qualifies the column with

@@ -108,10 +108,10 @@ ALTER TABLE dbo.Production ALTER COLUMN RealAmount decimal(20, 8)
 ALTER TABLE dbo.Production ALTER COLUMN SecUnitQuantity decimal(20, 8)";
 			ExecuteCommand(sql);
 
-            // Only rows whose RealAmount equals 0 are copied from Amount. Rows where RealAmount is
-            // NULL, as it is for rows that existed when the column was added, do not match,
-            // because NULL = 0 is never true.
-            sql = "UPDATE Production SET RealAmount = Amount WHERE RealAmount = 0";
+            // Rows whose RealAmount is 0 or NULL are copied from Amount. NULL is tested
+            // separately, as it is for rows that existed when the column was added, because
+            // NULL = 0 is never true.
+            sql = "UPDATE Production SET RealAmount = Amount WHERE RealAmount IS NULL OR RealAmount = 0";
 			ExecuteCommand(sql);
 
             // GSanadId has to exist before the audit back-fill below, which joins tblSanad on it.

@@ -83,6 +83,7 @@ DROP TABLE [dbo].[ProductionOrderDetail]";
 	[OrderDetailDesc] [nvarchar](500) NOT NULL,
 	[OrderTahvilDate] [nvarchar](10) NOT NULL,
 	[ProductionOrderStatusCode] [tinyint] NOT NULL,
+	[GProductionID] [uniqueidentifier] NULL,
  CONSTRAINT [PK_ProductionOrderDetail] PRIMARY KEY CLUSTERED
 (
 	[GProductionOrderDetailID] ASC
@@ -365,6 +366,10 @@ if exists (select * from dbo.sysobjects where id = object_id(N'[dbo].[usp_Produc
 
             ExecuteCommand(cmdText);
             #endregion
+
+            // The line procedures below name GProductionID, so the column must exist first.
+            cmdText = "ALTER TABLE dbo.ProductionOrderDetail ADD GProductionID uniqueidentifier NULL";
+            ExecuteCommand(cmdText);
 
             #region usp_ProductionOrderDetailInsert
             // Returns the new line GUID as a one-row result, the same way the order insert does.

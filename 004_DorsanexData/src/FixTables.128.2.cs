@@ -45,6 +45,8 @@ BEGIN
 	DECLARE @Minut decimal(18, 8) = 0
 	IF CHARINDEX(':', @Time2) > 0
 		SET @Minut = CAST(SUBSTRING(@Time2, 1, CHARINDEX(':', @Time2) - 1) AS decimal(18, 8))
+	ELSE IF @Time2 <> ''
+		SET @Minut = CAST(@Time2 AS decimal(18, 8))
 	DECLARE @Second decimal(18, 8) = 0
 	IF CHARINDEX(':', @Time2) > 0
 		SET @Second = CAST(SUBSTRING(@Time2, CHARINDEX(':', @Time2) + 1, 12) AS decimal(18, 8))
@@ -66,6 +68,8 @@ BEGIN
 	DECLARE @Minut decimal(18, 8) = 0
 	IF CHARINDEX(':', @Time2) > 0
 		SET @Minut = CAST(SUBSTRING(@Time2, 1, CHARINDEX(':', @Time2) - 1) AS decimal(18, 8))
+	ELSE IF @Time2 <> ''
+		SET @Minut = CAST(@Time2 AS decimal(18, 8))
 	DECLARE @Second decimal(18, 8) = 0
 	IF CHARINDEX(':', @Time2) > 0
 		SET @Second = CAST(SUBSTRING(@Time2, CHARINDEX(':', @Time2) + 1, 12) AS decimal(18, 8))
@@ -180,7 +184,7 @@ BEGIN
 			 CenterBaseSharingMaster mstr ON dtl.GCenterBaseSharingMasterID = mstr.GCenterBaseSharingMasterId INNER JOIN
 			 tblCenterBase cb ON cb.GcbID = mstr.GCbID INNER JOIN
 			 tblCenterBase cbd ON dtl.GCbID = cbd.GcbID
-		WHERE cb.cbCode = @cbCode AND cbd.CenterBaseTypeCode = 2 AND mstr.yYear = @FinancialYear AND [Month] = 1--CAST(SUBSTRING(@FromDate, 6, 2) AS tinyint)
+		WHERE cb.cbCode = @cbCode AND cbd.CenterBaseTypeCode = 2 AND mstr.yYear = @FinancialYear AND [Month] = CAST(SUBSTRING(@FromDate, 6, 2) AS tinyint)
 		OPEN tmpPrcnt
 		FETCH NEXT FROM tmpPrcnt INTO @prcnt, @dtlCode
 		WHILE @@FETCH_STATUS = 0

@@ -596,7 +596,7 @@ WHERE
         {
             string sql = @"CREATE TABLE [dbo].[BabatGroup](
 	[GBabatGroupID] [uniqueidentifier] ROWGUIDCOL  NOT NULL,
-	[BGCode] [nvarchar](10) NULL,
+	[BGCode] [nvarchar](20) NULL,
 	[BGName] [nvarchar](100) NULL,
  CONSTRAINT [PK_BabatGroup] PRIMARY KEY CLUSTERED
 (

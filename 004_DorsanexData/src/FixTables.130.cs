@@ -159,7 +159,7 @@ namespace Dorsanex.Data
                         )
                         AS
                         BEGIN
-	                        DECLARE @cbCode nvarchar(10), @prcnt decimal, @dtlCode nvarchar(10)
+	                        DECLARE @cbCode nvarchar(10), @prcnt decimal(18, 8), @dtlCode nvarchar(10)
 	                        IF EXISTS (SELECT TOP 1 1  FROM  Sys.objects WHERE NAME = 'tmpMatrix' AND TYPE = 'u')
 	                        BEGIN
 		                        DROP TABLE tmpMatrix
@@ -175,7 +175,7 @@ namespace Dorsanex.Data
 	                        BEGIN
 		                        INSERT INTO tmpMatrix (cbCode) VALUES (@cbCode)
 		                        DECLARE @tmpText nvarchar(500)
-		                        SET @tmpText = 'ALTER TABLE tmpMatrix ADD ' + QUOTENAME('c' + @cbCode) + ' decimal NOT NULL CONSTRAINT ' + QUOTENAME('DF_tmpMatrix_C' + @cbCode) + ' DEFAULT 0'
+		                        SET @tmpText = 'ALTER TABLE tmpMatrix ADD ' + QUOTENAME('c' + @cbCode) + ' decimal(18, 8) NOT NULL CONSTRAINT ' + QUOTENAME('DF_tmpMatrix_C' + @cbCode) + ' DEFAULT 0'
 		                        EXEC(@tmpText)
 		                        FETCH NEXT FROM tmpCenter INTO @cbCode
 	                        END
@@ -210,7 +210,7 @@ namespace Dorsanex.Data
 		                        BEGIN
 			                        DECLARE @tmpUpText nvarchar(500)
 			                        SET @tmpUpText = 'UPDATE TMPMATRIX SET ' + QUOTENAME('c' + @dtlCode) + ' = @pPrcnt WHERE cbCode = @pCbCode'
-			                        EXEC sp_executesql @tmpUpText, N'@pPrcnt decimal, @pCbCode nvarchar(10)', @prcnt, @cbCode
+			                        EXEC sp_executesql @tmpUpText, N'@pPrcnt decimal(18, 8), @pCbCode nvarchar(10)', @prcnt, @cbCode
 			                        SELECT @prcnt = 0, @dtlCode = ''
 			                        FETCH NEXT FROM tmpPrcnt INTO @prcnt, @dtlCode
 		                        END

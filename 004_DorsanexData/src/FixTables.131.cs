@@ -205,7 +205,7 @@ BEGIN
 	-- مرحله اول: نیمه ساخته هایی که نیمه ساخته ندارند
 	UPDATE #ResultTree SET
 		MavadPrice = ISNULL(SumMavadPrice, 0),
-		TotalPrice = MavadPrice + DastmozdPrice + SarbarPrice
+		TotalPrice = ISNULL(SumMavadPrice, 0) + DastmozdPrice + SarbarPrice
 	FROM #ResultTree OUTER APPLY
 		(SELECT SUM(ISNULL(MavadPrice, 0)) AS SumMavadPrice FROM #ResultTree AS RT WHERE RT.InvKalaTypeID = 2 AND RT.ParentGKalaID = #ResultTree.GKalaID) AS RtMavad
 	WHERE InvKalaTypeID = 3 AND NOT EXISTS (SELECT TOP 1 1 FROM #ResultTree RTE WHERE RTE.InvKalaTypeID = 3 AND RTE.ParentGKalaID = #ResultTree.GKalaID)
@@ -219,7 +219,7 @@ BEGIN
 			MavadPrice = ISNULL(SumMavadPrice, 0),
 			DistDastmozdPrice = ISNULL(SumDistDastmozdPrice, 0),
 			DistSarbarPrice   = ISNULL(SumDistSarbarPrice, 0),
-			TotalPrice = MavadPrice + DastmozdPrice + SarbarPrice + ISNULL(SumDistDastmozdPrice, 0) + ISNULL(SumDistSarbarPrice, 0)
+			TotalPrice = ISNULL(SumMavadPrice, 0) + DastmozdPrice + SarbarPrice + ISNULL(SumDistDastmozdPrice, 0) + ISNULL(SumDistSarbarPrice, 0)
 		FROM #ResultTree OUTER APPLY
 			(SELECT SUM(Amount * MavadPrice / CASE TAmount WHEN 0 THEN Amount ELSE TAmount END) AS SumMavadPrice,
 				SUM(Amount * (DistDastmozdPrice + DastmozdPrice) / CASE TAmount WHEN 0 THEN Amount ELSE TAmount END) AS SumDistDastmozdPrice,

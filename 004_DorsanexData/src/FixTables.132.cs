@@ -64,7 +64,7 @@ FROM   dbo.OrderingKala";
             // GOKBy.
             quer = @"ALTER VIEW [dbo].[View_OrderingKala]
 AS
- SELECT rkm.*, Sg.SubDetailCode, Sg.SubDetailName, rks.RequestKalaStatusName AS OrderingKalaStatusName, cr.uCode AS CreatedByName,
+ SELECT rkm.*, Sg.SubDetailCode, Sg.SubDetailName, rks.RequestKalaStatusName AS OrderingKalaStatusName, cr.uName AS CreatedByName,
     lu.uName AS LastUpdatedByName, ob.uName AS OKByName, Sr.SaleRequestNo, Sr.CustName AS SaleReqCustName, Mu.MasrafUnitCode,
     Vcp1.SubDetailCode AS VcpCode1, Vcp1.SubDetailName AS VcpName1, Vcp2.SubDetailCode AS VcpCode2, Vcp2.SubDetailName AS VcpName2, Mu.MasrafUnitName
 FROM  dbo.OrderingKala AS rkm LEFT OUTER JOIN

@@ -627,8 +627,8 @@ SELECT * FROM View_MuPayKala";
             #endregion
 
             #region PS Update
-            // @Quantity is decimal(18, 2) while the column holds four decimals, so at most two
-            // decimals are kept; UnitPrice and OtherCost are reset to zero on every update.
+            // @Quantity is decimal(18, 4) like the column, so four decimals are kept; UnitPrice
+            // and OtherCost are reset to zero on every update.
             query = @"CREATE PROCEDURE [dbo].[usp_MuPayKalaUpdate] (
 	@GMuPayKalaID uniqueidentifier,
 	@GMuPayMahmooleID uniqueidentifier,
@@ -638,7 +638,7 @@ SELECT * FROM View_MuPayKala";
 	@Descript nvarchar(1500),
     @GReceiptStockID uniqueidentifier,
     @GReceiptStockItemID uniqueidentifier,
-    @Quantity decimal(18, 2)
+    @Quantity decimal(18, 4)
 )
 AS
 SET NOCOUNT ON

@@ -631,8 +631,8 @@ SELECT * FROM View_MuPayKala";
 
             // Every call sets UnitPrice and OtherCost to 0, whatever they held, and writes the
             // receipt links and Quantity from the parameters, so a caller must pass the current
-            // receipt IDs to keep them. @Quantity is decimal(18, 2), so a value such as 1.2345
-            // arrives as 1.23 even though the column holds four decimals.
+            // receipt IDs to keep them. @Quantity is decimal(18, 4), matching the column's four
+            // decimals, so a value such as 1.2345 is stored as given.
             strSql = @"CREATE PROCEDURE [dbo].[usp_MuPayKalaUpdate] (
 	@GMuPayKalaID uniqueidentifier,
 	@GMuPayMahmooleID uniqueidentifier,
@@ -642,7 +642,7 @@ SELECT * FROM View_MuPayKala";
 	@Descript nvarchar(1500),
     @GReceiptStockID uniqueidentifier,
     @GReceiptStockItemID uniqueidentifier,
-    @Quantity decimal(18, 2)
+    @Quantity decimal(18, 4)
 )
 AS
 SET NOCOUNT ON

@@ -334,7 +334,7 @@ FROM dbo.BuyRequest AS br LEFT OUTER JOIN
 (
 	@GBuyRequestId uniqueidentifier,
 	@GKalaId uniqueidentifier,
-	@Amount decimal(18, 0),
+	@Amount decimal(18, 4),
 	@GSecUnitID	uniqueidentifier,
 	@SecUnitAmount decimal(18, 4),
 	@GRequestKalaDetailID uniqueidentifier,

@@ -86,17 +86,22 @@ WHERE dbo.RequestKalaToBuyRequest.GRequestKalaDetailID = @GRequestKalaDetailID";
         }
 
         /// <summary>
-        /// Adding a NOT NULL column with no default fails on SQL Server when BuyStatementDetail
-        /// already holds rows, so this step only works on an empty table or one where the columns
-        /// are added by other means.
+        /// The GUID columns are added as nullable and filled from the matching BuyStatement and
+        /// tblKala rows, so this step also runs when BuyStatementDetail already holds rows.
         /// </summary>
         private void BuyStatementDetail()
         {
             var sql =
-                "ALTER TABLE BuyStatementDetail ADD GBuyStatementId uniqueidentifier NOT NULL";
+                "ALTER TABLE BuyStatementDetail ADD GBuyStatementId uniqueidentifier NULL";
             ExecuteCommand(sql);
             sql =
-                "ALTER TABLE BuyStatementDetail ADD GKalaID uniqueidentifier NOT NULL";
+                "ALTER TABLE BuyStatementDetail ADD GKalaID uniqueidentifier NULL";
+            ExecuteCommand(sql);
+            sql =
+                "UPDATE d SET d.GBuyStatementId = b.GBuyStatementId FROM BuyStatementDetail AS d INNER JOIN BuyStatement AS b ON d.BuyStatementId = b.BuyStatementId";
+            ExecuteCommand(sql);
+            sql =
+                "UPDATE d SET d.GKalaID = k.GKalaID FROM BuyStatementDetail AS d INNER JOIN tblKala AS k ON d.KalaID = k.KalaID";
             ExecuteCommand(sql);
             // The old INT keys become nullable because the insert and update procedures below no
             // longer write them; left NOT NULL, every insert through usp_BuyStatementDetailInsert
@@ -393,7 +398,7 @@ FROM   dbo.RequestKalaMaster";
             // so it must run after the ALTER TABLE steps that add them.
             sql = @"ALTER VIEW [dbo].[View_RequestKalaMaster]
 AS
-SELECT rkm.*, Iv.InvCode, Iv.InvName, Sg.SubDetailCode, Sg.SubDetailName, rkk.RequestKalaKindName, rks.RequestKalaStatusName, cr.uCode AS CreatedByName,
+SELECT rkm.*, Iv.InvCode, Iv.InvName, Sg.SubDetailCode, Sg.SubDetailName, rkk.RequestKalaKindName, rks.RequestKalaStatusName, cr.uName AS CreatedByName,
     lu.uName AS LastUpdatedByName, ob.uName AS OKByName, ap.uName AS ApprovedByName, Sr.SaleRequestNo, Sr.CustName AS SaleReqCustName, Mu.MasrafUnitCode,
     Vcp1.SubDetailCode AS VcpCode1, Vcp1.SubDetailName AS VcpName1, Vcp2.SubDetailCode AS VcpCode2, Vcp2.SubDetailName AS VcpName2, Mu.MasrafUnitName
 FROM  dbo.RequestKalaMaster AS rkm LEFT OUTER JOIN

@@ -17,13 +17,13 @@ namespace Dorsanex.Data
                 "ALTER TABLE RequestKalaDetail ALTER COLUMN OrderedAmount decimal(18, 4) NOT NULL";
             ExecuteCommand(command);
 
-            // GKalaSecUnitID is nullable, but the three SecUnit amount columns are NOT NULL with
-            // no default. On SQL Server that ADD is rejected when the table already holds rows.
+            // GKalaSecUnitID is nullable, and the three SecUnit amount columns are NOT NULL with
+            // a default of 0, so rows already in the table take that value.
             command = "ALTER TABLE RequestKalaDetail ADD\r\n" +
                 "\tGKalaSecUnitID uniqueidentifier null,\r\n" +
-                "\tSecUnitRequestAmount decimal(18, 4) NOT NULL,\r\n" +
-                "\tSecUnitApprovedAmount decimal(18, 4) NOT NULL,\r\n" +
-                "\tSecUnitOrderedAmount decimal(18, 4) NOT NULL";
+                "\tSecUnitRequestAmount decimal(18, 4) NOT NULL DEFAULT 0,\r\n" +
+                "\tSecUnitApprovedAmount decimal(18, 4) NOT NULL DEFAULT 0,\r\n" +
+                "\tSecUnitOrderedAmount decimal(18, 4) NOT NULL DEFAULT 0";
             ExecuteCommand(command);
 
             // Drops the old key and reference columns. After this the detail rows are linked only

@@ -26,6 +26,12 @@ namespace Dorsanex.Data
 	GRequestKalaDetailID uniqueidentifier NULL";
            ExecuteCommand(sql);
 
+           sql = @"UPDATE l SET l.GOrderStockID = o.GOrderStockID
+FROM dbo.RequestKalaToOrderStock AS l INNER JOIN dbo.tblOrderStock AS o ON o.OrderStockID = l.OrderStockID
+UPDATE l SET l.GRequestKalaDetailID = d.GRequestKalaDetailID
+FROM dbo.RequestKalaToOrderStock AS l INNER JOIN dbo.RequestKalaDetail AS d ON d.RequestKalaDetailID = l.RequestKalaDetailID";
+           ExecuteCommand(sql);
+
            // After this drop, only the G columns hold the links. The procedure below refers to no
            // dropped column.
            sql = @"ALTER TABLE dbo.RequestKalaToOrderStock
@@ -116,11 +122,11 @@ WHERE dbo.RequestKalaToBuyRequest.GRequestKalaDetailID = @GRequestKalaDetailID";
        private void BuyStatementDetail()
        {
            var sql =
-               @"ALTER TABLE BuyStatementDetail ADD GBuyStatementId uniqueidentifier NOT NULL";
+               @"ALTER TABLE BuyStatementDetail ADD GBuyStatementId uniqueidentifier NULL";
            ExecuteCommand(sql);
 
            sql =
-               @"ALTER TABLE BuyStatementDetail ADD GKalaID uniqueidentifier NOT NULL";
+               @"ALTER TABLE BuyStatementDetail ADD GKalaID uniqueidentifier NULL";
            ExecuteCommand(sql);
 
            // The insert procedure below fills only the G columns, so the old BuyStatementId and
@@ -455,7 +461,7 @@ FROM   dbo.RequestKalaMaster";
            // RequestKalaMaster later appear here only after the view is altered or refreshed.
            sql = @"ALTER VIEW [dbo].[View_RequestKalaMaster]
 AS
-SELECT rkm.*, Iv.InvCode, Iv.InvName, Sg.SubDetailCode, Sg.SubDetailName, rkk.RequestKalaKindName, rks.RequestKalaStatusName, cr.uCode AS CreatedByName,
+SELECT rkm.*, Iv.InvCode, Iv.InvName, Sg.SubDetailCode, Sg.SubDetailName, rkk.RequestKalaKindName, rks.RequestKalaStatusName, cr.uName AS CreatedByName,
     lu.uName AS LastUpdatedByName, ob.uName AS OKByName, ap.uName AS ApprovedByName, Sr.SaleRequestNo, Sr.CustName AS SaleReqCustName, Mu.MasrafUnitCode,
     Vcp1.SubDetailCode AS VcpCode1, Vcp1.SubDetailName AS VcpName1, Vcp2.SubDetailCode AS VcpCode2, Vcp2.SubDetailName AS VcpName2, Mu.MasrafUnitName
 FROM  dbo.RequestKalaMaster AS rkm LEFT OUTER JOIN

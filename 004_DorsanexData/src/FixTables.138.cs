@@ -33,9 +33,9 @@ ALTER TABLE RequestKalaDetail ALTER COLUMN OrderedAmount decimal(18, 4) NOT NULL
 			// the same decimal(18, 4) type as the primary amounts above.
 			sql = @"ALTER TABLE RequestKalaDetail ADD
 	GKalaSecUnitID uniqueidentifier null,
-	SecUnitRequestAmount decimal(18, 4) NOT NULL,
-	SecUnitApprovedAmount decimal(18, 4) NOT NULL,
-	SecUnitOrderedAmount decimal(18, 4) NOT NULL";
+	SecUnitRequestAmount decimal(18, 4) NOT NULL DEFAULT 0,
+	SecUnitApprovedAmount decimal(18, 4) NOT NULL DEFAULT 0,
+	SecUnitOrderedAmount decimal(18, 4) NOT NULL DEFAULT 0";
 			ExecuteCommand(sql);
 
 			// The procedure and views below reach the parent and the item only through

@@ -197,9 +197,9 @@ namespace Dorsanex.Data
         {
             String sqlString;
 
-            sqlString = "ALTER TABLE [dbo].[NetRepairServices] DROP COLUMN PreventiveServicesID";
+            sqlString = "ALTER TABLE [dbo].[NetExceptions] DROP COLUMN PreventiveServicesID";
             ExecuteCommand(sqlString);
-            sqlString = "ALTER TABLE [dbo].[NetRepairServices] ADD GPreventiveServicesID uniqueidentifier";
+            sqlString = "ALTER TABLE [dbo].[NetExceptions] ADD GPreventiveServicesID uniqueidentifier";
             ExecuteCommand(sqlString);
 
             // The exception key comes from newid() inside the procedure and is returned in column

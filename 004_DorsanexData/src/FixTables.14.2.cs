@@ -56,7 +56,8 @@ INSERT INTO [tblDastehCheck] (
 	[CheckType],
 	[SerialFrom],
 	[SerialTo],
-	[Description]
+	[Description],
+	[GCompanyID]
 ) VALUES (
 	@GCheckId,
 	@DasteCheckType,
@@ -65,7 +66,8 @@ INSERT INTO [tblDastehCheck] (
 	@CheckType,
 	@SerialFrom,
 	@SerialTo,
-	@Description
+	@Description,
+	@GCompanyID
 )
 SELECT @GCheckId AS GCheckId";
             ExecuteCommand(sqlCommand);

@@ -380,11 +380,13 @@ namespace Dorsanex.Data
                     Declare @GNetSchedulingID uniqueidentifier
                     Set @GNetSchedulingID = newid()
                     INSERT INTO [NetScheduling] (
+	                    GNetSchedulingID,
 	                    [GNetScheduledRepairServicesID],
 	                    [ActivityDate],
 	                    [GOperationsGroupingID],
 	                    [IDSerial]
                     ) VALUES (
+	                    @GNetSchedulingID,
 	                    @GNetScheduledRepairServicesID,
 	                    @ActivityDate,
 	                    @GOperationsGroupingID,
@@ -644,9 +646,9 @@ namespace Dorsanex.Data
             sql = @"ALTER TABLE [dbo].[NetScheduledRepairServicesDetail] ADD GNetScheduledRepairServicesID uniqueidentifier";
             ExecuteCommand(sql);
 
-            sql = @"ALTER TABLE [dbo].[NetScheduledRepairServicesDetail] DROP COLUMN GOperationsGroupingID";
+            sql = @"ALTER TABLE [dbo].[NetScheduledRepairServicesDetail] DROP COLUMN OperationsGroupingID";
             ExecuteCommand(sql);
-            sql = @"ALTER TABLE [dbo].[NetScheduledRepairServicesDetail] ADD GGOperationsGroupingID uniqueidentifier";
+            sql = @"ALTER TABLE [dbo].[NetScheduledRepairServicesDetail] ADD GOperationsGroupingID uniqueidentifier";
             ExecuteCommand(sql);
 
             // The insert generates GNetScheduledRepairServicesDetailID with newid() and returns it

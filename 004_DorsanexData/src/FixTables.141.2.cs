@@ -9,17 +9,21 @@ namespace Dorsanex.Data
         /// </summary>
         private void usp_NetConsumableParts()
         {
-            // Dropping the integer link discards its values. The GUID column added next is not
-            // filled from them, so existing rows end up with a NULL link.
-            string query = " ALTER TABLE [dbo].[NetConsumableParts] DROP COLUMN NetRepairServicesID ";
-            this.ExecuteCommand(query);
+            // Each GUID column is added and filled from its integer link before that link is
+            // dropped, so existing rows keep their link.
             // The new column is nullable and has no default, so rows already in the table get NULL
             // here.
-            query = " ALTER TABLE [dbo].[NetConsumableParts] ADD GNetRepairServicesID uniqueidentifier ";
+            string query = " ALTER TABLE [dbo].[NetConsumableParts] ADD GNetRepairServicesID uniqueidentifier ";
             this.ExecuteCommand(query);
-            query = " ALTER TABLE [dbo].[NetConsumableParts] DROP COLUMN KalaID ";
+            query = " UPDATE cp SET cp.GNetRepairServicesID = rs.GNetRepairServicesID FROM [dbo].[NetConsumableParts] cp INNER JOIN [dbo].[NetRepairServices] rs ON cp.NetRepairServicesID = rs.NetRepairServicesID ";
+            this.ExecuteCommand(query);
+            query = " ALTER TABLE [dbo].[NetConsumableParts] DROP COLUMN NetRepairServicesID ";
             this.ExecuteCommand(query);
             query = " ALTER TABLE [dbo].[NetConsumableParts] ADD GKalaID uniqueidentifier ";
+            this.ExecuteCommand(query);
+            query = " UPDATE cp SET cp.GKalaID = k.GKalaID FROM [dbo].[NetConsumableParts] cp INNER JOIN [dbo].[tblKala] k ON cp.KalaID = k.KalaID ";
+            this.ExecuteCommand(query);
+            query = " ALTER TABLE [dbo].[NetConsumableParts] DROP COLUMN KalaID ";
             this.ExecuteCommand(query);
 
             // ALTER PROCEDURE needs the procedure to exist already. A new id is generated with

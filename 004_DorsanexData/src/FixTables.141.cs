@@ -170,10 +170,10 @@ namespace Dorsanex.Data
             cmnd = @"ALTER TABLE [dbo].[NetRequest] ADD GServicesTypesID uniqueidentifier";
             ExecuteCommand(cmnd);
 
-            cmnd = @"ALTER TABLE [dbo].[NetRequest] DROP COLUMN GProgrammerID";
+            cmnd = @"ALTER TABLE [dbo].[NetRequest] DROP COLUMN ProgrammerID";
             ExecuteCommand(cmnd);
 
-            cmnd = @"ALTER TABLE [dbo].[NetRequest] ADD GGProgrammerID uniqueidentifier";
+            cmnd = @"ALTER TABLE [dbo].[NetRequest] ADD GProgrammerID uniqueidentifier";
             ExecuteCommand(cmnd);
 
             cmnd = @"ALTER TABLE [dbo].[NetRequest] DROP COLUMN VerificationID";
@@ -366,7 +366,7 @@ namespace Dorsanex.Data
             string cmnd = @"ALTER TABLE [dbo].[NetRegisterTestResultsDetail] DROP COLUMN NetRegisterTestResultsID";
             ExecuteCommand(cmnd);
 
-            cmnd = @"ALTER TABLE [dbo].[NetRegisterTestResultsDetail] ADD GGNetRegisterTestResultsID uniqueidentifier";
+            cmnd = @"ALTER TABLE [dbo].[NetRegisterTestResultsDetail] ADD GNetRegisterTestResultsID uniqueidentifier";
             ExecuteCommand(cmnd);
 
 

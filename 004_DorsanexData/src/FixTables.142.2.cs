@@ -218,7 +218,8 @@ namespace Dorsanex.Data
             // exists.
             commandText = @"ALTER VIEW [dbo].[View_NetJobOrder]
                                     AS
-                                    SELECT        dbo.Machine.MachineCode, dbo.Machine.MachineName, dbo.tblEmploy.empCode AS ProgrammerCode, dbo.tblEmploy.empFamily AS ProgrammerFamily, dbo.tblEmploy.empName AS ProgrammerName,
+                                    SELECT        dbo.NetJobOrder.GNetJobOrderID, dbo.NetJobOrder.NetJobOrderNo, dbo.NetJobOrder.RegisterDate, dbo.NetJobOrder.Topic,
+                                                             dbo.Machine.MachineCode, dbo.Machine.MachineName, dbo.tblEmploy.empCode AS ProgrammerCode, dbo.tblEmploy.empFamily AS ProgrammerFamily, dbo.tblEmploy.empName AS ProgrammerName,
                                                              tblEmploy_1.empCode AS VerificationCode, tblEmploy_1.empFamily AS VerificationFamily, tblEmploy_1.empName AS VerificationName, tblEmploy_2.empCode, tblEmploy_2.empFamily,
                                                              tblEmploy_2.empName
                                     FROM            dbo.NetJobOrder INNER JOIN

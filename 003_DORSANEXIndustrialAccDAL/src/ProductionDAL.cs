@@ -655,10 +655,10 @@ GROUP BY dbo.tblKala.KalaNo, dbo.tblKala.KalaName, dbo.tblKala.vahed1, dbo.tblIn
         CASE SharingBaseCode WHEN 1 THEN SUM(PersonelFunctionDigit * OverheadRate) WHEN 2 THEN SUM(MachineFunctionDigit * OverheadRate) ELSE 0 END AS [مبلغ جذب سربار],
         SUM(PersonelFunctionDigit * WageRate) + CASE SharingBaseCode WHEN 1 THEN SUM(PersonelFunctionDigit * OverheadRate) WHEN 2 THEN SUM(MachineFunctionDigit * OverheadRate) ELSE SUM(OtherCost) END AS [جمع کل]
 FROM (SELECT     dbo.tblCenterBase.cbCode, dbo.tblCenterBase.cbName, dbo.ProductionToCenterBase.PersonelFunction, dbo.ProductionToCenterBase.MachineFunction, 
-			    dbo.SharingBase.SharingBaseTitle, ISNULL(CBHourRate.WageRate, 0) AS WageRate, (SUBSTRING(dbo.ProductionToCenterBase.PersonelFunction, 1, 4) 
-			    + SUBSTRING(dbo.ProductionToCenterBase.PersonelFunction, 6, 2) / 60) + SUBSTRING(dbo.ProductionToCenterBase.PersonelFunction, 9, 2) 
-			    / 3600 AS PersonelFunctionDigit, (SUBSTRING(dbo.ProductionToCenterBase.MachineFunction, 1, 4) 
-			    + SUBSTRING(dbo.ProductionToCenterBase.MachineFunction, 6, 2) / 60) + SUBSTRING(dbo.ProductionToCenterBase.MachineFunction, 9, 2) 
+			    dbo.SharingBase.SharingBaseTitle, ISNULL(CBHourRate.WageRate, 0) AS WageRate, (CAST(SUBSTRING(dbo.ProductionToCenterBase.PersonelFunction, 1, 6) AS DECIMAL) 
+			    + CAST(SUBSTRING(dbo.ProductionToCenterBase.PersonelFunction, 8, 2) AS DECIMAL) / 60) + CAST(SUBSTRING(dbo.ProductionToCenterBase.PersonelFunction, 11, 2) AS DECIMAL) 
+			    / 3600 AS PersonelFunctionDigit, (CAST(SUBSTRING(dbo.ProductionToCenterBase.MachineFunction, 1, 6) AS DECIMAL) 
+			    + CAST(SUBSTRING(dbo.ProductionToCenterBase.MachineFunction, 8, 2) AS DECIMAL) / 60) + CAST(SUBSTRING(dbo.ProductionToCenterBase.MachineFunction, 11, 2) AS DECIMAL) 
 			    / 3600 AS MachineFunctionDigit, Production.ProductionNo, dbo.DateMDToSHD2(Production.ProductionDate) AS ShamsiProductionDate, 
 			    Production.Atf, dbo.tblCenterBase.SharingBaseCode, CBHourRate.OverheadRate, 0 AS OtherCost
 	FROM  dbo.ProductionToCenterBase INNER JOIN
@@ -900,7 +900,7 @@ FROM (SELECT KalaNo, KalaName, vahed1, InvCode, InvName, SUM(ISNULL(Productin.Su
 				  AND PrToCb.FinancialYear = dbo.CenterBaseHourRate.yYear AND 
 						CenterBaseHourRate.Month = SUBSTRING(dbo.DateMDToSHD2(PrToCb.ProductionDate), 6, 2)
 				  GROUP BY GInvID, GProductId) AS PTCB OUTER APPLY
-				(SELECT SUM(SaderePrice * KalaStandard / FIng.Amount) AS IngPrice, SUM(SaderePrice * KalaLoss / FIng.Amount) AS IngPrice_Pert
+				(SELECT SUM(SaderePrice * KalaStandard / (Case When FIng.Amount = 0 Then 1 Else FIng.Amount End)) AS IngPrice, SUM(SaderePrice * KalaLoss / (Case When FIng.Amount = 0 Then 1 Else FIng.Amount End)) AS IngPrice_Pert
 				 FROM   (SELECT PPP.GProductionId, ISNULL(IG.KalaStandard, PIG.Amount) AS KalaStandard, ISNULL(IG.KalaLoss, 0) AS KalaLoss, SefareshNo, RadyabiNo,
 								ISNULL(IG.Amount, PIG.Amount) AS Amount, ISNULL(IG.GKalaId, PIG.GKalaId) AS GKalaId, ISNULL(IG.GInvID, PIG.GInvID) AS GInvID, 
 								PPP.GInvID AS PGInvId, PPP.GProductId
@@ -942,6 +942,7 @@ FROM (SELECT KalaNo, KalaName, vahed1, InvCode, InvName, SUM(ISNULL(Productin.Su
 				WHERE  dbo.SaleFactorMaster.AccYear = @FinancialYear AND SaleFactorDate BETWEEN @fFromDate AND @fToDate AND dbo.SaleFactorMaster.GInvID = Productin.GInvID 
                          AND GKalaID = Productin.GProductId AND SaleFactorStatusCode <> 3
 				)  AS Sale
+		WHERE (Productin.GInvID = @GInvId OR @GInvId IS NULL) AND (Productin.GGroupID = @GKalaGroupId OR @GKalaGroupId IS NULL)
 		GROUP BY KalaNo, KalaName, vahed1, InvCode, InvName, HavePeymankar, FinancialYear) AS Productionn";
             
             cmd.Parameters.AddWithValue("@FinancialYear", FinancialYear);
@@ -1008,7 +1009,7 @@ FROM (SELECT KalaNo, KalaName, vahed1, InvCode, InvName, SUM(ISNULL(Productin.Su
 				  AND PrToCb.FinancialYear = dbo.CenterBaseHourRate.yYear AND 
 						CenterBaseHourRate.Month = SUBSTRING(dbo.DateMDToSHD2(PrToCb.ProductionDate), 6, 2)
 				  GROUP BY GInvID, GProductId) AS PTCB OUTER APPLY
-				(SELECT SUM(SaderePrice * KalaStandard / FIng.Amount) AS IngPrice, SUM(SaderePrice * KalaLoss / FIng.Amount) AS IngPrice_Pert
+				(SELECT SUM(SaderePrice * KalaStandard / (Case When FIng.Amount = 0 Then 1 Else FIng.Amount End)) AS IngPrice, SUM(SaderePrice * KalaLoss / (Case When FIng.Amount = 0 Then 1 Else FIng.Amount End)) AS IngPrice_Pert
 				 FROM   (SELECT PPP.GProductionId, ISNULL(IG.KalaStandard, PIG.Amount) AS KalaStandard, ISNULL(IG.KalaLoss, 0) AS KalaLoss, 
 								ISNULL(IG.Amount, PIG.Amount) AS Amount, ISNULL(IG.GKalaId, PIG.GKalaId) AS GKalaId, ISNULL(IG.GInvID, PIG.GInvID) AS GInvID, 
 								PPP.GInvID AS PGInvId, PPP.GProductId
@@ -1050,6 +1051,7 @@ FROM (SELECT KalaNo, KalaName, vahed1, InvCode, InvName, SUM(ISNULL(Productin.Su
 				WHERE  dbo.SaleFactorMaster.AccYear = @FinancialYear AND SaleFactorDate BETWEEN @fFromDate AND @fToDate AND dbo.SaleFactorMaster.GInvID = Productin.GInvID 
                          AND GKalaID = Productin.GProductId
 				)  AS Sale
+		WHERE (Productin.GInvID = @GInvId OR @GInvId IS NULL) AND (Productin.GGroupID = @GKalaGroupId OR @GKalaGroupId IS NULL)
 		GROUP BY KalaNo, KalaName, vahed1, InvCode, InvName, HavePeymankar, FinancialYear) AS Productionn";
             
             cmd.Parameters.AddWithValue("@FinancialYear", FinancialYear);

@@ -356,6 +356,10 @@ WHERE
 	[GProductionOrderId] = @GProductionOrderId";
             ExecuteCommand(s);
 
+            // The line procedures below name GProductionID, so the column must exist first.
+            s = @"ALTER TABLE dbo.ProductionOrderDetail ADD GProductionID uniqueidentifier NULL";
+            ExecuteCommand(s);
+
             // The new line's GUID is generated here and returned as the only result column. The
             // caller reads that value to address the line later through the select, update or
             // delete procedures.

@@ -122,12 +122,18 @@ namespace DORSANEX.IndustrialAccDAL
             SqlCommand.Parameters.AddWithValue("@MasrafUnitId", EstimatePlanningDetail.MasrafUnitId);
 
             // The procedure is expected to return the new row's key as its first column. A null or
-            // non-Guid result makes the Guid constructor throw before the connection is closed.
-            Guid resultGuid = new Guid(Convert.ToString(SqlCommand.ExecuteScalar()));
-
-            // The connection is closed through the manager together with sqlTran, so a
-            // caller-supplied transaction decides whether it really closes here.
-            DorsanexConnectionManager.CloseConnection(SqlCommand.Connection, sqlTran);
+            // non-Guid result makes the Guid constructor throw, and the connection is still closed.
+            Guid resultGuid;
+            try
+            {
+                resultGuid = new Guid(Convert.ToString(SqlCommand.ExecuteScalar()));
+            }
+            finally
+            {
+                // The connection is closed through the manager together with sqlTran, so a
+                // caller-supplied transaction decides whether it really closes here.
+                DorsanexConnectionManager.CloseConnection(SqlCommand.Connection, sqlTran);
+            }
 
             return resultGuid;
         }
@@ -141,18 +147,23 @@ namespace DORSANEX.IndustrialAccDAL
 
             SqlCommand.Parameters.AddWithValue("@GEstimatePlanningID", gEstimatePlanningID);
 
-            // The reader is never closed explicitly. Releasing it depends on CloseConnection.
             IDataReader iDataReader = SqlCommand.ExecuteReader();
 
             var list = new List<EstimatePlanningDetailModel>();
 
-            // When there are no rows, an empty list is returned, not null.
-            while (iDataReader.Read())
+            try
             {
-                list.Add(ConvertDataRowToObject(iDataReader));
+                // When there are no rows, an empty list is returned, not null.
+                while (iDataReader.Read())
+                {
+                    list.Add(ConvertDataRowToObject(iDataReader));
+                }
             }
-
-            DorsanexConnectionManager.CloseConnection(SqlCommand.Connection, sqlTran);
+            finally
+            {
+                iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(SqlCommand.Connection, sqlTran);
+            }
 
             return list;
         }
@@ -171,9 +182,14 @@ namespace DORSANEX.IndustrialAccDAL
             else
                 SqlCommand.Parameters.AddWithValue("@GEstimatePlanningID", gEstimatePlanningID);
 
-            SqlCommand.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(SqlCommand.Connection, sqlTran);
+            try
+            {
+                SqlCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(SqlCommand.Connection, sqlTran);
+            }
         }
 
         public static decimal SelectMojodi(Guid GKalaID, int FinancialYear, SqlConnection sqlcon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -194,9 +210,15 @@ namespace DORSANEX.IndustrialAccDAL
             // The scalar travels through its string form and back into a decimal. That parse
             // depends on the current culture's decimal separator matching the one ToString
             // produced.
-            decimal Mojodi = decimal.Parse(SqlCommand.ExecuteScalar().ToString());
-
-            DorsanexConnectionManager.CloseConnection(SqlCommand.Connection, sqlTran);
+            decimal Mojodi;
+            try
+            {
+                Mojodi = decimal.Parse(SqlCommand.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(SqlCommand.Connection, sqlTran);
+            }
 
             return Mojodi;
         }

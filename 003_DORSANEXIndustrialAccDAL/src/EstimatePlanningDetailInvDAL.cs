@@ -47,8 +47,15 @@ namespace DORSANEX.IndustrialAccDAL
 			sqlComm.Parameters.AddWithValue("@TransferAmount", EstimatePlanningDetailInv.TransferAmount);
             // The procedure has to return the new id as its first scalar value, or the Guid
             // constructor throws.
-            var GEstimatePlanningDetailInvId = new Guid(Convert.ToString(sqlComm.ExecuteScalar()));
-            DorsanexConnectionManager.CloseConnection(sqlComm.Connection, sqlTran);
+            Guid GEstimatePlanningDetailInvId;
+            try
+            {
+                GEstimatePlanningDetailInvId = new Guid(Convert.ToString(sqlComm.ExecuteScalar()));
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlComm.Connection, sqlTran);
+            }
 
             return GEstimatePlanningDetailInvId;
         }
@@ -65,16 +72,21 @@ namespace DORSANEX.IndustrialAccDAL
 			sqlComm.Parameters.AddWithValue("@GEstimatePlanningId", GEstimatePlanningId);
 			var retList = new List<EstimatePlanningDetailInvModel>();
             IDataReader iDataReader = sqlComm.ExecuteReader();
-            while (iDataReader.Read()) {
-                EstimatePlanningDetailInvModel mdl = ConvertDataRowToObject(iDataReader);
-                if (iDataReader["GCbId"] != DBNull.Value) mdl.GCbId = new Guid(iDataReader["GCbId"].ToString());
-                mdl.CbCode = iDataReader["CbCode"].ToString();
-                mdl.CbName = iDataReader["CbName"].ToString();
-                retList.Add(mdl);
+            try
+            {
+                while (iDataReader.Read()) {
+                    EstimatePlanningDetailInvModel mdl = ConvertDataRowToObject(iDataReader);
+                    if (iDataReader["GCbId"] != DBNull.Value) mdl.GCbId = new Guid(iDataReader["GCbId"].ToString());
+                    mdl.CbCode = iDataReader["CbCode"].ToString();
+                    mdl.CbName = iDataReader["CbName"].ToString();
+                    retList.Add(mdl);
+                }
             }
-            // The reader is left open here; closing it depends on what CloseConnection does with
-            // the connection.
-            DorsanexConnectionManager.CloseConnection(sqlComm.Connection, sqlTran);
+            finally
+            {
+                iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlComm.Connection, sqlTran);
+            }
 
 			return retList;
 		}
@@ -85,8 +97,14 @@ namespace DORSANEX.IndustrialAccDAL
 			sqlComm.CommandText = "usp_IndEstimatePlanningDetailInvDeleteByGEstimatePlanningId";
 			sqlComm.CommandType = CommandType.StoredProcedure;
 			sqlComm.Parameters.AddWithValue("@GEstimatePlanningId", GEstimatePlanningId);
-			sqlComm.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlComm.Connection, sqlTran);
+			try
+			{
+				sqlComm.ExecuteNonQuery();
+			}
+			finally
+			{
+				DorsanexConnectionManager.CloseConnection(sqlComm.Connection, sqlTran);
+			}
         }
 
         /// <summary>
@@ -126,8 +144,15 @@ FROM (SELECT GInvID, InvCode, InvName
             sqlComm.Parameters.AddWithValue("@FinancialYear", FinancialYear);
             var retList = new List<EstimatePlanningDetailInvModel>();
             IDataReader iDataReader = sqlComm.ExecuteReader();
-            while (iDataReader.Read())  retList.Add(ConvertDataRowToObject(iDataReader));
-            DorsanexConnectionManager.CloseConnection(sqlComm.Connection, sqlTran);
+            try
+            {
+                while (iDataReader.Read())  retList.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlComm.Connection, sqlTran);
+            }
             return retList;
         }
     }

@@ -58,8 +58,15 @@ namespace DORSANEX.IndustrialAccDAL
 			if (ProductionQCDetail.TestResources == null) objSqlCommand.Parameters.AddWithValue("@TestResources", ""); else objSqlCommand.Parameters.AddWithValue("@TestResources", ProductionQCDetail.TestResources);
 			if (ProductionQCDetail.QualityControlDesc == null) objSqlCommand.Parameters.AddWithValue("@QualityControlDesc", ""); else objSqlCommand.Parameters.AddWithValue("@QualityControlDesc", ProductionQCDetail.QualityControlDesc);
 
-			Guid id = new Guid(Convert.ToString(objSqlCommand.ExecuteScalar()));            
-			DorsanexConnectionManager.CloseConnection(objSqlCommand.Connection, sqlTran);
+			Guid id;
+			try
+			{
+				id = new Guid(Convert.ToString(objSqlCommand.ExecuteScalar()));
+			}
+			finally
+			{
+				DorsanexConnectionManager.CloseConnection(objSqlCommand.Connection, sqlTran);
+			}
 			return id;
 		}
 

@@ -63,10 +63,17 @@ namespace DORSANEX.IndustrialAccDAL
             Command.Parameters.AddWithValue("@CenterProjectId1", CenterProjectId1);
             Command.Parameters.AddWithValue("@CenterProjectId2", CenterProjectId2);
             Command.Parameters.AddWithValue("@MasrafUnitId", MasrafUnitId);
-            Guid Id = new Guid(Command.ExecuteScalar().ToString());
-            // The connection helper receives the transaction, so a connection owned by the
-            // caller's transaction can stay open.
-            DorsanexConnectionManager.CloseConnection(Command.Connection, sqlTran);
+            Guid Id;
+            try
+            {
+                Id = new Guid(Command.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                // The connection helper receives the transaction, so a connection owned by the
+                // caller's transaction can stay open.
+                DorsanexConnectionManager.CloseConnection(Command.Connection, sqlTran);
+            }
             return Id;
         }
 
@@ -84,6 +91,7 @@ namespace DORSANEX.IndustrialAccDAL
             IDataReader iDataReader = Command.ExecuteReader();
             if (iDataReader.Read())
                 obj = ConvertDataRowToObject(iDataReader);
+            iDataReader.Close();
             DorsanexConnectionManager.CloseConnection(Command.Connection, sqlTran);
             return obj;
         }
@@ -98,6 +106,7 @@ namespace DORSANEX.IndustrialAccDAL
             IDataReader iDataReader = Command.ExecuteReader();
             while (iDataReader.Read())
                 lst.Add(ConvertDataRowToObject(iDataReader));
+            iDataReader.Close();
             DorsanexConnectionManager.CloseConnection(Command.Connection, sqlTran);
             return lst;
         }
@@ -117,8 +126,14 @@ namespace DORSANEX.IndustrialAccDAL
             Command.Parameters.AddWithValue("@GCbId", GCbId);
             Command.Parameters.AddWithValue("@PersonelFunction", personelFunction);
             Command.Parameters.AddWithValue("@MachineFunction", machineFunction);
-            Command.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(Command.Connection, sqlTran);
+            try
+            {
+                Command.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(Command.Connection, sqlTran);
+            }
         }
 
         public static void Delete(Guid GProductionToCenterBaseId, SqlConnection sqlcon = null,
@@ -128,8 +143,14 @@ namespace DORSANEX.IndustrialAccDAL
             Command.CommandText = "usp_ProductionToCenterBaseDelete";
             Command.CommandType = CommandType.StoredProcedure;
             Command.Parameters.AddWithValue("@GProductionToCenterBaseId", GProductionToCenterBaseId);
-            Command.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(Command.Connection, sqlTran);
+            try
+            {
+                Command.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(Command.Connection, sqlTran);
+            }
         }
 
         public static List<ProductionToCenterBaseModel> SelectAllByProductionId(Guid GProductionId,
@@ -143,6 +164,7 @@ namespace DORSANEX.IndustrialAccDAL
             IDataReader iDataReader = Command.ExecuteReader();
             while (iDataReader.Read())
                 lst.Add(ConvertDataRowToObject(iDataReader));
+            iDataReader.Close();
             DorsanexConnectionManager.CloseConnection(Command.Connection, sqlTran);
             return lst;
         }
@@ -282,8 +304,14 @@ namespace DORSANEX.IndustrialAccDAL
             SqlCommand command = DorsanexConnectionManager.ConfigureCommand(sqlcon, sqlTran, DatabaseName);
             command.CommandText = "DELETE FROM ProductionToCenterBase WHERE GProductionId = @GProductionId";
             command.Parameters.AddWithValue("@GProductionId", GProductionId);
-            command.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
         }
 
         public static DataSet SelectByDataSet(Guid GProductionId, SqlConnection sqlcon = null, SqlTransaction sqlTran = null, string DatabaseName = "")

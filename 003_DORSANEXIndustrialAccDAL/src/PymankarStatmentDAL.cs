@@ -85,11 +85,16 @@ VALUES  (@GPymankarStatementID,@PymankarStatmentNo, @PSTitle, @FromDate , @ToDat
 
             // Convert.ToString turns a null scalar into an empty string, which the Guid
             // constructor rejects with an exception.
-            g_PymankarStatement = new Guid(Convert.ToString(sqlCommand.ExecuteScalar()));
-
-            // The connection is handed back together with the transaction, so closing can depend
-            // on whether the caller owns an open transaction.
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            try
+            {
+                g_PymankarStatement = new Guid(Convert.ToString(sqlCommand.ExecuteScalar()));
+            }
+            finally
+            {
+                // The connection is handed back together with the transaction, so closing can depend
+                // on whether the caller owns an open transaction.
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
 
             return g_PymankarStatement;
         }
@@ -170,8 +175,14 @@ VALUES  (@GPymankarStatementID,@PymankarStatmentNo, @PSTitle, @FromDate , @ToDat
                 sqlCommand.Parameters.AddWithValue("@LastUpdatedBy", PymankarStatement.LastUpdatedBy);
 
 
-            sqlCommand.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            try
+            {
+                sqlCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -184,8 +195,14 @@ VALUES  (@GPymankarStatementID,@PymankarStatmentNo, @PSTitle, @FromDate , @ToDat
             sqlCommand.CommandText = "usp_PymankarStatementDelete";
             sqlCommand.CommandType = CommandType.StoredProcedure;
             sqlCommand.Parameters.AddWithValue("@GPymankarStatementID", GPymankarStatementID);
-            sqlCommand.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            try
+            {
+                sqlCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
         }
         #endregion
     }

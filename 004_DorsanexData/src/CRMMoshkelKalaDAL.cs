@@ -40,9 +40,15 @@ namespace Dorsanex.Data
             command.Parameters.AddWithValue("@MoshkelKalaTitle", moshkelKalaTitle);
 
             // The scalar result is converted to text and parsed back into a Guid.
-            Guid Gid = new Guid(command.ExecuteScalar().ToString());
-
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            Guid Gid;
+            try
+            {
+                Gid = new Guid(command.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
 
             return Gid;
         }
@@ -56,14 +62,21 @@ namespace Dorsanex.Data
             command.CommandText = "Select * From CRMMoshkelKala Where GMoshkelKalaID = @GMoshkelKalaID";
             command.Parameters.AddWithValue("@GMoshkelKalaID", gid);
 
-            IDataReader iDataReader = command.ExecuteReader();
-            if (iDataReader.Read())
-                CRMMoshkelKalaModel = ConvertDataRowToObject(iDataReader);
-            // Closed before the connection is released, because the reader holds the connection
-            // open.
-            iDataReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = command.ExecuteReader();
+                if (iDataReader.Read())
+                    CRMMoshkelKalaModel = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                // Closed before the connection is released, because the reader holds the connection
+                // open.
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
 
             return CRMMoshkelKalaModel;
         }
@@ -75,12 +88,19 @@ namespace Dorsanex.Data
             command.CommandText = "Select * From CRMMoshkelKala";
 
             List<CRMMoshkelKalaModel> ListCRMMoshkelKala = new List<CRMMoshkelKalaModel>();
-            IDataReader iDataReader = command.ExecuteReader();
-            while (iDataReader.Read())
-                ListCRMMoshkelKala.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = command.ExecuteReader();
+                while (iDataReader.Read())
+                    ListCRMMoshkelKala.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
 
             return ListCRMMoshkelKala;
         }
@@ -97,8 +117,14 @@ namespace Dorsanex.Data
             command.Parameters.AddWithValue("@GMoshkelKalaID", gid);
             command.Parameters.AddWithValue("@MoshkelKalaTitle", moshkelKalaTitle);
 
-            command.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
         }
 
         public static void Delete(Guid gid, SqlConnection sqlcon = null, SqlTransaction sqlTran = null,
@@ -110,9 +136,14 @@ namespace Dorsanex.Data
             command.CommandText = "Delete From CRMMoshkelKala Where GMoshkelKalaID = @GMoshkelKalaID ";
 
             command.Parameters.AddWithValue("@GMoshkelKalaID", gid);
-            command.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
         }
     }
 }

@@ -157,8 +157,15 @@ namespace Dorsanex.Data
 
             // Convert.ToString yields "" for a null scalar, which makes the Guid constructor throw
             // instead of returning an empty id.
-            Guid GPeymanContractId = new Guid(Convert.ToString(command.ExecuteScalar()));
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            Guid GPeymanContractId;
+            try
+            {
+                GPeymanContractId = new Guid(Convert.ToString(command.ExecuteScalar()));
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
 
             return GPeymanContractId;
         }
@@ -171,14 +178,21 @@ namespace Dorsanex.Data
             command.CommandText = @"SELECT  * FROM View_PeymanContract Where GPeymanContractID = @GPeymanContractID";
             command.Parameters.AddWithValue("@GPeymanContractID", gPeymanContractID);
 
-            IDataReader iDataReader = command.ExecuteReader();
+            IDataReader iDataReader = null;
             // Unlike the lookup classes, this returns null when no contract matches.
             PeymanContractModel PeymanContractModel = null;
-            if (iDataReader.Read())
-                PeymanContractModel = ConvertDataRowToObject(iDataReader);
-            iDataReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                iDataReader = command.ExecuteReader();
+                if (iDataReader.Read())
+                    PeymanContractModel = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
 
             return PeymanContractModel;
         }
@@ -190,13 +204,20 @@ namespace Dorsanex.Data
 
             command.CommandText = @"SELECT  * FROM View_PeymanContract";
 
-            IDataReader iDataReader = command.ExecuteReader();
+            IDataReader iDataReader = null;
             List<PeymanContractModel> colPeymanContractModel = new List<PeymanContractModel>();
-            while (iDataReader.Read())
-                colPeymanContractModel.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                iDataReader = command.ExecuteReader();
+                while (iDataReader.Read())
+                    colPeymanContractModel.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
 
             return colPeymanContractModel;
         }
@@ -286,8 +307,14 @@ namespace Dorsanex.Data
             if (PeymanContract.LastUpdatedDate == null) command.Parameters.AddWithValue("@LastUpdatedDate", "");
             else command.Parameters.AddWithValue("@LastUpdatedDate", PeymanContract.LastUpdatedDate);
 
-            command.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
         }
         
         public static void Delete(Guid gPeymanContractID, SqlConnection sqlcon = null,
@@ -299,9 +326,14 @@ namespace Dorsanex.Data
             command.CommandText = @"DELETE FROM [PeymanContract] WHERE [GPeymanContractID] = @GPeymanContractID";
 
             command.Parameters.AddWithValue("@GPeymanContractID", gPeymanContractID);
-            command.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
         }
     }
 }

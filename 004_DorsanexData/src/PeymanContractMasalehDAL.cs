@@ -80,10 +80,15 @@ namespace Dorsanex.Data
                 cmd.Parameters.AddWithValue("@LastUpdatedDate", "");
             else cmd.Parameters.AddWithValue("@LastUpdatedDate", PeymanContractMasaleh.LastUpdatedDate);
 
-            cmd.ExecuteNonQuery();
-            // Runs only if ExecuteNonQuery returns normally. If it throws, CloseConnection is
-            // skipped.
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                // Runs whether or not ExecuteNonQuery throws.
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -96,12 +101,20 @@ namespace Dorsanex.Data
             cmd.CommandText = "Select * From PeymanContractMasaleh Where GPeymanContractMasalehID = @GPeymanContractMasalehID";
             cmd.Parameters.AddWithValue("@GPeymanContractMasalehID", gPeymanContractMasalehID);
 
-            IDataReader iDataReader = cmd.ExecuteReader();
+            IDataReader iDataReader = null;
             DORSANEX.Model.PeymanContractMasalehModel contractMasaleh = null;
-            // Only the first row is read. Any further rows with the same id are ignored.
-            if (iDataReader.Read()) contractMasaleh = ConvertDataRowToObject(iDataReader);
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
+                // Only the first row is read. Any further rows with the same id are ignored.
+                if (iDataReader.Read()) contractMasaleh = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return contractMasaleh;
         }
 
@@ -116,11 +129,19 @@ namespace Dorsanex.Data
             cmd.CommandText = "Select * From PeymanContractMasaleh Where GPeymanContractID = @GPeymanContractID";
             cmd.Parameters.AddWithValue("@GPeymanContractID", GPeymanContractID);
 
-            IDataReader iDataReader = cmd.ExecuteReader();
+            IDataReader iDataReader = null;
             List<DORSANEX.Model.PeymanContractMasalehModel> contractMasalehs = new List<DORSANEX.Model.PeymanContractMasalehModel>();
-            while (iDataReader.Read()) contractMasalehs.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
+                while (iDataReader.Read()) contractMasalehs.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return contractMasalehs;
         }
 
@@ -151,8 +172,14 @@ namespace Dorsanex.Data
                 cmd.Parameters.AddWithValue("@LastUpdatedDate", "");
             else cmd.Parameters.AddWithValue("@LastUpdatedDate", PeymanContractMasaleh.LastUpdatedDate);
 
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -165,8 +192,14 @@ namespace Dorsanex.Data
             cmd.CommandText = "Delete From PeymanContractMasaleh Where GPeymanContractMasalehID = @GPeymanContractMasalehID";
             cmd.Parameters.AddWithValue("@GPeymanContractMasalehID", gPeymanContractMasalehID);
 
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         #endregion

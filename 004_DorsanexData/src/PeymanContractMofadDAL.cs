@@ -100,9 +100,15 @@ namespace Dorsanex.Data
 
             // Convert.ToString turns a null scalar into an empty string, which new Guid rejects
             // with FormatException.
-            Guid MasalehID = new Guid(Convert.ToString(cmd.ExecuteScalar()));
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            Guid MasalehID;
+            try
+            {
+                MasalehID = new Guid(Convert.ToString(cmd.ExecuteScalar()));
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
             // The local's name does not match its content: it holds the new Mofad row's id.
             return MasalehID;
@@ -118,11 +124,19 @@ namespace Dorsanex.Data
             cmd.CommandText = "Select * From PeymanContractMofad Where GPeymanContractMofadID = @GPeymanContractMofadID";
             cmd.Parameters.AddWithValue("@GPeymanContractMofadID", gPeymanContractMofadID);
 
-            IDataReader iDataReader = cmd.ExecuteReader();
+            IDataReader iDataReader = null;
             DORSANEX.Model.PeymanContractMofadModel ContractMofadItem = null;
-            if (iDataReader.Read()) ContractMofadItem = ConvertDataRowToObject(iDataReader);
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
+                if (iDataReader.Read()) ContractMofadItem = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return ContractMofadItem;
         }
 
@@ -138,12 +152,20 @@ namespace Dorsanex.Data
             cmd.CommandText = "Select * From PeymanContractMofad Where GPeymanContractID = @GPeymanContractID ";
             cmd.Parameters.AddWithValue("@GPeymanContractID", GPeymanContractID);
 
-            IDataReader iDataReader = cmd.ExecuteReader();
+            IDataReader iDataReader = null;
             List<DORSANEX.Model.PeymanContractMofadModel> ContractMofadItems = 
                         new List<DORSANEX.Model.PeymanContractMofadModel>();
-            while (iDataReader.Read()) ContractMofadItems.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
+                while (iDataReader.Read()) ContractMofadItems.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return ContractMofadItems;
         }
 
@@ -184,8 +206,14 @@ namespace Dorsanex.Data
                 cmd.Parameters.AddWithValue("@LastUpdatedDate", "");
             else cmd.Parameters.AddWithValue("@LastUpdatedDate", PeymanContractMofad.LastUpdatedDate);
 
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -198,8 +226,14 @@ namespace Dorsanex.Data
             cmd.CommandText = "Delete From PeymanContractMofad Where GPeymanContractMofadID = @GPeymanContractMofadID";
             cmd.Parameters.AddWithValue("@GPeymanContractMofadID", gPeymanContractMofadID);
 
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         #endregion

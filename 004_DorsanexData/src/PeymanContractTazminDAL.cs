@@ -81,8 +81,14 @@ namespace Dorsanex.Data
             if (PeymanContractTazmin.LastUpdatedDate == null) sqlCommand.Parameters.AddWithValue("@LastUpdatedDate", ""); else sqlCommand.Parameters.AddWithValue("@LastUpdatedDate", PeymanContractTazmin.LastUpdatedDate);
             
             // The connection is closed only when no transaction was passed.
-            sqlCommand.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            try
+            {
+                sqlCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
         }
 
         #endregion Insert
@@ -98,12 +104,20 @@ namespace Dorsanex.Data
             var sqlCommand = DorsanexConnectionManager.ConfigureCommand(sqlcon, sqlTran, DatabaseName);
             sqlCommand.CommandText = "Select * From View_PeymanContractTazmin Where GPeymanContractTazminID = @GPeymanContractTazminID";
             sqlCommand.Parameters.AddWithValue("@GPeymanContractTazminID", gPeymanContractTazminID);
-            var reader = sqlCommand.ExecuteReader();
+            SqlDataReader reader = null;
             PeymanContractTazminModel PeymanContractTazmin = null;
-            // Only the first row is mapped; the key is expected to be unique.
-            if (reader.Read()) PeymanContractTazmin = ConvertDataRowToObject(reader);
-            reader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            try
+            {
+                reader = sqlCommand.ExecuteReader();
+                // Only the first row is mapped; the key is expected to be unique.
+                if (reader.Read()) PeymanContractTazmin = ConvertDataRowToObject(reader);
+            }
+            finally
+            {
+                if (reader != null)
+                    reader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
             return PeymanContractTazmin;
         }
 
@@ -119,11 +133,19 @@ namespace Dorsanex.Data
             var sqlCommand = DorsanexConnectionManager.ConfigureCommand(sqlcon, sqlTran, DatabaseName);
             sqlCommand.CommandText = "Select * From View_PeymanContractTazmin Where GPeymanContractID = @GPeymanContractID";
             sqlCommand.Parameters.AddWithValue("@GPeymanContractID", GPeymanContractID);
-            var reader = sqlCommand.ExecuteReader();
+            SqlDataReader reader = null;
             var lstPeymanContractTazminModels = new List<PeymanContractTazminModel>();
-            while (reader.Read()) lstPeymanContractTazminModels.Add(ConvertDataRowToObject(reader));
-            reader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            try
+            {
+                reader = sqlCommand.ExecuteReader();
+                while (reader.Read()) lstPeymanContractTazminModels.Add(ConvertDataRowToObject(reader));
+            }
+            finally
+            {
+                if (reader != null)
+                    reader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
             return lstPeymanContractTazminModels;
         }
 
@@ -147,8 +169,14 @@ namespace Dorsanex.Data
             if (PeymanContractTazmin.GTazminBabatID == default(Guid)) sqlCommand.Parameters.AddWithValue("@GTazminBabatID", DBNull.Value); else sqlCommand.Parameters.AddWithValue("@GTazminBabatID", PeymanContractTazmin.GTazminBabatID);
             if (PeymanContractTazmin.GLastUpdatedBy == default(Guid)) sqlCommand.Parameters.AddWithValue("@GLastUpdatedBy", DBNull.Value); else sqlCommand.Parameters.AddWithValue("@GLastUpdatedBy", PeymanContractTazmin.GLastUpdatedBy);
             if (PeymanContractTazmin.LastUpdatedDate == null) sqlCommand.Parameters.AddWithValue("@LastUpdatedDate", ""); else sqlCommand.Parameters.AddWithValue("@LastUpdatedDate", PeymanContractTazmin.LastUpdatedDate);
-            sqlCommand.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            try
+            {
+                sqlCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
         }
 
         #endregion Update
@@ -163,8 +191,14 @@ namespace Dorsanex.Data
             var sqlCommand = DorsanexConnectionManager.ConfigureCommand(sqlcon, sqlTran, DatabaseName);
             sqlCommand.CommandText = "Delete From PeymanContractTazmin Where  GPeymanContractTazminID = @GPeymanContractTazminID ";
             sqlCommand.Parameters.AddWithValue("@GPeymanContractTazminID", gPeymanContractTazminID);
-            sqlCommand.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            try
+            {
+                sqlCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
         }
 
         #endregion Delete

@@ -74,8 +74,14 @@ namespace Dorsanex.Data
             if (PeymanContractZarib.LastUpdatedDate == null) sqlCommand.Parameters.AddWithValue("@LastUpdatedDate", ""); else sqlCommand.Parameters.AddWithValue("@LastUpdatedDate", PeymanContractZarib.LastUpdatedDate);
             
             // The connection is closed only when no transaction was passed.
-            sqlCommand.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            try
+            {
+                sqlCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
         }
 
         #endregion Insert
@@ -90,11 +96,19 @@ namespace Dorsanex.Data
             var sqlCommand = DorsanexConnectionManager.ConfigureCommand(sqlcon, sqlTran, DatabaseName);
             sqlCommand.CommandText = "Select * From View_PeymanContractZarib Where GPeymanContractZaribID = @GPeymanContractZaribID";
             sqlCommand.Parameters.AddWithValue("@GPeymanContractZaribID", gPeymanContractZaribID);
-            var reader = sqlCommand.ExecuteReader();
+            SqlDataReader reader = null;
             PeymanContractZaribModel PeymanContractZarib = null;
-            if (reader.Read()) PeymanContractZarib = ConvertDataRowToObject(reader);
-            reader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            try
+            {
+                reader = sqlCommand.ExecuteReader();
+                if (reader.Read()) PeymanContractZarib = ConvertDataRowToObject(reader);
+            }
+            finally
+            {
+                if (reader != null)
+                    reader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
             return PeymanContractZarib;
         }
 
@@ -110,11 +124,19 @@ namespace Dorsanex.Data
             var sqlCommand = DorsanexConnectionManager.ConfigureCommand(sqlcon, sqlTran, DatabaseName);
             sqlCommand.CommandText = "Select * From View_PeymanContractZarib Where GPeymanContractID = @GPeymanContractID";
             sqlCommand.Parameters.AddWithValue("@GPeymanContractID", GPeymanContractID);
-            var reader = sqlCommand.ExecuteReader();
+            SqlDataReader reader = null;
             var lstPeymanContractZaribModels = new List<PeymanContractZaribModel>();
-            while (reader.Read()) lstPeymanContractZaribModels.Add(ConvertDataRowToObject(reader));
-            reader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            try
+            {
+                reader = sqlCommand.ExecuteReader();
+                while (reader.Read()) lstPeymanContractZaribModels.Add(ConvertDataRowToObject(reader));
+            }
+            finally
+            {
+                if (reader != null)
+                    reader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
             return lstPeymanContractZaribModels;
         }
 
@@ -135,8 +157,14 @@ namespace Dorsanex.Data
             sqlCommand.Parameters.AddWithValue("@SaleElementPercent", PeymanContractZarib.SaleElementPercent);
             if (PeymanContractZarib.GLastUpdatedBy == default(Guid)) sqlCommand.Parameters.AddWithValue("@GLastUpdatedBy", DBNull.Value); else sqlCommand.Parameters.AddWithValue("@GLastUpdatedBy", PeymanContractZarib.GLastUpdatedBy);
             if (PeymanContractZarib.LastUpdatedDate == null) sqlCommand.Parameters.AddWithValue("@LastUpdatedDate", ""); else sqlCommand.Parameters.AddWithValue("@LastUpdatedDate", PeymanContractZarib.LastUpdatedDate);
-            sqlCommand.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            try
+            {
+                sqlCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
         }
 
         #endregion Update
@@ -151,8 +179,14 @@ namespace Dorsanex.Data
             var sqlCommand = DorsanexConnectionManager.ConfigureCommand(sqlcon, sqlTran, DatabaseName);
             sqlCommand.CommandText = "Delete From PeymanContractZarib Where GPeymanContractZaribID = @GPeymanContractZaribID";
             sqlCommand.Parameters.AddWithValue("@GPeymanContractZaribID", gPeymanContractZaribID);
-            sqlCommand.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            try
+            {
+                sqlCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
         }
 
         #endregion Delete

@@ -79,15 +79,22 @@ namespace Dorsanex.Data
             sqlcmmnd.Parameters.AddWithValue("@GTazaminDarParDetailID", gTazaminDarParDetailID);
 
 
-            // The reader is closed explicitly before the connection is released. If an exception
-            // is thrown before then, neither is closed here.
-            IDataReader iDataReader = sqlcmmnd.ExecuteReader();
+            // The reader is closed before the connection is released, in finally, so both are
+            // closed even if an exception is thrown.
+            IDataReader iDataReader = null;
             TazaminDarParDetailModel tazaminDarParDetailModel = null;
-            if (iDataReader.Read())
-                tazaminDarParDetailModel = ConvertDataRowToObject(iDataReader);
-            iDataReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(sqlcmmnd.Connection, sqlTran);
+            try
+            {
+                iDataReader = sqlcmmnd.ExecuteReader();
+                if (iDataReader.Read())
+                    tazaminDarParDetailModel = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlcmmnd.Connection, sqlTran);
+            }
             return tazaminDarParDetailModel;
         }
         /// <summary>
@@ -100,13 +107,20 @@ namespace Dorsanex.Data
             SqlCommand sqlcmmnd = DorsanexConnectionManager.ConfigureCommand(sqlcon, sqlTran, DatabaseName);
             sqlcmmnd.CommandText = @"Select * From View_TazaminDarParDetail Where GTazaminDarParMasterID = @GTazaminDarParMasterID";
             sqlcmmnd.Parameters.AddWithValue("@GTazaminDarParMasterID", gTazaminDarParMasterID);
-            IDataReader iDataReader = sqlcmmnd.ExecuteReader();
+            IDataReader iDataReader = null;
             List<TazaminDarParDetailModel> tazaminList = new List<TazaminDarParDetailModel>();
-            while (iDataReader.Read())
-                tazaminList.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(sqlcmmnd.Connection, sqlTran);
+            try
+            {
+                iDataReader = sqlcmmnd.ExecuteReader();
+                while (iDataReader.Read())
+                    tazaminList.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlcmmnd.Connection, sqlTran);
+            }
             return tazaminList;
         }
         /// <summary>
@@ -118,8 +132,14 @@ namespace Dorsanex.Data
             SqlCommand sqlcmmnd = DorsanexConnectionManager.ConfigureCommand(sqlcon, sqlTran, DatabaseName);
             sqlcmmnd.CommandText = @"Delete From TazaminDarParDetail Where GTazaminDarParDetailID = @GTazaminDarParDetailID";
             sqlcmmnd.Parameters.AddWithValue("@GTazaminDarParDetailID", gTazaminDarParDetailID);
-            sqlcmmnd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlcmmnd.Connection, sqlTran);
+            try
+            {
+                sqlcmmnd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlcmmnd.Connection, sqlTran);
+            }
         }
 
         public static void Upsert(TazaminModel tModel, TazaminDarParDetailModel TazaminDarParDetail, int AccYear, SqlConnection sqlcon, SqlTransaction sqlTran, string DatabaseName)
@@ -206,8 +226,14 @@ namespace Dorsanex.Data
             
             // The procedure decides whether to insert or update. This method cannot tell which one
             // happened.
-            sqlcmmnd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlcmmnd.Connection, sqlTran);
+            try
+            {
+                sqlcmmnd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlcmmnd.Connection, sqlTran);
+            }
         }
         #endregion
     }

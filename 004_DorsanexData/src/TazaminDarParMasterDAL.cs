@@ -113,10 +113,15 @@ namespace Dorsanex.Data
                 sqlcmmnd.Parameters.AddWithValue("@LastUpdatedDate", TazaminDarParMaster.LastUpdatedDate);
             // ExecuteScalar reads the SELECT that follows the INSERT. If the insert fails,
             // SqlException is thrown before this line parses anything.
-            Guid gTazaminDarParMasterID = new Guid(Convert.ToString(sqlcmmnd.ExecuteScalar()));
-
-
-            DorsanexConnectionManager.CloseConnection(sqlcmmnd.Connection, sqlTran);
+            Guid gTazaminDarParMasterID;
+            try
+            {
+                gTazaminDarParMasterID = new Guid(Convert.ToString(sqlcmmnd.ExecuteScalar()));
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlcmmnd.Connection, sqlTran);
+            }
 
             return gTazaminDarParMasterID;
         }
@@ -132,13 +137,20 @@ namespace Dorsanex.Data
             sqlcmmnd.Parameters.AddWithValue("@GTazaminDarParMasterID", gTazaminDarParMasterID);
 
 
-            IDataReader iDataReader = sqlcmmnd.ExecuteReader();
+            IDataReader iDataReader = null;
             TazaminDarParMasterModel TazaminDarParMasterModel = null;
-            if (iDataReader.Read())
-                TazaminDarParMasterModel = ConvertDataRowToObject(iDataReader);
-            iDataReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(sqlcmmnd.Connection, sqlTran);
+            try
+            {
+                iDataReader = sqlcmmnd.ExecuteReader();
+                if (iDataReader.Read())
+                    TazaminDarParMasterModel = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlcmmnd.Connection, sqlTran);
+            }
             return TazaminDarParMasterModel;
         }
         /// <summary>
@@ -149,13 +161,20 @@ namespace Dorsanex.Data
         {
             SqlCommand sqlcmmnd = DorsanexConnectionManager.ConfigureCommand(sqlcon, sqlTran, DatabaseName);
             sqlcmmnd.CommandText = @"Select * From View_TazaminDarParMaster";
-            IDataReader iDataReader = sqlcmmnd.ExecuteReader();
+            IDataReader iDataReader = null;
             List<TazaminDarParMasterModel> tazaminList = new List<TazaminDarParMasterModel>();
-            while (iDataReader.Read())
-                tazaminList.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(sqlcmmnd.Connection, sqlTran);
+            try
+            {
+                iDataReader = sqlcmmnd.ExecuteReader();
+                while (iDataReader.Read())
+                    tazaminList.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlcmmnd.Connection, sqlTran);
+            }
             return tazaminList;
         }
 
@@ -198,8 +217,14 @@ namespace Dorsanex.Data
                 sqlcmmnd.Parameters.AddWithValue("@LastUpdatedDate", "");
             else
                 sqlcmmnd.Parameters.AddWithValue("@LastUpdatedDate", TazaminDarParMaster.LastUpdatedDate);
-            sqlcmmnd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlcmmnd.Connection, sqlTran);
+            try
+            {
+                sqlcmmnd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlcmmnd.Connection, sqlTran);
+            }
         }
 
         public static void Delete(Guid gTazaminDarParMasterID, SqlConnection sqlcon = null,
@@ -210,8 +235,14 @@ namespace Dorsanex.Data
             // by this method.
             sqlcmmnd.CommandText = @"Delete From TazaminDarParMaster Where GTazaminDarParMasterID = @GTazaminDarParMasterID ";
             sqlcmmnd.Parameters.AddWithValue("@GTazaminDarParMasterID", gTazaminDarParMasterID);
-            sqlcmmnd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlcmmnd.Connection, sqlTran);
+            try
+            {
+                sqlcmmnd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlcmmnd.Connection, sqlTran);
+            }
 
         }
         /// <summary>
@@ -236,12 +267,18 @@ namespace Dorsanex.Data
 
             // The number is only computed, not reserved. Two callers asking before either one
             // inserts get the same value unless the surrounding transaction prevents it.
-            object iDataReader = sqlcmmnd.ExecuteScalar();
+            object iDataReader;
+            try
+            {
+                iDataReader = sqlcmmnd.ExecuteScalar();
 
-            if (iDataReader != null)
-                tazminBarparer = iDataReader.ToString();
-
-            DorsanexConnectionManager.CloseConnection(sqlcmmnd.Connection, sqlTran);
+                if (iDataReader != null)
+                    tazminBarparer = iDataReader.ToString();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlcmmnd.Connection, sqlTran);
+            }
             return tazminBarparer;
         }
 

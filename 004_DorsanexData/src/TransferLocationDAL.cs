@@ -60,9 +60,15 @@ namespace Dorsanex.Data
             cmd.Parameters.AddWithValue("@TransferLocationName", TransferLocationName);
 
             // The returned value is the new TransferLocationCode that the database assigned.
-            int z = int.Parse(cmd.ExecuteScalar().ToString());
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            int z;
+            try
+            {
+                z = int.Parse(cmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
           
            return z;
@@ -85,13 +91,20 @@ namespace Dorsanex.Data
             cmd.CommandText = "Select * From TransferLocation Where TransferLocationCode = @TransferLocationCode";
             cmd.Parameters.AddWithValue("@TransferLocationCode", id);
 
-            IDataReader idateReader = cmd.ExecuteReader();
+            IDataReader idateReader = null;
+            try
+            {
+                idateReader = cmd.ExecuteReader();
 
-            if (idateReader.Read())
-                tra = ConvertDataRowToObject(idateReader);
-            idateReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+                if (idateReader.Read())
+                    tra = ConvertDataRowToObject(idateReader);
+            }
+            finally
+            {
+                if (idateReader != null)
+                    idateReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
          
             return tra;
         }
@@ -110,14 +123,20 @@ namespace Dorsanex.Data
 
             List<TransferLocationModel> tras = new List<TransferLocationModel>();
 
-            IDataReader idateReader = cmd.ExecuteReader();
+            IDataReader idateReader = null;
+            try
+            {
+                idateReader = cmd.ExecuteReader();
 
-            while (idateReader.Read())
-                tras.Add(ConvertDataRowToObject(idateReader));
-
-            idateReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+                while (idateReader.Read())
+                    tras.Add(ConvertDataRowToObject(idateReader));
+            }
+            finally
+            {
+                if (idateReader != null)
+                    idateReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
             return tras;
         }
@@ -139,9 +158,14 @@ namespace Dorsanex.Data
             cmd.Parameters.AddWithValue("@TransferLocationCode", id);
             cmd.Parameters.AddWithValue("@TransferLocationName", TransferLocationName);
 
-            cmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
         }
 
@@ -171,9 +195,14 @@ namespace Dorsanex.Data
 
             // ExecuteNonQuery is used because this batch selects no result; the outcome is not
             // reported back.
-            cmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         #endregion
 

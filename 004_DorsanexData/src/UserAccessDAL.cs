@@ -32,16 +32,23 @@ WHERE  dbo.TUA_GroupMenuAccess.mCode = @mCode AND
 
             // This default is returned when the user has no group granting the menu.
             string strAccess = "00000000";
-            IDataReader idateReader = cmd.ExecuteReader();
+            IDataReader idateReader = null;
+            try
+            {
+                idateReader = cmd.ExecuteReader();
 
-            // Only the first matching row is used. If the user is in several groups with different
-            // aType values for the menu, which one wins depends on the row order the server
-            // returns.
-            if (idateReader.Read())
-                strAccess = idateReader["aType"].ToString();
-            idateReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+                // Only the first matching row is used. If the user is in several groups with different
+                // aType values for the menu, which one wins depends on the row order the server
+                // returns.
+                if (idateReader.Read())
+                    strAccess = idateReader["aType"].ToString();
+            }
+            finally
+            {
+                if (idateReader != null)
+                    idateReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
             return strAccess;
         }

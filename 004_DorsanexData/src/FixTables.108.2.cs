@@ -225,12 +225,14 @@ BEGIN
 	ELSE
 	BEGIN
 		DECLARE @SanadNo_i int, @SanadMosalsal int, @SanadNo nvarchar(10)
-		SELECT @SanadNo_i = ISNULL(MAX(CAST(SanadNo AS INT)), 0) FROM tblSanad  WHERE FinancialYear = @FinancialYear
-		SELECT @SanadMosalsal = ISNULL(MAX(SanadMosalsal), 0) + 1 FROM tblSanad  WHERE FinancialYear = @FinancialYear
+		BEGIN TRAN
+		SELECT @SanadNo_i = ISNULL(MAX(CAST(SanadNo AS INT)), 0) FROM tblSanad WITH (UPDLOCK, HOLDLOCK) WHERE FinancialYear = @FinancialYear
+		SELECT @SanadMosalsal = ISNULL(MAX(SanadMosalsal), 0) + 1 FROM tblSanad WITH (UPDLOCK, HOLDLOCK) WHERE FinancialYear = @FinancialYear
 		SET @SanadNo = CAST(@SanadNo_i + 1 AS CHAR(6))
 		SET @SanadNo = SUBSTRING('000000' + LTRIM(RTRIM(@SanadNo)),LEN(LTRIM(RTRIM(@SanadNo))) + 1,6)
 		INSERT INTO tblSanad(GSanadID, SanadMosalsal, SanadNo, SanadDate, SanadDesc, OperKind, GOperID, OperID, [Status], CreatedBy, CreatedDate, FinancialYear)
 			VALUES (@GSanadID, @SanadMosalsal, @SanadNo, @PayDate, @Descript + @SanadDescript, 112, @GFOPayID, 0, 0, @GCreatedBy, @CreatedDate, @FinancialYear)
+		COMMIT TRAN
 		SELECT @GSanadID AS ID
 	END
 	Declare @GDebitAccID uniqueidentifier, @GDebitSubDetailID uniqueidentifier,

@@ -263,8 +263,7 @@ ALTER TABLE [dbo].[ProductionQCDetail] CHECK CONSTRAINT [FK_ProductionQCDetail_T
     MasrafUnitId uniqueidentifier NULL";
             ExecuteCommand(strProcedure);
 
-            // The new detail ID is generated here but is not returned. The result set echoes the
-            // parent ProductionQCID that the caller passed in.
+            // The new detail ID is generated here and returned as a one-row result.
             strProcedure = @"CREATE PROCEDURE [dbo].[usp_ProductionQCDetailInsert] (
 	@ProductionQCID uniqueidentifier,
 	@QCIndexID uniqueidentifier,
@@ -294,7 +293,7 @@ INSERT INTO [ProductionQCDetail] (
 	@TestResources,
 	@QualityControlDesc
 )
-SELECT @ProductionQCID AS ProductionQCID";
+SELECT @ProductionQCDetailID AS ProductionQCDetailID";
             ExecuteCommand(strProcedure);
 
             // All lookups are outer joins, so a detail row is returned even when its sale request,

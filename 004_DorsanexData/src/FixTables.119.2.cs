@@ -383,8 +383,7 @@ UPDATE FormulaToWorkStation SET SetupTime = '00' + SetupTime WHERE LEN(SetupTime
 	StandardAmount decimal(18, 2) NULL";
             ExecuteCommand(sqlCommand);
 
-            // Only @GServiceID has no default, so callers must always pass it, even as NULL. The
-            // other new parameters may be left out.
+            // Every new parameter has a default of NULL, so it may be left out.
             sqlCommand = @"ALTER PROCEDURE [dbo].[usp_FormulaToWorkStationInsert]
 (
 	@GFormulaId uniqueidentifier,
@@ -396,7 +395,7 @@ UPDATE FormulaToWorkStation SET SetupTime = '00' + SetupTime WHERE LEN(SetupTime
     @CenterProjectId1 uniqueidentifier = NULL,
     @CenterProjectId2 uniqueidentifier = NULL,
     @MasrafUnitId uniqueidentifier = NULL,
-	@GServiceID uniqueidentifier NULL,
+	@GServiceID uniqueidentifier = NULL,
 	@FromTime nvarchar(8) = NULL,
 	@ToTime nvarchar(8) = NULL,
 	@StandardAmount decimal(18, 2) = NULL

@@ -505,7 +505,7 @@ WHERE
         {
             var sql = @"CREATE TABLE [dbo].[BabatGroup](
 	[GBabatGroupID] [uniqueidentifier] ROWGUIDCOL  NOT NULL,
-	[BGCode] [nvarchar](10) NULL,
+	[BGCode] [nvarchar](20) NULL,
 	[BGName] [nvarchar](100) NULL,
  CONSTRAINT [PK_BabatGroup] PRIMARY KEY CLUSTERED
 (
@@ -517,8 +517,7 @@ WHERE
             sql = @"ALTER TABLE [dbo].[BabatGroup] ADD  CONSTRAINT [DF_BabatGroup_GBabatGroupID]  DEFAULT (newid()) FOR [GBabatGroupID]";
             ExecuteCommand(sql);
 
-            // The code parameter is declared as nvarchar(20), while the BGCode column is
-            // nvarchar(10).
+            // The code parameter is declared as nvarchar(20), the width of the BGCode column.
             sql = @"CREATE PROCEDURE [dbo].[usp_BabatGroupInsert] (
 	@BGCode nvarchar(20),
 	@BGName nvarchar(100)

@@ -65,9 +65,9 @@ namespace Dorsanex.Data
             q = "ALTER TABLE dbo.Production ALTER COLUMN Amount decimal(20, 8)\r\nALTER TABLE dbo.Production ALTER COLUMN RealAmount decimal(20, 8)\r\nALTER TABLE dbo.Production ALTER COLUMN SecUnitQuantity decimal(20, 8)";
             ExecuteCommand(q);
 
-            // Only rows where RealAmount is exactly 0 are copied. In SQL, NULL = 0 is not true, so
-            // rows where RealAmount is NULL keep NULL.
-            q = "UPDATE Production SET RealAmount = Amount WHERE RealAmount = 0";
+            // Rows where RealAmount is 0 or NULL (as in rows that existed when it was added) are
+            // copied; NULL is tested on its own because NULL = 0 is not true.
+            q = "UPDATE Production SET RealAmount = Amount WHERE RealAmount IS NULL OR RealAmount = 0";
             ExecuteCommand(q);
 
             // The audit backfill below joins on this column, so it must exist before that step

@@ -52,6 +52,8 @@ namespace Dorsanex.Data
 	                    DECLARE @Minut decimal(18, 8) = 0
 	                    IF CHARINDEX(':', @Time2) > 0
 		                    SET @Minut = CAST(SUBSTRING(@Time2, 1, CHARINDEX(':', @Time2) - 1) AS decimal(18, 8))
+	                    ELSE IF @Time2 <> ''
+		                    SET @Minut = CAST(@Time2 AS decimal(18, 8))
 	                    DECLARE @Second decimal(18, 8) = 0
 	                    IF CHARINDEX(':', @Time2) > 0
 		                    SET @Second = CAST(SUBSTRING(@Time2, CHARINDEX(':', @Time2) + 1, 12) AS decimal(18, 8))
@@ -64,7 +66,7 @@ namespace Dorsanex.Data
             // @Time2 and the SUBSTRING calls still keep at most 12 characters after the first
             // colon. Example: '02:30:36' gives hour 2 and @Time2 '30:36', so minutes 30 and
             // seconds 36 return 2 + 0.5 + 0.01 = 2.51. With '02:30' there is no second colon, so
-            // minutes and seconds stay 0 and the result is 2. A text with no colon at all gives
+            // the rest is read as minutes and the result is 2.5. A text with no colon at all gives
             // SUBSTRING a length of -1 and raises an error.
             strSql = @"ALTER FUNCTION [dbo].[TimeToDec]
                     (
@@ -79,6 +81,8 @@ namespace Dorsanex.Data
 	                    DECLARE @Minut decimal(18, 8) = 0
 	                    IF CHARINDEX(':', @Time2) > 0
 		                    SET @Minut = CAST(SUBSTRING(@Time2, 1, CHARINDEX(':', @Time2) - 1) AS decimal(18, 8))
+	                    ELSE IF @Time2 <> ''
+		                    SET @Minut = CAST(@Time2 AS decimal(18, 8))
 	                    DECLARE @Second decimal(18, 8) = 0
 	                    IF CHARINDEX(':', @Time2) > 0
 		                    SET @Second = CAST(SUBSTRING(@Time2, CHARINDEX(':', @Time2) + 1, 12) AS decimal(18, 8))
@@ -203,7 +207,7 @@ namespace Dorsanex.Data
 			                         CenterBaseSharingMaster mstr ON dtl.GCenterBaseSharingMasterID = mstr.GCenterBaseSharingMasterId INNER JOIN
 			                         tblCenterBase cb ON cb.GcbID = mstr.GCbID INNER JOIN
 			                         tblCenterBase cbd ON dtl.GCbID = cbd.GcbID
-		                        WHERE cb.cbCode = @cbCode AND cbd.CenterBaseTypeCode = 2 AND mstr.yYear = @FinancialYear AND [Month] = 1--CAST(SUBSTRING(@FromDate, 6, 2) AS tinyint)
+		                        WHERE cb.cbCode = @cbCode AND cbd.CenterBaseTypeCode = 2 AND mstr.yYear = @FinancialYear AND [Month] = CAST(SUBSTRING(@FromDate, 6, 2) AS tinyint)
 		                        OPEN tmpPrcnt
 		                        FETCH NEXT FROM tmpPrcnt INTO @prcnt, @dtlCode
 		                        WHILE @@FETCH_STATUS = 0

@@ -7,11 +7,17 @@ namespace Dorsanex.Data
     {
         private void RequestKalaToOrderStock()
         {
-            // The GUID columns are added first and the INT columns dropped afterwards. Values are
-            // not copied between them here, so the old link values are lost when the drop runs.
+            // The GUID columns are added first and filled from the INT links, which are dropped
+            // afterwards.
             var sql = @"ALTER TABLE dbo.RequestKalaToOrderStock ADD
 	GOrderStockID uniqueidentifier NULL,
 	GRequestKalaDetailID uniqueidentifier NULL";
+            ExecuteCommand(sql);
+            sql = @"UPDATE l SET l.GOrderStockID = o.GOrderStockID
+FROM dbo.RequestKalaToOrderStock AS l INNER JOIN dbo.tblOrderStock AS o ON o.OrderStockID = l.OrderStockID";
+            ExecuteCommand(sql);
+            sql = @"UPDATE l SET l.GRequestKalaDetailID = d.GRequestKalaDetailID
+FROM dbo.RequestKalaToOrderStock AS l INNER JOIN dbo.RequestKalaDetail AS d ON d.RequestKalaDetailID = l.RequestKalaDetailID";
             ExecuteCommand(sql);
 
             sql = @"ALTER TABLE dbo.RequestKalaToOrderStock

@@ -139,9 +139,8 @@ namespace Dorsanex.Data
             query = "ALTER TABLE [dbo].[NetScheduling] ADD GOperationsGroupingID uniqueidentifier";
             ExecuteCommand(query);
 
-            // The insert returns @GNetSchedulingID as column id, but the INSERT column list names
-            // only the four data columns.
-            query = "ALTER PROCEDURE [dbo].[usp_NetSchedulingInsert] (\r\n\t                    @GNetScheduledRepairServicesID uniqueidentifier,\r\n\t                    @ActivityDate datetime,\r\n\t                    @GOperationsGroupingID uniqueidentifier,\r\n\t                    @IDSerial nvarchar(25)\r\n                    )\r\n                    AS\r\n                    SET NOCOUNT ON\r\n                    Declare @GNetSchedulingID uniqueidentifier\r\n                    Set @GNetSchedulingID = newid()\r\n                    INSERT INTO [NetScheduling] (\r\n\t                    [GNetScheduledRepairServicesID],\r\n\t                    [ActivityDate],\r\n\t                    [GOperationsGroupingID],\r\n\t                    [IDSerial]\r\n                    ) VALUES (\r\n\t                    @GNetScheduledRepairServicesID,\r\n\t                    @ActivityDate,\r\n\t                    @GOperationsGroupingID,\r\n\t                    @IDSerial\r\n                    )\r\n                    SELECT @GNetSchedulingID AS id ";
+            // The insert writes @GNetSchedulingID as the row key and returns it as column id.
+            query = "ALTER PROCEDURE [dbo].[usp_NetSchedulingInsert] (\r\n\t                    @GNetScheduledRepairServicesID uniqueidentifier,\r\n\t                    @ActivityDate datetime,\r\n\t                    @GOperationsGroupingID uniqueidentifier,\r\n\t                    @IDSerial nvarchar(25)\r\n                    )\r\n                    AS\r\n                    SET NOCOUNT ON\r\n                    Declare @GNetSchedulingID uniqueidentifier\r\n                    Set @GNetSchedulingID = newid()\r\n                    INSERT INTO [NetScheduling] (\r\n\t                    GNetSchedulingID,\r\n\t                    [GNetScheduledRepairServicesID],\r\n\t                    [ActivityDate],\r\n\t                    [GOperationsGroupingID],\r\n\t                    [IDSerial]\r\n                    ) VALUES (\r\n\t                    @GNetSchedulingID,\r\n\t                    @GNetScheduledRepairServicesID,\r\n\t                    @ActivityDate,\r\n\t                    @GOperationsGroupingID,\r\n\t                    @IDSerial\r\n                    )\r\n                    SELECT @GNetSchedulingID AS id ";
             ExecuteCommand(query);
 
             // The update matches on GNetSchedulingID. A row whose GNetSchedulingID is NULL can
@@ -237,13 +236,10 @@ namespace Dorsanex.Data
             query = "ALTER TABLE [dbo].[NetScheduledRepairServicesDetail] ADD GNetScheduledRepairServicesID uniqueidentifier";
             ExecuteCommand(query);
 
-            // The column dropped here already carries the G prefix, and the column added in its
-            // place is named GGOperationsGroupingID. The procedures and view below refer to
-            // GOperationsGroupingID.
-            query = "ALTER TABLE [dbo].[NetScheduledRepairServicesDetail] DROP COLUMN GOperationsGroupingID";
+            query = "ALTER TABLE [dbo].[NetScheduledRepairServicesDetail] DROP COLUMN OperationsGroupingID";
             ExecuteCommand(query);
 
-            query = "ALTER TABLE [dbo].[NetScheduledRepairServicesDetail] ADD GGOperationsGroupingID uniqueidentifier";
+            query = "ALTER TABLE [dbo].[NetScheduledRepairServicesDetail] ADD GOperationsGroupingID uniqueidentifier";
             ExecuteCommand(query);
 
             // The insert writes GOperationsGroupingID and returns the new

@@ -152,9 +152,7 @@ namespace Dorsanex.Data
             ExecuteCommand(myQuery);
 
 
-            // GProgrammerID is dropped and added again under the same name. Whatever it held is
-            // discarded, and the column comes back as an empty uniqueidentifier.
-            myQuery = " ALTER TABLE [dbo].[NetRequest] DROP COLUMN GProgrammerID ";
+            myQuery = " ALTER TABLE [dbo].[NetRequest] DROP COLUMN ProgrammerID ";
             ExecuteCommand(myQuery);
 
             myQuery = " ALTER TABLE [dbo].[NetRequest] ADD GProgrammerID uniqueidentifier ";

@@ -249,7 +249,7 @@ FROM   dbo.SaleElement AS SE INNER JOIN dbo.CalcKind ON SE.CalcKindCode = dbo.Ca
     @GSubDetailID6 uniqueidentifier,
     @DarsadMaliat int,
     @IsVAT bit,
-    @IsTAX bit,
+    @IsTAX bit = 0,
     @IsLoyal bit,
     @GCompanyID uniqueidentifier,
     @SubDetail4 int = 0,
@@ -335,7 +335,7 @@ SELECT @GSaleElementsID AS GSaleElementsID";
             ExecuteCommand(strSql);
 
             // Rows are matched by CalcKindCode, not by the @GSaleElementsID passed in. If a row
-            // with that kind exists, one of them, chosen by TOP 1 without ORDER BY, is
+            // with that kind exists, the one with the highest Active, chosen by TOP 1, is
             // overwritten. Otherwise a new row is inserted with a new id, and @GCompanyID is not
             // set on that path.
             strSql = @"ALTER PROCEDURE [dbo].[usp_SaleElementUpdateInsert]
@@ -376,6 +376,7 @@ SELECT @GSaleElementsID AS GSaleElementsID";
 AS
 IF EXISTS (SELECT TOP 1 1 FROM saleelement WHERE CalcKindcode = @CalcKindCode)
 BEGIN
+	SET @GSaleElementsID = (SELECT TOP 1 [GSaleElementsID] FROM [SaleElement] WHERE [CalcKindCode] = @CalcKindCode ORDER BY Active DESC)
 	UPDATE [SaleElement] SET
 		[ElementCode] = @ElementCode,
 		[ElementName] = @ElementName,
@@ -408,7 +409,7 @@ BEGIN
 		[SubDetail6] = @SubDetail6,
 		[IsDiscount] = @IsDiscount,
 		[IsClub] = @IsClub
-	WHERE [GSaleElementsID] = (SELECT TOP 1 [GSaleElementsID] FROM [SaleElement] WHERE [CalcKindCode] = @CalcKindCode)
+	WHERE [GSaleElementsID] = @GSaleElementsID
 	END
 ELSE
 BEGIN
@@ -481,7 +482,7 @@ BEGIN
 		@IsClub
 	)
 END
-SELECT TOP 1 [GSaleElementsID] FROM [SaleElement] WHERE [CalcKindCode] = @CalcKindCode ORDER BY Active DESC";
+SELECT @GSaleElementsID AS GSaleElementsID";
             ExecuteCommand(strSql);
 
             // The new parameters default to 0, so an older caller that leaves them out resets

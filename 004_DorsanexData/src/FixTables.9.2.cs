@@ -174,7 +174,7 @@ ORDER BY BoudjectId";
                 "END\r\n" +
                 "ELSE IF @BoudjectId = 52\r\n" +
                 "BEGIN\r\n" +
-                "    SELECT CustNo AS [کد مشتری], CustName AS [نام مشتری], Mobile AS [موبایل], SUM(Srd.Debit) AS [جمع بدهکار],  SUM(Srd.Credit)  AS [جمع بستانکار], SUM(Srd.Debit - Srd.Credit) AS [مانده]\r\n" +
+                "    SELECT CustNo AS [کد مشتری], CustName AS [نام مشتری], Mobile AS [موبایل], SUM(Srd.Debit) AS [جمع بدهکار],  SUM(Srd.Credit)  AS [جمع بستانکار], SUM(Srd.Credit - Srd.Debit) AS [مانده]\r\n" +
                 "    FROM dbo.tblSanad AS Snd INNER JOIN dbo.tblSanadrad AS Srd ON Snd.GSanadID = Srd.GSanadID INNER JOIN\r\n" +
                 "         dbo.tblCustomer AS Tk ON Srd.GAccID = @GPardakhtAccId AND Srd.GSubDetailID = Tk.GSubDetailID\r\n" +
                 "    WHERE Snd.SanadDate BETWEEN @FromDate AND @ToDate AND Snd.FinancialYear = @FinancialYear\r\n" +
@@ -291,7 +291,7 @@ BEGIN
 	UNION ALL
 	SELECT GAccID, 1, 1 FROM SaleSanadSettingDetail AS SSSD INNER JOIN SaleSanadSetting AS SSS ON SSSD.SaleSanadSettingID = SSS.SaleSanadSettingID WHERE FinancialYear = @FinancialYear AND GAccID IS NOT NULL
 	UNION ALL
-	SELECT CreditAccID, 1, 1 FROM SaleSanadSettingDetail AS SSSD INNER JOIN SaleSanadSetting AS SSS ON SSSD.SaleSanadSettingID = SSS.SaleSanadSettingID WHERE FinancialYear = @FinancialYear AND GAccID IS NOT NULL
+	SELECT CreditAccID, 1, 1 FROM SaleSanadSettingDetail AS SSSD INNER JOIN SaleSanadSetting AS SSS ON SSSD.SaleSanadSettingID = SSS.SaleSanadSettingID WHERE FinancialYear = @FinancialYear AND CreditAccID IS NOT NULL
 	UNION ALL
 	SELECT DISTINCT ForoshAccID, 1, 1 FROM KalaGroup WHERE ForoshAccID IS NOT NULL
 	UNION ALL
@@ -312,7 +312,7 @@ BEGIN
 	INTO #tmp FROM
 		(SELECT TAcc.AccKind AS RowId, Srad.GAccID, Cd.AccCode, Cd.AccName, Cd.AccKind, ISNULL(SUM(Srad.Debit), 0) AS Debit, ISNULL(SUM(Srad.Credit), 0) AS Credit
 		 FROM dbo.tblCoding AS Cd INNER JOIN
-			#TempAccount AS TAcc ON Cd.GAccID = TAcc.GAccID INNER JOIN
+			(SELECT DISTINCT GAccId, AccKind FROM #TempAccount) AS TAcc ON Cd.GAccID = TAcc.GAccID INNER JOIN
 			dbo.tblSanadrad AS Srad ON Cd.GAccID = Srad.GAccID INNER JOIN
 			dbo.tblSanad AS Snd ON Snd.GSanadID = Srad.GSanadID
 		 WHERE Snd.FinancialYear = @FinancialYear AND Snd.SanadDate BETWEEN @FromDate AND @ToDate AND Cd.TempKind = '2' AND Snd.Status <> 9

@@ -192,8 +192,7 @@ UPDATE [ProductionToWorkStation] SET [SetupTime] = '00' + [SetupTime] WHERE LEN(
 @"ALTER TABLE dbo.ProductionToWorkStation ADD GEmpID uniqueidentifier NULL";
             ExecuteCommand(query);
 
-            // @GServiceID has no "= NULL" default, so callers must always pass it, even as NULL.
-            // The other new parameters are optional.
+            // The new parameters, @GServiceID among them, default to NULL and are optional.
             query =
 @"ALTER PROCEDURE [dbo].[usp_ProductionToWorkStationInsert] 
 (
@@ -206,7 +205,7 @@ UPDATE [ProductionToWorkStation] SET [SetupTime] = '00' + [SetupTime] WHERE LEN(
     @CenterProjectId1 uniqueidentifier = NULL,
     @CenterProjectId2 uniqueidentifier = NULL,
     @MasrafUnitId uniqueidentifier = NULL,
-	@GServiceID uniqueidentifier NULL,
+	@GServiceID uniqueidentifier = NULL,
 	@FromTime nvarchar(8) = NULL,
 	@ToTime nvarchar(8) = NULL,
 	@StandardAmount decimal(18, 2) = NULL,

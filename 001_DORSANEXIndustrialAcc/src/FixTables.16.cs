@@ -87,9 +87,9 @@ ALTER TABLE dbo.Production ALTER COLUMN RealAmount decimal(20, 8)
 ALTER TABLE dbo.Production ALTER COLUMN SecUnitQuantity decimal(20, 8)";
             ExecuteCommand(sql);
 
-            // This only copies Amount into rows whose RealAmount is exactly 0. A NULL RealAmount
-            // does not satisfy "= 0", so those rows stay NULL.
-            sql = "UPDATE Production SET RealAmount = Amount WHERE RealAmount = 0";
+            // This copies Amount into rows whose RealAmount is 0 or NULL (as in rows that existed
+            // when the column was added); a NULL does not satisfy "= 0", so it is tested on its own.
+            sql = "UPDATE Production SET RealAmount = Amount WHERE RealAmount IS NULL OR RealAmount = 0";
             ExecuteCommand(sql);
             #endregion
 

@@ -401,8 +401,8 @@ UPDATE FormulaToWorkStation SET SetupTime = '00' + SetupTime WHERE LEN(SetupTime
 	ToTime nvarchar(8) NULL,
 	StandardAmount decimal(18, 2) NULL";
             this.ExecuteCommand(sql);
-            // Every new parameter except @GServiceID has a default, so callers written for the
-            // older signature must now also pass @GServiceID.
+            // Every new parameter has a default, so callers written for the older signature
+            // still work.
             sql = @"ALTER PROCEDURE [dbo].[usp_FormulaToWorkStationInsert] 
 (
 	@GFormulaId uniqueidentifier,
@@ -414,7 +414,7 @@ UPDATE FormulaToWorkStation SET SetupTime = '00' + SetupTime WHERE LEN(SetupTime
     @CenterProjectId1 uniqueidentifier = NULL,
     @CenterProjectId2 uniqueidentifier = NULL,
     @MasrafUnitId uniqueidentifier = NULL,
-	@GServiceID uniqueidentifier NULL,
+	@GServiceID uniqueidentifier = NULL,
 	@FromTime nvarchar(8) = NULL,
 	@ToTime nvarchar(8) = NULL,
 	@StandardAmount decimal(18, 2) = NULL

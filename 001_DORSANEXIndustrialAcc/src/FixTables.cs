@@ -164,8 +164,8 @@ namespace DORSANEX.IndustrialAcc
                         ") ON [PRIMARY]";
             ExecuteCommand(strSql);
             strSql = "ALTER TABLE [dbo].[WorkStationToService] ADD  CONSTRAINT [DF_WorkStationToService_GWorkStationToServiceId]  DEFAULT (newid()) FOR [GWorkStationToServiceId]\r\n"+
-                    "ALTER TABLE [dbo].[WorkStationToService]  WITH CHECK ADD  CONSTRAINT [FK_WorkStationToService_WorkStation] FOREIGN KEY([WorkStationId])\r\n"+
-                    "REFERENCES [dbo].[WorkStation] ([WorkStationId])\r\n"+
+                    "ALTER TABLE [dbo].[WorkStationToService]  WITH CHECK ADD  CONSTRAINT [FK_WorkStationToService_WorkStation] FOREIGN KEY([GWorkStationId])\r\n"+
+                    "REFERENCES [dbo].[WorkStation] ([GWorkStationId])\r\n"+
                     "ALTER TABLE [dbo].[WorkStationToService] CHECK CONSTRAINT [FK_WorkStationToService_WorkStation]";
             ExecuteCommand(strSql);
 

@@ -256,8 +256,7 @@ ALTER TABLE [dbo].[ProductionQCDetail] CHECK CONSTRAINT [FK_ProductionQCDetail_T
     CenterProjectId2 uniqueidentifier NULL,
     MasrafUnitId uniqueidentifier NULL";
             this.ExecuteCommand(sqlCommand);
-            // The new detail key is generated with NEWID(). The result set returned is the
-            // ProductionQCID that was passed in, not the detail key.
+            // The new detail key is generated with NEWID() and returned as a one-row result.
             sqlCommand = @"CREATE PROCEDURE [dbo].[usp_ProductionQCDetailInsert] (
 	@ProductionQCID uniqueidentifier,
 	@QCIndexID uniqueidentifier,
@@ -291,7 +290,7 @@ INSERT INTO [ProductionQCDetail] (
 	@QualityControlDesc
 )
 
-SELECT @ProductionQCID AS ProductionQCID";
+SELECT @ProductionQCDetailID AS ProductionQCDetailID";
             this.ExecuteCommand(sqlCommand);
             // All joins are LEFT OUTER, so every detail row of the QC record is returned even when
             // its lookup rows are missing. Those looked-up columns then come back as NULL.

@@ -136,10 +136,9 @@ INSERT INTO [CRMDoService] (
         
 SELECT @GCRMDoServiceID AS GCRMDoServiceID";
             ExecuteCommand(commandString);
-            // Although the procedure starts with a RIGHT OUTER JOIN to TUA_User, the INNER JOINs
-            // that follow test CRMDoService columns. A row comes back only when the creator user,
-            // reception detail, reception, branch and operator all match. Item, approver, last
-            // editor and customer are optional.
+            // The procedure starts with a LEFT OUTER JOIN to TUA_User, so a missing creator leaves
+            // CreatedByName NULL. A row comes back only when the reception detail, reception,
+            // branch and operator all match. Item, approver, last editor and customer are optional.
             commandString = @"ALTER PROCEDURE [dbo].[usp_CRMDoServiceSelect] 
 (
 @GCRMDoServiceID uniqueidentifier
@@ -158,7 +157,7 @@ SELECT dbo.CRMDoService.CRMDoServiceID, dbo.CRMDoService.GCRMDoServiceID, dbo.CR
     dbo.View_Operators.OperatorName, dbo.TUA_User.uName AS CreatedByName, TUA_User_1.uName AS LastUpdatedByName, TUA_User_2.uName AS OkByName, 
     dbo.Branches.BranchCode, dbo.Branches.BranchName, dbo.tblCustomer.CustNo, dbo.tblCustomer.CustName, dbo.CRMReception.CRMReceptionNo, dbo.CRMReceptionDetail.GKalaID,
     dbo.CRMReception.CRMReceptionDate, dbo.CRMReception.CRMReceptionAtf, dbo.CRMReceptionDetail.SerialNo, dbo.tblKala.KalaNo, dbo.tblKala.KalaName, dbo.tblKala.vahed1
-FROM  dbo.CRMDoService RIGHT OUTER JOIN 
+FROM  dbo.CRMDoService LEFT OUTER JOIN 
     dbo.TUA_User ON dbo.TUA_User.GuCode = dbo.CRMDoService.GCreatedBy INNER JOIN
     dbo.CRMReceptionDetail ON dbo.CRMDoService.GCRMReceptionDetailID = dbo.CRMReceptionDetail.GCRMReceptionDetailID INNER JOIN
     dbo.CRMReception ON dbo.CRMReception.GCRMReceptionID = dbo.CRMReceptionDetail.GCRMReceptionID INNER JOIN

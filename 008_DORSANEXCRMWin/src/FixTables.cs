@@ -288,10 +288,10 @@ ALTER TABLE [dbo].[CRMActivityNote] CHECK CONSTRAINT [FK_CRMActivityNote_CRMActi
             InsertToTbBasicRFM(Convert.ToInt32(R5), NameR5, Convert.ToInt32(F1), NameF1, Convert.ToInt32(M3), NameM3, Rate4, Name4, Rate4);
             InsertToTbBasicRFM(Convert.ToInt32(R5), NameR5, Convert.ToInt32(F1), NameF1, Convert.ToInt32(M4), NameM4, Rate4, Name4, Rate4);
             InsertToTbBasicRFM(Convert.ToInt32(R5), NameR5, Convert.ToInt32(F1), NameF1, Convert.ToInt32(M5), NameM5, Rate4, Name4, Rate4);
-            InsertToTbBasicRFM(Convert.ToInt32(R4), NameR4, Convert.ToInt32(F2), NameF2, Convert.ToInt32(M5), NameM5, Rate1, Name1, Rate3);
+            InsertToTbBasicRFM(Convert.ToInt32(R4), NameR4, Convert.ToInt32(F2), NameF2, Convert.ToInt32(M5), NameM5, Rate1, Name1, Rate1);
             InsertToTbBasicRFM(Convert.ToInt32(R4), NameR4, Convert.ToInt32(F4), NameF4, Convert.ToInt32(M5), NameM5, Rate1, Name1, Rate1);
             InsertToTbBasicRFM(Convert.ToInt32(R4), NameR4, Convert.ToInt32(F5), NameF5, Convert.ToInt32(M5), NameM5, Rate1, Name1, Rate1);
-            InsertToTbBasicRFM(Convert.ToInt32(R4), NameR4, Convert.ToInt32(F5), NameF5, Convert.ToInt32(M4), NameM4, Rate1, Name1, Rate2);
+            InsertToTbBasicRFM(Convert.ToInt32(R4), NameR4, Convert.ToInt32(F5), NameF5, Convert.ToInt32(M4), NameM4, Rate1, Name1, Rate1);
             InsertToTbBasicRFM(Convert.ToInt32(R4), NameR4, Convert.ToInt32(F5), NameF5, Convert.ToInt32(M3), NameM3, Rate2, Name2, Rate2);
             InsertToTbBasicRFM(Convert.ToInt32(R4), NameR4, Convert.ToInt32(F1), NameF1, Convert.ToInt32(M4), NameM4, Rate2, Name10, Rate10);
             InsertToTbBasicRFM(Convert.ToInt32(R3), NameR3, Convert.ToInt32(F2), NameF2, Convert.ToInt32(M4), NameM4, Rate2, Name6, Rate6);

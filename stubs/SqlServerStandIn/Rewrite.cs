@@ -317,6 +317,12 @@ namespace SqlServerStandIn
             string target = t[te].Name;
             int from = t.FindIndex(te + 1, x => x.Depth == 0 && x.Is("FROM")), w = from < 0 ? -1 : t.FindIndex(from, x => x.Depth == 0 && x.Is("WHERE"));
             if (from < 0) return sql; if (w < 0) w = n;
+            // SQLite's SET names bare columns: UPDATE a SET a.Col = ... loses the target's qualifier
+            string bare = sql;
+            for (int s = from - 2; t[0].Is("UPDATE") && s > te + 1; s--)
+                if (t[s].T == "." && t[s].Depth == 0 && t[s - 1].Name.Equals(target, StringComparison.OrdinalIgnoreCase) && (t[s - 2].Is("SET") || t[s - 2].T == ","))
+                    bare = bare.Remove(t[s - 1].Pos, t[s].End - t[s - 1].Pos);
+            if (bare != sql) return JoinedWrite(bare);
             // the FROM item that is the target: T, or T [AS] target
             int a = from + 1, ae = a; while (ae + 1 < w && t[ae + 1].T == ".") ae += 2;
             int al = ae + 1 < w && t[ae + 1].Is("AS") ? ae + 2 : ae + 1;

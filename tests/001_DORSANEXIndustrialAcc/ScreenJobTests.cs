@@ -122,12 +122,23 @@ namespace Tests.IndustrialAcc
             var p = new ProductionModel { FinancialYear = 1403, ProductionDate = new DateTime(2024, 7, 23), GInvID = Store(), GProductId = Goods("PP"), Amount = 5, RealAmount = 5,
                 StartTime = "08:00", EndTime = "16:00", Atf = "", pDesc = "", GKartSefareshId = Guid.NewGuid() };
             p.LstProductionIngredients.Add(new ProductionIngredientsModel { GKalaId = Goods("PM"), GInvID = p.GInvID, Amount = 2 });
+            // A loss line of goods with a technical number and a unit: the loss grid shows the technical number.
+            Guid loss = Goods("PL");
+            using (var con = new SqlConnection(Db.Value))
+            {
+                con.Open();
+                var cmd = new SqlCommand("UPDATE dbo.tblKala SET FaniNo = 'F-7', vahed1 = 'kg' WHERE GKalaID = @id", con);
+                cmd.Parameters.AddWithValue("@id", loss);
+                cmd.ExecuteNonQuery();
+            }
+            p.LstProductionLossProduct.Add(new ProductionLossProductModel { GKalaId = loss, GInvID = p.GInvID, Amount = 1 });
             string next = ProductionDAL.SelectNewCode(1403);
             Guid id = new ProductionBLL().Insert(p, new BuyAndSale.Entity.SaleGlobalValue(), "");
             Assert.Equal(next, p.ProductionNo);
             Assert.Equal(long.Parse(next) + 1, long.Parse(ProductionDAL.SelectNewCode(1403)));
             // FormProduction binds the saved lines again when it opens the production.
             Assert.Equal(2m, new ProductionIngredientsBLL().SelectAllByProductionId(id).Single().Amount);
+            Assert.Equal("F-7", ProductionLossProductDAL.SelectAllByProductionId(id).Single().FaniNo);
             // Opened again for its edit, its order-card box holds its card, not its production order.
             using (var form = new DORSANEX.IndustrialAcc.FormProduction(DORSANEX.IndustrialAcc.FormMode.Update, new ProductionModel { GProductionId = id },
                 DORSANEX.IndustrialAcc.SoftwareType.Namadpa, false, false, false))
@@ -302,6 +313,7 @@ namespace Tests.IndustrialAcc
                 var cmd = new SqlCommand("INSERT INTO dbo.tblCenterBase (GcbID, cbCode, cbName, SharingBaseCode) VALUES (@id, 'C1', 'Centre', 1)", con);
                 cmd.Parameters.AddWithValue("@id", cb);
                 cmd.ExecuteNonQuery();
+                new SqlCommand("INSERT INTO dbo.SharingBase (SharingBaseCode, SharingBaseTitle) SELECT 1, 'Staff hours' WHERE NOT EXISTS (SELECT 1 FROM dbo.SharingBase WHERE SharingBaseCode = 1)", con).ExecuteNonQuery();
             }
             p.LstProductionToCenterBase.Add(new ProductionToCenterBaseModel { GCbId = cb, PersonelFunction = "000002:00:00", MachineFunction = "000000:00:00" });
             Guid id = new ProductionBLL().Insert(p, new BuyAndSale.Entity.SaleGlobalValue(), "");
@@ -311,6 +323,9 @@ namespace Tests.IndustrialAcc
             Assert.Equal("1403/06/11", row[2].ToString());
             Assert.Equal(3m, Convert.ToDecimal(row[8]));
             Assert.Equal(2m, Convert.ToDecimal(row[18])); // کارکرد پرسنل: the staff hours
+            // The centre analysis of the product reads the same two hours from the stored work time.
+            var centre = ProductionDAL.SelectProductionCenterBaseAnalysisReport("1403/01/01", "1403/12/29", p.GProductId).Tables[0].Rows.Cast<System.Data.DataRow>();
+            Assert.Equal(2m, Convert.ToDecimal(centre.Single(r => r[0].ToString() == "C1")[2]));
         }
 
         static readonly Guid User = new Guid("5d0a1f3c-0000-4000-8000-000000000001");

@@ -426,8 +426,8 @@ public partial class FixTables
         // is exposed as a column for filtering but is not joined, so the view does not require the
         // job order to exist.
         Z = "ALTER VIEW [dbo].[View_NetJobOrderSpecifications]\r\n                            AS\r\n" +
-            "                            SELECT        dbo.NetJobOrderSpecifications.NetJobOrderSpecificationsID, dbo.NetJobOrderSpecifications.NetJobOrderID, dbo.NetJobOrderSpecifications.ServicesTypesID,\r\n" +
-            "                                                     dbo.NetJobOrderSpecifications.OperationGroupingID, dbo.NetJobOrderSpecifications.AccessToServicesCode, dbo.NetJobOrderSpecifications.PrioritiesCode, dbo.NetJobOrderSpecifications.WorkShiftID,\r\n" +
+            "                            SELECT        dbo.NetJobOrderSpecifications.NetJobOrderSpecificationsID,\r\n" +
+            "                                                     dbo.NetJobOrderSpecifications.AccessToServicesCode, dbo.NetJobOrderSpecifications.PrioritiesCode,\r\n" +
             "                                                     dbo.NetJobOrderSpecifications.JobOrderType, dbo.NetJobOrderSpecifications.StartDate, dbo.NetJobOrderSpecifications.StartHour, dbo.NetJobOrderSpecifications.TimeOut,\r\n" +
             "                                                     dbo.NetJobOrderSpecifications.GNetJobOrderSpecificationsID, dbo.NetJobOrderSpecifications.GCompanyID, dbo.NetJobOrderSpecifications.GNetJobOrderID, dbo.NetJobOrderSpecifications.GServicesTypesID,\r\n" +
             "                                                     dbo.NetJobOrderSpecifications.GOperationGroupingID, dbo.NetJobOrderSpecifications.GWorkShiftID, dbo.NetServicesTypes.ServicesTypesCode, dbo.NetServicesTypes.Description,\r\n" +

@@ -261,10 +261,11 @@ namespace Dorsanex.Data
             // machine, including rows where it is NULL. The three left joins reuse tblEmploy under
             // different aliases for the programmer, the verifier and the employee. A missing match
             // there only leaves that person's code, family and name columns NULL. The view outputs
-            // only these joined columns and no NetJobOrder columns of its own.
+            // the job order's key, number, date and topic followed by these joined columns.
             sqlStr = @"ALTER VIEW [dbo].[View_NetJobOrder]
                                     AS
-                                    SELECT        dbo.Machine.MachineCode, dbo.Machine.MachineName, dbo.tblEmploy.empCode AS ProgrammerCode, dbo.tblEmploy.empFamily AS ProgrammerFamily, dbo.tblEmploy.empName AS ProgrammerName,
+                                    SELECT        dbo.NetJobOrder.GNetJobOrderID, dbo.NetJobOrder.NetJobOrderNo, dbo.NetJobOrder.RegisterDate, dbo.NetJobOrder.Topic,
+                                                             dbo.Machine.MachineCode, dbo.Machine.MachineName, dbo.tblEmploy.empCode AS ProgrammerCode, dbo.tblEmploy.empFamily AS ProgrammerFamily, dbo.tblEmploy.empName AS ProgrammerName,
                                                              tblEmploy_1.empCode AS VerificationCode, tblEmploy_1.empFamily AS VerificationFamily, tblEmploy_1.empName AS VerificationName, tblEmploy_2.empCode, tblEmploy_2.empFamily,
                                                              tblEmploy_2.empName
                                     FROM            dbo.NetJobOrder INNER JOIN

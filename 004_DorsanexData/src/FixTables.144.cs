@@ -255,7 +255,7 @@ SELECT @GTotalID AS GTotalID";
 	@tCalcFlg char(1),
 	@tLunch decimal(6, 0),
 	@tRemMorDay decimal(3, 0),
-	@tRemMorHrs decimal(2, 0),
+	@tRemMorHrs decimal(6, 3),
 	@tSumMonWork decimal(3, 0),
 	@t_mor_pay decimal(18, 0),
 	@t_mor_rem decimal(5, 1),

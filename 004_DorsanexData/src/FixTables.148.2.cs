@@ -255,8 +255,8 @@ LEFT OUTER JOIN dbo.tblCenterBase AS Cb
         }
 
         /// <summary>
-        /// Creates the salary-tax register table. Then it removes accounting documents of one
-        /// operation kind for the listed financial years.
+        /// Creates the salary-tax register table. Only when the table is newly created does it then
+        /// remove accounting documents of one operation kind for the listed financial years.
         /// </summary>
         private void SalaryTax()
         {
@@ -277,7 +277,7 @@ LEFT OUTER JOIN dbo.tblCenterBase AS Cb
 	[SalaryTaxId] ASC
 )WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]
 ) ON [PRIMARY]";
-            ExecuteCommand(str);
+            bool created = ExecuteCommand(str);
             // With newid() as the default, inserts may leave SalaryTaxId out and still get a
             // unique key.
             str = "ALTER TABLE [dbo].[SalaryTax] ADD  CONSTRAINT [DF_SalaryTax_SalaryTaxId]  DEFAULT (newid()) FOR [SalaryTaxId]";
@@ -288,7 +288,8 @@ LEFT OUTER JOIN dbo.tblCenterBase AS Cb
             // FinancialYear filter, so they act on the same documents.
             str = @"DELETE FROM tblSanadrad WHERE GSanadID IN (SELECT GSanadID FROM tblSanad WHERE OperKind = 203 AND FinancialYear > 1403)
 DELETE FROM tblSanad WHERE OperKind = 203 AND FinancialYear > 1403";
-            ExecuteCommand(str);
+            if (created)
+                ExecuteCommand(str);
         }
 
         /// <summary>

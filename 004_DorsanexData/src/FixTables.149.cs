@@ -313,8 +313,8 @@ LEFT OUTER JOIN dbo.tblCenterBase AS Cb
         }
 
         /// <summary>
-        /// Creates the SalaryTax document table, gives its key a NEWID default, and then deletes a
-        /// filtered set of vouchers together with their detail rows.
+        /// Creates the SalaryTax document table, gives its key a NEWID default, and, only when the
+        /// table was newly created, deletes a filtered set of vouchers together with their detail rows.
         /// </summary>
         private void SalaryTax()
         {
@@ -337,7 +337,7 @@ LEFT OUTER JOIN dbo.tblCenterBase AS Cb
 	[SalaryTaxId] ASC
 )WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]
 ) ON [PRIMARY]";
-            this.ExecuteCommand(sql);
+            var tableCreated = this.ExecuteCommand(sql);
 
             // With this default in place, inserts may omit SalaryTaxId and SQL Server supplies a
             // new GUID.
@@ -349,7 +349,10 @@ LEFT OUTER JOIN dbo.tblCenterBase AS Cb
             // return nothing and the detail rows would be left behind.
             sql = @"DELETE FROM tblSanadrad WHERE GSanadID IN (SELECT GSanadID FROM tblSanad WHERE OperKind = 203 AND FinancialYear > 1403)
 DELETE FROM tblSanad WHERE OperKind = 203 AND FinancialYear > 1403";
-            this.ExecuteCommand(sql);
+            if (tableCreated)
+            {
+                this.ExecuteCommand(sql);
+            }
         }
 
         /// <summary>

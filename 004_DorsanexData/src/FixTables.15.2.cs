@@ -68,7 +68,7 @@ namespace Dorsanex.Data
                   "    ORDER BY SanadDate, PriceType DESC, KolAccCode\r\n" +
                   "SET @Rowno = 0\r\n" +
                   "SET @DocNote = N'نقل از قبل'\r\n" +
-                  "SELECT @DocDebit = ISNULL(SUM(tblSanadrad.debit),0) , @DocCredit = ISNULL(SUM(tblSanadrad.credit),0) , @RowNo = COUNT(tblSanadrad.GSanadID)\r\n        FROM tblSanadrad INNER JOIN tblSanad On tblSanad.GSanadID = tblSanadrad.GSanadID\r\n        WHERE tblSanad.SanadNo < @DocNo1 AND FinancialYear = @FinancialYear\r\n" +
+                  "SELECT @DocDebit = ISNULL(SUM(tblSanadrad.debit),0) , @DocCredit = ISNULL(SUM(tblSanadrad.credit),0) , @RowNo = COUNT(tblSanadrad.GSanadID)\r\n        FROM tblSanadrad INNER JOIN tblSanad On tblSanad.GSanadID = tblSanadrad.GSanadID\r\n        WHERE tblSanad.SanadNo < @DocNo1 AND FinancialYear = @FinancialYear AND tblSanad.Status <> 9\r\n" +
                   "        INSERT INTO #tmpPrintMonth (DocNo, DocDate, RowNo, KolAccountCode, DocNote, PriceType, DocDebit, DocCredit, KolAccountName)\r\n            \tVALUES (N'', N'', @RowNo, '', @DocNote, 0,@DocDebit ,@DocCredit, N'')\r\n" +
                   "OPEN DOC\r\n" +
                   "FETCH NEXT FROM Doc  INTO @DocNo, @DocDate, @DocNote, @PriceType, @DocDebit, @DocCredit, @KolAccountCode, @KolAccountName\r\n" +
@@ -133,7 +133,7 @@ namespace Dorsanex.Data
                   "    ORDER BY SanadDate + sKind, SanadDate, PriceType DESC, KolAccCode\r\n" +
                   "SET @Rowno = 0\r\n" +
                   "SET @DocNote = N'نقل از قبل'\r\n" +
-                  "SELECT @DocDebit = ISNULL(SUM(tblSanadrad.debit),0) , @DocCredit = ISNULL(SUM(tblSanadrad.credit),0) , @RowNo = COUNT(tblSanadrad.GSanadID)\r\n        FROM tblSanadrad INNER JOIN tblSanad On tblSanad.GSanadID = tblSanadrad.GSanadID\r\n        WHERE tblSanad.SanadNo < @DocNo1 AND FinancialYear = @FinancialYear\r\n" +
+                  "SELECT @DocDebit = ISNULL(SUM(tblSanadrad.debit),0) , @DocCredit = ISNULL(SUM(tblSanadrad.credit),0) , @RowNo = COUNT(tblSanadrad.GSanadID)\r\n        FROM tblSanadrad INNER JOIN tblSanad On tblSanad.GSanadID = tblSanadrad.GSanadID\r\n        WHERE tblSanad.SanadNo < @DocNo1 AND FinancialYear = @FinancialYear AND tblSanad.Status <> 9\r\n" +
                   "        INSERT INTO #tmpPrintMonth (DocNo, DocDate, RowNo, KolAccountCode, DocNote, PriceType, DocDebit, DocCredit, KolAccountName)\r\n            \tVALUES (N'', N'', @RowNo, '', @DocNote, 0,@DocDebit ,@DocCredit, N'')\r\n" +
                   "OPEN DOC\r\n" +
                   "FETCH NEXT FROM Doc  INTO @DocNo, @DocDate, @DocNote, @PriceType, @DocDebit, @DocCredit, @KolAccountCode, @KolAccountName\r\n" +

@@ -82,7 +82,8 @@ INSERT INTO [tblDastehCheck] (
 	[CheckType],
 	[SerialFrom],
 	[SerialTo],
-	[Description]
+	[Description],
+	[GCompanyID]
 ) VALUES (
 	@GCheckId,
 	@DasteCheckType,
@@ -91,7 +92,8 @@ INSERT INTO [tblDastehCheck] (
 	@CheckType,
 	@SerialFrom,
 	@SerialTo,
-	@Description
+	@Description,
+	@GCompanyID
 )
 SELECT @GCheckId AS GCheckId";
 

@@ -109,12 +109,12 @@ BEGIN
 FETCH NEXT FROM tmp INTO @Code, @Name
 END
 	RETURN @FieldsName + ',
-' + SUBSTRING(@SUMFieldsName, 4, LEN(@SUMFieldsName) - 1) + N' AS [جمع مزایا]'
+' + CASE WHEN @SUMFieldsName = '' THEN '0' ELSE SUBSTRING(@SUMFieldsName, 4, LEN(@SUMFieldsName) - 1) END + N' AS [جمع مزایا]'
 END
 --PRINT [dbo].[GetSalaryFieldName_Mazaya_Selected]()";
             // The sum list starts with " + " (3 characters), so SUBSTRING from position 4 drops
             // it. For example, " + s.A + s.B" becomes "s.A + s.B". A length past the end just
-            // stops at the end of the string.
+            // stops at the end of the string. When no item is listed the sum is 0.
             this.ExecuteCommand(str);
             // Deductions use the same PayrolItemTemp rule and total as the allowances, from
             // SalaryOption flag 2 and TblKasrParam.
@@ -143,7 +143,7 @@ BEGIN
 FETCH NEXT FROM tmp INTO @Code, @Name
 END
 	RETURN @FieldsName + ',
-' + SUBSTRING(@SUMFieldsName, 4, LEN(@SUMFieldsName) - 1) + N' AS [جمع کسورات]'
+' + CASE WHEN @SUMFieldsName = '' THEN '0' ELSE SUBSTRING(@SUMFieldsName, 4, LEN(@SUMFieldsName) - 1) END + N' AS [جمع کسورات]'
 END
 --PRINT [dbo].[GetSalaryFieldName_Kosor_Selected]()";
             this.ExecuteCommand(str);
@@ -177,11 +177,11 @@ BEGIN
 	SET @FieldsName = @FieldsName + ' ' + @Code
 FETCH NEXT FROM tmp INTO @Code, @Name
 END
-	RETURN SUBSTRING(@FieldsName, 3, LEN(@FieldsName) - 1) + N' AS [خالص پرداختی]'
+	RETURN SUBSTRING(@FieldsName, 2, LEN(@FieldsName)) + N' AS [خالص پرداختی]'
 END
 --PRINT [dbo].[GetSalaryFieldName_SUM_Selected]()";
             // For items A (allowance) and B (deduction) the loop builds " + s.A - s.B". SUBSTRING
-            // from position 3 drops the leading " +", giving " s.A - s.B AS [...]".
+            // from position 2 drops the leading space, giving "+ s.A - s.B AS [...]".
             this.ExecuteCommand(str);
         }
     }

@@ -101,8 +101,8 @@ END";
             // Adds SalaryOption rows with flag 1 to the two param tables. A code passes the single
             // WHERE test if it appears in PayrolItemTemp; when that table has no rows, every code
             // passes. @SUMFieldsName grows as " + s.A + s.B". SUBSTRING from position 4 drops the
-            // leading " + ", which gives "s.A + s.B". That sum is returned on a new line after the
-            // column list, under the fixed total alias.
+            // leading " + ", which gives "s.A + s.B", or 0 when no code passes. That sum is returned
+            // on a new line after the column list, under the fixed total alias.
             string strFunc2 = @"CREATE FUNCTION [dbo].[GetSalaryFieldName_Mazaya_Selected]()
 RETURNS NVARCHAR(2000)
 AS
@@ -130,7 +130,7 @@ BEGIN
 FETCH NEXT FROM tmp INTO @Code, @Name
 END
 	RETURN @FieldsName + ',
-' + SUBSTRING(@SUMFieldsName, 4, LEN(@SUMFieldsName) - 1) + N' AS [جمع مزایا]'
+' + CASE WHEN @SUMFieldsName = '' THEN '0' ELSE SUBSTRING(@SUMFieldsName, 4, LEN(@SUMFieldsName) - 1) END + N' AS [جمع مزایا]'
 END
 --PRINT [dbo].[GetSalaryFieldName_Mazaya_Selected]()";
             ExecuteCommand(strFunc2);
@@ -165,7 +165,7 @@ BEGIN
 FETCH NEXT FROM tmp INTO @Code, @Name
 END
 	RETURN @FieldsName + ',
-' + SUBSTRING(@SUMFieldsName, 4, LEN(@SUMFieldsName) - 1) + N' AS [جمع کسورات]'
+' + CASE WHEN @SUMFieldsName = '' THEN '0' ELSE SUBSTRING(@SUMFieldsName, 4, LEN(@SUMFieldsName) - 1) END + N' AS [جمع کسورات]'
 END
 --PRINT [dbo].[GetSalaryFieldName_Kosor_Selected]()";
             ExecuteCommand(strFunc3);
@@ -176,8 +176,8 @@ END
             // Each code carries its sign in its text: '+ s.' for the benefit sources and '- s.'
             // for the deduction sources. The PayrolItemTemp filter therefore checks both prefixed
             // forms of every selected code. Concatenation yields, for example, " + s.A + s.B -
-            // s.K". SUBSTRING from position 3 drops the leading space and the first sign, which
-            // leaves " s.A + s.B - s.K". It is returned as a single expression under the net pay
+            // s.K". SUBSTRING from position 2 drops the leading space and keeps the first sign, which
+            // leaves "+ s.A + s.B - s.K". It is returned as a single expression under the net pay
             // alias, with no columns for individual items.
             string strFunc4 = @"CREATE FUNCTION [dbo].[GetSalaryFieldName_SUM_Selected]()
 RETURNS NVARCHAR(2000)
@@ -206,7 +206,7 @@ BEGIN
 	SET @FieldsName = @FieldsName + ' ' + @Code
 FETCH NEXT FROM tmp INTO @Code, @Name
 END
-	RETURN SUBSTRING(@FieldsName, 3, LEN(@FieldsName) - 1) + N' AS [خالص پرداختی]'
+	RETURN SUBSTRING(@FieldsName, 2, LEN(@FieldsName) - 1) + N' AS [خالص پرداختی]'
 END
 --PRINT [dbo].[GetSalaryFieldName_SUM_Selected]()";
             ExecuteCommand(strFunc4);

@@ -180,9 +180,10 @@ BEGIN
 			   Ce.[استعلاجی روز] AS CMorEstD, Emp.GempID, Emp.GcbID, Emp.GEmpParamID, Emp.GEmpWorkPlaceID
 		FROM dbo.ChangeExcel AS Ce INNER JOIN
 			 dbo.tblEmploy AS Emp ON Emp.empCode = Ce.[کد پرسنلی] INNER JOIN
-			 dbo.View_CenterProjects AS Vcp ON Emp.GcbID = Vcp.gID INNER JOIN
-			 (SELECT GEmpParamID, CAST(CAST(ISNULL(fFormulaEng, '0') AS Nvarchar(10)) AS decimal(18, 2)) AS Frmu
-				FROM tblFormula WHERE fCode = N'C001') AS Fm ON Fm.GEmpParamID = Emp.GEmpParamID
+			 dbo.View_CenterProjects AS Vcp ON Emp.GcbID = Vcp.gID CROSS APPLY
+			 (SELECT TOP 1 GEmpParamID, CAST(CAST(ISNULL(fFormulaEng, '0') AS Nvarchar(10)) AS decimal(18, 2)) AS Frmu
+				FROM tblFormula WHERE fCode = N'C001' AND tblFormula.GEmpParamID = Emp.GEmpParamID AND fYear * 100 + FMonth <= Ce.سال * 100 + Ce.ماه
+				ORDER BY fYear * 100 + FMonth DESC) AS Fm
 		UNION
 		SELECT Emp.empCode AS EmployCode, Emp.empName + ' ' + Emp.empFamily AS EmployName, Emp.empFather AS EmployFather, Emp.empIdNo AS EmployIdNo,
 			   Ce.سال AS cYear, Ce.ماه AS cMonth, CONVERT(decimal(18, 2), CAST(Fm.Frmu AS Nvarchar(10))) * CAST(Ce.کارکرد AS int) / 30 AS cWrkHrs,
@@ -192,9 +193,10 @@ BEGIN
 			   Ce.[استعلاجی روز] AS CMorEstD, Emp.GempID, Emp.GcbID, Emp.GEmpParamID, Emp.GEmpWorkPlaceID
 		FROM dbo.ChangeExcel AS Ce INNER JOIN
 			 dbo.tblEmploy AS Emp ON Emp.ClockCardNumber = Ce.[کد پرسنلی] INNER JOIN
-			 dbo.View_CenterProjects AS Vcp ON Emp.GcbID = Vcp.gID INNER JOIN
-			 (SELECT GEmpParamID, CAST(CAST(ISNULL(fFormulaEng, '0') AS Nvarchar(10)) AS decimal(18, 2)) AS Frmu
-				FROM tblFormula WHERE fCode = N'C001') AS Fm ON Fm.GEmpParamID = Emp.GEmpParamID) AS KK
+			 dbo.View_CenterProjects AS Vcp ON Emp.GcbID = Vcp.gID CROSS APPLY
+			 (SELECT TOP 1 GEmpParamID, CAST(CAST(ISNULL(fFormulaEng, '0') AS Nvarchar(10)) AS decimal(18, 2)) AS Frmu
+				FROM tblFormula WHERE fCode = N'C001' AND tblFormula.GEmpParamID = Emp.GEmpParamID AND fYear * 100 + FMonth <= Ce.سال * 100 + Ce.ماه
+				ORDER BY fYear * 100 + FMonth DESC) AS Fm) AS KK
 				ON tblChange.GEmpID = KK.GempID AND KK.cYear = tblChange.cYear AND KK.cMonth = tblChange.cMonth
 	INSERT INTO tblChange (GEmpID, cYear, cMonth, cOff, cExtraPub, cExtraTatil, cShf10, cWrkHrs, cAbsent, cShf15, cShf225, cNight, cDelay,
 							cMorDay, cMorHrs, CMorEstH, CMorEstD, cLM, cSave, cEdi, cFlg, GCenterBaseID, GEmpParamID, GEmpWorkPlaceID)
@@ -214,9 +216,10 @@ BEGIN
 			   Ce.[استعلاجی ساعت] AS CMorEstH, Ce.[استعلاجی روز] AS CMorEstD, Emp.GempID, Emp.GcbID, Emp.GEmpParamID, Emp.GEmpWorkPlaceID
 		FROM dbo.ChangeExcel AS Ce INNER JOIN
 			 dbo.tblEmploy AS Emp ON Emp.empCode = Ce.[کد پرسنلی] INNER JOIN
-			 dbo.View_CenterProjects AS Vcp ON Emp.GcbID = Vcp.gID INNER JOIN
-			 (SELECT GEmpParamID, CAST(CAST(ISNULL(fFormulaEng, '0') AS Nvarchar(10)) AS decimal(18, 2)) AS Frmu
-				FROM tblFormula WHERE fCode = N'C001') AS Fm ON Fm.GEmpParamID = Emp.GEmpParamID
+			 dbo.View_CenterProjects AS Vcp ON Emp.GcbID = Vcp.gID CROSS APPLY
+			 (SELECT TOP 1 GEmpParamID, CAST(CAST(ISNULL(fFormulaEng, '0') AS Nvarchar(10)) AS decimal(18, 2)) AS Frmu
+				FROM tblFormula WHERE fCode = N'C001' AND tblFormula.GEmpParamID = Emp.GEmpParamID AND fYear * 100 + FMonth <= Ce.سال * 100 + Ce.ماه
+				ORDER BY fYear * 100 + FMonth DESC) AS Fm
 		UNION
 		SELECT Emp.empCode AS EmployCode, Emp.empName + ' ' + Emp.empFamily AS EmployName, Emp.empFather AS EmployFather, Emp.empIdNo AS EmployIdNo,
 			   Ce.سال AS cYear, Ce.ماه AS cMonth, CONVERT(decimal(18, 2), CAST(Fm.Frmu AS Nvarchar(10))) * CAST(Ce.کارکرد AS int) / 30 AS cWrkHrs,
@@ -226,9 +229,10 @@ BEGIN
 			   Ce.[استعلاجی ساعت] AS CMorEstH, Ce.[استعلاجی روز] AS CMorEstD, Emp.GempID, Emp.GcbID, Emp.GEmpParamID, Emp.GEmpWorkPlaceID
 		FROM dbo.ChangeExcel AS Ce INNER JOIN
 			 dbo.tblEmploy AS Emp ON Emp.ClockCardNumber = Ce.[کد پرسنلی] INNER JOIN
-			 dbo.View_CenterProjects AS Vcp ON Emp.GcbID = Vcp.gID INNER JOIN
-			 (SELECT GEmpParamID, CAST(CAST(ISNULL(fFormulaEng, '0') AS Nvarchar(10)) AS decimal(18, 2)) AS Frmu
-				FROM tblFormula WHERE fCode = N'C001') AS Fm ON Fm.GEmpParamID = Emp.GEmpParamID) AS Karkard
+			 dbo.View_CenterProjects AS Vcp ON Emp.GcbID = Vcp.gID CROSS APPLY
+			 (SELECT TOP 1 GEmpParamID, CAST(CAST(ISNULL(fFormulaEng, '0') AS Nvarchar(10)) AS decimal(18, 2)) AS Frmu
+				FROM tblFormula WHERE fCode = N'C001' AND tblFormula.GEmpParamID = Emp.GEmpParamID AND fYear * 100 + FMonth <= Ce.سال * 100 + Ce.ماه
+				ORDER BY fYear * 100 + FMonth DESC) AS Fm) AS Karkard
 	WHERE NOT EXISTS (SELECT TOP 1 1 FROM tblChange WHERE tblChange.GEmpID = Karkard.GempID AND Karkard.cYear = tblChange.cYear AND Karkard.cMonth = tblChange.cMonth)
 END";
             ExecuteCommand(strCommand);
@@ -280,7 +284,7 @@ BEGIN
 	UNION ALL
 	SELECT RowNo AS ECode, [کد پرسنلی] AS EName, N'مرخصی ساعتی اشتباه است' AS EDesc FROM #ChEX WHERE LEN(LTRIM(RTRIM([مرخصی ساعتی]))) <> 6
 	UNION ALL
-	SELECT RowNo AS ECode, [کد پرسنلی] AS EName, N'غیبت اشتباه است' AS EDesc FROM #ChEX WHERE LEN(LTRIM(RTRIM(غیبت))) <> 6
+	SELECT RowNo AS ECode, [کد پرسنلی] AS EName, N'غیبت اشتباه است' AS EDesc FROM #ChEX WHERE LEN(LTRIM(RTRIM(غیبت))) < 1 OR LTRIM(RTRIM(غیبت)) LIKE '%:%' OR LTRIM(RTRIM(غیبت)) LIKE '%.%'
 	UNION ALL
 	SELECT RowNo AS ECode, [کد پرسنلی] AS EName, N'استعلاجی ساعت اشتباه است' AS EDesc FROM #ChEX WHERE LEN(LTRIM(RTRIM([استعلاجی ساعت]))) <> 6
 	UNION ALL

@@ -425,10 +425,10 @@ WHERE ISNULL(Ssn.DeletedBy, '00000000-0000-0000-0000-000000000000') = '00000000-
             // The result starts with ", ", so callers append it directly after a fixed column
             // list. Each field is returned as its code, aliased with its display name in brackets.
             string q = @"CREATE FUNCTION [dbo].[GetHokmFieldName] ()
-RETURNS NVARCHAR(1000)
+RETURNS NVARCHAR(MAX)
 AS
     BEGIN
-    DECLARE @FieldsName NVARCHAR(500)
+    DECLARE @FieldsName NVARCHAR(MAX)
     DECLARE @Code NVARCHAR(500), @Name NVARCHAR(500)
     SET @FieldsName = ''
     DECLARE tmp CURSOR FOR

@@ -135,7 +135,7 @@ namespace Dorsanex.Data
             // With rows H1/Base and H2/Extra, the result is ", H1 AS [Base], H2 AS [Extra]". The
             // leading comma means a caller appends it after at least one fixed column. No rows
             // yields an empty string, and a null code or name makes the whole result null.
-            var CMDTXT = "CREATE FUNCTION [dbo].[GetHokmFieldName] ()\r\nRETURNS NVARCHAR(1000)\r\nAS\r\n    BEGIN\r\n    DECLARE @FieldsName NVARCHAR(500)\r\n    DECLARE @Code NVARCHAR(500), @Name NVARCHAR(500)\r\n    SET @FieldsName = ''\r\n    DECLARE tmp CURSOR FOR\r\n        SELECT hpCode AS fCode, hpName AS fName FROM TblHokmParam\r\n    OPEN tmp\r\n    FETCH NEXT FROM tmp INTO @Code, @Name\r\n    WHILE @@FETCH_STATUS = 0\r\n    BEGIN\r\n        SET @FieldsName = @FieldsName + ', ' + @Code + ' AS [' + @Name + ']'\r\n    FETCH NEXT FROM tmp INTO @Code, @Name\r\n    END\r\n        RETURN @FieldsName\r\nEND";
+            var CMDTXT = "CREATE FUNCTION [dbo].[GetHokmFieldName] ()\r\nRETURNS NVARCHAR(MAX)\r\nAS\r\n    BEGIN\r\n    DECLARE @FieldsName NVARCHAR(MAX)\r\n    DECLARE @Code NVARCHAR(500), @Name NVARCHAR(500)\r\n    SET @FieldsName = ''\r\n    DECLARE tmp CURSOR FOR\r\n        SELECT hpCode AS fCode, hpName AS fName FROM TblHokmParam\r\n    OPEN tmp\r\n    FETCH NEXT FROM tmp INTO @Code, @Name\r\n    WHILE @@FETCH_STATUS = 0\r\n    BEGIN\r\n        SET @FieldsName = @FieldsName + ', ' + @Code + ' AS [' + @Name + ']'\r\n    FETCH NEXT FROM tmp INTO @Code, @Name\r\n    END\r\n        RETURN @FieldsName\r\nEND";
             ExecuteCommand(CMDTXT);
             // First definition, which aliases each summed hokm column by its display name; the
             // ALTER below replaces it immediately.

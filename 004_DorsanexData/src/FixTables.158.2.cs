@@ -387,6 +387,11 @@ namespace Dorsanex.Data
 ")\r\n" +
 "AS\r\n" +
 "BEGIN\r\n" +
+"	IF @GInvIDs LIKE '%[^0-9A-Fa-f,'' {}-]%' OR @OperKinds LIKE '%[^0-9A-Fa-f,'' {}-]%'\r\n" +
+"	BEGIN\r\n" +
+"		RAISERROR('Invalid list parameter', 16, 1);\r\n" +
+"		RETURN;\r\n" +
+"	END\r\n" +
 "	DECLARE @InvCond nvarchar(MAX) = ''\r\n" +
 "    if (@GInvIDs != '') SET @InvCond = ' AND GInvID IN (' + @GInvIDs + ')';\r\n" +
 "	DECLARE @OperCond nvarchar(MAX) = ''\r\n" +
@@ -395,24 +400,24 @@ namespace Dorsanex.Data
 "	SELECT GKalaID, GInvID INTO #KalaRaked\r\n" +
 "	FROM (	SELECT GKalaID, GInvID, SUM(Varede) AS Varede, 0 AS Sadere\r\n" +
 "			FROM View_SanadKala\r\n" +
-"			WHERE OperDate BETWEEN ''' + @FromInDate + ''' AND ''' + @ToInDate + ''' AND FinancialYear = ' + @FinancialYear + '\r\n" +
+"			WHERE OperDate BETWEEN @FromInDate AND @ToInDate AND FinancialYear = @FinancialYear\r\n" +
 "                ' + @InvCond + '\r\n" +
 "                ' + @OperCond + '\r\n" +
 "			GROUP BY GKalaID, GInvID\r\n" +
-"			HAVING SUM(Sadere + Varede) < ' + @ToQty + '\r\n" +
+"			HAVING SUM(Sadere + Varede) < @ToQty\r\n" +
 "			UNION ALL\r\n" +
 "			SELECT GKalaID, GInvID, 0, SUM(Sadere) AS Sadere\r\n" +
 "			FROM View_SanadKala\r\n" +
-"			WHERE OperDate BETWEEN ''' + @FromOutDate + ''' AND ''' + @ToOutDate + ''' AND FinancialYear = ' + @FinancialYear + '\r\n" +
+"			WHERE OperDate BETWEEN @FromOutDate AND @ToOutDate AND FinancialYear = @FinancialYear\r\n" +
 "                ' + @InvCond + '\r\n" +
 "                ' + @OperCond + '\r\n" +
 "			GROUP BY GKalaID, GInvID\r\n" +
-"			HAVING SUM(Sadere + Varede) < ' + @ToQty + ') AS Mtpt\r\n" +
+"			HAVING SUM(Sadere + Varede) < @ToQty) AS Mtpt\r\n" +
 "	GROUP BY GKalaID, GInvID\r\n" +
 "	SELECT GKalaID, GInvID, SUM(Varede) AS Varede, SUM(Sadere) AS Sadere, SUM(Varede - Sadere) AS Remain INTO #Kala\r\n" +
 "	FROM View_SanadKala\r\n" +
-"	WHERE (OperDate <= ''' + @ToInDate + ''' OR OperDate <= ''' + @ToOutDate + ''')\r\n" +
-"		 AND FinancialYear = ' + @FinancialYear + '\r\n" +
+"	WHERE (OperDate <= @ToInDate OR OperDate <= @ToOutDate)\r\n" +
+"		 AND FinancialYear = @FinancialYear\r\n" +
 "        ' + @InvCond + '\r\n" +
 "        ' + @OperCond + '\r\n" +
 "	GROUP BY GKalaID, GInvID\r\n" +
@@ -440,7 +445,9 @@ namespace Dorsanex.Data
 "	DROP TABLE #Kala\r\n" +
 "	DROP TABLE #KalaRaked\r\n" +
 "END'\r\n" +
-"	Exec(@Query);\r\n" +
+"	EXEC sp_executesql @Query,\r\n" +
+"		N'@FromInDate nvarchar(10), @ToInDate nvarchar(10), @FinancialYear nvarchar(4), @FromOutDate nvarchar(10), @ToOutDate nvarchar(10), @ToQty float',\r\n" +
+"		@FromInDate, @ToInDate, @FinancialYear, @FromOutDate, @ToOutDate, @ToQty;\r\n" +
 "END";
             ExecuteCommand(sql);
         }

@@ -352,7 +352,7 @@ WHERE
             // @FinancialYear = 0 returns all years. A row also matches when the year taken from
             // DateRegister equals the parameter, even if the stored Financialyear differs. The
             // inner joins return only counts with at least one detail row linked to an InvUser
-            // row. DISTINCT removes the repeats when a count has several such rows.
+            // row of @GuCode. DISTINCT removes the repeats when a count has several such rows.
             query = @"ALTER PROCEDURE [dbo].[usp_StoreWieldSelectAll]
 (
     @GuCode uniqueidentifier,
@@ -364,6 +364,7 @@ SELECT DISTINCT dbo.View_StoreWield.*
 FROM dbo.View_StoreWield INNER JOIN dbo.StoreWieldDetailInv ON dbo.View_StoreWield.GStoreWieldID = dbo.StoreWieldDetailInv.GStoreWieldID INNER JOIN
      dbo.InvUser ON dbo.StoreWieldDetailInv.GInvID = dbo.InvUser.GInvID
 WHERE (FinancialYear = @FinancialYear OR @FinancialYear = 0 OR SUBSTRING(dbo.DateMDToSHD2(DateRegister), 1, 4) = @FinancialYear)
+    AND dbo.InvUser.GuCode = @GuCode
 ORDER BY View_StoreWield.StoreWieldNumber DESC";
             this.ExecuteCommand(query);
             #endregion

@@ -175,7 +175,7 @@ SELECT GKalaID, LTRIM(RTRIM(barCode)), 1
 FROM tblKala
 WHERE LEN(LTRIM(RTRIM(barCode))) > 0 AND barCode NOT IN (SELECT [Barcode] FROM [KalaBarcode])";
             ExecuteCommand(Script);
-            Script = "ALTER TABLE dbo.KalaBarcode DROP CONSTRAINT FK_KalaBarcode_tblKala";
+            Script = "IF OBJECT_ID(N'dbo.FK_KalaBarcode_tblKala', N'F') IS NOT NULL ALTER TABLE dbo.KalaBarcode DROP CONSTRAINT FK_KalaBarcode_tblKala";
             ExecuteCommand(Script);
         }
 
@@ -252,7 +252,7 @@ WHERE LEN(LTRIM(RTRIM(barCode))) > 0 AND barCode NOT IN (SELECT [Barcode] FROM [
                         )WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]
                         ) ON [PRIMARY] ";
             ExecuteCommand(Script);
-            Script = @"CREATE TABLE [dbo].[BSPeymanNerkhDetail](
+            Script = @"IF OBJECT_ID(N'dbo.BSPeymanNerkhDetail', N'U') IS NULL CREATE TABLE [dbo].[BSPeymanNerkhDetail](
 	                        [GPeymanNerkhDetailID] [uniqueidentifier] NOT NULL,
 	                        [GPeymanNerkhID] [uniqueidentifier] NOT NULL,
 	                        [GServiceID] [uniqueidentifier] NOT NULL,
@@ -286,7 +286,7 @@ AS
 declare @cmdText nvarchar(MAX)
 Set @cmdText = 'SELECT InvKalaTypeName AS [نوع کالا], KalaNo AS [کد کالا], KalaName AS [نام کالا], vahed1 AS [واحد شمارش] '
 Declare tmp Cursor For
-SELECT DISTINCT OperKind, StockOperKindCode, OperKindName From View_SanadKala Where FinancialYear = @FinancialYear
+SELECT DISTINCT OperKind, StockOperKindCode, OperKindName From View_SanadKala Where FinancialYear = @FinancialYear UNION SELECT 132, 1, N'موجودی اول دوره'
 DECLARE @OperKind int , @StockOperKindCode int, @OperKindName nvarchar(50)
 Open tmp
 Fetch Next From tmp Into @OperKind, @StockOperKindCode, @OperKindName

@@ -131,7 +131,7 @@ WHERE
             ExecuteCommand(xSql);
 
             // The inner joins to StoreWieldDetailInv and InvUser return only stock checks that
-            // have at least one warehouse row whose GInvID appears in InvUser. DISTINCT folds the
+            // have at least one warehouse row whose GInvID appears in InvUser for @GuCode. DISTINCT folds the
             // repeated headers those joins produce when a check has several such rows. A
             // @FinancialYear of 0 returns every year, and the highest StoreWieldNumber comes
             // first, ordered by its nvarchar value.
@@ -145,7 +145,7 @@ SET NOCOUNT ON
 SELECT DISTINCT dbo.View_StoreWield.*
 FROM dbo.View_StoreWield INNER JOIN dbo.StoreWieldDetailInv ON dbo.View_StoreWield.GStoreWieldID = dbo.StoreWieldDetailInv.GStoreWieldID INNER JOIN
      dbo.InvUser ON dbo.StoreWieldDetailInv.GInvID = dbo.InvUser.GInvID
-WHERE (FinancialYear = @FinancialYear OR @FinancialYear = 0 OR SUBSTRING(dbo.DateMDToSHD2(DateRegister), 1, 4) = @FinancialYear)
+WHERE dbo.InvUser.GuCode = @GuCode AND (FinancialYear = @FinancialYear OR @FinancialYear = 0 OR SUBSTRING(dbo.DateMDToSHD2(DateRegister), 1, 4) = @FinancialYear)
 ORDER BY View_StoreWield.StoreWieldNumber DESC";
             ExecuteCommand(xSql);
         }

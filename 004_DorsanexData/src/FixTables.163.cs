@@ -394,7 +394,7 @@ WHERE
             "CREATE TABLE [dbo].[BSPeymanNerkhDetail](\r\n\t                        [GPeymanNerkhDetailID] [uniqueidentifier] NOT NULL,\r\n\t                        [GPeymanNerkhID] [uniqueidentifier] NOT NULL,\r\n\t                        [GServiceID] [uniqueidentifier] NOT NULL,\r\n\t                        [Price] [decimal](18, 0) NOT NULL,\r\n                         CONSTRAINT [PK_BSPeymanNerkhDetail] PRIMARY KEY CLUSTERED\r\n                        (\r\n\t                        [GPeymanNerkhDetailID] ASC\r\n                        )WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]\r\n                        ) ON [PRIMARY] ";
         ExecuteCommand(sql);
         sql =
-            "CREATE TABLE [dbo].[BSPeymanNerkhDetail](\r\n\t                        [GPeymanNerkhDetailID] [uniqueidentifier] NOT NULL,\r\n\t                        [GPeymanNerkhID] [uniqueidentifier] NOT NULL,\r\n\t                        [GServiceID] [uniqueidentifier] NOT NULL,\r\n\t                        [Price] [decimal](18, 0) NOT NULL,\r\n                         CONSTRAINT [PK_BSPeymanNerkhDetail] PRIMARY KEY CLUSTERED\r\n                        (\r\n\t                        [GPeymanNerkhDetailID] ASC\r\n                        )WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]\r\n                        ) ON [PRIMARY] ";
+            "IF OBJECT_ID(N'dbo.BSPeymanNerkhDetail', N'U') IS NULL CREATE TABLE [dbo].[BSPeymanNerkhDetail](\r\n\t                        [GPeymanNerkhDetailID] [uniqueidentifier] NOT NULL,\r\n\t                        [GPeymanNerkhID] [uniqueidentifier] NOT NULL,\r\n\t                        [GServiceID] [uniqueidentifier] NOT NULL,\r\n\t                        [Price] [decimal](18, 0) NOT NULL,\r\n                         CONSTRAINT [PK_BSPeymanNerkhDetail] PRIMARY KEY CLUSTERED\r\n                        (\r\n\t                        [GPeymanNerkhDetailID] ASC\r\n                        )WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]\r\n                        ) ON [PRIMARY] ";
         ExecuteCommand(sql);
     }
     /// <summary>
@@ -409,7 +409,7 @@ WHERE
         // Each CASE yields net quantity (varede minus sadere) or net amount only when the row's
         // pair matches, else 0. Example: varede 10 and sadere 4 give 6 in that pair's column. The
         // first subquery branch totals everything before @FromDate under the fixed pair (132, 1),
-        // so it appears only if that pair is among the cursor's triples. Dates are compared as
+        // which the cursor always adds as the opening balance. Dates are compared as
         // text, so their text order must match date order. Quotes in text parameters are doubled
         // so they stay inside the literals.
         string sql = @"ALTER Proc [dbo].[usp_GetKalaReportTafkikOperkind]
@@ -425,7 +425,7 @@ AS
 declare @cmdText nvarchar(MAX)
 Set @cmdText = 'SELECT InvKalaTypeName AS [نوع کالا], KalaNo AS [کد کالا], KalaName AS [نام کالا], vahed1 AS [واحد شمارش] '
 Declare tmp Cursor For
-SELECT DISTINCT OperKind, StockOperKindCode, OperKindName From View_SanadKala Where FinancialYear = @FinancialYear
+SELECT DISTINCT OperKind, StockOperKindCode, OperKindName From View_SanadKala Where FinancialYear = @FinancialYear UNION SELECT 132, 1, N'موجودی اول دوره'
 DECLARE @OperKind int , @StockOperKindCode int, @OperKindName nvarchar(50)
 Open tmp
 Fetch Next From tmp Into @OperKind, @StockOperKindCode, @OperKindName

@@ -273,7 +273,8 @@ FROM  dbo.BillStock INNER JOIN
     dbo.TUA_User AS TUA_User_1 ON dbo.BillStock.GLastUpdatedBy = TUA_User_1.GuCode  LEFT OUTER JOIN
     dbo.StockReciveKind ON dbo.BillStock.ReciveKindCode = dbo.StockReciveKind.ReciveKindCode LEFT OUTER JOIN
     dbo.tblSubDetailGroup AS tblSubDetailGroup_1 ON dbo.BillStock.GTafzil6Id = tblSubDetailGroup_1.GSubDetailID LEFT OUTER JOIN
-    dbo.BuyRequest AS Brq ON dbo.BillStock.GBuyRequestId = Brq.GBuyRequestId
+    dbo.BuyRequest AS Brq ON dbo.BillStock.GBuyRequestId = Brq.GBuyRequestId INNER JOIN
+    dbo.InvUser AS InvUser ON dbo.BillStock.GInvID = InvUser.GInvID
 WHERE FinancialYear = @FinancialYear AND InvUser.GuCode = @GuCode AND
         FinalStatusCode <> @FinalStatusCode
 ORDER BY BillStockNo DESC";

@@ -242,7 +242,8 @@ FROM dbo.Cash AS Csh LEFT OUTER JOIN
     @GAccVakhId uniqueidentifier,
     @GVakhTafzilId uniqueidentifier,
     @GVakhTafzilId6 uniqueidentifier,
-    @GCompanyID uniqueidentifier
+    @GCompanyID uniqueidentifier,
+    @GVakhTafzilId5 uniqueidentifier = NULL
 )
 AS
 SET NOCOUNT ON
@@ -264,7 +265,8 @@ INSERT INTO [Cash] (
     [GAccVakhId],
     [GVakhTafzilId],
     [GVakhTafzilId6],
-    [GCompanyID]
+    [GCompanyID],
+    [GVakhTafzilId5]
 ) VALUES (
 	@GCashID,
 	@CashName,
@@ -281,7 +283,8 @@ INSERT INTO [Cash] (
     @GAccVakhId,
     @GVakhTafzilId,
     @GVakhTafzilId6,
-    @GCompanyID
+    @GCompanyID,
+    @GVakhTafzilId5
 )
 SELECT @GCashID AS GCashID";
             ExecuteCommand(comText);
@@ -304,7 +307,8 @@ SELECT @GCashID AS GCashID";
 	@GDarTafzilID6 uniqueidentifier,
     @GAccVakhId uniqueidentifier,
     @GVakhTafzilId uniqueidentifier,
-    @GVakhTafzilId6 uniqueidentifier
+    @GVakhTafzilId6 uniqueidentifier,
+    @GVakhTafzilId5 uniqueidentifier = NULL
 )
 AS
 SET NOCOUNT ON
@@ -324,7 +328,8 @@ SET
 	[GDarTafzilID6] = @GDarTafzilID6,
     [GAccVakhId] = @GAccVakhId,
     [GVakhTafzilId] = @GVakhTafzilId,
-    [GVakhTafzilId6] = @GVakhTafzilId6
+    [GVakhTafzilId6] = @GVakhTafzilId6,
+    [GVakhTafzilId5] = @GVakhTafzilId5
 WHERE
 	[GCashID] = @GCashID";
             ExecuteCommand(comText);

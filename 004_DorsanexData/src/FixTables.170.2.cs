@@ -19,7 +19,7 @@ namespace Dorsanex.Data
             ExecuteCommand(sql);
             sql = "ALTER TABLE dbo.BillStockItem Add BastehKind nvarchar(50) NULL";
             ExecuteCommand(sql);
-            sql = "ALTER TABLE dbo.BillStockItem Add BastehCount decimal(10,0) NULL";
+            sql = "ALTER TABLE dbo.BillStockItem Add BastehCount decimal(10,2) NULL";
             ExecuteCommand(sql);
             sql = "ALTER TABLE dbo.BillStockItem Add CountInBasteh decimal(10,2) NULL";
             ExecuteCommand(sql);

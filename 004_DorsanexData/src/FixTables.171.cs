@@ -39,7 +39,7 @@ namespace Dorsanex.Data
             sqlQuery = @"ALTER TABLE dbo.BillStockItem Add BastehKind nvarchar(50) NULL";
             ExecuteCommand(sqlQuery);
 
-            sqlQuery = @"ALTER TABLE dbo.BillStockItem Add BastehCount decimal(10,0) NULL";
+            sqlQuery = @"ALTER TABLE dbo.BillStockItem Add BastehCount decimal(10,2) NULL";
             ExecuteCommand(sqlQuery);
 
             sqlQuery = @"ALTER TABLE dbo.BillStockItem Add CountInBasteh decimal(10,2) NULL";

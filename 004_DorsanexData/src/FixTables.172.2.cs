@@ -216,7 +216,7 @@ namespace Dorsanex.Data
             "\t\tISNULL(T1.SefareshNo, '') AS SefareshNo, Kala.HaveWarranty, Kala.HaveDaghi, Kala.WarrantyMonth, Kala.SerialForce, Kala.SerialPazir,\r\n" +
             "\t\tKala.SaleInternet, Kala.KalaBatch, Kala.Active, Kala.SaleInTablet, Kala.TabletOrder, Kala.ZaribTablet, Kala.Effective, Kala.Maliat,\r\n" +
             "        Kala.GVarietyId, Kala.GBrandId, VarietyName, BrandName, CountryName, ModelKalaName, GCountryId, GModelKalaId, Kala.KalaLabel,\r\n" +
-            "        Kala.SelPrice, Kala.BuyPrice, Kala.Amount, Kala.YektaIdentity, Kala.YektaVahed, Kl.YektaName, Kl.YektaDedicate, Kl.YektaDedicateName\r\n" +
+            "        Kala.SelPrice, Kala.BuyPrice, Kala.Amount AS KalaAmount, Kala.YektaIdentity, Kala.YektaVahed, Kala.YektaName, Kala.YektaDedicate, Kala.YektaDedicateName\r\n" +
             "    FROM dbo.View_KalaService AS Kala OUTER APPLY\r\n" +
             "        (SELECT SUM(dbo.View_SanadKala.Varede) - SUM(dbo.View_SanadKala.Sadere) AS Amount,\r\n" +
             "        ISNULL(dbo.View_SanadKala.RadyabiNo, '') AS RadyabiNo, ISNULL(dbo.View_SanadKala.SefareshNo, '') AS SefareshNo\r\n" +
@@ -235,7 +235,7 @@ namespace Dorsanex.Data
             "        Kala.WarrantyMonth, Kala.SerialForce, Kala.SerialPazir, Kala.SaleInternet, Kala.KalaBatch, Kala.Active, Kala.SaleInTablet,\r\n" +
             "        Kala.TabletOrder, Kala.ZaribTablet, Kala.Effective, Kala.Maliat, Kala.GVarietyId, Kala.GBrandId, VarietyName, BrandName,\r\n" +
             "        CountryName, ModelKalaName, GCountryId, GModelKalaId, Kala.KalaLabel, Kala.SelPrice, Kala.BuyPrice, Kala.Amount, Kala.YektaIdentity,\r\n" +
-            "        Kala.YektaVahed, Kl.YektaName, Kl.YektaDedicate, Kl.YektaDedicateName\r\n" +
+            "        Kala.YektaVahed, Kala.YektaName, Kala.YektaDedicate, Kala.YektaDedicateName\r\n" +
             "    FROM dbo.View_KalaService AS Kala\r\n" +
             "    WHERE GroupID = 0\r\n" +
             ") AS KalahaService";

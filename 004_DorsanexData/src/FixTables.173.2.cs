@@ -45,7 +45,8 @@ BEGIN
 			ReceiptStockDate = RE.تاریخ, ReceiptStockDesc = RE.شرح, RegDate = RE.RegDate, CreatedDate = RE.CreatedDate, FinalStatusCode = RE.FinalStatusCode, AtfNo = RE.عطف,
 			ReciveKindCode = RE.[کد نوع رسید انبار], GInvID = RE.GInvID, GCustID = RE.GCustID, GMoinId = RE.GMoinID, GTafzil5Id = RE.GTafzil5ID, GTafzil6Id = RE.GTafzil6ID,
 			ReceiptStockDesc1 = RE.[شرح 1], ReceiptStockDesc2 = RE.[شرح 2], ReceiptStockDesc3 = RE.[شرح 3], ReceiptStockDesc4 = RE.[شرح 4], ReceiptStockDesc5 = RE.[شرح 5],
-			TahvilGirande = RE.[تحویل گیرنده], TahvilDahande = RE.[تحویل دهنده], ReceiptStockTime = RE.ساعت, MashmolKindCode = RE.[کد مشمول مالیات]
+			TahvilGirande = RE.[تحویل گیرنده], TahvilDahande = RE.[تحویل دهنده], ReceiptStockTime = RE.ساعت, MashmolKindCode = RE.[کد مشمول مالیات],
+			GCurrencyTypeID = RE.GCurrencyTypeID, CurrencyRate = RE.[نرخ ارز]
 	FROM  (SELECT DISTINCT dbo.ReceiptStockExcel.GReceiptStockID, dbo.ReceiptStockExcel.شماره, dbo.ReceiptStockExcel.تاریخ, dbo.ReceiptStockExcel.شرح,
 				dbo.ReceiptStockExcel.تاریخ AS RegDate, @FinancialYear AS FinancialYear, dbo.ReceiptStockExcel.تاریخ AS CreatedDate, 1 AS FinalStatusCode,
 				dbo.ReceiptStockExcel.عطف, dbo.ReceiptStockExcel.[کد نوع رسید انبار], dbo.tblInv.GInvID, dbo.tblSubDetailGroup.GSubDetailID AS GCustID,
@@ -73,7 +74,7 @@ BEGIN
 	INSERT INTO [OtherCostStock] ([Description],[Price],[OtherCostTypeCode],[GRecieptStockId],[GMoinId],[GTafzilId],[GTafzil5Id],[GTafzil6Id],[PardakhtTypeCode],[CurrencyPrice],[CurrencyRate],[VATPrice],[GOtherCostStockTypeID])
 	SELECT DISTINCT dbo.ReceiptStockExcelOtherCost.توضیحات, dbo.ReceiptStockExcelOtherCost.مبلغ, 1 AS [کد نوع هزینه],
 			dbo.ReceiptStockExcel.GReceiptStockID, dbo.tblCoding.GAccID, dbo.tblSubDetailGroup.GSubDetailID AS GTafzilId, tblSubDetailGroup_1.GSubDetailID AS GTafzil5Id,
-			tblSubDetailGroup_2.GSubDetailID AS GTafzil6Id, dbo.ReceiptStockExcelOtherCost.[کد نوع پرداخت], 0, 0, 0, OtherCostStockType.GOtherCostStockTypeID
+			tblSubDetailGroup_2.GSubDetailID AS GTafzil6Id, dbo.ReceiptStockExcelOtherCost.[کد نوع پرداخت], 0, 0, ISNULL(dbo.ReceiptStockExcelOtherCost.[ارزش افزوده], 0), OtherCostStockType.GOtherCostStockTypeID
 	FROM  dbo.tblSubDetailGroup AS tblSubDetailGroup_1 RIGHT OUTER JOIN
 			dbo.ReceiptStockExcel INNER JOIN
 			dbo.ReceiptStockExcelOtherCost ON dbo.ReceiptStockExcel.شماره = dbo.ReceiptStockExcelOtherCost.[شماره رسید] INNER JOIN
@@ -86,7 +87,7 @@ BEGIN
 		[C0010], [C0011], [C0012], [C0013], [C0014], [C0015], [C0016], [C0017], [C0018], [C0019], [C0020], [C0021], [C0022], [C0023], [C0024], [C0025], [C0026])
 	SELECT  TA.OperKindCode, 1 AS MasterDetailKind, RE.GReceiptStockID, TA.C0001, TA.C0002, TA.C0003, TA.C0004, TA.C0005, TA.C0006, TA.C0007, TA.C0008, TA.C0009, TA.C0010,
 			TA.C0011, TA.C0012, TA.C0013, TA.C0014, TA.C0015, TA.C0016, TA.C0017, TA.C0018, TA.C0019, TA.C0020, TA.C0021, TA.C0022, TA.C0023, TA.C0024, TA.C0025, TA.C0026
-	FROM  dbo.ReceiptStockExcel AS RE INNER JOIN dbo.ReceiptStockExcelTakmil AS TA ON RE.شماره = TA.[شماره فاکتور]
+	FROM  (SELECT DISTINCT شماره, GReceiptStockID FROM dbo.ReceiptStockExcel) AS RE INNER JOIN dbo.ReceiptStockExcelTakmil AS TA ON RE.شماره = TA.[شماره فاکتور]
 END";
             ExecuteCommand(s);
         }

@@ -192,7 +192,7 @@ SELECT DISTINCT * FROM
 		ISNULL(T1.SefareshNo, '') AS SefareshNo, Kala.HaveWarranty, Kala.HaveDaghi, Kala.WarrantyMonth, Kala.SerialForce, Kala.SerialPazir,
 		Kala.SaleInternet, Kala.KalaBatch, Kala.Active, Kala.SaleInTablet, Kala.TabletOrder, Kala.ZaribTablet, Kala.Effective, Kala.Maliat,
         Kala.GVarietyId, Kala.GBrandId, VarietyName, BrandName, CountryName, ModelKalaName, GCountryId, GModelKalaId, Kala.KalaLabel,
-        Kala.SelPrice, Kala.BuyPrice, Kala.Amount, Kala.YektaIdentity, Kala.YektaVahed, Kala.YektaName, Kala.YektaDedicate, Kala.YektaDedicateName
+        Kala.SelPrice, Kala.BuyPrice, Kala.Amount AS KalaAmount, Kala.YektaIdentity, Kala.YektaVahed, Kala.YektaName, Kala.YektaDedicate, Kala.YektaDedicateName
     FROM dbo.View_KalaService AS Kala OUTER APPLY
         (SELECT SUM(dbo.View_SanadKala.Varede) - SUM(dbo.View_SanadKala.Sadere) AS Amount,
         ISNULL(dbo.View_SanadKala.RadyabiNo, '') AS RadyabiNo, ISNULL(dbo.View_SanadKala.SefareshNo, '') AS SefareshNo

@@ -530,7 +530,13 @@ WHERE   SndKla.OperKind = 151";
 
          // Widens SanadKalaId to BIGINT after the view has been redefined. The procedures below
          // number their rows with ROW_NUMBER, which also returns bigint.
-         strSql = @"ALTER TABLE dbo.SanadKala ALTER COLUMN SanadKalaId BIGINT NOT NULL";
+         strSql = @"ALTER TABLE dbo.SanadKala DROP CONSTRAINT PK_SndKala
+ALTER TABLE dbo.SanadKala ALTER COLUMN SanadKalaId BIGINT NOT NULL
+ALTER TABLE dbo.SanadKala ADD CONSTRAINT
+	PK_SndKala PRIMARY KEY CLUSTERED
+	(
+	 SanadKalaID
+	) WITH( STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]";
          ExecuteCommand(strSql);
 
          // Creates a placeholder body so that an object named usp_SanadKalaUpdateZero exists. The
@@ -551,7 +557,7 @@ BEGIN
 	ORDER BY OperDate, FILO, CASE WHEN FILO IN (4, 7, 8, 11, 15) THEN CAST(OperNo AS INT) ELSE FILO END
 	UPDATE #SanadKala SET Remain = 0, RemainPrice = 0
 	DECLARE @GKalaID uniqueidentifier, @GInvID uniqueidentifier
-	DECLARE @CountRemain decimal(18, 0), @PriceRemain decimal(18, 0)
+	DECLARE @CountRemain decimal(20, 8), @PriceRemain decimal(18, 0)
 	DECLARE @GSanadKalaID uniqueidentifier
 	DECLARE @Varede decimal(20, 8), @Sadere decimal(20, 8), @TotalPrice decimal(18, 0)
 	DECLARE MY_CURSOR CURSOR LOCAL STATIC READ_ONLY FORWARD_ONLY FOR
@@ -571,6 +577,7 @@ BEGIN
 			SET @CountRemain = @CountRemain + @Varede - @Sadere
 			SET @PriceRemain = @PriceRemain + CASE WHEN @Sadere > 0 THEN -1 ELSE 1 END * @TotalPrice
 			UPDATE #SanadKala SET Remain = @CountRemain, RemainPrice = @PriceRemain WHERE GSanadKalaID = @GSanadKalaID
+			IF @CountRemain = 0 SET @PriceRemain = 0
 			FETCH NEXT FROM SN_CURSOR INTO @GSanadKalaID, @Varede, @Sadere, @TotalPrice
 		END
 		CLOSE SN_CURSOR
@@ -595,7 +602,7 @@ END";
          // SefareshNo and RadyabiNo. It keeps only groups whose net quantity is exactly 0 and
          // whose net value, VaredePrice minus SaderePrice, has an absolute value between 0.001 and
          // 11. For each such group it picks the latest row with Sadere greater than 0, by
-         // OperDate, and subtracts the group's net value from that row's TotalPrice. @ToDate is
+         // OperDate, and adds the group's net value to that row's TotalPrice. @ToDate is
          // compared as text, so both it and OperDate must use the same fixed-width yyyy/mm/dd form
          // for "<=" to follow date order. A group with no qualifying issue row gets a NULL
          // GSanadKalaID from the OUTER APPLY; the inner join in the final UPDATE then matches
@@ -624,7 +631,7 @@ BEGIN
 			AND Sadere > 0
 		 ORDER BY OperDate DESC) AS SSKK
 	UPDATE SanadKala SET
-		TotalPrice = TotalPrice - SPrice
+		TotalPrice = TotalPrice + SPrice
 	FROM SanadKala INNER JOIN #SanadKala ON SanadKala.GSanadKalaID = #SanadKala.GSanadKalaID
 END";
          ExecuteCommand(strSql);
@@ -655,7 +662,7 @@ BEGIN
 			AND Sadere > 0
 		 ORDER BY OperDate DESC) AS SSKK
 	UPDATE SanadKala SET
-		TotalPrice = TotalPrice - SPrice
+		TotalPrice = TotalPrice + SPrice
 	FROM SanadKala INNER JOIN #SanadKala ON SanadKala.GSanadKalaID = #SanadKala.GSanadKalaID
 END";
          ExecuteCommand(strSql);

@@ -157,7 +157,7 @@ WHERE   (RS.GInvID = @GInvID OR @GInvID IS NULL)
 	AND (RS.FinancialYear = @FinancialYear)
 GROUP BY OCS.GMoinId, OCS.GTafzilId, OCS.GTafzil5Id, OCS.GTafzil6Id, Sdtl5.SubDetailCode, Sdtl4.SubDetailCode,
 	Sdtl5.SubDetailCode, Sdtl6.SubDetailCode, Sdtl5.SubDetailName, Sdtl4.SubDetailName, Sdtl6.SubDetailName,
-	Sdtl5.SubDetailName, dbo.tblCoding.AccCode, dbo.tblCoding.AccName, BuyFactureOtherCostTypeName, PardakhtTypeCode
+	Sdtl5.SubDetailName, dbo.tblCoding.AccCode, dbo.tblCoding.AccName, BuyFactureOtherCostTypeName, PardakhtTypeCode, OCS.TaxId, OCS.SupplierPayment
 HAVING
 (
 	OCS.GTafzilId = @GCustID OR

@@ -168,8 +168,8 @@ SELECT * FROM Attribute
 
             // This builds one row per product and three columns per distinct attribute name.
             // Spaces become underscores, so "Color Name" gives [GColor_NameID] uniqueidentifier,
-            // [Color_Name] nvarchar(50) and the same name with the N'' prefix from the code, at
-            // nvarchar(10). The table is dropped inside TRY so that the first run, when there is
+            // [Color_Name] nvarchar(200) and the same name with the N'' prefix from the code, at
+            // nvarchar(50). The table is dropped inside TRY so that the first run, when there is
             // no table yet, still goes on. An ALTER that fails, for example when "A B" and "A_B"
             // map to the same column, is ignored by the empty CATCH. In the second loop the quotes
             // inside the dynamic SQL are doubled, and @attName is passed in as a parameter rather
@@ -202,13 +202,13 @@ BEGIN
         END TRY
         BEGIN CATCH
         END CATCH
-        SET @cmdAddColumns = 'Alter Table tblKalaAttributes Add ' + QUOTENAME(Replace(@attName, ' ','_')) + ' nvarchar(50) '
+        SET @cmdAddColumns = 'Alter Table tblKalaAttributes Add ' + QUOTENAME(Replace(@attName, ' ','_')) + ' nvarchar(200) '
         BEGIN TRY
         	EXEC sp_executesql @cmdAddColumns;
         END TRY
         BEGIN CATCH
         END CATCH
-        SET @cmdAddColumns = 'Alter Table tblKalaAttributes Add ' + QUOTENAME(Replace(N'کد_' + @attName, ' ','_')) + ' nvarchar(10) '
+        SET @cmdAddColumns = 'Alter Table tblKalaAttributes Add ' + QUOTENAME(Replace(N'کد_' + @attName, ' ','_')) + ' nvarchar(50) '
         BEGIN TRY
         	EXEC sp_executesql @cmdAddColumns;
         END TRY
@@ -388,8 +388,8 @@ ELSE
         {
             // Fix column sizes
             string cmd = "ALTER TABLE AttributeDetail ALTER COLUMN AttributeDetailCode nvarchar(50)";
-            // These columns are widened here, but the Insert, Update and InsertUpdate procedures
-            // below still declare @AttributeDetailCode as nvarchar(10).
+            // These columns are widened here, and the procedures below take
+            // @AttributeDetailCode as nvarchar(50) to match.
             this.ExecuteCommand(cmd);
             cmd = "ALTER TABLE AttributeDetail ALTER COLUMN AttributeDetailValue nvarchar(200)";
             this.ExecuteCommand(cmd);
@@ -435,7 +435,7 @@ ALTER TABLE dbo.AttributeDetail DROP CONSTRAINT PK_AttributeDetail
             // Fix SPs
             cmd = @"ALTER PROCEDURE [dbo].[usp_AttributeDetailInsert]
                     (
-                        @AttributeDetailCode nvarchar(10),
+                        @AttributeDetailCode nvarchar(50),
                         @AttributeDetailValue nvarchar(200),
                         @GCompanyID uniqueidentifier,
                         @GAttributeID uniqueidentifier,
@@ -473,7 +473,7 @@ ALTER TABLE dbo.AttributeDetail DROP CONSTRAINT PK_AttributeDetail
             this.ExecuteCommand(cmd);
             cmd = @"ALTER PROCEDURE [dbo].[usp_AttributeDetailUpdate]
 (
-    @AttributeDetailCode nvarchar(10),
+    @AttributeDetailCode nvarchar(50),
     @AttributeDetailValue nvarchar(200),
     @GAttributeDetailID uniqueidentifier,
     @GCompanyID uniqueidentifier,
@@ -530,7 +530,7 @@ ELSE
             cmd = @"ALTER PROCEDURE [dbo].[usp_AttributeDetailInsertUpdate]
 (
 	@GAttributeDetailID uniqueidentifier,
-    @AttributeDetailCode nvarchar(10),
+    @AttributeDetailCode nvarchar(50),
     @AttributeDetailValue nvarchar(200),
     @GCompanyID uniqueidentifier,
     @GAttributeID uniqueidentifier,
@@ -591,11 +591,13 @@ REFERENCES [dbo].[tblKala] ([GKalaID])
 
 ALTER TABLE [dbo].[KalaLabel] CHECK CONSTRAINT [FK_KalaLabel_tblKala]";
             this.ExecuteCommand(cmd);
-            cmd = @"ALTER TABLE dbo.AttributeDetail	DROP COLUMN AttributeID
+            cmd = @"IF COL_LENGTH('dbo.AttributeDetail', 'AttributeID') IS NOT NULL
+BEGIN
+ALTER TABLE dbo.AttributeDetail	DROP COLUMN AttributeID
 ALTER TABLE dbo.AttributeDetail2KalaGroup DROP CONSTRAINT FK_AttributeDetail2KalaGroup_AttributeDetail
 ALTER TABLE dbo.KalaGroup2AttributeDetail DROP CONSTRAINT FK_KalaGroup2AttributeDetail_AttributeDetail
 ALTER TABLE dbo.AttributeDetail DROP CONSTRAINT PK_AttributeDetail
-";
+END";
             this.ExecuteCommand(cmd);
         }
 

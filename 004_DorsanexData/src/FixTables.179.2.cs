@@ -162,7 +162,7 @@ ORDER BY Montaj.MontajNo DESC";
 	@MontajNo nvarchar(10),
 	@MontajAtf nvarchar(10),
 	@MontajDate nvarchar(10),
-	@MontajDescription nvarchar(250),
+	@MontajDescription nvarchar(500),
 	@GSanadID uniqueidentifier,
 	@OperKind tinyint,
 	@FinancialYear int,
@@ -193,7 +193,8 @@ SET
 	[LastUpdatedBy] = @LastUpdatedBy,
 	[LastUpdatedDate] = @LastUpdatedDate,
     [FinancialYear] = @FinancialYear,
-    [StatusCode] = @StatusCode
+    [StatusCode] = @StatusCode,
+    [IsMontaj] = @IsMontaj
 WHERE
 	[GMontajID] = @GMontajID";
             this.ExecuteCommand(sql);

@@ -177,8 +177,8 @@ SELECT * FROM Attribute";
             // Each run drops the table if it exists (the empty CATCH absorbs the error when it
             // does not) and recreates it with only GKalaID. A cursor then adds three columns per
             // distinct attribute name, with spaces turned into underscores. For a name "Size
-            // Group" these are GSize_GroupID uniqueidentifier, Size_Group nvarchar(50), and an
-            // nvarchar(10) code column named with a prefix plus Size_Group.
+            // Group" these are GSize_GroupID uniqueidentifier, Size_Group nvarchar(200), and an
+            // nvarchar(50) code column named with a prefix plus Size_Group.
             T = @"ALTER PROCEDURE [dbo].[usp_AttributeKala_Fill_tblKalaAttributes]
 AS
 BEGIN
@@ -205,13 +205,13 @@ BEGIN
         END TRY
         BEGIN CATCH
         END CATCH
-        SET @cmdAddColumns = 'Alter Table tblKalaAttributes Add ' + QUOTENAME(Replace(@attName, ' ','_')) + ' nvarchar(50) '
+        SET @cmdAddColumns = 'Alter Table tblKalaAttributes Add ' + QUOTENAME(Replace(@attName, ' ','_')) + ' nvarchar(200) '
         BEGIN TRY
         	EXEC sp_executesql @cmdAddColumns;
         END TRY
         BEGIN CATCH
         END CATCH
-        SET @cmdAddColumns = 'Alter Table tblKalaAttributes Add ' + QUOTENAME(Replace(N'کد_' + @attName, ' ','_')) + ' nvarchar(10) '
+        SET @cmdAddColumns = 'Alter Table tblKalaAttributes Add ' + QUOTENAME(Replace(N'کد_' + @attName, ' ','_')) + ' nvarchar(50) '
         BEGIN TRY
         	EXEC sp_executesql @cmdAddColumns;
         END TRY
@@ -387,8 +387,8 @@ ELSE
         /// </summary>
         private void AttributeDetail()
         {
-            // The code column is widened to 50 characters; the procedures below still declare
-            // their code parameter as nvarchar(10).
+            // The code column is widened to 50 characters; the procedures below declare their
+            // code parameter as nvarchar(50) to match.
             string T = "ALTER TABLE AttributeDetail ALTER COLUMN AttributeDetailCode nvarchar(50)";
             ExecuteCommand(T);
             T = "ALTER TABLE AttributeDetail ALTER COLUMN AttributeDetailValue nvarchar(200)";
@@ -436,7 +436,7 @@ ALTER TABLE dbo.AttributeDetail DROP CONSTRAINT PK_AttributeDetail";
             // result. Descriptions the caller leaves out are stored as empty strings, not NULL.
             T = @"ALTER PROCEDURE [dbo].[usp_AttributeDetailInsert]
                     (
-                        @AttributeDetailCode nvarchar(10),
+                        @AttributeDetailCode nvarchar(50),
                         @AttributeDetailValue nvarchar(200),
                         @GCompanyID uniqueidentifier,
                         @GAttributeID uniqueidentifier,
@@ -476,7 +476,7 @@ ALTER TABLE dbo.AttributeDetail DROP CONSTRAINT PK_AttributeDetail";
             // to '', a caller that omits them clears any descriptions already stored.
             T = @"ALTER PROCEDURE [dbo].[usp_AttributeDetailUpdate]
 (
-    @AttributeDetailCode nvarchar(10),
+    @AttributeDetailCode nvarchar(50),
     @AttributeDetailValue nvarchar(200),
     @GAttributeDetailID uniqueidentifier,
     @GCompanyID uniqueidentifier,
@@ -531,7 +531,7 @@ ELSE
             T = @"ALTER PROCEDURE [dbo].[usp_AttributeDetailInsertUpdate]
 (
 	@GAttributeDetailID uniqueidentifier,
-    @AttributeDetailCode nvarchar(10),
+    @AttributeDetailCode nvarchar(50),
     @AttributeDetailValue nvarchar(200),
     @GCompanyID uniqueidentifier,
     @GAttributeID uniqueidentifier,
@@ -588,10 +588,13 @@ ALTER TABLE [dbo].[KalaLabel]  WITH CHECK ADD  CONSTRAINT [FK_KalaLabel_tblKala]
 REFERENCES [dbo].[tblKala] ([GKalaID])
 ALTER TABLE [dbo].[KalaLabel] CHECK CONSTRAINT [FK_KalaLabel_tblKala]";
             ExecuteCommand(T);
-            T = @"ALTER TABLE dbo.AttributeDetail	DROP COLUMN AttributeID
+            T = @"IF COL_LENGTH('dbo.AttributeDetail', 'AttributeID') IS NOT NULL
+BEGIN
+ALTER TABLE dbo.AttributeDetail	DROP COLUMN AttributeID
 ALTER TABLE dbo.AttributeDetail2KalaGroup DROP CONSTRAINT FK_AttributeDetail2KalaGroup_AttributeDetail
 ALTER TABLE dbo.KalaGroup2AttributeDetail DROP CONSTRAINT FK_KalaGroup2AttributeDetail_AttributeDetail
-ALTER TABLE dbo.AttributeDetail DROP CONSTRAINT PK_AttributeDetail";
+ALTER TABLE dbo.AttributeDetail DROP CONSTRAINT PK_AttributeDetail
+END";
             ExecuteCommand(T);
         }
 

@@ -157,7 +157,7 @@ SELECT @gid AS GTransChkdMasterId";
             // values already set. Both GCashID and GSrcCashId start from the cheque's own GCashID.
             cmdtxt = @"UPDATE tblTransChkd SET GCashID = dbo.tblChkd.GCashID
 FROM dbo.tblTransChkd INNER JOIN dbo.tblChkd ON dbo.tblTransChkd.GChkdID = dbo.tblChkd.GChkdID
-WHERE GCashID IS NULL";
+WHERE dbo.tblTransChkd.GCashID IS NULL";
             ExecuteCommand(cmdtxt);
             // Widened to match the nvarchar(500) @Description parameter, so longer descriptions
             // are not cut off or rejected.
@@ -235,6 +235,7 @@ BEGIN TRAN
     IF EXISTS (SELECT 1 FROM tblTransChkd WHERE GTransID = @GTransID)
     BEGIN
         UPDATE tblTransChkd SET GChkdID = @GChkdID, TransDate = @TransDate, OperKind = @OperKind, Description = @Description, GBankId = @GBankId, GSrcCashId = @GSrcCashId, GCashId = @GCashId, GTransChkdMasterId = @GTransChkdMasterId, FinancialYear = @FinancialYear, CheckStatus = @CheckStatus, GSubDetailID_Par = @GSubDetailID_Par Where GTransID = @GTransID
+        SET @Err = @Err + @@ERROR
     END
     ELSE
     BEGIN
@@ -367,6 +368,7 @@ BEGIN
 	FOR
 	SELECT RowNo, SanadDate, AccCode, AccName, SubDetailCode, SubDetailName, Debit, Credit, CredKind, Title, Remain
 	FROM #SanadRd
+	ORDER BY RowNo
 	OPEN MY_CURSOR
 	FETCH NEXT FROM MY_CURSOR INTO @RowNo, @SanadDate, @AccCode, @AccName, @SubDetailCode, @SubDetailName, @Debit, @Credit, @CredKind, @Title, @Remain
 	WHILE @@FETCH_STATUS = 0

@@ -422,7 +422,7 @@ namespace Dorsanex.Data
 	                        "\t@OwnerMantaghe nvarchar(50) = '',\r\n" +
 	                        "\t@IsRegSayad bit = 0,\r\n" +
 	                        "\t@SayadDate nvarchar(10) = '',\r\n" +
-	                        "\t@SayadPeygiriNo nvarchar(50) = '',\r\n" +
+	                        "\t@SayadPeygiriNo nvarchar(100) = '',\r\n" +
 	                        "\t@SayadDesc nvarchar(250) = ''\r\n" +
                         ")\r\n" +
                         "AS\r\n" +
@@ -494,6 +494,7 @@ namespace Dorsanex.Data
                                 "        [GSubDetailId5_Dar],\r\n" +
                                 "        [GSubDetailId6_Dar],\r\n" +
                                 "        [GSubDetailId_Par],\r\n" +
+                                "        [GCompanyID],\r\n" +
                                 "        [ReturnToCustomerTasvie],\r\n" +
                                 "        [DaryaftTypeCode],\r\n" +
                                 "        [OwnerNationalId],\r\n" +
@@ -531,6 +532,7 @@ namespace Dorsanex.Data
                                 "        @GSubDetailId5_Dar,\r\n" +
                                 "        @GSubDetailId6_Dar,\r\n" +
                                 "        @GSubDetailId_Par,\r\n" +
+                                "        @GCompanyID,\r\n" +
                                 "        CAST(0 AS bit),\r\n" +
                                 "        @DaryaftTypeCode,\r\n" +
                                 "        @OwnerNationalId,\r\n" +

@@ -186,8 +186,8 @@ WHERE [MontajConsum].[GKalaID] = @GKalaID";
             ExecuteCommand(creatSql);
             
             // Overwrites every column of the row, including nullable ones, so a NULL argument
-            // clears that field. It does not set TotalPrice, so an updated row keeps whatever
-            // total it already had.
+            // clears that field. TotalPrice is added to this procedure by a later step, once that
+            // column exists.
             creatSql =
             @"CREATE PROCEDURE [dbo].[usp_MontajConsumUpdate] (
 	@GMontajConsumID uniqueidentifier,
@@ -344,6 +344,45 @@ VALUES
 )
 
 SELECT @GMontajConsumID AS GMontajConsumID";
+            ExecuteCommand(creatSql);
+
+            // Replaces the earlier update procedure so callers can pass TotalPrice. When
+            // @TotalPrice is omitted or NULL, the stored total is kept.
+            creatSql =
+            @"ALTER PROCEDURE [dbo].[usp_MontajConsumUpdate] (
+	@GMontajConsumID uniqueidentifier,
+	@GMontajID uniqueidentifier,
+	@GKalaID uniqueidentifier,
+	@GInvID uniqueidentifier,
+	@Quantity decimal(20, 8),
+	@GCompanyID uniqueidentifier,
+	@UnitPrice decimal(18, 0),
+	@GSaleRequestId uniqueidentifier,
+	@SefareshNo nvarchar(50),
+	@RadyabiNo nvarchar(50),
+	@GKalaSecUnitID uniqueidentifier,
+	@SecUnitQuantity decimal(20, 8),
+	@TotalPrice decimal(18, 0) = NULL
+)
+AS
+SET NOCOUNT ON
+UPDATE
+	[MontajConsum]
+SET
+	[GMontajID] = @GMontajID,
+	[GKalaID] = @GKalaID,
+	[GInvID] = @GInvID,
+	[Quantity] = @Quantity,
+	[GCompanyID] = @GCompanyID,
+	[UnitPrice] = @UnitPrice,
+	[GSaleRequestId] = @GSaleRequestId,
+	[SefareshNo] = @SefareshNo,
+	[RadyabiNo] = @RadyabiNo,
+	[GKalaSecUnitID] = @GKalaSecUnitID,
+	[SecUnitQuantity] = @SecUnitQuantity,
+	[TotalPrice] = COALESCE(@TotalPrice, [TotalPrice])
+WHERE
+	[GMontajConsumID] = @GMontajConsumID";
             ExecuteCommand(creatSql);
 
             // Rewritten to also return TotalPrice as the last column. The other select procedures

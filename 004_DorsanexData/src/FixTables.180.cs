@@ -217,7 +217,8 @@ SET
 	[LastUpdatedBy] = @LastUpdatedBy,
 	[LastUpdatedDate] = @LastUpdatedDate,
     [FinancialYear] = @FinancialYear,
-    [StatusCode] = @StatusCode
+    [StatusCode] = @StatusCode,
+    [IsMontaj] = @IsMontaj
 WHERE
 	[GMontajID] = @GMontajID";
             ExecuteCommand(script);

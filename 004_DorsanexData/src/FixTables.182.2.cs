@@ -530,7 +530,7 @@ BEGIN
 	;WITH RunningTotals AS (
     SELECT
         *,
-        SUM(Varede) OVER (ORDER BY OperDate Desc) AS CumulativeSum
+        SUM(Varede) OVER (ORDER BY OperDate Desc ROWS BETWEEN UNBOUNDED PRECEDING AND CURRENT ROW) AS CumulativeSum
     FROM @TEMP
 	)
     INSERT INTO @TEMP2
@@ -553,7 +553,7 @@ BEGIN
         FROM @TEMP2
         WHERE PriceUSD IS NULL
     END
-    ELSE IF EXISTS (SELECT 1 FROM @TEMP2 WHERE Varede >= @cnt)
+    ELSE IF (SELECT COUNT(*) FROM @TEMP2) = 1 AND EXISTS (SELECT 1 FROM @TEMP2 WHERE Varede >= @cnt)
     BEGIN
         SELECT @Result = CAST(SUM(PriceUSD) / NULLIF(SUM(Varede), 0) AS NVARCHAR(100))
         FROM @TEMP2
@@ -564,7 +564,7 @@ BEGIN
         WITH RunningSum AS (
             SELECT
                 *,
-                SUM(Varede) OVER (ORDER BY OperDate DESC) AS CumulativeSum
+                SUM(Varede) OVER (ORDER BY OperDate DESC ROWS BETWEEN UNBOUNDED PRECEDING AND CURRENT ROW) AS CumulativeSum
             FROM @TEMP2
         ),
         FilteredData AS (

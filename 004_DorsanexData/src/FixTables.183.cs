@@ -459,7 +459,7 @@ BEGIN
 	;WITH RunningTotals AS (
     SELECT
         *,
-        SUM(Varede) OVER (ORDER BY OperDate Desc) AS CumulativeSum
+        SUM(Varede) OVER (ORDER BY OperDate Desc ROWS BETWEEN UNBOUNDED PRECEDING AND CURRENT ROW) AS CumulativeSum
     FROM @TEMP
 	)
     INSERT INTO @TEMP2
@@ -482,7 +482,7 @@ BEGIN
         FROM @TEMP2
         WHERE PriceUSD IS NULL
     END
-    ELSE IF EXISTS (SELECT 1 FROM @TEMP2 WHERE Varede >= @cnt)
+    ELSE IF (SELECT COUNT(*) FROM @TEMP2) = 1 AND EXISTS (SELECT 1 FROM @TEMP2 WHERE Varede >= @cnt)
     BEGIN
         SELECT @Result = CAST(SUM(PriceUSD) / NULLIF(SUM(Varede), 0) AS NVARCHAR(100))
         FROM @TEMP2
@@ -493,7 +493,7 @@ BEGIN
         WITH RunningSum AS (
             SELECT
                 *,
-                SUM(Varede) OVER (ORDER BY OperDate DESC) AS CumulativeSum
+                SUM(Varede) OVER (ORDER BY OperDate DESC ROWS BETWEEN UNBOUNDED PRECEDING AND CURRENT ROW) AS CumulativeSum
             FROM @TEMP2
         ),
         FilteredData AS (
@@ -517,7 +517,7 @@ BEGIN
 END";
             // PriceUSD is NULL when no currency price shares the row's date, or when Varede or the
             // price is zero; the first branch then returns a message with one such OperDate.
-            // Otherwise, if any kept row alone covers @cnt, only those rows are averaged. If not,
+            // Otherwise, if the only kept row alone covers @cnt, that row is averaged. If not,
             // the row that crosses @cnt counts only @cnt minus the earlier total. For Varede 4, 5,
             // 3 with PriceUSD 8, 15, 6, the last row counts 1 of its 3 units, giving (8 + 15 + 2)
             // / 10 = 2.5. When there are no rows, the result is NULL and becomes the fallback

@@ -279,9 +279,8 @@ namespace Dorsanex.Data
             sqlCommand = @"ALTER TABLE [Erjah] DROP COLUMN [SendKind]";
             ExecuteCommand(sqlCommand);
 
-            // A NOT NULL column with no default can only be added while the table has no rows. On
-            // a populated Erjah, SQL Server rejects this step.
-            sqlCommand = @"ALTER TABLE [Erjah] ADD  [ErjahNo] int not null";
+            // Added as nullable with no default, so the step also works on a populated Erjah.
+            sqlCommand = @"ALTER TABLE [Erjah] ADD  [ErjahNo] int null";
             ExecuteCommand(sqlCommand);
 
             // Because a default is given, SQL Server fills getdate() into existing rows, so NOT
@@ -289,9 +288,8 @@ namespace Dorsanex.Data
             sqlCommand = @"ALTER TABLE [Erjah] ADD  [ErjahDate] datetime default getdate() not null";
             ExecuteCommand(sqlCommand);
 
-            // Like ErjahNo, this NOT NULL column has no default, so adding it needs an empty
-            // table. The ALTER COLUMN further down relaxes it.
-            sqlCommand = @"ALTER TABLE [Erjah] ADD  [Emergence] tinyint not null";
+            // Like ErjahNo, this column is added as nullable, so a populated table takes it too.
+            sqlCommand = @"ALTER TABLE [Erjah] ADD  [Emergence] tinyint null";
             ExecuteCommand(sqlCommand);
 
             sqlCommand = @"ALTER TABLE [Erjah] ADD  [ExpireDate] datetime";
@@ -349,7 +347,7 @@ namespace Dorsanex.Data
             ExecuteCommand(sqlCommand);
 
             // Leaving NOT NULL out of ALTER COLUMN lets Emergence accept nulls under the default
-            // session settings, which undoes the constraint added above.
+            // session settings, so it stays nullable.
             sqlCommand = @"ALTER TABLE [Erjah] ALTER COLUMN Emergence tinyint";
             ExecuteCommand(sqlCommand);
 
@@ -442,16 +440,13 @@ FROM            dbo.Forms RIGHT OUTER JOIN
                         END";
             ExecuteCommand(sqlCommand);
 
-            // The ALTER re-applies the same trigger body, so the definition is fixed whether or
+            // The ALTER applies the final trigger body, so the definition is fixed whether or
             // not the CREATE above took effect.
             sqlCommand = @"ALTER TRIGGER [dbo].[UpdateHasLetter]
 ON  [dbo].[Erjah]
 AFTER INSERT  AS
 BEGIN
-    DECLARE @GempID uniqueidentifier , @uid uniqueidentifier
-    SET @GempID = (select GReceiverID from inserted )
-    SET @uid = (Select Top 1 GuCode From EmployToUser Where GempID = @GempID)
-    Update TUA_User set HasLetter = 1 WHERE GuCode = @uid
+    Update TUA_User set HasLetter = 1 WHERE GuCode IN (Select (Select Top 1 GuCode From EmployToUser Where EmployToUser.GempID = i.GReceiverID) From inserted i)
 END";
             ExecuteCommand(sqlCommand);
         }
@@ -509,9 +504,7 @@ FROM   dbo.SecCanSend INNER JOIN
    AFTER  INSERT
 AS
 BEGIN
-	declare @uid uniqueidentifier
-	set @uid = (select GUserID from inserted)
-	Update TUA_User set HasMessage = 1 WHERE GuCode = @uid
+	Update TUA_User set HasMessage = 1 WHERE GuCode IN (select GUserID from inserted)
 END";
             ExecuteCommand(sqlCommand);
             // The cursor visits every user linked to the receiving structure and every user linked

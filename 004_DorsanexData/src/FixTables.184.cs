@@ -27,6 +27,12 @@ namespace Dorsanex.Data
         SqlConnection SqlCon;
 #endif
 
+        /// <summary>
+        /// True while DropAndCreateMenu is rebuilding the menu table after a failed insert, so the
+        /// rebuild is tried again only once.
+        /// </summary>
+        private bool rebuildingMenu;
+
 
         /// <summary>
         /// Wraps a database name in brackets for splicing into SQL text, doubling any closing
@@ -462,7 +468,18 @@ WHERE Mnu.mCode COLLATE Arabic_CI_AS NOT IN (SELECT mCode FROM " + QuoteDatabase
             }
             catch
             {
-                DropAndCreateMenu(DataBaseName);
+                if (!rebuildingMenu)
+                {
+                    rebuildingMenu = true;
+                    try
+                    {
+                        DropAndCreateMenu(DataBaseName);
+                    }
+                    finally
+                    {
+                        rebuildingMenu = false;
+                    }
+                }
             }
 
             if (SqlCon.State != ConnectionState.Closed)

@@ -326,7 +326,7 @@ namespace Dorsanex.Data
             sql = "ALTER TABLE [Erjah] DROP COLUMN [SendKind]";
             this.ExecuteCommand(sql);
 
-            sql = "ALTER TABLE [Erjah] ADD  [ErjahNo] int not null";
+            sql = "ALTER TABLE [Erjah] ADD  [ErjahNo] int null";
             this.ExecuteCommand(sql);
 
             // Because a default is supplied, SQL Server fills the new NOT NULL ErjahDate on
@@ -334,7 +334,7 @@ namespace Dorsanex.Data
             sql = "ALTER TABLE [Erjah] ADD  [ErjahDate] datetime default getdate() not null";
             this.ExecuteCommand(sql);
 
-            sql = "ALTER TABLE [Erjah] ADD  [Emergence] tinyint not null";
+            sql = "ALTER TABLE [Erjah] ADD  [Emergence] tinyint null";
             this.ExecuteCommand(sql);
 
             sql = "ALTER TABLE [Erjah] ADD  [ExpireDate] datetime";
@@ -395,8 +395,7 @@ namespace Dorsanex.Data
 
 
             // Restating only the type, without NULL or NOT NULL, lets SQL Server apply its default
-            // nullability; under the usual ANSI settings this makes Emergence nullable despite the
-            // NOT NULL it was added with.
+            // nullability; under the usual ANSI settings this keeps Emergence nullable.
             sql = "ALTER TABLE [Erjah] ALTER COLUMN Emergence tinyint";
             this.ExecuteCommand(sql);
 
@@ -484,15 +483,12 @@ FROM            dbo.Forms RIGHT OUTER JOIN
             // After each insert into Erjah, it looks up a user for the receiving employee through
             // EmployToUser and sets that user's HasLetter flag to 1. TOP 1 has no ORDER BY, so
             // when an employee maps to several users, the one chosen is not fixed. When no mapping
-            // exists, @uid stays NULL and the UPDATE matches no row.
+            // exists, the lookup gives NULL and the UPDATE matches no row.
             sql = @"CREATE TRIGGER [dbo].[UpdateHasLetter]
                         ON  [dbo].[Erjah]
                         AFTER INSERT  AS
                         BEGIN
-                        	declare @GempID uniqueidentifier , @uid uniqueidentifier
-                        	set @GempID = (select GReceiverID from inserted )
-                        	set @uid = (Select Top 1 GuCode From EmployToUser Where GempID = @GempID)
-                        	Update TUA_User set HasLetter = 1 WHERE GuCode = @uid
+                        	Update TUA_User set HasLetter = 1 WHERE GuCode IN (Select (Select Top 1 e.GuCode From EmployToUser e Where e.GempID = i.GReceiverID) From inserted i)
                         END";
             this.ExecuteCommand(sql);
 
@@ -502,10 +498,7 @@ FROM            dbo.Forms RIGHT OUTER JOIN
 ON  [dbo].[Erjah]
 AFTER INSERT  AS
 BEGIN
-    DECLARE @GempID uniqueidentifier , @uid uniqueidentifier
-    SET @GempID = (select GReceiverID from inserted )
-    SET @uid = (Select Top 1 GuCode From EmployToUser Where GempID = @GempID)
-    Update TUA_User set HasLetter = 1 WHERE GuCode = @uid
+    Update TUA_User set HasLetter = 1 WHERE GuCode IN (Select (Select Top 1 e.GuCode From EmployToUser e Where e.GempID = i.GReceiverID) From inserted i)
 END";
             this.ExecuteCommand(sql);
         }
@@ -580,9 +573,7 @@ FROM   dbo.SecCanSend INNER JOIN
    AFTER  INSERT
 AS
 BEGIN
-	declare @uid uniqueidentifier
-	set @uid = (select GUserID from inserted)
-	Update TUA_User set HasMessage = 1 WHERE GuCode = @uid
+	Update TUA_User set HasMessage = 1 WHERE GuCode IN (select GUserID from inserted)
 END";
             this.ExecuteCommand(sql);
 

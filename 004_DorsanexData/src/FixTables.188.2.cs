@@ -21,7 +21,9 @@ namespace Dorsanex.Data
                                                       GuCode AS GUserID, GCompanyID, GuCode, uCode
                                 FROM         dbo.TUA_User";
             this.ExecuteCommand(sql);
-            sql = @"SELECT     dbo.Messages.GMessageID, dbo.Messages.MessageDate, dbo.Messages.GSenderID, dbo.Messages.SubjectDesc, dbo.Messages.MessageDesc,
+            sql = @"CREATE VIEW [dbo].[View_Messages]
+                        AS
+                        SELECT     dbo.Messages.GMessageID, dbo.Messages.MessageDate, dbo.Messages.GSenderID, dbo.Messages.SubjectDesc, dbo.Messages.MessageDesc,
                               dbo.TUA_User.uName AS SenderName, '' AS MessageStatusName, dbo.Messages.GCompanyID, dbo.Messages.GMainPageID, dbo.MessageRecs.GUserID,
                               dbo.MessageRecs.MsgStatusCode
                         FROM         dbo.TUA_User INNER JOIN

@@ -32,7 +32,7 @@ namespace Dorsanex.Data
       // The default applies only to rows inserted later without a PersonDesc value; existing rows
       // keep their current PersonDesc.
       SQLCommand = @"ALTER TABLE dbo.Persons ADD CONSTRAINT
-	DF_Persons_PersonDesc DEFAULT 'توضیحات' FOR PersonDesc";
+	DF_Persons_PersonDesc DEFAULT N'توضیحات' FOR PersonDesc";
       ExecuteCommand(SQLCommand);
 
       // ALTER VIEW must be the only statement in its batch, so each view gets its own
@@ -292,15 +292,15 @@ FROM   StructureKartabl INNER JOIN
 ALTER TABLE dbo.StructureKartabl ALTER COLUMN StructureID int NULL";
       ExecuteCommand(SQLCommand);
 
+      SQLCommand = @"ALTER TABLE dbo.Structures ADD CanArchive bit NULL
+ALTER TABLE dbo.Structures ADD GstParentID uniqueidentifier NULL
+ALTER TABLE dbo.Structures ADD CanErjahSameLevel bit NULL";
+      ExecuteCommand(SQLCommand);
+
       // This is a self-join on Structures: a structure whose stParentID is 5 takes the GstID of
       // the structure with stID 5. Rows with no matching parent are left unchanged.
       SQLCommand = @"UPDATE Structures SET GstParentID = TTT.GstID
 FROM   Structures INNER JOIN (SELECT GstID, stID FROM dbo.Structures AS Structures_1) AS TTT ON dbo.Structures.stParentID = TTT.stID";
-      ExecuteCommand(SQLCommand);
-
-      SQLCommand = @"ALTER TABLE dbo.Structures ADD CanArchive bit NULL
-ALTER TABLE dbo.Structures ADD GstParentID uniqueidentifier NULL
-ALTER TABLE dbo.Structures ADD CanErjahSameLevel bit NULL";
       ExecuteCommand(SQLCommand);
 
       // This batch only adds and alters columns, and no statement in it reads the new columns, so

@@ -159,9 +159,9 @@ FROM            dbo.Session INNER JOIN
 		                TimeOfDay NVARCHAR(50)
                   )
 	                declare @i int = 0
-	                while (@i < 17)
+	                while (@i < 18)
 		                Begin
-			                insert into #tmp values('','','','','','','',@i, Cast(6 + @i AS nvarchar(20)) + N'تا ' + Cast(7 + @i AS nvarchar(20)))
+			                insert into #tmp values('','','','','','','',@i, Cast(5 + @i AS nvarchar(20)) + N'تا ' + Cast(6 + @i AS nvarchar(20)))
 		                Set @i = @i + 1
 	                End
 					Declare @dayOfWeek int = DatePart(dw, GetDate())
@@ -207,31 +207,31 @@ FROM            dbo.Session INNER JOIN
 	                WHERE SessionPDate between @StartWeek and @EndWeek and [Persons].GPersonID = @GPersonID
 	                Update #tmp set Saturday = #tmpDate.SessionDescription
 	                from #tmpDate
-	                where ID+6 between cast(#tmpDate.StartTime AS int) and cast(#tmpDate.EndTime AS int) - 1
+	                where ID > 0 and ID+5 between cast(#tmpDate.StartTime AS int) and cast(#tmpDate.EndTime AS int) - 1
 		                and #tmpDate.SessionDayWeek = 7
 	                Update #tmp set Sunday = #tmpDate.SessionDescription
 	                from #tmpDate
-	                where ID+6 between cast(#tmpDate.StartTime AS int) and cast(#tmpDate.EndTime AS int) - 1
+	                where ID > 0 and ID+5 between cast(#tmpDate.StartTime AS int) and cast(#tmpDate.EndTime AS int) - 1
 		                and #tmpDate.SessionDayWeek = 1
 	                Update #tmp set Monday = #tmpDate.SessionDescription
 	                from #tmpDate
-	                where ID+6 between cast(#tmpDate.StartTime AS int) and cast(#tmpDate.EndTime AS int) - 1
+	                where ID > 0 and ID+5 between cast(#tmpDate.StartTime AS int) and cast(#tmpDate.EndTime AS int) - 1
 		                and #tmpDate.SessionDayWeek = 2
 	                Update #tmp set Tuesday = #tmpDate.SessionDescription
 	                from #tmpDate
-	                where ID+6 between cast(#tmpDate.StartTime AS int) and cast(#tmpDate.EndTime AS int) - 1
+	                where ID > 0 and ID+5 between cast(#tmpDate.StartTime AS int) and cast(#tmpDate.EndTime AS int) - 1
 		                and #tmpDate.SessionDayWeek = 3
 	                Update #tmp set Wednesday = #tmpDate.SessionDescription
 	                from #tmpDate
-	                where ID+6 between cast(#tmpDate.StartTime AS int) and cast(#tmpDate.EndTime AS int) - 1
+	                where ID > 0 and ID+5 between cast(#tmpDate.StartTime AS int) and cast(#tmpDate.EndTime AS int) - 1
 		                and #tmpDate.SessionDayWeek = 4
 	                Update #tmp set Thursday = #tmpDate.SessionDescription
 	                from #tmpDate
-	                where ID+6 between cast(#tmpDate.StartTime AS int) and cast(#tmpDate.EndTime AS int) - 1
+	                where ID > 0 and ID+5 between cast(#tmpDate.StartTime AS int) and cast(#tmpDate.EndTime AS int) - 1
 		                and #tmpDate.SessionDayWeek = 5
 	                Update #tmp set Friday = #tmpDate.SessionDescription
 	                from #tmpDate
-	                where ID+6 between cast(#tmpDate.StartTime AS int) and cast(#tmpDate.EndTime AS int) - 1
+	                where ID > 0 and ID+5 between cast(#tmpDate.StartTime AS int) and cast(#tmpDate.EndTime AS int) - 1
 		                and #tmpDate.SessionDayWeek = 6
 	                Select * From #tmp
 	                Drop Table #tmp

@@ -33,7 +33,9 @@ namespace Dorsanex.Data
 
          sql =
          #region sql
-            @"SELECT     dbo.Messages.GMessageID, dbo.Messages.MessageDate, dbo.Messages.GSenderID, dbo.Messages.SubjectDesc, dbo.Messages.MessageDesc,
+            @"CREATE VIEW [dbo].[View_Messages]
+                        AS
+                        SELECT     dbo.Messages.GMessageID, dbo.Messages.MessageDate, dbo.Messages.GSenderID, dbo.Messages.SubjectDesc, dbo.Messages.MessageDesc,
                               dbo.TUA_User.uName AS SenderName, '' AS MessageStatusName, dbo.Messages.GCompanyID, dbo.Messages.GMainPageID, dbo.MessageRecs.GUserID,
                               dbo.MessageRecs.MsgStatusCode
                         FROM         dbo.TUA_User INNER JOIN

@@ -137,7 +137,7 @@ SELECT 6 AS Radif, N'کسر میشود: موجودی کالای درجریان �
 FROM    dbo.View_SanadKala INNER JOIN
         dbo.tblKala ON dbo.View_SanadKala.GKalaID = dbo.tblKala.GKalaID INNER JOIN
         dbo.tblInv ON dbo.View_SanadKala.GInvID = dbo.tblInv.GInvID
-WHERE   (dbo.tblKala.InvKalaTypeID = 3) AND dbo.View_SanadKala.OperDate BETWEEN @FromDate AND @ToDate AND FinancialYear = @FinancialYear
+WHERE   (dbo.tblKala.InvKalaTypeID = 3) AND dbo.View_SanadKala.OperDate <= @ToDate AND FinancialYear = @FinancialYear
 UNION ALL
 SELECT  TOP 1 7 AS Radif, N'بهای تمام شده کالای تولید شده' AS ProfitTitle,  0 AS SalePrice_In, 0 AS SalePrice_Out
 UNION ALL

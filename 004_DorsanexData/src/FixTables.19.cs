@@ -208,6 +208,7 @@ BEGIN TRAN
     IF EXISTS (SELECT 1 FROM tblTransChkd WHERE GTransID = @GTransID)
     BEGIN
         UPDATE tblTransChkd SET GChkdID = @GChkdID, TransDate = @TransDate, OperKind = @OperKind, Description = @Description, GBankId = @GBankId, GSrcCashId = @GSrcCashId, GCashId = @GCashId, GTransChkdMasterId = @GTransChkdMasterId, FinancialYear = @FinancialYear, CheckStatus = @CheckStatus, GSubDetailID_Par = @GSubDetailID_Par Where GTransID = @GTransID
+        SET @Err = @Err + @@ERROR
     END
     ELSE
     BEGIN
@@ -330,6 +331,7 @@ BEGIN
 	FOR
 	SELECT RowNo, SanadDate, AccCode, AccName, SubDetailCode, SubDetailName, Debit, Credit, CredKind, Title, Remain
 	FROM #SanadRd
+	ORDER BY RowNo
 	OPEN MY_CURSOR
 	FETCH NEXT FROM MY_CURSOR INTO @RowNo, @SanadDate, @AccCode, @AccName, @SubDetailCode, @SubDetailName, @Debit, @Credit, @CredKind, @Title, @Remain
 	WHILE @@FETCH_STATUS = 0

@@ -538,8 +538,10 @@ Order By OrderBy
             ExecuteCommand(CommandText);
 
             // The two new parameters default to NULL, so older callers that pass only six
-            // arguments still compile against the procedure. Both date columns receive the same
-            // @CurrentDate, so a new row has LastUpdatedDate equal to CreatedByDate.
+            // arguments still compile against the procedure. A NULL @GCreatedByID is stored as
+            // the fixed creator GUID of the column default, as the column is NOT NULL. Both date
+            // columns receive the same @CurrentDate, so a new row has LastUpdatedDate equal to
+            // CreatedByDate.
             CommandText =
                 @"ALTER PROCEDURE [dbo].[usp_SecCustomReportsInsert] (
 	@GFormID uniqueidentifier,
@@ -578,7 +580,7 @@ BEGIN
 		@ReportsPersianTitle,
 		@OrderBy,
 		@CurrentDate,                                   -- تاریخ ایجاد
-		@GCreatedByID,                                  -- ایجادکننده
+		ISNULL(@GCreatedByID, '18165822-B60A-45CD-B286-24B3F50FA6DE'), -- ایجادکننده
 		@CurrentDate,                                   -- تاریخ آخرین به‌روزرسانی (همان تاریخ ایجاد)
 		@GLastUpdatedBy                                  -- آخرین به‌روزرسانی‌کننده (همان ایجادکننده)
 	)

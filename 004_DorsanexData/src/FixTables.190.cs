@@ -94,9 +94,9 @@ FROM            dbo.Session INNER JOIN
             // This body finds the week by counting week boundaries between day 0 and today with
             // DATEDIFF(wk, ...). It adds that many weeks back to day 0 and then offsets by -2
             // through 4 days. Day 0 falls on a Monday, so those offsets land on Saturday through
-            // Friday, and 7*@Week moves by whole weeks. Its grid, header and placement logic match
-            // the ALTER below. That ALTER replaces this body as soon as it runs, so only the later
-            // week computation takes effect.
+            // Friday, and 7*@Week moves by whole weeks. Unlike the ALTER below, it still turns row
+            // 0 into the header. That ALTER replaces this body as soon as it runs, so only the
+            // later week computation and header row take effect.
             commandText = @"CREATE PROCEDURE [dbo].[usp_Schedule]
                 (
 	                @GPersonID uniqueidentifier,
@@ -179,9 +179,11 @@ FROM            dbo.Session INNER JOIN
 	                Drop Table #tmp
 	                Drop Table #tmpDate
                 END ";
-            // Both bodies build the grid the same way. A loop inserts 17 rows, ID 0 to 16, each
+            // Both bodies build the hour rows the same way. A loop inserts 17 rows, ID 0 to 16, each
             // labelled with the hours 6+@i and 7+@i, so row 0 covers hour 6 and row 16 covers hour
-            // 22. Row 0 is then overwritten as a header: each day column gets a constant day label
+            // 22. The CREATE body then overwrites row 0 as a header, while the ALTER body adds a
+            // header row with ID -1 and returns rows ordered by ID. Each day column of the header
+            // gets a constant day label
             // plus SUBSTRING(..., 4, 3) and SUBSTRING(..., 1, 2) of the converted date. From a
             // 'DD/MM/YYYY' string those pieces are 'MM/' and 'DD', so the header shows month then
             // day.
@@ -217,6 +219,7 @@ FROM            dbo.Session INNER JOIN
 			                insert into #tmp values('','','','','','','',@i, Cast(6 + @i AS nvarchar(20)) + N'تا ' + Cast(7 + @i AS nvarchar(20)))
 		                Set @i = @i + 1
 	                End
+	                insert into #tmp values('','','','','','','',-1,'')
 					Declare @dayOfWeek int = DatePart(dw, GetDate())
 					Declare @daytoAdd int = 0
 					Declare @daytoMin int = 0
@@ -245,7 +248,7 @@ FROM            dbo.Session INNER JOIN
 	                Thursday =N'پنج شنبه - ' + SUBSTRING(@Thursday , 4 ,3 ) + SUBSTRING(@Thursday , 1 ,2 ) ,
 	                Friday =N'جمعه - ' + SUBSTRING(@Friday , 4 ,3 ) + SUBSTRING(@Friday , 1 ,2 ) ,
 	                TimeOfDay = N' ساعت '
-	                WHERE ID = 0
+	                WHERE ID = -1
 	                --declare @StartWeek nchar(10) = dbo.DateMDToSHD(DATEADD(wk, DATEDIFF(wk,0,GETDATE()), -2+ (7*@Week)))
 	                --declare @EndWeek nchar(10) =  dbo.DateMDToSHD(DATEADD(wk, DATEDIFF(wk,0,GETDATE()), 4+(7*@Week)))
 					declare @StartWeek nchar(10) = dbo.DateMDToSHD(DateAdd(d, @daytoMin ,GetDate()))
@@ -260,42 +263,42 @@ FROM            dbo.Session INNER JOIN
 	                WHERE SessionPDate between @StartWeek and @EndWeek and [Persons].GPersonID = @GPersonID
 	                Update #tmp set Saturday = #tmpDate.SessionDescription
 	                from #tmpDate
-	                where ID+6 between cast(#tmpDate.StartTime AS int) and cast(#tmpDate.EndTime AS int) - 1
+	                where ID >= 0 and ID+6 between cast(#tmpDate.StartTime AS int) and cast(#tmpDate.EndTime AS int) - 1
 		                and #tmpDate.SessionDayWeek = 7
 	                Update #tmp set Sunday = #tmpDate.SessionDescription
 	                from #tmpDate
-	                where ID+6 between cast(#tmpDate.StartTime AS int) and cast(#tmpDate.EndTime AS int) - 1
+	                where ID >= 0 and ID+6 between cast(#tmpDate.StartTime AS int) and cast(#tmpDate.EndTime AS int) - 1
 		                and #tmpDate.SessionDayWeek = 1
 	                Update #tmp set Monday = #tmpDate.SessionDescription
 	                from #tmpDate
-	                where ID+6 between cast(#tmpDate.StartTime AS int) and cast(#tmpDate.EndTime AS int) - 1
+	                where ID >= 0 and ID+6 between cast(#tmpDate.StartTime AS int) and cast(#tmpDate.EndTime AS int) - 1
 		                and #tmpDate.SessionDayWeek = 2
 	                Update #tmp set Tuesday = #tmpDate.SessionDescription
 	                from #tmpDate
-	                where ID+6 between cast(#tmpDate.StartTime AS int) and cast(#tmpDate.EndTime AS int) - 1
+	                where ID >= 0 and ID+6 between cast(#tmpDate.StartTime AS int) and cast(#tmpDate.EndTime AS int) - 1
 		                and #tmpDate.SessionDayWeek = 3
 	                Update #tmp set Wednesday = #tmpDate.SessionDescription
 	                from #tmpDate
-	                where ID+6 between cast(#tmpDate.StartTime AS int) and cast(#tmpDate.EndTime AS int) - 1
+	                where ID >= 0 and ID+6 between cast(#tmpDate.StartTime AS int) and cast(#tmpDate.EndTime AS int) - 1
 		                and #tmpDate.SessionDayWeek = 4
 	                Update #tmp set Thursday = #tmpDate.SessionDescription
 	                from #tmpDate
-	                where ID+6 between cast(#tmpDate.StartTime AS int) and cast(#tmpDate.EndTime AS int) - 1
+	                where ID >= 0 and ID+6 between cast(#tmpDate.StartTime AS int) and cast(#tmpDate.EndTime AS int) - 1
 		                and #tmpDate.SessionDayWeek = 5
 	                Update #tmp set Friday = #tmpDate.SessionDescription
 	                from #tmpDate
-	                where ID+6 between cast(#tmpDate.StartTime AS int) and cast(#tmpDate.EndTime AS int) - 1
+	                where ID >= 0 and ID+6 between cast(#tmpDate.StartTime AS int) and cast(#tmpDate.EndTime AS int) - 1
 		                and #tmpDate.SessionDayWeek = 6
-	                Select * From #tmp
+	                Select * From #tmp Order By ID
 	                Drop Table #tmp
 	                Drop Table #tmpDate
                 END ";
             // GETDATE carries the time of day, but DateMDToSHD reads only year, month and day, so
             // the time drops out. @StartWeek and @EndWeek are rebuilt from 'DD/MM/YYYY' into
             // 'YYYY/MM/DD' so a text BETWEEN on SessionPDate orders correctly. Each matched
-            // session fills the rows whose hour ID+6 runs from StartTime up to EndTime - 1. For
-            // example, '8' to '10' fills IDs 2 and 3, and an EndTime not above StartTime fills
-            // none. SessionDayWeek 7 maps to Saturday, and 1 through 6 map to Sunday through
+            // session fills the hour rows (ID >= 0, never the header) whose hour ID+6 runs from
+            // StartTime up to EndTime - 1. For example, '8' to '10' fills IDs 2 and 3, and an
+            // EndTime not above StartTime fills none. SessionDayWeek 7 maps to Saturday, and 1 through 6 map to Sunday through
             // Friday. When two sessions share a cell, UPDATE ... FROM keeps one of them with no
             // defined choice.
             ExecuteCommand(commandText);

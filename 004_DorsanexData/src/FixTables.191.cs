@@ -540,9 +540,10 @@ Order By OrderBy
             ExecuteCommand(sql);
 
             // Both new parameters default to NULL, so callers that only pass the six original
-            // arguments still bind. One GETDATE() value feeds both dates. Example: an insert at
-            // 10:00 stores 10:00 in CreatedByDate and in LastUpdatedDate, and GLastUpdatedBy takes
-            // whatever the caller passed.
+            // arguments still bind; a NULL @GCreatedByID is stored as the fixed creator GUID of
+            // the column default, as the column is NOT NULL. One GETDATE() value feeds both
+            // dates. Example: an insert at 10:00 stores 10:00 in CreatedByDate and in
+            // LastUpdatedDate, and GLastUpdatedBy takes whatever the caller passed.
             sql = @"ALTER PROCEDURE [dbo].[usp_SecCustomReportsInsert] (
 	@GFormID uniqueidentifier,
 	@GReportsParentID uniqueidentifier,
@@ -580,7 +581,7 @@ BEGIN
 		@ReportsPersianTitle,
 		@OrderBy,
 		@CurrentDate,                                   -- تاریخ ایجاد
-		@GCreatedByID,                                  -- ایجادکننده
+		ISNULL(@GCreatedByID, '18165822-B60A-45CD-B286-24B3F50FA6DE'),  -- ایجادکننده
 		@CurrentDate,                                   -- تاریخ آخرین به‌روزرسانی (همان تاریخ ایجاد)
 		@GLastUpdatedBy                                  -- آخرین به‌روزرسانی‌کننده (همان ایجادکننده)
 	)

@@ -41,7 +41,7 @@ namespace Dorsanex.Data
             // The first admin row uses a fixed UserId rather than the newid() default, so every
             // install gets the same admin key. The password goes in as the stored literal without
             // any change, so code that checks logins must compare against it in the same form.
-            cmdText = "INSERT INTO Users (UserId, uName, UserName, [Password]) VALUES ('12345678-1234-4321-9876-ABCD98765432', 'مدیر سیستم', 'admin', '=p¥Üĕ')";
+            cmdText = "INSERT INTO Users (UserId, uName, UserName, [Password]) VALUES ('12345678-1234-4321-9876-ABCD98765432', N'مدیر سیستم', 'admin', '=p¥Üĕ')";
             this.ExecuteCommand(cmdText);
             
 
@@ -80,7 +80,7 @@ namespace Dorsanex.Data
             // the application has to pass this same id to update the single company row. The port
             // is stored as text, "5038", in the nvarchar(10) PortNo column.
             cmdText = "INSERT INTO [Company]([CompanyId],[CompanyName],[Phone],[Fax],[Manager],[Address],[CompDesc],[QuantityDecimal],[ServerIP],[PortNo],[UserName],[Password])\r\n" +
-                      "VALUES ('86DE1FBC-4683-4657-8539-16EB227FDF13', N'نام شرکت', 'تلفن', 'فکس', N'مدیر شرکت', N'تهران', N'', 0, 'VOIP IP ADDRESS', '5038', 'admin', '')";
+                      "VALUES ('86DE1FBC-4683-4657-8539-16EB227FDF13', N'نام شرکت', N'تلفن', N'فکس', N'مدیر شرکت', N'تهران', N'', 0, 'VOIP IP ADDRESS', '5038', 'admin', '')";
             this.ExecuteCommand(cmdText);
             // CREATE PROCEDURE must be the only statement in its batch. That is why each procedure
             // gets its own ExecuteCommand call and is never joined to the batch before or after

@@ -62,7 +62,7 @@ namespace Dorsanex.Data
             // so UserImage, ServiceManID, CsUserName and CsPassword start as NULL. The Password
             // value is stored exactly as written here.
             sql =
-            "INSERT INTO Users (UserId, uName, UserName, [Password]) VALUES ('12345678-1234-4321-9876-ABCD98765432', 'مدیر سیستم', 'admin', '=p¥Üĕ')";
+            "INSERT INTO Users (UserId, uName, UserName, [Password]) VALUES ('12345678-1234-4321-9876-ABCD98765432', N'مدیر سیستم', 'admin', '=p¥Üĕ')";
             this.ExecuteCommand(sql);
 
             #endregion
@@ -110,7 +110,7 @@ namespace Dorsanex.Data
             // Password are set to empty strings, not NULL.
             sql =
             "INSERT INTO [Company]([CompanyId],[CompanyName],[Phone],[Fax],[Manager],[Address],[CompDesc],[QuantityDecimal],[ServerIP],[PortNo],[UserName],[Password])\r\n"
-            + "VALUES ('86DE1FBC-4683-4657-8539-16EB227FDF13', N'نام شرکت', 'تلفن', 'فکس', N'مدیر شرکت', N'تهران', N'', 0, 'VOIP IP ADDRESS', '5038', 'admin', '')";
+            + "VALUES ('86DE1FBC-4683-4657-8539-16EB227FDF13', N'نام شرکت', N'تلفن', N'فکس', N'مدیر شرکت', N'تهران', N'', 0, 'VOIP IP ADDRESS', '5038', 'admin', '')";
             this.ExecuteCommand(sql);
 
             #region Company_SP

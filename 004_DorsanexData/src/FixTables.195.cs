@@ -639,7 +639,8 @@ namespace Dorsanex.Data
         /// </summary>
         void CreateAlter_TorrevanHamrah()
         {
-            var sql = @"CREATE PROCEDURE [dbo].[SP_GetFilteredKalas_TorrevanHamrah]
+            ExecuteCommand(@"IF OBJECT_ID(N'dbo.SP_GetFilteredKalas_TorrevanHamrah', N'P') IS NULL EXEC(N'CREATE PROCEDURE dbo.SP_GetFilteredKalas_TorrevanHamrah AS SET NOCOUNT ON;')");
+            var sql = @"ALTER PROCEDURE [dbo].[SP_GetFilteredKalas_TorrevanHamrah]
     -- پارامترهای ورودی
     @GroupId UNIQUEIDENTIFIER,
     @FinancialYear INT,
@@ -794,8 +795,7 @@ BEGIN
     OFFSET @Skip ROWS
     FETCH NEXT @Take ROWS ONLY;
     SET NOCOUNT OFF;
-END
-GO";
+END";
             ExecuteCommand(sql);
         }
 	/// <summary>

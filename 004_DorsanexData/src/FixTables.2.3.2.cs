@@ -265,6 +265,7 @@ SET
 	[IsCampainResponseType] = @IsCampainResponseType,
 	[GCampainID] = @GCampainID,
 	[GResponseTypeID] = @GResponseTypeID,
+	[NobatCount] = @NobatCount,
     [GCRMActivityResultID] = @GCRMActivityResultID,
     [CRMActivityResultDesc] = @CRMActivityResultDesc,
     [CRMActivityResultDate] = @CRMActivityResultDate,
@@ -287,14 +288,14 @@ WHERE [GCRMActivityID] = @GCRMActivityID";
                             SELECT * FROM CRMActivity";
             ExecuteCommand(commandText);
 
-            commandText = @"Update CRMActivity Set SenderId = TUA_User.GuCode From
+            commandText = @"Update CRMActivity Set GirandeId = Xpr.GuCode From
                             dbo.TUA_User AS Xpr Inner Join CRMActivity CRA
                                 ON CRA.uId COLLATE Arabic_CI_AS = Xpr.uID
-                        Where GirandehId Is NULL Or GirandehId = '00000000-0000-0000-0000-000000000000' ";
+                        Where GirandeId Is NULL Or GirandeId = '00000000-0000-0000-0000-000000000000' ";
             ExecuteCommand(commandText);
-            commandText = @"Update CRMActivity Set SenderId = TUA_User.GuCode From
+            commandText = @"Update CRMActivity Set SenderId = Xpr.GuCode From
                             dbo.TUA_User AS Xpr Inner Join CRMActivity CRA
-                                ON CRA.uSenderId COLLATE Arabic_CI_AS = Xpr.uID
+                                ON CRA.uIdSender COLLATE Arabic_CI_AS = Xpr.uID
                         Where SenderId Is NULL Or SenderId = '00000000-0000-0000-0000-000000000000' ";
             ExecuteCommand(commandText);
 

@@ -295,6 +295,7 @@ namespace Dorsanex.Data
                 "\t[IsCampainResponseType] = @IsCampainResponseType,\r\n" +
                 "\t[GCampainID] = @GCampainID,\r\n" +
                 "\t[GResponseTypeID] = @GResponseTypeID,\r\n" +
+                "\t[NobatCount] = @NobatCount,\r\n" +
                 "    [GCRMActivityResultID] = @GCRMActivityResultID,\r\n" +
                 "    [CRMActivityResultDesc] = @CRMActivityResultDesc,\r\n" +
                 "    [CRMActivityResultDate] = @CRMActivityResultDate,\r\n" +
@@ -317,16 +318,16 @@ namespace Dorsanex.Data
                 "                            SELECT * FROM CRMActivity";
             ExecuteCommand(sql);
 
-            sql = "Update CRMActivity Set SenderId = TUA_User.GuCode From\r\n" +
+            sql = "Update CRA Set GirandeId = Xpr.GuCode From\r\n" +
                 "                            dbo.TUA_User AS Xpr Inner Join CRMActivity CRA\r\n" +
                 "                                ON CRA.uId COLLATE Arabic_CI_AS = Xpr.uID\r\n" +
-                "                        Where GirandehId Is NULL Or GirandehId = '00000000-0000-0000-0000-000000000000' ";
+                "                        Where CRA.GirandeId Is NULL Or CRA.GirandeId = '00000000-0000-0000-0000-000000000000' ";
             ExecuteCommand(sql);
 
-            sql = "Update CRMActivity Set SenderId = TUA_User.GuCode From\r\n" +
+            sql = "Update CRA Set SenderId = Xpr.GuCode From\r\n" +
                 "                            dbo.TUA_User AS Xpr Inner Join CRMActivity CRA\r\n" +
-                "                                ON CRA.uSenderId COLLATE Arabic_CI_AS = Xpr.uID\r\n" +
-                "                        Where SenderId Is NULL Or SenderId = '00000000-0000-0000-0000-000000000000' ";
+                "                                ON CRA.uIdSender COLLATE Arabic_CI_AS = Xpr.uID\r\n" +
+                "                        Where CRA.SenderId Is NULL Or CRA.SenderId = '00000000-0000-0000-0000-000000000000' ";
             ExecuteCommand(sql);
 
             // Flattens an activity together with its lookups. Kind and status use INNER JOIN, so

@@ -9,17 +9,21 @@ namespace Dorsanex.Data
         /// </summary>
         private void usp_NetNeedExpertiseRepair()
         {
-            // Drop comes before add, and existing integer links are not carried over. Old rows
-            // keep a NULL GNetRepairServicesID until they are updated.
-            string query = " ALTER TABLE [dbo].[NetNeedExpertiseRepair] DROP COLUMN NetRepairServicesID ";
+            // Add comes before drop, and existing integer links are carried over. Old rows whose
+            // integer link has no match keep a NULL GNetRepairServicesID until they are updated.
+            string query = " ALTER TABLE [dbo].[NetNeedExpertiseRepair] ADD GNetRepairServicesID uniqueidentifier ";
             this.ExecuteCommand(query);
-            query = " ALTER TABLE [dbo].[NetNeedExpertiseRepair] ADD GNetRepairServicesID uniqueidentifier ";
+            query = " UPDATE n SET n.GNetRepairServicesID = s.GNetRepairServicesID FROM [dbo].[NetNeedExpertiseRepair] n INNER JOIN [dbo].[NetRepairServices] s ON n.NetRepairServicesID = s.NetRepairServicesID ";
             this.ExecuteCommand(query);
-            // Same pattern for the expertise link. The new GUID column starts NULL on every
-            // existing row.
-            query = " ALTER TABLE [dbo].[NetNeedExpertiseRepair] DROP COLUMN HumanExpertiseID ";
+            query = " ALTER TABLE [dbo].[NetNeedExpertiseRepair] DROP COLUMN NetRepairServicesID ";
             this.ExecuteCommand(query);
+            // Same pattern for the expertise link. The new GUID column is filled from the matching
+            // expertise row before the integer column is dropped.
             query = " ALTER TABLE [dbo].[NetNeedExpertiseRepair] ADD GHumanExpertiseID uniqueidentifier ";
+            this.ExecuteCommand(query);
+            query = " UPDATE n SET n.GHumanExpertiseID = h.GHumanExpertiseID FROM [dbo].[NetNeedExpertiseRepair] n INNER JOIN [dbo].[HumanExpertise] h ON n.HumanExpertiseID = h.HumanExpertiseID ";
+            this.ExecuteCommand(query);
+            query = " ALTER TABLE [dbo].[NetNeedExpertiseRepair] DROP COLUMN HumanExpertiseID ";
             this.ExecuteCommand(query);
 
             // Generates the row key with newid() and returns it as column id. SET NOCOUNT ON keeps

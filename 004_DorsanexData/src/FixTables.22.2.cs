@@ -93,9 +93,9 @@ namespace Dorsanex.Data
             query = "ALTER TABLE dbo.tmpPrintSanad ALTER COLUMN DocNote nvarchar(MAX) NULL";
             ExecuteCommand(query);
 
-            // Fills tmpPrintSanad for the single voucher @GSanadID and returns it. The table is
-            // emptied first with no filter, so every earlier print's rows are lost and two prints
-            // running at once share the same rows. @SanadNo and @SanadDate are only copied into
+            // Fills tmpPrintSanad for the single voucher @GSanadID and returns it. Only that
+            // voucher's earlier rows are removed first and only its rows are returned, so prints
+            // of different vouchers leave each other's rows alone. @SanadNo and @SanadDate are only copied into
             // the output rows; the lines are chosen by @GSanadID alone.
             query = "ALTER PROCEDURE [dbo].[stp_PrintSanadNew]\r\n" +
                             "(\r\n" +
@@ -133,7 +133,7 @@ namespace Dorsanex.Data
                             "    DECLARE @No nvarchar(10)\r\n" +
                             "    DECLARE @Date nvarchar(10)\r\n" +
                             "    --------------------------------------\r\n" +
-                            "    DELETE FROM tmpPrintSanad\r\n" +
+                            "    DELETE FROM tmpPrintSanad WHERE GSanadID = @GSanadID\r\n" +
                             "    SET @firstDoc = 1\r\n" +
                             "    SET @lastDoc  = 100\r\n" +
                             "    DECLARE Doc SCROLL CURSOR FOR\r\n" +
@@ -278,6 +278,7 @@ namespace Dorsanex.Data
                             "    FROM  tmpPrintSanad AS TPS INNER JOIN tblSanad AS Snd ON TPS.GSanadID = Snd.GSanadID LEFT OUTER JOIN\r\n" +
                             "\t\tTUA_User AS Cr ON Snd.CreatedBy = Cr.GuCode LEFT OUTER JOIN\r\n" +
                             "\t\tTUA_User AS Ob ON Snd.OkBy = Ob.GuCode\r\n" +
+                            "    WHERE TPS.GSanadID = @GSanadID\r\n" +
                             "\tORDER BY id\r\n" +
                             "END";
             ExecuteCommand(query);

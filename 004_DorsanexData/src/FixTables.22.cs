@@ -124,7 +124,7 @@ FROM dbo.tblSanad AS Snd INNER JOIN
 
             // Stages the print layout of the one tblSanad document given by @GSanadID and returns
             // it; @SanadNo and @SanadDate are only copied onto the staged rows. Every call first
-            // empties all of tmpPrintSanad, not just this document's rows. Each line's trimmed
+            // removes only this document's rows from tmpPrintSanad. Each line's trimmed
             // AccCode is split using the tblOrganDesc lengths: @Gen takes its first
             // LenGroup+LenKol characters and @Aux the next LenMoin. The cursor visits lines with a
             // nonzero Debit (PriceType 1) before the rest (PriceType 2), then sorts by AccCode.
@@ -164,7 +164,7 @@ BEGIN
     DECLARE @No nvarchar(10)
     DECLARE @Date nvarchar(10)
     --------------------------------------
-    DELETE FROM tmpPrintSanad
+    DELETE FROM tmpPrintSanad WHERE GSanadID = @GSanadID
     SET @firstDoc = 1
     SET @lastDoc  = 100
     DECLARE Doc SCROLL CURSOR FOR 
@@ -309,6 +309,7 @@ BEGIN
     FROM  tmpPrintSanad AS TPS INNER JOIN tblSanad AS Snd ON TPS.GSanadID = Snd.GSanadID LEFT OUTER JOIN
 		TUA_User AS Cr ON Snd.CreatedBy = Cr.GuCode LEFT OUTER JOIN
 		TUA_User AS Ob ON Snd.OkBy = Ob.GuCode
+	WHERE TPS.GSanadID = @GSanadID
 	ORDER BY id
 END";
             ExecuteCommand(strSQL);
@@ -318,8 +319,8 @@ END";
             // Debit and Credit. Kind 2 is one row per account, with JozPrice = total Debit + total
             // Credit. Kind 3 is one row per line with a GSubDetailID, carrying the line amount and
             // the three sub-detail names joined by '/'. Kind 4 is one row per line with its
-            // Description and no amounts. @OperKind 0 selects every OperKind. BETWEEN compares
-            // nvarchar text, so the range '1' to '2' also takes '10' through '19'.
+            // Description and no amounts. @OperKind 0 selects every OperKind. SanadNo is cast to
+            // BIGINT for the range, so the range '1' to '2' takes only documents 1 and 2.
             strSQL = @"ALTER PROCEDURE [dbo].[usp_PrintSanadNew2]
 (
     @SanadID1 nvarchar(10),
@@ -333,25 +334,25 @@ SELECT TOP 100 PERCENT ROW_NUMBER() Over (ORDER BY CAST(SanadNo AS BIGINT), Pric
 FROM   (SELECT KolAccCode, '' AS AccCode, '' AS SubDetailCode, '' AS SubDetailCode5, '' AS SubDetailCode6, SUM(Debit) AS Debit, SUM(Credit) AS Credit, 0 AS JozPrice,
                 PriceKind, KolAccName AS Description, SanadID, SanadNo, SanadDate, 0 AS SanadradId, CreatorName, UpdaterName, ConfirmName, 1 AS aKind, SanadMosalsal
         FROM  dbo.View_SanadInfo
-        WHERE  (SanadNo BETWEEN @SanadID1 AND @SanadID2) AND FinancialYear = @FinancialYear AND (OperKind = @OperKind OR @OperKind = 0)
+        WHERE  (CAST(SanadNo AS BIGINT) BETWEEN @SanadID1 AND @SanadID2) AND FinancialYear = @FinancialYear AND (OperKind = @OperKind OR @OperKind = 0)
         GROUP BY KolAccCode, PriceKind, KolAccName, SanadID, SanadNo, SanadDate, CreatorName, UpdaterName, ConfirmName, SanadMosalsal
         UNION ALL
         SELECT KolAccCode, AccCode, '' AS SubDetailCode, '' AS SubDetailCode5, '' AS SubDetailCode6, 0 AS Debit, 0 AS Credit, SUM(Debit) + SUM(Credit) AS JozPrice,
                 PriceKind, AccName AS Description, SanadID, SanadNo, SanadDate, 0 AS SanadradId, CreatorName, UpdaterName, ConfirmName, 2 AS aKind, SanadMosalsal
         FROM   dbo.View_SanadInfo
-        WHERE  (SanadNo BETWEEN @SanadID1 AND @SanadID2) AND FinancialYear = @FinancialYear AND (OperKind = @OperKind OR @OperKind = 0)
+        WHERE  (CAST(SanadNo AS BIGINT) BETWEEN @SanadID1 AND @SanadID2) AND FinancialYear = @FinancialYear AND (OperKind = @OperKind OR @OperKind = 0)
         GROUP BY KolAccCode, AccCode, PriceKind, AccName, SanadID, SanadNo, SanadDate, CreatorName, UpdaterName, ConfirmName, SanadMosalsal
         UNION ALL
         SELECT KolAccCode, AccCode, ISNULL(SubDetailCode, '') AS SubDetailCode, ISNULL(SubDetailCode5, '') AS SubDetailCode5, ISNULL(SubDetailCode6, '') 
                 AS SubDetailCode6, 0 AS Debit, 0 AS Credit, Debit + Credit AS JozPrice, PriceKind, ISNULL(SubDetailName, '') + '/' + ISNULL(SubDetailName5, '') 
                 + '/' + ISNULL(SubDetailName6, '') AS Description, SanadID, SanadNo, SanadDate, SanadradId, CreatorName, UpdaterName, ConfirmName, 3 AS aKind, SanadMosalsal
         FROM   dbo.View_SanadInfo
-        WHERE  GSubDetailID IS NOT NULL AND (SanadNo BETWEEN @SanadID1 AND @SanadID2) AND FinancialYear = @FinancialYear AND (OperKind = @OperKind OR @OperKind = 0)
+        WHERE  GSubDetailID IS NOT NULL AND (CAST(SanadNo AS BIGINT) BETWEEN @SanadID1 AND @SanadID2) AND FinancialYear = @FinancialYear AND (OperKind = @OperKind OR @OperKind = 0)
         UNION ALL
         SELECT KolAccCode, AccCode, ISNULL(SubDetailCode, '') AS SubDetailCode, ISNULL(SubDetailCode5, '') AS SubDetailCode5, ISNULL(SubDetailCode6, '') 
                 AS SubDetailCode6, 0 AS Debit, 0 AS Credit, 0 AS JozPrice, PriceKind, Description, SanadID, SanadNo, SanadDate, SanadradId, CreatorName, UpdaterName, ConfirmName, 4 AS aKind, SanadMosalsal
         FROM   dbo.View_SanadInfo
-        WHERE  (SanadNo BETWEEN @SanadID1 AND @SanadID2) AND FinancialYear = @FinancialYear AND (OperKind = @OperKind OR @OperKind = 0)) AS Sanads
+        WHERE  (CAST(SanadNo AS BIGINT) BETWEEN @SanadID1 AND @SanadID2) AND FinancialYear = @FinancialYear AND (OperKind = @OperKind OR @OperKind = 0)) AS Sanads
 ORDER BY SanadID, PriceKind, KolAccCode DESC, AccCode, SubDetailCode6, SubDetailCode5, SubDetailCode, SanadradId, JozPrice DESC";
             // Empty strings sort first, so within a parent account the aKind 1 row, which has an
             // empty AccCode, comes before its accounts. Within an account, each aKind 2 row has
@@ -379,24 +380,24 @@ SELECT  ROW_NUMBER() Over (ORDER BY CAST(SanadNo AS BIGINT), PriceKind, KolAccCo
 FROM  (SELECT KolAccCode, '' AS AccCode, '' AS SubDetailCode, '' AS SubDetailCode5, '' AS SubDetailCode6, SUM(Debit) AS Debit, SUM(Credit) AS Credit, 0 AS JozPrice,
                 PriceKind, KolAccName AS [Description], SanadID, SanadNo, SanadDate, 0 AS SanadradId, CreatorName, UpdaterName, ConfirmName, 1 AS aKind, SanadMosalsal, SanadDesc, OperKindName, StatusName
         FROM  dbo.View_SanadInfo
-        WHERE  (SanadNo BETWEEN @SanadID1 AND @SanadID2) AND FinancialYear = @FinancialYear AND (OperKind = @OperKind OR @OperKind = 0)
+        WHERE  (CAST(SanadNo AS BIGINT) BETWEEN @SanadID1 AND @SanadID2) AND FinancialYear = @FinancialYear AND (OperKind = @OperKind OR @OperKind = 0)
         GROUP BY KolAccCode, PriceKind, KolAccName, SanadID, SanadNo, SanadDate, CreatorName, UpdaterName, ConfirmName, SanadMosalsal, SanadDesc, OperKindName, StatusName
         UNION ALL
         SELECT DISTINCT KolAccCode, AccCode, '' AS SubDetailCode, '' AS SubDetailCode5, '' AS SubDetailCode6, 0 AS Debit, 0 AS Credit, 0 AS JozPrice,
                 PriceKind, AccName AS [Description], SanadID, SanadNo, SanadDate, 0 AS SanadradId, CreatorName, UpdaterName, ConfirmName, 2 AS aKind, SanadMosalsal, SanadDesc, OperKindName, StatusName
         FROM   dbo.View_SanadInfo
-        WHERE  (SanadNo BETWEEN @SanadID1 AND @SanadID2) AND FinancialYear = @FinancialYear AND (OperKind = @OperKind OR @OperKind = 0)
+        WHERE  (CAST(SanadNo AS BIGINT) BETWEEN @SanadID1 AND @SanadID2) AND FinancialYear = @FinancialYear AND (OperKind = @OperKind OR @OperKind = 0)
         UNION ALL
         SELECT DISTINCT KolAccCode, AccCode, ISNULL(SubDetailCode, '') AS SubDetailCode, ISNULL(SubDetailCode5, '') AS SubDetailCode5, ISNULL(SubDetailCode6, '') 
                 AS SubDetailCode6, 0 AS Debit, 0 AS Credit, 0 AS JozPrice, PriceKind, ISNULL(SubDetailName, '') + '/' + ISNULL(SubDetailName5, '') 
                 + '/' + ISNULL(SubDetailName6, '') AS [Description], SanadID, SanadNo, SanadDate, 0 AS SanadradId, CreatorName, UpdaterName, ConfirmName, 3 AS aKind, SanadMosalsal, SanadDesc, OperKindName, StatusName
         FROM   dbo.View_SanadInfo
-        WHERE  ISNULL(SubDetailCode, '') <> '' AND (SanadNo BETWEEN @SanadID1 AND @SanadID2) AND FinancialYear = @FinancialYear AND (OperKind = @OperKind OR @OperKind = 0)
+        WHERE  ISNULL(SubDetailCode, '') <> '' AND (CAST(SanadNo AS BIGINT) BETWEEN @SanadID1 AND @SanadID2) AND FinancialYear = @FinancialYear AND (OperKind = @OperKind OR @OperKind = 0)
         UNION ALL
         SELECT KolAccCode, AccCode, ISNULL(SubDetailCode, '') AS SubDetailCode, ISNULL(SubDetailCode5, '') AS SubDetailCode5, ISNULL(SubDetailCode6, '') AS SubDetailCode6, 0 AS Debit,
                 0 AS Credit, Debit + Credit AS JozPrice, PriceKind, [Description], SanadID, SanadNo, SanadDate, SanadradId, CreatorName, UpdaterName, ConfirmName, 4 AS aKind, SanadMosalsal, SanadDesc, OperKindName, StatusName
         FROM   dbo.View_SanadInfo
-        WHERE  (SanadNo BETWEEN @SanadID1 AND @SanadID2) AND FinancialYear = @FinancialYear AND (OperKind = @OperKind OR @OperKind = 0)) AS Sanads
+        WHERE  (CAST(SanadNo AS BIGINT) BETWEEN @SanadID1 AND @SanadID2) AND FinancialYear = @FinancialYear AND (OperKind = @OperKind OR @OperKind = 0)) AS Sanads
 ORDER BY SanadID, PriceKind, KolAccCode DESC, AccCode, SubDetailCode6, SubDetailCode5, SubDetailCode, SanadradId, JozPrice DESC";
             // Because of DISTINCT, two lines of the same document and account with the same
             // sub-detail codes print one aKind 2 row and one aKind 3 row. Each line still gets its
@@ -420,19 +421,19 @@ SELECT TOP 100 PERCENT ROW_NUMBER() Over (ORDER BY CAST(SanadNo AS BIGINT), Pric
 FROM   (SELECT KolAccCode, '' AS AccCode, SUM(Debit) AS Debit, SUM(Credit) AS Credit, 0 AS JozPrice,
                 PriceKind, KolAccName AS Description, SanadID, SanadNo, SanadDate, 0 AS SanadradId, CreatorName, UpdaterName, ConfirmName, 1 AS aKind, SanadMosalsal
         FROM  dbo.View_SanadInfo
-        WHERE  (SanadNo BETWEEN @SanadID1 AND @SanadID2) AND FinancialYear = @FinancialYear AND (OperKind = @OperKind OR @OperKind = 0)
+        WHERE  (CAST(SanadNo AS BIGINT) BETWEEN @SanadID1 AND @SanadID2) AND FinancialYear = @FinancialYear AND (OperKind = @OperKind OR @OperKind = 0)
         GROUP BY KolAccCode, PriceKind, KolAccName, SanadID, SanadNo, SanadDate, CreatorName, UpdaterName, ConfirmName, SanadMosalsal
         UNION ALL
         SELECT KolAccCode, AccCode, 0 AS Debit, 0 AS Credit, SUM(Debit) + SUM(Credit) AS JozPrice,
                 PriceKind, AccName AS Description, SanadID, SanadNo, SanadDate, 0 AS SanadradId, CreatorName, UpdaterName, ConfirmName, 2 AS aKind, SanadMosalsal
         FROM   dbo.View_SanadInfo
-        WHERE  (SanadNo BETWEEN @SanadID1 AND @SanadID2) AND FinancialYear = @FinancialYear AND (OperKind = @OperKind OR @OperKind = 0)
+        WHERE  (CAST(SanadNo AS BIGINT) BETWEEN @SanadID1 AND @SanadID2) AND FinancialYear = @FinancialYear AND (OperKind = @OperKind OR @OperKind = 0)
         GROUP BY KolAccCode, AccCode, PriceKind, AccName, SanadID, SanadNo, SanadDate, CreatorName, UpdaterName, ConfirmName, SanadMosalsal
         UNION ALL
         SELECT KolAccCode, AccCode, 0 AS Debit, 0 AS Credit, 0 AS JozPrice,
 				PriceKind, Description, SanadID, SanadNo, SanadDate, SanadradId, CreatorName, UpdaterName, ConfirmName, 4 AS aKind, SanadMosalsal
         FROM   dbo.View_SanadInfo
-        WHERE  (SanadNo BETWEEN @SanadID1 AND @SanadID2) AND FinancialYear = @FinancialYear AND (OperKind = @OperKind OR @OperKind = 0)) AS Sanads
+        WHERE  (CAST(SanadNo AS BIGINT) BETWEEN @SanadID1 AND @SanadID2) AND FinancialYear = @FinancialYear AND (OperKind = @OperKind OR @OperKind = 0)) AS Sanads
 ORDER BY SanadID, PriceKind, KolAccCode DESC, AccCode, SanadradId, JozPrice DESC";
             // The empty AccCode puts each aKind 1 row before its accounts. SanadradId 0 puts an
             // account's aKind 2 row before its line rows whose ids are larger.
@@ -456,13 +457,13 @@ SELECT TOP 100 PERCENT ROW_NUMBER() Over (ORDER BY CAST(SanadNo AS BIGINT), Pric
 FROM   (SELECT KolAccCode, SUM(Debit) AS Debit, SUM(Credit) AS Credit, 0 AS JozPrice,
                 PriceKind, KolAccName AS Description, SanadID, SanadNo, SanadDate, 0 AS SanadradId, CreatorName, UpdaterName, ConfirmName, 1 AS aKind, SanadMosalsal
         FROM  dbo.View_SanadInfo
-        WHERE  (SanadNo BETWEEN @SanadID1 AND @SanadID2) AND FinancialYear = @FinancialYear AND (OperKind = @OperKind OR @OperKind = 0)
+        WHERE  (CAST(SanadNo AS BIGINT) BETWEEN @SanadID1 AND @SanadID2) AND FinancialYear = @FinancialYear AND (OperKind = @OperKind OR @OperKind = 0)
         GROUP BY KolAccCode, PriceKind, KolAccName, SanadID, SanadNo, SanadDate, CreatorName, UpdaterName, ConfirmName, SanadMosalsal
         UNION ALL
         SELECT KolAccCode, 0 AS Debit, 0 AS Credit, 0 AS JozPrice,
 				PriceKind, Description, SanadID, SanadNo, SanadDate, SanadradId, CreatorName, UpdaterName, ConfirmName, 4 AS aKind, SanadMosalsal
         FROM   dbo.View_SanadInfo
-        WHERE  (SanadNo BETWEEN @SanadID1 AND @SanadID2) AND FinancialYear = @FinancialYear AND (OperKind = @OperKind OR @OperKind = 0)) AS Sanads
+        WHERE  (CAST(SanadNo AS BIGINT) BETWEEN @SanadID1 AND @SanadID2) AND FinancialYear = @FinancialYear AND (OperKind = @OperKind OR @OperKind = 0)) AS Sanads
 ORDER BY SanadID, PriceKind, KolAccCode DESC, SanadradId, JozPrice DESC";
             // Within a parent account and PriceKind, rows are ordered by SanadradId, so the aKind
             // 1 row with SanadradId 0 comes before line rows whose ids are larger. JozPrice is 0

@@ -505,7 +505,7 @@ SELECT dbo.tblPardakht.PardakhtID, dbo.tblPardakht.GPardakhtID, dbo.tblPardakht.
     dbo.tblPardakht.PardakhtDate, dbo.tblPardakht.TotPrice, dbo.tblPardakht.CashPrice,
     dbo.tblPardakht.BankPrice, dbo.tblPardakht.PeygiriNo, dbo.PardakhtDetail.Price, dbo.tblChkd.CheckNo AS CheckSerial,
     dbo.tblChkd.SarDate AS CheckDate, dbo.tblChkd.CheckPrice, dbo.tblChkd.CheckFor,
-    dbo.tblSubDetailGroup.SubDetailName, dbo.tblChkd.CheckSubject, N'چک دریافتی' AS CheckKind
+    dbo.tblChkd.CheckSubject, dbo.tblSubDetailGroup.SubDetailName, N'چک دریافتی' AS CheckKind
 FROM dbo.PardakhtDetail INNER JOIN
     dbo.tblPardakht ON dbo.PardakhtDetail.GPardakhtID = dbo.tblPardakht.GPardakhtID INNER JOIN
     dbo.tblSubDetailGroup ON dbo.PardakhtDetail.GTafzilID = dbo.tblSubDetailGroup.GSubDetailID INNER JOIN

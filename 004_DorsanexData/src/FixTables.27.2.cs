@@ -102,10 +102,10 @@ BEGIN
     SET @Rowno = 0
     SET @DocNote = N'نقل از قبل'
         SELECT @DocDebit = ISNULL(SUM(tblSanadrad.Debit), 0), @DocCredit = ISNULL(SUM(tblSanadrad.Credit), 0), @RowNo = COUNT(tblSanadrad.GSanadID), @CurrencyTypeName = N'',
-               @DocDebit_Arzi  = CASE SUM(ISNULL(tblSanadrad.Debit, 0))  WHEN 0 THEN 0 ELSE ISNULL(SUM(tblSanadrad.CurrencyPrice), 0) END,
-               @DocCredit_Arzi = CASE SUM(ISNULL(tblSanadrad.Credit, 0)) WHEN 0 THEN 0 ELSE ISNULL(SUM(tblSanadrad.CurrencyPrice), 0) END
+               @DocDebit_Arzi  = ISNULL(SUM(CASE tblSanadrad.Debit WHEN 0 THEN 0 ELSE ISNULL(tblSanadrad.CurrencyPrice, 0) END), 0),
+               @DocCredit_Arzi = ISNULL(SUM(CASE tblSanadrad.Credit WHEN 0 THEN 0 ELSE ISNULL(tblSanadrad.CurrencyPrice, 0) END), 0)
         FROM tblSanadrad INNER JOIN tblSanad On tblSanad.GSanadID = tblSanadrad.GSanadID
-        WHERE tblSanad.SanadDate < @DocDate1 AND FinancialYear = @FinancialYear
+        WHERE tblSanad.SanadDate < @DocDate1 AND FinancialYear = @FinancialYear AND tblSanad.Status <> 9
         if (@FirstPrice = 1)
         BEGIN
             INSERT INTO #tmpPrintRooz (GSanadID, GSanadradId, DocType, TikStatus, DocNo, DocDate, RowNo, KolAccountCode, AccountCode, DocNote, PriceType, DocDebit, DocCredit, CurrencyTypeName, DocDebit_Arzi, DocCredit_Arzi, KolAccountName, AccountName, TafzilCode4, TafzilName4, TafzilCode5, TafzilName5, TafzilCode6, TafzilName6, CreatedByName, CreatedDate, LastUpdatedByName, LastUpdatedDate, SanadDesc, ArticleTypeCode, ArticleTypeName, TaxID, OperKind)
@@ -232,7 +232,7 @@ BEGIN
     SET @DocNote = N'نقل از قبل'
     SELECT @DocDebit = ISNULL(SUM(tblSanadrad.debit),0) , @DocCredit = ISNULL(SUM(tblSanadrad.credit),0) , @RowNo = COUNT(tblSanadrad.GSanadID)
             FROM tblSanadrad INNER JOIN tblSanad On tblSanad.GSanadID = tblSanadrad.GSanadID
-            WHERE tblSanad.SanadDate < @DocDate1 AND FinancialYear = @FinancialYear
+            WHERE tblSanad.SanadDate < @DocDate1 AND FinancialYear = @FinancialYear AND tblSanad.[Status] <> 9
             INSERT INTO #tmpPrintRooz (DocNo, DocDate, RowNo, KolAccountCode, DocNote, PriceType, DocDebit, DocCredit, KolAccountName)
         		    VALUES (N'0', N'', @RowNo, '', @DocNote, 0, @DocDebit, @DocCredit, N'')
     OPEN DOC
@@ -319,7 +319,7 @@ BEGIN
     SET @DocNote = N'نقل از قبل'
     SELECT @DocDebit = ISNULL(SUM(tblSanadrad.debit),0) , @DocCredit = ISNULL(SUM(tblSanadrad.credit),0) , @RowNo = COUNT(tblSanadrad.GSanadID)
             FROM tblSanadrad INNER JOIN tblSanad On tblSanad.GSanadID = tblSanadrad.GSanadID
-            WHERE tblSanad.SanadDate < @DocDate1 AND FinancialYear = @FinancialYear
+            WHERE tblSanad.SanadDate < @DocDate1 AND FinancialYear = @FinancialYear AND tblSanad.Status <> 9
             INSERT INTO #tmpPrintRooz (DocNo, DocDate, RowNo, KolAccountCode, DocNote, PriceType, DocDebit, DocCredit, KolAccountName)
         		    VALUES (N'0', N'', @RowNo, '', @DocNote, 0, @DocDebit, @DocCredit, N'')
     OPEN DOC
@@ -439,10 +439,10 @@ BEGIN
     SET @Rowno = 0
     SET @DocNote = N'نقل از قبل'
         SELECT @DocDebit = ISNULL(SUM(tblSanadrad.Debit), 0), @DocCredit = ISNULL(SUM(tblSanadrad.Credit), 0), @RowNo = COUNT(tblSanadrad.GSanadID), @CurrencyTypeName = N'',
-               @DocDebit_Arzi  = CASE SUM(ISNULL(tblSanadrad.Debit, 0))  WHEN 0 THEN 0 ELSE ISNULL(SUM(tblSanadrad.CurrencyPrice), 0) END,
-               @DocCredit_Arzi = CASE SUM(ISNULL(tblSanadrad.Credit, 0)) WHEN 0 THEN 0 ELSE ISNULL(SUM(tblSanadrad.CurrencyPrice), 0) END
+               @DocDebit_Arzi  = ISNULL(SUM(CASE tblSanadrad.Debit WHEN 0 THEN 0 ELSE ISNULL(tblSanadrad.CurrencyPrice, 0) END), 0),
+               @DocCredit_Arzi = ISNULL(SUM(CASE tblSanadrad.Credit WHEN 0 THEN 0 ELSE ISNULL(tblSanadrad.CurrencyPrice, 0) END), 0)
         FROM tblSanadrad INNER JOIN tblSanad On tblSanad.GSanadID = tblSanadrad.GSanadID
-        WHERE tblSanad.SanadDate < @DocDate1 AND FinancialYear = @FinancialYear
+        WHERE tblSanad.SanadDate < @DocDate1 AND FinancialYear = @FinancialYear AND tblSanad.Status <> 9
         if (@FirstPrice = 1)
         BEGIN
             INSERT INTO #tmpPrintRooz (GSanadID, GSanadradId, DocType, TikStatus, DocNo, DocDate, RowNo, KolAccountCode, AccountCode, DocNote, PriceType, DocDebit, DocCredit, CurrencyTypeName, DocDebit_Arzi, DocCredit_Arzi, KolAccountName, AccountName, TafzilCode4, TafzilName4, TafzilCode5, TafzilName5, TafzilCode6, TafzilName6, CreatedByName, CreatedDate, LastUpdatedByName, LastUpdatedDate, SanadDesc, ArticleTypeCode, ArticleTypeName, TaxID, Operkind)
@@ -573,7 +573,7 @@ BEGIN
                @DocDebit_Arzi  = CASE SUM(ISNULL(tblSanadrad.Debit, 0))  WHEN 0 THEN 0 ELSE ISNULL(SUM(tblSanadrad.CurrencyPrice), 0) END,
                @DocCredit_Arzi = CASE SUM(ISNULL(tblSanadrad.Credit, 0)) WHEN 0 THEN 0 ELSE ISNULL(SUM(tblSanadrad.CurrencyPrice), 0) END
         FROM tblSanadrad INNER JOIN tblSanad On tblSanad.GSanadID = tblSanadrad.GSanadID
-        WHERE tblSanad.SanadDate < @DocDate1 AND FinancialYear = @FinancialYear
+        WHERE tblSanad.SanadDate < @DocDate1 AND FinancialYear = @FinancialYear AND tblSanad.Status <> 9
         if (@FirstPrice = 1)
         BEGIN
             INSERT INTO #tmpPrintRooz (GSanadID, GSanadradId, DocType, TikStatus, DocNo, DocDate, RowNo, KolAccountCode, AccountCode, DocNote, PriceType, DocDebit, DocCredit, CurrencyTypeName, DocDebit_Arzi, DocCredit_Arzi, KolAccountName, AccountName, TafzilCode4, TafzilName4, TafzilCode5, TafzilName5, TafzilCode6, TafzilName6, CreatedByName, CreatedDate, LastUpdatedByName, LastUpdatedDate, SanadDesc, ArticleTypeCode, ArticleTypeName)
@@ -590,10 +590,10 @@ BEGIN
     END
     CLOSE doc
     DEALLOCATE doc
-    SELECT DocType, DocNo, DocDate, RowNo, KolAccountCode, KolAccountName, '' AS AccountCode, '' AS AccountName, N'سند حسابداری' AS DocNote, SUM(DocDebit) AS DocDebit, SUM(DocCredit) AS DocCredit
+    SELECT DocType, DocNo, DocDate, MIN(RowNo) AS RowNo, KolAccountCode, KolAccountName, '' AS AccountCode, '' AS AccountName, N'سند حسابداری' AS DocNote, SUM(DocDebit) AS DocDebit, SUM(DocCredit) AS DocCredit
 	FROM #tmpPrintRooz
-	GROUP BY DocType, DocNo, DocDate, RowNo, KolAccountCode, KolAccountName
-	ORDER BY RowNo
+	GROUP BY DocType, DocNo, DocDate, KolAccountCode, KolAccountName
+	ORDER BY MIN(RowNo)
     DROP TABLE #tmpPrintRooz
     DROP TABLE #Sdtl
 END";
@@ -694,7 +694,7 @@ BEGIN
                @DocDebit_Arzi  = CASE SUM(ISNULL(tblSanadrad.Debit, 0))  WHEN 0 THEN 0 ELSE ISNULL(SUM(tblSanadrad.CurrencyPrice), 0) END,
                @DocCredit_Arzi = CASE SUM(ISNULL(tblSanadrad.Credit, 0)) WHEN 0 THEN 0 ELSE ISNULL(SUM(tblSanadrad.CurrencyPrice), 0) END
         FROM tblSanadrad INNER JOIN tblSanad On tblSanad.GSanadID = tblSanadrad.GSanadID
-        WHERE tblSanad.SanadDate < @DocDate1 AND FinancialYear = @FinancialYear
+        WHERE tblSanad.SanadDate < @DocDate1 AND FinancialYear = @FinancialYear AND tblSanad.Status <> 9
         if (@FirstPrice = 1)
         BEGIN
             INSERT INTO #tmpPrintRooz (GSanadID, GSanadradId, DocType, TikStatus, DocNo, DocDate, RowNo, KolAccountCode, AccountCode, DocNote, PriceType, DocDebit, DocCredit, CurrencyTypeName, DocDebit_Arzi, DocCredit_Arzi, KolAccountName, AccountName, TafzilCode4, TafzilName4, TafzilCode5, TafzilName5, TafzilCode6, TafzilName6, CreatedByName, CreatedDate, LastUpdatedByName, LastUpdatedDate, SanadDesc, ArticleTypeCode, ArticleTypeName)
@@ -711,10 +711,10 @@ BEGIN
     END
     CLOSE doc
     DEALLOCATE doc
-    SELECT DocType, DocNo, DocDate, RowNo, KolAccountCode, KolAccountName, '' AS AccountCode, '' AS AccountName, N'سند حسابداری' AS DocNote, SUM(DocDebit) AS DocDebit, SUM(DocCredit) AS DocCredit
+    SELECT DocType, DocNo, DocDate, MIN(RowNo) AS RowNo, KolAccountCode, KolAccountName, '' AS AccountCode, '' AS AccountName, N'سند حسابداری' AS DocNote, SUM(DocDebit) AS DocDebit, SUM(DocCredit) AS DocCredit
 	FROM #tmpPrintRooz
-	GROUP BY DocType, DocNo, DocDate, RowNo, KolAccountCode, KolAccountName
-	ORDER BY RowNo
+	GROUP BY DocType, DocNo, DocDate, KolAccountCode, KolAccountName
+	ORDER BY MIN(RowNo)
     DROP TABLE #tmpPrintRooz
     DROP TABLE #Sdtl
 END";

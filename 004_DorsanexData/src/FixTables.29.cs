@@ -108,10 +108,10 @@ BEGIN
     SET @Rowno = 0
     SET @DocNote = N'نقل از قبل'
         SELECT @DocDebit = ISNULL(SUM(tblSanadrad.Debit), 0), @DocCredit = ISNULL(SUM(tblSanadrad.Credit), 0), @RowNo = COUNT(tblSanadrad.GSanadID), @CurrencyTypeName = N'',
-               @DocDebit_Arzi  = CASE SUM(ISNULL(tblSanadrad.Debit, 0))  WHEN 0 THEN 0 ELSE ISNULL(SUM(tblSanadrad.CurrencyPrice), 0) END,
-               @DocCredit_Arzi = CASE SUM(ISNULL(tblSanadrad.Credit, 0)) WHEN 0 THEN 0 ELSE ISNULL(SUM(tblSanadrad.CurrencyPrice), 0) END
+               @DocDebit_Arzi  = CASE SUM(ISNULL(tblSanadrad.Debit, 0))  WHEN 0 THEN 0 ELSE ISNULL(SUM(CASE ISNULL(tblSanadrad.Debit, 0) WHEN 0 THEN 0 ELSE tblSanadrad.CurrencyPrice END), 0) END,
+               @DocCredit_Arzi = CASE SUM(ISNULL(tblSanadrad.Credit, 0)) WHEN 0 THEN 0 ELSE ISNULL(SUM(CASE ISNULL(tblSanadrad.Credit, 0) WHEN 0 THEN 0 ELSE tblSanadrad.CurrencyPrice END), 0) END
         FROM tblSanadrad INNER JOIN tblSanad On tblSanad.GSanadID = tblSanadrad.GSanadID
-        WHERE tblSanad.SanadDate < @DocDate1 AND FinancialYear = @FinancialYear
+        WHERE tblSanad.SanadDate < @DocDate1 AND FinancialYear = @FinancialYear AND tblSanad.Status <> 9
         if (@FirstPrice = 1)
         BEGIN
             INSERT INTO #tmpPrintRooz (GSanadID, GSanadradId, DocType, TikStatus, DocNo, DocDate, RowNo, KolAccountCode, AccountCode, DocNote, PriceType, DocDebit, DocCredit, CurrencyTypeName, DocDebit_Arzi, DocCredit_Arzi, KolAccountName, AccountName, TafzilCode4, TafzilName4, TafzilCode5, TafzilName5, TafzilCode6, TafzilName6, CreatedByName, CreatedDate, LastUpdatedByName, LastUpdatedDate, SanadDesc, ArticleTypeCode, ArticleTypeName, TaxID, OperKind)
@@ -271,7 +271,7 @@ BEGIN
     SET @DocNote = N'نقل از قبل'
     SELECT @DocDebit = ISNULL(SUM(tblSanadrad.debit),0) , @DocCredit = ISNULL(SUM(tblSanadrad.credit),0) , @RowNo = COUNT(tblSanadrad.GSanadID)
             FROM tblSanadrad INNER JOIN tblSanad On tblSanad.GSanadID = tblSanadrad.GSanadID
-            WHERE tblSanad.SanadDate < @DocDate1 AND FinancialYear = @FinancialYear
+            WHERE tblSanad.SanadDate < @DocDate1 AND FinancialYear = @FinancialYear AND tblSanad.[Status] <> 9
             INSERT INTO #tmpPrintRooz (DocNo, DocDate, RowNo, KolAccountCode, DocNote, PriceType, DocDebit, DocCredit, KolAccountName)
         		    VALUES (N'0', N'', @RowNo, '', @DocNote, 0, @DocDebit, @DocCredit, N'')
     OPEN DOC
@@ -381,7 +381,7 @@ BEGIN
     SET @DocNote = N'نقل از قبل'
     SELECT @DocDebit = ISNULL(SUM(tblSanadrad.debit),0) , @DocCredit = ISNULL(SUM(tblSanadrad.credit),0) , @RowNo = COUNT(tblSanadrad.GSanadID)
             FROM tblSanadrad INNER JOIN tblSanad On tblSanad.GSanadID = tblSanadrad.GSanadID
-            WHERE tblSanad.SanadDate < @DocDate1 AND FinancialYear = @FinancialYear
+            WHERE tblSanad.SanadDate < @DocDate1 AND FinancialYear = @FinancialYear AND tblSanad.Status <> 9
             INSERT INTO #tmpPrintRooz (DocNo, DocDate, RowNo, KolAccountCode, DocNote, PriceType, DocDebit, DocCredit, KolAccountName)
         		    VALUES (N'0', N'', @RowNo, '', @DocNote, 0, @DocDebit, @DocCredit, N'')
     OPEN DOC
@@ -525,10 +525,10 @@ BEGIN
     SET @Rowno = 0
     SET @DocNote = N'نقل از قبل'
         SELECT @DocDebit = ISNULL(SUM(tblSanadrad.Debit), 0), @DocCredit = ISNULL(SUM(tblSanadrad.Credit), 0), @RowNo = COUNT(tblSanadrad.GSanadID), @CurrencyTypeName = N'',
-               @DocDebit_Arzi  = CASE SUM(ISNULL(tblSanadrad.Debit, 0))  WHEN 0 THEN 0 ELSE ISNULL(SUM(tblSanadrad.CurrencyPrice), 0) END,
-               @DocCredit_Arzi = CASE SUM(ISNULL(tblSanadrad.Credit, 0)) WHEN 0 THEN 0 ELSE ISNULL(SUM(tblSanadrad.CurrencyPrice), 0) END
+               @DocDebit_Arzi  = CASE SUM(ISNULL(tblSanadrad.Debit, 0))  WHEN 0 THEN 0 ELSE ISNULL(SUM(CASE ISNULL(tblSanadrad.Debit, 0) WHEN 0 THEN 0 ELSE tblSanadrad.CurrencyPrice END), 0) END,
+               @DocCredit_Arzi = CASE SUM(ISNULL(tblSanadrad.Credit, 0)) WHEN 0 THEN 0 ELSE ISNULL(SUM(CASE ISNULL(tblSanadrad.Credit, 0) WHEN 0 THEN 0 ELSE tblSanadrad.CurrencyPrice END), 0) END
         FROM tblSanadrad INNER JOIN tblSanad On tblSanad.GSanadID = tblSanadrad.GSanadID
-        WHERE tblSanad.SanadDate < @DocDate1 AND FinancialYear = @FinancialYear
+        WHERE tblSanad.SanadDate < @DocDate1 AND FinancialYear = @FinancialYear AND tblSanad.Status <> 9
         if (@FirstPrice = 1)
         BEGIN
             INSERT INTO #tmpPrintRooz (GSanadID, GSanadradId, DocType, TikStatus, DocNo, DocDate, RowNo, KolAccountCode, AccountCode, DocNote, PriceType, DocDebit, DocCredit, CurrencyTypeName, DocDebit_Arzi, DocCredit_Arzi, KolAccountName, AccountName, TafzilCode4, TafzilName4, TafzilCode5, TafzilName5, TafzilCode6, TafzilName6, CreatedByName, CreatedDate, LastUpdatedByName, LastUpdatedDate, SanadDesc, ArticleTypeCode, ArticleTypeName, TaxID, Operkind)
@@ -673,7 +673,7 @@ BEGIN
                @DocDebit_Arzi  = CASE SUM(ISNULL(tblSanadrad.Debit, 0))  WHEN 0 THEN 0 ELSE ISNULL(SUM(tblSanadrad.CurrencyPrice), 0) END,
                @DocCredit_Arzi = CASE SUM(ISNULL(tblSanadrad.Credit, 0)) WHEN 0 THEN 0 ELSE ISNULL(SUM(tblSanadrad.CurrencyPrice), 0) END
         FROM tblSanadrad INNER JOIN tblSanad On tblSanad.GSanadID = tblSanadrad.GSanadID
-        WHERE tblSanad.SanadDate < @DocDate1 AND FinancialYear = @FinancialYear
+        WHERE tblSanad.SanadDate < @DocDate1 AND FinancialYear = @FinancialYear AND tblSanad.Status <> 9
         if (@FirstPrice = 1)
         BEGIN
             INSERT INTO #tmpPrintRooz (GSanadID, GSanadradId, DocType, TikStatus, DocNo, DocDate, RowNo, KolAccountCode, AccountCode, DocNote, PriceType, DocDebit, DocCredit, CurrencyTypeName, DocDebit_Arzi, DocCredit_Arzi, KolAccountName, AccountName, TafzilCode4, TafzilName4, TafzilCode5, TafzilName5, TafzilCode6, TafzilName6, CreatedByName, CreatedDate, LastUpdatedByName, LastUpdatedDate, SanadDesc, ArticleTypeCode, ArticleTypeName)
@@ -690,19 +690,19 @@ BEGIN
     END
     CLOSE doc
     DEALLOCATE doc
-    SELECT DocType, DocNo, DocDate, RowNo, KolAccountCode, KolAccountName, '' AS AccountCode, '' AS AccountName, N'سند حسابداری' AS DocNote, SUM(DocDebit) AS DocDebit, SUM(DocCredit) AS DocCredit
+    SELECT DocType, DocNo, DocDate, MIN(RowNo) AS RowNo, KolAccountCode, KolAccountName, '' AS AccountCode, '' AS AccountName, N'سند حسابداری' AS DocNote, SUM(DocDebit) AS DocDebit, SUM(DocCredit) AS DocCredit
 	FROM #tmpPrintRooz
-	GROUP BY DocType, DocNo, DocDate, RowNo, KolAccountCode, KolAccountName
-	ORDER BY RowNo
+	GROUP BY DocType, DocNo, DocDate, KolAccountCode, KolAccountName
+	ORDER BY MIN(RowNo)
     DROP TABLE #tmpPrintRooz
     DROP TABLE #Sdtl
 END";
 
-            // The closing SELECT groups by RowNo along with other columns. RowNo differs on every
-            // inserted row, so each group holds one line and its sums equal that line. A line with
-            // Debit 500 comes out as DocDebit 500 under its parent code and name, with blank
-            // account columns and a fixed DocNote. The opening row, when present, shows
-            // KolAccountCode '0', from the numeric 0 in its insert.
+            // The closing SELECT groups by voucher and parent account, taking the first RowNo of
+            // each group, so lines under one parent account in a voucher are summed. Two lines
+            // with Debit 500 under one parent come out as DocDebit 1000 under its parent code and
+            // name, with blank account columns and a fixed DocNote. The opening row, when present,
+            // shows KolAccountCode '0', from the numeric 0 in its insert.
             ExecuteCommand(sqlCommand);
 
         }
@@ -817,7 +817,7 @@ BEGIN
                @DocDebit_Arzi  = CASE SUM(ISNULL(tblSanadrad.Debit, 0))  WHEN 0 THEN 0 ELSE ISNULL(SUM(tblSanadrad.CurrencyPrice), 0) END,
                @DocCredit_Arzi = CASE SUM(ISNULL(tblSanadrad.Credit, 0)) WHEN 0 THEN 0 ELSE ISNULL(SUM(tblSanadrad.CurrencyPrice), 0) END
         FROM tblSanadrad INNER JOIN tblSanad On tblSanad.GSanadID = tblSanadrad.GSanadID
-        WHERE tblSanad.SanadDate < @DocDate1 AND FinancialYear = @FinancialYear
+        WHERE tblSanad.SanadDate < @DocDate1 AND FinancialYear = @FinancialYear AND tblSanad.Status <> 9
         if (@FirstPrice = 1)
         BEGIN
             INSERT INTO #tmpPrintRooz (GSanadID, GSanadradId, DocType, TikStatus, DocNo, DocDate, RowNo, KolAccountCode, AccountCode, DocNote, PriceType, DocDebit, DocCredit, CurrencyTypeName, DocDebit_Arzi, DocCredit_Arzi, KolAccountName, AccountName, TafzilCode4, TafzilName4, TafzilCode5, TafzilName5, TafzilCode6, TafzilName6, CreatedByName, CreatedDate, LastUpdatedByName, LastUpdatedDate, SanadDesc, ArticleTypeCode, ArticleTypeName)
@@ -834,10 +834,10 @@ BEGIN
     END
     CLOSE doc
     DEALLOCATE doc
-    SELECT DocType, DocNo, DocDate, RowNo, KolAccountCode, KolAccountName, '' AS AccountCode, '' AS AccountName, N'سند حسابداری' AS DocNote, SUM(DocDebit) AS DocDebit, SUM(DocCredit) AS DocCredit
+    SELECT DocType, DocNo, DocDate, MIN(RowNo) AS RowNo, KolAccountCode, KolAccountName, '' AS AccountCode, '' AS AccountName, N'سند حسابداری' AS DocNote, SUM(DocDebit) AS DocDebit, SUM(DocCredit) AS DocCredit
 	FROM #tmpPrintRooz
-	GROUP BY DocType, DocNo, DocDate, RowNo, KolAccountCode, KolAccountName
-	ORDER BY RowNo
+	GROUP BY DocType, DocNo, DocDate, KolAccountCode, KolAccountName
+	ORDER BY MIN(RowNo)
     DROP TABLE #tmpPrintRooz
     DROP TABLE #Sdtl
 END";

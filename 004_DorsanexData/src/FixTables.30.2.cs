@@ -50,9 +50,10 @@ INSERT INTO [TickStatus] ([TikStatusCode], [TikStatusTitle]) VALUES (3, N'بعد
 				ExecuteCommand(sql);
 			}
 			// The default has to be dropped before CurrencyPrice can change type, and then added
-			// again. The column keeps no NOT NULL in this statement, so it becomes nullable again.
+			// again. Null values are set to 0 first, so that the column can stay NOT NULL.
 			sql = @"ALTER TABLE dbo.tblSanadrad DROP CONSTRAINT DF_tblSanadrad_CurrencyPrice
-ALTER TABLE dbo.tblSanadrad ALTER COLUMN CurrencyPrice decimal(26, 8)
+UPDATE dbo.tblSanadrad SET CurrencyPrice = 0 WHERE CurrencyPrice IS NULL
+ALTER TABLE dbo.tblSanadrad ALTER COLUMN CurrencyPrice decimal(26, 8) NOT NULL
 ALTER TABLE dbo.tblSanadrad ADD CONSTRAINT DF_tblSanadrad_CurrencyPrice DEFAULT 0 FOR CurrencyPrice";
 			ExecuteCommand(sql);
 			// Line items take their creator and creation time from the header voucher, but only
@@ -67,7 +68,7 @@ WHERE dbo.tblSanadrad.CreatedBy IS NULL";
 			ExecuteCommand(sql);
 			// This repeats the type change without touching the default. It covers the case where
 			// the combined statement above stopped at the DROP CONSTRAINT.
-			sql = @"ALTER TABLE dbo.tblSanadrad ALTER COLUMN CurrencyPrice decimal(26, 8)";
+			sql = @"ALTER TABLE dbo.tblSanadrad ALTER COLUMN CurrencyPrice decimal(26, 8) NOT NULL";
 			ExecuteCommand(sql);
 			sql = @"ALTER TABLE [dbo].[tblSanadrad] ALTER COLUMN [Description] nvarchar(1000)";
 			ExecuteCommand(sql);
@@ -170,8 +171,9 @@ END";
 			ExecuteCommand(sql);
 
 			// ALTER follows CREATE so that a database that already has the trigger also gets this
-			// body. The TOP 1 subqueries compare the three slots of the first inserted row only.
-			// @HasDuplicate is then stored on every row in the batch.
+			// body. The TOP 1 subqueries still set @HasDuplicate from the first inserted row only,
+			// but with the error branch commented out nothing reads it.
+			// The HasDuplicate value stored on each row is worked out from that row's own three slots.
 			sql = @"ALTER TRIGGER [dbo].[tblSanadrad_IU] ON [dbo].[tblSanadrad]
 INSTEAD OF INSERT
 AS
@@ -203,7 +205,10 @@ BEGIN
                              TaxId, TaxIdDateTime, TaxIdUserId)
     SELECT GSanadradID, GSanadID, GAccID, GSubDetailID, GSubDetailID5, GSubDetailID6, GCurrencyTypeID, Debit, Credit,
 							 AccKind, SerialId, [Description], CurrencyPrice, CurrencyRate, GSerialId, GSubDetailIDVAT, MashmolKind,
-							 VATKind, GCompanyID, CreatedBy, CreatedDate, TikStatus, TikDate, TikRahgiri, ArticleTypeCode, @HasDuplicate,
+							 VATKind, GCompanyID, CreatedBy, CreatedDate, TikStatus, TikDate, TikRahgiri, ArticleTypeCode,
+							 CASE WHEN (GSubDetailID = GSubDetailID5 AND ISNULL(GSubDetailID5, @NG) <> @NG)
+								OR (GSubDetailID = GSubDetailID6 AND ISNULL(GSubDetailID6, @NG) <> @NG)
+								OR (GSubDetailID5 = GSubDetailID6 AND ISNULL(GSubDetailID5, @NG) <> @NG) THEN 1 ELSE 0 END,
                              TaxId, TaxIdDateTime, TaxIdUserId
     FROM INSERTED
 END";

@@ -67,10 +67,11 @@ INSERT INTO [TickStatus] ([TikStatusCode], [TikStatusTitle]) VALUES (3, N'بعد
                 ExecuteCommand(cmdText);
             }
 
-            // Drops the default, changes CurrencyPrice to decimal(26, 8), and then re-adds the
-            // same zero default under the same constraint name.
+            // Drops the default, sets null values to 0, changes CurrencyPrice to decimal(26, 8)
+            // NOT NULL, and then re-adds the same zero default under the same constraint name.
             cmdText = @"ALTER TABLE dbo.tblSanadrad DROP CONSTRAINT DF_tblSanadrad_CurrencyPrice
-ALTER TABLE dbo.tblSanadrad ALTER COLUMN CurrencyPrice decimal(26, 8)
+UPDATE dbo.tblSanadrad SET CurrencyPrice = 0 WHERE CurrencyPrice IS NULL
+ALTER TABLE dbo.tblSanadrad ALTER COLUMN CurrencyPrice decimal(26, 8) NOT NULL
 ALTER TABLE dbo.tblSanadrad ADD CONSTRAINT DF_tblSanadrad_CurrencyPrice DEFAULT 0 FOR CurrencyPrice";
             ExecuteCommand(cmdText);
 
@@ -86,7 +87,7 @@ WHERE dbo.tblSanadrad.CreatedBy IS NULL";
             ExecuteCommand(cmdText);
 
             // Sets the same decimal(26, 8) type on its own, with no constraint handling around it.
-            cmdText = "ALTER TABLE dbo.tblSanadrad ALTER COLUMN CurrencyPrice decimal(26, 8)";
+            cmdText = "ALTER TABLE dbo.tblSanadrad ALTER COLUMN CurrencyPrice decimal(26, 8) NOT NULL";
             ExecuteCommand(cmdText);
 
             cmdText = "ALTER TABLE [dbo].[tblSanadrad] ALTER COLUMN [Description] nvarchar(1000)";
@@ -202,8 +203,8 @@ END";
             ExecuteCommand(cmdText);
 
             // Redefines the trigger. Each union branch now reads TOP 1 from inserted, so at most
-            // one value per column is compared. The error branch is commented out, and the
-            // computed @HasDuplicate is stored in HasDuplicate for every inserted row. This batch
+            // one value per column is compared. The error branch is commented out, and each
+            // inserted row's HasDuplicate is computed from its own sub-detail columns. This batch
             // must follow the batches that add HasDuplicate and the tax columns, which it copies
             // across.
             cmdText = @"ALTER TRIGGER [dbo].[tblSanadrad_IU] ON [dbo].[tblSanadrad]
@@ -237,7 +238,10 @@ BEGIN
                              TaxId, TaxIdDateTime, TaxIdUserId)
     SELECT GSanadradID, GSanadID, GAccID, GSubDetailID, GSubDetailID5, GSubDetailID6, GCurrencyTypeID, Debit, Credit,
 							 AccKind, SerialId, [Description], CurrencyPrice, CurrencyRate, GSerialId, GSubDetailIDVAT, MashmolKind,
-							 VATKind, GCompanyID, CreatedBy, CreatedDate, TikStatus, TikDate, TikRahgiri, ArticleTypeCode, @HasDuplicate,
+							 VATKind, GCompanyID, CreatedBy, CreatedDate, TikStatus, TikDate, TikRahgiri, ArticleTypeCode,
+                             CASE WHEN (GSubDetailID = GSubDetailID5 AND ISNULL(GSubDetailID5, @NG) <> @NG)
+                                    OR (GSubDetailID = GSubDetailID6 AND ISNULL(GSubDetailID6, @NG) <> @NG)
+                                    OR (GSubDetailID5 = GSubDetailID6 AND ISNULL(GSubDetailID5, @NG) <> @NG) THEN 1 ELSE 0 END,
                              TaxId, TaxIdDateTime, TaxIdUserId
     FROM INSERTED
 END";

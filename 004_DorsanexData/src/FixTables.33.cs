@@ -377,7 +377,7 @@ FROM dbo.TankhahCost AS Tc INNER JOIN
 
             SQLCommand = @"IF NOT EXISTS (SELECT TOP 1 1 FROM [dbo].[Language] WHERE [LanguageID] = 2)
 INSERT INTO [dbo].[Language] ([LanguageID], [LanguageName], [LanguageDirection], [GLanguageID], [GCompanyID])
-     VALUES (1, N'انگلیسی', 'LTR', 'F194469A-814A-48E9-B05A-C1C47A3D5A03', NULL)";
+     VALUES (2, N'انگلیسی', 'LTR', 'F194469A-814A-48E9-B05A-C1C47A3D5A03', NULL)";
             ExecuteCommand(SQLCommand);
 
             // ALTER requires the function to exist already. The CASE chooses the table that stores

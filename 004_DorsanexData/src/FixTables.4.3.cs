@@ -124,8 +124,8 @@ namespace Dorsanex.Data
             // any one of them hides the row.
             query = @"ALTER VIEW [dbo].[View_NetJobOrderSpecifications]
                             AS
-                            SELECT        dbo.NetJobOrderSpecifications.NetJobOrderSpecificationsID, dbo.NetJobOrderSpecifications.NetJobOrderID, dbo.NetJobOrderSpecifications.ServicesTypesID,
-                                                     dbo.NetJobOrderSpecifications.OperationGroupingID, dbo.NetJobOrderSpecifications.AccessToServicesCode, dbo.NetJobOrderSpecifications.PrioritiesCode, dbo.NetJobOrderSpecifications.WorkShiftID,
+                            SELECT        dbo.NetJobOrderSpecifications.NetJobOrderSpecificationsID,
+                                                     dbo.NetJobOrderSpecifications.AccessToServicesCode, dbo.NetJobOrderSpecifications.PrioritiesCode,
                                                      dbo.NetJobOrderSpecifications.JobOrderType, dbo.NetJobOrderSpecifications.StartDate, dbo.NetJobOrderSpecifications.StartHour, dbo.NetJobOrderSpecifications.TimeOut,
                                                      dbo.NetJobOrderSpecifications.GNetJobOrderSpecificationsID, dbo.NetJobOrderSpecifications.GCompanyID, dbo.NetJobOrderSpecifications.GNetJobOrderID, dbo.NetJobOrderSpecifications.GServicesTypesID,
                                                      dbo.NetJobOrderSpecifications.GOperationGroupingID, dbo.NetJobOrderSpecifications.GWorkShiftID, dbo.NetServicesTypes.ServicesTypesCode, dbo.NetServicesTypes.Description,

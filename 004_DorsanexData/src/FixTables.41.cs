@@ -89,7 +89,7 @@ namespace Dorsanex.Data
             ExecuteCommand(strCommandText);
             strCommandText = "CREATE PROCEDURE [dbo].[usp_BitSettingSelectAll] AS\r\nSET NOCOUNT ON\r\nSELECT * FROM BitSetting";
             ExecuteCommand(strCommandText);
-            strCommandText = "CREATE PROCEDURE [dbo].[usp_BitSettingInsert] AS\r\nSET NOCOUNT ON\r\nSELECT * FROM BitSetting";
+            strCommandText = "IF OBJECT_ID('dbo.usp_BitSettingInsert', 'P') IS NULL EXEC('CREATE PROCEDURE [dbo].[usp_BitSettingInsert] AS\r\nSET NOCOUNT ON\r\nSELECT * FROM BitSetting')";
             ExecuteCommand(strCommandText);
             strCommandText = "CREATE PROCEDURE [dbo].[usp_BitSettingUpdate] AS\r\nSET NOCOUNT ON\r\nSELECT * FROM BitSetting";
             ExecuteCommand(strCommandText);

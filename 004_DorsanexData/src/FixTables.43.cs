@@ -153,7 +153,7 @@ END; ";
  EXEC(N'CREATE VIEW dbo.vBT_SaftehSummary AS SELECT NoteID FROM dbo.BT_Safteh'); ";
             ExecuteCommand(sqlViewShell);
 
-            string sqlView0 = "Create View vBT_SaftehSummary as Select 1";
+            string sqlView0 = "IF OBJECT_ID(N'dbo.vBT_SaftehSummary',N'V') IS NULL EXEC(N'Create View vBT_SaftehSummary as Select 1')";
             ExecuteCommand(sqlView0);
 
             // Direction 1 and Purpose 1 get their own titles, and any other value falls to the

@@ -142,7 +142,7 @@ namespace Dorsanex.Data
             sql += "	FROM #SK\r\n";
             // The receipt stock operation stored on this return invoice is left out, so the
             // return's own receipt is not counted in the balance it is checked against.
-            sql += "	WHERE ISNULL(GOperID, '00000000-0000-0000-0000-000000000000') NOT IN (SELECT GRecieptStockId FROM SaleReturnFactorMaster WHERE GSaleReturnFactorMasterID = @GSaleReturnFactorMasterID)\r\n";
+            sql += "	WHERE ISNULL(GOperID, '00000000-0000-0000-0000-000000000000') NOT IN (SELECT GRecieptStockId FROM SaleReturnFactorMaster WHERE GSaleReturnFactorMasterID = @GSaleReturnFactorMasterID AND GRecieptStockId IS NOT NULL)\r\n";
             sql += "		AND (SefareshNo = @SefareshNo OR @SefareshNo = '')\r\n";
             sql += "		AND (RadyabiNo = @RadyabiNo OR @RadyabiNo = '')\r\n";
             sql += "	DROP TABLE #SK\r\n";

@@ -284,8 +284,8 @@ WHERE [GStatementCreditMainID] = @GStatementCreditMainID";
         {
 
             // This table has no primary key or foreign key, so duplicate rows and orphaned main
-            // IDs are not rejected. The quantity columns are decimal(18, 0), so the decimal(18, 2)
-            // procedure arguments lose their fractions; 2.5 is stored as 3.
+            // IDs are not rejected. The quantity columns are decimal(18, 2), matching the
+            // decimal(18, 2) procedure arguments.
             string sql = @"CREATE TABLE [dbo].[StatementCredit](
 	[StatementCreditID] [int] IDENTITY(1,1) NOT NULL,
 	[GStatementCreditID] [uniqueidentifier] ROWGUIDCOL  NOT NULL,
@@ -294,13 +294,17 @@ WHERE [GStatementCreditMainID] = @GStatementCreditMainID";
 	[GKalaID] [uniqueidentifier] NULL,
 	[PriceArz] [decimal](18, 4) NULL,
 	[GCustomerGradeID] [uniqueidentifier] NULL,
-	[FromQuantity] [decimal](18, 0) NOT NULL,
-	[ToQuantity] [decimal](18, 0) NOT NULL,
+	[FromQuantity] [decimal](18, 2) NOT NULL,
+	[ToQuantity] [decimal](18, 2) NOT NULL,
 	[Price] [decimal](18, 2) NULL,
 	[PriceTypeCode] [tinyint] NOT NULL,
 	[CreditDays] [int] NOT NULL,
 	[GCompanyID] [uniqueidentifier] NULL
 ) ON [PRIMARY]";
+            ExecuteCommand(sql);
+            // A table created earlier with decimal(18, 0) quantities gets decimal(18, 2) here too.
+            sql = @"ALTER TABLE [dbo].[StatementCredit] ALTER COLUMN [FromQuantity] [decimal](18, 2) NOT NULL
+ALTER TABLE [dbo].[StatementCredit] ALTER COLUMN [ToQuantity] [decimal](18, 2) NOT NULL";
             ExecuteCommand(sql);
             sql = "ALTER TABLE [dbo].[StatementCredit] ADD  CONSTRAINT [DF_StatementCredit_GStatementCreditID]  DEFAULT (newid()) FOR [GStatementCreditID]";
             ExecuteCommand(sql);

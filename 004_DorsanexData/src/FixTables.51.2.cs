@@ -566,7 +566,7 @@ BEGIN
 		SET @GroupName = N'CityNameFarsi AS'
 	END
 	DECLARE @Query nvarchar(MAX)
-	SET @Query = 'SELECT GroupKalaName AS '+ @GroupNameFarsi +',
+	SET @Query = N'SELECT GroupKalaName AS '+ @GroupNameFarsi + N',
 	CASE MonthCode WHEN 1 THEN SUM(Quantity) ELSE 0 END AS [فروش فروردین], CASE MonthCode WHEN 1 THEN SUM(TPrice) ELSE 0 END AS [مبلغ کل فروش فروردین],
 	CASE MonthCode WHEN 2 THEN SUM(Quantity) ELSE 0 END AS [فروش اردیبهشت], CASE MonthCode WHEN 2 THEN SUM(TPrice) ELSE 0 END AS [مبلغ کل فروش اردیبهشت],
 	CASE MonthCode WHEN 3 THEN SUM(Quantity) ELSE 0 END AS [فروش خرداد], CASE MonthCode WHEN 3 THEN SUM(TPrice) ELSE 0 END AS [مبلغ کل فروش خرداد],

@@ -127,7 +127,11 @@ namespace Dorsanex.Data
             // Each line points to a header through GStatementCreditMainID and to a grade through
             // GCustomerGradeID. CreditDays and PriceTypeCode are required. No key or foreign key
             // is declared on this table.
-            var CommandText = "CREATE TABLE [dbo].[StatementCredit](\r\n\t[StatementCreditID] [int] IDENTITY(1,1) NOT NULL,\r\n\t[GStatementCreditID] [uniqueidentifier] ROWGUIDCOL  NOT NULL,\r\n\t[GStatementCreditMainID] [uniqueidentifier] NULL,\r\n\t[GCustomerGroupID] [uniqueidentifier] NULL,\r\n\t[GKalaID] [uniqueidentifier] NULL,\r\n\t[PriceArz] [decimal](18, 4) NULL,\r\n\t[GCustomerGradeID] [uniqueidentifier] NULL,\r\n\t[FromQuantity] [decimal](18, 0) NOT NULL,\r\n\t[ToQuantity] [decimal](18, 0) NOT NULL,\r\n\t[Price] [decimal](18, 2) NULL,\r\n\t[PriceTypeCode] [tinyint] NOT NULL,\r\n\t[CreditDays] [int] NOT NULL,\r\n\t[GCompanyID] [uniqueidentifier] NULL\r\n) ON [PRIMARY]";
+            var CommandText = "CREATE TABLE [dbo].[StatementCredit](\r\n\t[StatementCreditID] [int] IDENTITY(1,1) NOT NULL,\r\n\t[GStatementCreditID] [uniqueidentifier] ROWGUIDCOL  NOT NULL,\r\n\t[GStatementCreditMainID] [uniqueidentifier] NULL,\r\n\t[GCustomerGroupID] [uniqueidentifier] NULL,\r\n\t[GKalaID] [uniqueidentifier] NULL,\r\n\t[PriceArz] [decimal](18, 4) NULL,\r\n\t[GCustomerGradeID] [uniqueidentifier] NULL,\r\n\t[FromQuantity] [decimal](18, 2) NOT NULL,\r\n\t[ToQuantity] [decimal](18, 2) NOT NULL,\r\n\t[Price] [decimal](18, 2) NULL,\r\n\t[PriceTypeCode] [tinyint] NOT NULL,\r\n\t[CreditDays] [int] NOT NULL,\r\n\t[GCompanyID] [uniqueidentifier] NULL\r\n) ON [PRIMARY]";
+            this.ExecuteCommand(CommandText);
+
+            // A table created earlier with decimal(18, 0) quantities gets decimal(18, 2) here too.
+            CommandText = "ALTER TABLE [dbo].[StatementCredit] ALTER COLUMN [FromQuantity] [decimal](18, 2) NOT NULL\r\nALTER TABLE [dbo].[StatementCredit] ALTER COLUMN [ToQuantity] [decimal](18, 2) NOT NULL";
             this.ExecuteCommand(CommandText);
 
             // The default fills GStatementCreditID only when an insert leaves the column out.

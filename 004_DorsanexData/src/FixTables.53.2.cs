@@ -106,7 +106,7 @@ namespace Dorsanex.Data
 "\t\t\t\tSre.[شرح فاکتور 2], Sre.[شرح فاکتور 3], Sre.[شرح فاکتور 4], Sre.[شرح فاکتور 5], Sre.[موعد تحویل]\r\n" +
 "\t\t FROM    dbo.SaleReqExcel AS Sre INNER JOIN\r\n" +
 "\t\t\t\tdbo.Branches AS Br ON Sre.[کد مرکز فروش] = Br.BranchCode INNER JOIN\r\n" +
-"\t\t\t\tdbo.tblCustomer AS Cst ON Sre.[کد مشتری] = Cst.CustNo INNER JOIN\r\n" +
+"\t\t\t\tdbo.tblCustomer AS Cst ON Sre.[کد مشتری] = Cst.CustNo LEFT OUTER JOIN\r\n" +
 "\t\t\t\tdbo.tblSubDetailGroup AS Sdtl ON Sre.[کد سطح 5] = Sdtl.SubDetailCode) AS SE ON SaleRequestMaster.GSaleRequestMasterID = SE.GSaleRequestMasterID\r\n" +
 "\tDELETE FROM SaleRequestDetail WHERE GSaleRequestMasterID IN (SELECT GSaleRequestMasterID FROM dbo.SaleReqExcel)\r\n" +
 "\tDELETE FROM SaleRequestDetailElement WHERE GSaleRequestID IN (SELECT GSaleRequestMasterID FROM dbo.SaleReqExcel)\r\n" +
@@ -196,7 +196,8 @@ namespace Dorsanex.Data
                 "INTO #VisitorToCustomer\r\n" +
                 "FROM [VisitorToCustomer] VTS INNER JOIN View_AllVisitors AS Spt\r\n" +
                 "\tON VTS.GVisitorId = Spt.GVisitorId OUTER APPLY\r\n" +
-                "\t(SELECT TOP 1 [GVisitorID] FROM [VisitorToCustomer] AS VTC WHERE VTC.GCustomerID = VTS.GCustomerID) AS Vis\r\n" +
+                "\t(SELECT TOP 1 [GVisitorID] FROM [VisitorToCustomer] AS VTC WHERE VTC.GCustomerID = VTS.GCustomerID\r\n" +
+                "\t\tAND VTC.GVisitorID IN (SELECT GVisitorId FROM View_AllVisitors)) AS Vis\r\n" +
                 "DELETE FROM VisitorToCustomer\r\n" +
                 "INSERT INTO [VisitorToCustomer] ([GVisitorID], [GCustomerID])\r\n" +
                 "SELECT [GVisitorID], [GCustomerID] FROM #VisitorToCustomer";

@@ -310,8 +310,8 @@ ALTER TABLE [dbo].[KalaToBroker] CHECK CONSTRAINT [FK_KalaToBroker_tblKala]";
 
             // IGNORE_DUP_KEY = ON means a repeated (GKalaId, PersonToBrokerId) pair is dropped
             // with a warning instead of raising an error, so each item is linked to a given broker
-            // at most once. usp_KalaToBrokerInsert still returns its freshly generated id in that
-            // case, even though no row with that id was written.
+            // at most once. usp_KalaToBrokerInsert then returns the id of the link already
+            // stored for that pair.
             q = @"CREATE UNIQUE NONCLUSTERED INDEX IX_KalaToBroker ON dbo.KalaToBroker
 	(
 	GKalaId,
@@ -337,7 +337,7 @@ INSERT INTO [KalaToBroker] (
 	@PersonToBrokerId,
 	@GKalaId
 )
-SELECT @KalaToBrokerId AS KalaToBrokerId";
+SELECT [KalaToBrokerId] AS KalaToBrokerId FROM [KalaToBroker] WHERE [GKalaId] = @GKalaId AND [PersonToBrokerId] = @PersonToBrokerId";
             ExecuteCommand(q);
 
             // Only items linked to the given broker link are returned, with their item columns
@@ -427,8 +427,8 @@ ALTER TABLE [dbo].[PersonToBroker] CHECK CONSTRAINT [FK_PersonToBroker_PersonToB
 
             // Unique on PersonId alone, so one employee, customer or petty-cash holder gets at
             // most one broker link whatever its type code. With IGNORE_DUP_KEY = ON a second
-            // insert for the same person is discarded silently, and usp_PersonToBrokerInsert still
-            // returns an id that was never stored.
+            // insert for the same person is discarded silently, and usp_PersonToBrokerInsert then
+            // returns the id of the link already stored for that person.
             q = @"CREATE UNIQUE NONCLUSTERED INDEX IX_PersonToBroker ON dbo.PersonToBroker
 	(
 	PersonId
@@ -502,7 +502,7 @@ INSERT INTO [PersonToBroker] (
 	@PersonId,
 	@PersonToBrokerTypeCode
 )
-SELECT @PersonToBrokerId AS PersonToBrokerId";
+SELECT [PersonToBrokerId] AS PersonToBrokerId FROM [PersonToBroker] WHERE [PersonId] = @PersonId";
             ExecuteCommand(q);
 
             // Returns only links that resolve through the view, so unmatched PersonToBroker rows

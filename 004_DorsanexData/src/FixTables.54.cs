@@ -75,7 +75,7 @@ ALTER TABLE [dbo].[SaleContract] ADD  CONSTRAINT [DF_SaleContract_SubDetial6]  D
 	GCrSubDetailId6 uniqueidentifier NULL ";
             ExecuteCommand(query);
 
-            query = @"ALTER TABLE [dbo].[SaleContract] ADD [FPercent] [decimal](6, 2) NOT NULL";
+            query = @"IF COL_LENGTH('dbo.SaleContract', 'FPercent') IS NULL ALTER TABLE [dbo].[SaleContract] ADD [FPercent] [decimal](6, 2) NOT NULL";
             ExecuteCommand(query);
 
 
@@ -601,7 +601,7 @@ BEGIN
 		SET @GroupName = N'CityNameFarsi AS'
 	END
 	DECLARE @Query nvarchar(MAX)
-	SET @Query = 'SELECT GroupKalaName AS '+ @GroupNameFarsi +',
+	SET @Query = N'SELECT GroupKalaName AS '+ @GroupNameFarsi + N',
 	CASE MonthCode WHEN 1 THEN SUM(Quantity) ELSE 0 END AS [فروش فروردین], CASE MonthCode WHEN 1 THEN SUM(TPrice) ELSE 0 END AS [مبلغ کل فروش فروردین],
 	CASE MonthCode WHEN 2 THEN SUM(Quantity) ELSE 0 END AS [فروش اردیبهشت], CASE MonthCode WHEN 2 THEN SUM(TPrice) ELSE 0 END AS [مبلغ کل فروش اردیبهشت],
 	CASE MonthCode WHEN 3 THEN SUM(Quantity) ELSE 0 END AS [فروش خرداد], CASE MonthCode WHEN 3 THEN SUM(TPrice) ELSE 0 END AS [مبلغ کل فروش خرداد],

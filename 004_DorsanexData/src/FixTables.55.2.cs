@@ -384,8 +384,8 @@ namespace Dorsanex.Data
             // Both ALTERs go in one batch. The change adds scale but reduces the digits before the
             // point: decimal(18,4) allows 18-4 = 14 integer digits, while decimal(20,8) allows
             // 20-8 = 12. A stored value of 10^12 or more would fail to convert.
-            commandText = "ALTER TABLE SaleSerial ALTER COLUMN Quantity decimal(20, 8)\r\n"
-                        + "ALTER TABLE SaleSerial ALTER COLUMN SecUnitQuantity decimal(20, 8)";
+            commandText = "ALTER TABLE SaleSerial ALTER COLUMN Quantity decimal(20, 8) NOT NULL\r\n"
+                        + "ALTER TABLE SaleSerial ALTER COLUMN SecUnitQuantity decimal(20, 8) NOT NULL";
             ExecuteCommand(commandText);
 
             // Dropping the column also deletes the data stored in it. Nothing shown here copies
@@ -469,7 +469,7 @@ namespace Dorsanex.Data
                         "	@Description," + "\r\n" +
                         "    @OperationType" + "\r\n" +
                         ")" + "\r\n" +
-                        "SELECT @GKalaSerialID AS GKalaSerialID";
+                        "SELECT @GSaleSerialID AS GSaleSerialID";
 
             ExecuteCommand(commandText);
         }

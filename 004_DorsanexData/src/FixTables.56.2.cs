@@ -32,10 +32,11 @@ namespace Dorsanex.Data
             // Adding a NOT NULL column with a DEFAULT makes SQL Server write 2 into every existing
             // row. Without the default, the ADD would fail on a table that already has rows.
             cmdText = "ALTER TABLE dbo.PreFactorMaster ADD FactureType int NOT NULL CONSTRAINT DF_PreFactorMaster_FactureType DEFAULT 2";
-            this.ExecuteCommand(cmdText);
-
-            cmdText = "UPDATE dbo.PreFactorMaster SET FactureType = 2 WHERE FactureType = 1";
-            this.ExecuteCommand(cmdText);
+            if (this.ExecuteCommand(cmdText))
+            {
+                cmdText = "UPDATE dbo.PreFactorMaster SET FactureType = 2 WHERE FactureType = 1";
+                this.ExecuteCommand(cmdText);
+            }
 
             cmdText = @"ALTER TABLE dbo.PreFactorMaster ADD
         	CreatedTime nvarchar(8) NULL,

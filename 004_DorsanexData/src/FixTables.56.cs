@@ -68,8 +68,8 @@ ALTER TABLE [dbo].[PersonToBroker] CHECK CONSTRAINT [FK_PersonToBroker_PersonToB
 			// The index is unique on PersonId alone, so a person can be a broker only once and
 			// under one type. With IGNORE_DUP_KEY ON, a duplicate insert is discarded with a
 			// warning instead of an error. For example, calling usp_PersonToBrokerInsert twice for
-			// one PersonId keeps one row, and the second call still returns the fresh id it
-			// generated, which no row holds.
+			// one PersonId keeps one row, and the second call returns the id of the row already
+			// held for that PersonId.
 			txtQ = @"CREATE UNIQUE NONCLUSTERED INDEX IX_PersonToBroker ON dbo.PersonToBroker
 	(
 	PersonId
@@ -148,6 +148,8 @@ INSERT INTO [PersonToBroker] (
 	@PersonId,
 	@PersonToBrokerTypeCode
 )
+IF @@ROWCOUNT = 0
+	SELECT @PersonToBrokerId = [PersonToBrokerId] FROM [PersonToBroker] WHERE [PersonId] = @PersonId
 SELECT @PersonToBrokerId AS PersonToBrokerId";
 			ExecuteCommand(txtQ);
 
@@ -188,7 +190,7 @@ ALTER TABLE [dbo].[KalaToBroker] CHECK CONSTRAINT [FK_KalaToBroker_tblKala]";
 
 			// The unique pair lets one product belong to many brokers, but each product–broker
 			// pair only once. A repeated pair is discarded by IGNORE_DUP_KEY, and
-			// usp_KalaToBrokerInsert still returns its generated id.
+			// usp_KalaToBrokerInsert then returns the id of the row already held for that pair.
 			txtQ = @"CREATE UNIQUE NONCLUSTERED INDEX IX_KalaToBroker ON dbo.KalaToBroker
 	(
 	GKalaId,
@@ -214,6 +216,8 @@ INSERT INTO [KalaToBroker] (
 	@PersonToBrokerId,
 	@GKalaId
 )
+IF @@ROWCOUNT = 0
+	SELECT @KalaToBrokerId = [KalaToBrokerId] FROM [KalaToBroker] WHERE [GKalaId] = @GKalaId AND [PersonToBrokerId] = @PersonToBrokerId
 SELECT @KalaToBrokerId AS KalaToBrokerId";
 			ExecuteCommand(txtQ);
 

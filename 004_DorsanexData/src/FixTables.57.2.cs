@@ -121,7 +121,9 @@ FROM PrefactorDetail INNER JOIN (
 	SELECT GPreFactorMasterID, GKalaID, Descript
 	FROM PrefactorDetail
 	GROUP BY GPreFactorMasterID, GKalaID, Descript
-	HAVING COUNT(*) > 1) AS PFD ON PrefactorDetail.GPreFactorMasterID = PFD.GPreFactorMasterID";
+	HAVING COUNT(*) > 1) AS PFD ON PrefactorDetail.GPreFactorMasterID = PFD.GPreFactorMasterID
+	AND PrefactorDetail.GKalaID = PFD.GKalaID
+	AND (PrefactorDetail.Descript = PFD.Descript OR (PrefactorDetail.Descript IS NULL AND PFD.Descript IS NULL))";
 
             this.ExecuteCommand(sql);
 
@@ -382,8 +384,8 @@ SELECT * FROM [dbo].[View_PreFactorDetail]";
             // award amount is zero or less. For example, stock 10, quantity 8 and award 2 gives 0,
             // so the line is returned. Dates are compared as nvarchar text, so `<=` orders them
             // correctly only when every date uses one fixed-width, zero-padded format. An item
-            // with no stock rows counts as 0 through ISNULL. A NULL Quantity or AwardAmount makes
-            // the whole test NULL, so that line is not returned.
+            // with no stock rows counts as 0 through ISNULL, and so does a NULL AwardAmount. A
+            // NULL Quantity makes the whole test NULL, so that line is not returned.
             sql = @"ALTER PROCEDURE [dbo].[usp_PreFactorDetailSelectByKasriMojodi]
 (
 	@GPreFactorMasterID uniqueidentifier,
@@ -402,7 +404,7 @@ BEGIN
 	SELECT Pfd.*
 	FROM [dbo].[View_PreFactorDetail] AS Pfd LEFT OUTER JOIN #SndKala ON Pfd.GKalaID = #SndKala.GKalaID
 	WHERE [GPreFactorMasterID] = @GPreFactorMasterID
-		AND (ISNULL(#SndKala.Mojodi, 0) - Pfd.Quantity - Pfd.AwardAmount <= 0)
+		AND (ISNULL(#SndKala.Mojodi, 0) - Pfd.Quantity - ISNULL(Pfd.AwardAmount, 0) <= 0)
 	ORDER BY PreFactorDetailID
 	DROP TABLE #SndKala
 END";
@@ -543,7 +545,7 @@ FROM (SELECT DENSE_RANK() OVER (ORDER BY Kl.GroupCode) AS RowNumber, ROW_NUMBER(
     @Quantity decimal(20, 8),
     @UnitPrice decimal(25, 8),
     @GKalaSecUnitID uniqueidentifier,
-    @SecUnitQuantity decimal(18, 0),
+    @SecUnitQuantity decimal(20, 8),
     @SecUnitPrice decimal(18, 0),
     @OtherCost decimal(18, 0),
     @Discount decimal(18, 0),
@@ -579,7 +581,7 @@ FROM (SELECT DENSE_RANK() OVER (ORDER BY Kl.GroupCode) AS RowNumber, ROW_NUMBER(
 	@MohlatTahvilDate nvarchar(10) = '',
 	@MainTahvilDate nvarchar(10) = '',
 	@PenaltyPercent decimal(18, 8) = 0,
-	@PenaltyPrice decimal(18, 8) = 0
+	@PenaltyPrice decimal(18, 0) = 0
 )
 AS
 SET NOCOUNT ON

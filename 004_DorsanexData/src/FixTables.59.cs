@@ -122,7 +122,9 @@ FROM PrefactorDetail INNER JOIN (
 	SELECT GPreFactorMasterID, GKalaID, Descript
 	FROM PrefactorDetail
 	GROUP BY GPreFactorMasterID, GKalaID, Descript
-	HAVING COUNT(*) > 1) AS PFD ON PrefactorDetail.GPreFactorMasterID = PFD.GPreFactorMasterID";
+	HAVING COUNT(*) > 1) AS PFD ON PrefactorDetail.GPreFactorMasterID = PFD.GPreFactorMasterID
+		AND PrefactorDetail.GKalaID = PFD.GKalaID
+		AND (PrefactorDetail.Descript = PFD.Descript OR (PrefactorDetail.Descript IS NULL AND PFD.Descript IS NULL))";
             ExecuteCommand(Str);
 
             // Same column set as IX_PreFactorDetail. Adding the constraint fails while duplicates
@@ -227,8 +229,7 @@ INSERT INTO [dbo].[PreFactorDetailStatus]([PreFactorDetailStatusCode], [PreFacto
             ExecuteCommand(Str);
 
             // Date fields are stored as 10-character text, not a date type. PenaltyPrice has scale
-            // 0, while the insert parameter is decimal(18, 8), so a passed fraction is rounded to
-            // a whole number when stored.
+            // 0, as has the insert parameter, so a passed fraction is rounded to a whole number.
             Str = @"ALTER TABLE dbo.PreFactorDetail ADD
 	ReasonOkNokDesc nvarchar(250) NULL,
 	FaniExpireDate nvarchar(10) NULL,
@@ -383,8 +384,7 @@ SELECT * FROM [dbo].[View_PreFactorDetail]";
             // compared as text, so they order correctly only in one fixed-width format. A line is
             // returned when balance minus Quantity minus AwardAmount is at most 0, and an item
             // with no movement counts as balance 0. Example: balance 10, quantity 8, award 2 gives
-            // 0 and is returned; quantity 5 gives 3 and is not. A NULL AwardAmount makes the test
-            // NULL, so that line is not returned.
+            // 0 and is returned; quantity 5 gives 3 and is not. A NULL AwardAmount counts as 0.
             Str = @"ALTER PROCEDURE [dbo].[usp_PreFactorDetailSelectByKasriMojodi]
 (
 	@GPreFactorMasterID uniqueidentifier,
@@ -403,7 +403,7 @@ BEGIN
 	SELECT Pfd.*
 	FROM [dbo].[View_PreFactorDetail] AS Pfd LEFT OUTER JOIN #SndKala ON Pfd.GKalaID = #SndKala.GKalaID
 	WHERE [GPreFactorMasterID] = @GPreFactorMasterID
-		AND (ISNULL(#SndKala.Mojodi, 0) - Pfd.Quantity - Pfd.AwardAmount <= 0)
+		AND (ISNULL(#SndKala.Mojodi, 0) - Pfd.Quantity - ISNULL(Pfd.AwardAmount, 0) <= 0)
 	ORDER BY PreFactorDetailID
 	DROP TABLE #SndKala
 END";
@@ -551,7 +551,7 @@ FROM (SELECT DENSE_RANK() OVER (ORDER BY Kl.GroupCode) AS RowNumber, ROW_NUMBER(
     @Quantity decimal(20, 8),
     @UnitPrice decimal(25, 8),
     @GKalaSecUnitID uniqueidentifier,
-    @SecUnitQuantity decimal(18, 0),
+    @SecUnitQuantity decimal(20, 8),
     @SecUnitPrice decimal(18, 0),
     @OtherCost decimal(18, 0),
     @Discount decimal(18, 0),
@@ -587,7 +587,7 @@ FROM (SELECT DENSE_RANK() OVER (ORDER BY Kl.GroupCode) AS RowNumber, ROW_NUMBER(
 	@MohlatTahvilDate nvarchar(10) = '',
 	@MainTahvilDate nvarchar(10) = '',
 	@PenaltyPercent decimal(18, 8) = 0,
-	@PenaltyPrice decimal(18, 8) = 0
+	@PenaltyPrice decimal(18, 0) = 0
 )
 AS
 SET NOCOUNT ON

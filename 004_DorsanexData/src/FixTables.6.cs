@@ -276,8 +276,11 @@ BEGIN
 	SELECT NEWID(), dtl.GSanadID, #Sndrad.GSanadradID, dtl.GSanadradID, dtl.Debit, dtl.Credit, dtl.AccKind, dtl.[Description], dtl.CurrencyPrice,
 		 dtl.CurrencyRate, dtl.GCompanyID, dtl.GAccID, dtl.GSubDetailID, dtl.GSubDetailID5, dtl.GSubDetailID6, dtl.GCurrencyTypeID, 0
 	FROM #Sndrad OUTER APPLY
-		(SELECT TOP 1 * FROM tblSanadrad WHERE GSanadID = #Sndrad.GSanadID AND (Debit = #Sndrad.Credit OR Credit = #Sndrad.Debit)
-			AND GSanadradID NOT IN (SELECT GSanadradID FROM TahlilSanad)) AS dtl
+		(SELECT * FROM (SELECT *, ROW_NUMBER() OVER (ORDER BY GSanadradID) AS PairRn FROM tblSanadrad WHERE GSanadID = #Sndrad.GSanadID
+			AND ((#Sndrad.Credit > 0 AND Debit = #Sndrad.Credit) OR (#Sndrad.Debit > 0 AND Credit = #Sndrad.Debit))
+			AND GSanadradID NOT IN (SELECT GSanadradID FROM TahlilSanad)) AS Cnd
+		 WHERE PairRn = (SELECT COUNT(*) FROM #Sndrad AS Mst WHERE Mst.GSanadID = #Sndrad.GSanadID
+			AND Mst.Debit = #Sndrad.Debit AND Mst.Credit = #Sndrad.Credit AND Mst.GSanadradID <= #Sndrad.GSanadradID)) AS dtl
 	WHERE dtl.GSanadID IS NOT NULL
 	DELETE FROM TahlilSanad
 	WHERE CreateByUser = 0 AND GMasterSanadradID IN (
@@ -291,10 +294,11 @@ END";
             // Pairs each selected line with unused, unselected lines of its own voucher. Step one
             // takes every opposite-side line when the voucher has exactly one debit or exactly one
             // credit line, so debit 100 against credits 60 and 40 pairs both credits. Step two
-            // adds, per master, one line whose Debit equals the master's Credit or whose Credit
-            // equals its Debit. Finally, a master's rows are deleted when their debit sum differs
-            // from its credit or their credit sum differs from its debit. Credits 60 and 40
-            // balance 100 and stay, while a lone 60 is removed.
+            // adds, per master, one unused line whose Debit equals the master's nonzero Credit or
+            // whose Credit equals its nonzero Debit; masters of one voucher with equal amounts take
+            // different lines, in GSanadradID order. Finally, a master's rows are deleted when
+            // their debit sum differs from its credit or their credit sum differs from its debit.
+            // Credits 60 and 40 balance 100 and stay, while a lone 60 is removed.
             ExecuteCommand(sqlQuery);
             // Created with a plain SELECT body so that the ALTER below has a procedure to replace.
             sqlQuery = @"CREATE PROCEDURE [dbo].[usp_SelectRahgiriHesab] AS

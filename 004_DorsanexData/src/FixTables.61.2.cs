@@ -98,7 +98,7 @@ namespace Dorsanex.Data
             {
                 strSql = @"ALTER TABLE SaleFactorMaster ALTER COLUMN SaleFactorDate nvarchar(10) NOT NULL";
                 ExecuteCommand(strSql);
-                strSql = @"ALTER TABLE SaleFactorMaster ADD CONSTRAINT CK_SaleFactorDate CHECK (LTRIM(RTRIM(SaleFactorDate)) != '' OR SaleFactorDate IS NOT NULL)";
+                strSql = @"ALTER TABLE SaleFactorMaster ADD CONSTRAINT CK_SaleFactorDate CHECK (LTRIM(RTRIM(SaleFactorDate)) != '' AND SaleFactorDate IS NOT NULL)";
                 ExecuteCommand(strSql);
                 strSql = @"CREATE NONCLUSTERED INDEX IX_SaleFactorMaster_Date ON dbo.SaleFactorMaster
 (
@@ -107,10 +107,11 @@ namespace Dorsanex.Data
                 ExecuteCommand(strSql);
             }
             strSql = @"DROP INDEX IX_SaleFactorMaster ON dbo.SaleFactorMaster";
-            // This block swaps the old index for a unique one on (SaleFactorNo, AccYear). It runs
-            // only on the run that finds the old index. After that, two invoices in the same year
-            // can never share a number.
-            if (ExecuteCommand(strSql))
+            // This block swaps the old index for a unique one on (SaleFactorNo, AccYear). The DROP
+            // fails once the old index is gone. The CREATE is tried on every run and fails while the
+            // unique index exists or two invoices in the same year share a number. Once it exists,
+            // two invoices in the same year can never share a number.
+            ExecuteCommand(strSql);
             {
                 // The insert procedure relies on this uniqueness. When two callers compute the
                 // same next number at once, this index makes the second insert fail.

@@ -26,6 +26,11 @@ namespace Dorsanex.Data
                      "\r\nFROM   dbo.SaleFactorDetail INNER JOIN dbo.SaleFactorMaster ON dbo.SaleFactorDetail.GSaleFactorMasterID = dbo.SaleFactorMaster.GSaleFactorMasterID" +
                      "\r\nWHERE  dbo.SaleFactorDetail.GInvId IS NULL";
             ExecuteCommand(Comm);
+            // Every row needs a GInvId at this point, so the backfill above has to have filled
+            // them. A line left NULL because it has no matching header keeps this column change
+            // from applying.
+            Comm = "ALTER TABLE SaleFactorDetail ALTER COLUMN GInvId uniqueidentifier NOT NULL";
+            ExecuteCommand(Comm);
             // The index is dropped so it can be recreated with GInvId in its key. The CREATE below
             // reuses the same name, so the drop has to come first.
             Comm = "DROP INDEX IX_SaleFactorDetail ON dbo.SaleFactorDetail";
@@ -36,11 +41,6 @@ namespace Dorsanex.Data
             // rows written than it sent.
             Comm = "CREATE UNIQUE NONCLUSTERED INDEX IX_SaleFactorDetail ON dbo.SaleFactorDetail" +
                      "\r\n(\r\n\tGKalaID,\r\n\tGInvId,\r\n\tDescript,\r\n\tSefareshNo,\r\n\tRadyabiNo,\r\n\tGSaleFactorMasterID\r\n) WITH( STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = ON, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]";
-            ExecuteCommand(Comm);
-            // Every row needs a GInvId at this point, so the backfill above has to have filled
-            // them. A line left NULL because it has no matching header keeps this column change
-            // from applying.
-            Comm = "ALTER TABLE SaleFactorDetail ALTER COLUMN GInvId uniqueidentifier NOT NULL";
             ExecuteCommand(Comm);
             // This comes after the NOT NULL change and the backfill. Existing GInvId values are
             // checked against tblInv when the constraint is added. With NO ACTION on both update
@@ -185,13 +185,16 @@ namespace Dorsanex.Data
             ExecuteCommand(Comm);
             Comm = "ALTER TABLE dbo.SaleFactorDetail ADD\tLastBuyPrice decimal(18, 6) NOT NULL CONSTRAINT DF_SaleFactorDetail_LastBuyPrice DEFAULT 0";
             ExecuteCommand(Comm);
-            Comm = "ALTER TABLE dbo.SaleFactorDetail ADD OrdesssssssssssssssssssssssssssssssssssssssssssrStockUniqueId uniqueidentifier NULL";
+            Comm = "ALTER TABLE dbo.SaleFactorDetail ADD OrderStockUniqueId uniqueidentifier NULL";
             ExecuteCommand(Comm);
             // CurrencyPrice and CurrencyRate are set to 4 decimal places. The insert procedure
             // takes CurrencyRate as decimal(20, 6), so digits past the fourth are rounded on
-            // insert.
+            // insert. CurrencyRate's default is dropped first, because SQL Server refuses to change
+            // the type of a column bound to a default, and is added back afterwards.
             Comm = "ALTER TABLE SaleFactorDetail ALTER COLUMN CurrencyPrice decimal(20, 4)" +
-                    "\r\nALTER TABLE SaleFactorDetail ALTER COLUMN CurrencyRate decimal(20, 4)";
+                    "\r\nALTER TABLE SaleFactorDetail DROP CONSTRAINT DF_SaleFactorDetail_CurrencyRate" +
+                    "\r\nALTER TABLE SaleFactorDetail ALTER COLUMN CurrencyRate decimal(20, 4) NOT NULL" +
+                    "\r\nALTER TABLE SaleFactorDetail ADD CONSTRAINT DF_SaleFactorDetail_CurrencyRate DEFAULT 0 FOR CurrencyRate";
             ExecuteCommand(Comm);
             // Placeholder definition. It exists only so the ALTER that follows can replace it
             // whether or not the view existed before.
@@ -329,7 +332,7 @@ namespace Dorsanex.Data
                     "\r\nUNION ALL" +
                     "\r\nSELECT sfd.GSaleFactorMasterID, sfd.Quantity, sfd.UnitPrice, sfd.SecUnitQuantity, KalaS.KalaNo, KalaS.KalaName, KalaS.vahed1, sfd.OtherCost, sfd.Discount," +
                     "\r\n\tKalaS.GGroupID, KalaS.GroupID, sfd.SaleType, sfd.OtherCost_Koli, sfd.Discount_Koli, sfd.OtherCost_Koli2, sfd.Discount_Koli2, Su.SecUnitName," +
-                    "\r\n\tsfd.Descript, sfd.AwardAmount, Kala.KalaNo AS AwardKalaNo, Kala.KalaName AS AwardKalaName, Kala.vahed1 AS AwardVahed1, SUM(sfd.OtherCostPrice) AS OtherCostPrice" +
+                    "\r\n\tsfd.Descript, sfd.AwardAmount, Kala.KalaNo AS AwardKalaNo, Kala.KalaName AS AwardKalaName, Kala.vahed1 AS AwardVahed1, sfd.OtherCostPrice" +
                     "\r\nFROM  dbo.SaleFactorDetail AS Sfd INNER JOIN" +
                         "\r\n    dbo.View_KalaService AS KalaS ON sfd.GKalaID = KalaS.GKalaID LEFT OUTER JOIN" +
                         "\r\n    dbo.tblSecondaryUnits AS Su ON sfd.GKalaSecUnitID = Su.GSecUnitID LEFT OUTER JOIN" +
@@ -340,8 +343,7 @@ namespace Dorsanex.Data
             // a one-row result set. The caller must read the result set to learn the key. UniqueId
             // and RowId come from the caller and are not generated here. Optional parameters
             // default to the same values as the column defaults, for example AyarPrice 100 and
-            // CanChangeDiscount 1. CanChangeAward defaults to 0 here, although the column default
-            // is 1.
+            // CanChangeDiscount 1 and CanChangeAward 1.
             Comm = "ALTER PROCEDURE [dbo].[usp_SaleFactorDetailInsert]" +
                    "\r\n(" +
                     "\r\n    @GSaleFactorMasterID uniqueidentifier," +
@@ -376,7 +378,7 @@ namespace Dorsanex.Data
                     "\r\n    @SumCurrencyPrice money = 0," +
                     "\r\n    @BrokerId uniqueidentifier = NULL," +
                     "\r\n    @PishDaryaftPrice decimal(18, 0) = 0," +
-                    "\r\n    @CanChangeAward bit = 0," +
+                    "\r\n    @CanChangeAward bit = 1," +
                     "\r\n    @CanChangeDiscount bit = 1," +
                     "\r\n    @FromSerial nvarchar(50) = NULL," +
                     "\r\n\t@ToSerial nvarchar(50) = NULL," +
@@ -400,7 +402,7 @@ namespace Dorsanex.Data
                     "\r\n\t@MohlatTahvilDate nvarchar(10) = ''," +
                     "\r\n\t@MainTahvilDate nvarchar(10) = ''," +
                     "\r\n\t@PenaltyPercent decimal(18, 8) = 0," +
-                    "\r\n\t@PenaltyPrice decimal(18, 8) = 0," +
+                    "\r\n\t@PenaltyPrice decimal(18, 0) = 0," +
                     "\r\n    @ExtFld1 nvarchar(10) = NULL," +
                     "\r\n    @ExtFld2 nvarchar(10) = NULL," +
                     "\r\n    @ExtFld3 nvarchar(10) = NULL," +
@@ -592,7 +594,7 @@ namespace Dorsanex.Data
             // QUOTENAME, so a name containing spaces or brackets still forms a valid column. The
             // dates are compared as nvarchar(10) text, so BETWEEN gives date order only when every
             // date has the same fixed-width format. If nothing was sold in the range, @columns
-            // stays empty. LEN - 1 is then -1 and LEFT raises an error.
+            // stays empty and an empty result with only the customer columns is returned.
             Comm = "CREATE PROCEDURE [dbo].[usp_SaleReportByKalaGroup]" +
                     "\r\n(" +
                     "\r\n    @FromDate NVARCHAR(10)," +
@@ -611,6 +613,7 @@ namespace Dorsanex.Data
                     "\r\nORDER BY" +
                     "\r\n    GroupName;" +
                     "\r\n-- remove the Last comma" +
+                    "\r\nIF @columns = '' BEGIN SELECT CustNo, CustName FROM View_AllFactures WHERE 1 = 0; RETURN; END" +
                     "\r\nSET @columns = LEFT(@columns, LEN(@columns) - 1);" +
                     "\r\n-- construct dynamic SQL" +
                     "\r\nSET @sql ='" +

@@ -45,6 +45,11 @@ WHERE  dbo.SaleFactorDetail.GInvId IS NULL";
             strSql = "DROP INDEX IX_SaleFactorDetail ON dbo.SaleFactorDetail";
             this.ExecuteCommand(strSql);
 
+            // This only succeeds when no row still has a NULL GInvId, which is why the backfill
+            // from the master runs first.
+            strSql = @"ALTER TABLE SaleFactorDetail ALTER COLUMN GInvId uniqueidentifier NOT NULL";
+            this.ExecuteCommand(strSql);
+
             // IGNORE_DUP_KEY = ON makes SQL Server discard an inserted row whose six key values
             // match an existing row, with a warning instead of an error. Two lines with the same
             // product, store, description, order number, tracking number and invoice therefore
@@ -58,11 +63,6 @@ WHERE  dbo.SaleFactorDetail.GInvId IS NULL";
 	RadyabiNo,
 	GSaleFactorMasterID
 ) WITH( STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = ON, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]";
-            this.ExecuteCommand(strSql);
-
-            // This only succeeds when no row still has a NULL GInvId, which is why the backfill
-            // from the master runs first.
-            strSql = @"ALTER TABLE SaleFactorDetail ALTER COLUMN GInvId uniqueidentifier NOT NULL";
             this.ExecuteCommand(strSql);
 
             // With NO ACTION on both update and delete, a tblInv row cannot be deleted, or have
@@ -231,9 +231,12 @@ ALTER TABLE SaleFactorDetail ALTER COLUMN AwardAmount decimal(20, 8)";
             this.ExecuteCommand(strSql);
 
             // CurrencyRate was added as money above and is changed here to decimal(20, 4) together
-            // with CurrencyPrice.
+            // with CurrencyPrice. Its default is dropped first, because SQL Server refuses to change
+            // the type of a column bound to a default, and is added back afterwards.
             strSql = @"ALTER TABLE SaleFactorDetail ALTER COLUMN CurrencyPrice decimal(20, 4)
-ALTER TABLE SaleFactorDetail ALTER COLUMN CurrencyRate decimal(20, 4)";
+ALTER TABLE SaleFactorDetail DROP CONSTRAINT DF_SaleFactorDetail_CurrencyRate
+ALTER TABLE SaleFactorDetail ALTER COLUMN CurrencyRate decimal(20, 4) NOT NULL
+ALTER TABLE SaleFactorDetail ADD CONSTRAINT DF_SaleFactorDetail_CurrencyRate DEFAULT 0 FOR CurrencyRate";
             this.ExecuteCommand(strSql);
 
             // A minimal body is created first so that the ALTER VIEW that follows, which needs the
@@ -374,7 +377,7 @@ HAVING (sfd.GSaleFactorMasterID = @GSaleFactorMasterID)
 UNION ALL
 SELECT sfd.GSaleFactorMasterID, sfd.Quantity, sfd.UnitPrice, sfd.SecUnitQuantity, KalaS.KalaNo, KalaS.KalaName, KalaS.vahed1, sfd.OtherCost, sfd.Discount,
 	KalaS.GGroupID, KalaS.GroupID, sfd.SaleType, sfd.OtherCost_Koli, sfd.Discount_Koli, sfd.OtherCost_Koli2, sfd.Discount_Koli2, Su.SecUnitName,
-	sfd.Descript, sfd.AwardAmount, Kala.KalaNo AS AwardKalaNo, Kala.KalaName AS AwardKalaName, Kala.vahed1 AS AwardVahed1, SUM(sfd.OtherCostPrice) AS OtherCostPrice
+	sfd.Descript, sfd.AwardAmount, Kala.KalaNo AS AwardKalaNo, Kala.KalaName AS AwardKalaName, Kala.vahed1 AS AwardVahed1, sfd.OtherCostPrice
 FROM  dbo.SaleFactorDetail AS Sfd INNER JOIN
     dbo.View_KalaService AS KalaS ON sfd.GKalaID = KalaS.GKalaID LEFT OUTER JOIN
     dbo.tblSecondaryUnits AS Su ON sfd.GKalaSecUnitID = Su.GSecUnitID LEFT OUTER JOIN
@@ -420,7 +423,7 @@ WHERE KalaS.KalaGroup = 0  AND sfd.GSaleFactorMasterID = @GSaleFactorMasterID";
     @SumCurrencyPrice money = 0,
     @BrokerId uniqueidentifier = NULL,
     @PishDaryaftPrice decimal(18, 0) = 0,
-    @CanChangeAward bit = 0,
+    @CanChangeAward bit = 1,
     @CanChangeDiscount bit = 1,
     @FromSerial nvarchar(50) = NULL,
 	@ToSerial nvarchar(50) = NULL,
@@ -444,7 +447,7 @@ WHERE KalaS.KalaGroup = 0  AND sfd.GSaleFactorMasterID = @GSaleFactorMasterID";
 	@MohlatTahvilDate nvarchar(10) = '',
 	@MainTahvilDate nvarchar(10) = '',
 	@PenaltyPercent decimal(18, 8) = 0,
-	@PenaltyPrice decimal(18, 8) = 0,
+	@PenaltyPrice decimal(18, 0) = 0,
     @ExtFld1 nvarchar(10) = NULL,
     @ExtFld2 nvarchar(10) = NULL,
     @ExtFld3 nvarchar(10) = NULL,
@@ -635,7 +638,8 @@ FROM   dbo.View_SaleFactorMaster AS SF INNER JOIN
 
             // Builds a customer-by-product-group sales matrix for a date range. Group names with
             // sales in the range are QUOTENAMEd, sorted and joined with commas, for example
-            // [Food],[Tools]. LEFT drops the last comma. The names are placed in a PIVOT IN list
+            // [Food],[Tools]. With no sales in the range, an empty result with only the customer
+            // columns is returned. LEFT drops the last comma. The names are placed in a PIVOT IN list
             // that sums Quantity * UnitPrice per customer and group, and the result is run through
             // sp_executesql with the dates passed as parameters. The dates are compared as
             // nvarchar text with BETWEEN, so the range holds only for date strings of the same
@@ -657,6 +661,11 @@ FROM
 		ON KalaGroup.GroupCode = SFF.GroupCode
 ORDER BY
     GroupName;
+IF @columns = ''
+BEGIN
+    SELECT CustNo, CustName FROM View_AllFactures WHERE 1 = 0;
+    RETURN;
+END
 -- remove the Last comma
 SET @columns = LEFT(@columns, LEN(@columns) - 1);
 -- construct dynamic SQL

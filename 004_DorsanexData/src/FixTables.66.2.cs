@@ -47,7 +47,7 @@ END";
             ExecuteCommand(strSql);
 
             // @PorsantPrice has no default, so every caller of this procedure has to pass it from
-            // now on. The returned @ID is generated here but is not written into the inserted row.
+            // now on. The returned @ID is generated here and written into the inserted row.
             strSql = @"ALTER PROCEDURE [dbo].[usp_SaleFactorToVisitorInsert] (
 	@GVisitorID uniqueidentifier,
 	@GSaleFactorId uniqueidentifier,
@@ -62,6 +62,7 @@ SET NOCOUNT ON
 DECLARE @ID uniqueidentifier
 SET @ID = NEWID()
 INSERT INTO [SaleFactorToVisitor] (
+	[GSaleFactorToVisitorId],
 	[GVisitorID],
 	[GSaleFactorId],
 	[IsTafzil5],
@@ -70,6 +71,7 @@ INSERT INTO [SaleFactorToVisitor] (
 	[GCompanyID],
 	[PorsantPrice]
 ) VALUES (
+	@ID,
 	@GVisitorID,
 	@GSaleFactorId,
 	@IsTafzil5,

@@ -52,7 +52,7 @@ BEGIN
 	DECLARE @Idx int = 1
 	WHILE @Idx <= LEN(@SanadDescFormula)
 	BEGIN
-		SET @Result = @Result + (CASE SUBSTRING(@SanadDescFormula, @Idx, 1)
+		SET @Result = @Result + ISNULL((CASE SUBSTRING(@SanadDescFormula, @Idx, 1)
             WHEN 'C' THEN '، مشتری ' + (SELECT TOP 1 CustName FROM View_SaleReturnFactorMaster WHERE GSaleReturnFactorMasterID = @GSaleReturnFactorMasterID)
             WHEN 'V' THEN '، بازاریاب ' + ISNULL(dbo.GetVisitorName(@GSaleReturnFactorMasterID), N'')
             WHEN 'B' THEN '، شعبه ' + (SELECT TOP 1 BranchName FROM SaleReturnFactorMaster SF INNER JOIN Branches ON SF.GBranchID = Branches.GBranchId WHERE GSaleReturnFactorMasterID = @GSaleReturnFactorMasterID)
@@ -62,7 +62,7 @@ BEGIN
             WHEN 'N' THEN '، شماره ' + CAST(CAST('0' + (SELECT TOP 1 SaleReturnFactorNo FROM SaleReturnFactorMaster WHERE GSaleReturnFactorMasterID = @GSaleReturnFactorMasterID) AS INT) AS Nvarchar)
             WHEN 'T' THEN '، توضیحات ' + (SELECT TOP 1 SaleReturnFactorDesc FROM SaleReturnFactorMaster WHERE GSaleReturnFactorMasterID = @GSaleReturnFactorMasterID)
             ELSE ''
-       	END)
+       	END), N'')
 		SET @Idx = @Idx + 1
 	END
     RETURN @Result
@@ -206,13 +206,13 @@ BEGIN TRY
 		SET @VisitorSubDetailId = (SELECT TOP 1 GSubDetailID FROM #SaleReturnFactorToVisitor)
 		-- ثبت سند حسابداری بر اساس گروه های کالا و گروه های خدمات
 		SELECT * INTO #SSSetting FROM SaleSanadSetting WHERE FinancialYear = @FinancialYear
-		SET @MasterSanadDesc = dbo.GenerateSanadDesc((SELECT SanadDescript FROM #SSSetting), @GSaleReturnFactorMasterId);
+		SET @MasterSanadDesc = dbo.GenerateSaleReturnSanadDesc((SELECT SanadDescript FROM #SSSetting), @GSaleReturnFactorMasterId);
         IF (LEN(@MasterSanadDesc) = 0)
             SET @MasterSanadDesc = N'فاکتور برگشت از فروش شماره ' + (SELECT SaleReturnFactorNo FROM #SaleReturnFactorMaster) + N' عطف ' + (SELECT AtfNo FROM #SaleReturnFactorMaster)
-		SET @DebitSanadDesc = dbo.GenerateSanadDesc((SELECT DebitDescript FROM #SSSetting), @GSaleReturnFactorMasterId);
+		SET @DebitSanadDesc = dbo.GenerateSaleReturnSanadDesc((SELECT DebitDescript FROM #SSSetting), @GSaleReturnFactorMasterId);
         IF (LEN(@DebitSanadDesc) = 0)
             SET @DebitSanadDesc = N'فاکتور برگشت از فروش ' + (SELECT SaleReturnFactorNo FROM #SaleReturnFactorMaster) + N' عطف ' + (SELECT AtfNo FROM #SaleReturnFactorMaster) + ' / ' + (SELECT SaleReturnFactorDesc FROM #SaleReturnFactorMaster) + ' / ' + ISNULL(dbo.GetVisitorName(@GSaleReturnFactorMasterId), N'')
-        SET @CreditSanadDesc = dbo.GenerateSanadDesc((SELECT CreditDescript FROM #SSSetting), @GSaleReturnFactorMasterId);
+        SET @CreditSanadDesc = dbo.GenerateSaleReturnSanadDesc((SELECT CreditDescript FROM #SSSetting), @GSaleReturnFactorMasterId);
         IF (LEN(@CreditSanadDesc) = 0)
             SET @CreditSanadDesc = N'فاکتور برگشت از فروش ' + (SELECT SaleReturnFactorNo FROM #SaleReturnFactorMaster) + N' عطف ' + (SELECT AtfNo FROM #SaleReturnFactorMaster) + ' / ' + (SELECT CustName FROM #SaleReturnFactorMaster)
         INSERT INTO #Sanad (GSanadID, SanadMosalsal, SanadNo, SanadDate, SanadDesc, FinancialYear, OperKind, GOperID, [Status],

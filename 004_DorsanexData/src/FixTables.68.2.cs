@@ -146,13 +146,13 @@ BEGIN
 			FROM tblSanad s INNER JOIN tblSanadrad sr ON s.GSanadID = sr.GSanadID INNER JOIN
 				tblCustomer c ON sr.GSubDetailIDVAT = c.GSubDetailID
 			WHERE VATKind IN (133, 134, 110133, 110134) AND s.SanadDate BETWEEN @FromDate AND @ToDate AND sr.Debit > 0
-				AND GOperID NOT IN (SELECT GOperID FROM #Opers)
+				AND ISNULL(GOperID, s.GSanadId) NOT IN (SELECT GOperID FROM #Opers)
 			UNION ALL
 			SELECT 1 AS BargashtType_Id, 0 AS BuyPrice, sr.Credit * 100 / @SumNerkh AS BuyRPrice, 0 AS VATPrice, sr.Credit AS VATRPrice, c.GCustomerID
 			FROM tblSanad s INNER JOIN tblSanadrad sr ON s.GSanadID = sr.GSanadID INNER JOIN
 				tblCustomer c ON sr.GSubDetailIDVAT = c.GSubDetailID
 			WHERE VATKind IN (133, 134, 110133, 110134) AND s.SanadDate BETWEEN @FromDate AND @ToDate AND sr.Credit > 0
-				AND GOperID NOT IN (SELECT GOperID FROM #Opers)
+				AND ISNULL(GOperID, s.GSanadId) NOT IN (SELECT GOperID FROM #Opers)
 			UNION ALL
 			SELECT 0 AS BargashtType_Id, sr.Price AS BuyPrice, 0 AS BuyRPrice, sr.Price * @SumNerkh / 100 AS VATPrice, 0 AS VATRPrice, c.GCustomerID
 			FROM tblPardakht s INNER JOIN PardakhtDetail sr ON s.GPardakhtID = sr.GPardakhtID OUTER APPLY

@@ -135,8 +135,8 @@ AS
 SELECT SUM(dbo.tblDaryaft.TotPrice) AS TotPrice, SUM(dbo.tblDaryaft.CashPrice) AS CashPrice, SUM(dbo.tblDaryaft.FishPrice) AS FishPrice,
     SUM(ISNULL(KASrPrice, 0)) AS KASrPrice, SUM(ISNULL(ChequePrice, 0)) AS ChequePrice, SUM(dbo.tblDaryaft.CashPrice) + SUM(dbo.tblDaryaft.FishPrice) AS NaghdPrice,
     SUM(dbo.tblDaryaft.TotPrice) - SUM(dbo.tblDaryaft.CashPrice) - SUM(dbo.tblDaryaft.FishPrice) - SUM(ISNULL(KASrPrice, 0)) - SUM(ISNULL(ChequePrice, 0)) AS SayerPrice,
-    dbo.SaleFactorMaster.GSaleFactorMasterID, dbo.SalefactorGhest.DaryaftTypeCode
-FROM   (SELECT SUM(GhestPrice) AS GhestPrice, SUM(PayPrice) AS PayPrice, GSaleFactorMasterID, GDaryaftID
+    dbo.SaleFactorMaster.GSaleFactorMasterID, MAX(SaleFactorGhest.DaryaftTypeCode) AS DaryaftTypeCode
+FROM   (SELECT SUM(GhestPrice) AS GhestPrice, SUM(PayPrice) AS PayPrice, MAX(DaryaftTypeCode) AS DaryaftTypeCode, GSaleFactorMasterID, GDaryaftID
     FROM SalefactorGhest GROUP BY GSaleFactorMasterID, GDaryaftID) AS SaleFactorGhest INNER JOIN
     dbo.tblDaryaft ON SaleFactorGhest.GDaryaftID = dbo.tblDaryaft.GDaryaftID INNER JOIN
     dbo.SaleFactorMaster ON SaleFactorGhest.GSaleFactorMasterID = dbo.SaleFactorMaster.GSaleFactorMasterID LEFT OUTER JOIN

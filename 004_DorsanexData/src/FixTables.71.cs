@@ -163,14 +163,15 @@ namespace Dorsanex.Data
             // KASr totals are left-joined per receipt and wrapped in ISNULL, so a receipt with
             // neither counts 0. NaghdPrice is cash plus fish and SayerPrice is what is left of
             // TotPrice: 1000 total with 300 cash, 200 fish, 0 KASr and 400 cheque gives NaghdPrice
-            // 500 and SayerPrice 100.
+            // 500 and SayerPrice 100. DaryaftTypeCode is the highest code among the invoice's
+            // installments, so the view keeps one row per invoice.
             strCmd = "ALTER VIEW [dbo].[View_SumSaleFactorDaryaft]\r\n" +
                 "AS\r\n" +
                 "SELECT SUM(dbo.tblDaryaft.TotPrice) AS TotPrice, SUM(dbo.tblDaryaft.CashPrice) AS CashPrice, SUM(dbo.tblDaryaft.FishPrice) AS FishPrice,\r\n" +
                 "    SUM(ISNULL(KASrPrice, 0)) AS KASrPrice, SUM(ISNULL(ChequePrice, 0)) AS ChequePrice, SUM(dbo.tblDaryaft.CashPrice) + SUM(dbo.tblDaryaft.FishPrice) AS NaghdPrice,\r\n" +
                 "    SUM(dbo.tblDaryaft.TotPrice) - SUM(dbo.tblDaryaft.CashPrice) - SUM(dbo.tblDaryaft.FishPrice) - SUM(ISNULL(KASrPrice, 0)) - SUM(ISNULL(ChequePrice, 0)) AS SayerPrice,\r\n" +
-                "    dbo.SaleFactorMaster.GSaleFactorMasterID, dbo.SalefactorGhest.DaryaftTypeCode\r\n" +
-                "FROM   (SELECT SUM(GhestPrice) AS GhestPrice, SUM(PayPrice) AS PayPrice, GSaleFactorMasterID, GDaryaftID\r\n" +
+                "    dbo.SaleFactorMaster.GSaleFactorMasterID, MAX(SaleFactorGhest.DaryaftTypeCode) AS DaryaftTypeCode\r\n" +
+                "FROM   (SELECT SUM(GhestPrice) AS GhestPrice, SUM(PayPrice) AS PayPrice, MAX(DaryaftTypeCode) AS DaryaftTypeCode, GSaleFactorMasterID, GDaryaftID\r\n" +
                 "    FROM SalefactorGhest GROUP BY GSaleFactorMasterID, GDaryaftID) AS SaleFactorGhest INNER JOIN\r\n" +
                 "    dbo.tblDaryaft ON SaleFactorGhest.GDaryaftID = dbo.tblDaryaft.GDaryaftID INNER JOIN\r\n" +
                 "    dbo.SaleFactorMaster ON SaleFactorGhest.GSaleFactorMasterID = dbo.SaleFactorMaster.GSaleFactorMasterID LEFT OUTER JOIN\r\n" +

@@ -154,11 +154,10 @@ END";
             ExecuteCommand(str);
 
             str = @"INSERT INTO SaleInQueryStatus (SaleInQueryStatusCode, SaleInQueryStatusName) VALUES (9, N'ابطال شده')";
-            // ExecuteCommand's result decides what runs next. The view stub is created only when
-            // the status 9 insert reports success. Otherwise str still holds that insert, and the
-            // next call runs it a second time.
-            if (ExecuteCommand(str))
-                str = @"CREATE VIEW [dbo].[View_SaleInQueryMaster]
+            // The view stub is created whether or not the status 9 insert succeeds, so the ALTER
+            // below always has a view to change.
+            ExecuteCommand(str);
+            str = @"CREATE VIEW [dbo].[View_SaleInQueryMaster]
 AS
 SELECT * FROM SaleInQueryMaster";
             ExecuteCommand(str);
@@ -682,7 +681,7 @@ BEGIN
 				Sre.[شرح فاکتور 2], Sre.[شرح فاکتور 3], Sre.[شرح فاکتور 4], Sre.[شرح فاکتور 5], Sre.[موعد تحویل]
 		 FROM    dbo.SaleReqExcel AS Sre INNER JOIN
 				dbo.Branches AS Br ON Sre.[کد مرکز فروش] = Br.BranchCode INNER JOIN
-				dbo.tblCustomer AS Cst ON Sre.[کد مشتری] = Cst.CustNo INNER JOIN
+				dbo.tblCustomer AS Cst ON Sre.[کد مشتری] = Cst.CustNo LEFT OUTER JOIN
 				dbo.tblSubDetailGroup AS Sdtl ON Sre.[کد سطح 5] = Sdtl.SubDetailCode) AS SE ON SaleInQueryMaster.GSaleInQueryMasterID = SE.GSaleInQueryMasterID
 	DELETE FROM SaleInQueryDetail WHERE GSaleInQueryMasterID IN (SELECT GSaleInQueryMasterID FROM dbo.SaleReqExcel)
 	DELETE FROM SaleInQueryDetailElement WHERE GSaleInQueryID IN (SELECT GSaleInQueryMasterID FROM dbo.SaleReqExcel)

@@ -311,7 +311,7 @@ BEGIN
 	SELECT CA.GCustomerID, LastActivityDate, CK.CRMActivityKindName AS LastActivityName, CA.CRMActivityResultDesc, CA.uId, UU.uName, CR.CRMActivityResultTitle
 	INTO #Activity
 	FROM dbo.CRMActivity AS CA INNER JOIN
-	(SELECT TOP 1 GCustomerID, MAX(DueDate) AS LastActivityDate FROM CRMActivity GROUP BY GCustomerID) AS LstCA ON CA.GCustomerID = LstCA.GCustomerID AND CA.DueDate = LstCA.LastActivityDate INNER JOIN
+	(SELECT GCustomerID, MAX(DueDate) AS LastActivityDate FROM CRMActivity GROUP BY GCustomerID) AS LstCA ON CA.GCustomerID = LstCA.GCustomerID AND CA.DueDate = LstCA.LastActivityDate INNER JOIN
 		dbo.CRMActivityKind AS CK ON CA.CRMActivityKindID = CK.CRMActivityKindID INNER JOIN
         dbo.TUA_User AS UU ON CA.[uId] = UU.[uID] LEFT OUTER JOIN CRMActivityResult AS CR ON CA.GCRMActivityResultID = CR.GCRMActivityResultID
 	WHERE CA.GCustomerID IN (SELECT GCustomerID FROM #Tmp1)
@@ -464,14 +464,14 @@ BEGIN
 	FROM  dbo.SaleFactorGhest INNER JOIN dbo.SaleFactorMaster ON dbo.SaleFactorGhest.GSaleFactorMasterID = dbo.SaleFactorMaster.GSaleFactorMasterID
 	WHERE  DaryaftTypeCode = 2 AND GCustomerID IN (SELECT GCustomerID FROM #Tmp1)
 	GROUP BY GCustomerID
-    SELECT #Tmp1.*, #tmp2.MaxDaryaftDate, #Activity.LastActivityDate, #Activity.LastActivityName, #Activity.CRMActivityResultDesc, uName AS LastActivityuName,
+    SELECT #Tmp1.*, #tmp2.MaxDaryaftDate, Act.LastActivityDate, Act.LastActivityName, Act.CRMActivityResultDesc, uName AS LastActivityuName,
 	    ISNULL(#Debited.DebitCheckPrice, 0) AS DebitCheckPrice, #Tmp1.RemainPrice - ISNULL(#Debited.DebitCheckPrice, 0) AS DebitedNaghdPrice, Visitor.VizitorName
 	INTO #RptCust
     FROM #Tmp1 LEFT OUTER JOIN #tmp2 ON #Tmp1.GSubDetailID = #tmp2.GTafzilID LEFT OUTER JOIN
-	     #Activity ON #Activity.GCustomerID = #Tmp1.GCustomerID LEFT OUTER JOIN
 	     #Debited ON #Debited.GCustomerID = #Tmp1.GCustomerID LEFT OUTER JOIN
          dbo.VisitorToCustomer ON #Tmp1.GCustomerID = dbo.VisitorToCustomer.GCustomerID LEFT OUTER JOIN
-         dbo.View_AllVisitors AS Visitor ON dbo.VisitorToCustomer.GVisitorID = Visitor.GVisitorID
+         dbo.View_AllVisitors AS Visitor ON dbo.VisitorToCustomer.GVisitorID = Visitor.GVisitorID OUTER APPLY
+	     (SELECT TOP 1 * FROM #Activity WHERE #Activity.GCustomerID = #Tmp1.GCustomerID) AS Act
 	SELECT GSubDetailID, yYear, SUM(RmnYer) AS Remain INTO #Seni
 	FROM (
 		SELECT #RptCust.GSubDetailID, 'RemainYear' + CAST(@FinancialYear - tblGlobalValue.FinancialYear AS nvarchar(15)) AS yYear, tblSanadrad.Debit - tblSanadrad.Credit AS RmnYer

@@ -160,17 +160,13 @@ END";
             x = "INSERT INTO SaleInQueryStatus (SaleInQueryStatusCode, SaleInQueryStatusName) VALUES (8, N'پیگیری')";
             ExecuteCommand(x);
             x = "INSERT INTO SaleInQueryStatus (SaleInQueryStatusCode, SaleInQueryStatusName) VALUES (9, N'ابطال شده')";
-            // The result of this insert decides what the next call sends. On true, x becomes the
-            // stub CREATE VIEW. On false, x still holds this INSERT, which is sent again, and no
-            // stub view is created in this pass.
-            if (ExecuteCommand(x))
-            {
-                // The stub only makes the view name exist, so that the ALTER VIEW that follows can
-                // install the real text. ALTER VIEW fails wherever the view does not exist yet.
-                x = @"CREATE VIEW [dbo].[View_SaleInQueryMaster]
+            // The stub view is created whether or not this insert succeeds.
+            ExecuteCommand(x);
+            // The stub only makes the view name exist, so that the ALTER VIEW that follows can
+            // install the real text. ALTER VIEW fails wherever the view does not exist yet.
+            x = @"CREATE VIEW [dbo].[View_SaleInQueryMaster]
 AS
 SELECT * FROM SaleInQueryMaster";
-            }
             ExecuteCommand(x);
             // Two SELECTs joined by UNION ALL split the rows on IsPersonal. Rows with IsPersonal =
             // 1 take the customer from tblEmploy (code, full name, address, phone) and fill every
@@ -654,9 +650,10 @@ SELECT * FROM SaleInQueryMaster";
             // AccYear, limited to masters created by @GuCode; every later step finds its inquiry
             // through that column. The refresh UPDATE then overwrites header fields with staged
             // values that are not NULL; TypeSaleCode and CreditDuration are assigned to themselves
-            // and stay the same. Its level-5 join is inner, so a header with an unknown level-5
-            // code is not refreshed. Finally the child rows of every staged inquiry are deleted,
-            // so the inserts rebuild them instead of adding copies.
+            // and stay the same. Its level-5 join is outer, so a header with an unknown level-5
+            // code is still refreshed and keeps its stored GSubDetailID5. Finally the child rows
+            // of every staged inquiry are deleted, so the inserts rebuild them instead of adding
+            // copies.
             x = @"ALTER PROCEDURE [dbo].[usp_SaleInQueryExcel]
 (
     @FinancialYear int,
@@ -704,7 +701,7 @@ BEGIN
 				Sre.[شرح فاکتور 2], Sre.[شرح فاکتور 3], Sre.[شرح فاکتور 4], Sre.[شرح فاکتور 5], Sre.[موعد تحویل]
 		 FROM    dbo.SaleReqExcel AS Sre INNER JOIN
 				dbo.Branches AS Br ON Sre.[کد مرکز فروش] = Br.BranchCode INNER JOIN
-				dbo.tblCustomer AS Cst ON Sre.[کد مشتری] = Cst.CustNo INNER JOIN
+				dbo.tblCustomer AS Cst ON Sre.[کد مشتری] = Cst.CustNo LEFT OUTER JOIN
 				dbo.tblSubDetailGroup AS Sdtl ON Sre.[کد سطح 5] = Sdtl.SubDetailCode) AS SE ON SaleInQueryMaster.GSaleInQueryMasterID = SE.GSaleInQueryMasterID
 	DELETE FROM SaleInQueryDetail WHERE GSaleInQueryMasterID IN (SELECT GSaleInQueryMasterID FROM dbo.SaleReqExcel)
 	DELETE FROM SaleInQueryDetailElement WHERE GSaleInQueryID IN (SELECT GSaleInQueryMasterID FROM dbo.SaleReqExcel)

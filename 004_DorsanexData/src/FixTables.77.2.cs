@@ -434,7 +434,7 @@ UPDATE
 SET
     [SaleReturnFactorNo] = @SaleReturnFactorNo,
     [SaleReturnFactorDate] = @SaleReturnFactorDate,
-    [SaleReturnFactorTime] = @SaleReturnFactorTime,
+    [SaleReturnFactorTime] = ISNULL(@SaleReturnFactorTime, [SaleReturnFactorTime]),
     [LegalNo] = @LegalNo,
     [GInvID] = @GInvID,
     [GBranchID] = @GBranchID,
@@ -606,7 +606,7 @@ INSERT INTO [SaleReturnFactorMaster]
     @GSaleReturnFactorMasterID,
     @SaleReturnFactorNo,
     @SaleReturnFactorDate,
-    @SaleReturnFactorTime,
+    ISNULL(@SaleReturnFactorTime, '07:07'),
     @LegalNo,
     @GInvID,
     @GBranchID,

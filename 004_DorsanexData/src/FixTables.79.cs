@@ -111,8 +111,8 @@ ExecuteCommand(str);
 str = "ALTER TABLE dbo.SaleReturnFactorMaster ADD GMSaleAccCodeID uniqueidentifier NULL";
 ExecuteCommand(str);
 // The stored time is nvarchar(5), so an HH:MM form fits. Existing rows get '07:07'. The insert
-// procedure lists this column, so for new rows the value comes from @SaleReturnFactorTime and not
-// from this default.
+// procedure lists this column, so for new rows the value comes from @SaleReturnFactorTime, or
+// '07:07' when that parameter is NULL.
 str = "ALTER TABLE dbo.SaleReturnFactorMaster ADD SaleReturnFactorTime nvarchar(5) NOT NULL CONSTRAINT DF_SaleReturnFactorMaster_SaleReturnFactorTime DEFAULT '07:07'";
 ExecuteCommand(str);
 // SendToMoadian and the reference, UID and TaxId columns added next are written by both the insert
@@ -317,7 +317,8 @@ FROM dbo.View_SaleReturnFactorMaster AS SaleFact LEFT OUTER JOIN
 WHERE [GSaleReturnFactorMasterID] = @GSaleReturnFactorMasterID
 ORDER By SaleReturnFactorNo DESC";
 // The update procedure leaves GCreatedBy, CreatedDate, GCompanyID, IsOffline and the IsNine
-// columns as they are, and overwrites every other column it lists.
+// columns as they are, and overwrites every other column it lists, except that a NULL
+// @SaleReturnFactorTime keeps the stored time.
 ExecuteCommand(str);
 // Every update sets SentStatusCode back to NULL, so an edited return shows again when the list is
 // called with @SentStatusCode = 0. @Kosor is declared as plain decimal, which SQL Server treats as
@@ -386,7 +387,7 @@ UPDATE
 SET
     [SaleReturnFactorNo] = @SaleReturnFactorNo,
     [SaleReturnFactorDate] = @SaleReturnFactorDate,
-    [SaleReturnFactorTime] = @SaleReturnFactorTime,
+    [SaleReturnFactorTime] = ISNULL(@SaleReturnFactorTime, [SaleReturnFactorTime]),
     [LegalNo] = @LegalNo,
     [GInvID] = @GInvID,
     [GBranchID] = @GBranchID,
@@ -560,7 +561,7 @@ INSERT INTO [SaleReturnFactorMaster]
     @GSaleReturnFactorMasterID,
     @SaleReturnFactorNo,
     @SaleReturnFactorDate,
-    @SaleReturnFactorTime,
+    ISNULL(@SaleReturnFactorTime, '07:07'),
     @LegalNo,
     @GInvID,
     @GBranchID,

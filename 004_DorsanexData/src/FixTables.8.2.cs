@@ -344,7 +344,7 @@ BEGIN
         GAccId,
         AccCode,
         AccName
-    ORDER BY CAST(AccCode AS int);
+    ORDER BY CAST(AccCode AS bigint);
 
     DROP TABLE #SubDetail;
     DROP TABLE #SND;
@@ -1595,9 +1595,9 @@ END";
             // Currency-type turnover under one selection. @MainLevelCode and @GAccId choose the
             // scope in the same way as in usp_MoroorRizAcc. #Coding is filled with the currency
             // types found on matching lines, and null or empty ones are then deleted, so lines
-            // with no currency are never counted. Unlike usp_MoroorRizTafzil, level 2 fills
-            // #MainCoding with the grandchildren of @GAccId, not its children. The *_Arzi columns
-            // are summed into #SND, but the final SELECT returns them as constant 0. Codes and
+            // with no currency are never counted. As in usp_MoroorRizTafzil, level 2 fills
+            // #MainCoding with the children of @GAccId. The *_Arzi columns
+            // are summed into #SND and returned as sums by the final SELECT. Codes and
             // names come from an inner join to CurrencyType, and ordering casts CurrencyTypeCode
             // to bigint, so every code must be numeric.
             sql = @"ALTER PROCEDURE [dbo].[usp_MoroorRizArz]
@@ -1651,7 +1651,7 @@ BEGIN
 		INSERT INTO #MainCoding (GAccId)
 		SELECT GAccID
 		FROM tblCoding
-		WHERE GParentID IN (SELECT GAccID FROM tblCoding WHERE GParentID = @GAccId)
+		WHERE GParentID = @GAccId
 	END
 	ELSE if (@MainLevelCode = 3)
 	BEGIN
@@ -1719,7 +1719,7 @@ BEGIN
 			AND (ISNULL(GSubDetailID5, @NG) = @NG OR ISNULL(GSubDetailID5, @NG) IN (SELECT GSubDetailID FROM #SubDetail))
 			AND (ISNULL(GSubDetailID6, @NG) = @NG OR ISNULL(GSubDetailID6, @NG) IN (SELECT GSubDetailID FROM #SubDetail))
 	SELECT GAccId, CurrencyTypeCode AS AccCode, CurrencyTypeName AS AccName, SUM(DebitBefore) AS DebitBefore, SUM(CreditBefore) AS CreditBefore, SUM(SumDebit) AS SumDebit, SUM(SumCredit) AS SumCredit,
-		0 AS DebitBefore_Arzi, 0 AS CreditBefore_Arzi, 0 AS SumDebit_Arzi, 0 AS SumCredit_Arzi
+		SUM(DebitBefore_Arzi) AS DebitBefore_Arzi, SUM(CreditBefore_Arzi) AS CreditBefore_Arzi, SUM(SumDebit_Arzi) AS SumDebit_Arzi, SUM(SumCredit_Arzi) AS SumCredit_Arzi
 	FROM #SND INNER JOIN CurrencyType ON #SND.GAccId = CurrencyType.GCurrencyTypeID
 	GROUP BY GAccId, CurrencyTypeCode, CurrencyTypeName
     ORDER BY CAST(CurrencyTypeCode AS bigint)

@@ -106,7 +106,7 @@ BEGIN
 	FROM #SND
 	WHERE @GParentId IS NULL OR GAccId IN (SELECT ISNULL(GAccId, @NG) FROM tblCoding WHERE GParentID = @GParentId)
 	GROUP BY GAccId, AccCode, AccName
-    ORDER BY CAST(AccCode AS int)
+    ORDER BY CAST(AccCode AS bigint)
 	DROP TABLE #SubDetail
 	DROP TABLE #SND
 	DROP TABLE #Coding
@@ -119,7 +119,7 @@ END";
             // at equal width. With @LenCode 3, accounts 10101 and 10102 both map to code 101 and
             // sum into one line. A code with no tblCoding match keeps MainGAccId @NG and an empty
             // name. @GParentId NULL keeps all lines; otherwise only its direct children remain.
-            // The int cast sorts 9 before 10.
+            // The bigint cast sorts 9 before 10.
             ExecuteCommand(command_text);
             // Per-sub-detail turnover. #Coding holds the distinct sub-details from #SubDetail
             // whose GDetailID equals @GDetailId, or all of them when @GDetailId is NULL. Code and

@@ -113,15 +113,16 @@ namespace Dorsanex.Data
 										"\t\tGROUP BY GKalaID, ISNULL(dbo.View_SanadKala.RadyabiNo, ''), ISNULL(dbo.View_SanadKala.SefareshNo, '')\r\n" +
 									"\tEND\r\n" +
 
-									"	SELECT SP.GKalaID, Price, LP.StartDate\r\n" +
+									"	SELECT SP.GKalaID, Price, SP.StartDate\r\n" +
 									"	INTO #KalaPrce\r\n" +
-									"	FROM   (SELECT spd.GKalaID, Price, spm.StartDate + CAST(spm.StatementPriceMainID AS nvarchar(10)) AS StartDate\r\n" +
+									"	FROM   (SELECT spd.GKalaID, Price, spm.StartDate + CAST(spm.StatementPriceMainID AS nvarchar(10)) AS StartDate,\r\n" +
+									"				spm.StartDate + RIGHT(REPLICATE('0', 10) + CAST(spm.StatementPriceMainID AS nvarchar(10)), 10) AS SortKey\r\n" +
 									"			FROM dbo.StatementPriceMain AS spm INNER JOIN dbo.StatementPrice AS spd ON spm.GStatementPriceMainID = spd.GStatementPriceMainID\r\n" +
 									"			WHERE spd.GCustomerGroupID = @GCustomerGroupID AND spm.GBranchId = @GBranchId AND spm.StartDate <= @OperDate) AS SP INNER JOIN\r\n" +
-									"			(SELECT GKalaID, MAX(spm.StartDate + CAST(spm.StatementPriceMainID AS nvarchar(10))) AS StartDate\r\n" +
+									"			(SELECT GKalaID, MAX(spm.StartDate + RIGHT(REPLICATE('0', 10) + CAST(spm.StatementPriceMainID AS nvarchar(10)), 10)) AS SortKey\r\n" +
 									"			FROM   dbo.StatementPriceMain AS spm INNER JOIN dbo.StatementPrice AS spd ON spm.GStatementPriceMainID = spd.GStatementPriceMainID\r\n" +
 									"			WHERE spd.GCustomerGroupID = @GCustomerGroupID AND spm.GBranchId = @GBranchId AND spm.StartDate <= @OperDate\r\n" +
-									"			GROUP BY GKalaID) AS LP ON LP.GKalaID = SP.GKalaID AND LP.StartDate = SP.StartDate\r\n" +
+									"			GROUP BY GKalaID) AS LP ON LP.GKalaID = SP.GKalaID AND LP.SortKey = SP.SortKey\r\n" +
 
 									"	CREATE TABLE #KoP (GKalaID uniqueidentifier NOT NULL) ON [PRIMARY]\r\n" +
 									"	IF @GInvID IS NULL\r\n" +
@@ -303,7 +304,7 @@ namespace Dorsanex.Data
 									"			 (KalaDesc4 LIKE '%' + @KalaName + '%' AND KalaDesc4 LIKE '%' + @KalaName1 + '%' AND KalaDesc4 LIKE '%' + @KalaName2 + '%')\r\n" +
 									"			)\r\n" +
 									"        AND (GKalaId IN (SELECT GKalaId FROM #LBL)\r\n" +
-									"             OR NOT EXISTS (SELECT TOP 1 1 FROM #LBL))\r\n" +
+									"             OR ISNULL(LEN(@KalaLabel), 0) = 0)\r\n" +
  
 									"	DROP TABLE #KGU\r\n" +
 									"	DROP TABLE #LBL\r\n" +
@@ -380,16 +381,16 @@ namespace Dorsanex.Data
 											"\t\tAND (dbo.InvUser.GuCode = @GuCode)\r\n" + 
 									 "\tGROUP BY GKalaID--, ISNULL(dbo.View_SanadKala.RadyabiNo, ''), ISNULL(dbo.View_SanadKala.SefareshNo, '')\r\n" +
 										"\r\n" + 
-										"\tSELECT SP.GKalaID, Price, LP.StartDate\r\n" + 
+										"\tSELECT SP.GKalaID, Price, SP.StartDate\r\n" + 
 										"\tINTO #KalaPrce\r\n" + 
 										"\tFROM (\r\n" + 
-											"\t\tSELECT spd.GKalaID, Price, StartDate\r\n" + 
+											"\t\tSELECT spd.GKalaID, Price, spm.StartDate, spm.StartDate + RIGHT(REPLICATE('0', 10) + CAST(spm.StatementPriceMainID AS nvarchar(10)), 10) AS SortKey\r\n" + 
 											"\t\tFROM dbo.StatementPriceMain AS spm INNER JOIN dbo.StatementPrice AS spd ON spm.GStatementPriceMainID = spd.GStatementPriceMainID\r\n" + 
 											"\t\tWHERE spd.GCustomerGroupID = @GCustomerGroupID AND spm.GBranchId = @GBranchId AND spm.StartDate <= @OperDate) AS SP INNER JOIN\r\n" + 
-											"\t\t(SELECT GKalaID, MAX(spm.StartDate) AS StartDate\r\n" + 
+											"\t\t(SELECT GKalaID, MAX(spm.StartDate + RIGHT(REPLICATE('0', 10) + CAST(spm.StatementPriceMainID AS nvarchar(10)), 10)) AS SortKey\r\n" + 
 											"\t\t FROM   dbo.StatementPriceMain AS spm INNER JOIN dbo.StatementPrice AS spd ON spm.GStatementPriceMainID = spd.GStatementPriceMainID\r\n" + 
 											"\t\t WHERE spd.GCustomerGroupID = @GCustomerGroupID AND spm.GBranchId = @GBranchId AND spm.StartDate <= @OperDate\r\n" + 
-											"\t\t GROUP BY GKalaID) AS LP ON LP.GKalaID = SP.GKalaID AND LP.StartDate = SP.StartDate\r\n" + 
+											"\t\t GROUP BY GKalaID) AS LP ON LP.GKalaID = SP.GKalaID AND LP.SortKey = SP.SortKey\r\n" + 
 										"\r\n" + 										"\tCREATE TABLE #KoP (GKalaID uniqueidentifier NOT NULL) ON [PRIMARY]\r\n" + 
 											"\tIF @GInvID IS NULL\r\n" + 
 											"\tBEGIN\r\n" + 

@@ -267,10 +267,11 @@ FROM dbo.SaleFactorDetail AS SFD INNER JOIN
     dbo.View_KalaService AS Kala ON SFD.GKalaID = Kala.GKalaID LEFT OUTER JOIN
     dbo.View_KalaService AS AKala ON SFD.GAwardKalaID = AKala.GKalaID LEFT OUTER JOIN
     dbo.tblInv AS Inv ON SFD.GInvID = Inv.GInvID OUTER APPLY
-	(SELECT SFMM.SaleReturnFactorNo AS SaleFactorNo, SFMM.SaleReturnFactorDate AS SaleFactorDate, SF.Quantity, SF.UnitPrice, SF.OtherCost, SF.Discount
+	(SELECT SFMM.SaleReturnFactorNo AS SaleFactorNo, SFMM.SaleReturnFactorDate AS SaleFactorDate, SUM(SF.Quantity) AS Quantity, MAX(SF.UnitPrice) AS UnitPrice, SUM(SF.OtherCost) AS OtherCost, SUM(SF.Discount) AS Discount
 	 FROM SaleReturnFactorDetail AS SF INNER JOIN SaleReturnFactorMaster AS SFMM ON SF.GSaleReturnFactorMasterID = SFMM.GSaleReturnFactorMasterID
 	 WHERE SF.GSaleReturnFactorMasterID = @GSaleReturnFactorMasterID
-	 AND ISNULL(SF.SaleFactUniqueId, '00000000-0000-0000-0000-000000000000') != '00000000-0000-0000-0000-000000000000' AND ISNULL(SFD.UniqueId, '00000000-0000-0000-0000-000000000000') = SF.SaleFactUniqueId) AS SFM
+	 AND ISNULL(SF.SaleFactUniqueId, '00000000-0000-0000-0000-000000000000') != '00000000-0000-0000-0000-000000000000' AND ISNULL(SFD.UniqueId, '00000000-0000-0000-0000-000000000000') = SF.SaleFactUniqueId
+	 GROUP BY SFMM.SaleReturnFactorNo, SFMM.SaleReturnFactorDate) AS SFM
 WHERE [GSaleFactorMasterID] = @GSaleFactorMasterID AND SFD.Quantity - ISNULL(SFM.Quantity, 0) > 0
 ORDER BY SFD.SaleFactorDetailID";
             ExecuteCommand(qry);

@@ -46,7 +46,7 @@ namespace Dorsanex.Data
                 // This runs only when the TotalPrice column was just added, so the rows that
                 // already exist get their total calculated exactly once. For example,
                 // LoyalUnitPrice 2.5 with Varede 4 and Sadere 0 gives TotalPrice 10.
-                sql = "UPDATE dbo.LoyalKardex SET TotalPrice = LoyalUnitPrice * (Varede + Sadere)";
+                sql = "UPDATE dbo.LoyalKardex SET TotalPrice = LoyalUnitPrice * (Varede - Sadere)";
                 ExecuteCommand(sql);
             }
             sql = "ALTER TABLE dbo.LoyalKardex ADD CalcDate nvarchar(10) NOT NULL CONSTRAINT DF_LoyalKardex_CalcDate DEFAULT '1403/01/01'";
@@ -55,14 +55,12 @@ namespace Dorsanex.Data
             // This probe only succeeds while the table still has the old LoyalUnitPrice column.
             // The rebuilt table has no such column, so on a database that was already migrated the
             // probe fails and the copy, drop and rebuild below are skipped. That keeps the
-            // migration from running twice.
-            if (ExecuteCommand(sql))
+            // migration from running twice. The rows are copied into LoyalKardex_Tmp before the
+            // drop, because the INSERT below reads only from this copy. SELECT INTO creates the
+            // temporary table, so when LoyalKardex_Tmp is already there the copy fails and the
+            // live table is neither dropped nor rebuilt; the steps after this block still run.
+            if (ExecuteCommand(sql) && ExecuteCommand("SELECT * INTO [LoyalKardex_Tmp] FROM [LoyalKardex]"))
             {
-                // The rows are copied into LoyalKardex_Tmp before the drop, because the INSERT
-                // below reads only from this copy. SELECT INTO creates the temporary table, so the
-                // step fails if LoyalKardex_Tmp is already there.
-                sql = "SELECT * INTO [LoyalKardex_Tmp] FROM [LoyalKardex]";
-                ExecuteCommand(sql);
                 sql = "DROP TABLE [dbo].[LoyalKardex]";
                 ExecuteCommand(sql);
                 sql = "CREATE TABLE [dbo].[LoyalKardex](\r\n\t[LoyalKardexID] [bigint] IDENTITY(1,1) NOT NULL,\r\n\t[GLoyalKardexID] [uniqueidentifier] ROWGUIDCOL  NOT NULL,\r\n\t[FinancialYear] [int] NOT NULL,\r\n\t[CustomerLoyalCardID] [uniqueidentifier] NOT NULL,\r\n\t[GEshterakTypeId] [uniqueidentifier] NULL,\r\n\t[OperDate] [nvarchar](10) NOT NULL,\r\n\t[OperTime] [nvarchar](5) NOT NULL,\r\n\t[ExpireDate] [nvarchar](10) NULL,\r\n\t[ExpireTime] [nvarchar](5) NULL,\r\n\t[OperKindCode] [tinyint] NOT NULL,\r\n\t[GOperID] [uniqueidentifier] NULL,\r\n\t[LoyalCount] [int] NOT NULL,\r\n\t[LoyalPriceVarede] [decimal](25, 8) NOT NULL,\r\n\t[LoyalPriceSadere] [decimal](25, 8) NOT NULL,\r\n\t[WalletPriceVarede] [decimal](25, 8) NOT NULL,\r\n\t[WalletPriceSadere] [decimal](25, 8) NOT NULL,\r\n\t[KalaBonusTypeCode] [tinyint] NOT NULL,\r\n\t[LoyalKardexStatusCode] [tinyint] NOT NULL,\r\n\t[FromDate] [nvarchar](10) NOT NULL,\r\n\t[ToDate] [nvarchar](10) NOT NULL,\r\n\t[TotalPrice] [decimal](25, 8) NOT NULL,\r\n\t[CalcDate] [nvarchar](10) NULL,\r\n CONSTRAINT [PK_LoyalKardex] PRIMARY KEY CLUSTERED\r\n(\r\n\t[GLoyalKardexID] ASC\r\n)WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]\r\n) ON [PRIMARY]";
@@ -132,9 +130,9 @@ namespace Dorsanex.Data
             sql = "ALTER PROCEDURE [dbo].[usp_TakmilSelect]\r\n(\r\n    @GTakmilID uniqueidentifier\r\n)\r\nAS\r\nSET NOCOUNT ON\r\nSELECT *\r\nFROM [Takmil]\r\nWHERE [GTakmilID] = @GTakmilID";
             ExecuteCommand(sql);
             // An @OperKindCode of 0 returns every row. Otherwise the code is matched as a
-            // substring of OperKindCodes, and a NULL list is treated as empty, so it never
-            // matches.
-            sql = "ALTER PROCEDURE [dbo].[usp_TakmilSelectAll]\r\n(\r\n    @OperKindCode int\r\n)\r\nAS\r\nSET NOCOUNT ON\r\nSELECT * FROM [Takmil]\r\nWHERE @OperKindCode = 0 OR ISNULL(OperKindCodes, '') LIKE '%' + CAST(@OperKindCode AS nvarchar(10)) + '%'\r\nORDER BY TakOrder";
+            // whole entry of the comma-separated OperKindCodes, and a NULL list is treated as
+            // empty, so it never matches.
+            sql = "ALTER PROCEDURE [dbo].[usp_TakmilSelectAll]\r\n(\r\n    @OperKindCode int\r\n)\r\nAS\r\nSET NOCOUNT ON\r\nSELECT * FROM [Takmil]\r\nWHERE @OperKindCode = 0 OR ',' + ISNULL(OperKindCodes, '') + ',' LIKE '%,' + CAST(@OperKindCode AS nvarchar(10)) + ',%'\r\nORDER BY TakOrder";
             ExecuteCommand(sql);
             sql = "ALTER PROCEDURE [dbo].[usp_TakmilUpdate]\r\n(\r\n    @GTakmilID uniqueidentifier,\r\n    @TakmilTitle nvarchar(50),\r\n    @TakOrder int,\r\n    @TakEng nvarchar(5),\r\n    @TakDesc nvarchar(150),\r\n    @OperKindCodes nvarchar(1000) = ''\r\n)\r\nAS\r\nSET NOCOUNT ON\r\nUPDATE\r\n    [Takmil]\r\nSET\r\n    [TakmilTitle] = @TakmilTitle,\r\n    [TakOrder] = @TakOrder,\r\n    [TakEng] = @TakEng,\r\n    [TakDesc] = @TakDesc,\r\n    [OperKindCodes] = @OperKindCodes\r\nWHERE\r\n    [GTakmilID] = @GTakmilID";
             ExecuteCommand(sql);

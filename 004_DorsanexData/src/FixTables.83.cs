@@ -138,15 +138,16 @@ BEGIN
 			AND (dbo.InvUser.GuCode = @GuCode)
 		GROUP BY GKalaID, ISNULL(dbo.View_SanadKala.RadyabiNo, ''), ISNULL(dbo.View_SanadKala.SefareshNo, '')
 	END
-	SELECT SP.GKalaID, Price, LP.StartDate
+	SELECT SP.GKalaID, Price, SP.StartDate
 	INTO #KalaPrce
-	FROM   (SELECT spd.GKalaID, Price, spm.StartDate + CAST(spm.StatementPriceMainID AS nvarchar(10)) AS StartDate
+	FROM   (SELECT spd.GKalaID, Price, spm.StartDate + CAST(spm.StatementPriceMainID AS nvarchar(10)) AS StartDate,
+				spm.StartDate + RIGHT(REPLICATE('0', 10) + CAST(spm.StatementPriceMainID AS nvarchar(10)), 10) AS SortKey
 			FROM dbo.StatementPriceMain AS spm INNER JOIN dbo.StatementPrice AS spd ON spm.GStatementPriceMainID = spd.GStatementPriceMainID
 			WHERE spd.GCustomerGroupID = @GCustomerGroupID AND spm.GBranchId = @GBranchId AND spm.StartDate <= @OperDate) AS SP INNER JOIN
-			(SELECT GKalaID, MAX(spm.StartDate + CAST(spm.StatementPriceMainID AS nvarchar(10))) AS StartDate
+			(SELECT GKalaID, MAX(spm.StartDate + RIGHT(REPLICATE('0', 10) + CAST(spm.StatementPriceMainID AS nvarchar(10)), 10)) AS SortKey
 			FROM   dbo.StatementPriceMain AS spm INNER JOIN dbo.StatementPrice AS spd ON spm.GStatementPriceMainID = spd.GStatementPriceMainID
 			WHERE spd.GCustomerGroupID = @GCustomerGroupID AND spm.GBranchId = @GBranchId AND spm.StartDate <= @OperDate
-			GROUP BY GKalaID) AS LP ON LP.GKalaID = SP.GKalaID AND LP.StartDate = SP.StartDate
+			GROUP BY GKalaID) AS LP ON LP.GKalaID = SP.GKalaID AND LP.SortKey = SP.SortKey
 	CREATE TABLE #KoP (GKalaID uniqueidentifier NOT NULL) ON [PRIMARY]
 	IF @GInvID IS NULL
 	BEGIN
@@ -204,8 +205,9 @@ END";
 
             // With @SefRad = 1, balances split by RadyabiNo and SefareshNo, with nulls folded
             // together, so an item returns one row per combination. #KalaPrce keeps, per item, the
-            // price whose StartDate text with StatementPriceMainID appended is greatest among
-            // lists dated no later than @OperDate, and PriceDate returns that combined text. #KoP
+            // price of the list with the latest StartDate, then the highest StatementPriceMainID,
+            // among lists dated no later than @OperDate, and PriceDate returns StartDate with that
+            // StatementPriceMainID appended. #KoP
             // holds all items, or those with order points in @GInvID, minus any lacking the
             // @GAttributeDetailId label. One UNION ALL branch lists GroupID 0 or type 7 rows at
             // zero amount and price. The other joins #KoP with balances and prices and needs the
@@ -302,9 +304,9 @@ SELECT * FROM tblKala";
             // #KalaService joins the view to #KGU on GGroupID without ISNULL, so only items whose
             // group equals a #KGU entry appear. Inactive items are kept only when @UnActive = 1.
             // #LBL gathers the items whose attribute value contains @KalaLabel, and it stays empty
-            // unless LEN(@KalaLabel) is above zero, which a null label never is. When #LBL is
-            // empty, the NOT EXISTS branch lets every item pass the label test. Otherwise an item
-            // must be in #LBL.
+            // unless LEN(@KalaLabel) is above zero, which a null label never is. When no label is
+            // given, every item passes the label test. Otherwise an item must be in #LBL, so a
+            // label that matches nothing lists nothing.
             strQuery = @"ALTER PROCEDURE [dbo].[usp_ListKalaServiceSelectByNameAndLabel]
 (
 	@GuCode uniqueidentifier,
@@ -347,7 +349,7 @@ BEGIN
 			 (KalaDesc4 LIKE '%' + @KalaName + '%' AND KalaDesc4 LIKE '%' + @KalaName1 + '%' AND KalaDesc4 LIKE '%' + @KalaName2 + '%')
 			)
         AND (GKalaId IN (SELECT GKalaId FROM #LBL)
-             OR NOT EXISTS (SELECT TOP 1 1 FROM #LBL))
+             OR ISNULL(LEN(@KalaLabel), 0) = 0)
 	DROP TABLE #KGU
 	DROP TABLE #LBL
 	DROP TABLE #KalaService
@@ -372,9 +374,9 @@ SELECT * FROM tblKala";
             // The stub must exist before the ALTER below can replace its body.
             ExecuteCommand(strQuery);
 
-            // The latest price is picked by MAX(StartDate) alone and joined back on that date. So
-            // when two price lists for the same customer group and branch share an item's latest
-            // StartDate, the item joins to both price rows and is returned once per row. PriceDate
+            // The latest price is picked by the latest StartDate, then the highest
+            // StatementPriceMainID, so when two price lists for the same customer group and branch
+            // share an item's latest StartDate, only one price row is kept for the item. PriceDate
             // here is the plain StartDate. Both UNION ALL branches read View_KalaServiceWithGroup
             // directly, with no #Kala copy, and are wrapped in the derived table Kalala so that
             // the text filters and ORDER BY KalaName apply to the whole union.
@@ -433,16 +435,17 @@ BEGIN
 		AND (dbo.View_SanadKala.GInvID = @GInvID OR (@GInvID IS NULL AND tblInv.NoCalc = 0))
 		AND (dbo.InvUser.GuCode = @GuCode)
 	GROUP BY GKalaID--, ISNULL(dbo.View_SanadKala.RadyabiNo, ''), ISNULL(dbo.View_SanadKala.SefareshNo, '')
-	SELECT SP.GKalaID, Price, LP.StartDate
+	SELECT SP.GKalaID, Price, SP.StartDate
 	INTO #KalaPrce
 	FROM (
-		SELECT spd.GKalaID, Price, StartDate
+		SELECT spd.GKalaID, Price, StartDate,
+			spm.StartDate + RIGHT(REPLICATE('0', 10) + CAST(spm.StatementPriceMainID AS nvarchar(10)), 10) AS SortKey
 		FROM dbo.StatementPriceMain AS spm INNER JOIN dbo.StatementPrice AS spd ON spm.GStatementPriceMainID = spd.GStatementPriceMainID
 		WHERE spd.GCustomerGroupID = @GCustomerGroupID AND spm.GBranchId = @GBranchId AND spm.StartDate <= @OperDate) AS SP INNER JOIN
-		(SELECT GKalaID, MAX(spm.StartDate) AS StartDate
+		(SELECT GKalaID, MAX(spm.StartDate + RIGHT(REPLICATE('0', 10) + CAST(spm.StatementPriceMainID AS nvarchar(10)), 10)) AS SortKey
 		 FROM   dbo.StatementPriceMain AS spm INNER JOIN dbo.StatementPrice AS spd ON spm.GStatementPriceMainID = spd.GStatementPriceMainID
 		 WHERE spd.GCustomerGroupID = @GCustomerGroupID AND spm.GBranchId = @GBranchId AND spm.StartDate <= @OperDate
-		 GROUP BY GKalaID) AS LP ON LP.GKalaID = SP.GKalaID AND LP.StartDate = SP.StartDate
+		 GROUP BY GKalaID) AS LP ON LP.GKalaID = SP.GKalaID AND LP.SortKey = SP.SortKey
 	CREATE TABLE #KoP (GKalaID uniqueidentifier NOT NULL) ON [PRIMARY]
 	IF @GInvID IS NULL
 	BEGIN

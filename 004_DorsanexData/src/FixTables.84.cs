@@ -36,7 +36,8 @@ namespace Dorsanex.Data
             // body rewrites null or dangling brand, variety, model and country ids in tblKala to
             // the empty guid, and these rows give such products a match in the lookup tables. The
             // Not Exists guards make a rerun add nothing.
-            cmd = @"if Not Exists (Select Top 1 * From Brand Where GBrandId = @EmptyGuid)
+            cmd = @"DECLARE @EmptyGuid uniqueidentifier = '00000000-0000-0000-0000-000000000000'
+if Not Exists (Select Top 1 * From Brand Where GBrandId = @EmptyGuid)
 	INSERT INTO [dbo].[Brand] ([GBrandId],[BrandCode],[BrandName]) Values (@EmptyGuid, '0000', N'نامشخص')
 if Not Exists (Select Top 1 * From [ModelKala] Where GModelKalaId = @EmptyGuid)
 	INSERT INTO [dbo].[ModelKala] ([GModelKalaId],[ModelKalaCode],[ModelKalaName]) Values (@EmptyGuid, '0000', N'نامشخص')
@@ -177,7 +178,7 @@ BEGIN
 		CROSS APPLY Data.nodes('X') AS Split(a)
 	) s ON b.GBranchId = s.BranchIdPart
 	Select GCustomerID , v.Code , v.[Name] , v.ProvinceName , v.CityNameFarsi, v.Mobile ,
-	v.CompanyName , v.CrmIndustryTitle , v.CustDesc , v.CustomerGroupName into #customer
+	v.CompanyName , v.CrmIndustryTitle , v.CustDesc , v.CustomerGroupName , v.Semat into #customer
 	FROM View_Customer v
 	INNER JOIN (
 		SELECT LTRIM(RTRIM(Split.a.value('.', 'NVARCHAR(100)'))) AS CustomerIdPart
@@ -188,7 +189,7 @@ BEGIN
 	) s ON v.GCustomerGroupID = s.CustomerIdPart
 	Union All
 	Select GempID as GCustomerID , v.Code , v.[Name] , '' as ProvinceName , '' as CityNameFarsi, '' as Mobile ,
-	'' as CompanyName , '' as CrmIndustryTitle , '' as CustDesc , N'پرسنل' as CustomerGroupName
+	'' as CompanyName , '' as CrmIndustryTitle , '' as CustDesc , N'پرسنل' as CustomerGroupName , '' as Semat
 	FROM View_Employ v
 	Where @isPersonel = 1
 	SELECT * INTO #vizitor
@@ -251,7 +252,7 @@ BEGIN
 		[OFFPercent] as [درصد_تخفیف], [SumCurrencyPrice] as [مبلغ_ارز], [ReasonOkNokDesc] as [دلیل_رد_قبول],
 		[OtherCost_Koli2] as [سایر_هزینه_ها2], [Discount_Koli2] as [تخفیف_کلی2], [OtherCostPrice] as [سایر_اضافات],
 		#customer.ProvinceName as [استان], #customer.CityNameFarsi as [شهر], #customer.Mobile as [موبایل],
-		#customer.CompanyName as [سمت], #customer.CrmIndustryTitle as [صنعت], #customer.CustDesc as [توضیحات],
+		#customer.Semat as [سمت], #customer.CrmIndustryTitle as [صنعت], #customer.CustDesc as [توضیحات],
 		#kala.barCode as [بارکد], #kala.FaniNo as [شماره_فنی],
 		#kala.GroupName as [گروه_کالا], #kala.KalaDesc as [شرح1_کالا],
 		#kala.KalaDesc2 as [شرح2_کالا], #kala.KalaDesc3 as [شرح3_کالا], #kala.KalaDesc4 as [شرح4_کالا],

@@ -130,10 +130,10 @@ ALTER TABLE dbo.LoyalKardex ADD ToDate nvarchar(10) NOT NULL CONSTRAINT DF_Loyal
             // once, at the moment the column first appears.
             if (ExecuteCommand(sql))
             {
-                // The total is the unit price multiplied by the sum of the two quantity columns;
+                // The total is the unit price multiplied by Varede minus Sadere;
                 // for example, LoyalUnitPrice 5000 with Varede 2 and Sadere 0 gives TotalPrice
                 // 10000.
-                sql = @"UPDATE dbo.LoyalKardex SET TotalPrice = LoyalUnitPrice * (Varede + Sadere)";
+                sql = @"UPDATE dbo.LoyalKardex SET TotalPrice = LoyalUnitPrice * (Varede - Sadere)";
                 ExecuteCommand(sql);
             }
 
@@ -142,13 +142,13 @@ ALTER TABLE dbo.LoyalKardex ADD ToDate nvarchar(10) NOT NULL CONSTRAINT DF_Loyal
 
             // The probe succeeds only while LoyalUnitPrice exists, and the rebuilt table has no
             // such column, so the migration block below runs only against the old layout.
+            // Existing rows are copied to LoyalKardex_Tmp first, because the original table is
+            // dropped before being recreated and its data would otherwise be lost. If the copy
+            // fails, for example because LoyalKardex_Tmp is left from an earlier run, the live
+            // table is neither dropped nor rebuilt.
             sql = @"SELECT LoyalUnitPrice FROM [LoyalKardex]";
-            if (ExecuteCommand(sql))
+            if (ExecuteCommand(sql) && ExecuteCommand(@"SELECT * INTO [LoyalKardex_Tmp] FROM [LoyalKardex]"))
             {
-                // Existing rows are copied to LoyalKardex_Tmp first, because the original table is
-                // dropped before being recreated and its data would otherwise be lost.
-                sql = @"SELECT * INTO [LoyalKardex_Tmp] FROM [LoyalKardex]";
-                ExecuteCommand(sql);
                 sql = @"DROP TABLE [dbo].[LoyalKardex]";
                 ExecuteCommand(sql);
                 // The new layout widens LoyalKardexID to bigint, makes GEshterakTypeId and GOperID
@@ -500,7 +500,7 @@ WHERE [GTakmilID] = @GTakmilID";
             ExecuteCommand(sql);
 
             // A @OperKindCode of 0 returns every row. Otherwise a row is kept when the code's text
-            // appears within its OperKindCodes string. A NULL or empty list never matches a
+            // is one of the comma-separated entries of its OperKindCodes string. A NULL or empty list never matches a
             // nonzero code.
             sql = @"ALTER PROCEDURE [dbo].[usp_TakmilSelectAll]
 (
@@ -509,7 +509,7 @@ WHERE [GTakmilID] = @GTakmilID";
 AS
 SET NOCOUNT ON
 SELECT * FROM [Takmil]
-WHERE @OperKindCode = 0 OR ISNULL(OperKindCodes, '') LIKE '%' + CAST(@OperKindCode AS nvarchar(10)) + '%'
+WHERE @OperKindCode = 0 OR ',' + ISNULL(OperKindCodes, '') + ',' LIKE '%,' + CAST(@OperKindCode AS nvarchar(10)) + ',%'
 ORDER BY TakOrder";
             ExecuteCommand(sql);
 

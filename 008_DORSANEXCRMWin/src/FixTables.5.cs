@@ -290,6 +290,7 @@ namespace DORSANEX.CRM.Win
 "	[IsCampainResponseType] = @IsCampainResponseType, " +
 "	[GCampainID] = @GCampainID, " +
 "	[GResponseTypeID] = @GResponseTypeID, " +
+"	[NobatCount] = @NobatCount, " +
 "    [GCRMActivityResultID] = @GCRMActivityResultID, " +
 "    [CRMActivityResultDesc] = @CRMActivityResultDesc, " +
 "    [CRMActivityResultDate] = @CRMActivityResultDate, " +
@@ -315,16 +316,17 @@ SELECT * FROM CRMActivity
             ExecuteCommand(CommandStr);
 
             // These back-fill steps run after the new columns exist and before the view is
-            // redefined. A failure in either one leaves SenderId as it was.
-            CommandStr = @"Update CRMActivity Set SenderId = TUA_User.GuCode  From                             
+            // redefined. An empty GirandeId is filled from the uId user and an empty SenderId from
+            // the uIdSender user.
+            CommandStr = @"Update CRMActivity Set GirandeId = Xpr.GuCode  From                             
 	                        dbo.TUA_User AS Xpr Inner Join CRMActivity CRA
                                 ON CRA.uId COLLATE Arabic_CI_AS = Xpr.uID  
-                        Where GirandehId Is NULL Or GirandehId = '00000000-0000-0000-0000-000000000000' ";
+                        Where GirandeId Is NULL Or GirandeId = '00000000-0000-0000-0000-000000000000' ";
             ExecuteCommand(CommandStr);
 
-            CommandStr = @"Update CRMActivity Set SenderId = TUA_User.GuCode  From                             
+            CommandStr = @"Update CRMActivity Set SenderId = Xpr.GuCode  From                             
 	                        dbo.TUA_User AS Xpr Inner Join CRMActivity CRA
-                                ON CRA.uSenderId COLLATE Arabic_CI_AS = Xpr.uID  
+                                ON CRA.uIdSender COLLATE Arabic_CI_AS = Xpr.uID  
                         Where SenderId Is NULL Or SenderId = '00000000-0000-0000-0000-000000000000' ";
             ExecuteCommand(CommandStr);
 

@@ -110,7 +110,7 @@ BEGIN
 	FROM #SND
 	WHERE @GParentId IS NULL OR GAccId IN (SELECT ISNULL(GAccId, @NG) FROM tblCoding WHERE GParentID = @GParentId)
 	GROUP BY GAccId, AccCode, AccName
-    ORDER BY CAST(AccCode AS int)
+    ORDER BY CAST(AccCode AS bigint)
 
 	DROP TABLE #SubDetail
 	DROP TABLE #SND
@@ -312,8 +312,8 @@ END";
             // is a currency type. For those levels the accounts are every account that has a
             // tblSanadrad row carrying that value. That lookup does not apply the year or user
             // filters; those are applied afterwards on #View_Moroor. Any other @MainLevelCode
-            // leaves #Coding empty and the result has no rows. Sorting casts to bigint, which
-            // allows longer codes than the int cast in the account report.
+            // leaves #Coding empty and the result has no rows. Sorting casts to bigint, as in the
+            // account report.
             sql = @"ALTER PROCEDURE [dbo].[usp_MoroorRizAcc]
 (
 	@GAccId uniqueidentifier,
@@ -574,8 +574,7 @@ END";
 
             // Currency drill-down. It works like the sub-detail drill-down but groups by
             // GCurrencyTypeID. Postings with no currency are dropped. The four currency-price
-            // columns are returned as constant 0 rather than their sums, and the order is
-            // CurrencyTypeCode cast to bigint.
+            // columns are returned as their sums, and the order is CurrencyTypeCode cast to bigint.
             sql = @"ALTER PROCEDURE [dbo].[usp_MoroorRizArz]
 (
 	@GAccId uniqueidentifier,
@@ -697,7 +696,7 @@ BEGIN
 			AND (ISNULL(GSubDetailID6, @NG) = @NG OR ISNULL(GSubDetailID6, @NG) IN (SELECT GSubDetailID FROM #SubDetail))
 
 	SELECT GAccId, CurrencyTypeCode AS AccCode, CurrencyTypeName AS AccName, SUM(DebitBefore) AS DebitBefore, SUM(CreditBefore) AS CreditBefore, SUM(SumDebit) AS SumDebit, SUM(SumCredit) AS SumCredit,
-		0 AS DebitBefore_Arzi, 0 AS CreditBefore_Arzi, 0 AS SumDebit_Arzi, 0 AS SumCredit_Arzi
+		SUM(DebitBefore_Arzi) AS DebitBefore_Arzi, SUM(CreditBefore_Arzi) AS CreditBefore_Arzi, SUM(SumDebit_Arzi) AS SumDebit_Arzi, SUM(SumCredit_Arzi) AS SumCredit_Arzi
 	FROM #SND INNER JOIN CurrencyType ON #SND.GAccId = CurrencyType.GCurrencyTypeID
 	GROUP BY GAccId, CurrencyTypeCode, CurrencyTypeName
     ORDER BY CAST(CurrencyTypeCode AS bigint)

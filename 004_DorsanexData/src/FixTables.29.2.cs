@@ -419,7 +419,7 @@ FROM dbo.tblSanad LEFT OUTER JOIN
 	FinancialYear
 	) WITH( STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]";
             ExecuteCommand(query);
-            query = @"CREATE NONCLUSTERED INDEX IX_tblSanad_2 ON dbo.tblSanad
+            query = @"CREATE NONCLUSTERED INDEX IX_tblSanad_CreatedBy ON dbo.tblSanad
 	(
 	CreatedBy
 	) WITH( STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]";
@@ -524,7 +524,7 @@ BEGIN
 	SELECT * INTO #Snd FROM dbo.tblSanad WHERE tblSanad.FinancialYear = @FinancialYear
 		AND ISNULL(CreatedBy, '00000000-0000-0000-0000-000000000000') IN (SELECT GuCode FROM #Childs)
 	SELECT COUNT(*) AS ZamimeCount, GOperID INTO #tmpAttach FROM DORSANEX_Attachment..AttachedFiles GROUP BY GOperID
-	SELECT GSerialId, SanadNo INTO #Snd2 FROM tblSanad2 INNER JOIN tblSanadrad2 ON tblSanad2.GSanadID = tblSanadrad2.GSanadID WHERE FinancialYear = @FinancialYear
+	SELECT GSerialId, MIN(SanadNo) AS SanadNo INTO #Snd2 FROM tblSanad2 INNER JOIN tblSanadrad2 ON tblSanad2.GSanadID = tblSanadrad2.GSanadID WHERE FinancialYear = @FinancialYear GROUP BY GSerialId
 	SELECT #Snd.SanadID, #Snd.SanadMosalsal, #Snd.GSanadID, #Snd.SanadNo, #Snd.SanadDate, #Snd.SanadDesc, #Snd.OperKind,
 		#Snd.GOperID, #Snd.Status, #Snd.CreatedBy, #Snd.CreatedDate, #Snd.LastUpdatedBy, #Snd.LastUpdatedDate, #Snd.OkBy,
 		#Snd.OkDate, #Snd.FinancialYear, dbo.TUA_User.uName AS CreatedByName, Edgham.SanadNo AS EdghamSanadNo,
@@ -567,7 +567,7 @@ BEGIN
 	SELECT * INTO #Snd FROM dbo.tblSanad WHERE tblSanad.FinancialYear = @FinancialYear
 		AND ISNULL(CreatedBy, '00000000-0000-0000-0000-000000000000') IN (SELECT GuCode FROM #Childs)
 	SELECT COUNT(*) AS ZamimeCount, GOperID INTO #tmpAttach FROM DORSANEX_Attachment..AttachedFiles GROUP BY GOperID
-	SELECT GSerialId, SanadNo INTO #Snd2 FROM tblSanad2 INNER JOIN tblSanadrad2 ON tblSanad2.GSanadID = tblSanadrad2.GSanadID WHERE FinancialYear = @FinancialYear
+	SELECT GSerialId, MIN(SanadNo) AS SanadNo INTO #Snd2 FROM tblSanad2 INNER JOIN tblSanadrad2 ON tblSanad2.GSanadID = tblSanadrad2.GSanadID WHERE FinancialYear = @FinancialYear GROUP BY GSerialId
 	SELECT #Snd.SanadID, #Snd.SanadMosalsal, #Snd.GSanadID, #Snd.SanadNo, #Snd.SanadDate, #Snd.SanadDesc, #Snd.OperKind, #Snd.GOperID,
 		#Snd.Status, #Snd.CreatedBy, #Snd.CreatedDate, #Snd.LastUpdatedBy, #Snd.LastUpdatedDate, #Snd.OkBy, #Snd.OkDate, #Snd.FinancialYear,
         dbo.TUA_User.uName AS CreatedByName, Edgham.SanadNo AS EdghamSanadNo, TUA_User_1.uName AS UpdatedByName, TUA_User_2.uName AS OkByName,

@@ -89,9 +89,9 @@ SELECT * FROM BitSetting";
 			ExecuteCommand(SQL);
 			
 			// Create Ex. BitSettingInsert Store Procedure
-			SQL = "CREATE PROCEDURE [dbo].[usp_BitSettingInsert] AS\r\nSET NOCOUNT ON\r\nSELECT * FROM BitSetting";
-			// This is another CREATE for usp_BitSettingInsert, which the earlier stub also
-			// created. Its body is replaced by the ALTER that follows.
+			SQL = "IF OBJECT_ID('dbo.usp_BitSettingInsert', 'P') IS NULL EXEC('CREATE PROCEDURE [dbo].[usp_BitSettingInsert] AS\r\nSET NOCOUNT ON\r\nSELECT * FROM BitSetting')";
+			// This creates usp_BitSettingInsert only when the earlier stub is missing. Its body is
+			// replaced by the ALTER that follows.
 			ExecuteCommand(SQL);
 			
 			// Create Ex. BitSettingUpdate Store Procedure

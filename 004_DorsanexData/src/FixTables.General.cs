@@ -169,7 +169,7 @@ INSERT INTO tblCustomer ([CustNo],[CustName],[Address],[Phone],[Mobile],[FaxNo],
 SELECT Cex.[کد مشتری], Cex.[نام مشتری], Cex.آدرس, Cex.تلفن, Cex.موبایل, Cex.فکس,
 		'1', Cex.[شماره اشتراک], CASE ISNULL(Cex.اعتبار, 0) WHEN '' THEN 0 ELSE CAST(Cex.اعتبار AS decimal(18, 0)) END AS [Credit],
 		Cex.نام, Cex.[شماره اقتصادی], Cex.[شماره ثبت], Cex.[کد پستی], Cex.Email, Cex.شرح,
-		Cex.[کد شهر], CASE ISNULL(Cex.[اعتبار چک], 0) WHEN '' THEN 0 ELSE ISNULL(Cex.[اعتبار چک], 0) END AS [CreditChkd],
+		Cex.[پیش شماره تلفن], CASE ISNULL(Cex.[اعتبار چک], 0) WHEN '' THEN 0 ELSE ISNULL(Cex.[اعتبار چک], 0) END AS [CreditChkd],
         Cex.سمت, Cex.[تعداد کاربر], Cex.[درجه مشتری], 2, Subdtl.GSubDetailID, ISNULL(Cex.GCustomerID, Subdtl.GSubDetailID),
 		Cex.[پیش نام], 1, Province.GProvinceID, Cities.GCitiesID, Cex.[تاریخ تولد], Cex.[شناسه ملی], GETDATE(), Cex.[وب سایت]
 FROM   dbo.CustomerExcel AS Cex INNER JOIN

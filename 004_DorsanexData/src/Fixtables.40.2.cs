@@ -136,7 +136,7 @@ s=@"IF NOT EXISTS(SELECT 1 FROM sys.indexes WHERE object_id=OBJECT_ID('dbo.BT_Sa
 s=@"IF OBJECT_ID(N'dbo.vBT_SaftehSummary',N'V') IS NULL
  EXEC(N'CREATE VIEW dbo.vBT_SaftehSummary AS SELECT NoteID FROM dbo.BT_Safteh'); ";
             ExecuteCommand(s);
-s=@"Create View vBT_SaftehSummary as Select 1";
+s=@"IF OBJECT_ID(N'dbo.vBT_SaftehSummary',N'V') IS NULL EXEC(N'Create View vBT_SaftehSummary as Select 1')";
             ExecuteCommand(s);
 // Runs on every call, so the view's definition is refreshed even when it already exists. Status
 // values other than 1 to 5 get the last title, and DocumentCount counts only active accounting

@@ -588,7 +588,7 @@ INSERT INTO [SaleSerial]
 	@Description,
     @OperationType
 )
-SELECT @GKalaSerialID AS GKalaSerialID";
+SELECT @GSaleSerialID AS GSaleSerialID";
             ExecuteCommand(cmmText);
         }
 

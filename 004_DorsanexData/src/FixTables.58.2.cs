@@ -76,8 +76,8 @@ SELECT * FROM [PreFactorSerial]";
             ExecuteCommand(sql);
 
             // The key is set with NEWID() here, so the newsequentialid() default only applies to
-            // inserts made outside this procedure. The value returned is the caller's
-            // GKalaSerialID, not the new row key.
+            // inserts made outside this procedure. The value returned is the new row key
+            // GPreFactorSerialID.
             sql = @"ALTER PROCEDURE [dbo].[usp_PreFactorSerialInsert]
 (
 	@GKalaID uniqueidentifier,
@@ -136,7 +136,7 @@ INSERT INTO [PreFactorSerial]
 	@SefareshNo,
 	@RadyabiNo
 )
-SELECT @GKalaSerialID AS GKalaSerialID";
+SELECT @GPreFactorSerialID AS GPreFactorSerialID";
             ExecuteCommand(sql);
         }
 

@@ -48,8 +48,8 @@ public partial class FixTables
 
             // Going from decimal(18,4) to decimal(20,8) allows 8 decimal places instead of 4, but
             // leaves 12 digits before the point instead of 14.
-            sql = @"ALTER TABLE PreFactorSerial ALTER COLUMN Quantity decimal(20, 8)
-ALTER TABLE PreFactorSerial ALTER COLUMN SecUnitQuantity decimal(20, 8)";
+            sql = @"ALTER TABLE PreFactorSerial ALTER COLUMN Quantity decimal(20, 8) NOT NULL
+ALTER TABLE PreFactorSerial ALTER COLUMN SecUnitQuantity decimal(20, 8) NOT NULL";
             ExecuteCommand(sql);
 
             // Adds Descript, SefareshNo and RadyabiNo as nullable, so rows already in the table
@@ -90,7 +90,7 @@ SELECT * FROM [PreFactorSerial]";
             
             // The parameters use decimal(20,8), the widened column type. The key is set here with
             // NEWID(), so inserts through this procedure do not use the sequential default. It
-            // returns the given GKalaSerialID, not the new row key.
+            // returns the new row key GPreFactorSerialID.
             sql = @"ALTER PROCEDURE [dbo].[usp_PreFactorSerialInsert]
 (
 	@GKalaID uniqueidentifier,
@@ -149,7 +149,7 @@ INSERT INTO [PreFactorSerial]
 	@SefareshNo,
 	@RadyabiNo
 )
-SELECT @GKalaSerialID AS GKalaSerialID";
+SELECT @GPreFactorSerialID AS GPreFactorSerialID";
             ExecuteCommand(sql);
         }
         

@@ -5,8 +5,8 @@
  * statement in turn. Column changes and data backfills come first, then the numbering index, then
  * the view and the procedures that read and write those columns. The order matters: the view and
  * procedures name every column added earlier, and the unique index includes IsBuy, which must
- * exist and be filled before the index is built. Only the Mabna backfill depends on the result of
- * the step before it.
+ * exist and be filled before the index is built. Only the FactureType and Mabna backfills depend
+ * on the result of the step before them.
  */
 using Dorsanex.Core;
 
@@ -17,8 +17,8 @@ namespace Dorsanex.Data
         /// <summary>
         /// Runs every statement in a fixed order and returns nothing. Each step reads only the
         /// database state left by the steps before it, so it can be run again on a database that is
-        /// already partly or fully upgraded. Only the Mabna backfill checks the result of its
-        /// ExecuteCommand call; every other result is discarded, so a failed step never skips a
+        /// already partly or fully upgraded. Only the FactureType and Mabna backfills check the result
+        /// of the ADD before them; every other result is discarded, so a failed step never skips a
         /// later one. A new step that reads a column must go after the ALTER TABLE that adds that
         /// column, and before the view or procedures if they are to use it.
         /// </summary>
@@ -44,13 +44,15 @@ namespace Dorsanex.Data
             // DF_PreFactorMaster_FactureType keeps its name fixed instead of generated, so it can
             // be found again by that name.
             query = "ALTER TABLE dbo.PreFactorMaster ADD FactureType int NOT NULL CONSTRAINT DF_PreFactorMaster_FactureType DEFAULT 2";
-            ExecuteCommand(query);
-            // Moves rows holding 1 to 2. For example, a row with FactureType 1 ends up with 2, and
-            // a row with 11 is left alone. On the insert procedures, @FactureType defaults to 1
+            // Moves rows holding 1 to 2, only on the run that adds the column, so a later run
+            // leaves stored types alone. On the insert procedures, @FactureType defaults to 1
             // when the caller omits it, so the column default of 2 applies only to inserts that do
-            // not list the column at all.
-            query = "UPDATE dbo.PreFactorMaster SET FactureType = 2 WHERE FactureType = 1";
-            ExecuteCommand(query);
+            // not list the column at all, and rows inserted with 1 keep 1.
+            if (ExecuteCommand(query))
+            {
+                query = "UPDATE dbo.PreFactorMaster SET FactureType = 2 WHERE FactureType = 1";
+                ExecuteCommand(query);
+            }
             // Adds three nvarchar(8) time columns together. Since they are added in one ALTER, on
             // a rerun the whole statement fails if any one of them exists. CreatedTime is written
             // only by the insert procedures and LastUpdatedTime only by the update procedure.

@@ -37,7 +37,7 @@ SELECT SaleFact.GSaleFactorMasterID, SaleFact.SaleFactorNo AS [شماره فاک
 	SaleFact.SaleFactorDescript5 AS [شرح فاکتور 5], SaleFact.LegalNo AS [شماره رسمی], SaleFact.MashmolKindCode AS [نوع مشمول], SaleFact.ForceVAT AS [محاسبه ارزش افزوده],
 	SaleFact.RequestMan AS [درخواست کننده], Sfd.RowId AS ردیف, Kala.GGroupID, Kala.GroupCode AS [کد گروه کالا], Kala.GroupName AS [نام گروه کالا], Kala.GroupID, Sfd.GKalaID, Kala.KalaNo AS [کد کالا],
 	Kala.KalaName AS [نام کالا], Kala.vahed1 AS واحد, Sfd.GKalaSecUnitID, Su.SecUnitName AS واحد2, Sfd.Quantity AS [مقدار فروش], Sfd.UnitPrice AS [مبلغ واحد], Sfd.SecUnitQuantity AS [مقدار واحد2],
-	Sfd.SefareshNo AS [شماره سفارش], Sfd.RadyabiNo AS [شماره ردیابی], Sfd.Descript AS شرح, AKala.GGroupID AS AwardGGroupID, AKala.GroupCode AS [کد گروه جایزه], AKala.GroupName AS [نام گروه جایزه],
+	Sfd.SefareshNo AS [شماره سفارش], Sfd.RadyabiNo AS [شماره ردیابی], Sfd.Descript AS [شرح اقلام], AKala.GGroupID AS AwardGGroupID, AKala.GroupCode AS [کد گروه جایزه], AKala.GroupName AS [نام گروه جایزه],
 	AKala.GroupID AS AwardGroupID, Sfd.GAwardKalaID, AKala.KalaNo AS [کد جایزه], AKala.KalaName AS [نام جایزه], AKala.vahed1 AS [واحد جایزه], Sfd.AwardAmount AS [مقدار جایزه], SaleFact.AccYear,
 	Sfd.GInvId AS GInvIdDetail, Inv.InvCode AS [کد انبار کالا], Inv.InvName AS [نام انبار کالا], Sc.SaleContractNo AS [شماره قرارداد], Sfd.FromSerial AS [از سریال], Sfd.ToSerial AS [تا سریال],
 	Sfd.SaleContractPercent AS [درصد قرارداد], Sfd.CurrencyPrice AS [فی ارز], Sfd.CurrencyRate AS [نرخ ارز]
@@ -166,9 +166,9 @@ FROM dbo.SaleFactorMaster AS SaleFact INNER JOIN
             // are resolved by code through inner joins, so a row with an unknown code creates no
             // header. Next it copies each header ID back into the staged rows, matching on invoice
             // number and date within @FinancialYear and @GuCode. Then it updates those headers,
-            // where ISNULL keeps the stored value whenever a staged cell is NULL. Because the
-            // receipt account is an inner join in that update, an invoice whose receipt-account
-            // code matches no account is left unchanged.
+            // where ISNULL keeps the stored value whenever a staged cell is NULL. The receipt and
+            // commission accounts are outer joins there, so an invoice whose account code matches
+            // no account is still updated and keeps its stored account.
             strsql = @"ALTER PROCEDURE [dbo].[usp_SaleFactorExcel]
 (
     @FinancialYear int,
@@ -183,7 +183,7 @@ BEGIN
 		[IsLegal], [LegalNo], [SendWaysCode], [GTahvilGirandeID], [GCurrencyTypeID], [CurrencyRate], [NeedToEdit])
 	SELECT DISTINCT [شماره فاکتور], [تاریخ], 1, [کد وضعیت], [کد نحوه فروش], [کد محل تحویل], 1, @FinancialYear, [شرح فاکتور], [ماه های اشتراک], [کسور ب م ح], 1,
 		[عطف], CAST(0 AS BIT), 0, 0, Branches.GBranchID, tblCustomer.GCustomerID, tblInv.GInvID, @GuCode, tblCustomer.GSubDetailID, tblSubDetailGroup.GSubDetailID,
-		NULL, NULL, NULL, [GMDaryaftAccID], [GMPorsantAccID], [تاریخ], [شرح فاکتور 1], [شرح فاکتور 2], [شرح فاکتور 3], [شرح فاکتور 4],
+		NULL, NULL, NULL, ISNULL(dbo.SaleFactorExcel.[GMDaryaftAccID], DaryaftAcc.GAccID), ISNULL(dbo.SaleFactorExcel.[GMPorsantAccID], PorsantAcc.GAccID), [تاریخ], [شرح فاکتور 1], [شرح فاکتور 2], [شرح فاکتور 3], [شرح فاکتور 4],
 		[شرح فاکتور 5], CAST(1 AS BIT), NULL, CAST(1 AS BIT), [شماره رسمی], 1, NULL, NULL, 0, CAST(1 AS BIT)
 	FROM dbo.SaleFactorExcel INNER JOIN
 		dbo.Branches ON dbo.SaleFactorExcel.[کد مرکز فروش] = dbo.Branches.BranchCode INNER JOIN
@@ -231,7 +231,7 @@ BEGIN
 		FROM    dbo.SaleFactorExcel INNER JOIN
 				dbo.Branches ON dbo.SaleFactorExcel.[کد مرکز فروش] = dbo.Branches.BranchCode INNER JOIN
 				dbo.tblInv ON dbo.SaleFactorExcel.[کد انبار] = dbo.tblInv.InvCode INNER JOIN
-				dbo.tblCustomer ON dbo.SaleFactorExcel.[کد مشتری] = dbo.tblCustomer.CustNo INNER JOIN
+				dbo.tblCustomer ON dbo.SaleFactorExcel.[کد مشتری] = dbo.tblCustomer.CustNo LEFT OUTER JOIN
 				dbo.tblCoding AS DaryaftAcc ON dbo.SaleFactorExcel.[کد حساب دریافت از مشتری] = DaryaftAcc.AccCode LEFT OUTER JOIN
 				dbo.tblCoding AS PorsantAcc ON dbo.SaleFactorExcel.[کد حساب پورسانت بازاریاب] = PorsantAcc.AccCode LEFT OUTER JOIN
 				dbo.tblSubDetailGroup ON dbo.SaleFactorExcel.[کد سطح 5] = dbo.tblSubDetailGroup.SubDetailCode) AS SE ON SaleFactorMaster.GSaleFactorMasterID = SE.GSaleFactorMasterID

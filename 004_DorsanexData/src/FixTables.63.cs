@@ -176,7 +176,7 @@ namespace Dorsanex.Data
 				
 				ExecuteCommand(Command);
 				
-				Command = @"ALTER TABLE SaleFactorMaster ADD CONSTRAINT CK_SaleFactorDate CHECK (LTRIM(RTRIM(SaleFactorDate)) != '' OR SaleFactorDate IS NOT NULL)";
+				Command = @"ALTER TABLE SaleFactorMaster ADD CONSTRAINT CK_SaleFactorDate CHECK (LTRIM(RTRIM(SaleFactorDate)) != '' AND SaleFactorDate IS NOT NULL)";
 
 				ExecuteCommand(Command);
 				
@@ -196,11 +196,12 @@ namespace Dorsanex.Data
 			// Replacing IX_SaleFactorMaster with a unique index on (SaleFactorNo, AccYear) makes
 			// invoice numbers unique within an accounting year while allowing the same number in
 			// different years. usp_SaleFactorMasterInsert checks and allocates numbers in that
-			// same scope. The CREATE runs only when the DROP returns true. It is rejected if
-			// existing rows already repeat a number within one year.
+			// same scope. The DROP fails once the old index is gone. The CREATE is tried on every
+			// run and is rejected while the unique index exists or existing rows repeat a number
+			// within one year.
 			Command = @"DROP INDEX IX_SaleFactorMaster ON dbo.SaleFactorMaster";
 
-			if (ExecuteCommand(Command))
+			ExecuteCommand(Command);
 			{
 				Command = @"CREATE UNIQUE NONCLUSTERED INDEX IX_SaleFactorMaster_No ON dbo.SaleFactorMaster
 					(

@@ -16,14 +16,16 @@ namespace Dorsanex.Data
 
             // Before the unique constraint below can be added, existing duplicates must be broken
             // up. A master counts as duplicated when it has two or more rows with the same GKalaID
-            // and Descript. The join is on GSaleRequestMasterID only, so every row of such a
-            // master gets its own SaleRequestDetailID as Descript, not just the duplicated rows.
+            // and Descript. The join is on all three columns, so only the duplicated rows of such
+            // a master get their own SaleRequestDetailID as Descript.
             commandText = @"UPDATE SaleRequestDetail SET Descript = SaleRequestDetailID
 FROM SaleRequestDetail INNER JOIN (
 	SELECT GSaleRequestMasterID, GKalaID, Descript
 	FROM SaleRequestDetail
 	GROUP BY GSaleRequestMasterID, GKalaID, Descript
-	HAVING COUNT(*) > 1) AS PFD ON SaleRequestDetail.GSaleRequestMasterID = PFD.GSaleRequestMasterID";
+	HAVING COUNT(*) > 1) AS PFD ON SaleRequestDetail.GSaleRequestMasterID = PFD.GSaleRequestMasterID
+	AND SaleRequestDetail.GKalaID = PFD.GKalaID
+	AND (SaleRequestDetail.Descript = PFD.Descript OR (SaleRequestDetail.Descript IS NULL AND PFD.Descript IS NULL))";
             ExecuteCommand(commandText);
 
             // This must run after the Descript rewrite above. Otherwise any remaining duplicate
@@ -259,7 +261,7 @@ ALTER TABLE SaleRequestDetail ALTER COLUMN AwardAmount decimal(20, 8)";
 	@MohlatTahvilDate nvarchar(10) = '',
 	@MainTahvilDate nvarchar(10) = '',
 	@PenaltyPercent decimal(18, 8) = 0,
-	@PenaltyPrice decimal(18, 8) = 0,
+	@PenaltyPrice decimal(18, 0) = 0,
     @KalaMojodi decimal(25, 8)
 )
 AS

@@ -24,15 +24,17 @@ namespace Dorsanex.Data
             this.ExecuteCommand(commandText);
 
             // Any master that has a repeated (GSaleRequestMasterID, GKalaID, Descript) group is
-            // found first. Every line of that master then has its Descript replaced by its own
-            // SaleRequestDetailID. This makes those triples distinct before the UPF unique
-            // constraint below is added.
+            // found first. Every line of that group then has its Descript replaced by its own
+            // SaleRequestDetailID, while the master's other lines keep theirs. This makes those
+            // triples distinct before the UPF unique constraint below is added.
             commandText = @"UPDATE SaleRequestDetail SET Descript = SaleRequestDetailID
 FROM SaleRequestDetail INNER JOIN (
 	SELECT GSaleRequestMasterID, GKalaID, Descript
 	FROM SaleRequestDetail
 	GROUP BY GSaleRequestMasterID, GKalaID, Descript
-	HAVING COUNT(*) > 1) AS PFD ON SaleRequestDetail.GSaleRequestMasterID = PFD.GSaleRequestMasterID";
+	HAVING COUNT(*) > 1) AS PFD ON SaleRequestDetail.GSaleRequestMasterID = PFD.GSaleRequestMasterID
+	AND SaleRequestDetail.GKalaID = PFD.GKalaID
+	AND (SaleRequestDetail.Descript = PFD.Descript OR (SaleRequestDetail.Descript IS NULL AND PFD.Descript IS NULL))";
             this.ExecuteCommand(commandText);
 
             // From here on, two lines of one request can't share both the same GKalaID and the
@@ -283,7 +285,7 @@ ALTER TABLE SaleRequestDetail ALTER COLUMN AwardAmount decimal(20, 8)";
 	@MohlatTahvilDate nvarchar(10) = '',
 	@MainTahvilDate nvarchar(10) = '',
 	@PenaltyPercent decimal(18, 8) = 0,
-	@PenaltyPrice decimal(18, 8) = 0,
+	@PenaltyPrice decimal(18, 0) = 0,
     @KalaMojodi decimal(25, 8)
 )
 AS

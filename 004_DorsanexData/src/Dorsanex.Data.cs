@@ -101,6 +101,7 @@ namespace Dorsanex.Data
     "DECLARE @ID uniqueidentifier\r\n" +
     "SET @ID = NEWID()\r\n" +
     "INSERT INTO [SaleFactorToVisitor] (\r\n" +
+    "	[GSaleFactorToVisitorId],\r\n" +
     "	[GVisitorID],\r\n" +
     "	[GSaleFactorId],\r\n" +
     "	[IsTafzil5],\r\n" +
@@ -109,6 +110,7 @@ namespace Dorsanex.Data
     "	[GCompanyID],\r\n" +
     "	[PorsantPrice]\r\n" +
     ") VALUES (\r\n" +
+    "	@ID,\r\n" +
     "	@GVisitorID,\r\n" +
     "	@GSaleFactorId,\r\n" +
     "	@IsTafzil5,\r\n" +

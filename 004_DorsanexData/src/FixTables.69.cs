@@ -130,7 +130,8 @@ END";
             // in range. These are VatOperation payments of kind 101, legal receipts, legal
             // petty-cash costs and legal order returns of kind 2. Voucher lines are only counted
             // when their GOperID is absent from #Opers, so a document read directly is not also
-            // counted through its voucher. A voucher debit D becomes a purchase with base
+            // counted through its voucher; a voucher with no GOperID is checked by its own
+            // GSanadID, so it is counted. A voucher debit D becomes a purchase with base
             // D*100/@SumNerkh, and a credit becomes a return. With the default 6 and 3, a debit of
             // 90 gives a base of 1000. Payment and petty-cash lines work the other way and derive
             // VAT as Price*@SumNerkh/100.
@@ -171,13 +172,13 @@ BEGIN
 			FROM tblSanad s INNER JOIN tblSanadrad sr ON s.GSanadID = sr.GSanadID INNER JOIN
 				tblCustomer c ON sr.GSubDetailIDVAT = c.GSubDetailID
 			WHERE VATKind IN (133, 134, 110133, 110134) AND s.SanadDate BETWEEN @FromDate AND @ToDate AND sr.Debit > 0
-				AND GOperID NOT IN (SELECT GOperID FROM #Opers)
+				AND ISNULL(GOperID, s.GSanadId) NOT IN (SELECT GOperID FROM #Opers)
 			UNION ALL
 			SELECT 1 AS BargashtType_Id, 0 AS BuyPrice, sr.Credit * 100 / @SumNerkh AS BuyRPrice, 0 AS VATPrice, sr.Credit AS VATRPrice, c.GCustomerID
 			FROM tblSanad s INNER JOIN tblSanadrad sr ON s.GSanadID = sr.GSanadID INNER JOIN
 				tblCustomer c ON sr.GSubDetailIDVAT = c.GSubDetailID
 			WHERE VATKind IN (133, 134, 110133, 110134) AND s.SanadDate BETWEEN @FromDate AND @ToDate AND sr.Credit > 0
-				AND GOperID NOT IN (SELECT GOperID FROM #Opers)
+				AND ISNULL(GOperID, s.GSanadId) NOT IN (SELECT GOperID FROM #Opers)
 			UNION ALL
 			SELECT 0 AS BargashtType_Id, sr.Price AS BuyPrice, 0 AS BuyRPrice, sr.Price * @SumNerkh / 100 AS VATPrice, 0 AS VATRPrice, c.GCustomerID
 			FROM tblPardakht s INNER JOIN PardakhtDetail sr ON s.GPardakhtID = sr.GPardakhtID OUTER APPLY

@@ -205,7 +205,7 @@ SELECT * FROM SaleInQueryDetail";
 	@MohlatTahvilDate nvarchar(10) = '',
 	@MainTahvilDate nvarchar(10) = '',
 	@PenaltyPercent decimal(18, 8) = 0,
-	@PenaltyPrice decimal(18, 8) = 0
+	@PenaltyPrice decimal(18, 0) = 0
 )
 AS
 SET NOCOUNT ON

@@ -60,7 +60,7 @@ namespace Dorsanex.Data
                 "\r\n	CASE dbo.SaleElement.CalcKindCode WHEN 3 THEN FLOOR(((SFD.Quantity - ISNULL(SFM.Quantity, 0)) * SFD.UnitPrice - (SFD.Discount - ISNULL(SFM.Discount, 0))) * ElementPercent / 100) WHEN 4 THEN SFDE.ElementPrice - ISNULL(SFM.Discount, 0) ELSE 0 END AS ElementPrice" +
                 "\r\nFROM dbo.SaleFactorDetailElement AS SFDE INNER JOIN dbo.SaleElement ON SFDE.GElementID = dbo.SaleElement.GSaleElementsID INNER JOIN" +
                 "\r\n	dbo.SaleFactorDetail AS SFD ON SFDE.GSaleFactorDetailID = SFD.GSaleFactorDetailID OUTER APPLY" +
-                "\r\n	(SELECT SF.Quantity, SF.UnitPrice, SF.OtherCost, SF.Discount" +
+                "\r\n	(SELECT SUM(SF.Quantity) AS Quantity, MAX(SF.UnitPrice) AS UnitPrice, SUM(SF.OtherCost) AS OtherCost, SUM(SF.Discount) AS Discount" +
                 "\r\n	 FROM SaleReturnFactorDetail AS SF INNER JOIN SaleReturnFactorMaster AS SFMM ON SF.GSaleReturnFactorMasterID = SFMM.GSaleReturnFactorMasterID" +
                 "\r\n	 WHERE SF.GSaleReturnFactorMasterID = @GSaleReturnFactorMasterID" +
                 "\r\n		AND ISNULL(SF.SaleFactUniqueId, '00000000-0000-0000-0000-000000000000') != '00000000-0000-0000-0000-000000000000' AND ISNULL(SFD.UniqueId, '00000000-0000-0000-0000-000000000000') = SF.SaleFactUniqueId) AS SFM" +

@@ -51,7 +51,7 @@ FROM SaleReturnFactorDetailElement ";
 
             // Returns the charge elements of a sale invoice after subtracting what the given
             // return has already taken back, using sale-side ids under return-side column names.
-            // The OUTER APPLY finds the return's detail line linked to each sale detail through
+            // The OUTER APPLY sums the return's detail lines linked to each sale detail through
             // UniqueId and SaleFactUniqueId. When no line is linked, the returned quantity and
             // discount count as 0. For CalcKindCode 3 the price is recomputed on the remaining net
             // amount. Example: sold 10, returned 4, unit price 1000, sale discount 500, returned
@@ -71,7 +71,7 @@ SELECT SFDE.SaleFactorDetailElementID AS SaleReturnFactorDetailElementID, SFDE.G
 	CASE dbo.SaleElement.CalcKindCode WHEN 3 THEN FLOOR(((SFD.Quantity - ISNULL(SFM.Quantity, 0)) * SFD.UnitPrice - (SFD.Discount - ISNULL(SFM.Discount, 0))) * ElementPercent / 100) WHEN 4 THEN SFDE.ElementPrice - ISNULL(SFM.Discount, 0) ELSE 0 END AS ElementPrice
 FROM dbo.SaleFactorDetailElement AS SFDE INNER JOIN dbo.SaleElement ON SFDE.GElementID = dbo.SaleElement.GSaleElementsID INNER JOIN
 	dbo.SaleFactorDetail AS SFD ON SFDE.GSaleFactorDetailID = SFD.GSaleFactorDetailID OUTER APPLY
-	(SELECT SF.Quantity, SF.UnitPrice, SF.OtherCost, SF.Discount
+	(SELECT SUM(SF.Quantity) AS Quantity, MAX(SF.UnitPrice) AS UnitPrice, SUM(SF.OtherCost) AS OtherCost, SUM(SF.Discount) AS Discount
 	 FROM SaleReturnFactorDetail AS SF INNER JOIN SaleReturnFactorMaster AS SFMM ON SF.GSaleReturnFactorMasterID = SFMM.GSaleReturnFactorMasterID
 	 WHERE SF.GSaleReturnFactorMasterID = @GSaleReturnFactorMasterID
 		AND ISNULL(SF.SaleFactUniqueId, '00000000-0000-0000-0000-000000000000') != '00000000-0000-0000-0000-000000000000' AND ISNULL(SFD.UniqueId, '00000000-0000-0000-0000-000000000000') = SF.SaleFactUniqueId) AS SFM

@@ -582,7 +582,7 @@ SELECT NULL AS CashCloseToDaryaftID, NULL AS CashCloseID, dry.GPardakhtID, dry.R
 	dry.Description, N'پرداخت وجه' AS TransactionName
 FROM dbo.CashCloseToDaryaft AS CC INNER JOIN dbo.tblPardakht AS dry ON CC.GDaryaftID = dry.GPardakhtID INNER JOIN
     dbo.tblSanad ON dry.GSanadID = dbo.tblSanad.GSanadID LEFT OUTER JOIN
-        (SELECT SUM(Price) * -1 AS KasrPrice, GPardakhtDaryaftID
+        (SELECT SUM(Price) AS KasrPrice, GPardakhtDaryaftID
          FROM dbo.KasrDetail
          GROUP BY GPardakhtDaryaftID) AS Kosor ON dry.GPardakhtID = Kosor.GPardakhtDaryaftID LEFT OUTER JOIN
         (SELECT SUM(ChequePrice) AS ChequePrice, GParID

@@ -213,7 +213,8 @@ SELECT * FROM SaleFactorMaster";
             // Detail definition for one representative row of usp_SaleVisitorList. Unlike the
             // list, #visitors and #visitors2 take every link without the UserToVisitor
             // restriction, so single and multiple ownership are decided over all representatives.
-            // #Factors keeps sales with status code below 3 and sums their lines per invoice.
+            // #Factors keeps all sales and sums their lines per invoice, with cancelled (status 3)
+            // invoices listed at zero amounts.
             // #RetFactors does the same for returns, but multiplies amounts, quantities and
             // weights by -1 and fixes status code 4, so summing a mixed result nets returns
             // against sales. Both tables must keep the same column count and order, with returns
@@ -256,7 +257,7 @@ BEGIN
 		CASE s.SaleFactorStatusCode WHEN 3 THEN 0 ELSE SUM(ISNULL(sd.Discount + sd.Discount_Koli, 0)) END AS کسورات,
         CASE s.SaleFactorStatusCode WHEN 3 THEN 0 ELSE SUM(sd.Quantity) END AS [تعداد اقلام],
 		CASE s.SaleFactorStatusCode WHEN 3 THEN 0 ELSE SUM(ks.SCALE * sd.Quantity) END AS [وزن فروش],
-        CASE s.SaleFactorStatusCode WHEN 3 THEN 0 ELSE SUM(sd.Quantity * sd.UnitPrice + ISNULL(sd.OtherCost, 0) - ISNULL(sd.Discount, 0)) END AS [جمع کل فاکتور],
+        CASE s.SaleFactorStatusCode WHEN 3 THEN 0 ELSE SUM(sd.Quantity * sd.UnitPrice + ISNULL(sd.OtherCost, 0) + ISNULL(sd.OtherCost_Koli, 0) - ISNULL(sd.Discount, 0) - ISNULL(sd.Discount_Koli, 0)) END AS [جمع کل فاکتور],
         Cr.uName AS [ایجاد کننده], Lu.uName AS [آخرین ویرایش کننده], s.SaleFactorDescript1 AS [شرح 1], s.SaleFactorDescript2 AS [شرح 2],
         s.SaleFactorDescript3 AS [شرح 3], s.SaleFactorDescript4 AS [شرح 4], s.SaleFactorDescript5 AS [شرح 5], s.[Address] AS آدرس,
         s.Phone AS تلفن, s.Mobile AS موبایل, s.FaxNo AS فکس, s.CityTelCode AS [کد شهر], s.ProvinceName AS استان, s.CityNameFarsi AS [نام شهر], s.SaleFactorStatusCode
@@ -267,7 +268,7 @@ BEGIN
 		dbo.fun_Branches(@GuCode) AS Brnach ON s.GBranchID = Brnach.GBranchId LEFT OUTER JOIN
 		TUA_User AS Cr ON s.GCreatedBy = Cr.GuCode LEFT OUTER JOIN
 		TUA_User AS Lu ON s.GLastUpdatedBy = Lu.GuCode
-	WHERE s.AccYear = @FinancialYear AND s.SaleFactorDate Between @FromDate AND @ToDate AND s.SaleFactorStatusCode < 3
+	WHERE s.AccYear = @FinancialYear AND s.SaleFactorDate Between @FromDate AND @ToDate
 		AND (s.GCustomerID In (SELECT GCustomerID FROM Customer2Group WHERE GCustomerGroupID = @GCustomerGroupID) OR @GCustomerGroupID IS NULL)
 	GROUP BY s.GSaleFactorMasterID, s.AtfNo, s.SaleFactorNo, s.SaleFactorDate, s.CustNo, s.CustName, SaleFactorStatusCode, s.SaleFactorDesc,
 		Cr.uName, Lu.uName, s.SaleFactorDescript1, s.SaleFactorDescript2, s.SaleFactorDescript3, s.SaleFactorDescript4, s.SaleFactorDescript5, s.[Address],
@@ -276,7 +277,7 @@ BEGIN
 	SELECT s.GSaleReturnFactorMasterID, s.AtfNo AS عطف, s.SaleReturnFactorNo AS [شماره فاکتور], s.SaleReturnFactorDate AS تاریخ, s.CustNo AS [کد مشتری], s.CustName AS [نام مشتری],
 		N'فاکتور برگشت از فروش' AS وضعیت, s.SaleReturnFactorDesc AS شرح, -1 * SUM(sd.Quantity * sd.UnitPrice) AS [جمع اقلام],
         -1 * SUM(ISNULL(sd.OtherCost + sd.OtherCost_Koli, 0)) AS اضافات, -1 * SUM(ISNULL(sd.Discount + sd.Discount_Koli, 0)) AS کسورات, -1 * SUM(sd.Quantity) AS [تعداد اقلام],
-		-1 * SUM(ks.SCALE * sd.Quantity) AS [وزن فروش], -1 * SUM(sd.Quantity * sd.UnitPrice + ISNULL(sd.OtherCost, 0) - ISNULL(sd.Discount, 0)) AS [جمع کل فاکتور],
+		-1 * SUM(ks.SCALE * sd.Quantity) AS [وزن فروش], -1 * SUM(sd.Quantity * sd.UnitPrice + ISNULL(sd.OtherCost, 0) + ISNULL(sd.OtherCost_Koli, 0) - ISNULL(sd.Discount, 0) - ISNULL(sd.Discount_Koli, 0)) AS [جمع کل فاکتور],
         Cr.uName AS [ایجاد کننده], Lu.uName AS [آخرین ویرایش کننده], N'' AS [شرح 1], N'' AS [شرح 2], N'' AS [شرح 3], N'' AS [شرح 4], N'' AS [شرح 5], s.[Address] AS آدرس,
         s.Phone AS تلفن, s.Mobile AS موبایل, s.FaxNo AS فکس, s.CityTelCode AS [کد شهر], s.ProvinceName AS استان, s.CityNameFarsi AS [نام شهر], 4 AS SaleFactorStatusCode
 	INTO #RetFactors

@@ -339,7 +339,7 @@ WHERE KalaGroup.[GGroupID] = @GGroupID";
             q = @"ALTER PROCEDURE [dbo].[usp_tblKalaSelectAll]
 AS
 BEGIN
-	DECLARE @AllAttributes Nvarchar(1000)
+	DECLARE @AllAttributes Nvarchar(MAX)
 	DECLARE @AttributeName Nvarchar(50)
 	DECLARE @TakmiliAttribDesc Nvarchar(1000)
 	DECLARE @Counter int
@@ -754,6 +754,7 @@ BEGIN
 		YektaDedicateName = ISNULL(dbo.KalaExcel.[نام شناسه اختصاصی کالا], dbo.tblKala.YektaDedicateName)
 	FROM  dbo.tblKala INNER JOIN dbo.KalaExcel ON dbo.tblKala.KalaNo = dbo.KalaExcel.[کد کالا] LEFT OUTER JOIN
 			dbo.KalaGroup ON CAST(dbo.KalaExcel.[کد گروه] AS bigint) = CAST(dbo.KalaGroup.GroupCode AS bigint)
+			AND Len(dbo.KalaExcel.[کد گروه]) = Len(dbo.KalaGroup.GroupCode)
 	INSERT INTO tblKala
 	(
 		 [GKalaID]

@@ -47,7 +47,7 @@ namespace Dorsanex.Data
             // This runs after RequestKalaRemain is added, so all three quantity columns share
             // decimal(20, 8). That matches the @Quantityv1, @SecUnitQuantity and
             // @RequestKalaRemain parameters of usp_tblOrderStockItemsInsert.
-            commandText = "ALTER TABLE tblOrderStockItems ALTER COLUMN Quantityv1 decimal(20, 8)\r\nALTER TABLE tblOrderStockItems ALTER COLUMN SecUnitQuantity decimal(20, 8)\r\nALTER TABLE tblOrderStockItems ALTER COLUMN RequestKalaRemain decimal(20, 8)";
+            commandText = "ALTER TABLE tblOrderStockItems ALTER COLUMN Quantityv1 decimal(20, 8)\r\nALTER TABLE tblOrderStockItems ALTER COLUMN SecUnitQuantity decimal(20, 8)\r\nALTER TABLE tblOrderStockItems ALTER COLUMN RequestKalaRemain decimal(20, 8) NOT NULL";
             ExecuteCommand(commandText);
 
             commandText = "ALTER TABLE dbo.tblOrderStockItems ADD\r\n\tFromSerial nvarchar(50) NULL,\r\n\tToSerial nvarchar(50) NULL";

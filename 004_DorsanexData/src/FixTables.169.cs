@@ -74,7 +74,7 @@ namespace Dorsanex.Data
 			// Sets all three quantity columns to decimal(20, 8) in one batch. This must come after
 			// RequestKalaRemain has been added. The same precision is used by the @Quantityv1,
 			// @SecUnitQuantity and @RequestKalaRemain parameters of the insert procedure.
-			SQL = "ALTER TABLE tblOrderStockItems ALTER COLUMN Quantityv1 decimal(20, 8)\r\nALTER TABLE tblOrderStockItems ALTER COLUMN SecUnitQuantity decimal(20, 8)\r\nALTER TABLE tblOrderStockItems ALTER COLUMN RequestKalaRemain decimal(20, 8)";
+			SQL = "ALTER TABLE tblOrderStockItems ALTER COLUMN Quantityv1 decimal(20, 8)\r\nALTER TABLE tblOrderStockItems ALTER COLUMN SecUnitQuantity decimal(20, 8)\r\nALTER TABLE tblOrderStockItems ALTER COLUMN RequestKalaRemain decimal(20, 8) NOT NULL";
 			this.ExecuteCommand(SQL);
 
 			SQL = "ALTER TABLE dbo.tblOrderStockItems ADD\r\n\tFromSerial nvarchar(50) NULL,\r\n\tToSerial nvarchar(50) NULL";

@@ -366,7 +366,7 @@ namespace Dorsanex.Data
             "    @CenterProjectId2 uniqueidentifier = NULL,\r\n" +
             "    @MasrafUnitId uniqueidentifier = NULL,\r\n" +
             "    @GBasisTransferID uniqueidentifier = NULL,\r\n" +
-            "    @BasisTransferCode nvarchar(50) NULL,\r\n" +
+            "    @BasisTransferCode nvarchar(50) = NULL,\r\n" +
             "    @BasisTransferType int = 0,\r\n" +
             "    @GKalaSecUnitID uniqueidentifier = NULL,\r\n" +
             "    @SecUnitQuantity decimal(20, 8) = 0\r\n" +

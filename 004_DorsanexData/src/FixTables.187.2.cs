@@ -28,7 +28,7 @@ namespace Dorsanex.Data
             // The default applies only to later inserts that omit PersonDesc. Existing rows are
             // not changed.
             strCmd = @"ALTER TABLE dbo.Persons ADD CONSTRAINT
-	DF_Persons_PersonDesc DEFAULT 'توضیحات' FOR PersonDesc";
+	DF_Persons_PersonDesc DEFAULT N'توضیحات' FOR PersonDesc";
             ExecuteCommand(strCmd);
 
             // The LEFT OUTER JOIN keeps persons with no matching structure, and stName is NULL for
@@ -290,13 +290,13 @@ FROM   StructureKartabl INNER JOIN
 ALTER TABLE dbo.StructureKartabl ALTER COLUMN StructureID int NULL";
             ExecuteCommand(strCmd);
 
-            strCmd = @"UPDATE Structures SET GstParentID = TTT.GstID
-FROM   Structures INNER JOIN (SELECT GstID, stID FROM dbo.Structures AS Structures_1) AS TTT ON dbo.Structures.stParentID = TTT.stID";
-            ExecuteCommand(strCmd);
-
             strCmd = @"ALTER TABLE dbo.Structures ADD CanArchive bit NULL
 ALTER TABLE dbo.Structures ADD GstParentID uniqueidentifier NULL
 ALTER TABLE dbo.Structures ADD CanErjahSameLevel bit NULL";
+            ExecuteCommand(strCmd);
+
+            strCmd = @"UPDATE Structures SET GstParentID = TTT.GstID
+FROM   Structures INNER JOIN (SELECT GstID, stID FROM dbo.Structures AS Structures_1) AS TTT ON dbo.Structures.stParentID = TTT.stID";
             ExecuteCommand(strCmd);
 
             strCmd = @"ALTER TABLE dbo.MessageRecs ADD	GMessageID uniqueidentifier NULL

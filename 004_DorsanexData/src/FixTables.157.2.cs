@@ -367,7 +367,7 @@ CREATE TABLE [dbo].[WarrantyKind](
 	                        ,Sum([OtherCost]) AS [OtherCost] ,'', '', 0 AS [OperKindCode],0 AS [FILO]
 	                        ,'00000000-0000-0000-0000-000000000000' AS [GKalaSecUnitID]
 	                        ,N'' AS [SecUnitName],sum([SecUnitVarede]) AS [SecUnitVarede], Sum([SecUnitSadere]) AS [SecUnitSadere]
-	                        ,N'' AS [OperKindName],0 AS [StockOperKindCode]
+	                        ,N'' AS [OperKindName],N'' AS [StockOperKindCode]
 	                        ,N'' AS [OperDesc],N'' AS [OperNo2],0 AS [IsAward],'00000000-0000-0000-0000-000000000000' AS [GGroupID]
 	                        ,N'' AS [Descript],sum([TotalPrice]) AS [TotalPrice],
 	                        sum([DirectPaymentPrice]) AS [DirectPaymentPrice],sum([OverHeadPrice]) AS [OverHeadPrice]

@@ -65,7 +65,7 @@ namespace Dorsanex.Data
             "[DirectPaymentPrice], [OverHeadPrice], [SumKalaPrice], [SumOtherPrice])\r\n" +
             "    SELECT [GSanadKalaID], [OperName], [OperDate], SUM([Varede]), SUM([Sadere]), SUM([VaredeScale]), SUM([SadereScale]), 0 AS [UnitPrice], SUM([VaredePrice]), " +
             "SUM([SaderePrice]), [OperNo],\r\n\t\t\t[RadyabiNo], [SefareshNo], [FinancialYear], [GInvID], [GKalaID], [OperKind], [GOperID], SUM([OtherCost]), [AtfNo], [TafzilName], 0 AS [OperKindCode], " +
-            "0 AS [FILO], NULL [GKalaSecUnitID],\r\n\t\t\t'' AS [SecUnitName], 0 AS [SecUnitVarede], 0 AS [SecUnitSadere], '' AS [OperKindName], 0 AS [StockOperKindCode], '' AS [OperDesc], '' AS " +
+            "0 AS [FILO], NULL [GKalaSecUnitID],\r\n\t\t\t'' AS [SecUnitName], 0 AS [SecUnitVarede], 0 AS [SecUnitSadere], '' AS [OperKindName], '' AS [StockOperKindCode], '' AS [OperDesc], '' AS " +
             "[OperNo2], 0 AS [IsAward], [GGroupID], '' AS [Descript],\r\n\t\t\tSUM([VaredePrice]) AS [TotalPrice], 0 AS [DirectPaymentPrice], 0 AS [OverHeadPrice], 0 AS [SumKalaPrice], 0 AS [SumOtherPrice]\r\n\tFROM " +
             "(SELECT '00000000-0000-0000-0000-000000000000' AS [GSanadKalaID], '' AS [OperName], '' AS [OperDate], [Varede] - [Sadere] AS [Varede], 0 AS [Sadere], 0 AS [VaredeScale], 0 AS [SadereScale],\r\n" +
             "\t\t\t\t0 AS [UnitPrice], [VaredePrice] - [SaderePrice] AS [VaredePrice], 0 AS [SaderePrice], '' AS [OperNo], CASE @SefRad WHEN CAST(0 AS bit) THEN '' ELSE [RadyabiNo] END AS [RadyabiNo],\r\n" +

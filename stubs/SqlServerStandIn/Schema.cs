@@ -1,6 +1,7 @@
 // Stand-in for SQL Server: CREATE TABLE / ALTER TABLE ADD mapped to SQLite tables and columns (types kept, IDENTITY
 // by a trigger, DEFAULT, PRIMARY KEY and UNIQUE kept; NOT NULL, foreign keys and checks dropped). ALTER TABLE ADD of a
-// missing table is refused (4902); other ALTER TABLE forms and added constraints are accepted without effect.
+// missing table is refused (4902), CREATE TABLE of an existing one too (2714); other ALTER TABLE forms and added
+// constraints are accepted without effect.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -106,6 +107,7 @@ namespace SqlServerStandIn
             string prefix, table; int open = Name(sql, t, 2, ses, out prefix, out table);
             int close = Lexer.Close(t, open);
             var existing = Columns(cn, prefix, table);
+            if (existing.Count > 0) throw new SqlError("There is already an object named '" + table + "' in the database.", 2714);
             var defs = new List<string>(); var idents = new List<string>(); var types = new Dictionary<string, string>();
             var items = new List<int[]>();
             foreach (var it in Lexer.SplitCommas(t, open + 1, close))

@@ -37,7 +37,9 @@ namespace Tests.DorsanexData
                     "CREATE TABLE [dbo].[PeymanContract] ([GPeymanContractID] [uniqueidentifier] NOT NULL, [GContractTypeID] [uniqueidentifier] NULL)",
                     "CREATE TABLE [dbo].[TazaminDarParMaster] ([GTazaminDarParMasterID] [uniqueidentifier] NOT NULL, [TazminDarParKindCode] [int] NULL, [MasterTazminNo] [nvarchar](6) NULL, [AtfNo] [nvarchar](50) NULL, [AccYear] [int] NULL, [TazminDarParDate] [nvarchar](10) NULL, [TazaminDarParDesc] [nvarchar](500) NULL, [GCreatedBy] [uniqueidentifier] NULL, [CreatedDate] [nvarchar](10) NULL, [GLastUpdatedBy] [uniqueidentifier] NULL, [LastUpdatedDate] [nvarchar](10) NULL)",
                     "CREATE TABLE [dbo].[TUA_GroupUser] ([gCode] [int] NOT NULL, [uID] [nvarchar](50) NOT NULL)",
-                    "CREATE TABLE [dbo].[TUA_GroupMenuAccess] ([gCode] [int] NOT NULL, [mCode] [nvarchar](50) NOT NULL, [aType] [nvarchar](8) NOT NULL)" })
+                    "CREATE TABLE [dbo].[TUA_GroupMenuAccess] ([gCode] [int] NOT NULL, [mCode] [nvarchar](50) NOT NULL, [aType] [nvarchar](8) NOT NULL)",
+                    "CREATE TABLE [dbo].[tblSanad] ([GSanadID] [uniqueidentifier] NOT NULL, [OperKind] [int] NULL, [FinancialYear] [int] NULL)",
+                    "CREATE TABLE [dbo].[tblSanadrad] ([GSanadradID] [uniqueidentifier] NOT NULL, [GSanadID] [uniqueidentifier] NULL)" })
                     new SqlCommand(sql, con).ExecuteNonQuery();
             }
             return sb.ConnectionString;
@@ -144,6 +146,27 @@ namespace Tests.DorsanexData
             }
             Assert.Equal("11110000", Dorsanex.Data.UserAccessDAL.SetUserAccess("M10", "u1", Con()));
             Assert.Equal("00000000", Dorsanex.Data.UserAccessDAL.SetUserAccess("M10", "u2", Con()));
+        }
+
+        [Fact]
+        public void TheNextUpdateKeepsTheSalaryTaxVouchersStoredSinceTheFirst()
+        {
+            Guid voucher = Guid.NewGuid();
+            using (var con = Con())
+            {
+                con.Open();
+                var cmd = new SqlCommand("INSERT INTO [dbo].[tblSanad] (GSanadID, OperKind, FinancialYear) VALUES (@g, 203, 1404) INSERT INTO [dbo].[tblSanadrad] (GSanadradID, GSanadID) VALUES (NEWID(), @g)", con);
+                cmd.Parameters.AddWithValue("@g", voucher);
+                cmd.ExecuteNonQuery();
+            }
+            new FixTables(Db.Value, Guid.NewGuid()).SetNewDataChange(Path.GetTempPath());
+            using (var con = Con())
+            {
+                con.Open();
+                var cmd = new SqlCommand("SELECT (SELECT COUNT(*) FROM [dbo].[tblSanad] WHERE GSanadID = @g) + (SELECT COUNT(*) FROM [dbo].[tblSanadrad] WHERE GSanadID = @g)", con);
+                cmd.Parameters.AddWithValue("@g", voucher);
+                Assert.Equal(2, Convert.ToInt32(cmd.ExecuteScalar()));
+            }
         }
     }
 }

@@ -224,6 +224,18 @@ namespace Tests.CrmWin
         }
 
         [Fact]
+        public void StartFillsAnActivitysReceiverAndSenderFromTheirUsers()
+        {
+            // An activity stored with its users' codes only (sales receives, admin sends); the next start fills in their keys.
+            Guid activity = Guid.NewGuid();
+            Exec("INSERT INTO CRMActivity (GCRMActivityID, CRMActivityKindID, CRMActivityStatusCode, DueDate, uId, uIdSender) VALUES (@p0, 3, 1, '1403/06/01', 'sales', 'admin')", activity);
+            new FixTables(DorsanexConnectionManager.Decript(System.Configuration.ConfigurationManager.ConnectionStrings["SqlCon"].ConnectionString)).SetNewDataChange();
+            var stored = CRMActivityDAL.Select(activity);
+            Assert.Equal(new Guid("5d0a1f3c-0000-4000-8000-000000000055"), stored.GirandeId);
+            Assert.Equal(new Guid("5d0a1f3c-0000-4000-8000-000000000001"), stored.SenderId);
+        }
+
+        [Fact]
         public void UserScreenShowsTheUsersSavedUnderAManager()
         {
             var form = new FormUser();

@@ -58,7 +58,7 @@ BEGIN
 	WHERE GSanadID IN (SELECT GSanadID FROM #Snd)
 	SELECT DISTINCT tblCoding.GAccID, tblCoding.AccCode + CASE #SndRad.Credit WHEN 0 THEN N'بدهکار' ELSE N'بستانکار' END AS AccCode INTO #Coding
 	FROM #SndRad INNER JOIN tblCoding ON tblCoding.GAccID = #SndRad.GAccID
-	DECLARE @Codes nvarchar(500)
+	DECLARE @Codes nvarchar(MAX)
 	SELECT TOP 1 @Codes = '[' + LEFT(Main.AccCodes,LEN(Main.AccCodes)-3)-- AS ""AccCodes""
 	FROM
 		(
@@ -72,13 +72,13 @@ BEGIN
 				) AccCodes
 			FROM #Coding VIS2
 		) [Main]
-	DECLARE @Elements nvarchar(500)
+	DECLARE @Elements nvarchar(MAX)
 	SELECT TOP 1 @Elements = '[' + LEFT(Main.ElementNames,LEN(Main.ElementNames)-3)-- AS ""AccCodes""
 	FROM
 		(
 			SELECT DISTINCT VIS2.GAccID,
 				(
-					SELECT VIS.ElementName + ISNULL(CS.AccCode, '') + '], [' AS [text()]
+					SELECT REPLACE(VIS.ElementName + ISNULL(CS.AccCode, ''), ']', ']]') + '], [' AS [text()]
 					FROM SaleElement VIS LEFT OUTER JOIN tblCoding CS ON VIS.GAccID = CS.GAccID
 					--WHERE VIS.GAccID = VIS2.GAccID
 					ORDER BY VIS.GAccID
@@ -96,8 +96,8 @@ BEGIN
 		WHERE GSanadID IN (SELECT GSanadID FROM #Snd)
 		SELECT DISTINCT tblCoding.GAccID, tblCoding.AccCode + CASE #SndRaad.Credit WHEN 0 THEN N''بدهکار'' ELSE N''بستانکار'' END AS AccCode INTO #Coding
 		FROM #SndRaad INNER JOIN tblCoding ON tblCoding.GAccID = #SndRaad.GAccID
-		UPDATE #SndRaad SET AccCode = #Coding.AccCode
-		FROM #SndRaad INNER JOIN #Coding ON #Coding.GAccID = #SndRaad.GAccID
+		UPDATE #SndRaad SET AccCode = tblCoding.AccCode + CASE #SndRaad.Credit WHEN 0 THEN N''بدهکار'' ELSE N''بستانکار'' END
+		FROM #SndRaad INNER JOIN tblCoding ON tblCoding.GAccID = #SndRaad.GAccID
 		SELECT *
 		INTO #SanadPrice
 		FROM
@@ -182,7 +182,7 @@ BEGIN
 	WHERE GSanadID IN (SELECT GSanadID FROM #Snd)
 	SELECT DISTINCT tblCoding.GAccID, tblCoding.AccCode + CASE #SndRad.Credit WHEN 0 THEN N'بدهکار' ELSE N'بستانکار' END AS AccCode INTO #Coding
 	FROM #SndRad INNER JOIN tblCoding ON tblCoding.GAccID = #SndRad.GAccID
-	DECLARE @Codes nvarchar(500)
+	DECLARE @Codes nvarchar(MAX)
 	SELECT TOP 1 @Codes = '[' + LEFT(Main.AccCodes,LEN(Main.AccCodes)-3)-- AS ""AccCodes""
 	FROM
 		(
@@ -196,13 +196,13 @@ BEGIN
 				) AccCodes
 			FROM #Coding VIS2
 		) [Main]
-	DECLARE @Elements nvarchar(500)
+	DECLARE @Elements nvarchar(MAX)
 	SELECT TOP 1 @Elements = '[' + LEFT(Main.ElementNames,LEN(Main.ElementNames)-3)-- AS ""AccCodes""
 	FROM
 		(
 			SELECT DISTINCT VIS2.GAccID,
 				(
-					SELECT VIS.ElementName + ISNULL(CS.AccCode, '') + '], [' AS [text()]
+					SELECT REPLACE(VIS.ElementName + ISNULL(CS.AccCode, ''), ']', ']]') + '], [' AS [text()]
 					FROM SaleElement VIS LEFT OUTER JOIN tblCoding CS ON VIS.GAccID = CS.GAccID
 					--WHERE VIS.GAccID = VIS2.GAccID
 					ORDER BY VIS.GAccID
@@ -220,8 +220,8 @@ BEGIN
 		WHERE GSanadID IN (SELECT GSanadID FROM #Snd)
 		SELECT DISTINCT tblCoding.GAccID, tblCoding.AccCode + CASE #SndRaad.Credit WHEN 0 THEN N''بدهکار'' ELSE N''بستانکار'' END AS AccCode INTO #Coding
 		FROM #SndRaad INNER JOIN tblCoding ON tblCoding.GAccID = #SndRaad.GAccID
-		UPDATE #SndRaad SET AccCode = #Coding.AccCode
-		FROM #SndRaad INNER JOIN #Coding ON #Coding.GAccID = #SndRaad.GAccID
+		UPDATE #SndRaad SET AccCode = tblCoding.AccCode + CASE #SndRaad.Credit WHEN 0 THEN N''بدهکار'' ELSE N''بستانکار'' END
+		FROM #SndRaad INNER JOIN tblCoding ON tblCoding.GAccID = #SndRaad.GAccID
 		SELECT *
 		INTO #SanadPrice
 		FROM

@@ -37,14 +37,14 @@ ALTER TABLE [dbo].[ABCDirectZaribSahmGiriDetail] CHECK CONSTRAINT [FK_ABCDirectZ
                 @"CREATE VIEW [dbo].[View_ABCDirectZaribSahmGiriDetail]
 AS
 SELECT Azgd.ABCDirectZaribSahmGiriDetailId, Azgd.ABCDirectZaribSahmGiriId, Azgd.GCbId, Azgd.Zarib, Azgd.ZaribPercent, Vcp.SubDetailCode AS CbCode,
-	Vcp.SubDetailName AS CbName, CASE Vcp.Kind WHEN 1 THEN N'مرکز هزینه' ELSE 'پروژه' END AS KindName
+	Vcp.SubDetailName AS CbName, CASE Vcp.Kind WHEN 1 THEN N'مرکز هزینه' ELSE N'پروژه' END AS KindName
 FROM dbo.ABCDirectZaribSahmGiriDetail AS Azgd INNER JOIN dbo.View_CenterProjects AS Vcp ON Azgd.GCbId = Vcp.gID";
             ExecuteCommand(query);
 
             // Zarib is widened to decimal(22, 8) and ZaribPercent to decimal(18, 8) after the
-            // table is created. The Insert and Update procedures still declare decimal(18, 2) and
-            // decimal(18, 4) parameters, so values passed through them are rounded to those scales
-            // before they are stored.
+            // table is created. The Insert and Update procedures declare decimal(22, 8) and
+            // decimal(18, 8) parameters, so values passed through them keep the column scales
+            // when they are stored.
             query =
                 @"ALTER TABLE [ABCDirectZaribSahmGiriDetail] ALTER COLUMN [Zarib] decimal(22, 8) NOT NULL
 ALTER TABLE [ABCDirectZaribSahmGiriDetail] ALTER COLUMN [ZaribPercent] decimal(18, 8) NOT NULL";
@@ -72,8 +72,8 @@ SELECT * FROM [View_ABCDirectZaribSahmGiriDetail]";
 	@ABCDirectZaribSahmGiriDetailId uniqueidentifier,
 	@ABCDirectZaribSahmGiriId uniqueidentifier,
 	@GCbId uniqueidentifier,
-	@Zarib decimal(18, 2),
-	@ZaribPercent decimal(18, 4)
+	@Zarib decimal(22, 8),
+	@ZaribPercent decimal(18, 8)
 )
 AS
 SET NOCOUNT ON
@@ -95,8 +95,8 @@ WHERE
 (
 	@ABCDirectZaribSahmGiriId uniqueidentifier,
 	@GCbId uniqueidentifier,
-	@Zarib decimal(18, 2),
-	@ZaribPercent decimal(18, 4)
+	@Zarib decimal(22, 8),
+	@ZaribPercent decimal(18, 8)
 )
 AS
 SET NOCOUNT ON
@@ -181,10 +181,10 @@ BEGIN
 	SELECT Adzd.ABCDirectZaribSahmGiriDetailId, Adzd.GCbId, Zarib, ZaribPercent, UsedPercent * SumPrice / 100 AS Zarib2
 	INTO #Temp
 	FROM [ABCDirectZaribSahmGiriDetail] AS Adzd INNER JOIN
-		(SELECT GCbId, UsedPercent, SUM(SumPrice) AS SumPrice
-		 FROM (SELECT GDoreMaliID, GCbId, Ak.GAccKindID, UsedPercent
+		(SELECT GCbId, UsedPercent, MAX(SumPrice) AS SumPrice
+		 FROM (SELECT Asd.GDoreMaliID, GCbId, Ak.GAccKindID, UsedPercent
 			   FROM ABCZaribSahmDahande AS Asd INNER JOIN ABCAccKind AS Ak ON Asd.AccKindCode = Ak.AccKindCode
-			   WHERE GDoreMaliID = @GDoreMaliId) AS Assd INNER JOIN
+			   WHERE Asd.GDoreMaliID = @GDoreMaliId) AS Assd INNER JOIN
 			  (SELECT SUM(RemainPrice + EnterPrice) AS SumPrice, VCP.gID AS GCenterProjectID
 				FROM ABCDoreMaliReport AS Ammr INNER JOIN View_CenterProjects AS VCP ON Ammr.GTafzilID5 = VCP.GSubDetailID
 				WHERE GDoreMaliID = @GDoreMaliId
@@ -206,8 +206,8 @@ SET NOCOUNT ON
 SELECT * FROM [ABCDirectZaribSahmGiriDetail]";
             ExecuteCommand(query);
 
-            // The total is declared decimal(18, 0), so the sum of Zarib is rounded to a whole
-            // number before it divides. A zero total is replaced by 1 to avoid a divide-by-zero
+            // The total is declared decimal(38, 8), so the sum of Zarib keeps its fractional
+            // part before it divides. A zero total is replaced by 1 to avoid a divide-by-zero
             // error, and then every percent is 100 * Zarib (0 when all Zarib are 0). For example,
             // Zarib 300 and 700 give 30 and 70.
             query =
@@ -218,7 +218,7 @@ SELECT * FROM [ABCDirectZaribSahmGiriDetail]";
 AS
 SET NOCOUNT ON
 BEGIN
-	DECLARE @SumAllPrice decimal(18, 0) = (SELECT SUM(Zarib) FROM [ABCDirectZaribSahmGiriDetail] WHERE ABCDirectZaribSahmGiriId = @ABCDirectZaribSahmGiriId)
+	DECLARE @SumAllPrice decimal(38, 8) = (SELECT SUM(Zarib) FROM [ABCDirectZaribSahmGiriDetail] WHERE ABCDirectZaribSahmGiriId = @ABCDirectZaribSahmGiriId)
 	IF @SumAllPrice = 0
 	SET @SumAllPrice = 1
 	UPDATE [ABCDirectZaribSahmGiriDetail] SET ZaribPercent = 100 * Zarib / @SumAllPrice

@@ -165,7 +165,7 @@ BEGIN
 			AND (SELECT COUNT(*) FROM TmpVisitor) = 0
 		GROUP BY f.GSaleReturnFactorMasterID
 		UNION ALL
-		SELECT '00000000-0000-0000-0000-000000000002' AS GVisitorID, '0000' AS VizitorCode, N'عدم دسترسی به بازاریاب' AS VizitorName, 0 AS vCount, 1 AS VMCount,
+		SELECT '00000000-0000-0000-0000-000000000002' AS GVisitorID, '----' AS VizitorCode, N'عدم دسترسی به بازاریاب' AS VizitorName, 0 AS vCount, 1 AS VMCount,
 			0 AS SumPrice, 0 AS Discount, 0 AS Discount_Koli, 0 AS OtherCost, 0 AS OtherCost_Koli, 0 AS SumPriceWithDis, 0 AS SumAllFactor, 0 AS Quantity, 0 AS KalaScale,
 			SUM(f.Quantity * f.UnitPrice) AS MSumPrice, SUM(f.Discount) AS RDiscount, SUM(f.Discount_Koli) AS Discount_RKoli, SUM(f.OtherCost) AS ROtherCost, SUM(f.OtherCost_Koli) AS OtherCost_RKoli,
 			SUM(f.Quantity * f.UnitPrice - f.Discount - f.Discount_Koli) AS RetSumPriceWithDis, SUM(f.Quantity * f.UnitPrice - f.Discount - f.Discount_Koli + f.OtherCost + f.OtherCost_Koli) AS RetSumAllFactor,
@@ -310,7 +310,7 @@ BEGIN
 		WHERE GSaleFactorMasterID IN (SELECT GSaleFactorId FROM #visitors)
 		  AND GSaleFactorMasterID NOT IN (SELECT GSaleFactorId FROM #TakVisitors)
 		UNION ALL
-		SELECT Visitors AS [نام بازاریاب], 0 AS [درصد پورسانت], 0 AS [مبلغ پورسانت], *
+		SELECT Visitors AS [نام بازاریاب], [درصد پورسانت], [مبلغ پورسانت], *
 		FROM #RetFactors INNER JOIN View_SaleReturnFactorToVisitor ON #RetFactors.GSaleReturnFactorMasterID = View_SaleReturnFactorToVisitor.GSaleReturnFactorId OUTER APPLY
 			(SELECT -1 * SUM(Porsant) AS [درصد پورسانت], -1 * SUM(PorsantPrice) AS [مبلغ پورسانت] FROM SaleReturnFactorToVisitor WHERE #RetFactors.GSaleReturnFactorMasterID = SaleReturnFactorToVisitor.GSaleReturnFactorId) AS SFV
 		WHERE GSaleReturnFactorMasterID IN (SELECT GSaleReturnFactorId FROM #visitors2)

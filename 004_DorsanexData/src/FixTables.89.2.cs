@@ -147,10 +147,10 @@ AS
 SELECT * FROM ABCTashimReport
 BEGIN
 	SELECT GABCTashimReportID, GCenterProjectId, AccKindCode, DirectPaymentPrice, DirectSarbarPrice, DirectCostPrice,
-		ABCAccKind.GAccKindId, ABCAccKind.CostKindCode, View_ABCTashimReport.DataResourceCode, GAccID, GTafzilID, GTafzilID5, GTafzilID6
+		ABCAccKind.GAccKindId, ABCAccKind.CostKindCode, ABCTashimReport.DataResourceCode, GAccID, GTafzilID, GTafzilID5, GTafzilID6
 	INTO #SahmDahande
-	FROM View_ABCTashimReport INNER JOIN ABCAccKind ON View_ABCTashimReport.GAccKindId = ABCAccKind.GAccKindId
-	WHERE GDoreMaliID = @GDoreMaliID
+	FROM ABCTashimReport INNER JOIN ABCAccKind ON ABCTashimReport.GAccKindId = ABCAccKind.GAccKindId
+	WHERE ABCTashimReport.GDoreMaliID = @GDoreMaliID
 	--SELECT * FROM #SahmDahande
 	INSERT INTO [dbo].[ABCTashimReport] ([GDoreMaliID], [GCenterProjectID], [GAccKindID], [CostKindCode], [DataResourceCode],
 		[GAccID], [GTafzilID], [GTafzilID5], [GTafzilID6], [TashimToOtherPaymentPrice], [TashimToOtherSarbarPrice], [TashimToOtherCostPrice])

@@ -74,7 +74,7 @@ BEGIN
 	WHERE GSanadID IN (SELECT GSanadID FROM #Snd)
 	SELECT DISTINCT tblCoding.GAccID, tblCoding.AccCode + CASE #SndRad.Credit WHEN 0 THEN N'بدهکار' ELSE N'بستانکار' END AS AccCode INTO #Coding
 	FROM #SndRad INNER JOIN tblCoding ON tblCoding.GAccID = #SndRad.GAccID
-	DECLARE @Codes nvarchar(500)
+	DECLARE @Codes nvarchar(MAX)
 	SELECT TOP 1 @Codes = '[' + LEFT(Main.AccCodes,LEN(Main.AccCodes)-3)-- AS ""AccCodes""
 	FROM
 		(
@@ -88,13 +88,13 @@ BEGIN
 				) AccCodes
 			FROM #Coding VIS2
 		) [Main]
-	DECLARE @Elements nvarchar(500)
+	DECLARE @Elements nvarchar(MAX)
 	SELECT TOP 1 @Elements = '[' + LEFT(Main.ElementNames,LEN(Main.ElementNames)-3)-- AS ""AccCodes""
 	FROM
 		(
 			SELECT DISTINCT VIS2.GAccID,
 				(
-					SELECT VIS.ElementName + ISNULL(CS.AccCode, '') + '], [' AS [text()]
+					SELECT REPLACE(VIS.ElementName + ISNULL(CS.AccCode, ''), ']', ']]') + '], [' AS [text()]
 					FROM SaleElement VIS LEFT OUTER JOIN tblCoding CS ON VIS.GAccID = CS.GAccID
 					--WHERE VIS.GAccID = VIS2.GAccID
 					ORDER BY VIS.GAccID
@@ -112,8 +112,8 @@ BEGIN
 		WHERE GSanadID IN (SELECT GSanadID FROM #Snd)
 		SELECT DISTINCT tblCoding.GAccID, tblCoding.AccCode + CASE #SndRaad.Credit WHEN 0 THEN N''بدهکار'' ELSE N''بستانکار'' END AS AccCode INTO #Coding
 		FROM #SndRaad INNER JOIN tblCoding ON tblCoding.GAccID = #SndRaad.GAccID
-		UPDATE #SndRaad SET AccCode = #Coding.AccCode
-		FROM #SndRaad INNER JOIN #Coding ON #Coding.GAccID = #SndRaad.GAccID
+		UPDATE #SndRaad SET AccCode = tblCoding.AccCode + CASE #SndRaad.Credit WHEN 0 THEN N''بدهکار'' ELSE N''بستانکار'' END
+		FROM #SndRaad INNER JOIN tblCoding ON tblCoding.GAccID = #SndRaad.GAccID
 		SELECT *
 		INTO #SanadPrice
 		FROM
@@ -181,7 +181,7 @@ END";
 			// [B], [ (length 10) becomes A], [B] (7) and then [A], [B]. The subquery is not
 			// correlated, so every row carries the same full list and TOP 1 just picks one.
 			// @Elements uses the same ElementName plus account-code expression the dynamic query
-			// groups by, so pivot columns line up. Both lists hold at most 500 characters.
+			// groups by, so pivot columns line up. Both lists are nvarchar(MAX), so they are not cut short.
 			this.ExecuteCommand(query);
 			// Same pipeline as the sales comparison, reading vouchers with OperKind 137 and the
 			// return-invoice view, tables and ID columns instead. Inside the dynamic query, the
@@ -206,7 +206,7 @@ BEGIN
 	WHERE GSanadID IN (SELECT GSanadID FROM #Snd)
 	SELECT DISTINCT tblCoding.GAccID, tblCoding.AccCode + CASE #SndRad.Credit WHEN 0 THEN N'بدهکار' ELSE N'بستانکار' END AS AccCode INTO #Coding
 	FROM #SndRad INNER JOIN tblCoding ON tblCoding.GAccID = #SndRad.GAccID
-	DECLARE @Codes nvarchar(500)
+	DECLARE @Codes nvarchar(MAX)
 	SELECT TOP 1 @Codes = '[' + LEFT(Main.AccCodes,LEN(Main.AccCodes)-3)-- AS ""AccCodes""
 	FROM
 		(
@@ -220,13 +220,13 @@ BEGIN
 				) AccCodes
 			FROM #Coding VIS2
 		) [Main]
-	DECLARE @Elements nvarchar(500)
+	DECLARE @Elements nvarchar(MAX)
 	SELECT TOP 1 @Elements = '[' + LEFT(Main.ElementNames,LEN(Main.ElementNames)-3)-- AS ""AccCodes""
 	FROM
 		(
 			SELECT DISTINCT VIS2.GAccID,
 				(
-					SELECT VIS.ElementName + ISNULL(CS.AccCode, '') + '], [' AS [text()]
+					SELECT REPLACE(VIS.ElementName + ISNULL(CS.AccCode, ''), ']', ']]') + '], [' AS [text()]
 					FROM SaleElement VIS LEFT OUTER JOIN tblCoding CS ON VIS.GAccID = CS.GAccID
 					--WHERE VIS.GAccID = VIS2.GAccID
 					ORDER BY VIS.GAccID
@@ -244,8 +244,8 @@ BEGIN
 		WHERE GSanadID IN (SELECT GSanadID FROM #Snd)
 		SELECT DISTINCT tblCoding.GAccID, tblCoding.AccCode + CASE #SndRaad.Credit WHEN 0 THEN N''بدهکار'' ELSE N''بستانکار'' END AS AccCode INTO #Coding
 		FROM #SndRaad INNER JOIN tblCoding ON tblCoding.GAccID = #SndRaad.GAccID
-		UPDATE #SndRaad SET AccCode = #Coding.AccCode
-		FROM #SndRaad INNER JOIN #Coding ON #Coding.GAccID = #SndRaad.GAccID
+		UPDATE #SndRaad SET AccCode = tblCoding.AccCode + CASE #SndRaad.Credit WHEN 0 THEN N''بدهکار'' ELSE N''بستانکار'' END
+		FROM #SndRaad INNER JOIN tblCoding ON tblCoding.GAccID = #SndRaad.GAccID
 		SELECT *
 		INTO #SanadPrice
 		FROM

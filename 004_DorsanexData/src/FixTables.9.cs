@@ -1694,7 +1694,7 @@ BEGIN
 			AND (ISNULL(GSubDetailID5, @NG) = @NG OR ISNULL(GSubDetailID5, @NG) IN (SELECT GSubDetailID FROM #SubDetail))
 			AND (ISNULL(GSubDetailID6, @NG) = @NG OR ISNULL(GSubDetailID6, @NG) IN (SELECT GSubDetailID FROM #SubDetail))
 	SELECT GAccId, CurrencyTypeCode AS AccCode, CurrencyTypeName AS AccName, SUM(DebitBefore) AS DebitBefore, SUM(CreditBefore) AS CreditBefore, SUM(SumDebit) AS SumDebit, SUM(SumCredit) AS SumCredit,
-		0 AS DebitBefore_Arzi, 0 AS CreditBefore_Arzi, 0 AS SumDebit_Arzi, 0 AS SumCredit_Arzi
+		SUM(DebitBefore_Arzi) AS DebitBefore_Arzi, SUM(CreditBefore_Arzi) AS CreditBefore_Arzi, SUM(SumDebit_Arzi) AS SumDebit_Arzi, SUM(SumCredit_Arzi) AS SumCredit_Arzi
 	FROM #SND INNER JOIN CurrencyType ON #SND.GAccId = CurrencyType.GCurrencyTypeID
 	GROUP BY GAccId, CurrencyTypeCode, CurrencyTypeName
     ORDER BY CAST(CurrencyTypeCode AS bigint)
@@ -1704,8 +1704,8 @@ BEGIN
 	DROP TABLE #View_Moroor
 END";
             // The output joins CurrencyType for code and name, ordered by CurrencyTypeCode cast to
-            // bigint. It returns the four _Arzi columns as constant 0, so callers get only the
-            // Debit and Credit sums even though #SND computes per-row CurrencyPrice values. A
+            // bigint. It returns the four _Arzi columns as sums of the per-row CurrencyPrice
+            // values that #SND computes, alongside the Debit and Credit sums. A
             // currency id missing from CurrencyType drops out at that join. This is the final
             // batch; after it succeeds, all six procedures accept the two closing-voucher flags.
             this.ExecuteCommand(text);

@@ -33,7 +33,7 @@ namespace Dorsanex.Data
                         "FROM dbo.tblOrderStock INNER JOIN\r\n" +
                         "    dbo.tblOrderStockItems ON dbo.tblOrderStock.GOrderStockID = dbo.tblOrderStockItems.GOrderStockID INNER JOIN\r\n" +
                         "    dbo.tblKala ON dbo.tblOrderStockItems.GKalaID = dbo.tblKala.GKalaID\r\n" +
-                        "WHERE dbo.tblOrderStockItems.GOrderStockItemsId NOT IN (SELECT GOrderStockItemsID FROM Relation_orderStockItem_ChattelsInfo)\r\n" +
+                        "WHERE dbo.tblOrderStockItems.GOrderStockItemsId NOT IN (SELECT GOrderStockItemsID FROM Relation_orderStockItem_ChattelsInfo WHERE GOrderStockItemsID IS NOT NULL)\r\n" +
                         "	AND dbo.tblOrderStock.OrderKindCode = @OrderKindCode";
             // No return values are checked in this method. Each statement is issued whatever
             // happened to the one before it.

@@ -55,7 +55,7 @@ namespace Dorsanex.Data
             // Kind 1 gets the first label and every other Kind value gets the second. The inner
             // join drops detail rows whose GCbId has no match in View_CenterProjects, so the
             // select procedures do not return them.
-            query += "	Vcp.SubDetailName AS CbName, CASE Vcp.Kind WHEN 1 THEN N'مرکز هزینه' ELSE 'پروژه' END AS KindName\r\n";
+            query += "	Vcp.SubDetailName AS CbName, CASE Vcp.Kind WHEN 1 THEN N'مرکز هزینه' ELSE N'پروژه' END AS KindName\r\n";
             query += "FROM dbo.ABCDirectZaribSahmGiriDetail AS Azgd INNER JOIN dbo.View_CenterProjects AS Vcp ON Azgd.GCbId = Vcp.gID";
             this.ExecuteCommand(query);
 
@@ -89,8 +89,8 @@ namespace Dorsanex.Data
             query += "	@ABCDirectZaribSahmGiriDetailId uniqueidentifier,\r\n";
             query += "	@ABCDirectZaribSahmGiriId uniqueidentifier,\r\n";
             query += "	@GCbId uniqueidentifier,\r\n";
-            query += "	@Zarib decimal(18, 2),\r\n";
-            query += "	@ZaribPercent decimal(18, 4)\r\n";
+            query += "	@Zarib decimal(22, 8),\r\n";
+            query += "	@ZaribPercent decimal(18, 8)\r\n";
             query += ")\r\n";
             query += "AS\r\n";
             query += "SET NOCOUNT ON\r\n";
@@ -109,8 +109,8 @@ namespace Dorsanex.Data
             query += "(\r\n";
             query += "	@ABCDirectZaribSahmGiriId uniqueidentifier,\r\n";
             query += "	@GCbId uniqueidentifier,\r\n";
-            query += "	@Zarib decimal(18, 2),\r\n";
-            query += "	@ZaribPercent decimal(18, 4)\r\n";
+            query += "	@Zarib decimal(22, 8),\r\n";
+            query += "	@ZaribPercent decimal(18, 8)\r\n";
             query += ")\r\n";
             query += "AS\r\n";
             query += "SET NOCOUNT ON\r\n";
@@ -196,12 +196,12 @@ namespace Dorsanex.Data
             query += "	SELECT Adzd.ABCDirectZaribSahmGiriDetailId, Adzd.GCbId, Zarib, ZaribPercent, UsedPercent * SumPrice / 100 AS Zarib2\r\n";
             query += "	INTO #Temp\r\n";
             query += "	FROM [ABCDirectZaribSahmGiriDetail] AS Adzd INNER JOIN\r\n";
-            query += "		(SELECT GCbId, UsedPercent, SUM(SumPrice) AS SumPrice\r\n";
+            query += "		(SELECT GCbId, UsedPercent, MAX(SumPrice) AS SumPrice\r\n";
             // Collects the period's UsedPercent settings per center or project; the join to
             // ABCAccKind keeps only settings whose AccKindCode exists there.
-            query += "		 FROM (SELECT GDoreMaliID, GCbId, Ak.GAccKindID, UsedPercent\r\n";
+            query += "		 FROM (SELECT Asd.GDoreMaliID, GCbId, Ak.GAccKindID, UsedPercent\r\n";
             query += "			   FROM ABCZaribSahmDahande AS Asd INNER JOIN ABCAccKind AS Ak ON Asd.AccKindCode = Ak.AccKindCode\r\n";
-            query += "			   WHERE GDoreMaliID = @GDoreMaliId) AS Assd INNER JOIN\r\n";
+            query += "			   WHERE Asd.GDoreMaliID = @GDoreMaliId) AS Assd INNER JOIN\r\n";
             // Totals RemainPrice + EnterPrice of the period's report rows per center or project,
             // mapping each row's GTafzilID5 to a center or project through
             // View_CenterProjects.GSubDetailID; report rows with no match are left out.
@@ -211,7 +211,7 @@ namespace Dorsanex.Data
             query += "				GROUP BY VCP.gID) AS Amr\r\n";
             query += "			ON Amr.GCenterProjectID = Assd.GCbId\r\n";
             // The settings and totals are joined per center or project and then grouped by GCbId
-            // and UsedPercent, so SumPrice is the sum over all joined rows in each group.
+            // and UsedPercent; SumPrice is the center's one period total, taken once per group.
             query += "		 GROUP BY GCbId, UsedPercent) AS Aszd ON Adzd.GCbId = Aszd.GCbId\r\n";
             query += "	WHERE ABCDirectZaribSahmGiriId = @ABCDirectZaribSahmGiriId\r\n";
             // Only detail rows that landed in #Temp are updated; rows whose center or project has
@@ -240,9 +240,9 @@ namespace Dorsanex.Data
             query += "AS\r\n";
             query += "SET NOCOUNT ON\r\n";
             query += "BEGIN\r\n";
-            // The total is held in a decimal(18, 0) variable, so it carries no fractional digits.
+            // The total is held in a decimal(38, 8) variable, so it keeps the fractional digits of Zarib.
             // A header with no detail rows gives NULL here, and every percent set from it is NULL.
-            query += "	DECLARE @SumAllPrice decimal(18, 0) = (SELECT SUM(Zarib) FROM [ABCDirectZaribSahmGiriDetail] WHERE ABCDirectZaribSahmGiriId = @ABCDirectZaribSahmGiriId)\r\n";
+            query += "	DECLARE @SumAllPrice decimal(38, 8) = (SELECT SUM(Zarib) FROM [ABCDirectZaribSahmGiriDetail] WHERE ABCDirectZaribSahmGiriId = @ABCDirectZaribSahmGiriId)\r\n";
             // A zero total is replaced by 1 to avoid dividing by zero; the Zarib values are then
             // all 0 (or cancel out), and each percent comes to 100 * Zarib / 1.
             query += "	IF @SumAllPrice = 0\r\n";

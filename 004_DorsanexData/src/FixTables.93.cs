@@ -33,8 +33,8 @@ namespace Dorsanex.Data
 
             // Returns the items of stock orders of the given OrderKindCode whose
             // GOrderStockItemsId is not yet in the link table. Because the filter is NOT IN over a
-            // subquery, every link row needs a non-null GOrderStockItemsID: one NULL there makes
-            // the condition unknown for every item, and the procedure returns nothing.
+            // subquery, the subquery skips NULL GOrderStockItemsID values: one NULL there would make
+            // the condition unknown for every item, and the procedure would return nothing.
             sqlStatement = "ALTER PROCEDURE [dbo].[usp_AssetsCreatedOfOperationSelectAll]\r\n" +
             "(\r\n" +
             "	@OrderKindCode int\r\n" +
@@ -45,7 +45,7 @@ namespace Dorsanex.Data
             "FROM dbo.tblOrderStock INNER JOIN\r\n" +
                 "    dbo.tblOrderStockItems ON dbo.tblOrderStock.GOrderStockID = dbo.tblOrderStockItems.GOrderStockID INNER JOIN\r\n" +
                 "    dbo.tblKala ON dbo.tblOrderStockItems.GKalaID = dbo.tblKala.GKalaID\r\n" +
-            "WHERE dbo.tblOrderStockItems.GOrderStockItemsId NOT IN (SELECT GOrderStockItemsID FROM Relation_orderStockItem_ChattelsInfo)\r\n" +
+            "WHERE dbo.tblOrderStockItems.GOrderStockItemsId NOT IN (SELECT GOrderStockItemsID FROM Relation_orderStockItem_ChattelsInfo WHERE GOrderStockItemsID IS NOT NULL)\r\n" +
             "	AND dbo.tblOrderStock.OrderKindCode = @OrderKindCode";
             // This must run after the ADD above, since SQL Server checks the column names of
             // existing tables when it compiles the ALTER PROCEDURE, and the body reads

@@ -30,17 +30,17 @@ ELSE
         }
         private void ChattelsKind()
         {
-            var cmmd = @"ALTER TABLE dbo.ChattelsKind DROP CostGDetailID uniqueidentifier NULL";
+            var cmmd = @"ALTER TABLE dbo.ChattelsKind DROP COLUMN CostGDetailID";
             ExecuteCommand(cmmd);
-            cmmd = @"ALTER TABLE dbo.ChattelsKind DROP CostGDetailID5 uniqueidentifier NULL";
+            cmmd = @"ALTER TABLE dbo.ChattelsKind DROP COLUMN CostGDetailID5";
             ExecuteCommand(cmmd);
-            cmmd = @"ALTER TABLE dbo.ChattelsKind DROP CostGDetailID6 uniqueidentifier NULL";
+            cmmd = @"ALTER TABLE dbo.ChattelsKind DROP COLUMN CostGDetailID6";
             ExecuteCommand(cmmd);
-            cmmd = @"ALTER TABLE dbo.ChattelsKind DROP EAGDetailID uniqueidentifier NULL";
+            cmmd = @"ALTER TABLE dbo.ChattelsKind DROP COLUMN EAGDetailID";
             ExecuteCommand(cmmd);
-            cmmd = @"ALTER TABLE dbo.ChattelsKind DROP EAGDetailID5 uniqueidentifier NULL";
+            cmmd = @"ALTER TABLE dbo.ChattelsKind DROP COLUMN EAGDetailID5";
             ExecuteCommand(cmmd);
-            cmmd = @"ALTER TABLE dbo.ChattelsKind DROP EAGDetailID6 uniqueidentifier NULL";
+            cmmd = @"ALTER TABLE dbo.ChattelsKind DROP COLUMN EAGDetailID6";
             ExecuteCommand(cmmd);
             
             // Each of the four account roles (Cost, EA, Asset, Payable) gets one GAccID plus three

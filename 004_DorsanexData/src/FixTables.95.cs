@@ -132,7 +132,7 @@ SELECT RA.ReceiptAssetsItemID, RA.GReceiptAssetsItemID, RA.GReceiptAssetsID, RA.
 	RA.UnitPrice, RA.GKalaSecUnitID, Su.SecUnitName, RA.SecUnitQuantity, RA.QualityCode, RA.Descript, RA.RadyabiNo, RA.SefareshNo, RA.GCompanyID,
 	RA.DiscountPercent, RA.DiscountPrice, RA.OtherCost, RA.VATPrice, RA.GAccID, Cd.AccCode, Cd.AccName, RA.GSubDetailID, RA.GSubDetailID5, RA.GSubDetailID6,
 	RA.IsAward, RA.CurrencyPrice, RA.GKalaOrderID, RA.GFOPayKalaID, RA.GFOPayMahmolehID, RA.GMuOrderID, RA.GMuPayKalaID, RA.GMuPayMahmooleID, RA.VATOption,
-	RA.RowCostPercent, RA.RowCostPrice, RA.GAttachFileId, RA.GBranchID, Ck.GChattelsKindID, Br.BranchCode, Br.BranchName, Ck.ChattelsKindCode, Ck.ChattelsKindName,
+	RA.RowCostPercent, RA.RowCostPrice, RA.GAttachFileId, RA.GBranchID, RA.GChattelsKindID, Br.BranchCode, Br.BranchName, Ck.ChattelsKindCode, Ck.ChattelsKindName,
 	RA.DemolTypeCode, RA.GDivisionID, Dt.DemolTypeName, Adt.AssetsDivisionName, DemolTypeYear
 FROM  dbo.ReceiptAssetsItem AS RA LEFT OUTER JOIN
     dbo.tblKala AS Kl ON RA.GKalaID = Kl.GKalaID LEFT OUTER JOIN
@@ -377,7 +377,7 @@ SELECT * FROM [OtherCostAssets]";
             // with SELECT, so the caller gets the new row's GId as a single-column result.
             sql = @"ALTER PROCEDURE [dbo].[usp_OtherCostAssetsInsert]
 (
-    @Description nvarchar(50),
+    @Description nvarchar(250),
     @Price decimal(18, 0),
     @GCompanyID uniqueidentifier,
     @GRecieptAssetsId uniqueidentifier,

@@ -302,7 +302,7 @@ namespace Dorsanex.Data
                             UPDATE [RFMCustomerScore] Set MPrice = t.SalePrice, FDCount = t.Quantity
                             FROM #SaleTmpPrice t Inner Join [RFMCustomerScore] rfm On t.GCustomerID = rfm.GCustID
                             DROP table #SaleTmpPrice
-                            UPDATE [RFMCustomerScore] SET RScore = ISNULL((Select Score From Scores Where Kind = N'R' And [RFMCustomerScore].RDay Between FromAmount And ToAmount),0)
+                            UPDATE [RFMCustomerScore] SET RScore = ISNULL((Select Score From Scores Where Kind = N'R' And [RFMCustomerScore].FCount > 0 And [RFMCustomerScore].RDay Between FromAmount And ToAmount),0)
                             UPDATE [RFMCustomerScore] SET FScore = ISNULL((Select Score From Scores Where Kind = N'F' And [RFMCustomerScore].FCount Between FromAmount And ToAmount),0)
                             UPDATE [RFMCustomerScore] SET MScore = ISNULL((Select Score From Scores Where Kind = N'M' And [RFMCustomerScore].MPrice Between FromAmount And ToAmount),0)
                             SELECT TOP 1  1 AS cnt, 0 AS avgRDay,

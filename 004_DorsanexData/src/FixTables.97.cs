@@ -4,8 +4,9 @@
  * sends one statement at a time to ExecuteCommand through the reused query variable, so the
  * database is the only state carried from one statement to the next. Each insert procedure creates
  * its key with NEWID() and returns it as a one-row result, which is how callers learn the
- * identifier of the row they added. After the procedures, the old integer key columns are made
- * nullable, and new nullable columns are added for disposal accounting and export prices. Every
+ * identifier of the row they added. New nullable columns for disposal accounting and export prices
+ * are added before the procedures that use them, and after the procedures the old integer key
+ * columns are made nullable. Every
  * procedure is changed with ALTER, so each one must already exist in the target database before
  * this runs.
  */
@@ -660,15 +661,14 @@ INSERT INTO [AssetsRevaluationDetail] (
 )
 SELECT @GAssetsRevaluationDetailID AS GAssetsRevaluationDetailID";
 ExecuteCommand(query);
-// This form and the SelectAll below return the integer ChattelsID column, while the by-header form
-// returns GChattelsID, so the asset key column differs between them. The inner joins drop details
-// whose asset, kind or goods row is missing.
+// This form and the SelectAll below return GChattelsID, as the by-header form does. The inner
+// joins drop details whose asset, kind or goods row is missing.
 query = @"ALTER PROCEDURE [dbo].[usp_AssetsRevaluationDetailSelect] (
 	@GAssetsRevaluationDetailID Uniqueidentifier
 )
 AS
 SET NOCOUNT ON
-SELECT dbo.AssetsRevaluationDetail.GAssetsRevaluationDetailID, dbo.AssetsRevaluationDetail.GAssetsRevaluationID, dbo.AssetsRevaluationDetail.ChattelsID,
+SELECT dbo.AssetsRevaluationDetail.GAssetsRevaluationDetailID, dbo.AssetsRevaluationDetail.GAssetsRevaluationID, dbo.AssetsRevaluationDetail.GChattelsID,
        dbo.AssetsRevaluationDetail.BuyPrice, dbo.ChattelsInfo.ChattelsName, dbo.ChattelsInfo.PlaqueNo, dbo.ChattelsKind.ChattelsKindName, dbo.tblKala.KalaName,
        dbo.AssetsRevaluationDetail.AssetsRevaluationDetailID, dbo.ChattelsInfo.ChattelsNo
 FROM   dbo.AssetsRevaluationDetail INNER JOIN
@@ -680,7 +680,7 @@ WHERE
 ExecuteCommand(query);
 query = @"ALTER PROCEDURE [dbo].[usp_AssetsRevaluationDetailSelectAll] AS
 SET NOCOUNT ON
-SELECT dbo.AssetsRevaluationDetail.GAssetsRevaluationDetailID, dbo.AssetsRevaluationDetail.GAssetsRevaluationID, dbo.AssetsRevaluationDetail.ChattelsID,
+SELECT dbo.AssetsRevaluationDetail.GAssetsRevaluationDetailID, dbo.AssetsRevaluationDetail.GAssetsRevaluationID, dbo.AssetsRevaluationDetail.GChattelsID,
        dbo.AssetsRevaluationDetail.BuyPrice, dbo.ChattelsInfo.ChattelsName, dbo.ChattelsInfo.PlaqueNo, dbo.ChattelsKind.ChattelsKindName, dbo.tblKala.KalaName,
        dbo.AssetsRevaluationDetail.AssetsRevaluationDetailID, dbo.ChattelsInfo.ChattelsNo
 FROM   dbo.AssetsRevaluationDetail INNER JOIN
@@ -1144,6 +1144,48 @@ DELETE FROM
 	[AssetsExitFromOrganDetail]
 WHERE
 	[GAssetsExitFromOrganID] = @GAssetsExitFromOrganID";
+ExecuteCommand(query);
+// Adds the disposal columns one statement at a time, each nullable, so existing
+// AssetsExitFromOrgan rows get NULL in every new column. Each ADD raises an error if its column is
+// already present.
+query = @"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GExitOfOrganizationID uniqueidentifier NULL";
+ExecuteCommand(query);
+// ForSale is a nullable bit, so NULL, 0 and 1 are all possible. The exit insert and update write
+// whatever @ForSale holds.
+query = @"ALTER TABLE dbo.AssetsExitFromOrgan ADD  ForSale bit NULL";
+ExecuteCommand(query);
+// FinancialYear is a plain int written by the exit insert and update; nothing here limits its
+// range.
+query = @"ALTER TABLE dbo.AssetsExitFromOrgan ADD  FinancialYear int NULL";
+ExecuteCommand(query);
+// GTafzilId, GTafzil5Id and GTafzil6Id are the keys that the exit selects match against
+// tblSubDetailGroup under the aliases tsdg1, tsdg2 and tsdg3.
+query = @"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GTafzilId uniqueidentifier NULL";
+ExecuteCommand(query);
+query = @"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GTafzil5Id uniqueidentifier NULL";
+ExecuteCommand(query);
+query = @"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GTafzil6Id uniqueidentifier NULL";
+ExecuteCommand(query);
+// GAccID is matched against tblCoding in the exit selects to return AccCode and AccName.
+query = @"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GAccID uniqueidentifier NULL";
+ExecuteCommand(query);
+// The CB columns form the second account set, resolved through the aliases tsdgcb1 to tsdgcb3 and
+// tbccb into the columns suffixed CB.
+query = @"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GTafzilIdCB uniqueidentifier NULL";
+ExecuteCommand(query);
+query = @"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GTafzil5IdCB uniqueidentifier NULL";
+ExecuteCommand(query);
+query = @"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GTafzil6IdCB uniqueidentifier NULL";
+ExecuteCommand(query);
+query = @"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GAccIDCB uniqueidentifier NULL";
+ExecuteCommand(query);
+// GSanadID is written by the exit insert and update but joined by neither select; callers see it
+// only through AssetsExitFromOrgan.*.
+query = @"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GSanadID uniqueidentifier NULL";
+ExecuteCommand(query);
+// Declared decimal(18, 2) like the @AssetsExitPrice parameters of the detail procedures, so stored
+// prices keep the two decimal places the parameters already round to.
+query = @"ALTER TABLE dbo.AssetsExitFromOrganDetail ADD AssetsExitPrice Decimal(18,2) NULL";
 ExecuteCommand(query);
 // AssetsExitPrice is decimal(18, 2), so the value keeps two decimal places: 1250.456 passed in
 // becomes 1250.46. The key comes back as GAssetsExitFromOrganDetailID.
@@ -1761,48 +1803,6 @@ ALTER TABLE dbo.Demolition ALTER COLUMN ChattelsID int NULL
 ALTER TABLE dbo.Demolition ALTER COLUMN ChangePayID int NULL
 ALTER TABLE dbo.ChangePay ALTER COLUMN ChattelsID int NULL
 ALTER TABLE dbo.ChangePay ALTER COLUMN OkPers char(4) NULL";
-ExecuteCommand(query);
-// Adds the disposal columns one statement at a time, each nullable, so existing
-// AssetsExitFromOrgan rows get NULL in every new column. Each ADD raises an error if its column is
-// already present.
-query = @"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GExitOfOrganizationID uniqueidentifier NULL";
-ExecuteCommand(query);
-// ForSale is a nullable bit, so NULL, 0 and 1 are all possible. The exit insert and update write
-// whatever @ForSale holds.
-query = @"ALTER TABLE dbo.AssetsExitFromOrgan ADD  ForSale bit NULL";
-ExecuteCommand(query);
-// FinancialYear is a plain int written by the exit insert and update; nothing here limits its
-// range.
-query = @"ALTER TABLE dbo.AssetsExitFromOrgan ADD  FinancialYear int NULL";
-ExecuteCommand(query);
-// GTafzilId, GTafzil5Id and GTafzil6Id are the keys that the exit selects match against
-// tblSubDetailGroup under the aliases tsdg1, tsdg2 and tsdg3.
-query = @"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GTafzilId uniqueidentifier NULL";
-ExecuteCommand(query);
-query = @"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GTafzil5Id uniqueidentifier NULL";
-ExecuteCommand(query);
-query = @"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GTafzil6Id uniqueidentifier NULL";
-ExecuteCommand(query);
-// GAccID is matched against tblCoding in the exit selects to return AccCode and AccName.
-query = @"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GAccID uniqueidentifier NULL";
-ExecuteCommand(query);
-// The CB columns form the second account set, resolved through the aliases tsdgcb1 to tsdgcb3 and
-// tbccb into the columns suffixed CB.
-query = @"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GTafzilIdCB uniqueidentifier NULL";
-ExecuteCommand(query);
-query = @"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GTafzil5IdCB uniqueidentifier NULL";
-ExecuteCommand(query);
-query = @"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GTafzil6IdCB uniqueidentifier NULL";
-ExecuteCommand(query);
-query = @"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GAccIDCB uniqueidentifier NULL";
-ExecuteCommand(query);
-// GSanadID is written by the exit insert and update but joined by neither select; callers see it
-// only through AssetsExitFromOrgan.*.
-query = @"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GSanadID uniqueidentifier NULL";
-ExecuteCommand(query);
-// Declared decimal(18, 2) like the @AssetsExitPrice parameters of the detail procedures, so stored
-// prices keep the two decimal places the parameters already round to.
-query = @"ALTER TABLE dbo.AssetsExitFromOrganDetail ADD AssetsExitPrice Decimal(18,2) NULL";
 ExecuteCommand(query);
  }
     }

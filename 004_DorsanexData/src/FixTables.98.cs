@@ -44,17 +44,17 @@ namespace Dorsanex.Data
         /// </summary>
         private void ChattelsKind()
         {
-            string alterQ_ = "ALTER TABLE dbo.ChattelsKind DROP CostGDetailID uniqueidentifier NULL";
+            string alterQ_ = "ALTER TABLE dbo.ChattelsKind DROP COLUMN CostGDetailID";
             ExecuteCommand(alterQ_);
-            alterQ_ = "ALTER TABLE dbo.ChattelsKind DROP CostGDetailID5 uniqueidentifier NULL";
+            alterQ_ = "ALTER TABLE dbo.ChattelsKind DROP COLUMN CostGDetailID5";
             ExecuteCommand(alterQ_);
-            alterQ_ = "ALTER TABLE dbo.ChattelsKind DROP CostGDetailID6 uniqueidentifier NULL";
+            alterQ_ = "ALTER TABLE dbo.ChattelsKind DROP COLUMN CostGDetailID6";
             ExecuteCommand(alterQ_);
-            alterQ_ = "ALTER TABLE dbo.ChattelsKind DROP EAGDetailID uniqueidentifier NULL";
+            alterQ_ = "ALTER TABLE dbo.ChattelsKind DROP COLUMN EAGDetailID";
             ExecuteCommand(alterQ_);
-            alterQ_ = "ALTER TABLE dbo.ChattelsKind DROP EAGDetailID5 uniqueidentifier NULL";
+            alterQ_ = "ALTER TABLE dbo.ChattelsKind DROP COLUMN EAGDetailID5";
             ExecuteCommand(alterQ_);
-            alterQ_ = "ALTER TABLE dbo.ChattelsKind DROP EAGDetailID6 uniqueidentifier NULL";
+            alterQ_ = "ALTER TABLE dbo.ChattelsKind DROP COLUMN EAGDetailID6";
             ExecuteCommand(alterQ_);
             // From here on, each of the four groups (Cost, EA, Asset, Payable) gets a GAccID that
             // View_ChattelsKind matches to tblCoding. Each group also gets three pairs of a

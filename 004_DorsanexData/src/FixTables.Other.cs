@@ -62,7 +62,7 @@ namespace Dorsanex.Data
             sQry = "CREATE PROCEDURE [dbo].[usp_ProductionSelectTreeReport]\r\nAS\r\nSELECT * FROM Production";
             ExecuteCommand(sQry);
             // Builds the tree in temp table #Prd. PrType 1 rows are produced items, each taking
-            // KalaPrice from the receipt line (Varede > 0) of its own production document. PrType
+            // KalaPrice from the receipt lines (Varede > 0, summed) of its own production document. PrType
             // 2 rows are the ingredients of each production, and they repeat the parent's
             // ProductCode and ProductName. In these rows TolidAmount holds the parent's production
             // quantity. Their KalaPrice comes from the first issue line (Sadere > 0). AmountScale
@@ -90,7 +90,7 @@ BEGIN
 		Vahed nvarchar(50),
 		FaniNo nvarchar(50),
 		barCode nvarchar(50),
-		Amount decimal(18, 0),
+		Amount decimal(18, 4),
 		AmountScale decimal(20, 4),
 		WorkTime decimal(18, 10),
 		TolidAmount decimal(18, 4),
@@ -105,7 +105,7 @@ BEGIN
 		Prd.Amount, 0, 0, 0, ISNULL(SndK.TotalPrice, 0) AS KalaPrice, dbo.DateMDToSHD2(ProductionDate) AS PrdDate
 	FROM Production AS Prd INNER JOIN tblKala ON Prd.GProductId = tblKala.GKalaId INNER JOIN
 		InvKalaType ON tblKala.InvKalaTypeID = InvKalaType.InvKalaTypeID OUTER APPLY
-	(SELECT TotalPrice FROM SanadKala AS Snk WHERE GOperID = Prd.GProductionId AND GKalaID = Prd.GProductId AND Varede > 0) AS SndK
+	(SELECT SUM(TotalPrice) AS TotalPrice FROM SanadKala AS Snk WHERE GOperID = Prd.GProductionId AND GKalaID = Prd.GProductId AND Varede > 0) AS SndK
 	WHERE dbo.DateMDToSHD2(ProductionDate) BETWEEN @FromDate AND @ToDate
 	UNION ALL
 	SELECT Prd.GProductionId, 2, Kng.InvKalaTypeID, InvKalaTypeName, GProductId, tblKala.KalaNo AS ProductCode, tblKala.KalaName AS ProductName, Kng.GKalaId, Kng.KalaNo, Kng.KalaName, Kng.vahed1, Kng.FaniNo, Kng.barCode, Png.Amount,

@@ -21,8 +21,8 @@ namespace Dorsanex.Data
                 "	[KardexDate] [nvarchar](10) NOT NULL,\r\n" +
                 "	[Amount] [decimal](20, 8) NOT NULL,\r\n" +
                 "	[SecUnitAmount] [decimal](20, 8) NOT NULL,\r\n" +
-                "	[RadyabiNo] [nvarchar](20) NOT NULL,\r\n" +
-                "	[SefareshNo] [nvarchar](20) NOT NULL,\r\n" +
+                "	[RadyabiNo] [nvarchar](50) NOT NULL,\r\n" +
+                "	[SefareshNo] [nvarchar](50) NOT NULL,\r\n" +
                 "	[KardexDesc] [nvarchar](200) NOT NULL,\r\n" +
                 " CONSTRAINT [PK_ProductionKardex] PRIMARY KEY CLUSTERED\r\n" +
                 "(\r\n" +
@@ -433,7 +433,7 @@ namespace Dorsanex.Data
             query = "ALTER TABLE [dbo].[LossToOperator] ADD  CONSTRAINT [DF_LossToOperator_GLossToOperatorId]  DEFAULT (newid()) FOR [GLossToOperatorId]";
             ExecuteCommand(query);
 
-            query = "ALTER TABLE LossToOperator ALTER COLUMN LossQuantity decimal(20, 8) ";
+            query = "ALTER TABLE LossToOperator ALTER COLUMN LossQuantity decimal(20, 8) NOT NULL";
             ExecuteCommand(query);
 
             query =

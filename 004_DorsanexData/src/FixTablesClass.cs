@@ -342,15 +342,15 @@ namespace Dorsanex.Data
 
 
 
-            // @KalaAssemblyDescription is declared here as nvarchar(250), while the insert
-            // procedure takes nvarchar(500). Longer text is truncated on update.
+            // @KalaAssemblyDescription is declared here as nvarchar(500), the same as in the
+            // insert procedure.
             cm = "ALTER PROCEDURE [dbo].[usp_KalaAssemblyUpdate]" + Environment.NewLine + "" +
                     "(" + Environment.NewLine + "" +
                     "    @GKalaAssemblyID uniqueidentifier," + Environment.NewLine + "" +
                     "    @KalaAssemblyNo nvarchar(10)," + Environment.NewLine + "" +
                     "    @KalaAssemblyAtf nvarchar(10)," + Environment.NewLine + "" +
                     "    @KalaAssemblyDate nvarchar(10)," + Environment.NewLine + "" +
-                    "    @KalaAssemblyDescription nvarchar(250)," + Environment.NewLine + "" +
+                    "    @KalaAssemblyDescription nvarchar(500)," + Environment.NewLine + "" +
                     "    @GSanadID uniqueidentifier," + Environment.NewLine + "" +
                     "    @OperKind tinyint," + Environment.NewLine + "" +
                     "    @FinancialYear int," + Environment.NewLine + "" +

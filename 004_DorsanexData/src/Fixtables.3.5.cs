@@ -445,7 +445,7 @@ namespace Dorsanex.Data
             "(\r\n" +
             "    @TasvKartkhanID uniqueidentifier,\r\n" +
             "    @GAccID uniqueidentifier,\r\n" +
-            "    @Description nvarchar(100),\r\n" +
+            "    @Description nvarchar(1000),\r\n" +
             "    @GSubDetailID uniqueidentifier,\r\n" +
             "    @GSubDetailID5 uniqueidentifier,\r\n" +
             "    @GSubDetailID6 uniqueidentifier,\r\n" +
@@ -504,6 +504,7 @@ namespace Dorsanex.Data
 
             // New rows get a fresh GUID key when none is given.
             command = "ALTER TABLE [dbo].[BankTrans] ADD  CONSTRAINT [DF_BankTrans_GBankTransID]  DEFAULT (newid()) FOR [GBankTransID]\r\n" +
+            "IF COL_LENGTH('dbo.BankTrans', 'BankTransPrice') IS NOT NULL\r\n" +
             "ALTER TABLE [dbo].[BankTrans] ADD  CONSTRAINT [DF_BankTrans_BankTransPrice]  DEFAULT ((0)) FOR [BankTransPrice]";
             ExecuteCommand(command);
 

@@ -32,7 +32,7 @@ namespace Dorsanex.Data
                 TazminNo = iDataReader["TazminNo"].ToString(),
                 AtfNo = iDataReader["AtfNo"].ToString(),
                 TazminTypeCode = (iDataReader["TazminTypeCode"] != DBNull.Value) ? int.Parse(iDataReader["TazminTypeCode"].ToString()) : default(int),
-                TazminTypeTitle = (iDataReader["TazminTypeCode"] != DBNull.Value) ? iDataReader["TazminTypeTitle"].ToString() : default(String),
+                TazminTypeTitle = iDataReader["TazminTypeTitle"].ToString(),
                 TazminPrice = (iDataReader["TazminPrice"] != DBNull.Value) ? decimal.Parse(iDataReader["TazminPrice"].ToString()) : default(int),
                 TazminDarParDate = iDataReader["TazminDarParDate"].ToString(),
                 TazminSarDate = iDataReader["TazminSarDate"].ToString(),

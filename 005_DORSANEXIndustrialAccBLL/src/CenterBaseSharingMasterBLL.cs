@@ -64,9 +64,8 @@ namespace DORSANEX.IndustrialAccBLL
         public void Insert(List<CenterBaseSharingMasterModel> lst, string DatabaseName = "")
         {
 
-            // Uses the empty database name, not the DatabaseName argument, so the caller's
-            // database choice is ignored here.
-            SqlConnection cn = IndustrialAccDAL.DorsanexConnectionManager.GetConnection("");
+            // Uses the DatabaseName argument, so the caller's database choice applies here.
+            SqlConnection cn = IndustrialAccDAL.DorsanexConnectionManager.GetConnection(DatabaseName);
             SqlTransaction tran = cn.BeginTransaction();
             try
             {
@@ -74,11 +73,11 @@ namespace DORSANEX.IndustrialAccBLL
                 {
                     // The new master key is written back to the model before its details are
                     // inserted, because each detail needs it as its foreign key.
-                    csm.GCenterBaseSharingMasterId = IndustrialAccDAL.CenterBaseSharingMasterDAL.Insert(csm.GCbID, csm.yYear, csm.Month, cn, tran,"");
+                    csm.GCenterBaseSharingMasterId = IndustrialAccDAL.CenterBaseSharingMasterDAL.Insert(csm.GCbID, csm.yYear, csm.Month, cn, tran, DatabaseName);
                     // A null LstCenterBaseSharingDetail throws here, which rolls back everything
                     // saved so far.
                     foreach (CenterBaseSharingDetailModel csd in csm.LstCenterBaseSharingDetail)
-                        IndustrialAccDAL.CenterBaseSharingDetailDAL.Insert(csd.GCbID, csd.cPercent, csm.GCenterBaseSharingMasterId, cn, tran, "");
+                        IndustrialAccDAL.CenterBaseSharingDetailDAL.Insert(csd.GCbID, csd.cPercent, csm.GCenterBaseSharingMasterId, cn, tran, DatabaseName);
 
                 }
                 tran.Commit();

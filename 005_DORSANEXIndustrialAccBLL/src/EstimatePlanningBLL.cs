@@ -75,10 +75,9 @@ namespace DORSANEX.IndustrialAccBLL
             try
             {
 
-                // This call passes null connection and transaction, so it does not join the
-                // transaction begun above. A later failure rolls back the child rows but not this
-                // header update.
-                EstimatePlanningDAL.Update(EstimatePlanning, null, null, DatabaseName);
+                // This call passes the connection and transaction begun above, so a later failure
+                // rolls back this header update together with the child rows.
+                EstimatePlanningDAL.Update(EstimatePlanning, cn, trans, DatabaseName);
                 // Inventory rows are deleted before details because they reference detail ids.
                 EstimatePlanningDetailInvDAL.DeleteByGEstimatePlanningId(EstimatePlanning.GEstimatePlanningID, cn, trans);
 

@@ -19,7 +19,7 @@ namespace DORSANEX.IndustrialAccBLL
         public Guid Insert(FPCMasterModel FPCMaster, string DatabaseName = "")
         {
             Guid idForReturn = Guid.Empty;
-            var cn = DORSANEX.IndustrialAccDAL.DorsanexConnectionManager.GetConnection();
+            var cn = DORSANEX.IndustrialAccDAL.DorsanexConnectionManager.GetConnection(DatabaseName);
             var trans = cn.BeginTransaction();
             try
             {
@@ -84,7 +84,7 @@ namespace DORSANEX.IndustrialAccBLL
         /// <param name="FPCMaster"></param>
         public void Update(FPCMasterModel FPCMaster, string DatabaseName = "")
         {
-            var cn = DORSANEX.IndustrialAccDAL.DorsanexConnectionManager.GetConnection();
+            var cn = DORSANEX.IndustrialAccDAL.DorsanexConnectionManager.GetConnection(DatabaseName);
             var trans = cn.BeginTransaction();
             try
             {
@@ -121,7 +121,7 @@ namespace DORSANEX.IndustrialAccBLL
         /// <param name="FPCMaster"></param>
         public void Delete(FPCMasterModel FPCMaster, string DatabaseName = "")
         {
-            var cn = DORSANEX.IndustrialAccDAL.DorsanexConnectionManager.GetConnection();
+            var cn = DORSANEX.IndustrialAccDAL.DorsanexConnectionManager.GetConnection(DatabaseName);
             var trans = cn.BeginTransaction();
             try
             {

@@ -86,9 +86,9 @@ namespace DORSANEX.IndustrialAccBLL
             catch
             {
 
-                // If Rollback itself throws, the original exception is replaced and
-                // CloseConnection is not reached.
-                trans.Rollback();
+                // If Rollback itself throws, that error is discarded so the original exception
+                // propagates and CloseConnection is still reached.
+                try { trans.Rollback(); } catch { }
                 trans = null;
                 DORSANEX.IndustrialAccDAL.DorsanexConnectionManager.CloseConnection(cn, trans);
                 throw;
@@ -181,7 +181,7 @@ namespace DORSANEX.IndustrialAccBLL
             catch
             {
 
-                trans.Rollback();
+                try { trans.Rollback(); } catch { }
                 trans = null;
                 DORSANEX.IndustrialAccDAL.DorsanexConnectionManager.CloseConnection(cn, trans);
                 throw;
@@ -205,7 +205,7 @@ namespace DORSANEX.IndustrialAccBLL
                     //محصولات زائد مربوط به فرمول حذف می گردند
                     LossProductDAL.DeleteByFormulaId(FM.GFormulaId, cn, trans);
 
-                    // QualityControl rows are not deleted here, unlike in Update.
+                    QualityControlDAL.DeleteByGFormulaID(FM.GFormulaId, cn, trans);
                     CapsuleDAL.DeleteByFormulaId(FM.GFormulaId, cn, trans);
                     FormulaToCenterBaseDAL.DeleteByGFormulaId(FM.GFormulaId, cn, trans);
                     FormulaToWorkStationDAL.DeleteByGFormulaId(FM.GFormulaId, cn, trans);
@@ -222,7 +222,7 @@ namespace DORSANEX.IndustrialAccBLL
             catch
             {
 
-                trans.Rollback();
+                try { trans.Rollback(); } catch { }
                 trans = null;
                 DORSANEX.IndustrialAccDAL.DorsanexConnectionManager.CloseConnection(cn, trans);
                 throw;

@@ -27,7 +27,7 @@ namespace DORSANEX.IndustrialAccBLL
             , string DatabaseName = "")
         {
             Guid gKartSefareshId = new Guid();
-            SqlConnection SqlCon = DorsanexConnectionManager.GetConnection();
+            SqlConnection SqlCon = DorsanexConnectionManager.GetConnection(DatabaseName);
             SqlTransaction SqlTran = SqlCon.BeginTransaction();
             try
             {
@@ -75,7 +75,7 @@ namespace DORSANEX.IndustrialAccBLL
             , string DatabaseName = "")
         {
 
-            SqlConnection SqlCon = DorsanexConnectionManager.GetConnection();
+            SqlConnection SqlCon = DorsanexConnectionManager.GetConnection(DatabaseName);
             SqlTransaction SqlTran = SqlCon.BeginTransaction();
             try
             {
@@ -98,7 +98,7 @@ namespace DORSANEX.IndustrialAccBLL
         public void Delete(KartSefareshModel PM, string DatabaseName = "")
         {
 
-            SqlConnection SqlCon = DorsanexConnectionManager.GetConnection();
+            SqlConnection SqlCon = DorsanexConnectionManager.GetConnection(DatabaseName);
             SqlTransaction SqlTran = SqlCon.BeginTransaction();
             try
             {

@@ -76,8 +76,8 @@ namespace DORSANEX.IndustrialAccBLL
         private bool CanDelete(MachineModel machineModel, string DatabaseName = "")
         {
             WorkStationBLL _WorkStation = new WorkStationBLL();
-                // The check always uses an empty database name, whatever the caller passed.
-                if (_WorkStation.SelectByMachineIdTop(machineModel, ""))
+                // The check uses the database name the caller passed.
+                if (_WorkStation.SelectByMachineIdTop(machineModel, DatabaseName))
                     return false;
                 else
                     return true;
@@ -88,7 +88,7 @@ namespace DORSANEX.IndustrialAccBLL
         /// </summary>
         public void Delete(MachineModel machineModel, string DatabaseName = "")
         {
-            if (!CanDelete(machineModel, ""))
+            if (!CanDelete(machineModel, DatabaseName))
                 return;
             try
             {

@@ -73,8 +73,8 @@ namespace DORSANEX.IndustrialAccBLL
         private bool CanDelete(PauseModel pauseModel, string DatabaseName = "")
         {
             WeeklyScheduleSubDetailBLL _WeeklyScheduleSubDetail = new WeeklyScheduleSubDetailBLL();
-            // The check uses an empty database name, not the caller's.
-            if (_WeeklyScheduleSubDetail.SelectByPauseIdTop(pauseModel, ""))
+            // The check uses the caller's database name.
+            if (_WeeklyScheduleSubDetail.SelectByPauseIdTop(pauseModel, DatabaseName))
                 return false;
             else
                 return true;
@@ -85,7 +85,7 @@ namespace DORSANEX.IndustrialAccBLL
         /// </summary>
         public void Delete(PauseModel pauseModel, string DatabaseName = "")
         {
-            if (!CanDelete(pauseModel, ""))
+            if (!CanDelete(pauseModel, DatabaseName))
                 return;
             try
             {

@@ -75,7 +75,7 @@ namespace DORSANEX.IndustrialAccBLL
         private bool CanDelete(PauseTypeModel pausetypeModel, string DatabaseName = "")
         {
             PauseBLL _Pause = new PauseBLL();
-                if (_Pause.SelectByPauseTypeCodeTop(pausetypeModel, ""))
+                if (_Pause.SelectByPauseTypeCodeTop(pausetypeModel, DatabaseName))
                     return false;
                 else
                     return true;
@@ -85,7 +85,7 @@ namespace DORSANEX.IndustrialAccBLL
         /// </summary>
         public void Delete(PauseTypeModel pausetypeModel, string DatabaseName = "")
         {
-            if (!CanDelete(pausetypeModel, ""))
+            if (!CanDelete(pausetypeModel, DatabaseName))
                 return;
             try
             {

@@ -23,12 +23,12 @@ namespace DORSANEX.IndustrialAccBLL
         public Guid Insert(PinpFormulaModel PinpFormula, string DatabaseName = "")
         {
             Guid GPinpFormula = new Guid();
-            // Connection and DAL calls use an empty database name, not the caller's DatabaseName.
-            SqlConnection cnn = DorsanexConnectionManager.GetConnection("");
+            // Connection and DAL calls use the caller's DatabaseName.
+            SqlConnection cnn = DorsanexConnectionManager.GetConnection(DatabaseName);
             SqlTransaction SqlTran = cnn.BeginTransaction();
             try
             {
-                GPinpFormula = PinpFormulaDAL.Insert(PinpFormula, cnn, SqlTran, "");
+                GPinpFormula = PinpFormulaDAL.Insert(PinpFormula, cnn, SqlTran, DatabaseName);
                 // Details are inserted after the header because each one needs the header's new
                 // key.
                 foreach (var itemDetail in PinpFormula.LstPinpFormulaDetail)
@@ -36,13 +36,13 @@ namespace DORSANEX.IndustrialAccBLL
                     // Each child key is stamped in memory, so the caller's model carries the new
                     // ids afterwards.
                     itemDetail.GPinpFormulaID = GPinpFormula;
-                    itemDetail.GPinpFormulaDetailID = PinpFormulaDetailDAL.Insert(itemDetail, cnn, SqlTran, "");
+                    itemDetail.GPinpFormulaDetailID = PinpFormulaDetailDAL.Insert(itemDetail, cnn, SqlTran, DatabaseName);
                     // Ingredients follow their detail because they need that detail's new key.
                     foreach (var itemIng in itemDetail.LstPinpFormulaIng)
                     {
                         itemIng.GPinpFormulaDetailID = itemDetail.GPinpFormulaDetailID;
                         itemIng.GPinpFormulaID = itemDetail.GPinpFormulaID;
-                        PinpFormulaIngDAL.Insert(itemIng, cnn, SqlTran, "");
+                        PinpFormulaIngDAL.Insert(itemIng, cnn, SqlTran, DatabaseName);
                     }
                 }
                 SqlTran.Commit();
@@ -84,25 +84,25 @@ namespace DORSANEX.IndustrialAccBLL
         /// </summary>
         public void Update(PinpFormulaModel PinpFormula, string DatabaseName = "")
         {
-            SqlConnection cnn = DorsanexConnectionManager.GetConnection("");
+            SqlConnection cnn = DorsanexConnectionManager.GetConnection(DatabaseName);
             SqlTransaction SqlTran = cnn.BeginTransaction();
             try
             {
-                PinpFormulaDAL.Update(PinpFormula, cnn, SqlTran, "");
+                PinpFormulaDAL.Update(PinpFormula, cnn, SqlTran, DatabaseName);
                 // Ingredients go first because they reference details; deleting details first
                 // could break that reference.
-                PinpFormulaIngDAL.DeleteByPinpFormulaID(PinpFormula.GPinpFormulaID, cnn, SqlTran, "");
-                PinpFormulaDetailDAL.Delete(PinpFormula.GPinpFormulaID, cnn, SqlTran, "");
+                PinpFormulaIngDAL.DeleteByPinpFormulaID(PinpFormula.GPinpFormulaID, cnn, SqlTran, DatabaseName);
+                PinpFormulaDetailDAL.Delete(PinpFormula.GPinpFormulaID, cnn, SqlTran, DatabaseName);
 
                 foreach (var itemDetail in PinpFormula.LstPinpFormulaDetail)
                 {
                     itemDetail.GPinpFormulaID = PinpFormula.GPinpFormulaID;
-                    itemDetail.GPinpFormulaDetailID = PinpFormulaDetailDAL.Insert(itemDetail, cnn, SqlTran, "");
+                    itemDetail.GPinpFormulaDetailID = PinpFormulaDetailDAL.Insert(itemDetail, cnn, SqlTran, DatabaseName);
                     foreach (var itemIng in itemDetail.LstPinpFormulaIng)
                     {
                         itemIng.GPinpFormulaDetailID = itemDetail.GPinpFormulaDetailID;
                         itemIng.GPinpFormulaID = itemDetail.GPinpFormulaID;
-                        PinpFormulaIngDAL.Insert(itemIng, cnn, SqlTran, "");
+                        PinpFormulaIngDAL.Insert(itemIng, cnn, SqlTran, DatabaseName);
                     }
                 }
                 SqlTran.Commit();
@@ -124,13 +124,13 @@ namespace DORSANEX.IndustrialAccBLL
         /// </summary>
         public void Delete(PinpFormulaModel PinpFormula, string DatabaseName = "")
         {
-            SqlConnection cnn = DorsanexConnectionManager.GetConnection("");
+            SqlConnection cnn = DorsanexConnectionManager.GetConnection(DatabaseName);
             SqlTransaction SqlTran = cnn.BeginTransaction();
             try
             {
-                PinpFormulaIngDAL.DeleteByPinpFormulaID(PinpFormula.GPinpFormulaID, cnn, SqlTran, "");
-                PinpFormulaDetailDAL.Delete(PinpFormula.GPinpFormulaID, cnn, SqlTran, "");
-                PinpFormulaDAL.Delete(PinpFormula.GPinpFormulaID, cnn, SqlTran, "");
+                PinpFormulaIngDAL.DeleteByPinpFormulaID(PinpFormula.GPinpFormulaID, cnn, SqlTran, DatabaseName);
+                PinpFormulaDetailDAL.Delete(PinpFormula.GPinpFormulaID, cnn, SqlTran, DatabaseName);
+                PinpFormulaDAL.Delete(PinpFormula.GPinpFormulaID, cnn, SqlTran, DatabaseName);
                 SqlTran.Commit();
                 SqlTran = null;
                 DorsanexConnectionManager.CloseConnection(cnn, SqlTran);

@@ -32,9 +32,10 @@ namespace DORSANEX.IndustrialAccBLL
             // Starts as the empty GUID and is replaced by the ID that the header insert returns.
             Guid ret = new Guid();
             SqlConnection SqlCon = DorsanexConnectionManager.GetConnection();
-            SqlTransaction SqlTran = SqlCon.BeginTransaction();
+            SqlTransaction SqlTran = null;
             try
             {
+                SqlTran = SqlCon.BeginTransaction();
                 ret = PinpProductDAL.Insert(PinpProduct, SqlCon, SqlTran);
                 foreach (PinpProductDetailModel item in PinpProduct.LstPinpProductDetail)
                 {
@@ -67,9 +68,16 @@ namespace DORSANEX.IndustrialAccBLL
             {
                 // Any failure undoes the header, lines and ledger entries together, and the
                 // exception is rethrown to the caller.
-                SqlTran.Rollback();
-                SqlTran = null;
-                DorsanexConnectionManager.CloseConnection(SqlCon, SqlTran);
+                try
+                {
+                    if (SqlTran != null)
+                        SqlTran.Rollback();
+                }
+                finally
+                {
+                    SqlTran = null;
+                    DorsanexConnectionManager.CloseConnection(SqlCon, SqlTran);
+                }
                 throw;
             }
             return (ret);
@@ -144,10 +152,9 @@ namespace DORSANEX.IndustrialAccBLL
                 PinpProductDetailDAL.DeleteByGPinpProductID(PinpProduct.GPinpProductID, SqlCon, SqlTran);
                 SanadKalaData.DeleteSanadKalaByGOperID(PinpProduct.GPinpProductID, 151, SqlCon, SqlTran);
                 PinpProductDAL.Delete(PinpProduct.GPinpProductID, SqlCon, SqlTran);
-                // The document and its lines are already deleted here, but the model in memory
-                // still holds them, so this call rewrites entries for the deleted document. The
-                // deletion three lines up is repeated inside SaveKardex.
-                SaveKardex(PinpProduct, SqlCon, SqlTran);
+                // The document, its lines and its ledger entries are already deleted here; the
+                // serials recorded for the document are removed last.
+                KalaSerialDAL.DeleteByOperation(PinpProduct.GPinpProductID, 151, SqlCon, SqlTran);
                 SqlTran.Commit();
                 SqlTran = null;
                 DorsanexConnectionManager.CloseConnection(SqlCon, SqlTran);

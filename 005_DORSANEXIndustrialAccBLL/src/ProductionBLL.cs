@@ -245,7 +245,7 @@ namespace DORSANEX.IndustrialAccBLL
 
                 // Stock and voucher postings are rebuilt in full from the edited model.
                 SaveKardex(PM, SqlCon, SqlTran, "");
-                if (PM.HavePeymankar || PM.LstProductionService.Count > 0)
+                if (PM.HavePeymankar || PM.LstProductionService.Count > 0 || PM.GSanadID != Guid.Empty)
                     SaveSanad(PM, globalValue, SqlCon, SqlTran, "");
 
                 SqlTran.Commit();
@@ -499,7 +499,7 @@ namespace DORSANEX.IndustrialAccBLL
             Guid GSanadID = new Guid();
             // A voucher is inserted only when at least one line was built. Otherwise the voucher
             // id held on the production is deleted.
-            if (SanadModel.lstSanadrad.Count > 0)
+            if (lstSanadrad.Count > 0)
             {
                 // The credit check runs only when the system type is Argess, and it runs before
                 // the insert.

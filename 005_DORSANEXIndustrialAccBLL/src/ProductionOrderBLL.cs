@@ -103,9 +103,9 @@ namespace DORSANEX.IndustrialAccBLL
             SqlTransaction sqlTran = cn.BeginTransaction();
             try
             {
-                // This call passes null for connection and transaction, unlike the calls that
-                // follow it, so it does not go through sqlTran.
-                ProductionOrderDAL.Update(ProductionOrder, null, null, DatabaseName);
+                // This call passes the same connection and transaction as the calls that
+                // follow it, so it goes through sqlTran.
+                ProductionOrderDAL.Update(ProductionOrder, cn, sqlTran, DatabaseName);
                 ProductionOrderDetailDAL.DeleteByGProductionOrderId(ProductionOrder.GProductionOrderId, cn, sqlTran);
                 foreach (ProductionOrderDetailModel d in ProductionOrder.LstProductionOrderDetail)
                 {

@@ -73,6 +73,10 @@ namespace DORSANEX.IndustrialAccBLL
                     // The stock document is written only after the adjustment exists, because it
                     // is built from the model that now holds the new adjustment id.
                     stockModel.GSanadKalaID = Inventory.Data.StockInventoryBalancingDAL.UpdateSanadKalaRecord(stockModel, 1, cn, sqlTran);
+                    // The new adjustment id is recorded on the check so later updates and deletes can find it.
+                    ProductionQC.ProductionQCID = _NewCode;
+                    ProductionQC.GStockInventoryBalancingID = stockModel.GStockInventoryBalancingID;
+                    ProductionQCDAL.UpdateInventory(ProductionQC, cn, sqlTran);
                 }
                 sqlTran.Commit();
                 sqlTran = null;

@@ -24,7 +24,7 @@ namespace DORSANEX.IndustrialAccBLL
         public Guid Insert(PymankarStatementModel PymankarStatement, string DatabaseName = "")
         {
             Guid rv = new Guid();
-            SqlConnection SqlCon = DorsanexConnectionManager.GetConnection("");
+            SqlConnection SqlCon = DorsanexConnectionManager.GetConnection(DatabaseName);
             SqlTransaction SqlTran = SqlCon.BeginTransaction();
             try
             {
@@ -81,7 +81,7 @@ namespace DORSANEX.IndustrialAccBLL
         /// </summary>
         public void Update(PymankarStatementModel PymankarStatement, string DatabaseName = "")
         {
-            SqlConnection SqlCon = DorsanexConnectionManager.GetConnection("");
+            SqlConnection SqlCon = DorsanexConnectionManager.GetConnection(DatabaseName);
             SqlTransaction SqlTran = SqlCon.BeginTransaction();
 
             try
@@ -124,7 +124,7 @@ namespace DORSANEX.IndustrialAccBLL
         /// </summary>
         public void Delete(PymankarStatementModel ServiceStatement, string DatabaseName = "")
         {
-            SqlConnection SqlCon = DorsanexConnectionManager.GetConnection("");
+            SqlConnection SqlCon = DorsanexConnectionManager.GetConnection(DatabaseName);
             SqlTransaction SqlTran = SqlCon.BeginTransaction();
 
             try

@@ -69,7 +69,7 @@ namespace DORSANEX.IndustrialAccBLL
         public DataSet SelectAllByDataSet(string DatabaseName = "")
         {
             // Returns every heading as a DataSet rather than a list of models.
-            return QCIndexDAL.SelectAllByDataSet(null,null,"");
+            return QCIndexDAL.SelectAllByDataSet(null,null, DatabaseName);
         }
 
         public void Update(QCIndexModel QCIndex, string DatabaseName = "")

@@ -66,7 +66,7 @@ namespace DORSANEX.IndustrialAccBLL
         public DataSet SelectAllByDataSet(string DatabaseName = "")
         {
             // Returns every method as a DataSet.
-            return TestMethodDAL.SelectAllByDataSet(null, null, "");
+            return TestMethodDAL.SelectAllByDataSet(null, null, DatabaseName);
         }
 
         public void Update(TestMethodModel TestMethod, string DatabaseName = "")

@@ -94,7 +94,7 @@ namespace DORSANEX.IndustrialAccBLL
         private bool CanDelete(DORSANEX.IndustrialAccModel.WorkStationModel workstationModel, string DatabaseName = "")
         {
             WorkStationToPersonsBLL workStationToPersonsBLL = new WorkStationToPersonsBLL();
-            if (workStationToPersonsBLL.SelectByWorkStationIdTop(workstationModel))
+            if (workStationToPersonsBLL.SelectByWorkStationIdTop(workstationModel, DatabaseName))
                 return false;
             else
                 return true;

@@ -64,14 +64,14 @@ namespace DORSANEX.IndustrialAccBLL
         }
 
         /// <summary>
-        /// DatabaseName is not passed to the ring lookup, so the check runs against the default
+        /// DatabaseName is passed to the ring lookup, so the check runs against the named
         /// database.
         /// </summary>
         private bool CanDelete(IndProductionLineModel indproductionlineModel, string DatabaseName = "")
         {
             IndSerialRingsBLL indSerialRingsBLL = new IndSerialRingsBLL();
             // When the lookup returns true, rings still use this line and the delete is skipped.
-            if (indSerialRingsBLL.SelectByGIndProductionLineIDTop(indproductionlineModel))
+            if (indSerialRingsBLL.SelectByGIndProductionLineIDTop(indproductionlineModel, DatabaseName))
                 return false;
 
             return true;
@@ -80,7 +80,7 @@ namespace DORSANEX.IndustrialAccBLL
         public void Delete(IndProductionLineModel indproductionlineModel, string DatabaseName = "")
         {
             // بررسی شرایط حذف خط تولید و در صورت برقراری حذف می گردد
-            if (!CanDelete(indproductionlineModel)) return;
+            if (!CanDelete(indproductionlineModel, DatabaseName)) return;
 
             try
             {

@@ -356,6 +356,7 @@ namespace Dorsanex.Win
             btnSelect.Name = "btnSelect";
             btnSelect.Size = new System.Drawing.Size(79, 36);
             btnSelect.Tag = "0019";
+            btnSelect.Visible = false;
             btnSelect.Text = "انتخاب";
             btnSelect.ToolTipText = "F5";
             btnSelect.Click += new EventHandler(btnSelect_Click);

@@ -399,8 +399,14 @@ namespace DORSANEX.FastReports
             if (File.Exists(Path))
                 File.Delete(Path);
             TextWriter TW = new StreamWriter(Path);
-            x.Serialize(TW, obj);
-            TW.Close();
+            try
+            {
+                x.Serialize(TW, obj);
+            }
+            finally
+            {
+                TW.Close();
+            }
             DataSet Dset = new DataSet();
             // ReadXml infers tables from the serialized element structure, so the table names the
             // template sees follow the object's XML shape.
@@ -424,20 +430,21 @@ namespace DORSANEX.FastReports
             {
                 try
                 {
-                    IDataReader dataReader = GetReportFile(ReportFileName);
-
-                    if (dataReader.Read())
+                    using (IDataReader dataReader = GetReportFile(ReportFileName))
                     {
-                        byte[] file = null;
+                        if (dataReader.Read())
+                        {
+                            byte[] file = null;
 
-                        // When the database holds a copy, it overwrites the file on disk, so
-                        // database edits win over local ones. Any failure here is swallowed and
-                        // the disk file, if present, is used as is.
-                        file = (byte[]) dataReader["ReportFileDoc"];
-                        FileStream fs = new FileStream(FilePath, FileMode.Create);
-                        fs.Write(file, 0, file.Length);
-                        fs.Flush();
-                        fs.Close();
+                            // When the database holds a copy, it overwrites the file on disk, so
+                            // database edits win over local ones. Any failure here is swallowed and
+                            // the disk file, if present, is used as is.
+                            file = (byte[]) dataReader["ReportFileDoc"];
+                            FileStream fs = new FileStream(FilePath, FileMode.Create);
+                            fs.Write(file, 0, file.Length);
+                            fs.Flush();
+                            fs.Close();
+                        }
                     }
                 }
                 catch
@@ -474,7 +481,7 @@ namespace DORSANEX.FastReports
                 sqlcmd.Parameters.AddWithValue("ReportFileName", ReportFileName);
             }
 
-            IDataReader dataReader = sqlcmd.ExecuteReader();
+            IDataReader dataReader = sqlcmd.ExecuteReader(sqlTran == null ? CommandBehavior.CloseConnection : CommandBehavior.Default);
 
             return dataReader;
         }
@@ -486,20 +493,28 @@ namespace DORSANEX.FastReports
             SqlCommand sqlcmd = DorsanexConnectionManager.ConfigureCommand(sqlcon, sqlTran, DatabaseName);
             sqlcmd.CommandText = "SELECT [PrintWaterMark], [DesignOnlyAdmin] FROM [tblOrganDesc]";
             IDataReader dataReader = sqlcmd.ExecuteReader();
-            if (dataReader.Read())
+            try
             {
-                // Values are parsed from their text form, which a bit column gives as "True" or
-                // "False"; a NULL makes bool.Parse throw. With no row, both flags stay false.
-                PrintWaterMark = bool.Parse(dataReader["PrintWaterMark"].ToString());
-                DesignOnlyAdmin = bool.Parse(dataReader["DesignOnlyAdmin"].ToString());
+                if (dataReader.Read())
+                {
+                    // Values are parsed from their text form, which a bit column gives as "True" or
+                    // "False"; a NULL makes bool.Parse throw. With no row, both flags stay false.
+                    PrintWaterMark = bool.Parse(dataReader["PrintWaterMark"].ToString());
+                    DesignOnlyAdmin = bool.Parse(dataReader["DesignOnlyAdmin"].ToString());
+                }
             }
-            dataReader.Close();
+            finally
+            {
+                dataReader.Close();
 
-            DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+                DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
+            }
         }
 
         private void InitReport()
         {
+            if (FReport != null)
+                FReport.Dispose();
             FReport = new Report();
             // The preview control must be attached before Show, so the report renders inside this
             // form instead of its own window.
@@ -569,9 +584,9 @@ WHERE ReportFileName = @ReportFileName";
 
                 sqlcmd.ExecuteNonQuery();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                /* ignored */
+                MessageBox.Show(ex.Message, @"اخطار", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
         }
@@ -685,11 +700,12 @@ INSERT INTO ReportFile (ReportFileName, ReportFileDoc, GCreatedBy, CreatedDate, 
             DSet.Tables.Add(Logo);
             Row = Logo.NewRow();
             Image Img = null;
-            // A missing or unreadable logo file is swallowed and Img stays null. A loaded Image
-            // keeps its file locked while it lives.
+            // A missing or unreadable logo file is swallowed and Img stays null. A copy of the
+            // loaded image is kept, so the file is not left locked.
             try
             {
-                Img = Image.FromFile(m_ImagePath);
+                using (Image tmpImg = Image.FromFile(m_ImagePath))
+                    Img = new Bitmap(tmpImg);
             }
             catch
             {
@@ -834,16 +850,21 @@ INSERT INTO ReportFile (ReportFileName, ReportFileDoc, GCreatedBy, CreatedDate, 
                 // The fax is queued through the fax service on the local machine. Success and
                 // failure are both logged, and failures are also shown to the user.
                 faxServer.Connect(Environment.MachineName);
-                var faxDoc = (FAXCOMLib.FaxDoc)faxServer.CreateDocument(PDFFileName);
-                faxDoc.RecipientName = RecipientName;
-                faxDoc.FaxNumber = FaxNumber;
-                faxDoc.CoverpageSubject = Subject;
-                faxDoc.DisplayName = Subject;
-                faxDoc.RecipientTitle = Subject;
-                faxDoc.Tsid = Subject;
-                faxDoc.Send();
-
-                faxServer.Disconnect();
+                try
+                {
+                    var faxDoc = (FAXCOMLib.FaxDoc)faxServer.CreateDocument(PDFFileName);
+                    faxDoc.RecipientName = RecipientName;
+                    faxDoc.FaxNumber = FaxNumber;
+                    faxDoc.CoverpageSubject = Subject;
+                    faxDoc.DisplayName = Subject;
+                    faxDoc.RecipientTitle = Subject;
+                    faxDoc.Tsid = Subject;
+                    faxDoc.Send();
+                }
+                finally
+                {
+                    faxServer.Disconnect();
+                }
                 Logger.SaveReportLog(SendType.Fax, RecipientName + @"--" + FaxNumber, Subject,
                     ExecutiveResult.Succeed, DateTime.Now, @"فکس ارسال شد.");
             }
@@ -890,11 +911,12 @@ INSERT INTO ReportFile (ReportFileName, ReportFileDoc, GCreatedBy, CreatedDate, 
             // 0000 to 9999, and FileInfo.Create overwrites a file of the same name.
             string FileName = di + @"\tmpMail" + rnd.Next(10000).ToString().PadLeft(4, '0') + @".pdf";
             FileInfo fi = new FileInfo(FileName);
-            Stream s = fi.Create();
-            PDFExport gg = new PDFExport();
-            // The export uses the report shown in the preview control, including its watermark.
-            gg.Export(previewControl1.Report, s);
-            s.Close();
+            using (Stream s = fi.Create())
+            {
+                PDFExport gg = new PDFExport();
+                // The export uses the report shown in the preview control, including its watermark.
+                gg.Export(previewControl1.Report, s);
+            }
             return FileName;
         }
 
@@ -920,25 +942,29 @@ INSERT INTO ReportFile (ReportFileName, ReportFileDoc, GCreatedBy, CreatedDate, 
         {
             try
             {
-                MailMessage msg = new MailMessage();
-                // MailAddressCollection.Add accepts a comma-separated list, so several recipients
-                // can share this string.
-                msg.To.Add(to);
-                msg.Subject = subject;
+                using (MailMessage msg = new MailMessage())
+                {
+                    // MailAddressCollection.Add accepts a comma-separated list, so several recipients
+                    // can share this string.
+                    msg.To.Add(to);
+                    msg.Subject = subject;
 
-                Attachment data = new Attachment(AttachmentAddress);
-                msg.Attachments.Add(data);
+                    Attachment data = new Attachment(AttachmentAddress);
+                    msg.Attachments.Add(data);
 
-                msg.Body = body;
-                msg.IsBodyHtml = false;
+                    msg.Body = body;
+                    msg.IsBodyHtml = false;
 
-                MailAddress FromAddress = new MailAddress(SenderEmailAddress);
-                msg.From = FromAddress;
-                // A parameterless SmtpClient takes host and port from the application
-                // configuration's mail settings. Failures are shown and logged, never rethrown.
-                SmtpClient smtp = new SmtpClient();
-                smtp.Send(msg);
-                Logger.SaveReportLog(SendType.Email, to, subject, ExecutiveResult.Succeed, DateTime.Now, "ایمیل ارسال شد.");
+                    MailAddress FromAddress = new MailAddress(SenderEmailAddress);
+                    msg.From = FromAddress;
+                    // A parameterless SmtpClient takes host and port from the application
+                    // configuration's mail settings. Failures are shown and logged, never rethrown.
+                    using (SmtpClient smtp = new SmtpClient())
+                    {
+                        smtp.Send(msg);
+                    }
+                    Logger.SaveReportLog(SendType.Email, to, subject, ExecutiveResult.Succeed, DateTime.Now, "ایمیل ارسال شد.");
+                }
             }
             catch (Exception ex)
             {

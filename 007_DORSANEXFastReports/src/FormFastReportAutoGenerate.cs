@@ -121,7 +121,7 @@ namespace DORSANEX.FastReports
             }
             catch { RepGen = false; }
 
-            report.Save("rptForTest.frx");
+            report.Save(Path.Combine(Path.GetTempPath(), "rptForTest.frx"));
 
             // This path skips InitReport, so the caller must have registered data and parameters
             // on the report already.
@@ -138,8 +138,14 @@ namespace DORSANEX.FastReports
             if (File.Exists(tempFile))
                 File.Delete(tempFile);
             TextWriter writer = new StreamWriter(tempFile);
-            mySer.Serialize(writer, obj);
-            writer.Close();
+            try
+            {
+                mySer.Serialize(writer, obj);
+            }
+            finally
+            {
+                writer.Close();
+            }
             DataSet ds = new DataSet();
             ds.ReadXml(tempFile);
             File.Delete(tempFile);
@@ -148,6 +154,8 @@ namespace DORSANEX.FastReports
 
         private void InitReport()
         {
+            if (FReport != null)
+                FReport.Dispose();
             FReport = new Report();
             FReport.Preview = previewControl1;
             // Data and parameters are registered after Load, because loading a layout replaces the
@@ -219,7 +227,10 @@ namespace DORSANEX.FastReports
                 // written.
                 cmd.ExecuteNonQuery();
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "اخطار", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
 
             DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
         }
@@ -314,7 +325,8 @@ namespace DORSANEX.FastReports
             try
             {
                 // Image.FromFile keeps the file open for as long as the image lives.
-                img = Image.FromFile(m_ImagePath);
+                using (Image tmpImg = Image.FromFile(m_ImagePath))
+                    img = new Bitmap(tmpImg);
             }
             catch { }
             // A missing or unreadable logo leaves the cell empty. The report still shows, and the
@@ -464,15 +476,21 @@ namespace DORSANEX.FastReports
                     FaxServer fs = new FaxServerClass();
                     // This uses the fax service on the local machine.
                     fs.Connect(System.Environment.MachineName);
-                    FaxDoc doc = (FaxDoc)fs.CreateDocument(PDFFileName);
-                    doc.RecipientName = RecipientName;
-                    doc.FaxNumber = FaxNumber;
-                    doc.CoverpageSubject = Subject;
-                    doc.DisplayName = Subject;
-                    doc.RecipientTitle = Subject;
-                    doc.Tsid = Subject;
-                    doc.Send();
-                    fs.Disconnect();
+                    try
+                    {
+                        FaxDoc doc = (FaxDoc)fs.CreateDocument(PDFFileName);
+                        doc.RecipientName = RecipientName;
+                        doc.FaxNumber = FaxNumber;
+                        doc.CoverpageSubject = Subject;
+                        doc.DisplayName = Subject;
+                        doc.RecipientTitle = Subject;
+                        doc.Tsid = Subject;
+                        doc.Send();
+                    }
+                    finally
+                    {
+                        fs.Disconnect();
+                    }
                     Logger.SaveReportLog(SendType.Fax, RecipientName + "--" + FaxNumber, Subject, ExecutiveResult.Succeed, System.DateTime.Now, "فکس ارسال شد.");
                 }
                 catch (Exception ex)
@@ -520,11 +538,13 @@ namespace DORSANEX.FastReports
             // tmpMail0042.pdf. Names can repeat, and Create then overwrites the older file.
             string FilePath = dic + @"\tmpMail" + rn.Next(10000).ToString().PadLeft(4, '0') + ".pdf";
             FileInfo f = new FileInfo(FilePath);
-            Stream s = f.Create();
-            PDFExport e = new PDFExport();
-            // This exports whatever report the preview control last showed.
-            e.Export(previewControl1.Report, s);
-            s.Close();
+            using (Stream s = f.Create())
+            {
+                PDFExport e = new PDFExport();
+                // This exports whatever report the preview control last showed.
+                e.Export(previewControl1.Report, s);
+                s.Close();
+            }
 
             return FilePath;
         }
@@ -552,21 +572,23 @@ namespace DORSANEX.FastReports
         {
             try
             {
-                System.Net.Mail.MailMessage mail = new MailMessage();
-                // To.Add accepts several addresses separated by commas.
-                mail.To.Add(to);
-                mail.Subject = subject;
+                using (System.Net.Mail.MailMessage mail = new MailMessage())
+                {
+                    // To.Add accepts several addresses separated by commas.
+                    mail.To.Add(to);
+                    mail.Subject = subject;
 
-                Attachment att = new Attachment(AttachmentAddress);
-                mail.Attachments.Add(att);
-                mail.Body = body;
-                mail.IsBodyHtml = false;
-                MailAddress from = new MailAddress(SenderEmailAddress);
-                mail.From = from;
-                // A parameterless SmtpClient takes its host and credentials from the application's
-                // configuration.
-                SmtpClient smt = new SmtpClient();
-                smt.Send(mail);
+                    Attachment att = new Attachment(AttachmentAddress);
+                    mail.Attachments.Add(att);
+                    mail.Body = body;
+                    mail.IsBodyHtml = false;
+                    MailAddress from = new MailAddress(SenderEmailAddress);
+                    mail.From = from;
+                    // A parameterless SmtpClient takes its host and credentials from the application's
+                    // configuration.
+                    using (SmtpClient smt = new SmtpClient())
+                        smt.Send(mail);
+                }
 
                 Logger.SaveReportLog(SendType.Email, to, subject, ExecutiveResult.Succeed, System.DateTime.Now, "ایمیل ارسال شد.");
 

@@ -19,14 +19,18 @@ namespace DORSANEX.CRM.Win
         private void CRMDoService()
         {
             string commandString;
-            // Dropping the column loses each existing order's reception link. Nothing in this
-            // method fills the new detail column afterwards.
-            commandString = "ALTER TABLE dbo.CRMDoService DROP COLUMN GCRMReceptionID";
-            ExecuteCommand(commandString);
             // The new column is nullable with no default, so every existing row starts with a NULL
             // GCRMReceptionDetailID. Because the read procedures below INNER JOIN on it, those
             // rows stop appearing in them until the column is filled.
             commandString = "ALTER TABLE dbo.CRMDoService ADD GCRMReceptionDetailID uniqueidentifier";
+            ExecuteCommand(commandString);
+            // Each existing order takes a detail row of its old reception before the reception
+            // column is dropped (only while that column exists, and only orders with no detail
+            // link yet). Orders whose reception has no detail rows keep NULL.
+            commandString = @"IF COL_LENGTH('dbo.CRMDoService', 'GCRMReceptionID') IS NOT NULL
+EXEC('UPDATE dbo.CRMDoService SET GCRMReceptionDetailID = (SELECT TOP 1 D.GCRMReceptionDetailID FROM dbo.CRMReceptionDetail AS D WHERE D.GCRMReceptionID = CRMDoService.GCRMReceptionID ORDER BY D.GCRMReceptionDetailID) WHERE GCRMReceptionDetailID IS NULL')";
+            ExecuteCommand(commandString);
+            commandString = "ALTER TABLE dbo.CRMDoService DROP COLUMN GCRMReceptionID";
             ExecuteCommand(commandString);
             // Renumbering runs only if some AccYear holds a repeated number, but then it renumbers
             // every row of every year, not just the duplicates. Numbering restarts at 1 per

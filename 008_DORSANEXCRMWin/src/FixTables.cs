@@ -457,7 +457,7 @@ ALTER TABLE [dbo].[CRMActivityNote] CHECK CONSTRAINT [FK_CRMActivityNote_CRMActi
 
                             DROP table #SaleTmpPrice
 
-                            UPDATE [RFMCustomerScore] SET RScore = ISNULL((Select Score From Scores Where Kind = N'R' And [RFMCustomerScore].RDay Between FromAmount And ToAmount),0)
+                            UPDATE [RFMCustomerScore] SET RScore = ISNULL((Select Score From Scores Where Kind = N'R' And [RFMCustomerScore].FCount > 0 And [RFMCustomerScore].RDay Between FromAmount And ToAmount),0)
                             UPDATE [RFMCustomerScore] SET FScore = ISNULL((Select Score From Scores Where Kind = N'F' And [RFMCustomerScore].FCount Between FromAmount And ToAmount),0)
                             UPDATE [RFMCustomerScore] SET MScore = ISNULL((Select Score From Scores Where Kind = N'M' And [RFMCustomerScore].MPrice Between FromAmount And ToAmount),0)
 

@@ -29,9 +29,11 @@ namespace DORSANEX.CRM.Win
 
         private void grdIncomeLetter_DoubleClick(object sender, EventArgs e)
         {
-            Secretariat.FormMessagesKartabl frm = new Secretariat.FormMessagesKartabl(Guid.Empty);
-            // This blocks until the inbox closes.
-            frm.ShowDialog();
+            using (Secretariat.FormMessagesKartabl frm = new Secretariat.FormMessagesKartabl(Guid.Empty))
+            {
+                // This blocks until the inbox closes.
+                frm.ShowDialog();
+            }
 
         }
 

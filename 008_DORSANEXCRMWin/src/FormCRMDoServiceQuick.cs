@@ -231,6 +231,9 @@ namespace DORSANEX.CRM.Win
             m_CurrentCRMDoService = new CRMDoServiceModel();
             txtDate.Text = AHelper.ToShamsi(DateTime.Now);
             oldNo = txtNo.Text;
+            // No reception is chosen yet: an empty key, as ChangeCustomers leaves it, so that a
+            // line's price lookups before the choice do not parse the Designer's "0".
+            txtReceptionNo.Tag = new Guid();
 
             if (config != null)
             {
@@ -629,6 +632,12 @@ namespace DORSANEX.CRM.Win
                 return false;
             }
 
+            if (txtOperator.Tag == null)
+            {
+                FMessageBox.Show("اپراتور را انتخاب نمایید", "خطا", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
+
             if (txtReceptionNo.Text == string.Empty)
             {
                 FMessageBox.Show("مشتری را انتخاب نمایید", "خطا", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -721,10 +730,10 @@ namespace DORSANEX.CRM.Win
             foreach (CRMDoServiceElementModel item in CRMDoServiceElementBS)
             {
                 // Element amounts are recalculated from the base rebuilt in UpdateInitForm. An
-                // element with a zero percent has its amount reset to 0, so fixed-amount elements
-                // stored with 0% come back as zero.
+                // element with a zero percent keeps its amount, which UpdateInitForm used as its
+                // base.
                 if (item.ElementPercent == 0)
-                    item.ElementPrice = 0;
+                    item.ElementPrice = item.TotPrice;
                 else
                     item.ElementPrice = item.ElementPercent * item.TotPrice / 100;
             }
@@ -1451,14 +1460,17 @@ namespace DORSANEX.CRM.Win
 
         private void grdCRMDoServiceDetail_AddingRecord(object sender, CancelEventArgs e)
         {
-            // An invalid detail cancels the add, but the code below still runs.
+            // An invalid detail cancels the add and the code below does not run.
             if (!IsValidDetail())
+            {
                 e.Cancel = true;
+                return;
+            }
 
             // When TajmiKalaTekrari is set and the line has no per-line charges, a new line
             // matching an existing one on service, unit price and description is merged by adding
             // its quantity to that line. The price is then recalculated at that row.
-            if (config.TajmiKalaTekrari && CRMDoServiceDetail.ListCRMDoServiceElementModel3.Count == 0 && CRMDoServiceDetail.ListCRMDoServiceElementModel4.Count == 0)
+            if (config != null && config.TajmiKalaTekrari && CRMDoServiceDetail.ListCRMDoServiceElementModel3.Count == 0 && CRMDoServiceDetail.ListCRMDoServiceElementModel4.Count == 0)
             {
                 Guid GServiceID = new Guid(grdCRMDoServiceDetail.GetValue("GserviceID").ToString());
                 decimal Quantity = decimal.Parse(grdCRMDoServiceDetail.GetValue("Quantity").ToString());
@@ -1479,6 +1491,7 @@ namespace DORSANEX.CRM.Win
                 }
                 if (bfound)
                 {
+                    e.Cancel = true;
                     grdCRMDoServiceDetail.Refetch();
                     // i counts from 1, so i - 1 is the zero-based position of the matched row.
                     CRMDoServiceDetailBS.Position = i - 1;
@@ -1844,9 +1857,8 @@ namespace DORSANEX.CRM.Win
                     {
                         case "1":
                             Elementvalue = decimal.Parse(item["ElementValue"].ToString());
-                            // Sum can be zero here because no guard is applied. A decimal division
-                            // by zero throws in that case.
-                            ElementPercent = Elementvalue / Sum * 100;
+                            // A zero Sum divides by 1 instead, so the division never throws.
+                            ElementPercent = Elementvalue / (Sum == 0 ? 1 : Sum) * 100;
                             break;
                         case "2":
                             Elementvalue = Sum * decimal.Parse(item["ElementValue"].ToString()) / 100;

@@ -168,6 +168,7 @@ namespace DORSANEX.CRM.Win
             // If validation fails, the method returns and the form stays open with nothing saved.
             if (!IsInputDataValid())
                 return;
+            AccCRMPriceListModel.Description = txtDesc.Text;
 
             CRMPriceListBLL objectBLL = new CRMPriceListBLL();
             switch (m_currentFormMode)
@@ -395,16 +396,16 @@ namespace DORSANEX.CRM.Win
         {
           // A row needs a product code, a non-zero price and a non-empty description. The first
           // missing one is reported, and the row is refused.
-          if (grdCRMPriceListDetail.GetValue("KalaNo").ToString() == "")
+          if (grdCRMPriceListDetail.GetValue("KalaNo") == null || grdCRMPriceListDetail.GetValue("KalaNo").ToString() == "")
                 {
                     FMessageBox.Show("كد کالا را وارد نماييد", "توجه", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
                     return false;
                 }
 
-          // The price is compared as text against "0", so only a value that prints exactly as "0"
-          // is caught here.
-          if (grdCRMPriceListDetail.GetValue("Price").ToString() == "0")
+          // The price is compared as text against "0", so only a missing value or one that prints
+          // exactly as "0" is caught here.
+          if (grdCRMPriceListDetail.GetValue("Price") == null || grdCRMPriceListDetail.GetValue("Price").ToString() == "0")
               { 
 
               FMessageBox.Show("قیمت کالا را وارد نماييد","توجه",MessageBoxButtons.OK,MessageBoxIcon.Warning);
@@ -443,6 +444,8 @@ namespace DORSANEX.CRM.Win
                         // the last existing row into it.
                         if (this.grdCRMPriceListDetail.CurrentRow.Position == -1)
                         {
+                            if (this.grdCRMPriceListDetail.RowCount == 0)
+                                return;
                             _Value = ((CRMPriceListDetailModel)(CRMPriceListDetailBS[this.grdCRMPriceListDetail.RowCount - 1])).KalaNo.ToString();
                             txtCodeIng.Text = _Value;
                             grdCRMPriceListDetail.SetValue("KalaNo", _Value);
@@ -451,7 +454,7 @@ namespace DORSANEX.CRM.Win
                             grdCRMPriceListDetail.SetValue("KalaName", _Value);
                             _Value = ((CRMPriceListDetailModel)(CRMPriceListDetailBS[this.grdCRMPriceListDetail.RowCount - 1])).GKalaID.ToString();
 
-                            grdCRMPriceListDetail.SetValue("KalaID", _Value);
+                            grdCRMPriceListDetail.SetValue("GKalaID", new Guid(_Value));
 
                             _Value = ((CRMPriceListDetailModel)(CRMPriceListDetailBS[this.grdCRMPriceListDetail.RowCount - 1])).Vahed1;
                             grdCRMPriceListDetail.SetValue("Vahed1", _Value);

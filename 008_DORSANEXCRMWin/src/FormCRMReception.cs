@@ -272,6 +272,7 @@ namespace DORSANEX.CRM.Win
             CurrentCRMReception.CRMReceptionDesc = txtDescription.Text;
             CurrentCRMReception.ExitDate = txtExitDate.Text;
 
+            CurrentCRMReception.LstCRMReceptionDetail.Clear();
             foreach (CRMReceptionDetailModel CRMReceptionDetailE in CRMReceptionDetailBS)
             {
                 // A grid row whose EstimatedDate was never edited arrives as null. It is stored as
@@ -354,6 +355,7 @@ namespace DORSANEX.CRM.Win
                         ((CRMReceptionDetailModel)CRMReceptionDetailBS.Current).DefectTitle = frmLov.m_Defect.DefectTitle;
                     }
                 }
+                frmLov.Dispose();
             }
             else if (grdCRMReceptionDetail.CurrentColumn.DataMember == "KalaNo")
             {
@@ -373,6 +375,7 @@ namespace DORSANEX.CRM.Win
                         ((CRMReceptionDetailModel)CRMReceptionDetailBS.Current).GKalaID = frmKalaList.KalaSelect.GKalaID;
                     }
                 }
+                frmKalaList.Dispose();
             }
 
             else if (grdCRMReceptionDetail.CurrentColumn.DataMember == "SaleFactorNo")
@@ -391,6 +394,7 @@ namespace DORSANEX.CRM.Win
                         ((CRMReceptionDetailModel)CRMReceptionDetailBS.Current).SaleFactorNo = frmSaleFactor.SaleFactorMaster.SaleFactorNo;
                     }
                 }
+                frmSaleFactor.Dispose();
             }
         }
 
@@ -710,6 +714,7 @@ namespace DORSANEX.CRM.Win
                 txtCustomerMobile.Text = frmTblCustomer.CurrentTblCustomer.Mobile;
                 txtCustomerPhone.Text = frmTblCustomer.CurrentTblCustomer.Phone;
             }
+            frmTblCustomer.Dispose();
         }
 
         private void btnStatus_Click(object sender, EventArgs e)
@@ -720,6 +725,7 @@ namespace DORSANEX.CRM.Win
                 txtStatusName.Tag = frm.m_CurrentReceptionStatus.GReceptionStatusID;
                 txtStatusName.Text = frm.m_CurrentReceptionStatus.ReceptionStatusDes;
             }
+            frm.Dispose();
         }
 
         private void txtCustNo_KeyDown(object sender, KeyEventArgs e)

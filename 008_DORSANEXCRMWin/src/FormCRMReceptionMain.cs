@@ -264,9 +264,11 @@ namespace DORSANEX.CRM.Win {
                 }
             }
 
-            var response = (HttpWebResponse)request.GetResponse();
-            var responseString = new StreamReader(response.GetResponseStream()).ReadToEnd();
-            return responseString;
+            using (var response = (HttpWebResponse)request.GetResponse())
+            using (var reader = new StreamReader(response.GetResponseStream())) {
+                var responseString = reader.ReadToEnd();
+                return responseString;
+            }
         }
 
         private string GetData(string url, Dictionary<string, string> param = null) {
@@ -281,9 +283,11 @@ namespace DORSANEX.CRM.Win {
             }
             var request = (HttpWebRequest)WebRequest.Create(url + parml);
 
-            var response = (HttpWebResponse)request.GetResponse();
-            var responseString = new StreamReader(response.GetResponseStream()).ReadToEnd();
-            return responseString;
+            using (var response = (HttpWebResponse)request.GetResponse())
+            using (var reader = new StreamReader(response.GetResponseStream())) {
+                var responseString = reader.ReadToEnd();
+                return responseString;
+            }
         }
 
         private void toolStripMenuItem1_Click(object sender, EventArgs e) {

@@ -227,8 +227,7 @@ namespace DORSANEX.CRM.Win
                         FMessageBox.Show(ex.Message);
                     }
                     break;
-                // Unlike insert and update, a failure here is not shown in a message box; the
-                // exception propagates to the caller of the click handler.
+                // As with insert and update, a failure here is shown in a message box.
                 case FormMode.DeleteForm:
                     try
                     {
@@ -236,6 +235,10 @@ namespace DORSANEX.CRM.Win
                         campainbll.Delete(campainmodel, "");
                         DialogResult = DialogResult.OK;
                         Close();
+                    }
+                    catch (Exception ex)
+                    {
+                        FMessageBox.Show(ex.Message);
                     }
                     finally
                     { 
@@ -260,6 +263,7 @@ namespace DORSANEX.CRM.Win
                 txtCRMPriceListName.Text = frmselectpricelistmain.CurrentCRMPriceList.Name;
                 txtCRMPriceListName.Tag = frmselectpricelistmain.CurrentCRMPriceList.GCRMPriceListID;
             }
+            frmselectpricelistmain.Dispose();
         }
 
         private void FormCampain_KeyDown(object sender, KeyEventArgs e)

@@ -182,10 +182,9 @@ namespace DORSANEX.CRM.Win
                     btnCancel_Click(null, null);
                     break;
                 case Keys.F5:
-                    // F5 calls the save handler directly, so validation still runs; since it
-                    // bypasses the button, it also fires in View mode where the save button is
-                    // hidden.
-                    btnSave_Click(null, null);
+                    // F5 calls the save handler directly, so validation still runs; it is
+                    // ignored in View mode where the save button is hidden.
+                    if (btnSave.Visible) btnSave_Click(null, null);
                     break;
             }
         }

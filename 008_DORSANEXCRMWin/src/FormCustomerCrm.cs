@@ -597,7 +597,11 @@ namespace DORSANEX.CRM.Win
                 case FormMode.insert:
                     m_currentCustomer.GCustomerID = Save(m_currentCustomer);
                     if (m_currentCustomer.GCustomerID != Guid.Empty)
-                        UpdateCustomerGroup(m_currentCustomer.GCustomerID); break;
+                    {
+                        UpdateCustomerGroup(m_currentCustomer.GCustomerID);
+                        m_currentFormMode = FormMode.update;
+                    }
+                    break;
                 case FormMode.update:
                     m_currentCustomer.GCustomerID = Save(m_currentCustomer);
                     if (m_currentCustomer.GCustomerID != Guid.Empty)
@@ -615,9 +619,9 @@ namespace DORSANEX.CRM.Win
                         CustomertCompetitorDAL.DeleteByGCustomerID(m_currentCustomer.GCustomerID);
                         AccountsDAL.DeleteByGSubDetailId(m_currentCustomer.GSubDetailID);
                         CustomerToMapDAL.DeleteByGCustomerID(m_currentCustomer.GCustomerID);
-                        Save(m_currentCustomer);
-                        if (m_currentCustomer.GCustomerID != Guid.Empty)
-                            DialogResult = DialogResult.OK;
+                        if (Save(m_currentCustomer) == Guid.Empty)
+                            return false;
+                        DialogResult = DialogResult.OK;
                     }
                     finally
                     {
@@ -852,8 +856,9 @@ namespace DORSANEX.CRM.Win
                 marker.ToolTipMode = MarkerTooltipMode.Always;
                 gMapControl1.UpdateMarkerLocalPosition(marker);
                 M_Overlay.Markers.Add(marker);
-                gMapControl1.Overlays.Add(M_Overlay);
             }
+            gMapControl1.Overlays.Clear();
+            gMapControl1.Overlays.Add(M_Overlay);
         }
 
         private void txtBirthDate_KeyPress(object sender, KeyPressEventArgs e)

@@ -548,7 +548,7 @@ namespace DORSANEX.CRM.Win
       // OpXls
       // 
       this.OpXls.FileName = "Kala.xlsx";
-      this.OpXls.Filter = "*.xls|*,xlsx";
+      this.OpXls.Filter = "*.xls;*.xlsx|*.xls;*.xlsx";
       // 
       // FormQRCode
       // 

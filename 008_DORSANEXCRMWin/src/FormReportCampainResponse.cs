@@ -52,6 +52,7 @@ namespace DORSANEX.CRM.Win
                 AppPath + @"\Logo.Jpg"
                 , string.Empty);
             frm.ShowDialog();
+            frm.Dispose();
         }
         #endregion
         
@@ -103,6 +104,7 @@ namespace DORSANEX.CRM.Win
                 this.txtCampain.Text = frmNew.CurrentCampainM.Name;
 
             }
+            frmNew.Dispose();
 
         }
 

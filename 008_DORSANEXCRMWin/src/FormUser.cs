@@ -67,7 +67,7 @@ namespace DORSANEX.CRM.Win
             if (TUAUserBS.Count == 0) return;
             var master = (TUA_UserModel)TUAUserBS.Current;
 
-            FormLovUsers frm = new FormLovUsers(true, 0);
+            using (FormLovUsers frm = new FormLovUsers(true, 0))
             if (frm.ShowDialog() == DialogResult.OK)
             {
                 foreach (TUA_UserModel u in frm.LstUser)

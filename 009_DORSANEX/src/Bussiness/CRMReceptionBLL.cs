@@ -55,7 +55,14 @@ namespace DORSANEX.Bussiness
             {
                 // Undoes the header and any details already written before the error is rethrown
                 // to the caller.
-                s_Trans.Rollback();
+                try
+                {
+                    if (s_Trans != null)
+                        s_Trans.Rollback();
+                }
+                catch
+                {
+                }
                 s_Trans = null;
                 DorsanexConnectionManager.CloseConnection(s_Conn, s_Trans);
                 throw;
@@ -94,7 +101,7 @@ namespace DORSANEX.Bussiness
         /// </summary>
         public void Update(CRMReceptionModel CRMReception, string DatabaseName = "")
         {
-            SqlConnection s_Conn = DorsanexConnectionManager.GetConnection();
+            SqlConnection s_Conn = DorsanexConnectionManager.GetConnection(DatabaseName);
             SqlTransaction s_Trans = s_Conn.BeginTransaction();
 
             try
@@ -119,7 +126,14 @@ namespace DORSANEX.Bussiness
             }
             catch
             {
-                s_Trans.Rollback();
+                try
+                {
+                    if (s_Trans != null)
+                        s_Trans.Rollback();
+                }
+                catch
+                {
+                }
                 s_Trans = null;
                 DorsanexConnectionManager.CloseConnection(s_Conn, s_Trans);
                 throw;
@@ -129,7 +143,7 @@ namespace DORSANEX.Bussiness
         #region Delete/...
         public void Delete(CRMReceptionModel CRMReception, string DatabaseName = "")
         {
-            SqlConnection s_Conn = DorsanexConnectionManager.GetConnection();
+            SqlConnection s_Conn = DorsanexConnectionManager.GetConnection(DatabaseName);
             SqlTransaction s_Trans = s_Conn.BeginTransaction();
 
             try
@@ -148,7 +162,14 @@ namespace DORSANEX.Bussiness
             }
             catch
             {
-                s_Trans.Rollback();
+                try
+                {
+                    if (s_Trans != null)
+                        s_Trans.Rollback();
+                }
+                catch
+                {
+                }
                 s_Trans = null;
                 DorsanexConnectionManager.CloseConnection(s_Conn, s_Trans);
                 throw;

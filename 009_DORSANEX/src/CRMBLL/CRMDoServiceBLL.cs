@@ -44,9 +44,9 @@ namespace DORSANEX.CRMBLL
         public void Delete(CRMDoServiceModel CRMDoService,string DatabaseName="")
         {
             if (!CanDelete(CRMDoService, DatabaseName)) return;
-            // The connection is opened for an empty database name, while DatabaseName is still
+            // The connection is opened for DatabaseName, which is also
             // passed to each data call.
-            SqlConnection mySqlConnection = DorsanexConnectionManager.GetConnection("");
+            SqlConnection mySqlConnection = DorsanexConnectionManager.GetConnection(DatabaseName);
             SqlTransaction mySqlTransaction = mySqlConnection.BeginTransaction(); ;
             try
             {
@@ -84,9 +84,9 @@ namespace DORSANEX.CRMBLL
                     CRMDoServiceDAL.Update(CRMDoService, mySqlConnection, mySqlTransaction, DatabaseName);
                 // All child rows are deleted and rebuilt from the model lists, so rows missing
                 // from those lists are removed.
-                CRMDoServiceDetailDAL.DeleteByGCRMDoServiceID(CRMDoService.GCRMDoServiceID, mySqlConnection, mySqlTransaction, DatabaseName);
                 CRMDoServiceElementDAL.DeleteByGCRMDoServiceID(CRMDoService.GCRMDoServiceID, mySqlConnection, mySqlTransaction, DatabaseName);
                 CRMDoServiceDetailElementDAL.DeleteByGCRMDoServiceID(CRMDoService.GCRMDoServiceID, mySqlConnection, mySqlTransaction, DatabaseName);
+                CRMDoServiceDetailDAL.DeleteByGCRMDoServiceID(CRMDoService.GCRMDoServiceID, mySqlConnection, mySqlTransaction, DatabaseName);
                 foreach (CRMDoServiceElementModel el in CRMDoService.LstCRMDoServiceElement)
                 {
                     // Elements priced at zero are not stored.

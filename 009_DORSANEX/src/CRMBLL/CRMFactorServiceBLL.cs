@@ -82,7 +82,7 @@ namespace DORSANEX.CRMBLL
                 OrderStockToSanadradModel ositem = OrderStockToSanadradDAL.SelectByGOrderStockID(CRMFactorService.GOrderStockID, cnn, trans, DatabaseName);
                 // The voucher is removed both by its own id and by operation kind.
                 SanadData.Delete(CRMFactorService.GSanadID, GuCode, cnn, trans, DatabaseName);
-                SanadData.DeleteByGOperId(CRMFactorService.GSanadID, Convert.ToByte(OperationType.CRMFactor), GuCode, cnn, trans, DatabaseName);
+                SanadData.DeleteByGOperId(CRMFactorService.GCRMFactorServiceID, Convert.ToByte(OperationType.CRMFactor), GuCode, cnn, trans, DatabaseName);
                 // Element and detail-element rows are deleted before the detail rows and the
                 // invoice header.
                 CRMFactorServiceElementDAL.DeleteByGCRMFactorServiceID(CRMFactorService.GCRMFactorServiceID, cnn, trans, DatabaseName);
@@ -126,11 +126,11 @@ namespace DORSANEX.CRMBLL
 
 
                 //حذف آیتم‌های‌ قبلی در صدور مجدد
-                CRMFactorServiceDetailDAL.DeleteByGCRMFactorServiceID(CRMFactorService.GCRMFactorServiceID, cnn, trans, DatabaseName);
                 // Child rows are always deleted and then re-inserted, so the saved rows match the
                 // lists in the model exactly.
                 CRMFactorServiceElementDAL.DeleteByGCRMFactorServiceID(CRMFactorService.GCRMFactorServiceID, cnn, trans, DatabaseName);
                 CRMFactorServiceDetailElementDAL.DeleteByGCRMFactorServiceID(CRMFactorService.GCRMFactorServiceID, cnn, trans, DatabaseName);
+                CRMFactorServiceDetailDAL.DeleteByGCRMFactorServiceID(CRMFactorService.GCRMFactorServiceID, cnn, trans, DatabaseName);
 
                 // Invoice-level elements with a zero price are not stored. They are still read
                 // later when the voucher is built.

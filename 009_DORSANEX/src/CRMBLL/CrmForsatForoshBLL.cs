@@ -40,7 +40,7 @@ namespace DORSANEX.CRMBLL
             }
             catch 
             {
-                tran.Rollback();
+                try { tran.Rollback(); } catch { }
                 tran = null;
                 DorsanexConnectionManager.CloseConnection(con, tran);
                 throw;
@@ -83,7 +83,7 @@ namespace DORSANEX.CRMBLL
             }
             catch
             {
-                tran.Rollback();
+                try { tran.Rollback(); } catch { }
                 tran = null;
                 DorsanexConnectionManager.CloseConnection(con, tran);
                 throw;

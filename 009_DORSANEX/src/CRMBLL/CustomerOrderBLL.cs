@@ -146,10 +146,10 @@ namespace DORSANEX.CRMBLL
                 // visitor from the order.
                 CustomerOrderToVisitorDAL.DeleteByCustomerOrderID(CustomerOrder.GCustomerOrderID, _connection, _transaction);
 
-                // Unlike Insert, this uses each item's own GCustomerOrderID, so every item must
-                // already carry this order's ID.
+                // Like Insert, this uses the order's own GCustomerOrderID, so items need not
+                // carry the order's ID.
                 foreach (CustomerOrderToVisitorModel itemCustomerOrderToVisitor in CustomerOrder.lstCustomerOrderToVisitor)
-                    CustomerOrderToVisitorDAL.Insert(itemCustomerOrderToVisitor.GVisitorID, itemCustomerOrderToVisitor.GCustomerOrderID, _connection, _transaction);
+                    CustomerOrderToVisitorDAL.Insert(itemCustomerOrderToVisitor.GVisitorID, CustomerOrder.GCustomerOrderID, _connection, _transaction);
                 // Commite the transaction if everything is fine.
                 _transaction.Commit();
                 _transaction = null;

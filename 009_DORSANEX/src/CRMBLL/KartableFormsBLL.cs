@@ -41,7 +41,8 @@ namespace DORSANEX.CRMBLL
             catch
             {
                 // Undoes the insert before the connection is closed and the error rethrown.
-                s_Trans.Rollback();
+                if (s_Trans.Connection != null)
+                    s_Trans.Rollback();
                 s_Trans = null;
                 DorsanexConnectionManager.CloseConnection(s_Conn, s_Trans);
                 throw;

@@ -38,9 +38,14 @@ namespace DORSANEX.CRMBLL
             catch
             {
                 // Rollback undoes the insert, and the exception is then rethrown to the caller.
-                mySqlTransaction.Rollback();
+                try
+                {
+                    if (mySqlTransaction != null) mySqlTransaction.Rollback();
+                }
+                catch { }
                 mySqlTransaction = null;
-                DorsanexConnectionManager.CloseConnection(mySqlConnection, mySqlTransaction);
+                try { DorsanexConnectionManager.CloseConnection(mySqlConnection, mySqlTransaction); }
+                catch { }
                 throw;
             }
             return identity;
@@ -81,7 +86,8 @@ namespace DORSANEX.CRMBLL
             }
             catch
             {
-                mySqlTransaction.Rollback();
+                try { mySqlTransaction.Rollback(); }
+                catch { }
                 mySqlTransaction = null;
                 DorsanexConnectionManager.CloseConnection(mySqlConnection, mySqlTransaction);
                 throw;
@@ -107,7 +113,8 @@ namespace DORSANEX.CRMBLL
             }
             catch
             {
-                mySqlTransaction.Rollback();
+                try { mySqlTransaction.Rollback(); }
+                catch { }
                 mySqlTransaction = null;
                 DorsanexConnectionManager.CloseConnection(mySqlConnection, mySqlTransaction);
                 throw;

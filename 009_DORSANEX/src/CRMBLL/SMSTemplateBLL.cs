@@ -73,9 +73,9 @@ namespace DORSANEX.CRMBLL
 
         public DataSet SelectAllByDataSet(string DatabaseName = "")
         {
-            // Passes an empty name rather than DatabaseName, so the argument has no effect on this
-            // call.
-            return SMSTemplateDAL.SelectAllByDataSet(null, null, "");
+            // Passes DatabaseName through, so the requested database is read without a
+            // transaction.
+            return SMSTemplateDAL.SelectAllByDataSet(null, null, DatabaseName);
         }
 
         public void Update(SMSTemplateModel SMSTemplate, string DatabaseName = "")

@@ -125,9 +125,9 @@ namespace DORSANEX.CRMBLL
         {
             if (!(CanDelete(SMSTemplateParameter, "")))
                 return;
-            // The connection is always opened with an empty name while DatabaseName is still
+            // The connection is opened on DatabaseName, which is also
             // passed to the DAL call.
-            var conn = DorsanexConnectionManager.GetConnection("");
+            var conn = DorsanexConnectionManager.GetConnection(DatabaseName);
             var tran = conn.BeginTransaction();
 
             try

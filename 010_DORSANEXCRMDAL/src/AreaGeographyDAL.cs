@@ -47,8 +47,8 @@ namespace DORSANEX.CRMDAL
         }
 
         /// <summary>
-        /// Returns null when no row matches. On a match the reader and connection are left open
-        /// while the row is converted and returned, and only the not-found path closes them.
+        /// Returns null when no row matches. On a match the row is converted, then the reader and
+        /// connection are closed before it is returned.
         /// </summary>
         public static AreaGeographyModel Select(Guid GAreaGeographyID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
@@ -59,7 +59,12 @@ namespace DORSANEX.CRMDAL
             sqlCmd.Parameters.AddWithValue("@GAreaGeographyID", GAreaGeographyID);
             IDataReader dr = sqlCmd.ExecuteReader();
             if (dr.Read())
-                return ConvertDataRowToObject(dr);
+            {
+                AreaGeographyModel obj = ConvertDataRowToObject(dr);
+                dr.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+                return obj;
+            }
             else
             {
                 dr.Close();

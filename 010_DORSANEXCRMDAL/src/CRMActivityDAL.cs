@@ -330,7 +330,7 @@ namespace DORSANEX.CRMDAL
             // 1.Initialize a SqlCommand object
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName); ;
             cmd.CommandText = @"SELECT * FROM View_CRMActivity
-Where CustomerID = @CustomerID And CustomerProductID = @CustomerProductID ";
+Where GCustomerID = @GCustomerID And GCustomerProductID = @GCustomerProductID ";
             cmd.Parameters.AddWithValue("@GCustomerID", GcustomerID);
             cmd.Parameters.AddWithValue("@GCustomerProductID", GcustomerProductID);
             IDataReader iDataReader = cmd.ExecuteReader();
@@ -403,7 +403,7 @@ Where CustomerID = @CustomerID And CustomerProductID = @CustomerProductID ";
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = @"UPDATE dbo.CRMActivity SET 
     CRMActivityStatusCode = @CRMActivityStatusCode
-WHERE GOperId = @GOperId AND CRMActivityStatusCode = @CRMActivityStatusCode";
+WHERE GOperId = @GOperId AND CRMActivityStatusCode <> @CRMActivityStatusCode";
             cmd.Parameters.AddWithValue("@GOperId", GOperId);
             cmd.Parameters.AddWithValue("@uId", uId);
             cmd.Parameters.AddWithValue("@CRMActivityStatusCode", CRMactivityStatusCode);
@@ -519,9 +519,10 @@ WHERE GOperId = @GOperId AND CRMActivityStatusCode = @CRMActivityStatusCode";
 
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = InsertSQL;
-            cmd.Parameters.AddWithValue("@GSaleFactorDetailID", GsaleFactorDetailID);
+            cmd.Parameters.AddWithValue("@SaleFactorDetailID", GsaleFactorDetailID);
             cmd.Parameters.AddWithValue("@EndDate", date);
-            Guid result = new Guid(cmd.ExecuteScalar().ToString());
+            cmd.ExecuteNonQuery();
+            Guid result = GsaleFactorDetailID;
             DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
             return result;
         }
@@ -532,7 +533,7 @@ WHERE GOperId = @GOperId AND CRMActivityStatusCode = @CRMActivityStatusCode";
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText =
                 "SELECT Top 1 EndDate From SaleFactorCrmActivity Where CustomerProductID = @CustomerProductID ";
-            cmd.Parameters.AddWithValue("@GCustomerProductID", GcustomerProductID);
+            cmd.Parameters.AddWithValue("@CustomerProductID", GcustomerProductID);
             object obj = cmd.ExecuteScalar();
             string _EndDate = string.Empty;
             if (obj != null)
@@ -945,10 +946,15 @@ WHERE
     (DueDate >= @FromDate OR @FromDate ='') AND
     (DueDate <= @ToDate OR @ToDate ='') ";
 
-            // Guid parameters are always sent as values, never as NULL, so the IS NULL
-            // alternatives in this query do not apply to them.
-            cmd.Parameters.AddWithValue("@GCampainID", GcampainID);
-            cmd.Parameters.AddWithValue("@GResponseTypeID", GresponseTypeID);
+            // Guid.Empty is sent as NULL, and the query reads NULL as "no filter".
+            if (GcampainID == Guid.Empty)
+                cmd.Parameters.AddWithValue("@GCampainID", DBNull.Value);
+            else
+                cmd.Parameters.AddWithValue("@GCampainID", GcampainID);
+            if (GresponseTypeID == Guid.Empty)
+                cmd.Parameters.AddWithValue("@GResponseTypeID", DBNull.Value);
+            else
+                cmd.Parameters.AddWithValue("@GResponseTypeID", GresponseTypeID);
             // Kind 0 means any kind. An empty date string leaves that side of the range open.
             cmd.Parameters.AddWithValue("@CRMActivityKindID", activityKindID);
             cmd.Parameters.AddWithValue("@FromDate", fromDate);
@@ -1001,8 +1007,14 @@ WHERE
     (SaleFactorDate >=@FromDate OR @FromDate='')And
     (SaleFactorDate <=@ToDate OR @ToDate='')";
 
-            cmd.Parameters.AddWithValue("@GCustomerGroupID", GCustomerGroupID);
-            cmd.Parameters.AddWithValue("@CrmActivityKindID", activityKindID);
+            if (GCustomerGroupID == Guid.Empty)
+                cmd.Parameters.AddWithValue("@GCustomerGroupID", DBNull.Value);
+            else
+                cmd.Parameters.AddWithValue("@GCustomerGroupID", GCustomerGroupID);
+            if (activityKindID == 0)
+                cmd.Parameters.AddWithValue("@CrmActivityKindID", DBNull.Value);
+            else
+                cmd.Parameters.AddWithValue("@CrmActivityKindID", activityKindID);
             cmd.Parameters.AddWithValue("@FromDate", fromDate);
             cmd.Parameters.AddWithValue("@ToDate", toDate);
             var iDataReader = cmd.ExecuteReader();
@@ -1179,7 +1191,7 @@ WHERE
             cmd.Parameters.AddWithValue("@GCrmActivityID", result);
             cmd.Parameters.AddWithValue("@GFormKindID", Guid.Empty);
 
-            Guid result2 = new Guid(cmd.ExecuteScalar().ToString());
+            cmd.ExecuteNonQuery();
             DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
         }
 

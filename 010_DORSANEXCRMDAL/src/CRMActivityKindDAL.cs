@@ -59,9 +59,9 @@ namespace DORSANEX.CRMDAL
 
             IDataReader iDataReader = cmd.ExecuteReader();
 
-            // On a hit the reader is returned to the caller still open and the connection is left
-            // open; only the not-found path closes both.
-            if (iDataReader.Read()) { return ConvertDataRowToObject(iDataReader); }
+            // Both the hit and the not-found path close the reader and the connection
+            // before returning.
+            if (iDataReader.Read()) { CRMActivityKindModel iCRMActivityKind = ConvertDataRowToObject(iDataReader); iDataReader.Close(); DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran); return iCRMActivityKind; }
             else { iDataReader.Close(); DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran); return null; }
         }
 

@@ -70,7 +70,12 @@ VALUES  (@GCRMActivityNoteId, @GCRMActivityId, @CRMActivityNote1, @CRMActivityNo
             sqlCmd.Parameters.AddWithValue("@GCRMActivityId", GCRMActivityId);
             IDataReader dr = sqlCmd.ExecuteReader();
             if (dr.Read())
-                return ConvertDataRowToObject(dr);
+            {
+                CRMActivityNoteModel item = ConvertDataRowToObject(dr);
+                dr.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+                return item;
+            }
             else
             {
                 dr.Close();

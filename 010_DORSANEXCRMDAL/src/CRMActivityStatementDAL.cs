@@ -61,9 +61,15 @@ namespace DORSANEX.CRMDAL
 
             // The text form of the scalar is parsed, so this works whether the procedure returns a
             // uniqueidentifier or a string.
-            Guid gGCRMActivityStatementID = new Guid(Convert.ToString(sqlCmd.ExecuteScalar()));
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            Guid gGCRMActivityStatementID;
+            try
+            {
+                gGCRMActivityStatementID = new Guid(Convert.ToString(sqlCmd.ExecuteScalar()));
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return gGCRMActivityStatementID;
         }
 
@@ -80,15 +86,22 @@ namespace DORSANEX.CRMDAL
             if (gCRMActivityStatementID==default(Guid)) sqlCmd.Parameters.AddWithValue("@GCRMActivityStatementID", DBNull.Value); else sqlCmd.Parameters.AddWithValue("@GCRMActivityStatementID", gCRMActivityStatementID);
 
             CRMActivityStatementModel crmactivitystatementModel = null;
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
-            if (iDataReader.Read())
-                crmactivitystatementModel = ConvertDataRowToObject(iDataReader);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                if (iDataReader.Read())
+                    crmactivitystatementModel = ConvertDataRowToObject(iDataReader);
                     
-            // The reader must be closed before CloseConnection, because a connection with an open
-            // reader cannot run another command in the same transaction.
-            iDataReader.Close();
+            }
+            finally
+            {
+                // The reader must be closed before CloseConnection, because a connection with an open
+                // reader cannot run another command in the same transaction.
+                if (iDataReader != null) iDataReader.Close();
 
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return crmactivitystatementModel;
         }
         /// <summary>
@@ -254,11 +267,18 @@ namespace DORSANEX.CRMDAL
             sqlCmd.Parameters.AddWithValue("@FactDate", FactDate);
 
             List<CRMActivityStatementModel> listcrmVaziyatModeless = new List<CRMActivityStatementModel>();
-            IDataReader reader = sqlCmd.ExecuteReader();
-            while (reader.Read())
-                listcrmVaziyatModeless.Add(ConvertDataRowToObject(reader));
-            reader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            IDataReader reader = null;
+            try
+            {
+                reader = sqlCmd.ExecuteReader();
+                while (reader.Read())
+                    listcrmVaziyatModeless.Add(ConvertDataRowToObject(reader));
+            }
+            finally
+            {
+                if (reader != null) reader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return listcrmVaziyatModeless;
 
         }

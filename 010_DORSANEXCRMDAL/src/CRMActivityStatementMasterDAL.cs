@@ -70,13 +70,18 @@ namespace DORSANEX.CRMDAL
             if (gCRMActivityStatementMasterID==default(Guid)) sqlCmd.Parameters.AddWithValue("@GCRMActivityStatementMasterID", DBNull.Value); else sqlCmd.Parameters.AddWithValue("@GCRMActivityStatementMasterID", gCRMActivityStatementMasterID);
 
             CRMActivityStatementMasterModel crmactivitystatementmasterModel = null;
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
-            if (iDataReader.Read())
-                crmactivitystatementmasterModel = ConvertDataRowToObject(iDataReader);
-                    
-            iDataReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                if (iDataReader.Read())
+                    crmactivitystatementmasterModel = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return crmactivitystatementmasterModel;
         }
         public static CRMActivityStatementMasterModel Select(int cRMActivityStatementMasterID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null ,string DatabaseName = "")
@@ -88,13 +93,18 @@ namespace DORSANEX.CRMDAL
             sqlCmd.Parameters.AddWithValue("@CRMActivityStatementMasterID", cRMActivityStatementMasterID);
 
             CRMActivityStatementMasterModel crmactivitystatementmasterModel = null;
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
-            if (iDataReader.Read())
-                crmactivitystatementmasterModel = ConvertDataRowToObject(iDataReader);
-                    
-            iDataReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                if (iDataReader.Read())
+                    crmactivitystatementmasterModel = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return crmactivitystatementmasterModel;
         }
         /// <summary>
@@ -109,12 +119,18 @@ namespace DORSANEX.CRMDAL
 
             List<CRMActivityStatementMasterModel> listcrmactivitystatementmasterModeles = new List<CRMActivityStatementMasterModel>();
 
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
-            while (iDataReader.Read())
-                listcrmactivitystatementmasterModeles.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                while (iDataReader.Read())
+                    listcrmactivitystatementmasterModeles.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return listcrmactivitystatementmasterModeles;
         }
         /// <summary>

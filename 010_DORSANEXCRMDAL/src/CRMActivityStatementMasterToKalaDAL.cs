@@ -81,11 +81,16 @@ namespace DORSANEX.CRMDAL
                 cmd.Parameters.AddWithValue("@GCRMActivityStatementMasterToKalaID", DBNull.Value);
             else
                 cmd.Parameters.AddWithValue("@GCRMActivityStatementMasterToKalaID", gCRMActivityStatementMasterToKalaID);
-            // On a hit the model is returned with the reader still open and the connection not
-            // closed. Only the miss path closes both.
+            // On a hit the model is read before the reader and the connection are closed.
+            // The miss path closes both as well.
             IDataReader dataReader = cmd.ExecuteReader();
             if (dataReader.Read())
-                return ConvertDataRowToObject(dataReader);
+            {
+                CRMActivityStatementMasterToKalaModel model = ConvertDataRowToObject(dataReader);
+                dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+                return model;
+            }
             else
             {
                 dataReader.Close();
@@ -108,7 +113,12 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@CRMActivityStatementMasterToKalaID", cRMActivityStatementMasterToKalaID);
             IDataReader dataReader = cmd.ExecuteReader();
             if (dataReader.Read())
-                return ConvertDataRowToObject(dataReader);
+            {
+                CRMActivityStatementMasterToKalaModel model = ConvertDataRowToObject(dataReader);
+                dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+                return model;
+            }
             else
             {
                 dataReader.Close();

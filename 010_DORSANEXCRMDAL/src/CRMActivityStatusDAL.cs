@@ -40,11 +40,16 @@ namespace DORSANEX.CRMDAL
             IDataReader myDataRead = cmd.ExecuteReader();
             List<CRMActivityStatusModel> lstCRMActivityStatusModels = new List<CRMActivityStatusModel>();
 
-            while (myDataRead.Read())
-                lstCRMActivityStatusModels.Add(ConvertDataRowToObject(myDataRead));
-
-            myDataRead.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                while (myDataRead.Read())
+                    lstCRMActivityStatusModels.Add(ConvertDataRowToObject(myDataRead));
+            }
+            finally
+            {
+                myDataRead.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
             return lstCRMActivityStatusModels;
         }

@@ -199,11 +199,18 @@ namespace DORSANEX.CRMDAL
 
             // The procedure is expected to return the new row's Guid as its first column. If it
             // returns nothing, Convert.ToString gives "" and the Guid constructor throws a
-            // FormatException, so the connection is not closed on that path.
-            var lastId = new Guid(Convert.ToString(oSqlCommand.ExecuteScalar()));
-            // The connection is closed only after ExecuteScalar has returned; this helper is
-            // passed the transaction so that a caller who supplied one keeps it open.
-            DorsanexConnectionManager.CloseConnection(oSqlCommand.Connection, sqlTran);
+            // FormatException.
+            Guid lastId;
+            try
+            {
+                lastId = new Guid(Convert.ToString(oSqlCommand.ExecuteScalar()));
+            }
+            finally
+            {
+                // The connection is closed once ExecuteScalar has finished or thrown; this helper is
+                // passed the transaction so that a caller who supplied one keeps it open.
+                DorsanexConnectionManager.CloseConnection(oSqlCommand.Connection, sqlTran);
+            }
             return lastId;
         }
 
@@ -376,8 +383,14 @@ namespace DORSANEX.CRMDAL
             else
                 oSqlCommand.Parameters.AddWithValue("@CRMDoServiceDescript5", CRMDoService.CRMDoServiceDescript5);
 
-            oSqlCommand.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(oSqlCommand.Connection, sqlTran);
+            try
+            {
+                oSqlCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(oSqlCommand.Connection, sqlTran);
+            }
         }
 
         //---------------- Delete ----------------
@@ -388,8 +401,14 @@ namespace DORSANEX.CRMDAL
             oSqlCommand.CommandType = CommandType.StoredProcedure;
             // The id is passed as is; deleting a missing id runs without error.
             oSqlCommand.Parameters.AddWithValue("@GCRMDoServiceID", gCRMDoServiceID);
-            oSqlCommand.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(oSqlCommand.Connection, sqlTran);
+            try
+            {
+                oSqlCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(oSqlCommand.Connection, sqlTran);
+            }
         }
 
         //---------------- UpdateStatus ----------------
@@ -436,8 +455,14 @@ namespace DORSANEX.CRMDAL
             else
                 oSqlCommand.Parameters.AddWithValue("@OkDate", CRMDoService.OkDate);
 
-            oSqlCommand.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(oSqlCommand.Connection, sqlTran);
+            try
+            {
+                oSqlCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(oSqlCommand.Connection, sqlTran);
+            }
         }
 
         //---------------- SelectNextNo ----------------
@@ -452,8 +477,15 @@ namespace DORSANEX.CRMDAL
             // Padding is a minimum width only: 42 becomes "000042", while 1234567 stays seven
             // digits. The value is read before insert, so two callers outside one transaction can
             // get the same number; IsDuplicate is the check that catches that.
-            string retValue = oSqlCommand.ExecuteScalar().ToString().PadLeft(6, '0');
-            DorsanexConnectionManager.CloseConnection(oSqlCommand.Connection, sqlTran);
+            string retValue;
+            try
+            {
+                retValue = oSqlCommand.ExecuteScalar().ToString().PadLeft(6, '0');
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(oSqlCommand.Connection, sqlTran);
+            }
             return retValue;
         }
 
@@ -469,12 +501,19 @@ namespace DORSANEX.CRMDAL
             oSqlCommand.Parameters.AddWithValue("@AccYear", AccYear);
             oSqlCommand.Parameters.AddWithValue("@CRMDoServiceNo", CRMDoServiceNo);
             oSqlCommand.Parameters.AddWithValue("@GCRMDoServiceID", GCRMDoServiceID);
-            var retValue = oSqlCommand.ExecuteScalar();
+            object retValue;
+            try
+            {
+                retValue = oSqlCommand.ExecuteScalar();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(oSqlCommand.Connection, sqlTran);
+            }
             // ExecuteScalar returns null when no row matches, so the null test must come before
             // ToString.
             if (retValue != null && retValue.ToString() == "1")
                 isDuplicate = true;
-            DorsanexConnectionManager.CloseConnection(oSqlCommand.Connection, sqlTran);
             return isDuplicate;
         }
 
@@ -488,13 +527,20 @@ namespace DORSANEX.CRMDAL
                 "    dbo.CRMReceptionDetail ON dbo.CRMDoService.GCRMReceptionDetailID = dbo.CRMReceptionDetail.GCRMReceptionDetailID\r\n" +
                 "WHERE GCRMReceptionID = @GCRMReceptionID";
             oSqlCommand.Parameters.AddWithValue("@GCRMReceptionID", GCRMReceptionID);
-            var retValue = oSqlCommand.ExecuteScalar();
+            object retValue;
+            try
+            {
+                retValue = oSqlCommand.ExecuteScalar();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(oSqlCommand.Connection, sqlTran);
+            }
             bool haveDoing = false;
             // Any job on any detail line of the intake makes this true; it does not look at the
             // job's status or year.
             if (retValue != null && retValue.ToString() == "1")
                 haveDoing = true;
-            DorsanexConnectionManager.CloseConnection(oSqlCommand.Connection, sqlTran);
             return haveDoing;
         }
     }

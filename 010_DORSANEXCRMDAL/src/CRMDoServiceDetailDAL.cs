@@ -135,8 +135,15 @@ namespace DORSANEX.CRMDAL
 
             // If the procedure yields no row or NULL, Convert.ToString gives "" and the Guid
             // constructor throws a FormatException after the insert has run.
-            var _insertedId = new Guid(Convert.ToString(sqlCmd.ExecuteScalar()));
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            Guid _insertedId;
+            try
+            {
+                _insertedId = new Guid(Convert.ToString(sqlCmd.ExecuteScalar()));
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
 
             return _insertedId;
         }
@@ -152,14 +159,22 @@ namespace DORSANEX.CRMDAL
             sqlCmd.Parameters.AddWithValue("@GCRMDoServiceID", gCRMDoServiceID);
 
             var retList = new List<CRMDoServiceDetailModel>();
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
-            while (iDataReader.Read())
-                retList.Add(ConvertDataRowToObject(iDataReader));
-            // The reader is closed before the connection is handed back, since a connection cannot
-            // be reused while a reader is still open on it.
-            iDataReader.Close();
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                while (iDataReader.Read())
+                    retList.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                // The reader is closed before the connection is handed back, since a connection cannot
+                // be reused while a reader is still open on it.
+                if (iDataReader != null)
+                    iDataReader.Close();
 
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
 
             return retList;
         }
@@ -174,9 +189,14 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "usp_CRMDoServiceDetailDeleteByGCRMDoServiceID";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@GCRMDoServiceID", gCRMDoServiceID);
-            sqlCmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
     }
 }

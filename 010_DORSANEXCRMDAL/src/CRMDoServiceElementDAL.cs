@@ -86,10 +86,17 @@ namespace DORSANEX.CRMDAL
             // ExecuteScalar returns the first column of the first row; a null or non-Guid result
             // makes the Guid constructor throw, so the procedure must select the new identifier as
             // its first value.
-            Guid myResult = new Guid(Convert.ToString(cmd.ExecuteScalar()));
-            // CloseConnection gets the transaction so a connection enlisted in a caller's
-            // transaction can stay open; the command is not closed when ExecuteScalar throws.
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            Guid myResult;
+            try
+            {
+                myResult = new Guid(Convert.ToString(cmd.ExecuteScalar()));
+            }
+            finally
+            {
+                // CloseConnection gets the transaction so a connection enlisted in a caller's
+                // transaction can stay open; it runs even when ExecuteScalar throws.
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return myResult;
         }
         #endregion
@@ -106,16 +113,24 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CRMDoServiceElementSelect";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCRMDoServiceElementID", gCRMDoServiceElementID);
-            IDataReader myReader = cmd.ExecuteReader();
+            IDataReader myReader = null;
             CRMDoServiceElementModel CRMDoServiceElementModel = null;
-            // Only the first row is read; if the procedure returns no row the method returns null
-            // rather than throwing.
-            if (myReader.Read())
-                CRMDoServiceElementModel = ConvertDataRowToObject(myReader);
-            // The reader is closed before CloseConnection, since a connection cannot be closed or
-            // reused while a reader is still open on it.
-            myReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                myReader = cmd.ExecuteReader();
+                // Only the first row is read; if the procedure returns no row the method returns null
+                // rather than throwing.
+                if (myReader.Read())
+                    CRMDoServiceElementModel = ConvertDataRowToObject(myReader);
+            }
+            finally
+            {
+                // The reader is closed before CloseConnection, since a connection cannot be closed or
+                // reused while a reader is still open on it.
+                if (myReader != null)
+                    myReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return CRMDoServiceElementModel;
         }
         /// <summary>	
@@ -131,11 +146,19 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@GCRMDoServiceID", gCRMDoServiceID);
             // An empty list, never null, is returned when no element belongs to the service.
             List<CRMDoServiceElementModel> CRMDoServiceElementList = new List<CRMDoServiceElementModel>();
-            IDataReader myReader = cmd.ExecuteReader();
-            while (myReader.Read())
-                CRMDoServiceElementList.Add(ConvertDataRowToObject(myReader));
-            myReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader myReader = null;
+            try
+            {
+                myReader = cmd.ExecuteReader();
+                while (myReader.Read())
+                    CRMDoServiceElementList.Add(ConvertDataRowToObject(myReader));
+            }
+            finally
+            {
+                if (myReader != null)
+                    myReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return CRMDoServiceElementList;
         }
 
@@ -162,11 +185,19 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CRMDoServiceElementSelectAll";
             cmd.CommandType = CommandType.StoredProcedure;
             List<CRMDoServiceElementModel> CRMDoServiceElementList = new List<CRMDoServiceElementModel>();
-            IDataReader myReader = cmd.ExecuteReader();
-            while (myReader.Read())
-                CRMDoServiceElementList.Add(ConvertDataRowToObject(myReader));
-            myReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader myReader = null;
+            try
+            {
+                myReader = cmd.ExecuteReader();
+                while (myReader.Read())
+                    CRMDoServiceElementList.Add(ConvertDataRowToObject(myReader));
+            }
+            finally
+            {
+                if (myReader != null)
+                    myReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return CRMDoServiceElementList;
         }
 

@@ -132,9 +132,12 @@ VALUES
                     sqlCom.Parameters.AddWithValue("@PayDate", x.PayDate);
                 sqlCom.Parameters.AddWithValue("@PayPrice", x.PayPrice);
                 sqlCom.Parameters.AddWithValue("@GhestPrice", x.GhestPrice);
-                // Unlike Insert, an empty GDaryaftID is written as the empty Guid rather than
-                // NULL, so such a row no longer matches "GDaryaftID IS NULL".
-                sqlCom.Parameters.AddWithValue("@GDaryaftID", x.GDaryaftID);
+                // As in Insert, an empty GDaryaftID is written as NULL, so such a row still
+                // matches "GDaryaftID IS NULL".
+                if (x.GDaryaftID == new Guid())
+                    sqlCom.Parameters.AddWithValue("@GDaryaftID", DBNull.Value);
+                else
+                    sqlCom.Parameters.AddWithValue("@GDaryaftID", x.GDaryaftID);
                 sqlCom.ExecuteNonQuery();
                 // Parameters must be cleared before the next item, or re-adding the same names on
                 // the same command throws.
@@ -239,6 +242,8 @@ WHERE GDaryaftID = @GDaryaftID";
             var iData = sqlCom.ExecuteScalar();
             if (iData != null)
                 result = int.Parse(iData.ToString());
+            if (SqlCon == null)
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
 
             var sqlComGhest = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             sqlComGhest.CommandText = @"SELECT GDaryaftID FROM dbo.tblDaryaft
@@ -265,6 +270,8 @@ WHERE GDaryaftID = @GDaryaftID";
                         flagAfterSale = 2;
                 }
                 iDataReaderA.Close();
+                if (SqlCon == null)
+                    DorsanexConnectionManager.CloseConnection(sqlComA.Connection, sqlTran);
             }
                         
             iDataReaderGhest.Close();

@@ -167,12 +167,19 @@ namespace DORSANEX.CRMDAL
 
 
             // If the procedure returns no row or NULL, the converted text is empty and the Guid
-            // constructor throws a FormatException. In that case the connection is left unclosed,
-            // because no finally block covers it.
-            Guid newId = new Guid(Convert.ToString(sqlCom.ExecuteScalar()));
-            // Passing the transaction lets the manager decide whether to keep the connection open
-            // for the caller's ongoing transaction.
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            // constructor throws a FormatException. The finally block still releases the connection
+            // in that case.
+            Guid newId;
+            try
+            {
+                newId = new Guid(Convert.ToString(sqlCom.ExecuteScalar()));
+            }
+            finally
+            {
+                // Passing the transaction lets the manager decide whether to keep the connection open
+                // for the caller's ongoing transaction.
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
             
             return newId;
         }
@@ -191,14 +198,22 @@ namespace DORSANEX.CRMDAL
 
             sqlCom.Parameters.AddWithValue("@GCRMFactorServiceID", gCRMFactorServiceID);
 
-            IDataReader reader = sqlCom.ExecuteReader();
+            IDataReader reader = null;
             List<CRMFactorServiceDetailModel> CRMFactorServiceDetailList = new List<CRMFactorServiceDetailModel>();
-            while (reader.Read())
-                CRMFactorServiceDetailList.Add(ConvertDataRowToObject(reader));
-            // The reader must be closed before the connection is released. On a shared connection,
-            // an open reader blocks any further command.
-            reader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            try
+            {
+                reader = sqlCom.ExecuteReader();
+                while (reader.Read())
+                    CRMFactorServiceDetailList.Add(ConvertDataRowToObject(reader));
+            }
+            finally
+            {
+                // The reader must be closed before the connection is released. On a shared connection,
+                // an open reader blocks any further command.
+                if (reader != null)
+                    reader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
             
             return CRMFactorServiceDetailList;
         }
@@ -213,11 +228,19 @@ namespace DORSANEX.CRMDAL
             sqlCom.CommandType = CommandType.StoredProcedure;
             
             List<CRMFactorServiceDetailModel> CRMFactorServiceDetailList = new List<CRMFactorServiceDetailModel>();
-            IDataReader reader = sqlCom.ExecuteReader();
-            while (reader.Read())
-                CRMFactorServiceDetailList.Add(ConvertDataRowToObject(reader));
-            reader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            IDataReader reader = null;
+            try
+            {
+                reader = sqlCom.ExecuteReader();
+                while (reader.Read())
+                    CRMFactorServiceDetailList.Add(ConvertDataRowToObject(reader));
+            }
+            finally
+            {
+                if (reader != null)
+                    reader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
             
             return CRMFactorServiceDetailList;
         }

@@ -47,8 +47,8 @@ namespace DORSANEX.CRMDAL
         
         /// <summary>
         /// Inserts one element and returns its new Guid, read from the first column of the
-        /// procedure's first row. An empty or NULL result throws a FormatException before the
-        /// connection is released.
+        /// procedure's first row. An empty or NULL result throws a FormatException, and the
+        /// connection is still released.
         /// </summary>
         public static System.Guid Insert(CRMFactorServiceDetailElementModel CRMFactorServiceDetailElement, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
@@ -80,8 +80,15 @@ namespace DORSANEX.CRMDAL
             else
                 sqlCom.Parameters.AddWithValue("@GCompanyID", CRMFactorServiceDetailElement.GCompanyID);
 
-            Guid newId = new Guid(Convert.ToString(sqlCom.ExecuteScalar()));
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            Guid newId;
+            try
+            {
+                newId = new Guid(Convert.ToString(sqlCom.ExecuteScalar()));
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
             
             return newId;
         }
@@ -98,12 +105,20 @@ namespace DORSANEX.CRMDAL
 
             sqlCom.Parameters.AddWithValue("@GCRMFactorServiceDetailElementID", gCRMFactorServiceDetailElementID);
 
-            IDataReader reader = sqlCom.ExecuteReader();
+            IDataReader reader = null;
             CRMFactorServiceDetailElementModel CRMFactorServiceDetailElement = null;
-            if (reader.Read())
-                CRMFactorServiceDetailElement = ConvertDataRowToObject(reader);
-            reader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            try
+            {
+                reader = sqlCom.ExecuteReader();
+                if (reader.Read())
+                    CRMFactorServiceDetailElement = ConvertDataRowToObject(reader);
+            }
+            finally
+            {
+                if (reader != null)
+                    reader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
             
             return CRMFactorServiceDetailElement;
         }
@@ -121,11 +136,19 @@ namespace DORSANEX.CRMDAL
             sqlCom.Parameters.AddWithValue("@GCRMFactorServiceID", gCRMFactorServiceID);
 
             List<CRMFactorServiceDetailElementModel> CRMFactorServiceDetailElementList = new List<CRMFactorServiceDetailElementModel>();
-            IDataReader reader = sqlCom.ExecuteReader();
-            while (reader.Read())
-                CRMFactorServiceDetailElementList.Add(ConvertDataRowToObject(reader));
-            reader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            IDataReader reader = null;
+            try
+            {
+                reader = sqlCom.ExecuteReader();
+                while (reader.Read())
+                    CRMFactorServiceDetailElementList.Add(ConvertDataRowToObject(reader));
+            }
+            finally
+            {
+                if (reader != null)
+                    reader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
             
             return CRMFactorServiceDetailElementList;
         }
@@ -142,11 +165,19 @@ namespace DORSANEX.CRMDAL
             sqlCom.Parameters.AddWithValue("@GCRMFactorServiceDetailID", gCRMFactorServiceDetailID);
 
             List<CRMFactorServiceDetailElementModel> CRMFactorServiceDetailElementList = new List<CRMFactorServiceDetailElementModel>();
-            IDataReader reader = sqlCom.ExecuteReader();
-            while (reader.Read())
-                CRMFactorServiceDetailElementList.Add(ConvertDataRowToObject(reader));
-            reader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            IDataReader reader = null;
+            try
+            {
+                reader = sqlCom.ExecuteReader();
+                while (reader.Read())
+                    CRMFactorServiceDetailElementList.Add(ConvertDataRowToObject(reader));
+            }
+            finally
+            {
+                if (reader != null)
+                    reader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
             
             return CRMFactorServiceDetailElementList;
         }
@@ -197,11 +228,19 @@ namespace DORSANEX.CRMDAL
             sqlCom.CommandType = CommandType.StoredProcedure;
             
             List<CRMFactorServiceDetailElementModel> CRMFactorServiceDetailElementList = new List<CRMFactorServiceDetailElementModel>();
-            IDataReader reader = sqlCom.ExecuteReader();
-            while (reader.Read())
-                CRMFactorServiceDetailElementList.Add(ConvertDataRowToObject(reader));
-            reader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            IDataReader reader = null;
+            try
+            {
+                reader = sqlCom.ExecuteReader();
+                while (reader.Read())
+                    CRMFactorServiceDetailElementList.Add(ConvertDataRowToObject(reader));
+            }
+            finally
+            {
+                if (reader != null)
+                    reader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
             
             return CRMFactorServiceDetailElementList;
         }

@@ -59,9 +59,14 @@ namespace DORSANEX.CRMDAL
             // The Guid is sent as is. Unlike the link DAL, Guid.Empty is not turned into NULL.
             cmd.Parameters.AddWithValue("@GCRMPriceListID", GcRMPriceListID);
             IDataReader dataReader = cmd.ExecuteReader();
-            // On a hit the reader and connection stay open, and only the miss path closes them.
+            // Both paths close the reader and the connection before returning.
             if (dataReader.Read())
-                return ConvertDataRowToObject(dataReader);
+            {
+                CRMPriceListModel crmpricelistModel = ConvertDataRowToObject(dataReader);
+                dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+                return crmpricelistModel;
+            }
             else
             {
                 dataReader.Close();
@@ -126,10 +131,13 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = @"SELECT ISNULL(MAX(CAST(Code AS BIGINT)), 0) + 1 AS Code FROM CRMPriceList";
             IDataReader dataReader = cmd.ExecuteReader();
             // An aggregate always returns one row, so the else branch does not run in practice.
-            // The hit path returns without closing the reader or the connection.
+            // The hit path closes the reader and the connection before returning.
             if (dataReader.Read())
             {
-                return  dataReader["Code"].ToString().PadLeft(6, '0');
+                string code = dataReader["Code"].ToString().PadLeft(6, '0');
+                dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+                return code;
             }
             else
             {
@@ -153,10 +161,14 @@ namespace DORSANEX.CRMDAL
             IDataReader dataReader = cmd.ExecuteReader();
             if (dataReader.Read())
             {
-                return ConvertDataRowToObject(dataReader );
+                CRMPriceListModel crmpricelistModel = ConvertDataRowToObject(dataReader );
+                dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+                return crmpricelistModel;
             }
             else
             {
+                dataReader.Close();
                 DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
                 return new CRMPriceListModel();
             }

@@ -64,9 +64,14 @@ namespace DORSANEX.CRMDAL
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCRMPriceListDetailID", GcRMPriceListDetailID);
             IDataReader dataReader = cmd.ExecuteReader();
-            // Returns with the reader still open on a hit. Only the miss path closes it.
+            // Closes the reader and the connection on both the hit and the miss path.
             if (dataReader.Read())
-                return ConvertDataRowToObject(dataReader);
+            {
+                CRMPriceListDetailModel result = ConvertDataRowToObject(dataReader);
+                dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+                return result;
+            }
             else
             {
                 dataReader.Close();
@@ -126,11 +131,11 @@ namespace DORSANEX.CRMDAL
         public static List<CRMPriceListDetailModel> SelectByCRMPriceListID(Guid GCRMPriceListID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
-            // The selected columns lack GCRMPriceListDetailID, GCRMPriceListID and GKalaID, which
-            // ConvertDataRowToObject reads by name. So any returned row makes the reader indexer
-            // throw. An empty result returns an empty list.
+            // The selected columns include GCRMPriceListDetailID, GCRMPriceListID and GKalaID, which
+            // ConvertDataRowToObject reads by name. An empty result returns an empty list.
             cmd.CommandText = @"SELECT     dbo.tblKala.KalaNo, dbo.tblKala.KalaName, dbo.CRMPriceListDetail.Price, dbo.CRMPriceListDetail.Description, dbo.CRMPriceListDetail.KalaID, 
-                                                  dbo.CRMPriceListDetail.CRMPriceListID, dbo.CRMPriceListDetail.CRMPriceListDetailID, dbo.tblKala.vahed1
+                                                  dbo.CRMPriceListDetail.CRMPriceListID, dbo.CRMPriceListDetail.CRMPriceListDetailID, dbo.tblKala.vahed1,
+                                                  dbo.CRMPriceListDetail.GCRMPriceListDetailID, dbo.CRMPriceListDetail.GCRMPriceListID, dbo.CRMPriceListDetail.GKalaID
                             FROM         dbo.CRMPriceListDetail INNER JOIN dbo.tblKala ON dbo.CRMPriceListDetail.GKalaID = dbo.tblKala.GKalaID
                             WHERE     (dbo.CRMPriceListDetail.GCRMPriceListID = @GCRMPriceListID)";
             cmd.Parameters.AddWithValue("@GCRMPriceListID", GCRMPriceListID);

@@ -156,18 +156,22 @@ namespace DORSANEX.CRMDAL
 
             sqlCmd.Parameters.AddWithValue("@GCRMReceptionID", gCRMReceptionID);
             IDataReader iDataReader = sqlCmd.ExecuteReader();
-            if (iDataReader.Read())
+            try
             {
-                CRMReceptionModel CRMReception = ConvertDataRowToObject(iDataReader);
-                iDataReader.Close();
-                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
-                return CRMReception;
+                if (iDataReader.Read())
+                {
+                    CRMReceptionModel CRMReception = ConvertDataRowToObject(iDataReader);
+                    return CRMReception;
+                }
+                else
+                {
+                    return null;
+                }
             }
-            else
+            finally
             {
                 iDataReader.Close();
                 DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
-                return null;
             }
         }
 
@@ -512,9 +516,9 @@ WHERE FinancialYear = @FinancialYear AND " + StrCond;
                                 ELSE BEGIN UPDATE CRMReceptionSend SET [PSDate] = @PSDate, [PSReciever] = @PSReciever,[PSDescription] = @PSDescription,[SendSMSCheck] = @SendSMSCheck
                                  WHERE GCRMReceptionID = @GCRMReceptionID END";
             sqlCmd.Parameters.AddWithValue("@GCRMReceptionID", CRMReceptionSend.GCRMReceptionID);
-            sqlCmd.Parameters.AddWithValue("@PSDate", CRMReceptionSend.PSDate);
-            sqlCmd.Parameters.AddWithValue("@PSReciever", CRMReceptionSend.PSReciever);
-            sqlCmd.Parameters.AddWithValue("@PSDescription", CRMReceptionSend.PSDescription);
+            sqlCmd.Parameters.AddWithValue("@PSDate", (object)CRMReceptionSend.PSDate ?? DBNull.Value);
+            sqlCmd.Parameters.AddWithValue("@PSReciever", (object)CRMReceptionSend.PSReciever ?? DBNull.Value);
+            sqlCmd.Parameters.AddWithValue("@PSDescription", (object)CRMReceptionSend.PSDescription ?? DBNull.Value);
             sqlCmd.Parameters.AddWithValue("@SendSMSCheck", CRMReceptionSend.SendSMSCheck);
             sqlCmd.ExecuteNonQuery();
             DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
@@ -531,7 +535,7 @@ WHERE FinancialYear = @FinancialYear AND " + StrCond;
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@GCRMReceptionID", CRMReception.GCRMReceptionID);
             sqlCmd.Parameters.AddWithValue("@GCRMReceptionStatusID", CRMReception.GCRMReceptionStatusID);
-            sqlCmd.Parameters.AddWithValue("@ExitDate", CRMReception.ExitDate);
+            sqlCmd.Parameters.AddWithValue("@ExitDate", CRMReception.ExitDate ?? "");
 
             sqlCmd.ExecuteNonQuery();
             DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);

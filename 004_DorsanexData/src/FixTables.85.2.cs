@@ -267,7 +267,7 @@ BEGIN
 		WHERE GSaleFactorMasterID IN (SELECT GSaleFactorId FROM #visitors)
 		  AND GSaleFactorMasterID NOT IN (SELECT GSaleFactorId FROM #TakVisitors)
 		UNION ALL
-		SELECT Visitors AS [نام بازاریاب], 0 AS [درصد پورسانت], 0 AS [مبلغ پورسانت], *
+		SELECT Visitors AS [نام بازاریاب], [درصد پورسانت], [مبلغ پورسانت], *
 		FROM #RetFactors INNER JOIN View_SaleReturnFactorToVisitor ON #RetFactors.GSaleReturnFactorMasterID = View_SaleReturnFactorToVisitor.GSaleReturnFactorId OUTER APPLY
 			(SELECT -1 * SUM(Porsant) AS [درصد پورسانت], -1 * SUM(PorsantPrice) AS [مبلغ پورسانت] FROM SaleReturnFactorToVisitor WHERE #RetFactors.GSaleReturnFactorMasterID = SaleReturnFactorToVisitor.GSaleReturnFactorId) AS SFV
 		WHERE GSaleReturnFactorMasterID IN (SELECT GSaleReturnFactorId FROM #visitors2)

@@ -332,7 +332,7 @@ BEGIN
 	INTO #tmp FROM
 		(SELECT TAcc.AccKind AS RowId, Srad.GAccID, Cd.AccCode, Cd.AccName, Cd.AccKind, ISNULL(SUM(Srad.Debit), 0) AS Debit, ISNULL(SUM(Srad.Credit), 0) AS Credit
 		 FROM dbo.tblCoding AS Cd INNER JOIN
-			#TempAccount AS TAcc ON Cd.GAccID = TAcc.GAccID INNER JOIN
+			(SELECT DISTINCT GAccId, AccKind FROM #TempAccount) AS TAcc ON Cd.GAccID = TAcc.GAccID INNER JOIN
 			dbo.tblSanadrad AS Srad ON Cd.GAccID = Srad.GAccID INNER JOIN
 			dbo.tblSanad AS Snd ON Snd.GSanadID = Srad.GSanadID
 		 WHERE Snd.FinancialYear = @FinancialYear AND Snd.SanadDate BETWEEN @FromDate AND @ToDate AND Cd.TempKind = '2' AND Snd.Status <> 9

@@ -138,9 +138,8 @@ AS
 SELECT * FROM ABCTashimReport";
             ExecuteCommand(cmd);
             // This must run after usp_ABCTashimReportInsertDirect for the same period. It reads
-            // the period's rows through View_ABCTashimReport, so rows dropped by the view's inner
-            // joins are not allocated. Running it twice without rerunning the direct step inserts
-            // the allocation rows twice.
+            // the period's rows from ABCTashimReport itself, one row each. Running it twice without
+            // rerunning the direct step inserts the allocation rows twice.
             cmd = @"ALTER PROCEDURE [dbo].[usp_ABCTashimReportInsertInDirect]
 (
     @GDoreMaliID uniqueidentifier
@@ -149,10 +148,10 @@ AS
 SELECT * FROM ABCTashimReport
 BEGIN
 	SELECT GABCTashimReportID, GCenterProjectId, AccKindCode, DirectPaymentPrice, DirectSarbarPrice, DirectCostPrice,
-		ABCAccKind.GAccKindId, ABCAccKind.CostKindCode, View_ABCTashimReport.DataResourceCode, GAccID, GTafzilID, GTafzilID5, GTafzilID6
+		ABCAccKind.GAccKindId, ABCAccKind.CostKindCode, ABCTashimReport.DataResourceCode, GAccID, GTafzilID, GTafzilID5, GTafzilID6
 	INTO #SahmDahande
-	FROM View_ABCTashimReport INNER JOIN ABCAccKind ON View_ABCTashimReport.GAccKindId = ABCAccKind.GAccKindId
-	WHERE GDoreMaliID = @GDoreMaliID
+	FROM ABCTashimReport INNER JOIN ABCAccKind ON ABCTashimReport.GAccKindId = ABCAccKind.GAccKindId
+	WHERE ABCTashimReport.GDoreMaliID = @GDoreMaliID
 	--SELECT * FROM #SahmDahande
 	INSERT INTO [dbo].[ABCTashimReport] ([GDoreMaliID], [GCenterProjectID], [GAccKindID], [CostKindCode], [DataResourceCode],
 		[GAccID], [GTafzilID], [GTafzilID5], [GTafzilID6], [TashimToOtherPaymentPrice], [TashimToOtherSarbarPrice], [TashimToOtherCostPrice])

@@ -637,14 +637,13 @@ INSERT INTO [AssetsRevaluationDetail] (
 SELECT @GAssetsRevaluationDetailID AS GAssetsRevaluationDetailID";
             ExecuteCommand(sScript);
 
-            // This selects the old integer ChattelsID, not GChattelsID, together with the GUID
-            // keys. Callers reading this result get the integer column.
+            // This selects GChattelsID together with the other GUID keys, as the SelectAll below does.
             sScript=@"ALTER PROCEDURE [dbo].[usp_AssetsRevaluationDetailSelect] (
 	@GAssetsRevaluationDetailID Uniqueidentifier
 )
 AS
 SET NOCOUNT ON
-SELECT dbo.AssetsRevaluationDetail.GAssetsRevaluationDetailID, dbo.AssetsRevaluationDetail.GAssetsRevaluationID, dbo.AssetsRevaluationDetail.ChattelsID,
+SELECT dbo.AssetsRevaluationDetail.GAssetsRevaluationDetailID, dbo.AssetsRevaluationDetail.GAssetsRevaluationID, dbo.AssetsRevaluationDetail.GChattelsID,
        dbo.AssetsRevaluationDetail.BuyPrice, dbo.ChattelsInfo.ChattelsName, dbo.ChattelsInfo.PlaqueNo, dbo.ChattelsKind.ChattelsKindName, dbo.tblKala.KalaName,
        dbo.AssetsRevaluationDetail.AssetsRevaluationDetailID, dbo.ChattelsInfo.ChattelsNo
 FROM   dbo.AssetsRevaluationDetail INNER JOIN
@@ -657,7 +656,7 @@ WHERE
 
             sScript=@"ALTER PROCEDURE [dbo].[usp_AssetsRevaluationDetailSelectAll] AS
 SET NOCOUNT ON
-SELECT dbo.AssetsRevaluationDetail.GAssetsRevaluationDetailID, dbo.AssetsRevaluationDetail.GAssetsRevaluationID, dbo.AssetsRevaluationDetail.ChattelsID,
+SELECT dbo.AssetsRevaluationDetail.GAssetsRevaluationDetailID, dbo.AssetsRevaluationDetail.GAssetsRevaluationID, dbo.AssetsRevaluationDetail.GChattelsID,
        dbo.AssetsRevaluationDetail.BuyPrice, dbo.ChattelsInfo.ChattelsName, dbo.ChattelsInfo.PlaqueNo, dbo.ChattelsKind.ChattelsKindName, dbo.tblKala.KalaName,
        dbo.AssetsRevaluationDetail.AssetsRevaluationDetailID, dbo.ChattelsInfo.ChattelsNo
 FROM   dbo.AssetsRevaluationDetail INNER JOIN
@@ -1121,6 +1120,37 @@ WHERE
 	[GAssetsExitFromOrganID] = @GAssetsExitFromOrganID";
             ExecuteCommand(sScript);
 
+            // These columns hold the disposal's organisation, sale flag, financial year, both
+            // accounting reference sets and the voucher link. The insert, update and select
+            // procedures for AssetsExitFromOrgan read and write them.
+            sScript=@"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GExitOfOrganizationID uniqueidentifier NULL";
+            ExecuteCommand(sScript);
+            sScript=@"ALTER TABLE dbo.AssetsExitFromOrgan ADD  ForSale bit NULL";
+            ExecuteCommand(sScript);
+            sScript=@"ALTER TABLE dbo.AssetsExitFromOrgan ADD  FinancialYear int NULL";
+            ExecuteCommand(sScript);
+            sScript=@"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GTafzilId uniqueidentifier NULL";
+            ExecuteCommand(sScript);
+            sScript=@"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GTafzil5Id uniqueidentifier NULL";
+            ExecuteCommand(sScript);
+            sScript=@"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GTafzil6Id uniqueidentifier NULL";
+            ExecuteCommand(sScript);
+            sScript=@"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GAccID uniqueidentifier NULL";
+            ExecuteCommand(sScript);
+            sScript=@"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GTafzilIdCB uniqueidentifier NULL";
+            ExecuteCommand(sScript);
+            sScript=@"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GTafzil5IdCB uniqueidentifier NULL";
+            ExecuteCommand(sScript);
+            sScript=@"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GTafzil6IdCB uniqueidentifier NULL";
+            ExecuteCommand(sScript);
+            sScript=@"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GAccIDCB uniqueidentifier NULL";
+            ExecuteCommand(sScript);
+            sScript=@"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GSanadID uniqueidentifier NULL";
+            ExecuteCommand(sScript);
+            // AssetsExitPrice is added as decimal(18,2), which matches the parameter type of the
+            // detail insert and update procedures.
+            sScript=@"ALTER TABLE dbo.AssetsExitFromOrganDetail ADD AssetsExitPrice Decimal(18,2) NULL";
+            ExecuteCommand(sScript);
             // AssetsExitPrice is decimal(18,2), unlike the whole-number prices elsewhere. For
             // example, 1250.678 is kept as 1250.68.
             sScript=@"ALTER PROCEDURE [dbo].[usp_AssetsExitFromOrganDetailInsert] (
@@ -1728,37 +1758,6 @@ ALTER TABLE dbo.Demolition ALTER COLUMN ChattelsID int NULL
 ALTER TABLE dbo.Demolition ALTER COLUMN ChangePayID int NULL
 ALTER TABLE dbo.ChangePay ALTER COLUMN ChattelsID int NULL
 ALTER TABLE dbo.ChangePay ALTER COLUMN OkPers char(4) NULL";
-            ExecuteCommand(sScript);
-            // These columns hold the disposal's organisation, sale flag, financial year, both
-            // accounting reference sets and the voucher link. The insert, update and select
-            // procedures for AssetsExitFromOrgan read and write them.
-            sScript=@"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GExitOfOrganizationID uniqueidentifier NULL";
-            ExecuteCommand(sScript);
-            sScript=@"ALTER TABLE dbo.AssetsExitFromOrgan ADD  ForSale bit NULL";
-            ExecuteCommand(sScript);
-            sScript=@"ALTER TABLE dbo.AssetsExitFromOrgan ADD  FinancialYear int NULL";
-            ExecuteCommand(sScript);
-            sScript=@"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GTafzilId uniqueidentifier NULL";
-            ExecuteCommand(sScript);
-            sScript=@"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GTafzil5Id uniqueidentifier NULL";
-            ExecuteCommand(sScript);
-            sScript=@"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GTafzil6Id uniqueidentifier NULL";
-            ExecuteCommand(sScript);
-            sScript=@"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GAccID uniqueidentifier NULL";
-            ExecuteCommand(sScript);
-            sScript=@"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GTafzilIdCB uniqueidentifier NULL";
-            ExecuteCommand(sScript);
-            sScript=@"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GTafzil5IdCB uniqueidentifier NULL";
-            ExecuteCommand(sScript);
-            sScript=@"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GTafzil6IdCB uniqueidentifier NULL";
-            ExecuteCommand(sScript);
-            sScript=@"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GAccIDCB uniqueidentifier NULL";
-            ExecuteCommand(sScript);
-            sScript=@"ALTER TABLE dbo.AssetsExitFromOrgan ADD  GSanadID uniqueidentifier NULL";
-            ExecuteCommand(sScript);
-            // AssetsExitPrice is added as decimal(18,2), which matches the parameter type of the
-            // detail insert and update procedures.
-            sScript=@"ALTER TABLE dbo.AssetsExitFromOrganDetail ADD AssetsExitPrice Decimal(18,2) NULL";
             ExecuteCommand(sScript);
 
         }

@@ -403,7 +403,7 @@ namespace Dorsanex.Data
                             "                            UPDATE [RFMCustomerScore] Set MPrice = t.SalePrice, FDCount = t.Quantity\r\n" +
                             "                            FROM #SaleTmpPrice t Inner Join [RFMCustomerScore] rfm On t.GCustomerID = rfm.GCustID\r\n" +
                             "                            DROP table #SaleTmpPrice\r\n" +
-                            "                            UPDATE [RFMCustomerScore] SET RScore = ISNULL((Select Score From Scores Where Kind = N'R' And [RFMCustomerScore].RDay Between FromAmount And ToAmount),0)\r\n" +
+                            "                            UPDATE [RFMCustomerScore] SET RScore = ISNULL((Select Score From Scores Where Kind = N'R' And [RFMCustomerScore].FCount > 0 And [RFMCustomerScore].RDay Between FromAmount And ToAmount),0)\r\n" +
                             "                            UPDATE [RFMCustomerScore] SET FScore = ISNULL((Select Score From Scores Where Kind = N'F' And [RFMCustomerScore].FCount Between FromAmount And ToAmount),0)\r\n" +
                             "                            UPDATE [RFMCustomerScore] SET MScore = ISNULL((Select Score From Scores Where Kind = N'M' And [RFMCustomerScore].MPrice Between FromAmount And ToAmount),0)\r\n" +
                             "                            SELECT TOP 1  1 AS cnt, 0 AS avgRDay,\r\n"+
@@ -426,8 +426,8 @@ namespace Dorsanex.Data
 	                        "\t                            TbBasicRFM tb On tb.RScore = rfm.RScore and tb.FScore = rfm.FScore and tb.Mscore = rfm.Mscore\r\n"+
                             "                            GROUP BY tb.[CKind],tb.cName,tb.cRate,rfm.ParentID\r\n"+
                             "                            ORDER BY cnt ";
-             // A customer with no invoice in range keeps RDay 0, FCount 0 and MPrice 0. These fall
-             // in the bands 0–60, 0–10 and 0–10,000,000 and score R=5, F=1, M=1. The result has a
+             // A customer with no invoice in range keeps RDay 0, FCount 0 and MPrice 0. It gets no R
+             // score (0), so it falls in no segment. The result has a
              // header row, present only when the table has rows, plus one row per CKind, name,
              // rate and ParentID with averages, ordered by count ascending. Averages of int
              // columns come out as whole numbers. The inner join leaves out customers whose triple

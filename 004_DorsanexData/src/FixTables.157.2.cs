@@ -226,7 +226,7 @@ BEGIN
 			dbo.tblSubDetailGroup AS Sdtl ON RSI.GSubDetailIDVAT = Sdtl.GSubDetailID LEFT OUTER JOIN
 			dbo.tblCustomer AS Cs ON RSI.GSubDetailIDVAT = Cs.GSubDetailID OUTER APPLY
 			(SELECT SUM(Debit) AS SanadPrice FROM dbo.tblSanadrad WHERE GSanadID = RS.GSanadID) AS Sndd
-		WHERE ISNULL(RS.TaxId, '') <> '' AND FinancialYear = @FinancialYear AND SanadDate BETWEEN @FromDate AND @ToDate) AS RecBuy
+		WHERE ISNULL(RSI.GSubDetailIDVAT, '00000000-0000-0000-0000-000000000000') <> '00000000-0000-0000-0000-000000000000' AND ISNULL(RS.TaxId, '') <> '' AND FinancialYear = @FinancialYear AND SanadDate BETWEEN @FromDate AND @ToDate) AS RecBuy
 	GROUP BY SanadType, ReceiptStockNo, ReceiptStockDate, InvCode, InvName, CustNo, CustName, SubDetailCode, SubDetailName, VATOption, CustNationalID, TaxId
 END";
             ExecuteCommand(Sql);

@@ -283,7 +283,7 @@ ORDER BY KalaAssemblyNo DESC";
     @KalaAssemblyNo nvarchar(10),
     @KalaAssemblyAtf nvarchar(10),
     @KalaAssemblyDate nvarchar(10),
-    @KalaAssemblyDescription nvarchar(250),
+    @KalaAssemblyDescription nvarchar(500),
     @GSanadID uniqueidentifier,
     @OperKind tinyint,
     @FinancialYear int,

@@ -114,10 +114,10 @@ namespace Dorsanex.Data {
 	@GDetailID uniqueidentifier
 )
 AS
-UPDATE tblSubDetailGroup SET SubDetailName = ISNULL(dbo.CustomerExcel.[پیش نام] + N' ' + dbo.CustomerExcel.[نام مشتری], SubDetailName)
+UPDATE tblSubDetailGroup SET SubDetailName = ISNULL(ISNULL(dbo.CustomerExcel.[پیش نام] + N' ', N'') + dbo.CustomerExcel.[نام مشتری], SubDetailName)
 FROM   dbo.CustomerExcel INNER JOIN dbo.tblSubDetailGroup ON dbo.CustomerExcel.[کد مشتری] = dbo.tblSubDetailGroup.SubDetailCode
 INSERT INTO [tblSubDetailGroup] ([GSubDetailID],[SubDetailName],[Description],[Status],[SubDetailCode],[GDetailID])
-SELECT ISNULL(GSubDetailID, NEWID()), [پیش نام] + N' ' + [نام مشتری], '-', 1, [کد مشتری], @GDetailID
+SELECT ISNULL(GSubDetailID, NEWID()), ISNULL([پیش نام] + N' ', N'') + [نام مشتری], '-', 1, [کد مشتری], @GDetailID
 FROM CustomerExcel
 WHERE NOT EXISTS (SELECT TOP 1 1 FROM tblSubDetailGroup WHERE [کد مشتری] = [SubDetailCode])
 INSERT INTO [Province] ([ProvinceName],[ProvinceNameLatin],[ProvinceCode])

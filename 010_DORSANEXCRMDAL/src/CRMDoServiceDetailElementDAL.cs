@@ -76,8 +76,15 @@ namespace DORSANEX.CRMDAL
             else
                 sqlCmd.Parameters.AddWithValue("@GCompanyID", CRMDoServiceDetailElement.GCompanyID);
 
-            var _insertedId = new Guid(Convert.ToString(sqlCmd.ExecuteScalar()));
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            Guid _insertedId;
+            try
+            {
+                _insertedId = new Guid(Convert.ToString(sqlCmd.ExecuteScalar()));
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
 
             return _insertedId;
         }
@@ -93,13 +100,21 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@GCRMDoServiceDetailElementID", gCRMDoServiceDetailElementID);
 
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
+            IDataReader iDataReader = null;
             CRMDoServiceDetailElementModel retVal = null;
-            if (iDataReader.Read())
-                retVal = ConvertDataRowToObject(iDataReader);
-            iDataReader.Close();
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                if (iDataReader.Read())
+                    retVal = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
 
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
 
             return retVal;
         }
@@ -117,12 +132,20 @@ namespace DORSANEX.CRMDAL
             sqlCmd.Parameters.AddWithValue("@GCRMDoServiceID", gCRMDoServiceID);
 
             var retList = new List<CRMDoServiceDetailElementModel>();
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
-            while (iDataReader.Read())
-                retList.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                while (iDataReader.Read())
+                    retList.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
 
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
 
             return retList;
         }
@@ -138,12 +161,20 @@ namespace DORSANEX.CRMDAL
             sqlCmd.Parameters.AddWithValue("@GCRMDoServiceDetailID", gCRMDoServiceDetailID);
 
             var retList = new List<CRMDoServiceDetailElementModel>();
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
-            while (iDataReader.Read())
-                retList.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                while (iDataReader.Read())
+                    retList.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
 
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
 
             return retList;
         }
@@ -195,12 +226,20 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandType = CommandType.StoredProcedure;
 
             var retList = new List<CRMDoServiceDetailElementModel>();
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
-            while (iDataReader.Read())
-                retList.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                while (iDataReader.Read())
+                    retList.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
 
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
 
             return retList;
         }

@@ -91,11 +91,16 @@ namespace DORSANEX.CRMDAL
 
             // If the procedure returns no row, ExecuteScalar gives null, Convert.ToString gives ""
             // and new Guid throws FormatException.
-            var ID = new Guid(Convert.ToString(cmd.ExecuteScalar()));
-
-            // Not reached when the command throws, so the connection is left to the caller in that
-            // case.
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            Guid ID;
+            try
+            {
+                ID = new Guid(Convert.ToString(cmd.ExecuteScalar()));
+            }
+            finally
+            {
+                // Also reached when the command throws, so the connection is released in that case.
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return ID;
         }
 
@@ -114,12 +119,20 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@GCRMFactorServiceElementID", gCRMFactorServiceElementID);
             // The reader is closed before the connection is handed back, since an open reader
             // blocks further commands on the same connection.
-            IDataReader iDataReader = cmd.ExecuteReader();
+            IDataReader iDataReader = null;
             CRMFactorServiceElementModel CRMFactorServiceElement = null;
-            if (iDataReader.Read())
-                CRMFactorServiceElement = ConvertDataRowToObject(iDataReader);
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
+                if (iDataReader.Read())
+                    CRMFactorServiceElement = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return CRMFactorServiceElement;
         }
 
@@ -136,13 +149,21 @@ namespace DORSANEX.CRMDAL
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCRMFactorServiceID", gCRMFactorServiceID);
             List<CRMFactorServiceElementModel> CRMFactorServiceElementCol = new List<CRMFactorServiceElementModel>();
-            IDataReader iDataReader = cmd.ExecuteReader();
-            while (iDataReader.Read())
+            IDataReader iDataReader = null;
+            try
             {
-                CRMFactorServiceElementCol.Add(ConvertDataRowToObject(iDataReader));
+                iDataReader = cmd.ExecuteReader();
+                while (iDataReader.Read())
+                {
+                    CRMFactorServiceElementCol.Add(ConvertDataRowToObject(iDataReader));
+                }
             }
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return CRMFactorServiceElementCol;
         }
 
@@ -177,13 +198,21 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CRMFactorServiceElementSelectAll";
             cmd.CommandType = CommandType.StoredProcedure;
             List<CRMFactorServiceElementModel> CRMFactorServiceElementCol = new List<CRMFactorServiceElementModel>();
-            IDataReader iDataReader = cmd.ExecuteReader();
-            while (iDataReader.Read())
+            IDataReader iDataReader = null;
+            try
             {
-                CRMFactorServiceElementCol.Add(ConvertDataRowToObject(iDataReader));
+                iDataReader = cmd.ExecuteReader();
+                while (iDataReader.Read())
+                {
+                    CRMFactorServiceElementCol.Add(ConvertDataRowToObject(iDataReader));
+                }
             }
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return CRMFactorServiceElementCol;
         }
 

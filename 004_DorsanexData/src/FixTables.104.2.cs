@@ -64,20 +64,23 @@ END";
 
         private void CRMDoService()
         {
-            // The old link to the reception header is dropped before the detail link is added. Any
-            // existing values in GCRMReceptionID are lost and are not copied into
-            // GCRMReceptionDetailID, so older service rows have a NULL detail link after this
-            // runs.
-            var dropColumn =
-@"ALTER TABLE dbo.CRMDoService DROP COLUMN GCRMReceptionID";
-            ExecuteCommand(dropColumn);
-
-            // Rows already in the table get NULL here. Both select procedures below reach the
-            // reception only through an INNER JOIN on this column, so those rows never appear in
-            // their results.
+            // Rows already in the table get NULL here; the next statement fills them before the
+            // old link to the reception header is dropped.
             var addColumn =
 @"ALTER TABLE dbo.CRMDoService ADD GCRMReceptionDetailID uniqueidentifier";
             ExecuteCommand(addColumn);
+
+            // Each existing order takes a detail row of its old reception (only while that column
+            // exists, and only orders with no detail link yet). Orders whose reception has no
+            // detail rows keep NULL.
+            var fillColumn =
+@"IF COL_LENGTH('dbo.CRMDoService', 'GCRMReceptionID') IS NOT NULL
+EXEC('UPDATE dbo.CRMDoService SET GCRMReceptionDetailID = (SELECT TOP 1 D.GCRMReceptionDetailID FROM dbo.CRMReceptionDetail AS D WHERE D.GCRMReceptionID = CRMDoService.GCRMReceptionID ORDER BY D.GCRMReceptionDetailID) WHERE GCRMReceptionDetailID IS NULL')";
+            ExecuteCommand(fillColumn);
+
+            var dropColumn =
+@"ALTER TABLE dbo.CRMDoService DROP COLUMN GCRMReceptionID";
+            ExecuteCommand(dropColumn);
 
             // Renumbering runs only when some AccYear already holds a repeated CRMDoServiceNo. In
             // that case every row is renumbered, not just the repeats. Numbers restart at 1 in

@@ -74,10 +74,14 @@ namespace Dorsanex.Data {
 		/// to match.
 		/// </summary>
 		private void CRMDoService() {
-			string sql = "ALTER TABLE dbo.CRMDoService DROP COLUMN GCRMReceptionID";
+			string sql = "ALTER TABLE dbo.CRMDoService ADD GCRMReceptionDetailID uniqueidentifier";
 			ExecuteCommand(sql);
 			
-			sql = "ALTER TABLE dbo.CRMDoService ADD GCRMReceptionDetailID uniqueidentifier";
+			sql = "IF COL_LENGTH('dbo.CRMDoService', 'GCRMReceptionID') IS NOT NULL\r\n" +
+				"EXEC('UPDATE dbo.CRMDoService SET GCRMReceptionDetailID = (SELECT TOP 1 D.GCRMReceptionDetailID FROM dbo.CRMReceptionDetail AS D WHERE D.GCRMReceptionID = CRMDoService.GCRMReceptionID ORDER BY D.GCRMReceptionDetailID) WHERE GCRMReceptionDetailID IS NULL')";
+			ExecuteCommand(sql);
+			
+			sql = "ALTER TABLE dbo.CRMDoService DROP COLUMN GCRMReceptionID";
 			ExecuteCommand(sql);
 			
 			// Runs only if some (AccYear, CRMDoServiceNo) pair occurs more than once. When it

@@ -54,8 +54,7 @@ namespace DORSANEX.CRMDAL
             return result;
         }
         /// <summary>
-        /// Returns null when no row matches. On a match the reader and connection are left open, as
-        /// in the other Select methods.
+        /// Returns null when no row matches.
         /// </summary>
         public static CRMReceptionToOperatorModel Select(Guid GCRMReceptionToOperatorID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
@@ -64,14 +63,12 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "SELECT * FROM CRMReceptionToOperator WHERE CRMReceptionToOperatorID = @GCRMReceptionToOperatorID";
             sqlCmd.Parameters.AddWithValue("@GCRMReceptionToOperatorID", GCRMReceptionToOperatorID);
             IDataReader dr = sqlCmd.ExecuteReader();
+            CRMReceptionToOperatorModel model = null;
             if (dr.Read())
-                return ConvertDataRowToObject(dr);
-            else
-            {
-                dr.Close();
-                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
-                return null;
-            }
+                model = ConvertDataRowToObject(dr);
+            dr.Close();
+            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            return model;
         }
         /// <summary>
         /// Returns every operator row linked to the reception, or an empty list when none are

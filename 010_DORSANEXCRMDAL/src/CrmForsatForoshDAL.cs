@@ -147,9 +147,7 @@ namespace DORSANEX.CRMDAL
 
             IDataReader iDataReader = cmd.ExecuteReader();
 
-            // As in the other Select methods, a found row leaves the reader and the connection
-            // open for the caller to close.
-            if (iDataReader.Read()) { return ConvertDataRowToObject(iDataReader); }
+            if (iDataReader.Read()) { CrmForsatForoshModel crmForsatForoshModel = ConvertDataRowToObject(iDataReader); iDataReader.Close(); DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran); return crmForsatForoshModel; }
             else { iDataReader.Close(); DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran); return null; }
         }
 

@@ -56,9 +56,7 @@ namespace DORSANEX.CRMDAL
 
             IDataReader iDataReader = cmd.ExecuteReader();
 
-            // A found row returns with the reader and connection still open; only the not-found
-            // path closes them.
-            if (iDataReader.Read()) { return ConvertDataRowToObject(iDataReader); }
+            if (iDataReader.Read()) { CrmIndustryModel crmIndustryModel = ConvertDataRowToObject(iDataReader); iDataReader.Close(); DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran); return crmIndustryModel; }
             else { iDataReader.Close(); DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran); return null; }
         }
 

@@ -118,13 +118,12 @@ namespace DORSANEX.CRMDAL
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCrmPotentialCustomerID", GcrmPotentialCustomerID);
             IDataReader dataReader = cmd.ExecuteReader();
-            // On a match the method returns straight from here, so the close calls below run only
-            // on the not-found path.
+            CrmPotentialCustomerModel crmPotentialCustomerModel = null;
             if (dataReader.Read())
-                return ConvertDataRowToObject(dataReader);
+                crmPotentialCustomerModel = ConvertDataRowToObject(dataReader);
             dataReader.Close();
             DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-            return null;
+            return crmPotentialCustomerModel;
         }
         /// <summary>
         /// Returns every row the procedure yields, and an empty list when there are none. Order is

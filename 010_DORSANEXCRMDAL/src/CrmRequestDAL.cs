@@ -120,13 +120,12 @@ namespace DORSANEX.CRMDAL
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCrmRequestID", (object)GcrmRequestID);
             IDataReader dataReader = cmd.ExecuteReader();
-            // On a match the method returns from here, before the reader and connection close
-            // calls.
+            CrmRequestModel crmRequestModel = null;
             if (dataReader.Read())
-                return ConvertDataRowToObject(dataReader);
+                crmRequestModel = ConvertDataRowToObject(dataReader);
             dataReader.Close();
             DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-            return null;
+            return crmRequestModel;
         }
         public static List<CrmRequestModel> SelectAll(SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {

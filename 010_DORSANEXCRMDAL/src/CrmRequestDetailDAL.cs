@@ -80,13 +80,12 @@ namespace DORSANEX.CRMDAL
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCrmRequestDetailID", (object)GcrmRequestDetailID);
             IDataReader dataReader = cmd.ExecuteReader();
-            // A found row returns immediately, and only the not-found path reaches the close
-            // calls.
+            CrmRequestDetailModel crmRequestDetailModel = null;
             if (dataReader.Read())
-                return ConvertDataRowToObject(dataReader);
+                crmRequestDetailModel = ConvertDataRowToObject(dataReader);
             dataReader.Close();
             DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-            return null;
+            return crmRequestDetailModel;
         }
         /// <summary>
         /// Lists the items of one request. An unknown or empty request gives an empty list.

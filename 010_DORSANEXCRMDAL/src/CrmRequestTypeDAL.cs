@@ -56,12 +56,12 @@ namespace DORSANEX.CRMDAL
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCrmRequestTypeID", (object)GcrmRequestTypeID);
             IDataReader dataReader = cmd.ExecuteReader();
-            // A found row returns immediately, so only the not-found path reaches the close calls.
+            CrmRequestTypeModel crmRequestTypeModel = null;
             if (dataReader.Read())
-                return ConvertDataRowToObject(dataReader);
+                crmRequestTypeModel = ConvertDataRowToObject(dataReader);
             dataReader.Close();
             DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-            return null;
+            return crmRequestTypeModel;
         }
         /// <summary>
         /// Lists all types in the order the procedure returns them. An empty table gives an empty

@@ -70,12 +70,11 @@ cmd.Parameters.AddWithValue("@GCustomerOrderID", GcustomerOrderID);
 			cmd.CommandType = CommandType.StoredProcedure;
 			cmd.Parameters.AddWithValue("@GCustomerOrderToVisitorID", GcustomerOrderToVisitorID);
             IDataReader reader = cmd.ExecuteReader();
-            // When a row is found, the method returns here before the reader is closed and before
-            // CloseConnection runs.
-            if (reader.Read()) return ConvertDataRowToObject(reader);
+            CustomerOrderToVisitorModel res = null;
+            if (reader.Read()) res = ConvertDataRowToObject(reader);
             reader.Close();
             DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-            return null;
+            return res;
 		}
         /// <summary>
         /// Returns an empty list, never null, when the table has no rows.

@@ -75,12 +75,11 @@ namespace DORSANEX.CRMDAL
 			cmd.CommandType = CommandType.StoredProcedure;
 			cmd.Parameters.AddWithValue("@GCustomerProductID", GcustomerProductID);
             IDataReader reader = cmd.ExecuteReader();
-            // A found row returns here before the reader is closed and before CloseConnection
-            // runs.
-            if (reader.Read()) return ConvertDataRowToObject(reader);
+            CustomerProductModel res = null;
+            if (reader.Read()) res = ConvertDataRowToObject(reader);
             reader.Close();
             DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-            return null;
+            return res;
 		}
         public static List<CustomerProductModel> SelectAll(SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {

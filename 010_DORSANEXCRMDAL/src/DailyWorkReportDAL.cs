@@ -91,9 +91,11 @@ namespace DORSANEX.CRMDAL
 			cmd.Parameters.AddWithValue("@GDailyWorkReportID", GdailyWorkReportID);
             IDataReader reader = cmd.ExecuteReader();
             
-            // Neither path closes the reader or calls CloseConnection.
-            if (reader.Read()) return ConvertDataRowToObjectNew(reader);
-            return null;
+            DailyWorkReportModel res = null;
+            if (reader.Read()) res = ConvertDataRowToObjectNew(reader);
+            reader.Close();
+            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            return res;
 		}
         public static List<DailyWorkReportModel> SelectAll(SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
@@ -107,8 +109,8 @@ namespace DORSANEX.CRMDAL
             List<DailyWorkReportModel> res = new List<DailyWorkReportModel>();
             IDataReader reader = cmd.ExecuteReader();
             while (reader.Read()) res.Add(ConvertDataRowToObjectNew(reader));
-            // Returns with the reader still open, so the connection cannot run another command
-            // until the reader is closed.
+            reader.Close();
+            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
             return res;
 		}
         /// <summary>

@@ -63,12 +63,11 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@GFailReasonID", GfailReasonID);
             var iDataReader = sqlCmd.ExecuteReader();
-            // On a hit the method returns straight from here, so the reader and the connection are
-            // not closed on this path, only on the miss path below.
-            if (iDataReader.Read()) return ConvertDataRowToObject(iDataReader);
+            FailReasonModel failReasonModel = null;
+            if (iDataReader.Read()) failReasonModel = ConvertDataRowToObject(iDataReader);
             iDataReader.Close();
             DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
-            return null;
+            return failReasonModel;
         }
 
         /// <summary>

@@ -64,13 +64,12 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@GKnowModeID", GknowModeID);
             var iDataReader = sqlCmd.ExecuteReader();
-            // A found row returns at once, leaving the reader and the connection open; only the
-            // not-found path closes them and returns null.
-            if (iDataReader.Read()) return ConvertDataRowToObject(iDataReader);
+            KnowModeModel knowModeModel = null;
+            if (iDataReader.Read()) knowModeModel = ConvertDataRowToObject(iDataReader);
 
             iDataReader.Close();
             DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
-            return null;
+            return knowModeModel;
         }
 
         /// <summary>

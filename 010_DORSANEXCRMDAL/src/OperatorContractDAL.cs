@@ -106,12 +106,11 @@ namespace DORSANEX.CRMDAL
             else
                 sqlCmd.Parameters.AddWithValue("@GOperatorContractID", gOperatorContractID);
             var iDataReader = sqlCmd.ExecuteReader();
-            // As in the other Select methods, a found row returns here without closing the reader
-            // or the connection.
-            if (iDataReader.Read()) return ConvertDataRowToObject(iDataReader);
+            OperatorContractModel operatorContractModel = null;
+            if (iDataReader.Read()) operatorContractModel = ConvertDataRowToObject(iDataReader);
             iDataReader.Close();
             DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
-            return null;
+            return operatorContractModel;
         }
 
         /// <summary>
@@ -126,10 +125,11 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@OperatorContractID", operatorContractID);
             var iDataReader = sqlCmd.ExecuteReader();
-            if (iDataReader.Read()) return ConvertDataRowToObject(iDataReader);
+            OperatorContractModel operatorContractModel = null;
+            if (iDataReader.Read()) operatorContractModel = ConvertDataRowToObject(iDataReader);
             iDataReader.Close();
             DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
-            return null;
+            return operatorContractModel;
         }
 
         /// <summary>

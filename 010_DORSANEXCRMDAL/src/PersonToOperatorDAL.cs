@@ -113,17 +113,16 @@ namespace DORSANEX.CRMDAL
             Cmd.Parameters.AddWithValue("@GOperatorID", GOperatorID);
             IDataReader iDataReader = Cmd.ExecuteReader();
 
-            // When a row is found, the method returns straight from this branch, so the reader is
-            // not closed and CloseConnection is not called.
+            PersonToOperatorModel personToOperatorModel = null;
             if (iDataReader.Read())
-                return ConvertDataRowToObject(iDataReader);
+                personToOperatorModel = ConvertDataRowToObject(iDataReader);
 
             iDataReader.Close();
 
             SqlCon = Cmd.Connection;
             DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
 
-            return null;
+            return personToOperatorModel;
         }
 
         /// <summary>
@@ -152,15 +151,16 @@ namespace DORSANEX.CRMDAL
             Cmd.Parameters.AddWithValue("@GPersonToOperatorID", GPersonToOperatorID);
             IDataReader iDataReader = Cmd.ExecuteReader();
 
+            PersonToOperatorModel personToOperatorModel = null;
             if (iDataReader.Read())
-                return ConvertDataRowToObject(iDataReader);
+                personToOperatorModel = ConvertDataRowToObject(iDataReader);
 
             iDataReader.Close();
 
             SqlCon = Cmd.Connection;
             DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
 
-            return null;
+            return personToOperatorModel;
         }
 
         /// <summary>

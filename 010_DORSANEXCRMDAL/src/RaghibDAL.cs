@@ -73,17 +73,16 @@ namespace DORSANEX.CRMDAL
             Cmd.Parameters.AddWithValue("@GRaghibID", GRaghibID);
             IDataReader iDataReader = Cmd.ExecuteReader();
 
-            // On a match the method returns early, so the reader is left open and the connection
-            // cleanup is skipped.
+            RaghibModel raghibModel = null;
             if (iDataReader.Read())
-                return ConvertDataRowToObject(iDataReader);
+                raghibModel = ConvertDataRowToObject(iDataReader);
 
             iDataReader.Close();
 
             SqlCon = Cmd.Connection;
             DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
 
-            return null;
+            return raghibModel;
         }
 
         public static List<RaghibModel> SelectAll( SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")

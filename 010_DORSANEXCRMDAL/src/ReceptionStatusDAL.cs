@@ -66,17 +66,16 @@ namespace DORSANEX.CRMDAL
                 Cmd.Parameters.AddWithValue("@GReceptionStatusID", gReceptionStatusID);
             IDataReader iDataReader = Cmd.ExecuteReader();
 
-            // On a match the method returns early, so the reader is not closed and CloseConnection
-            // is not reached.
+            ReceptionStatusModel receptionStatusModel = null;
             if (iDataReader.Read())
-                return ConvertDataRowToObject(iDataReader);
+                receptionStatusModel = ConvertDataRowToObject(iDataReader);
 
             iDataReader.Close();
 
             SqlCon = Cmd.Connection;
             DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
 
-            return null;
+            return receptionStatusModel;
         }
 
         public static List<ReceptionStatusModel> SelectAll(SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")

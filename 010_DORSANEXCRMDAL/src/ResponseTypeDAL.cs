@@ -57,17 +57,16 @@ namespace DORSANEX.CRMDAL
             Cmd.Parameters.AddWithValue("@GResponseTypeID", GResponseTypeID);
             IDataReader iDataReader = Cmd.ExecuteReader();
 
-            // On a match the method returns early, so the reader is left open and the connection
-            // cleanup does not run.
+            ResponseTypeModel responseTypeModel = null;
             if (iDataReader.Read())
-                return ConvertDataRowToObject(iDataReader);
+                responseTypeModel = ConvertDataRowToObject(iDataReader);
 
             iDataReader.Close();
 
             SqlCon = Cmd.Connection;
             DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
 
-            return null;
+            return responseTypeModel;
         }
 
         public static List<ResponseTypeModel> SelectAll( SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")

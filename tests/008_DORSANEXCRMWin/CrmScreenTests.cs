@@ -210,6 +210,19 @@ namespace Tests.CrmWin
         }
 
         [Fact]
+        public void RfmDashboardListsNoCustomerWithoutInvoicesAsANewcomer()
+        {
+            // A customer (kind 2) with no sale invoice in the period has no recency: it is in no segment, not a newcomer.
+            Guid cust = Guid.NewGuid();
+            string today = DORSANEX.CommonLibrary.AHelper.ToShamsi(DateTime.Today);
+            Exec("INSERT INTO tblCustomer (GCustomerID, CustNo, CustName, CustTypeCode) VALUES (@p0, @p1, 'n', 2)", cust, U());
+            RFMReportDAL.SelectVazn("1403/01/01", today);
+            var form = new FormRFMDashboard();
+            Click(form, "picTazeVared_Click");
+            Assert.DoesNotContain(Field<BindingSource>(form, "CustomerBS").Cast<RFMReportModel>(), x => x.GCustID == cust);
+        }
+
+        [Fact]
         public void CampaignResponseReportListsTheStoredActivityOfTheCampaign()
         {
             Guid campaign = Guid.NewGuid(), response = new Guid("5d0a1f3c-0000-4000-8000-000000000812"), activity = Guid.NewGuid();

@@ -92,6 +92,23 @@ namespace Tests.CrmWin
         }
 
         [Fact]
+        public void ALineTypedBeforeTheReceptionIsChosenTakesItsQuantity()
+        {
+            // A new order's line typed first (store, service, quantity), the reception and operator picked after it.
+            var form = new FormCRMDoServiceQuick(FormMode.New, new CRMDoServiceModel());
+            form.Show();
+            Field<Control>(form, "txtDate").Text = "1403/06/15";
+            var grid = Field<GridEX>(form, "grdCRMDoServiceDetail");
+            var cells = Field<DataGridView>(grid, "Grid");
+            cells.Focus();
+            cells.CurrentCell = cells.Rows[cells.RowCount - 1].Cells["InvName"];
+            UserInput.Answer<InventoryWin.FormLookUpInv>(() => UserInput.Key(grid, Keys.F3));
+            Type(grid, "ServiceCode", Field<TextBox>(form, "txtKalaNo"), "951");
+            Type(grid, "Quantity", Field<TextBox>(form, "txtQuantity"), "2");
+            Assert.Equal("2", grid.GetValue("Quantity").ToString());
+        }
+
+        [Fact]
         public void AnEntryScreenThatShowedAMessageIsNotLaidOutByItsFinalizer()
         {
             // The list's add button opens the entry screen modal and drops it undisposed; there save is refused with a message

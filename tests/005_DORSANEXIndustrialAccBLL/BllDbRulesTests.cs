@@ -44,5 +44,36 @@ namespace Tests.IndustrialAccBLL
             Assert.Contains(rows, r => r.Item1 == product && r.Item2 == 7m && r.Item3 == 0m);
             Assert.Contains(rows, r => r.Item1 == used && r.Item2 == 0m && r.Item3 == 3m);
         }
+
+        [Fact]
+        public void RunWhoseServicesAreAllRemovedLosesItsVoucher()
+        {
+            var p = new ProductionModel { FinancialYear = 1403, ProductionDate = new DateTime(2024, 8, 2), ShamsiProductionDate = "1403/05/12", GInvID = ScreenJobTests.Store(),
+                GProductId = ScreenJobTests.Goods("SV"), Amount = 4, RealAmount = 4, StartTime = "08:00", EndTime = "12:00", Atf = "", pDesc = "" };
+            p.LstProductionService.Add(new ProductionServiceModel { GServiceId = Guid.NewGuid(), Quantity = 2, UnitPrice = 500, GDebitAccID = Guid.NewGuid(), GPeymankarID = Guid.NewGuid(), Description = "" });
+            Guid id = new ProductionBLL().Insert(p, new BuyAndSale.Entity.SaleGlobalValue(), "");
+            // FormProduction opens the run again, the user removes its only service and saves.
+            ProductionModel saved = new ProductionBLL().Select(new ProductionModel { GProductionId = id });
+            Assert.NotEqual(Guid.Empty, saved.GSanadID);
+            saved.LstProductionService.Clear();
+            new ProductionBLL().Update(saved, new BuyAndSale.Entity.SaleGlobalValue(), "");
+            Assert.Null(ArgessAccData.SanadData.Select(saved.GSanadID));
+            Assert.Equal(Guid.Empty, new ProductionBLL().Select(new ProductionModel { GProductionId = id }).GSanadID);
+        }
+
+        [Fact]
+        public void DeletedProductCompletionLeavesNoStockEntries()
+        {
+            Guid store = ScreenJobTests.Store();
+            var p = new PinpProductModel { PinpProductNo = DORSANEX.IndustrialAccDAL.PinpProductDAL.SelectNewCode(1403), PinpProductDate = "1403/05/03", FinancialYear = 1403, GInvID = store,
+                GPinpKalaID = ScreenJobTests.Goods("DS"), Amount = 6, StartTime = "08:00", EndTime = "16:00", AtfNo = "-", SefareshNo = "", RadyabiNo = "", pDesc = "", FormulaCode = "", FormulaName = "",
+                SecUnitName = "", OrderNo = "", OrderDate = "", OrderCustName = "", OrderCustNo = "", CustName = "", CustNo = "" };
+            p.LstPinpProductDetail.Add(new PinpProductDetailModel { GInvID = store, GKalaID = ScreenJobTests.Goods("DC"), Amount = 6, PinpProductAmount = 6, LstPinpProductIng = new List<PinpProductIngModel>() });
+            Guid id = new PinpProductBLL().Insert(p);
+            Assert.Equal(2, Kardex(id).Count);
+            // FormPinpProduct in delete mode hands over the document as shown, with its amount and lines.
+            new PinpProductBLL().Delete(p);
+            Assert.Empty(Kardex(id));
+        }
     }
 }

@@ -234,6 +234,11 @@ namespace Tests.CrmWin
             Field<TextBox>(form, "txtResponseType").Tag = response;
             Click(form, "btnReport_Click");
             Assert.Equal(activity, Field<BindingSource>(form, "CRMActivityBS").Cast<CRMActivityModel>().Single().GCRMActivityID);
+            // Only the campaign picked; the response type left blank (any response).
+            form = new FormReportCampainResponse();
+            Field<TextBox>(form, "txtCampain").Tag = campaign;
+            Click(form, "btnReport_Click");
+            Assert.Equal(activity, Field<BindingSource>(form, "CRMActivityBS").Cast<CRMActivityModel>().Single().GCRMActivityID);
         }
 
         [Fact]

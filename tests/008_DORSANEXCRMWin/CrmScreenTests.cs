@@ -117,7 +117,7 @@ namespace Tests.CrmWin
             Assert.Equal(Guid.Empty, form.CRMFactorService.GCRMFactorServiceID);
             var lines = Field<System.ComponentModel.BindingList<CRMFactorServiceDetailModel>>(form, "lines");
             lines.Add(new CRMFactorServiceDetailModel { ServiceCode = "951", GServiceID = new Guid("5d0a1f3c-0000-4000-8000-000000000b51"), Quantity = 2, UnitPrice = 500000 });
-            lines.Add(new CRMFactorServiceDetailModel { ServiceCode = "201", GServiceID = new Guid("5d0a1f3c-0000-4000-8000-000000000911"), Quantity = 3, UnitPrice = 150000, GroupId = 1 });
+            lines.Add(new CRMFactorServiceDetailModel { ServiceCode = "201", GServiceID = new Guid("5d0a1f3c-0000-4000-8000-000000000911"), Quantity = 3, UnitPrice = 150000, GroupId = 1, GKalaID = new Guid("5d0a1f3c-0000-4000-8000-000000000821") });
             // The serviceman of the lines, picked with its button.
             form.Show();
             var serviceman = form.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<Button>()).Single(b => b.Text == "سرویسکار");
@@ -130,6 +130,9 @@ namespace Tests.CrmWin
             using (var cmd = new System.Data.SqlClient.SqlCommand("SELECT GKalaID FROM tblOrderStockItems WHERE GOrderStockID = @p0", con))
             {
                 cmd.Parameters.AddWithValue("@p0", f.GOrderStockID);
+                Assert.Equal(new Guid("5d0a1f3c-0000-4000-8000-000000000911"), (Guid)cmd.ExecuteScalar());
+                // Its stock ledger row names the good too, not the customer's device (GKalaID, 821) that the line services.
+                cmd.CommandText = "SELECT GKalaID FROM SanadKala WHERE GOperID = @p0";
                 Assert.Equal(new Guid("5d0a1f3c-0000-4000-8000-000000000911"), (Guid)cmd.ExecuteScalar());
             }
 

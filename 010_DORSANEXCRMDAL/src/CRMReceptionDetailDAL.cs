@@ -124,11 +124,18 @@ namespace DORSANEX.CRMDAL
             // The procedure's single scalar must be the new line's Guid; a null or non-Guid result
             // makes this constructor throw (FormatException), after the row may already be
             // written.
-            Guid identity = new Guid(Convert.ToString(cmd.ExecuteScalar()));
-            // Closes only the connection the helper opened when no transaction is passed; with a
-            // transaction the caller keeps ownership. If ExecuteScalar throws, this line is never
-            // reached.
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            Guid identity;
+            try
+            {
+                identity = new Guid(Convert.ToString(cmd.ExecuteScalar()));
+            }
+            finally
+            {
+                // Closes only the connection the helper opened when no transaction is passed; with a
+                // transaction the caller keeps ownership. This also runs if ExecuteScalar or the
+                // Guid conversion throws.
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return identity;
 
         }
@@ -146,17 +153,25 @@ namespace DORSANEX.CRMDAL
 
             cmd.Parameters.AddWithValue("@GCRMReceptionDetailID", gCRMReceptionDetailID);
 
-            IDataReader iDataReader = cmd.ExecuteReader();
+            IDataReader iDataReader = null;
 
             CRMReceptionDetailModel obj = null;
-            if (iDataReader.Read())
+            try
             {
-                obj = ConvertDataRowToObject(iDataReader);
+                iDataReader = cmd.ExecuteReader();
+                if (iDataReader.Read())
+                {
+                    obj = ConvertDataRowToObject(iDataReader);
+                }
             }
-            // The reader must be closed before the connection helper runs, since an open reader
-            // blocks further commands on the same connection.
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            finally
+            {
+                // The reader must be closed before the connection helper runs, since an open reader
+                // blocks further commands on the same connection.
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return obj;
         }
 
@@ -173,14 +188,22 @@ namespace DORSANEX.CRMDAL
 
             cmd.Parameters.AddWithValue("@GCRMReceptionID", gCRMReceptionID);
 
-            IDataReader iDataReader = cmd.ExecuteReader();
+            IDataReader iDataReader = null;
             List<CRMReceptionDetailModel> list = new List<CRMReceptionDetailModel>();
-            while (iDataReader.Read())
+            try
             {
-                list.Add(ConvertDataRowToObject(iDataReader));
+                iDataReader = cmd.ExecuteReader();
+                while (iDataReader.Read())
+                {
+                    list.Add(ConvertDataRowToObject(iDataReader));
+                }
             }
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return list;
         }
 
@@ -197,8 +220,14 @@ namespace DORSANEX.CRMDAL
 
             cmd.Parameters.AddWithValue("@GCRMReceptionID", gCRMReceptionID);
 
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
     }
 }

@@ -25,7 +25,8 @@ namespace DORSANEX.CRMDAL
             try
             {
 
-                IDataReader iDataReader = cmdcon.ExecuteReader();
+                using (IDataReader iDataReader = cmdcon.ExecuteReader())
+                {
                 // Only the first row is read; with an empty table the method returns null, and any
                 // read or parse failure also yields null because the catch discards it.
                 if (iDataReader.Read())
@@ -37,6 +38,7 @@ namespace DORSANEX.CRMDAL
                         model.Url = iDataReader["Url"].ToString();
                         model.GCRMReceptionSettingId = Guid.Parse(iDataReader["GCRMReceptionSettingId"].ToString());
                     };
+                }
                 }
             }
             catch (Exception)

@@ -28,8 +28,15 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = @"INSERT INTO [dbo].[CommunicationReason] (CommunicationReasonTitle, IsPermanent) VALUES (@CommunicationReasonTitle, 0)
 SELECT SCOPE_IDENTITY() AS ID";
             sqlCmd.Parameters.AddWithValue("@CommunicationReasonTitle", CommunicationReasonTitle);
-            int result = int.Parse(sqlCmd.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            int result;
+            try
+            {
+                result = int.Parse(sqlCmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
 
             return result;
         }
@@ -43,12 +50,20 @@ SELECT SCOPE_IDENTITY() AS ID";
 
             sqlCmd.CommandText = "SELECT * FROM CommunicationReason WHERE CommunicationReasonId = @CommunicationReasonId";
             sqlCmd.Parameters.AddWithValue("@CommunicationReasonId", CommunicationReasonId);
-            IDataReader dr = sqlCmd.ExecuteReader();
+            IDataReader dr = null;
             CommunicationReasonModel item = null;
-            if (dr.Read())
-                item = ConvertDataRowToObject(dr);
-            dr.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                dr = sqlCmd.ExecuteReader();
+                if (dr.Read())
+                    item = ConvertDataRowToObject(dr);
+            }
+            finally
+            {
+                if (dr != null)
+                    dr.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
 
             return item;
         }
@@ -58,12 +73,20 @@ SELECT SCOPE_IDENTITY() AS ID";
             SqlCommand sqlCmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
 
             sqlCmd.CommandText = "SELECT * FROM CommunicationReason";
-            IDataReader dr = sqlCmd.ExecuteReader();
+            IDataReader dr = null;
             List<CommunicationReasonModel> liResult = new List<CommunicationReasonModel>();
-            while (dr.Read())
-                liResult.Add(ConvertDataRowToObject(dr));
-            dr.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                dr = sqlCmd.ExecuteReader();
+                while (dr.Read())
+                    liResult.Add(ConvertDataRowToObject(dr));
+            }
+            finally
+            {
+                if (dr != null)
+                    dr.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
 
             return liResult;
         }
@@ -78,8 +101,14 @@ SELECT SCOPE_IDENTITY() AS ID";
             sqlCmd.CommandText = "UPDATE CommunicationReason SET CommunicationReasonTitle = @CommunicationReasonTitle WHERE CommunicationReasonId = @CommunicationReasonId";
             sqlCmd.Parameters.AddWithValue("@CommunicationReasonId", CommunicationReasonId);
             sqlCmd.Parameters.AddWithValue("@CommunicationReasonTitle", CommunicationReasonTitle);
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -91,8 +120,14 @@ SELECT SCOPE_IDENTITY() AS ID";
 
             sqlCmd.CommandText = "DELETE FROM CommunicationReason WHERE CommunicationReasonId = @CommunicationReasonId";
             sqlCmd.Parameters.AddWithValue("@CommunicationReasonId", CommunicationReasonId);
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
     }
 }

@@ -68,8 +68,15 @@ namespace DORSANEX.CRMDAL
 
             // ExecuteScalar returns null if the procedure selects no row, and ToString then
             // throws.
-            Guid Id = new Guid(sqlCommand.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            Guid Id;
+            try
+            {
+                Id = new Guid(sqlCommand.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
             return Id;
         }
 
@@ -86,12 +93,19 @@ namespace DORSANEX.CRMDAL
             sqlCommand.Parameters.AddWithValue("@GCrmMarketingDetailID", GcrmMarketingDetailID);
 
             CrmMarketingDetailModel crmMarketingDetailModel = null;
-            IDataReader iDataReader = sqlCommand.ExecuteReader();
-            if (iDataReader.Read())
-                crmMarketingDetailModel = ConvertDataRowToObject(iDataReader);
-
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCommand.ExecuteReader();
+                if (iDataReader.Read())
+                    crmMarketingDetailModel = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
             return crmMarketingDetailModel;
         }
         /// <summary>
@@ -105,36 +119,43 @@ namespace DORSANEX.CRMDAL
             sqlCommand.CommandType = CommandType.StoredProcedure;
             sqlCommand.Parameters.AddWithValue("@GCrmMarketingID", GcrmMarketingID);
 
-            // The procedure must also return every extra column read below; a missing column makes
-            // the indexer throw inside the loop.
-            IDataReader iDataReader = sqlCommand.ExecuteReader();
-
             List<CrmMarketingDetailModel> crmMarketingDetailModelContainer = new List<CrmMarketingDetailModel>();
-            while (iDataReader.Read())
+            IDataReader iDataReader = null;
+            try
             {
-                CrmMarketingDetailModel crmMarketingDetailModel = ConvertDataRowToObject(iDataReader);
-                // These extra fields are set only by this method, so models from Select or
-                // SelectAll leave them unset.
-                crmMarketingDetailModel.CustNo = iDataReader["CustNo"].ToString();
-                crmMarketingDetailModel.Mobile = iDataReader["Mobile"].ToString();
-                crmMarketingDetailModel.EshterakNo = iDataReader["EshterakNo"].ToString();
-                crmMarketingDetailModel.EconomNo = iDataReader["EconomNo"].ToString();
-                crmMarketingDetailModel.RegistNo = iDataReader["RegistNo"].ToString();
-                crmMarketingDetailModel.PostCode = iDataReader["PostCode"].ToString();
-                crmMarketingDetailModel.Email = iDataReader["Email"].ToString();
-                crmMarketingDetailModel.WebSite = iDataReader["WebSite"].ToString();
-                crmMarketingDetailModel.CustDesc = iDataReader["CustDesc"].ToString();
-                crmMarketingDetailModel.CityTelCode = iDataReader["CityTelCode"].ToString();
-                crmMarketingDetailModel.PreName = iDataReader["PreName"].ToString();
-                // BirthDate and RegisterDate stay as text here, so NULL values arrive as empty
-                // strings.
-                crmMarketingDetailModel.BirthDate = iDataReader["BirthDate"].ToString();
-                crmMarketingDetailModel.RegisterDate = iDataReader["RegisterDate"].ToString();
-                crmMarketingDetailModelContainer.Add(crmMarketingDetailModel);
-            }
+                // The procedure must also return every extra column read below; a missing column makes
+                // the indexer throw inside the loop.
+                iDataReader = sqlCommand.ExecuteReader();
 
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+                while (iDataReader.Read())
+                {
+                    CrmMarketingDetailModel crmMarketingDetailModel = ConvertDataRowToObject(iDataReader);
+                    // These extra fields are set only by this method, so models from Select or
+                    // SelectAll leave them unset.
+                    crmMarketingDetailModel.CustNo = iDataReader["CustNo"].ToString();
+                    crmMarketingDetailModel.Mobile = iDataReader["Mobile"].ToString();
+                    crmMarketingDetailModel.EshterakNo = iDataReader["EshterakNo"].ToString();
+                    crmMarketingDetailModel.EconomNo = iDataReader["EconomNo"].ToString();
+                    crmMarketingDetailModel.RegistNo = iDataReader["RegistNo"].ToString();
+                    crmMarketingDetailModel.PostCode = iDataReader["PostCode"].ToString();
+                    crmMarketingDetailModel.Email = iDataReader["Email"].ToString();
+                    crmMarketingDetailModel.WebSite = iDataReader["WebSite"].ToString();
+                    crmMarketingDetailModel.CustDesc = iDataReader["CustDesc"].ToString();
+                    crmMarketingDetailModel.CityTelCode = iDataReader["CityTelCode"].ToString();
+                    crmMarketingDetailModel.PreName = iDataReader["PreName"].ToString();
+                    // BirthDate and RegisterDate stay as text here, so NULL values arrive as empty
+                    // strings.
+                    crmMarketingDetailModel.BirthDate = iDataReader["BirthDate"].ToString();
+                    crmMarketingDetailModel.RegisterDate = iDataReader["RegisterDate"].ToString();
+                    crmMarketingDetailModelContainer.Add(crmMarketingDetailModel);
+                }
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
             return crmMarketingDetailModelContainer;
         }
         /// <summary>
@@ -148,12 +169,19 @@ namespace DORSANEX.CRMDAL
             sqlCommand.CommandType = CommandType.StoredProcedure;
 
             List<CrmMarketingDetailModel> crmMarketingDetailModelContainer = new List<CrmMarketingDetailModel>();
-            IDataReader iDataReader = sqlCommand.ExecuteReader();
-            while (iDataReader.Read())
-                crmMarketingDetailModelContainer.Add(ConvertDataRowToObject(iDataReader));
-
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCommand.ExecuteReader();
+                while (iDataReader.Read())
+                    crmMarketingDetailModelContainer.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
             return crmMarketingDetailModelContainer;
         }
         /// <summary>
@@ -174,8 +202,14 @@ namespace DORSANEX.CRMDAL
             sqlCommand.Parameters.AddWithValue("@GCrmPotentialCustomerID", GcrmPotentialCustomerID);
             
 
-            sqlCommand.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            try
+            {
+                sqlCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
         }
         public static void Delete(Guid GcrmMarketingDetailID,
                 SqlConnection SqlCon = null, SqlTransaction sqlTran = null, String DatabaseName = "")
@@ -185,8 +219,14 @@ namespace DORSANEX.CRMDAL
             sqlCommand.CommandType = CommandType.StoredProcedure;
             sqlCommand.Parameters.AddWithValue("@GCrmMarketingDetailID", GcrmMarketingDetailID);
 
-            sqlCommand.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            try
+            {
+                sqlCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -202,8 +242,14 @@ namespace DORSANEX.CRMDAL
             sqlCommand.CommandType = CommandType.StoredProcedure;
             sqlCommand.Parameters.AddWithValue("@GCrmMarketingID", GcrmMarketingID);
 
-            sqlCommand.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            try
+            {
+                sqlCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
         }
     }
 }

@@ -45,8 +45,15 @@ namespace DORSANEX.CRMDAL
 
             // The procedure must return a row whose first column is Guid-formatted text; otherwise
             // ExecuteScalar gives null and ToString throws.
-            Guid Id = new Guid(sqlCommand.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            Guid Id;
+            try
+            {
+                Id = new Guid(sqlCommand.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
             return Id;
         }
 
@@ -63,12 +70,19 @@ namespace DORSANEX.CRMDAL
             sqlCommand.Parameters.AddWithValue("@GCrmNoteToForsatForoshID", GcrmNoteToForsatForoshID);
 
             CrmNoteToForsatForoshModel crmNoteToForsatForoshModel = null;
-            IDataReader iDataReader = sqlCommand.ExecuteReader();
-            if (iDataReader.Read())
-                crmNoteToForsatForoshModel = ConvertDataRowToObject(iDataReader);
-
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCommand.ExecuteReader();
+                if (iDataReader.Read())
+                    crmNoteToForsatForoshModel = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
             return crmNoteToForsatForoshModel;
         }
         /// <summary>
@@ -86,12 +100,19 @@ namespace DORSANEX.CRMDAL
             // does not matter.
             sqlCommand.Parameters.AddWithValue("@GCrmForsatForoshID", GcrmForsatForoshID);
 
-            IDataReader iDataReader = sqlCommand.ExecuteReader();
-            while (iDataReader.Read())
-                crmNoteToForsatForoshModelContainer.Add(ConvertDataRowToObject(iDataReader));
-
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCommand.ExecuteReader();
+                while (iDataReader.Read())
+                    crmNoteToForsatForoshModelContainer.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
             return crmNoteToForsatForoshModelContainer;
         }
         public static List<CrmNoteToForsatForoshModel> SelectAll(
@@ -102,12 +123,19 @@ namespace DORSANEX.CRMDAL
             sqlCommand.CommandType = CommandType.StoredProcedure;
 
             List<CrmNoteToForsatForoshModel> crmNoteToForsatForoshModelContainer = new List<CrmNoteToForsatForoshModel>();
-            IDataReader iDataReader = sqlCommand.ExecuteReader();
-            while (iDataReader.Read())
-                crmNoteToForsatForoshModelContainer.Add(ConvertDataRowToObject(iDataReader));
-
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCommand.ExecuteReader();
+                while (iDataReader.Read())
+                    crmNoteToForsatForoshModelContainer.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
             return crmNoteToForsatForoshModelContainer;
         }
         /// <summary>
@@ -126,8 +154,14 @@ namespace DORSANEX.CRMDAL
             sqlCommand.Parameters.AddWithValue("@GCrmForsatForoshID", GcrmForsatForoshID);
             sqlCommand.Parameters.AddWithValue("@Note", note);
 
-            sqlCommand.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            try
+            {
+                sqlCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
         }
         public static void Delete(Guid GcrmNoteToForsatForoshID,
                 SqlConnection SqlCon = null, SqlTransaction sqlTran = null, String DatabaseName = "")
@@ -137,8 +171,14 @@ namespace DORSANEX.CRMDAL
             sqlCommand.CommandType = CommandType.StoredProcedure;
             sqlCommand.Parameters.AddWithValue("@GCrmNoteToForsatForoshID", GcrmNoteToForsatForoshID);
 
-            sqlCommand.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            try
+            {
+                sqlCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
         }
         /// <summary>
         /// Deletes every note of an opportunity, for example before the opportunity itself is
@@ -152,8 +192,14 @@ namespace DORSANEX.CRMDAL
             sqlCommand.CommandType = CommandType.StoredProcedure;
             sqlCommand.Parameters.AddWithValue("@GCrmForsatForoshID", GcrmForsatForoshID);
 
-            sqlCommand.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            try
+            {
+                sqlCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
         }
     }
 }

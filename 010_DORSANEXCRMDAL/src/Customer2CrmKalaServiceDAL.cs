@@ -52,9 +52,15 @@ namespace DORSANEX.CRMDAL
 
             // Duplicate links are not prevented here; inserting the same customer and item twice
             // creates two rows unless the table forbids it.
-            var res = new Guid(cmd.ExecuteScalar().ToString());
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            Guid res;
+            try
+            {
+                res = new Guid(cmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return res;
         }
 
@@ -68,13 +74,20 @@ namespace DORSANEX.CRMDAL
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = strSql;
             cmd.Parameters.AddWithValue("@Customer2CrmKalaServiceID", Customer2CrmKalaServiceID);
-            IDataReader iDataReader = cmd.ExecuteReader();
+            IDataReader iDataReader = null;
             Customer2CrmKalaServiceModel res = null;
-            if (iDataReader.Read())
-                res = ConvertDataRowToObject(iDataReader);
-            iDataReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
+                if (iDataReader.Read())
+                    res = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return res;
         }
 
@@ -87,14 +100,21 @@ namespace DORSANEX.CRMDAL
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = strSql;
             List<Customer2CrmKalaServiceModel> res = new List<Customer2CrmKalaServiceModel>();
-            IDataReader iDataReader = cmd.ExecuteReader();
-            while (iDataReader.Read())
+            IDataReader iDataReader = null;
+            try
             {
-                res.Add(ConvertDataRowToObject(iDataReader));
+                iDataReader = cmd.ExecuteReader();
+                while (iDataReader.Read())
+                {
+                    res.Add(ConvertDataRowToObject(iDataReader));
+                }
             }
-            iDataReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return res;
         }
 
@@ -113,8 +133,14 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@CrmKalaServiceID", model.CrmKalaServiceID);
             cmd.Parameters.AddWithValue("@GCustomerID", model.GCustomerID);
 
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         public static void Delete(Guid Customer2CrmKalaServiceID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -122,8 +148,14 @@ namespace DORSANEX.CRMDAL
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = "Delete From Customer2CrmKalaService Where Customer2CrmKalaServiceID = @Customer2CrmKalaServiceID";
             cmd.Parameters.AddWithValue("@Customer2CrmKalaServiceID", Customer2CrmKalaServiceID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -134,8 +166,14 @@ namespace DORSANEX.CRMDAL
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = "Delete From Customer2CrmKalaService Where GCustomerID = @GCustomerID";
             cmd.Parameters.AddWithValue("@GCustomerID", result);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         #endregion
     }

@@ -154,9 +154,16 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@Status", status); 
             // The procedure is expected to return the new order's GUID as the first column of the
             // first row; a null result makes ToString throw.
-            Guid l = new Guid(cmd.ExecuteScalar().ToString());
-            // CloseConnection is reached only when execution succeeds; an exception skips it.
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            Guid l;
+            try
+            {
+                l = new Guid(cmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                // CloseConnection is reached whether or not execution succeeds.
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return l;
         }
 
@@ -173,13 +180,20 @@ namespace DORSANEX.CRMDAL
             // missing; VizitorCode and VizitorName are selected but not read by the mapper.
             cmd.CommandText = "SELECT     dbo.CustomerOrder.GCustomerOrderID,dbo.CustomerOrder.CustomerOrderID, dbo.CustomerOrder.GCustomerID, dbo.CustomerOrder.GVisitorID, dbo.CustomerOrder.GPaymentModeID, \r\n                                                  dbo.CustomerOrder.OkDate, dbo.CustomerOrder.Status, dbo.CustomerOrder.OkBy, dbo.CustomerOrder.LastUpdatedDate, \r\n                                                  dbo.CustomerOrder.LastUpdatedBy, dbo.CustomerOrder.CreatedDate, dbo.CustomerOrder.CustomerOrderDesc, dbo.CustomerOrder.CreatedBy, \r\n                                                  dbo.CustomerOrder.CustomerOrderStatus, dbo.CustomerOrder.CustomerOrderAtf, dbo.CustomerOrder.CustomerOrderNumber, \r\n                                                  dbo.CustomerOrder.CustomerOrderDate, dbo.PaymentMode.Code, dbo.PaymentMode.Name, dbo.tblCustomer.CustNo, dbo.tblCustomer.CustName, \r\n                                                  dbo.Vizitor.VizitorCode, dbo.Vizitor.VizitorName\r\n                            FROM         dbo.CustomerOrder LEFT OUTER JOIN\r\n                                                  dbo.tblCustomer ON dbo.CustomerOrder.GCustomerID = dbo.tblCustomer.GCustomerID LEFT OUTER JOIN\r\n                                                  dbo.PaymentMode ON dbo.CustomerOrder.GPaymentModeID = dbo.PaymentMode.GPaymentModeID LEFT OUTER JOIN\r\n                                                  dbo.Vizitor ON dbo.CustomerOrder.GVisitorID = dbo.Vizitor.GVisitorID\r\n                            WHERE     (dbo.CustomerOrder.GCustomerOrderID = @GCustomerOrderID)"; 
             cmd.Parameters.AddWithValue("@GCustomerOrderID", GcustomerOrderID); 
-            IDataReader reader = cmd.ExecuteReader();
+            IDataReader reader = null;
             CustomerOrderModel model = null;
-            // Returns null when no order has this ID.
-            if (reader.Read())
-                model = ConvertDataRowToObject(reader);
-            reader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                reader = cmd.ExecuteReader();
+                // Returns null when no order has this ID.
+                if (reader.Read())
+                    model = ConvertDataRowToObject(reader);
+            }
+            finally
+            {
+                if (reader != null) reader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return model;
         }
 
@@ -194,11 +208,18 @@ namespace DORSANEX.CRMDAL
             // one extra visitor query.
             cmd.CommandText = "SELECT     dbo.CustomerOrder.GCustomerOrderID,dbo.CustomerOrder.CustomerOrderID, dbo.CustomerOrder.GCustomerID, dbo.CustomerOrder.GVisitorID, dbo.CustomerOrder.GPaymentModeID, \r\n                                          dbo.CustomerOrder.OkDate, dbo.CustomerOrder.Status, dbo.CustomerOrder.OkBy, dbo.CustomerOrder.LastUpdatedDate, \r\n                                          dbo.CustomerOrder.LastUpdatedBy, dbo.CustomerOrder.CreatedDate, dbo.CustomerOrder.CustomerOrderDesc, dbo.CustomerOrder.CreatedBy, \r\n                                          dbo.CustomerOrder.CustomerOrderStatus, dbo.CustomerOrder.CustomerOrderAtf, dbo.CustomerOrder.CustomerOrderNumber, \r\n                                          dbo.CustomerOrder.CustomerOrderDate, dbo.PaymentMode.Code, dbo.PaymentMode.Name, dbo.tblCustomer.CustNo, dbo.tblCustomer.CustName, \r\n                                          dbo.Vizitor.VizitorCode, dbo.Vizitor.VizitorName\r\n                    FROM         dbo.CustomerOrder LEFT OUTER JOIN\r\n                                          dbo.tblCustomer ON dbo.CustomerOrder.GCustomerID = dbo.tblCustomer.GCustomerID LEFT OUTER JOIN\r\n                                          dbo.PaymentMode ON dbo.CustomerOrder.GPaymentModeID = dbo.PaymentMode.GPaymentModeID LEFT OUTER JOIN\r\n                                          dbo.Vizitor ON dbo.CustomerOrder.GVisitorID = dbo.Vizitor.GVisitorID"; 
             var outList = new List<CustomerOrderModel>();
-            IDataReader reader = cmd.ExecuteReader();
-            while (reader.Read())
-                outList.Add(ConvertDataRowToObjectNew(reader));
-            reader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader reader = null;
+            try
+            {
+                reader = cmd.ExecuteReader();
+                while (reader.Read())
+                    outList.Add(ConvertDataRowToObjectNew(reader));
+            }
+            finally
+            {
+                if (reader != null) reader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return outList;
         }
 
@@ -243,8 +264,14 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@OkBy", okBy); 
             cmd.Parameters.AddWithValue("@OkDate", okDate); 
             cmd.Parameters.AddWithValue("@Status", status); 
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -257,8 +284,14 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CustomerOrderDelete";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCustomerOrderID", GcustomerOrderID); 
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -269,20 +302,26 @@ namespace DORSANEX.CRMDAL
         {
 
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
-            // SELECT * returns only CustomerOrder columns, while ConvertDataRowToObject also reads
-            // Name, Code, CustName and CustNo.
-            cmd.CommandText = "SELECT * FROM CustomerOrder WHERE CustomerOrderNumber = @CustomerOrderNumber AND GCustomerOrderID != @GCustomerOrderID";
+            // The left joins supply Name, Code, CustName and CustNo, which ConvertDataRowToObject
+            // also reads.
+            cmd.CommandText = "SELECT dbo.CustomerOrder.*, dbo.PaymentMode.Code, dbo.PaymentMode.Name, dbo.tblCustomer.CustNo, dbo.tblCustomer.CustName FROM dbo.CustomerOrder LEFT OUTER JOIN dbo.tblCustomer ON dbo.CustomerOrder.GCustomerID = dbo.tblCustomer.GCustomerID LEFT OUTER JOIN dbo.PaymentMode ON dbo.CustomerOrder.GPaymentModeID = dbo.PaymentMode.GPaymentModeID WHERE dbo.CustomerOrder.CustomerOrderNumber = @CustomerOrderNumber AND dbo.CustomerOrder.GCustomerOrderID != @GCustomerOrderID";
             cmd.Parameters.AddWithValue("@CustomerOrderNumber", CustomerOrderNumber); 
             cmd.Parameters.AddWithValue("@GCustomerOrderID", GCustomerOrderID); 
-            IDataReader reader = cmd.ExecuteReader();
+            IDataReader reader = null;
             // With no duplicate the result is an empty model, not null, so callers must test a
             // field such as GCustomerOrderID rather than testing for null.
             var model = new CustomerOrderModel();
-            if (reader.Read())
-                model = ConvertDataRowToObject(reader);
-
-            reader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                reader = cmd.ExecuteReader();
+                if (reader.Read())
+                    model = ConvertDataRowToObject(reader);
+            }
+            finally
+            {
+                if (reader != null) reader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return model;
         }
 
@@ -300,16 +339,22 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "SELECT ISNULL(MAX(CAST(CustomerOrderNumber AS BIGINT)),0) + 1 AS CustomerOrderNumber "
                               + "FROM CustomerOrder";
 
-            IDataReader reader = cmd.ExecuteReader();
+            IDataReader reader = null;
             var outCode = "";
 
-            // PadLeft only pads and never truncates, so numbers above 999999 come back longer than
-            // six digits.
-            if (reader.Read())
-                outCode = reader["CustomerOrderNumber"].ToString().PadLeft(6, '0');
-
-            reader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                reader = cmd.ExecuteReader();
+                // PadLeft only pads and never truncates, so numbers above 999999 come back longer than
+                // six digits.
+                if (reader.Read())
+                    outCode = reader["CustomerOrderNumber"].ToString().PadLeft(6, '0');
+            }
+            finally
+            {
+                if (reader != null) reader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return outCode;
         }
 
@@ -322,8 +367,14 @@ namespace DORSANEX.CRMDAL
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = "Update CustomerOrder set CustomerOrderStatus = 1 where GCustomerOrderID = @GCustomerOrderID";
             cmd.Parameters.AddWithValue("@GCustomerOrderID", GcustomerOrderID); 
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         
         /// <summary>
@@ -339,11 +390,18 @@ namespace DORSANEX.CRMDAL
              cmd.CommandText = "SELECT     dbo.CustomerOrder.GCustomerOrderID,dbo.CustomerOrder.CustomerOrderID, dbo.CustomerOrder.GCustomerID, dbo.CustomerOrder.GVisitorID, dbo.CustomerOrder.GPaymentModeID, \r\n                      dbo.CustomerOrder.OkDate, dbo.CustomerOrder.Status, dbo.CustomerOrder.OkBy, dbo.CustomerOrder.LastUpdatedDate, \r\n                      dbo.CustomerOrder.LastUpdatedBy, dbo.CustomerOrder.CreatedDate, dbo.CustomerOrder.CustomerOrderDesc, dbo.CustomerOrder.CreatedBy, \r\n                      dbo.CustomerOrder.CustomerOrderStatus, dbo.CustomerOrder.CustomerOrderAtf, dbo.CustomerOrder.CustomerOrderNumber, \r\n                      dbo.CustomerOrder.CustomerOrderDate, dbo.PaymentMode.Code, dbo.PaymentMode.Name, dbo.tblCustomer.CustNo, dbo.tblCustomer.CustName, \r\n                      dbo.Vizitor.VizitorCode, dbo.Vizitor.VizitorName\r\n                    FROM         dbo.CustomerOrder RIGHT OUTER JOIN\r\n                                          dbo.OrderGroupDetail ON dbo.CustomerOrder.GCustomerOrderID = dbo.OrderGroupDetail.GCustomerOrderID LEFT OUTER JOIN\r\n                                          dbo.tblCustomer ON dbo.CustomerOrder.GCustomerID = dbo.tblCustomer.GCustomerID LEFT OUTER JOIN\r\n                                          dbo.PaymentMode ON dbo.CustomerOrder.GPaymentModeID = dbo.PaymentMode.GPaymentModeID LEFT OUTER JOIN\r\n                                          dbo.Vizitor ON dbo.CustomerOrder.GVisitorID = dbo.Vizitor.GVisitorID\r\n                    WHERE     (dbo.OrderGroupDetail.GOrderGroupID = @GOrderGroupID)"; 
             cmd.Parameters.AddWithValue("@GOrderGroupID", GOrderGroupID);
             var outList = new List<CustomerOrderModel>();
-            IDataReader reader = cmd.ExecuteReader();
-            while (reader.Read())
-                outList.Add(ConvertDataRowToObjectNew(reader));
-            reader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader reader = null;
+            try
+            {
+                reader = cmd.ExecuteReader();
+                while (reader.Read())
+                    outList.Add(ConvertDataRowToObjectNew(reader));
+            }
+            finally
+            {
+                if (reader != null) reader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return outList;
          
         }

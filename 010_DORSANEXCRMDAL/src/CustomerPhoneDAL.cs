@@ -187,12 +187,18 @@ namespace DORSANEX.CRMDAL
             sqlCmd.Parameters.AddWithValue("@VisitPriod", CustomerPhone.VisitPriod);
 
             // If the procedure returns no row, or NULL, Convert.ToString gives "" and the Guid
-            // constructor throws FormatException. In that case the close call below is not
-            // reached.
-            Guid newGCustomerPhoneID = new Guid(Convert.ToString(sqlCmd.ExecuteScalar()));
-            // The connection is closed only after the scalar has been read. The transaction is
-            // handed along to the helper as well.
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            // constructor throws FormatException. In that case the close call below still runs.
+            Guid newGCustomerPhoneID;
+            try
+            {
+                newGCustomerPhoneID = new Guid(Convert.ToString(sqlCmd.ExecuteScalar()));
+            }
+            finally
+            {
+                // The connection is closed only after the scalar has been read. The transaction is
+                // handed along to the helper as well.
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return newGCustomerPhoneID;
         }
         /// <summary>
@@ -205,16 +211,24 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "usp_CustomerPhoneSelect";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@GCustomerPhoneID", GCustomerPhoneID);
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
+            IDataReader iDataReader = null;
             CustomerPhoneModel CustomerPhone = null;
-            if (iDataReader.Read())
+            try
             {
-                CustomerPhone = CustomerPhoneDAL.ConvertDataRowToObject(iDataReader);
+                iDataReader = sqlCmd.ExecuteReader();
+                if (iDataReader.Read())
+                {
+                    CustomerPhone = CustomerPhoneDAL.ConvertDataRowToObject(iDataReader);
+                }
             }
-            // The reader is closed before the connection is handed back. A connection can hold
-            // only one open reader at a time unless MARS is enabled.
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            finally
+            {
+                // The reader is closed before the connection is handed back. A connection can hold
+                // only one open reader at a time unless MARS is enabled.
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return CustomerPhone;
         }
         /// <summary>
@@ -226,15 +240,23 @@ namespace DORSANEX.CRMDAL
             SqlCommand sqlCmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             sqlCmd.CommandText = "usp_CustomerPhoneSelectAll";
             sqlCmd.CommandType = CommandType.StoredProcedure;
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
+            IDataReader iDataReader = null;
             System.Collections.Generic.List<CustomerPhoneModel> listCustomerPhones = new System.Collections.Generic.List<CustomerPhoneModel>();
-            while (iDataReader.Read())
+            try
             {
-                listCustomerPhones.Add(CustomerPhoneDAL.ConvertDataRowToObject(iDataReader));
+                iDataReader = sqlCmd.ExecuteReader();
+                while (iDataReader.Read())
+                {
+                    listCustomerPhones.Add(CustomerPhoneDAL.ConvertDataRowToObject(iDataReader));
 
+                }
             }
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return listCustomerPhones;
         }
         /// <summary>
@@ -354,8 +376,14 @@ namespace DORSANEX.CRMDAL
                    
             // The number of affected rows is ignored, so an Update that matches no row returns
             // without any sign of it.
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -368,8 +396,14 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "usp_CustomerPhoneDelete";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@GCustomerPhoneID", GCustomerPhoneID);
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -387,9 +421,15 @@ namespace DORSANEX.CRMDAL
             // the left with zeros to six characters. With a largest value of 41 it returns
             // "000042", and with an empty table ISNULL turns the missing MAX into 0, so it returns
             // "000001". PadLeft never shortens, so 1234567 comes back as all seven digits.
-            string nextNumber = sqlCmd.ExecuteScalar().ToString().PadLeft(6, '0');
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            string nextNumber;
+            try
+            {
+                nextNumber = sqlCmd.ExecuteScalar().ToString().PadLeft(6, '0');
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return nextNumber;
         }
     }

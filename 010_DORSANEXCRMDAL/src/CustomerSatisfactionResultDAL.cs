@@ -51,20 +51,21 @@ namespace DORSANEX.CRMDAL
             SqlCommand iSqlCommand = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             iSqlCommand.CommandText = "SELECT * FROM View_CustomerSatisfactionResult WHERE GCSResultID = @GCSResultID";
             iSqlCommand.Parameters.AddWithValue("@GCSResultID", GCSResultID);
-            IDataReader iDataReader = iSqlCommand.ExecuteReader();
-            if (iDataReader.Read())
+            IDataReader iDataReader = null;
+            CustomerSatisfactionResultModel iCustomerSatisfactionResultModel = null;
+            try
             {
-                CustomerSatisfactionResultModel iCustomerSatisfactionResultModel = ConvertDataRowToObject(iDataReader);
-                iDataReader.Close();
-                DorsanexConnectionManager.CloseConnection(iSqlCommand.Connection, sqlTran);
-                return iCustomerSatisfactionResultModel;
+                iDataReader = iSqlCommand.ExecuteReader();
+                if (iDataReader.Read())
+                    iCustomerSatisfactionResultModel = ConvertDataRowToObject(iDataReader);
             }
-            else
+            finally
             {
-                iDataReader.Close();
+                if (iDataReader != null)
+                    iDataReader.Close();
                 DorsanexConnectionManager.CloseConnection(iSqlCommand.Connection, sqlTran);
-                return null;
             }
+            return iCustomerSatisfactionResultModel;
         }
 
         /// <summary>
@@ -75,11 +76,19 @@ namespace DORSANEX.CRMDAL
             SqlCommand iSqlCommand = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             iSqlCommand.CommandText = "SELECT * From View_CustomerSatisfactionResult";
             List<CustomerSatisfactionResultModel> lstCustomerSatisfactionResultModel = new List<CustomerSatisfactionResultModel>();
-            IDataReader iDataReader = iSqlCommand.ExecuteReader();
-            while (iDataReader.Read())
-                lstCustomerSatisfactionResultModel.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(iSqlCommand.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = iSqlCommand.ExecuteReader();
+                while (iDataReader.Read())
+                    lstCustomerSatisfactionResultModel.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(iSqlCommand.Connection, sqlTran);
+            }
             return lstCustomerSatisfactionResultModel;
         }
 
@@ -132,26 +141,32 @@ BEGIN
         @CreatedDate
     )
 END";
-            foreach (CustomerSatisfactionResultModel iCustomerSatisfactionResultModel in LstCustomerSatisfactionResult)
+            try
             {
-                // Parameters must be cleared for each row, since adding the same names again to
-                // the reused command would give duplicates.
-                iSqlCommand.Parameters.Clear();
-                iSqlCommand.Parameters.AddWithValue("@GCSResultID", iCustomerSatisfactionResultModel.GCSResultID);
-                iSqlCommand.Parameters.AddWithValue("@GCSTourDetailID", iCustomerSatisfactionResultModel.GCSTourDetailID);
-                iSqlCommand.Parameters.AddWithValue("@RegDate", iCustomerSatisfactionResultModel.RegDate);
-                iSqlCommand.Parameters.AddWithValue("@GCSParamID", iCustomerSatisfactionResultModel.GCSParamID);
-                iSqlCommand.Parameters.AddWithValue("@Result", iCustomerSatisfactionResultModel.Result);
-                iSqlCommand.Parameters.AddWithValue("@ResultDesc", iCustomerSatisfactionResultModel.ResultDesc);
-                iSqlCommand.Parameters.AddWithValue("@CreatedBy", iCustomerSatisfactionResultModel.CreatedBy);
-                iSqlCommand.Parameters.AddWithValue("@CreatedDate", iCustomerSatisfactionResultModel.CreatedDate);
-                iSqlCommand.Parameters.AddWithValue("@LastUpdatedBy", iCustomerSatisfactionResultModel.LastUpdatedBy);
-                iSqlCommand.Parameters.AddWithValue("@LastUpdatedDate", iCustomerSatisfactionResultModel.LastUpdatedDate);
-                // Rows are written one by one. If one fails, earlier rows stay written unless the
-                // caller supplied a transaction and rolls it back.
-                iSqlCommand.ExecuteNonQuery();
+                foreach (CustomerSatisfactionResultModel iCustomerSatisfactionResultModel in LstCustomerSatisfactionResult)
+                {
+                    // Parameters must be cleared for each row, since adding the same names again to
+                    // the reused command would give duplicates.
+                    iSqlCommand.Parameters.Clear();
+                    iSqlCommand.Parameters.AddWithValue("@GCSResultID", iCustomerSatisfactionResultModel.GCSResultID);
+                    iSqlCommand.Parameters.AddWithValue("@GCSTourDetailID", iCustomerSatisfactionResultModel.GCSTourDetailID);
+                    iSqlCommand.Parameters.AddWithValue("@RegDate", iCustomerSatisfactionResultModel.RegDate);
+                    iSqlCommand.Parameters.AddWithValue("@GCSParamID", iCustomerSatisfactionResultModel.GCSParamID);
+                    iSqlCommand.Parameters.AddWithValue("@Result", iCustomerSatisfactionResultModel.Result);
+                    iSqlCommand.Parameters.AddWithValue("@ResultDesc", iCustomerSatisfactionResultModel.ResultDesc);
+                    iSqlCommand.Parameters.AddWithValue("@CreatedBy", iCustomerSatisfactionResultModel.CreatedBy);
+                    iSqlCommand.Parameters.AddWithValue("@CreatedDate", iCustomerSatisfactionResultModel.CreatedDate);
+                    iSqlCommand.Parameters.AddWithValue("@LastUpdatedBy", iCustomerSatisfactionResultModel.LastUpdatedBy);
+                    iSqlCommand.Parameters.AddWithValue("@LastUpdatedDate", iCustomerSatisfactionResultModel.LastUpdatedDate);
+                    // Rows are written one by one. If one fails, earlier rows stay written unless the
+                    // caller supplied a transaction and rolls it back.
+                    iSqlCommand.ExecuteNonQuery();
+                }
             }
-            DorsanexConnectionManager.CloseConnection(iSqlCommand.Connection, sqlTran);
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(iSqlCommand.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -162,8 +177,14 @@ END";
             SqlCommand iSqlCommand = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             iSqlCommand.CommandText = "DELETE FROM [CustomerSatisfactionResult] WHERE [GCSResultID] = @GCSResultID ";
             iSqlCommand.Parameters.AddWithValue("@GCSResultID", GCSResultID);
-            iSqlCommand.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(iSqlCommand.Connection, sqlTran);
+            try
+            {
+                iSqlCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(iSqlCommand.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -187,14 +208,22 @@ FROM  dbo.CustomerSatisfactionParams LEFT OUTER JOIN
 			dbo.TUA_User AS TUA_User_1 ON CustomerSatisfactionResult.LastUpdatedBy = TUA_User_1.GuCode
 	 WHERE GCSTourDetailID = @GCSTourDetailID) AS CSResult ON CSResult.GCSParamID = dbo.CustomerSatisfactionParams.GCSParamID";
             iSqlCommand.Parameters.AddWithValue("@GCSTourDetailID", GCSTourDetailID);
-            IDataReader iDataReader = iSqlCommand.ExecuteReader();
+            IDataReader iDataReader = null;
             List<CustomerSatisfactionResultModel> lstCustomerSatisfactionResult = new List<CustomerSatisfactionResultModel>();
-            while (iDataReader.Read())
+            try
             {
-                lstCustomerSatisfactionResult.Add(ConvertDataRowToObject(iDataReader));
+                iDataReader = iSqlCommand.ExecuteReader();
+                while (iDataReader.Read())
+                {
+                    lstCustomerSatisfactionResult.Add(ConvertDataRowToObject(iDataReader));
+                }
             }
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(iSqlCommand.Connection, sqlTran);
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(iSqlCommand.Connection, sqlTran);
+            }
             return lstCustomerSatisfactionResult;
         }
     }

@@ -26,6 +26,9 @@ namespace DORSANEX.CRMDAL
             if (iDataReader["GCSTourDetailID"] != DBNull.Value)
                 CSTourDetail.GCSTourDetailID = new Guid(iDataReader["GCSTourDetailID"].ToString());
 
+            if (iDataReader["GCustomerSatisfactionTourID"] != DBNull.Value)
+                CSTourDetail.GCustomerSatisfactionTourID = new Guid(iDataReader["GCustomerSatisfactionTourID"].ToString());
+
             CSTourDetail.CSTourNumber = iDataReader["CSTourNumber"].ToString();
 
             if (iDataReader["GCustomerID"] != DBNull.Value)
@@ -112,11 +115,19 @@ namespace DORSANEX.CRMDAL
             SqlCom.Parameters.AddWithValue("@CSTourDetailStatusCode", CSTourDetail.CSTourDetailStatusCode);
 
             // The procedure must return the new id as its first column. A NULL or empty result
-            // makes new Guid throw, and the connection close that follows is then skipped.
-            Guid CustomerTourID = new Guid(Convert.ToString(SqlCom.ExecuteScalar()));
-            // The connection is closed only after the scalar has been read. The helper also
-            // receives sqlTran, so closing can depend on whether a transaction is in use.
-            DorsanexConnectionManager.CloseConnection(SqlCom.Connection, sqlTran);
+            // makes new Guid throw.
+            Guid CustomerTourID;
+            try
+            {
+                CustomerTourID = new Guid(Convert.ToString(SqlCom.ExecuteScalar()));
+            }
+            finally
+            {
+                // The connection is closed after the scalar has been read, or when reading it
+                // fails. The helper also receives sqlTran, so closing can depend on whether a
+                // transaction is in use.
+                DorsanexConnectionManager.CloseConnection(SqlCom.Connection, sqlTran);
+            }
 
             return CustomerTourID;
         }
@@ -132,17 +143,25 @@ namespace DORSANEX.CRMDAL
             SqlCom.CommandText = "SELECT * FROM View_CustomerSatisfactionTourDetail WHERE GCSTourDetailID = @GCSTourDetailID";
             SqlCom.Parameters.AddWithValue("@GCSTourDetailID", GCSTourDetailID);
 
-            IDataReader iDataReader = SqlCom.ExecuteReader();
+            IDataReader iDataReader = null;
             CustomerSatisfactionTourDetailModel CSTourDetail = null;
-            if (iDataReader.Read())
+            try
             {
-                CSTourDetail = ConvertDataRowToObject(iDataReader);
+                iDataReader = SqlCom.ExecuteReader();
+                if (iDataReader.Read())
+                {
+                    CSTourDetail = ConvertDataRowToObject(iDataReader);
+                }
             }
-            // The reader is closed before the connection, so the connection is no longer busy with
-            // an open reader when it is released.
-            iDataReader.Close();
+            finally
+            {
+                // The reader is closed before the connection, so the connection is no longer busy with
+                // an open reader when it is released.
+                if (iDataReader != null)
+                    iDataReader.Close();
 
-            DorsanexConnectionManager.CloseConnection(SqlCom.Connection, sqlTran);
+                DorsanexConnectionManager.CloseConnection(SqlCom.Connection, sqlTran);
+            }
 
             return CSTourDetail;
         }
@@ -158,15 +177,23 @@ namespace DORSANEX.CRMDAL
             SqlCom.CommandText = "SELECT * FROM View_CustomerSatisfactionTourDetail WHERE CSTourDetailStatusCode = @CSTourDetailStatusCode";
             SqlCom.Parameters.AddWithValue("@CSTourDetailStatusCode", StatusCode);
             List<CustomerSatisfactionTourDetailModel> CSTourDetailList = new List<CustomerSatisfactionTourDetailModel>();
-            IDataReader iDataReader = SqlCom.ExecuteReader();
-
-            while (iDataReader.Read())
+            IDataReader iDataReader = null;
+            try
             {
-                CSTourDetailList.Add(ConvertDataRowToObject(iDataReader));
-            }
-            iDataReader.Close();
+                iDataReader = SqlCom.ExecuteReader();
 
-            DorsanexConnectionManager.CloseConnection(SqlCom.Connection, sqlTran);
+                while (iDataReader.Read())
+                {
+                    CSTourDetailList.Add(ConvertDataRowToObject(iDataReader));
+                }
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+
+                DorsanexConnectionManager.CloseConnection(SqlCom.Connection, sqlTran);
+            }
 
             return CSTourDetailList;
         }
@@ -182,16 +209,24 @@ namespace DORSANEX.CRMDAL
             SqlCom.CommandText = "SELECT * FROM View_CustomerSatisfactionTourDetail WHERE GCustomerSatisfactionTourID = @GCustomerSatisfactionTourID ORDER BY RowNo";
             SqlCom.Parameters.AddWithValue("@GCustomerSatisfactionTourID", GCustomerSatisfactionTourID);
             
-            IDataReader iDataReader = SqlCom.ExecuteReader();
+            IDataReader iDataReader = null;
             List<CustomerSatisfactionTourDetailModel> CSTourDetailList = new List<CustomerSatisfactionTourDetailModel>();
-
-            while (iDataReader.Read())
+            try
             {
-                CSTourDetailList.Add(ConvertDataRowToObject(iDataReader));
-            }
-            iDataReader.Close();
+                iDataReader = SqlCom.ExecuteReader();
 
-            DorsanexConnectionManager.CloseConnection(SqlCom.Connection, sqlTran);
+                while (iDataReader.Read())
+                {
+                    CSTourDetailList.Add(ConvertDataRowToObject(iDataReader));
+                }
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+
+                DorsanexConnectionManager.CloseConnection(SqlCom.Connection, sqlTran);
+            }
 
             return CSTourDetailList;
         }
@@ -206,8 +241,14 @@ namespace DORSANEX.CRMDAL
             SqlCommand SqlCom = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             SqlCom.CommandText = "Delete From CustomerSatisfactionTourDetail Where GCSTourDetailID = @GCSTourDetailID";
             SqlCom.Parameters.AddWithValue("@GCSTourDetailID", GCSTourDetailID);
-            SqlCom.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(SqlCom.Connection, sqlTran);
+            try
+            {
+                SqlCom.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(SqlCom.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -221,8 +262,14 @@ namespace DORSANEX.CRMDAL
             SqlCom.CommandText = "DELETE FROM CustomerSatisfactionTourDetail " +
                                  "WHERE GCustomerSatisfactionTourID = @GCustomerSatisfactionTourID ";
             SqlCom.Parameters.AddWithValue("@GCustomerSatisfactionTourID", GCustomerSatisfactionTourID);
-            SqlCom.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(SqlCom.Connection, sqlTran);
+            try
+            {
+                SqlCom.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(SqlCom.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -252,8 +299,14 @@ namespace DORSANEX.CRMDAL
             SqlCom.CommandText = "UPDATE CustomerSatisfactionTourDetail SET CSTourDetailStatusCode = @CSTourDetailStatusCode WHERE GCSTourDetailID = @GCSTourDetailID";
             SqlCom.Parameters.AddWithValue("@GCSTourDetailID", CSTourDetail.GCSTourDetailID);
             SqlCom.Parameters.AddWithValue("@CSTourDetailStatusCode", CSTourDetail.CSTourDetailStatusCode);
-            SqlCom.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(SqlCom.Connection, sqlTran);
+            try
+            {
+                SqlCom.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(SqlCom.Connection, sqlTran);
+            }
         }
     }
 }

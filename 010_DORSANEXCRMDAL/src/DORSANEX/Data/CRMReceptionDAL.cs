@@ -143,10 +143,15 @@ namespace DORSANEX.Data
             else
                 cmd.Parameters.AddWithValue("@LastUpdatedDate", CRMReception.LastUpdatedDate);
 
-            Guid edtiD = new Guid(Convert.ToString(cmd.ExecuteScalar()));
-
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            Guid edtiD;
+            try
+            {
+                edtiD = new Guid(Convert.ToString(cmd.ExecuteScalar()));
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return edtiD;
         }
 
@@ -167,15 +172,21 @@ namespace DORSANEX.Data
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCRMReceptionID", gCRMReceptionID);
 
-            IDataReader iDataReader = cmd.ExecuteReader();
-            if (iDataReader.Read())
-                return ConvertDataRowToObject(iDataReader);
-            else
+            CRMReceptionModel result = null;
+            IDataReader iDataReader = null;
+            try
             {
-                iDataReader.Close();
-                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return null;
+                iDataReader = cmd.ExecuteReader();
+                if (iDataReader.Read())
+                    result = ConvertDataRowToObject(iDataReader);
             }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
+            return result;
         }
 
 
@@ -195,14 +206,20 @@ namespace DORSANEX.Data
             cmd.Parameters.AddWithValue("@FinancialYear", FinancialYear);
             cmd.Parameters.AddWithValue("@EndWorking", EndWorking);
 
-            IDataReader iDataReader = cmd.ExecuteReader();
             List<CRMReceptionModel> allBgrs = new List<CRMReceptionModel>();
-
-            while (iDataReader.Read())
-                allBgrs.Add(ConvertDataRowToObject(iDataReader));
-
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
+                while (iDataReader.Read())
+                    allBgrs.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return allBgrs;
         }
 
@@ -286,9 +303,14 @@ namespace DORSANEX.Data
             else
                 cmd.Parameters.AddWithValue("@LastUpdatedDate", CRMReception.LastUpdatedDate);
 
-            cmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
 
@@ -306,9 +328,14 @@ namespace DORSANEX.Data
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCRMReceptionID", gCRMReceptionID);
 
-            cmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary> 
@@ -317,11 +344,18 @@ namespace DORSANEX.Data
         public static string GetNewCode(int FinancialYear, SqlConnection sqlcon = null, SqlTransaction sqlTran = null)
         {
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(sqlcon, sqlTran, "");
-            cmd.CommandText = "SELECT ISNULL(MAX(CAST(CRMReceptionNo AS INT)), 0) + 1 FROM CRMReception";
+            cmd.CommandText = "SELECT ISNULL(MAX(CAST(CRMReceptionNo AS INT)), 0) + 1 FROM CRMReception WHERE FinancialYear = @FinancialYear";
             cmd.CommandType = CommandType.Text;
             cmd.Parameters.AddWithValue("@FinancialYear", FinancialYear);
-            object ret = cmd.ExecuteScalar();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            object ret;
+            try
+            {
+                ret = cmd.ExecuteScalar();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return ret.ToString();
         }
 
@@ -369,14 +403,20 @@ WHERE CRMReception.GCRMReceptionID = @GCRMReceptionID OR @GCRMReceptionID IS NUL
             else
                 cmd.Parameters.AddWithValue("@GCRMReceptionID", GCRMReceptionID);
 
-            IDataReader iDataReader = cmd.ExecuteReader();
             List<CRMReceptionWithDetailModel> allBgrs = new List<CRMReceptionWithDetailModel>();
-
-            while (iDataReader.Read())
-                allBgrs.Add(ConvertDataRowToObjectWithDetail(iDataReader));
-
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
+                while (iDataReader.Read())
+                    allBgrs.Add(ConvertDataRowToObjectWithDetail(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return allBgrs;
         }
         private static CRMReceptionWithDetailModel ConvertDataRowToObjectWithDetail(IDataReader iDataReader)
@@ -485,14 +525,20 @@ WHERE        (dbo.CRMReception.CRMReceptionDate BETWEEN @FromDate AND @ToDate)";
                 " WHERE FinancialYear = @FinancialYear AND " + StrCond;
             cmd.Parameters.AddWithValue("@FinancialYear", FinancialYear);
 
-            IDataReader iDataReader = cmd.ExecuteReader();
             List<CRMReceptionModel> allBgrs = new List<CRMReceptionModel>();
-
-            while (iDataReader.Read())
-                allBgrs.Add(ConvertDataRowToObject(iDataReader));
-
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
+                while (iDataReader.Read())
+                    allBgrs.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return allBgrs;
         }
 
@@ -506,18 +552,27 @@ SqlTransaction sqlTran = null)
             cmd.Parameters.AddWithValue("@GCRMReceptionID", GCRMReceptionID);
 
             CRMReceptionSendModel model = new CRMReceptionSendModel();
-            IDataReader iDataReader = cmd.ExecuteReader();
-            if (iDataReader.Read())
+            IDataReader iDataReader = null;
+            try
             {
-                model.GCRMReceptionSendID = new System.Guid(iDataReader["GCRMReceptionSendID"].ToString());
-                model.PSDate = iDataReader["PSDate"].ToString();
-                model.PSDescription = iDataReader["PSDescription"].ToString();
-                model.PSReciever = iDataReader["PSReciever"].ToString();
-                model.GCRMReceptionID = GCRMReceptionID;
-                if (!iDataReader["SendSMSCheck"].Equals(DBNull.Value))
-                    model.SendSMSCheck = Boolean.Parse(iDataReader["SendSMSCheck"].ToString());
+                iDataReader = cmd.ExecuteReader();
+                if (iDataReader.Read())
+                {
+                    model.GCRMReceptionSendID = new System.Guid(iDataReader["GCRMReceptionSendID"].ToString());
+                    model.PSDate = iDataReader["PSDate"].ToString();
+                    model.PSDescription = iDataReader["PSDescription"].ToString();
+                    model.PSReciever = iDataReader["PSReciever"].ToString();
+                    model.GCRMReceptionID = GCRMReceptionID;
+                    if (!iDataReader["SendSMSCheck"].Equals(DBNull.Value))
+                        model.SendSMSCheck = Boolean.Parse(iDataReader["SendSMSCheck"].ToString());
+                }
             }
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return model;
         }
 
@@ -536,8 +591,14 @@ SqlTransaction sqlTran = null)
             cmd.Parameters.AddWithValue("@PSReciever", CRMReceptionSend.PSReciever);
             cmd.Parameters.AddWithValue("@PSDescription", CRMReceptionSend.PSDescription);
             cmd.Parameters.AddWithValue("@SendSMSCheck", CRMReceptionSend.SendSMSCheck);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         public static void UpdateStatus(CRMReceptionModel CRMReception, SqlConnection sqlcon = null, SqlTransaction sqlTran = null)
@@ -550,9 +611,14 @@ SqlTransaction sqlTran = null)
             cmd.Parameters.AddWithValue("@GCRMReceptionStatusID", CRMReception.GCRMReceptionStatusID);
             cmd.Parameters.AddWithValue("@ExitDate", CRMReception.ExitDate);
 
-            cmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         #endregion Methods
     }

@@ -143,11 +143,18 @@ namespace DORSANEX.Data
             cmd.Parameters.AddWithValue("@EstimatedPrice", CRMReceptionDetail.EstimatedPrice);
             // new Guid throws if the procedure returns no row or a value that is not a Guid,
             // because Convert.ToString of null gives "".
-            Guid gCRMReceptionDetailID = new Guid(Convert.ToString(cmd.ExecuteScalar()));
-            // CloseConnection is called after each command. Passing sqlTran lets the manager keep
-            // a connection open while a caller's transaction still owns it. If the command throws,
-            // this line is never reached.
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            Guid gCRMReceptionDetailID;
+            try
+            {
+                gCRMReceptionDetailID = new Guid(Convert.ToString(cmd.ExecuteScalar()));
+            }
+            finally
+            {
+                // CloseConnection is called after each command. Passing sqlTran lets the manager keep
+                // a connection open while a caller's transaction still owns it. It runs in a finally
+                // block, so it is also reached when the command throws.
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return gCRMReceptionDetailID;
         }
         /// <summary>
@@ -161,16 +168,24 @@ namespace DORSANEX.Data
             cmd.CommandText = "usp_CRMReceptionDetailSelect";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCRMReceptionDetailID", gCRMReceptionDetailID);
-            IDataReader iDataReader = cmd.ExecuteReader();
+            IDataReader iDataReader = null;
             CRMReceptionDetailModel objCRMReceptionDetail = null;
-            if (iDataReader.Read())
+            try
             {
-                objCRMReceptionDetail = ConvertDataRowToObject(iDataReader);
+                iDataReader = cmd.ExecuteReader();
+                if (iDataReader.Read())
+                {
+                    objCRMReceptionDetail = ConvertDataRowToObject(iDataReader);
+                }
             }
-            // The reader must be closed before the connection is released, because a SqlConnection
-            // cannot run another command while a reader is still open on it.
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            finally
+            {
+                // The reader must be closed before the connection is released, because a SqlConnection
+                // cannot run another command while a reader is still open on it.
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return objCRMReceptionDetail;
         }
         /// <summary>
@@ -183,14 +198,22 @@ namespace DORSANEX.Data
             cmd.CommandText = "usp_CRMReceptionDetailSelectByGCRMReceptionID";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCRMReceptionID", gCRMReceptionID);
-            IDataReader iDataReader = cmd.ExecuteReader();
+            IDataReader iDataReader = null;
             List<CRMReceptionDetailModel> objCRMReceptionDetailList = new List<CRMReceptionDetailModel>();
-            while (iDataReader.Read())
+            try
             {
-                objCRMReceptionDetailList.Add(ConvertDataRowToObject(iDataReader));
+                iDataReader = cmd.ExecuteReader();
+                while (iDataReader.Read())
+                {
+                    objCRMReceptionDetailList.Add(ConvertDataRowToObject(iDataReader));
+                }
             }
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return objCRMReceptionDetailList;
 
         }
@@ -206,8 +229,14 @@ namespace DORSANEX.Data
             cmd.CommandText = "usp_CRMReceptionDetailDeleteByGCRMReceptionID";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCRMReceptionID", gCRMReceptionID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         #endregion
     }

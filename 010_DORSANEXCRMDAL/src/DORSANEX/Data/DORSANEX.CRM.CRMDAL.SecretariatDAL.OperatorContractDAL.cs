@@ -103,10 +103,17 @@ namespace DORSANEX.Data
 
             // The scalar goes through Convert.ToString. If the procedure returns no row, this
             // gives an empty string and the Guid constructor throws FormatException.
-            System.Guid newGUID = new System.Guid(Convert.ToString(cmd.ExecuteScalar()));
-            // The same sqlTran is handed back, so the helper sees whether the call was part of a
-            // caller's transaction.
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            System.Guid newGUID;
+            try
+            {
+                newGUID = new System.Guid(Convert.ToString(cmd.ExecuteScalar()));
+            }
+            finally
+            {
+                // The same sqlTran is handed back, so the helper sees whether the call was part of a
+                // caller's transaction.
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
             return newGUID;
         }
@@ -125,18 +132,24 @@ namespace DORSANEX.Data
             else
                 cmd.Parameters.AddWithValue("@GOperatorContractID", gOperatorContractID);
 
-            // Only the first row is mapped. Any further rows are ignored.
-            IDataReader idr = cmd.ExecuteReader();
-
-            // idr.Read() 一個實例只能使用一次
-            if (idr.Read())
-                return ConvertDataRowToObject(idr);
-            else
+            IDataReader idr = null;
+            DORSANEX.Model.OperatorContractModel obj = null;
+            try
             {
-                idr.Close();
-                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return null;
+                // Only the first row is mapped. Any further rows are ignored.
+                idr = cmd.ExecuteReader();
+
+                // idr.Read() 一個實例只能使用一次
+                if (idr.Read())
+                    obj = ConvertDataRowToObject(idr);
             }
+            finally
+            {
+                if (idr != null)
+                    idr.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
+            return obj;
         }
 
         /// <summary>
@@ -150,17 +163,23 @@ namespace DORSANEX.Data
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@OperatorContractID", operatorContractID);
 
-            IDataReader idr = cmd.ExecuteReader();
-
-            // idr.Read() 一個實例只能使用一次
-            if (idr.Read())
-                return ConvertDataRowToObject(idr);
-            else
+            IDataReader idr = null;
+            DORSANEX.Model.OperatorContractModel obj = null;
+            try
             {
-                idr.Close();
-                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return null;
+                idr = cmd.ExecuteReader();
+
+                // idr.Read() 一個實例只能使用一次
+                if (idr.Read())
+                    obj = ConvertDataRowToObject(idr);
             }
+            finally
+            {
+                if (idr != null)
+                    idr.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
+            return obj;
         }
 
         /// <summary>
@@ -182,15 +201,21 @@ namespace DORSANEX.Data
 
             List<DORSANEX.Model.OperatorContractModel> objs = new List<DORSANEX.Model.OperatorContractModel>();
 
-            // The using block releases the reader even if a row fails to parse.
-            using (IDataReader idr = cmd.ExecuteReader())
+            try
             {
-                while (idr.Read())
-                    objs.Add(ConvertDataRowToObject(idr));
-                idr.Close();
+                // The using block releases the reader even if a row fails to parse.
+                using (IDataReader idr = cmd.ExecuteReader())
+                {
+                    while (idr.Read())
+                        objs.Add(ConvertDataRowToObject(idr));
+                    idr.Close();
+                }
             }
-            // The connection is closed only after the reader is released.
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            finally
+            {
+                // The connection is closed only after the reader is released.
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
             return objs;
         }
@@ -213,13 +238,19 @@ namespace DORSANEX.Data
 
             List<DORSANEX.Model.OperatorContractModel> objs = new List<DORSANEX.Model.OperatorContractModel>();
 
-            using (IDataReader idr = cmd.ExecuteReader())
+            try
             {
-                while (idr.Read())
-                    objs.Add(ConvertDataRowToObject(idr));
-                idr.Close();
+                using (IDataReader idr = cmd.ExecuteReader())
+                {
+                    while (idr.Read())
+                        objs.Add(ConvertDataRowToObject(idr));
+                    idr.Close();
+                }
             }
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
             return objs;
         }
@@ -241,8 +272,15 @@ namespace DORSANEX.Data
             else
                 cmd.Parameters.AddWithValue("@GServiceStatementID", gServiceStatementID);
 
-            object result = cmd.ExecuteScalar();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            object result;
+            try
+            {
+                result = cmd.ExecuteScalar();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
             return result;
         }
@@ -264,8 +302,15 @@ namespace DORSANEX.Data
             else
                 cmd.Parameters.AddWithValue("@GServiceStatementDetailID", gServiceStatementDetailID);
 
-            object result = cmd.ExecuteScalar();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            object result;
+            try
+            {
+                result = cmd.ExecuteScalar();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
             return result;
         }
@@ -282,11 +327,19 @@ namespace DORSANEX.Data
             cmd.CommandType = CommandType.StoredProcedure;
 
             List<DORSANEX.Model.OperatorContractModel> objs = new List<DORSANEX.Model.OperatorContractModel>();
-            IDataReader idr = cmd.ExecuteReader();
-            while (idr.Read())
-                objs.Add(ConvertDataRowToObject(idr));
-            idr.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader idr = null;
+            try
+            {
+                idr = cmd.ExecuteReader();
+                while (idr.Read())
+                    objs.Add(ConvertDataRowToObject(idr));
+            }
+            finally
+            {
+                if (idr != null)
+                    idr.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
             return objs;
         }
@@ -330,8 +383,14 @@ namespace DORSANEX.Data
             // OperatorContractModel.ServicePercent
             cmd.Parameters.AddWithValue("@ServicePercent", operatorcontractModel.ServicePercent);
 
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -347,8 +406,14 @@ namespace DORSANEX.Data
             else
                 cmd.Parameters.AddWithValue("@GOperatorContractID", gOperatorContractID);
 
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -366,8 +431,14 @@ namespace DORSANEX.Data
             else
                 cmd.Parameters.AddWithValue("@GServiceStatementID", gServiceStatementID);
 
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -385,8 +456,14 @@ namespace DORSANEX.Data
             else
                 cmd.Parameters.AddWithValue("@GServiceStatementDetailID", gServiceStatementDetailID);
 
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
     }
 }

@@ -69,8 +69,15 @@ namespace DORSANEX.Data
 
             // If the procedure yields no row, the empty string fails the Guid constructor with
             // FormatException.
-            System.Guid newGUID = new System.Guid(Convert.ToString(cmd.ExecuteScalar()));
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            System.Guid newGUID;
+            try
+            {
+                newGUID = new System.Guid(Convert.ToString(cmd.ExecuteScalar()));
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
             return newGUID;
         }
@@ -89,17 +96,23 @@ namespace DORSANEX.Data
             else
                 cmd.Parameters.AddWithValue("@GReceptionStatusID", gReceptionStatusID);
 
-            IDataReader idr = cmd.ExecuteReader();
-
-            // idr.Read() 一個實例只能使用一次
-            if (idr.Read())
-                return ConvertDataRowToObject(idr);
-            else
+            ReceptionStatusModel obj = null;
+            IDataReader idr = null;
+            try
             {
-                idr.Close();
-                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return null;
+                idr = cmd.ExecuteReader();
+
+                // idr.Read() 一個實例只能使用一次
+                if (idr.Read())
+                    obj = ConvertDataRowToObject(idr);
             }
+            finally
+            {
+                if (idr != null)
+                    idr.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
+            return obj;
         }
 
         /// <summary>
@@ -114,11 +127,19 @@ namespace DORSANEX.Data
             cmd.CommandType = CommandType.StoredProcedure;
 
             List<ReceptionStatusModel> objs = new List<ReceptionStatusModel>();
-            IDataReader idr = cmd.ExecuteReader();
-            while (idr.Read())
-                objs.Add(ConvertDataRowToObject(idr));
-            idr.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader idr = null;
+            try
+            {
+                idr = cmd.ExecuteReader();
+                while (idr.Read())
+                    objs.Add(ConvertDataRowToObject(idr));
+            }
+            finally
+            {
+                if (idr != null)
+                    idr.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
             return objs;
         }
@@ -146,8 +167,14 @@ namespace DORSANEX.Data
             // CRMReceptionStatusModel.EndWorking
             cmd.Parameters.AddWithValue("@EndWorking", crmreceptionstatusModel.EndWorking);
 
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -163,8 +190,14 @@ namespace DORSANEX.Data
             else
                 cmd.Parameters.AddWithValue("@GReceptionStatusID", gReceptionStatusID);
 
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         #region 自定義
@@ -188,8 +221,14 @@ namespace DORSANEX.Data
 
                 // Pads to five digits, so 13 becomes "00013". PadLeft never truncates, so 123456
                 // stays six digits.
-                maxNewId = cmd.ExecuteScalar().ToString().PadLeft(5, '0');
-                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+                try
+                {
+                    maxNewId = cmd.ExecuteScalar().ToString().PadLeft(5, '0');
+                }
+                finally
+                {
+                    DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+                }
             }
             catch
             { }
@@ -212,8 +251,15 @@ namespace DORSANEX.Data
             cmd.Parameters.AddWithValue("@GReceptionStatusID", GReceptionStatusID);
             cmd.Parameters.AddWithValue("@ReceptionStatusCode", ReceptionStatusCode);
 
-            object result = cmd.ExecuteScalar();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            object result;
+            try
+            {
+                result = cmd.ExecuteScalar();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
             // TOP 1 1 returns 1 when a clash exists and no row (null) otherwise.
             if (result != null && result.ToString() == "1")

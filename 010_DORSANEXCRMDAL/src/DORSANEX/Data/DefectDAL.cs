@@ -59,8 +59,15 @@ namespace DORSANEX.Data
                 cmd.Parameters.AddWithValue("@GDefectGroupID", crmdefectModel.GDefectGroupID);
             cmd.Parameters.AddWithValue("@DefectCode", crmdefectModel.DefectCode);
             cmd.Parameters.AddWithValue("@DefectTitle", crmdefectModel.DefectTitle);
-            Guid gDefectID = new Guid(Convert.ToString(cmd.ExecuteScalar()));
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            Guid gDefectID;
+            try
+            {
+                gDefectID = new Guid(Convert.ToString(cmd.ExecuteScalar()));
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return gDefectID;
         }
         public static DefectModel Select(Guid gDefectID, SqlConnection sqlcon = null, SqlTransaction sqlTran = null)
@@ -75,20 +82,21 @@ namespace DORSANEX.Data
                 cmd.Parameters.AddWithValue("@GDefectID", DBNull.Value);
             else
                 cmd.Parameters.AddWithValue("@GDefectID", gDefectID);
-            IDataReader iDataReader = cmd.ExecuteReader();
-            if (iDataReader.Read())
+            IDataReader iDataReader = null;
+            DefectModel objDefect = null;
+            try
             {
-                DefectModel objDefect = ConvertDataRowToObject(iDataReader);
-                iDataReader.Close();
-                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return objDefect;
+                iDataReader = cmd.ExecuteReader();
+                if (iDataReader.Read())
+                    objDefect = ConvertDataRowToObject(iDataReader);
             }
-            else
+            finally
             {
-                iDataReader.Close();
+                if (iDataReader != null)
+                    iDataReader.Close();
                 DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return null;
             }
+            return objDefect;
         }
         public static DefectModel Select(int defectID, SqlConnection sqlcon = null, SqlTransaction sqlTran = null)
         {
@@ -97,20 +105,21 @@ namespace DORSANEX.Data
             cmd.CommandText = "usp_CRMDefectSelectByCRMDefectId";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@DefectID", defectID);
-            IDataReader iDataReader = cmd.ExecuteReader();
-            if (iDataReader.Read())
+            IDataReader iDataReader = null;
+            DefectModel objDefect = null;
+            try
             {
-                DefectModel objDefect = ConvertDataRowToObject(iDataReader);
-                iDataReader.Close();
-                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return objDefect;
+                iDataReader = cmd.ExecuteReader();
+                if (iDataReader.Read())
+                    objDefect = ConvertDataRowToObject(iDataReader);
             }
-            else
+            finally
             {
-                iDataReader.Close();
+                if (iDataReader != null)
+                    iDataReader.Close();
                 DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return null;
             }
+            return objDefect;
         }
         public static List<DefectModel> SelectByGDefectGroupID(Guid gDefectGroupID, SqlConnection sqlcon = null, SqlTransaction sqlTran = null)
         {
@@ -124,13 +133,21 @@ namespace DORSANEX.Data
                 cmd.Parameters.AddWithValue("@GDefectGroupID", gDefectGroupID);
 
               List<DefectModel> objDefectList = new List<DefectModel>();
-            IDataReader iDataReader = cmd.ExecuteReader();
-            while (iDataReader.Read())
+            IDataReader iDataReader = null;
+            try
             {
-                objDefectList.Add(ConvertDataRowToObject(iDataReader));
+                iDataReader = cmd.ExecuteReader();
+                while (iDataReader.Read())
+                {
+                    objDefectList.Add(ConvertDataRowToObject(iDataReader));
+                }
             }
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return objDefectList;
         }
 
@@ -149,10 +166,15 @@ namespace DORSANEX.Data
             else
                 cmd.Parameters.AddWithValue("@GDefectGroupID", gDefectGroupID);
 
-            object debectname = cmd.ExecuteScalar(); 
-
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            object debectname;
+            try
+            {
+                debectname = cmd.ExecuteScalar();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return debectname;
 
         }
@@ -163,21 +185,29 @@ namespace DORSANEX.Data
             cmd.CommandText = "usp_CRMDefectSelectAll";
             cmd.CommandType = CommandType.StoredProcedure;
             List<DefectModel> objDefectList = new List<DefectModel>();
-            IDataReader iDataReader = cmd.ExecuteReader();
-            while (iDataReader.Read())
+            IDataReader iDataReader = null;
+            try
             {
-                // The code and title are read again here, with the same ToString conversion that
-                // ConvertDataRowToObject already applied.
-                var defect = ConvertDataRowToObject(iDataReader);
+                iDataReader = cmd.ExecuteReader();
+                while (iDataReader.Read())
+                {
+                    // The code and title are read again here, with the same ToString conversion that
+                    // ConvertDataRowToObject already applied.
+                    var defect = ConvertDataRowToObject(iDataReader);
 
-                defect.DefectCode = iDataReader["DefectCode"].ToString();
-                defect.DefectTitle = iDataReader["DefectTitle"].ToString();
+                    defect.DefectCode = iDataReader["DefectCode"].ToString();
+                    defect.DefectTitle = iDataReader["DefectTitle"].ToString();
 
 
-                objDefectList.Add(defect);
+                    objDefectList.Add(defect);
+                }
             }
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return objDefectList;
         }
         /// <summary>
@@ -201,8 +231,14 @@ namespace DORSANEX.Data
                 cmd.Parameters.AddWithValue("@GDefectGroupID", crmdefectModel.GDefectGroupID);
             cmd.Parameters.AddWithValue("@DefectCode", crmdefectModel.DefectCode);
             cmd.Parameters.AddWithValue("@DefectTitle", crmdefectModel.DefectTitle);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         public static void Delete(Guid gDefectID, SqlConnection sqlcon = null, SqlTransaction sqlTran = null)
         {
@@ -214,8 +250,14 @@ namespace DORSANEX.Data
                 cmd.Parameters.AddWithValue("@GDefectID", DBNull.Value);
             else
                 cmd.Parameters.AddWithValue("@GDefectID", gDefectID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         /// <summary>
         /// Deletes every fault in one group. Before a group itself is deleted, this can clear its
@@ -231,8 +273,14 @@ namespace DORSANEX.Data
                 cmd.Parameters.AddWithValue("@GDefectGroupID", DBNull.Value);
             else
                 cmd.Parameters.AddWithValue("@GDefectGroupID", gDefectGroupID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
 
@@ -244,6 +292,7 @@ namespace DORSANEX.Data
         public static string GetNewCode(SqlConnection sqlcon = null, SqlTransaction sqlTran = null) //GetNewDefectCode
         {
             string newCode = "";
+            SqlCommand cmd = null;
             try
             {
                 // CAST AS INT fails on the whole query if any stored code is not numeric. The
@@ -252,13 +301,17 @@ namespace DORSANEX.Data
                 string commandText = " SELECT ISNULL(MAX(CAST(DefectCode AS INT)), 0) + 1 FROM CRMDefect";
 
 
-                SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(sqlcon, sqlTran);
+                cmd = DorsanexConnectionManager.ConfigureCommand(sqlcon, sqlTran);
                 cmd.CommandText = commandText;
                 newCode = cmd.ExecuteScalar().ToString().PadLeft(5, '0');
-                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
             }
             catch
             {
+            }
+            finally
+            {
+                if (cmd != null)
+                    DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
             }
             return newCode;
         }
@@ -277,8 +330,15 @@ namespace DORSANEX.Data
             cmd.CommandText = "SELECT TOP 1 1 FROM CRMDefect WHERE DefectCode = @DefectCode AND GDefectId <> @GDefectId";
             cmd.Parameters.AddWithValue("@GDefectId", GDefectId);
             cmd.Parameters.AddWithValue("@DefectCode", DefectCode);
-            var result = cmd.ExecuteScalar();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            object result;
+            try
+            {
+                result = cmd.ExecuteScalar();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             if (result != null && result.ToString() == "1")
                 return true;
             return false;
@@ -297,20 +357,21 @@ namespace DORSANEX.Data
 
 
             cmd.Parameters.AddWithValue("@DefectCode", DefectCode);
-            IDataReader iDataReader = cmd.ExecuteReader();
-            if (iDataReader.Read())
+            IDataReader iDataReader = null;
+            DefectModel objDefect = null;
+            try
             {
-                DefectModel objDefect = ConvertDataRowToObject(iDataReader);
-                iDataReader.Close();
-                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return objDefect;
+                iDataReader = cmd.ExecuteReader();
+                if (iDataReader.Read())
+                    objDefect = ConvertDataRowToObject(iDataReader);
             }
-            else
+            finally
             {
-                iDataReader.Close();
+                if (iDataReader != null)
+                    iDataReader.Close();
                 DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return null;
             }
+            return objDefect;
         }
         #endregion
     }

@@ -52,8 +52,15 @@ namespace DORSANEX.Data
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@DefectGroupCode", crmdefectgroupModel.DefectGroupCode);
             cmd.Parameters.AddWithValue("@DefectGroupTitle", crmdefectgroupModel.DefectGroupTitle);
-            Guid gDefectGroupID = new Guid(Convert.ToString(cmd.ExecuteScalar()));
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            Guid gDefectGroupID;
+            try
+            {
+                gDefectGroupID = new Guid(Convert.ToString(cmd.ExecuteScalar()));
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return gDefectGroupID;
         }
         public static DefectGroupModel Select(Guid gDefectGroupID, SqlConnection sqlcon = null, SqlTransaction sqlTran = null)
@@ -66,20 +73,21 @@ namespace DORSANEX.Data
                 cmd.Parameters.AddWithValue("@GDefectGroupID", DBNull.Value);
             else
                 cmd.Parameters.AddWithValue("@GDefectGroupID", gDefectGroupID);
-            IDataReader iDataReader = cmd.ExecuteReader();
-            if (iDataReader.Read())
+            IDataReader iDataReader = null;
+            DefectGroupModel objDefectGroup = null;
+            try
             {
-                DefectGroupModel objDefectGroup = ConvertDataRowToObject(iDataReader);
-                iDataReader.Close();
-                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return objDefectGroup;
+                iDataReader = cmd.ExecuteReader();
+                if (iDataReader.Read())
+                    objDefectGroup = ConvertDataRowToObject(iDataReader);
             }
-            else
+            finally
             {
-                iDataReader.Close();
+                if (iDataReader != null)
+                    iDataReader.Close();
                 DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return null;
             }
+            return objDefectGroup;
         }
         /// <summary>
         /// Looks a group up by its int id. Returns null when no row matches.
@@ -91,20 +99,21 @@ namespace DORSANEX.Data
             cmd.CommandText = "usp_CRMDefectGroupSelectByCRMDefectGroupId";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@DefectGroupID", defectGroupID);
-            IDataReader iDataReader = cmd.ExecuteReader();
-            if (iDataReader.Read())
+            IDataReader iDataReader = null;
+            DefectGroupModel objDefectGroup = null;
+            try
             {
-                DefectGroupModel objDefectGroup = ConvertDataRowToObject(iDataReader);
-                iDataReader.Close();
-                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return objDefectGroup;
+                iDataReader = cmd.ExecuteReader();
+                if (iDataReader.Read())
+                    objDefectGroup = ConvertDataRowToObject(iDataReader);
             }
-            else
+            finally
             {
-                iDataReader.Close();
+                if (iDataReader != null)
+                    iDataReader.Close();
                 DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return null;
             }
+            return objDefectGroup;
         }
         public static List<DefectGroupModel> SelectAll(SqlConnection sqlcon = null, SqlTransaction sqlTran = null)
         {
@@ -113,13 +122,21 @@ namespace DORSANEX.Data
             cmd.CommandText = "usp_CRMDefectGroupSelectAll";
             cmd.CommandType = CommandType.StoredProcedure;
             List<DefectGroupModel> objDefectGroupList = new List<DefectGroupModel>();
-            IDataReader iDataReader = cmd.ExecuteReader();
-            while (iDataReader.Read())
+            IDataReader iDataReader = null;
+            try
             {
-                objDefectGroupList.Add(ConvertDataRowToObject(iDataReader));
+                iDataReader = cmd.ExecuteReader();
+                while (iDataReader.Read())
+                {
+                    objDefectGroupList.Add(ConvertDataRowToObject(iDataReader));
+                }
             }
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return objDefectGroupList;
         }
         public static void Update(DefectGroupModel crmdefectgroupModel, SqlConnection sqlcon = null, SqlTransaction sqlTran = null)
@@ -135,8 +152,14 @@ namespace DORSANEX.Data
                 cmd.Parameters.AddWithValue("@GDefectGroupID", crmdefectgroupModel.GDefectGroupID);
             cmd.Parameters.AddWithValue("@DefectGroupCode", crmdefectgroupModel.DefectGroupCode);
             cmd.Parameters.AddWithValue("@DefectGroupTitle", crmdefectgroupModel.DefectGroupTitle);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         /// <summary>
         /// What happens to the faults in this group is decided by the procedure and the schema.
@@ -152,8 +175,14 @@ namespace DORSANEX.Data
                 cmd.Parameters.AddWithValue("@GDefectGroupID", DBNull.Value);
             else
                 cmd.Parameters.AddWithValue("@GDefectGroupID", gDefectGroupID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
 
@@ -172,8 +201,14 @@ namespace DORSANEX.Data
 
                 SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(sqlcon, sqlTran);
                 cmd.CommandText = commandText;
-                newCode = cmd.ExecuteScalar().ToString().PadLeft(5, '0');
-                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+                try
+                {
+                    newCode = cmd.ExecuteScalar().ToString().PadLeft(5, '0');
+                }
+                finally
+                {
+                    DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+                }
             }
             catch
             {
@@ -192,8 +227,15 @@ namespace DORSANEX.Data
             cmd.CommandText = "SELECT TOP 1 1 FROM CRMDefectGroup WHERE DefectGroupCode = @DefectGroupCode AND GDefectGroupId <> @GDefectGroupId";
             cmd.Parameters.AddWithValue("@GDefectGroupId", GDefectGroupId);
             cmd.Parameters.AddWithValue("@DefectGroupCode", DefectGroupCode);
-            var result = cmd.ExecuteScalar();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            object result;
+            try
+            {
+                result = cmd.ExecuteScalar();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             if (result != null && result.ToString() == "1")
                 return true;
             return false;

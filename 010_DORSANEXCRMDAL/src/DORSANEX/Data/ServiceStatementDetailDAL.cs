@@ -72,10 +72,16 @@ namespace DORSANEX.Data
             cmd.Parameters.AddWithValue("@GCompanyID", servicestatementModel.GCompanyID);
             // ExecuteScalar's result is read as the new row's GUID key; a null result becomes an
             // empty string, which the Guid constructor rejects with a FormatException.
-            var q = new Guid((Convert.ToString(cmd.ExecuteScalar())));
-            // The connection is closed only after ExecuteScalar returns; if it throws, this line
-            // is never reached.
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            Guid q;
+            try
+            {
+                q = new Guid((Convert.ToString(cmd.ExecuteScalar())));
+            }
+            finally
+            {
+                // The connection is closed whether or not ExecuteScalar or the conversion throws.
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return q;
         }
         /// <summary>
@@ -88,14 +94,22 @@ namespace DORSANEX.Data
             cmd.CommandText = "usp_ServiceStatementDetailSelect";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GServiceStatementDetailID", gServiceStatementID);
-            IDataReader dr = cmd.ExecuteReader();
+            IDataReader dr = null;
             ServiceStatementDetailModel model = null;
-            if (dr.Read())
-                model = ConvertDataRowToObject(dr);
-            // The reader is closed before the connection so it is not left open on that
-            // connection.
-            dr.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                dr = cmd.ExecuteReader();
+                if (dr.Read())
+                    model = ConvertDataRowToObject(dr);
+            }
+            finally
+            {
+                // The reader is closed before the connection so it is not left open on that
+                // connection.
+                if (dr != null)
+                    dr.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return model;
         }
         public static List<ServiceStatementDetailModel> SelectByGServiceStatementID(Guid gServiceStatementID, SqlConnection sqlcon = null, SqlTransaction sqlTran = null)
@@ -110,13 +124,21 @@ namespace DORSANEX.Data
             else cmd.Parameters.AddWithValue("@GServiceStatementID", gServiceStatementID);
             // An empty list, never null, is returned when no lines exist.
             var list = new List<ServiceStatementDetailModel>();
-            IDataReader dr = cmd.ExecuteReader();
-            while (dr.Read())
+            IDataReader dr = null;
+            try
             {
-                list.Add(ConvertDataRowToObject(dr));
+                dr = cmd.ExecuteReader();
+                while (dr.Read())
+                {
+                    list.Add(ConvertDataRowToObject(dr));
+                }
             }
-            dr.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            finally
+            {
+                if (dr != null)
+                    dr.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return list;
         }
         public static void DeleteByGServiceStatementID(Guid gServiceStatementID, SqlConnection sqlcon = null, SqlTransaction sqlTran = null)
@@ -128,8 +150,14 @@ namespace DORSANEX.Data
             if (gServiceStatementID == new Guid())
                 cmd.Parameters.AddWithValue("@GServiceStatementID", DBNull.Value);
             else cmd.Parameters.AddWithValue("@GServiceStatementID", gServiceStatementID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
     }
 }

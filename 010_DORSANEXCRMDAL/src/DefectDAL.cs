@@ -43,12 +43,18 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@DefectCode", crmdefectModel.DefectCode);
             cmd.Parameters.AddWithValue("@DefectTitle", crmdefectModel.DefectTitle);
             // The scalar is converted to a string and parsed as a Guid. If the procedure returns
-            // no row, the empty string fails to parse and a FormatException is thrown before the
-            // connection is closed.
-            Guid result = new Guid(Convert.ToString(cmd.ExecuteScalar()));
-            // Skipped when a transaction is passed, so the caller, who owns the transaction, keeps
-            // the connection open until commit or rollback.
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            // no row, the empty string fails to parse and a FormatException is thrown.
+            Guid result;
+            try
+            {
+                result = new Guid(Convert.ToString(cmd.ExecuteScalar()));
+            }
+            finally
+            {
+                // Skipped when a transaction is passed, so the caller, who owns the transaction, keeps
+                // the connection open until commit or rollback.
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return result;
         }
         /// <summary>
@@ -63,11 +69,19 @@ namespace DORSANEX.CRMDAL
             // Guid.Empty is sent as NULL, so what comes back for an empty key depends on how the
             // procedure treats NULL.
             if (gDefectID == default(Guid)) cmd.Parameters.AddWithValue("@GDefectID", DBNull.Value); else cmd.Parameters.AddWithValue("@GDefectID", gDefectID);
-            IDataReader dataReader = cmd.ExecuteReader();
+            IDataReader dataReader = null;
             DefectModel result = null;
-            if (dataReader.Read()) result = ConvertDataRowToObject(dataReader);
-            dataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                dataReader = cmd.ExecuteReader();
+                if (dataReader.Read()) result = ConvertDataRowToObject(dataReader);
+            }
+            finally
+            {
+                if (dataReader != null)
+                    dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return result;
         }
         /// <summary>
@@ -79,11 +93,19 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CRMDefectSelectByCRMDefectId";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@DefectID", defectID);
-            IDataReader dataReader = cmd.ExecuteReader();
+            IDataReader dataReader = null;
             DefectModel result = null;
-            if (dataReader.Read()) result = ConvertDataRowToObject(dataReader);
-            dataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                dataReader = cmd.ExecuteReader();
+                if (dataReader.Read()) result = ConvertDataRowToObject(dataReader);
+            }
+            finally
+            {
+                if (dataReader != null)
+                    dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return result;
         }
         /// <summary>
@@ -97,11 +119,19 @@ namespace DORSANEX.CRMDAL
             cmd.CommandType = CommandType.StoredProcedure;
             if (gDefectGroupID == default(Guid)) cmd.Parameters.AddWithValue("@GDefectGroupID", DBNull.Value); else cmd.Parameters.AddWithValue("@GDefectGroupID", gDefectGroupID);
             List<DefectModel> crmdefectCollection = new List<DefectModel>();
-            IDataReader dataReader = cmd.ExecuteReader();
-            while (dataReader.Read())
-                crmdefectCollection.Add(ConvertDataRowToObject(dataReader));
-            dataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader dataReader = null;
+            try
+            {
+                dataReader = cmd.ExecuteReader();
+                while (dataReader.Read())
+                    crmdefectCollection.Add(ConvertDataRowToObject(dataReader));
+            }
+            finally
+            {
+                if (dataReader != null)
+                    dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return crmdefectCollection;
         }
         /// <summary>
@@ -114,8 +144,15 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CRMDefectSelectByGDefectGroupIDTop";
             cmd.CommandType = CommandType.StoredProcedure;
             if (gDefectGroupID == default(Guid)) cmd.Parameters.AddWithValue("@GDefectGroupID", DBNull.Value); else cmd.Parameters.AddWithValue("@GDefectGroupID", gDefectGroupID);
-            object Count_CRMdefect = cmd.ExecuteScalar();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            object Count_CRMdefect;
+            try
+            {
+                Count_CRMdefect = cmd.ExecuteScalar();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return Count_CRMdefect;
         }
         /// <summary>
@@ -127,18 +164,26 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CRMDefectSelectAll";
             cmd.CommandType = CommandType.StoredProcedure;
             List<DefectModel> crmdefectCollection = new List<DefectModel>();
-            IDataReader dataReader = cmd.ExecuteReader();
-            while (dataReader.Read())
+            IDataReader dataReader = null;
+            try
             {
-                DefectModel oCRMDefect = ConvertDataRowToObject(dataReader);
-                // Code and title are already set by ConvertDataRowToObject. Reassigning them here
-                // changes nothing.
-                oCRMDefect.DefectCode = dataReader["DefectCode"].ToString();
-                oCRMDefect.DefectTitle = dataReader["DefectTitle"].ToString();
-                crmdefectCollection.Add(oCRMDefect);
+                dataReader = cmd.ExecuteReader();
+                while (dataReader.Read())
+                {
+                    DefectModel oCRMDefect = ConvertDataRowToObject(dataReader);
+                    // Code and title are already set by ConvertDataRowToObject. Reassigning them here
+                    // changes nothing.
+                    oCRMDefect.DefectCode = dataReader["DefectCode"].ToString();
+                    oCRMDefect.DefectTitle = dataReader["DefectTitle"].ToString();
+                    crmdefectCollection.Add(oCRMDefect);
+                }
             }
-            dataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            finally
+            {
+                if (dataReader != null)
+                    dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return crmdefectCollection;
         }
         /// <summary>
@@ -155,8 +200,14 @@ namespace DORSANEX.CRMDAL
             if (crmdefectModel.GDefectGroupID == default(Guid)) cmd.Parameters.AddWithValue("@GDefectGroupID", DBNull.Value); else cmd.Parameters.AddWithValue("@GDefectGroupID", crmdefectModel.GDefectGroupID);
             cmd.Parameters.AddWithValue("@DefectCode", crmdefectModel.DefectCode);
             cmd.Parameters.AddWithValue("@DefectTitle", crmdefectModel.DefectTitle);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         /// <summary>
         /// Deletes by Guid. Guid.Empty is sent as NULL.
@@ -167,8 +218,14 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CRMDefectDelete";
             cmd.CommandType = CommandType.StoredProcedure;
             if (gDefectID == default(Guid)) cmd.Parameters.AddWithValue("@GDefectID", DBNull.Value); else cmd.Parameters.AddWithValue("@GDefectID", gDefectID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         /// <summary>
         /// Deletes every defect in a group. Guid.Empty is sent as NULL.
@@ -179,8 +236,14 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CRMDefectDeleteByGDefectGroupID";
             cmd.CommandType = CommandType.StoredProcedure;
             if (gDefectGroupID == default(Guid)) cmd.Parameters.AddWithValue("@GDefectGroupID", DBNull.Value); else cmd.Parameters.AddWithValue("@GDefectGroupID", gDefectGroupID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         /// <summary>
         /// Suggests the next defect code as the highest numeric code plus one, padded to five
@@ -191,19 +254,23 @@ namespace DORSANEX.CRMDAL
         {
             string result = "";
             // Any failure, including a code that cannot be cast to INT, returns an empty string
-            // instead of throwing. In that case the connection may also be left open.
+            // instead of throwing.
+            SqlCommand cmd = null;
             try
             {
                 // The value is computed at read time and nothing is reserved, so two callers
                 // running before either inserts can receive the same code. IsDuplicateCode is the
                 // check for that case.
                 string sql = "SELECT ISNULL(MAX(CAST(DefectCode AS INT)), 0) + 1 FROM CRMDefect";
-                SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
+                cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
                 cmd.CommandText = sql;
                 result = cmd.ExecuteScalar().ToString().PadLeft(5, '0');
-                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
             }
             catch { }
+            finally
+            {
+                if (cmd != null) DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return result;
         }
         /// <summary>
@@ -218,8 +285,15 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "SELECT TOP 1 1 FROM CRMDefect WHERE DefectCode = @DefectCode AND GDefectId <> @GDefectId";
             cmd.Parameters.AddWithValue("@GDefectId", GDefectId);
             cmd.Parameters.AddWithValue("@DefectCode", DefectCode);
-            object result = cmd.ExecuteScalar();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            object result;
+            try
+            {
+                result = cmd.ExecuteScalar();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             // No matching row gives a null scalar, which means false.
             if (result != null && result.ToString() == "1") return true;
             return false;
@@ -233,11 +307,19 @@ namespace DORSANEX.CRMDAL
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = "SELECT TOP 1 * FROM CRMDefect WHERE DefectCode = @DefectCode";
             cmd.Parameters.AddWithValue("@DefectCode", DefectCode);
-            IDataReader dataReader = cmd.ExecuteReader();
+            IDataReader dataReader = null;
             DefectModel result = null;
-            if (dataReader.Read()) result = ConvertDataRowToObject(dataReader);
-            dataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                dataReader = cmd.ExecuteReader();
+                if (dataReader.Read()) result = ConvertDataRowToObject(dataReader);
+            }
+            finally
+            {
+                if (dataReader != null)
+                    dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return result;
         }
     }

@@ -36,9 +36,16 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@DefectGroupCode", crmdefectgroupModel.DefectGroupCode);
             cmd.Parameters.AddWithValue("@DefectGroupTitle", crmdefectgroupModel.DefectGroupTitle);
             // If no row is returned, the empty string fails to parse, and the exception is thrown
-            // before the connection is closed.
-            Guid result = new Guid(Convert.ToString(cmd.ExecuteScalar()));
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            // after the connection is closed.
+            Guid result;
+            try
+            {
+                result = new Guid(Convert.ToString(cmd.ExecuteScalar()));
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return result;
         }
         /// <summary>
@@ -50,11 +57,19 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CRMDefectGroupSelect";
             cmd.CommandType = CommandType.StoredProcedure;
             if (gDefectGroupID == default(Guid)) cmd.Parameters.AddWithValue("@GDefectGroupID", DBNull.Value); else cmd.Parameters.AddWithValue("@GDefectGroupID", gDefectGroupID);
-            IDataReader dataReader = cmd.ExecuteReader();
+            IDataReader dataReader = null;
             DefectGroupModel result = null;
-            if (dataReader.Read()) result = ConvertDataRowToObject(dataReader);
-            dataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                dataReader = cmd.ExecuteReader();
+                if (dataReader.Read()) result = ConvertDataRowToObject(dataReader);
+            }
+            finally
+            {
+                if (dataReader != null)
+                    dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return result;
         }
         /// <summary>
@@ -66,11 +81,19 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CRMDefectGroupSelectByCRMDefectGroupId";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@DefectGroupID", defectGroupID);
-            IDataReader dataReader = cmd.ExecuteReader();
+            IDataReader dataReader = null;
             DefectGroupModel result = null;
-            if (dataReader.Read()) result = ConvertDataRowToObject(dataReader);
-            dataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                dataReader = cmd.ExecuteReader();
+                if (dataReader.Read()) result = ConvertDataRowToObject(dataReader);
+            }
+            finally
+            {
+                if (dataReader != null)
+                    dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return result;
         }
         /// <summary>
@@ -82,11 +105,19 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CRMDefectGroupSelectAll";
             cmd.CommandType = CommandType.StoredProcedure;
             List<DefectGroupModel> crmdefectgroupCollection = new List<DefectGroupModel>();
-            IDataReader dataReader = cmd.ExecuteReader();
-            while (dataReader.Read())
-                crmdefectgroupCollection.Add(ConvertDataRowToObject(dataReader));
-            dataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader dataReader = null;
+            try
+            {
+                dataReader = cmd.ExecuteReader();
+                while (dataReader.Read())
+                    crmdefectgroupCollection.Add(ConvertDataRowToObject(dataReader));
+            }
+            finally
+            {
+                if (dataReader != null)
+                    dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return crmdefectgroupCollection;
         }
         /// <summary>
@@ -101,8 +132,14 @@ namespace DORSANEX.CRMDAL
             if (crmdefectgroupModel.GDefectGroupID == default(Guid)) cmd.Parameters.AddWithValue("@GDefectGroupID", DBNull.Value); else cmd.Parameters.AddWithValue("@GDefectGroupID", crmdefectgroupModel.GDefectGroupID);
             cmd.Parameters.AddWithValue("@DefectGroupCode", crmdefectgroupModel.DefectGroupCode);
             cmd.Parameters.AddWithValue("@DefectGroupTitle", crmdefectgroupModel.DefectGroupTitle);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         /// <summary>
         /// Deletes a group by its Guid. Defects in the group are not touched here;
@@ -114,8 +151,14 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CRMDefectGroupDelete";
             cmd.CommandType = CommandType.StoredProcedure;
             if (gDefectGroupID == default(Guid)) cmd.Parameters.AddWithValue("@GDefectGroupID", DBNull.Value); else cmd.Parameters.AddWithValue("@GDefectGroupID", gDefectGroupID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         /// <summary>
         /// Returns the maximum numeric group code plus one, left-padded to five digits. For
@@ -131,8 +174,14 @@ namespace DORSANEX.CRMDAL
                 string sql = "SELECT ISNULL(MAX(CAST(DefectGroupCode AS INT)), 0) + 1 FROM CRMDefectGroup";
                 SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
                 cmd.CommandText = sql;
-                result = cmd.ExecuteScalar().ToString().PadLeft(5, '0');
-                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+                try
+                {
+                    result = cmd.ExecuteScalar().ToString().PadLeft(5, '0');
+                }
+                finally
+                {
+                    DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+                }
             }
             catch { }
             return result;
@@ -147,8 +196,15 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "SELECT TOP 1 1 FROM CRMDefectGroup WHERE DefectGroupCode = @DefectGroupCode AND GDefectGroupId <> @GDefectGroupId";
             cmd.Parameters.AddWithValue("@GDefectGroupId", GDefectGroupId);
             cmd.Parameters.AddWithValue("@DefectGroupCode", DefectGroupCode);
-            object result = cmd.ExecuteScalar();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            object result;
+            try
+            {
+                result = cmd.ExecuteScalar();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             if (result != null && result.ToString() == "1") return true;
             return false;
         }

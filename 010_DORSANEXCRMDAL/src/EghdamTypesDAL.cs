@@ -38,8 +38,15 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@Name", name);
             // If no row is returned, ToString is called on null and throws a
             // NullReferenceException.
-            Guid result = new Guid(cmd.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            Guid result;
+            try
+            {
+                result = new Guid(cmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return result;
         }
         /// <summary>
@@ -51,11 +58,18 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_EghdamTypesSelect";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GEghdamTypesID", GeghdamTypesID);
-            IDataReader dataReader = cmd.ExecuteReader();
+            IDataReader dataReader = null;
             EghdamTypesModel result = null;
-            if (dataReader.Read()) result = ConvertDataRowToObject(dataReader);
-            dataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                dataReader = cmd.ExecuteReader();
+                if (dataReader.Read()) result = ConvertDataRowToObject(dataReader);
+            }
+            finally
+            {
+                if (dataReader != null) dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return result;
         }
         /// <summary>
@@ -67,11 +81,18 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_EghdamTypesSelectAll";
             cmd.CommandType = CommandType.StoredProcedure;
             List<EghdamTypesModel> EghdamTypesCollection = new List<EghdamTypesModel>();
-            IDataReader dataReader = cmd.ExecuteReader();
-            while (dataReader.Read())
-                EghdamTypesCollection.Add(ConvertDataRowToObject(dataReader));
-            dataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader dataReader = null;
+            try
+            {
+                dataReader = cmd.ExecuteReader();
+                while (dataReader.Read())
+                    EghdamTypesCollection.Add(ConvertDataRowToObject(dataReader));
+            }
+            finally
+            {
+                if (dataReader != null) dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return EghdamTypesCollection;
         }
         /// <summary>
@@ -86,8 +107,14 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@GEghdamTypesParentID", GeghdamTypesParentID);
             cmd.Parameters.AddWithValue("@Code", code);
             cmd.Parameters.AddWithValue("@Name", name);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         public static void Delete(Guid GeghdamTypesID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
@@ -98,8 +125,14 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@GEghdamTypesID", GeghdamTypesID);
 
 
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -115,11 +148,18 @@ namespace DORSANEX.CRMDAL
 
             cmd.Parameters.AddWithValue("@Code", Code);
             cmd.Parameters.AddWithValue("@GEghdamTypesID", GEghdamTypesID);
-            IDataReader dataReader = cmd.ExecuteReader();
+            IDataReader dataReader = null;
             var Dat=new EghdamTypesModel();
-            if (dataReader.Read()) Dat= ConvertDataRowToObject(dataReader);
-            dataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                dataReader = cmd.ExecuteReader();
+                if (dataReader.Read()) Dat= ConvertDataRowToObject(dataReader);
+            }
+            finally
+            {
+                if (dataReader != null) dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return Dat;
 
         }

@@ -34,8 +34,8 @@ namespace DORSANEX.CRMDAL
         }
 
         /// <summary>
-        /// Unlike the reception-setting methods, these calls let exceptions propagate, and then the
-        /// closing call after the failing statement is not reached.
+        /// Unlike the reception-setting methods, these calls let exceptions propagate; they still
+        /// close their reader and connection before the exceptions leave them.
         /// </summary>
         public static Guid Insert(KartableFormsModel KartableForms, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
@@ -47,8 +47,15 @@ namespace DORSANEX.CRMDAL
             sqlCmd.Parameters.AddWithValue("@IsActive", KartableForms.IsActive);
             // The stored procedure is expected to return the new id as its first scalar; a null
             // result makes the Guid constructor throw.
-            Guid id = new Guid(Convert.ToString(sqlCmd.ExecuteScalar()));
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            Guid id;
+            try
+            {
+                id = new Guid(Convert.ToString(sqlCmd.ExecuteScalar()));
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return id;
         }
 
@@ -58,12 +65,20 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "usp_KartableFormsSelect";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@KartableFormsId", kartableFormsId);
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
             KartableFormsModel m_KartableFormsModel = null;
-            if (iDataReader.Read())
-                m_KartableFormsModel = ConvertDataRowToObject(iDataReader);
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                if (iDataReader.Read())
+                    m_KartableFormsModel = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return m_KartableFormsModel;
         }
 
@@ -77,13 +92,21 @@ namespace DORSANEX.CRMDAL
 FROM   dbo.KartableForms INNER JOIN dbo.OperKind ON dbo.KartableForms.OperKindCode = dbo.OperKind.Code
 WHERE OperKindCode = @OperKindCode";
             sqlCmd.Parameters.AddWithValue("@OperKindCode", OperKindCode);
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
             KartableFormsModel m_KartableFormsModel = null;
-            // Only the first matching row is used if several forms share an operation kind.
-            if (iDataReader.Read())
-                m_KartableFormsModel = ConvertDataRowToObject(iDataReader);
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                // Only the first matching row is used if several forms share an operation kind.
+                if (iDataReader.Read())
+                    m_KartableFormsModel = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return m_KartableFormsModel;
         }
 
@@ -96,8 +119,15 @@ WHERE OperKindCode = @OperKindCode";
             SqlCommand sqlCmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             sqlCmd.CommandText = "SELECT TOP 1 1 FROM KartableForms WHERE OperKindCode = @OperKindCode";
             sqlCmd.Parameters.AddWithValue("@OperKindCode", OperKindCode);
-            object flag = sqlCmd.ExecuteScalar();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            object flag;
+            try
+            {
+                flag = sqlCmd.ExecuteScalar();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             // ExecuteScalar returns null when no row matches, which this treats as false.
             if (flag != null && flag.ToString() == "1")
                 return true;
@@ -110,12 +140,20 @@ WHERE OperKindCode = @OperKindCode";
             SqlCommand sqlCmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             sqlCmd.CommandText = "usp_KartableFormsSelectAll";
             sqlCmd.CommandType = CommandType.StoredProcedure;
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
             List<KartableFormsModel> arlKartableFormsModel = new List<KartableFormsModel>();
-            while (iDataReader.Read())
-                arlKartableFormsModel.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                while (iDataReader.Read())
+                    arlKartableFormsModel.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return arlKartableFormsModel;
         }
 
@@ -144,8 +182,14 @@ WHERE OperKindCode = @OperKindCode";
             sqlCmd.Parameters.AddWithValue("@RowId", KartableForms.RowId);
             sqlCmd.Parameters.AddWithValue("@OperKindCode", KartableForms.OperKindCode);
             sqlCmd.Parameters.AddWithValue("@IsActive", KartableForms.IsActive);
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         public static void Delete(Guid kartableFormsId, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -154,8 +198,14 @@ WHERE OperKindCode = @OperKindCode";
             sqlCmd.CommandText = "usp_KartableFormsDelete";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@KartableFormsId", kartableFormsId);
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
 

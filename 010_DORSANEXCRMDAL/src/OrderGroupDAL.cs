@@ -51,12 +51,18 @@ namespace DORSANEX.CRMDAL
             sqlCmd.Parameters.AddWithValue("@GInvID", GInvID);
 
             // The procedure must return the new group's Guid as its first column; a NULL result
-            // throws here before the connection is closed.
-            Guid varScopeIdentity = new Guid(sqlCmd.ExecuteScalar().ToString());
-
-            // Passing the transaction lets the connection manager decide whether to close; callers
-            // running several steps in one transaction keep the connection open.
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            // throws here.
+            Guid varScopeIdentity;
+            try
+            {
+                varScopeIdentity = new Guid(sqlCmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                // Passing the transaction lets the connection manager decide whether to close; callers
+                // running several steps in one transaction keep the connection open.
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
 
             return varScopeIdentity;
         }
@@ -73,23 +79,23 @@ namespace DORSANEX.CRMDAL
 
             sqlCmd.Parameters.AddWithValue("@GOrderGroupID", GOrderGroupID);
            
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
-
-            // Only the first matching row is read; no match returns null, and the reader is closed
-            // before the connection on both paths.
-            if (iDataReader.Read())
+            IDataReader iDataReader = null;
+            OrderGroupModel orderGroupModel = null;
+            try
             {
-                OrderGroupModel orderGroupModel = ConvertDataRowToObjectFull(iDataReader);
-                iDataReader.Close();
-                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
-                return orderGroupModel;
+                iDataReader = sqlCmd.ExecuteReader();
+                // Only the first matching row is read; no match returns null. The reader is closed
+                // before the connection, also when the row fails to map.
+                if (iDataReader.Read())
+                    orderGroupModel = ConvertDataRowToObjectFull(iDataReader);
             }
-            else
+            finally
             {
-                iDataReader.Close();
+                if (iDataReader != null)
+                    iDataReader.Close();
                 DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
-                return null;
             }
+            return orderGroupModel;
         }
         /// <summary>
         /// Select All
@@ -103,11 +109,18 @@ namespace DORSANEX.CRMDAL
            
             List<OrderGroupModel> lst = new List<OrderGroupModel>();
             
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
-            while (iDataReader.Read()) lst.Add(ConvertDataRowToObjectFull(iDataReader));
-            
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                while (iDataReader.Read()) lst.Add(ConvertDataRowToObjectFull(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             
             return lst;
         }
@@ -127,8 +140,14 @@ namespace DORSANEX.CRMDAL
             sqlCmd.Parameters.AddWithValue("@GVisitorID", GVisitorID);
             sqlCmd.Parameters.AddWithValue("@GInvID", GInvID);
 
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
         /// <summary>
         /// Delete
@@ -141,8 +160,14 @@ namespace DORSANEX.CRMDAL
 
             sqlCmd.Parameters.AddWithValue("@GOrderGroupID", GOrderGroupID);
 
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
        /// <summary>
        /// NextCode
@@ -157,9 +182,15 @@ namespace DORSANEX.CRMDAL
            
             // Pads to at least six digits: 42 becomes "000042", while 1234567 stays seven digits.
             // Two callers running at once can get the same number, since nothing reserves it.
-            string max = sqlCmd.ExecuteScalar().ToString().PadLeft(6, '0');
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            string max;
+            try
+            {
+                max = sqlCmd.ExecuteScalar().ToString().PadLeft(6, '0');
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return max;
         }
         

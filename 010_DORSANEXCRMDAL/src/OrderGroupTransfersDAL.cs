@@ -97,9 +97,14 @@ namespace DORSANEX.CRMDAL
             sqlCmd.Parameters.AddWithValue("@UnitName", unitName);
             sqlCmd.Parameters.AddWithValue("@GOrderGroupID", GOrderGroupID);
 
-            sqlCmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
 
             // The new row's key is not read back, so callers always get Guid.Empty.
             return Guid.Empty;
@@ -118,21 +123,22 @@ namespace DORSANEX.CRMDAL
 
             sqlCmd.Parameters.AddWithValue("@GOrderGroupID", GOrderGroupID);
 
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
+            IDataReader iDataReader = null;
+            OrderGroupTransfersModel orderGroupTransfersModel = null;
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
 
-            if (iDataReader.Read())
-            {
-                OrderGroupTransfersModel orderGroupTransfersModel = ConvertDataRowToObject(iDataReader);
-                iDataReader.Close();
-                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
-                return orderGroupTransfersModel;
+                if (iDataReader.Read())
+                    orderGroupTransfersModel = ConvertDataRowToObject(iDataReader);
             }
-            else
+            finally
             {
-                iDataReader.Close();
+                if (iDataReader != null)
+                    iDataReader.Close();
                 DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
-                return null;
             }
+            return orderGroupTransfersModel;
         }
         /// <summary>
         /// DeleteByOrderGroup 
@@ -146,8 +152,14 @@ namespace DORSANEX.CRMDAL
            
             sqlCmd.Parameters.AddWithValue("@GOrderGroup", GOrderGroup);
 
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         

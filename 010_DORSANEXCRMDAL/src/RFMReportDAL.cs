@@ -58,15 +58,20 @@ namespace DORSANEX.CRMDAL
 
             List<RFMReportModel> lstRFMReportModels = new List<RFMReportModel>();
 
-            IDataReader myDataRead = cmd.ExecuteReader();
-
-            while (myDataRead.Read())
-                lstRFMReportModels.Add(ConvertDataRowToObject(myDataRead));
-
-            myDataRead.Close();
-            // The connection is closed only after the reader is done; if a row fails to parse,
-            // neither reader nor connection is closed here.
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader myDataRead = null;
+            try
+            {
+                myDataRead = cmd.ExecuteReader();
+                while (myDataRead.Read())
+                    lstRFMReportModels.Add(ConvertDataRowToObject(myDataRead));
+            }
+            finally
+            {
+                if (myDataRead != null)
+                    myDataRead.Close();
+                // The connection is closed only after the reader is done, even if a row fails to parse.
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
             return lstRFMReportModels;
         }
@@ -84,15 +89,21 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "SELECT * FROM View_RFMCustomerScore Where CKind = @CKind ";
             cmd.Parameters.AddWithValue("@CKind", CustKind);
 
-            IDataReader myDataRead = cmd.ExecuteReader();
             List<RFMReportModel> lstRFMReportModels = 
                                                 new List<RFMReportModel>();
-            while (myDataRead.Read())
-                lstRFMReportModels.Add(ConvertDataRowToObject(myDataRead));
-            
-            myDataRead.Close();
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader myDataRead = null;
+            try
+            {
+                myDataRead = cmd.ExecuteReader();
+                while (myDataRead.Read())
+                    lstRFMReportModels.Add(ConvertDataRowToObject(myDataRead));
+            }
+            finally
+            {
+                if (myDataRead != null)
+                    myDataRead.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
             return lstRFMReportModels;
         }
@@ -116,13 +127,18 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@FromDate", FromDate);
             cmd.Parameters.AddWithValue("@ToDate", ToDate);
 
-            cmd.ExecuteNonQuery();
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                // The connection is closed between the two commands, and a fresh command is configured
+                // below with the same DatabaseName.
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
-            // The connection is closed between the two commands, and a fresh command is configured
-            // below with an empty database name rather than DatabaseName.
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-
-            SqlCommand cmdRFM = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, "");
+            SqlCommand cmdRFM = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             // Column aliases are Persian display headers, so callers binding the DataSet to a grid
             // get those captions; renaming them changes what callers see.
             cmdRFM.CommandText = @"SELECT C.CustNo as [کد], C.CustName as [نام], RFM.GCustID, 

@@ -50,8 +50,15 @@ namespace DORSANEX.CRMDAL
 
             // The procedure must return the new GRouteID as its first column, since a null scalar
             // would fail on ToString.
-            Guid GNewID = new Guid(command.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            Guid GNewID;
+            try
+            {
+                GNewID = new Guid(command.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return GNewID;
         }
         public static RouteModel Select
@@ -71,12 +78,19 @@ namespace DORSANEX.CRMDAL
             command.Parameters.AddWithValue("@GrouteID", GrouteID);
 
             // Returns null when no row matches the given GRouteID.
-            IDataReader ireader = command.ExecuteReader();
+            IDataReader ireader = null;
             RouteModel route = null;
-            if (ireader.Read())
-                route = ConvertDataRowToObject(ireader);
-            ireader.Close();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                ireader = command.ExecuteReader();
+                if (ireader.Read())
+                    route = ConvertDataRowToObject(ireader);
+            }
+            finally
+            {
+                if (ireader != null) ireader.Close();
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return route;
         }
         public static List<RouteModel> SelectAll
@@ -92,11 +106,18 @@ namespace DORSANEX.CRMDAL
 
             // An empty table gives an empty list, not null.
             List<RouteModel> lstroute = new List<RouteModel>();
-            IDataReader ireader = command.ExecuteReader();
-            while (ireader.Read())
-                lstroute.Add(ConvertDataRowToObject(ireader));
-            ireader.Close();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            IDataReader ireader = null;
+            try
+            {
+                ireader = command.ExecuteReader();
+                while (ireader.Read())
+                    lstroute.Add(ConvertDataRowToObject(ireader));
+            }
+            finally
+            {
+                if (ireader != null) ireader.Close();
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return lstroute;
         }
         
@@ -116,8 +137,14 @@ namespace DORSANEX.CRMDAL
             command.Parameters.AddWithValue("@GAreaGeographyID", GareaGeographyID);
             command.Parameters.AddWithValue("@Code", code);
             command.Parameters.AddWithValue("@Title", title);
-            command.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
         }
 
         public static void Delete
@@ -132,8 +159,14 @@ namespace DORSANEX.CRMDAL
                 ;
             command.CommandType = CommandType.StoredProcedure;
             command.Parameters.AddWithValue("@GRouteID", GrouteID);
-            command.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -145,18 +178,24 @@ namespace DORSANEX.CRMDAL
         {
             SqlCommand command = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             command.CommandText =
-            @"Select * from Route where Code= @Code and GRouteID!= @GRouteID";
+            @"Select dbo.AreaGeography.Name, dbo.Route.RouteID, dbo.Route.GRouteID, dbo.Route.Code, dbo.Route.Title, dbo.Route.GAreaGeographyID from dbo.Route LEFT OUTER JOIN dbo.AreaGeography ON dbo.Route.GAreaGeographyID = dbo.AreaGeography.GAreaGeographyID where dbo.Route.Code= @Code and dbo.Route.GRouteID!= @GRouteID";
             command.Parameters.AddWithValue("@Code", Code);
             command.Parameters.AddWithValue("@GRouteID",GRouteID);
-            IDataReader iReader = command.ExecuteReader();
+            IDataReader iReader = null;
             // With no conflict this returns a fresh RouteModel rather than null, so callers have
             // to test its fields to tell the cases apart.
             RouteModel model = new RouteModel();
-            if (iReader.Read())
-                model=ConvertDataRowToObject(iReader);
-                
-            iReader.Close();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                iReader = command.ExecuteReader();
+                if (iReader.Read())
+                    model=ConvertDataRowToObject(iReader);
+            }
+            finally
+            {
+                if (iReader != null) iReader.Close();
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return model;
         
         }
@@ -166,13 +205,19 @@ namespace DORSANEX.CRMDAL
             SqlCommand command = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             command.CommandText =
                  @"SELECT ISNULL(MAX(CAST(Code AS BIGINT)), 0) + 1 AS Code FROM dbo.Route";
-            IDataReader iReader = command.ExecuteReader();
+            IDataReader iReader = null;
             string MaxNumberCode = "";
-            if (iReader.Read())
-                MaxNumberCode = iReader["Code"].ToString().PadLeft(6, '0');
-
-            iReader.Close();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                iReader = command.ExecuteReader();
+                if (iReader.Read())
+                    MaxNumberCode = iReader["Code"].ToString().PadLeft(6, '0');
+            }
+            finally
+            {
+                if (iReader != null) iReader.Close();
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return MaxNumberCode;
         
         }

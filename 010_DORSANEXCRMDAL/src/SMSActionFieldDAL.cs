@@ -33,8 +33,14 @@ namespace DORSANEX.CRMDAL
             if (SMSActionField.FieldName == null) sqlCmd.Parameters.AddWithValue("@FieldName", ""); else sqlCmd.Parameters.AddWithValue("@FieldName", SMSActionField.FieldName);
             if (SMSActionField.FieldQuery == null) sqlCmd.Parameters.AddWithValue("@FieldQuery", ""); else sqlCmd.Parameters.AddWithValue("@FieldQuery", SMSActionField.FieldQuery);
             if (SMSActionField.FieldCaption == null) sqlCmd.Parameters.AddWithValue("@FieldCaption", ""); else sqlCmd.Parameters.AddWithValue("@FieldCaption", SMSActionField.FieldCaption);
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return output;
         }
 
@@ -45,11 +51,18 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "usp_SMSActionFieldSelectByActionTableID";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@ActionTableID", ActionTableID);
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
+            IDataReader iDataReader = null;
             List<SMSActionFieldModel> SMSActionFieldCollection = new List<SMSActionFieldModel>();
-            while (iDataReader.Read()) SMSActionFieldCollection.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                while (iDataReader.Read()) SMSActionFieldCollection.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return SMSActionFieldCollection;
         }
 
@@ -61,11 +74,18 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "usp_SMSActionFieldSelect";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@ActionFieldID", actionFieldID);
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
+            IDataReader iDataReader = null;
             SMSActionFieldModel SMSActionField = null;
-            if (iDataReader.Read()) SMSActionField = ConvertDataRowToObject(iDataReader);
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                if (iDataReader.Read()) SMSActionField = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return SMSActionField;
         }
 
@@ -76,10 +96,17 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "usp_SMSActionFieldSelectAll";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             List<SMSActionFieldModel> SMSActionFieldCollection = new List<SMSActionFieldModel>();
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
-            while (iDataReader.Read()) SMSActionFieldCollection.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                while (iDataReader.Read()) SMSActionFieldCollection.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return SMSActionFieldCollection;
         }
 
@@ -104,8 +131,14 @@ namespace DORSANEX.CRMDAL
             if (SMSActionField.FieldName == null) sqlCmd.Parameters.AddWithValue("@FieldName", ""); else sqlCmd.Parameters.AddWithValue("@FieldName", SMSActionField.FieldName);
             if (SMSActionField.FieldQuery == null) sqlCmd.Parameters.AddWithValue("@FieldQuery", ""); else sqlCmd.Parameters.AddWithValue("@FieldQuery", SMSActionField.FieldQuery);
             if (SMSActionField.FieldCaption == null) sqlCmd.Parameters.AddWithValue("@FieldCaption", ""); else sqlCmd.Parameters.AddWithValue("@FieldCaption", SMSActionField.FieldCaption);
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         public static void DeleteByActionTableID(Guid actionTableID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -114,8 +147,14 @@ namespace DORSANEX.CRMDAL
             var sqlCmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             sqlCmd.CommandText = "DELETE FROM SMSActionField WHERE ActionTableID = @ActionTableID";
             sqlCmd.Parameters.AddWithValue("@ActionTableID", actionTableID);
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         public static void Delete(Guid actionFieldID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -125,8 +164,14 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "usp_SMSActionFieldDelete";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@ActionFieldID", actionFieldID);
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
         #endregion
 
@@ -137,7 +182,15 @@ namespace DORSANEX.CRMDAL
             var sqlCmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             sqlCmd.CommandText = Query;
             sqlCmd.Parameters.AddWithValue("GID",GID);
-            string output = sqlCmd.ExecuteScalar().ToString();
+            string output;
+            try
+            {
+                output = sqlCmd.ExecuteScalar().ToString();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return output;
 
         }
@@ -149,8 +202,14 @@ namespace DORSANEX.CRMDAL
           
             if (SMSActionField.ActionFieldID == default(Guid)) sqlCmd.Parameters.AddWithValue("@ActionFieldID", DBNull.Value); else sqlCmd.Parameters.AddWithValue("@ActionFieldID", SMSActionField.ActionFieldID);
             if (SMSActionField.FieldQuery == null) sqlCmd.Parameters.AddWithValue("@FieldQuery", ""); else sqlCmd.Parameters.AddWithValue("@FieldQuery", SMSActionField.FieldQuery);
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
 

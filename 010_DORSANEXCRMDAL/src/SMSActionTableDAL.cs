@@ -30,9 +30,15 @@ namespace DORSANEX.CRMDAL
             if (SMSActionTable.ActionName == null) sqlCmd.Parameters.AddWithValue("@ActionName", ""); else sqlCmd.Parameters.AddWithValue("@ActionName", SMSActionTable.ActionName);
             if (SMSActionTable.TableName == null) sqlCmd.Parameters.AddWithValue("@TableName", ""); else sqlCmd.Parameters.AddWithValue("@TableName", SMSActionTable.TableName);
             if (SMSActionTable.Query == null) sqlCmd.Parameters.AddWithValue("@Query", ""); else sqlCmd.Parameters.AddWithValue("@Query", SMSActionTable.Query);
-            var result = sqlCmd.ExecuteScalar();
-            if (result != null) tableID = result.ToString().ToGuid(default(Guid));
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                var result = sqlCmd.ExecuteScalar();
+                if (result != null) tableID = result.ToString().ToGuid(default(Guid));
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return tableID;
         }
 
@@ -43,11 +49,18 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "usp_SMSActionTableSelect";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@ActionTableID", actionTableID);
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
+            IDataReader iDataReader = null;
             SMSActionTableModel SMSActionTable = null;
-            if (iDataReader.Read()) SMSActionTable = ConvertDataRowToObject(iDataReader);
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                if (iDataReader.Read()) SMSActionTable = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return SMSActionTable;
         }
 
@@ -58,10 +71,17 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "usp_SMSActionTableSelectAll";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             List<SMSActionTableModel> SMSActionTableCollection = new List<SMSActionTableModel>();
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
-            while (iDataReader.Read()) SMSActionTableCollection.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                while (iDataReader.Read()) SMSActionTableCollection.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return SMSActionTableCollection;
         }
 
@@ -85,8 +105,14 @@ namespace DORSANEX.CRMDAL
             if (SMSActionTable.ActionName == null) sqlCmd.Parameters.AddWithValue("@ActionName", ""); else sqlCmd.Parameters.AddWithValue("@ActionName", SMSActionTable.ActionName);
             if (SMSActionTable.TableName == null) sqlCmd.Parameters.AddWithValue("@TableName", ""); else sqlCmd.Parameters.AddWithValue("@TableName", SMSActionTable.TableName);
             if (SMSActionTable.Query == null) sqlCmd.Parameters.AddWithValue("@Query", ""); else sqlCmd.Parameters.AddWithValue("@Query", SMSActionTable.Query);
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         public static void Delete(Guid actionTableID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -96,8 +122,14 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "usp_SMSActionTableDelete";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@ActionTableID", actionTableID);
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
         #endregion
     }

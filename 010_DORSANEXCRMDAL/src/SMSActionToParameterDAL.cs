@@ -29,8 +29,14 @@ namespace DORSANEX.CRMDAL
             if (SMSActionToParameter.SMSActionToParameterID == default(Guid)) sqlCmd.Parameters.AddWithValue("@SMSActionToParameterID", DBNull.Value); else sqlCmd.Parameters.AddWithValue("@SMSActionToParameterID", SMSActionToParameter.SMSActionToParameterID);
             if (SMSActionToParameter.GParameterID == default(Guid)) sqlCmd.Parameters.AddWithValue("@GParameterID", DBNull.Value); else sqlCmd.Parameters.AddWithValue("@GParameterID", SMSActionToParameter.GParameterID);
             if (SMSActionToParameter.ActionFieldID == default(Guid)) sqlCmd.Parameters.AddWithValue("@ActionFieldID", DBNull.Value); else sqlCmd.Parameters.AddWithValue("@ActionFieldID", SMSActionToParameter.ActionFieldID);
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
         public static List<SMSActionToParameterModel> SelectByGTemplateId(Guid GTemplateID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
@@ -38,16 +44,23 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "usp_SMSActionToParameterSelectAllByGTemplateId";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@GTemplateID", GTemplateID);
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
+            IDataReader iDataReader = null;
             List<SMSActionToParameterModel> SMSActionToParameterCollection = new List<SMSActionToParameterModel>();
-            while (iDataReader.Read())
+            try
             {
-                SMSActionToParameterModel SMSActionToParameter = ConvertDataRowToObject(iDataReader);
-                SMSActionToParameter.ParameterName = iDataReader["ParameterName"].ToString();
-                SMSActionToParameterCollection.Add(SMSActionToParameter);
+                iDataReader = sqlCmd.ExecuteReader();
+                while (iDataReader.Read())
+                {
+                    SMSActionToParameterModel SMSActionToParameter = ConvertDataRowToObject(iDataReader);
+                    SMSActionToParameter.ParameterName = iDataReader["ParameterName"].ToString();
+                    SMSActionToParameterCollection.Add(SMSActionToParameter);
+                }
             }
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return SMSActionToParameterCollection;
         }
         public static SMSActionToParameterModel Select(Guid sMSActionToParameterID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -57,11 +70,19 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "usp_SMSActionToParameterSelect";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@SMSActionToParameterID", sMSActionToParameterID);
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
+            IDataReader iDataReader = null;
             SMSActionToParameterModel SMSActionToParameter = null;
-            if (iDataReader.Read()) SMSActionToParameter = ConvertDataRowToObject(iDataReader);
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                if (iDataReader.Read()) SMSActionToParameter = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return SMSActionToParameter;
         }
 
@@ -72,11 +93,19 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "usp_SMSActionToParameterSelectByGParameterID";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@GParameterID", gParameterID);
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
+            IDataReader iDataReader = null;
             SMSActionToParameterModel SMSActionToParameter = null;
-            if (iDataReader.Read()) SMSActionToParameter = ConvertDataRowToObject(iDataReader);
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                if (iDataReader.Read()) SMSActionToParameter = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return SMSActionToParameter;
         }
 
@@ -86,11 +115,19 @@ namespace DORSANEX.CRMDAL
             var sqlCmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             sqlCmd.CommandText = "usp_SMSActionToParameterSelectAll";
             sqlCmd.CommandType = CommandType.StoredProcedure;
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
+            IDataReader iDataReader = null;
             List<SMSActionToParameterModel> SMSActionToParameterCollection = new List<SMSActionToParameterModel>();
-            while (iDataReader.Read()) SMSActionToParameterCollection.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                while (iDataReader.Read()) SMSActionToParameterCollection.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return SMSActionToParameterCollection;
         }
 
@@ -113,8 +150,14 @@ namespace DORSANEX.CRMDAL
             if (SMSActionToParameter.SMSActionToParameterID == default(Guid)) sqlCmd.Parameters.AddWithValue("@SMSActionToParameterID", DBNull.Value); else sqlCmd.Parameters.AddWithValue("@SMSActionToParameterID", SMSActionToParameter.SMSActionToParameterID);
             if (SMSActionToParameter.GParameterID == default(Guid)) sqlCmd.Parameters.AddWithValue("@GParameterID", DBNull.Value); else sqlCmd.Parameters.AddWithValue("@GParameterID", SMSActionToParameter.GParameterID);
             if (SMSActionToParameter.ActionFieldID == default(Guid)) sqlCmd.Parameters.AddWithValue("@ActionFieldID", DBNull.Value); else sqlCmd.Parameters.AddWithValue("@ActionFieldID", SMSActionToParameter.ActionFieldID);
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         public static void Delete(Guid sMSActionToParameterID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -124,8 +167,14 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "usp_SMSActionToParameterDelete";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@SMSActionToParameterID", sMSActionToParameterID);
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
         #endregion
     }

@@ -88,8 +88,14 @@ namespace DORSANEX.CRMDAL
             command.Parameters.AddWithValue("@SMS", SMSTemplate.SMS);
             command.Parameters.AddWithValue("@WhatsApp", SMSTemplate.WhatsApp);
 
-            command.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return SMSTemplate.GTemplateID;
         }
         /// <summary>
@@ -130,14 +136,22 @@ namespace DORSANEX.CRMDAL
             command.CommandText = "usp_SMSTemplateSelect";
             command.CommandType = CommandType.StoredProcedure;
             command.Parameters.AddWithValue("@GTemplateID", gTemplateID);
-            IDataReader dr = command.ExecuteReader();
+            IDataReader dr = null;
             SMSTemplateModel o = null;
-            if (dr.Read())
+            try
             {
-                o = ConvertDataRowToObject(dr);
+                dr = command.ExecuteReader();
+                if (dr.Read())
+                {
+                    o = ConvertDataRowToObject(dr);
+                }
             }
-            dr.Close();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            finally
+            {
+                if (dr != null)
+                    dr.Close();
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return o;
         }
         /// <summary>
@@ -150,14 +164,22 @@ namespace DORSANEX.CRMDAL
             command.CommandText = "usp_SMSTemplateSelectByGActionTableID";
             command.CommandType = CommandType.StoredProcedure;
             command.Parameters.AddWithValue("@GActionTableID", GActionTableID);
-            IDataReader dr = command.ExecuteReader();
+            IDataReader dr = null;
             SMSTemplateModel o = null;
-            if (dr.Read())
+            try
             {
-                o = ConvertDataRowToObject(dr);
+                dr = command.ExecuteReader();
+                if (dr.Read())
+                {
+                    o = ConvertDataRowToObject(dr);
+                }
             }
-            dr.Close();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            finally
+            {
+                if (dr != null)
+                    dr.Close();
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return o;
         }
 
@@ -170,13 +192,21 @@ namespace DORSANEX.CRMDAL
             command.CommandText = "usp_SMSTemplateSelectAll";
             command.CommandType = CommandType.StoredProcedure;
             List<SMSTemplateModel> lstReport = new List<SMSTemplateModel>();
-            IDataReader dr = command.ExecuteReader();
-            while (dr.Read())
+            IDataReader dr = null;
+            try
             {
-                lstReport.Add(ConvertDataRowToObject(dr));
+                dr = command.ExecuteReader();
+                while (dr.Read())
+                {
+                    lstReport.Add(ConvertDataRowToObject(dr));
+                }
             }
-            dr.Close();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            finally
+            {
+                if (dr != null)
+                    dr.Close();
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return lstReport;
         }
 
@@ -248,8 +278,14 @@ namespace DORSANEX.CRMDAL
             command.Parameters.AddWithValue("@SMS", SMSTemplate.SMS);
             command.Parameters.AddWithValue("@WhatsApp", SMSTemplate.WhatsApp);
 
-            command.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -263,8 +299,14 @@ namespace DORSANEX.CRMDAL
             command.CommandType = CommandType.StoredProcedure;
             command.Parameters.AddWithValue("@GTemplateID", gTemplateID);
 
-            command.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
         }
     }
 }

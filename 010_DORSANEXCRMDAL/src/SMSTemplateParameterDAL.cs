@@ -67,8 +67,14 @@ namespace DORSANEX.CRMDAL
             // here.
             command.Parameters.AddWithValue("@OrderNo", SMSTemplateParameter.OrderNo);
 
-            command.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
         }
         /// <summary>
         /// Returns the parameter with this id, or null when none matches.
@@ -79,14 +85,22 @@ namespace DORSANEX.CRMDAL
             command.CommandText = "usp_SMSTemplateParameterSelect";
             command.CommandType = CommandType.StoredProcedure;
             command.Parameters.AddWithValue("@GParameterID", gParameterID);
-            IDataReader dr = command.ExecuteReader();
             SMSTemplateParameterModel o = null;
-            if (dr.Read())
+            IDataReader dr = null;
+            try
             {
-                o = ConvertDataRowToObject(dr);
+                dr = command.ExecuteReader();
+                if (dr.Read())
+                {
+                    o = ConvertDataRowToObject(dr);
+                }
             }
-            dr.Close();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            finally
+            {
+                if (dr != null)
+                    dr.Close();
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return o;
         }
         /// <summary>
@@ -98,13 +112,21 @@ namespace DORSANEX.CRMDAL
             command.CommandText = "usp_SMSTemplateParameterSelectAll";
             command.CommandType = CommandType.StoredProcedure;
             List<SMSTemplateParameterModel> lstReport = new List<SMSTemplateParameterModel>();
-            IDataReader dr = command.ExecuteReader();
-            while (dr.Read())
+            IDataReader dr = null;
+            try
             {
-                lstReport.Add(ConvertDataRowToObject(dr));
+                dr = command.ExecuteReader();
+                while (dr.Read())
+                {
+                    lstReport.Add(ConvertDataRowToObject(dr));
+                }
             }
-            dr.Close();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            finally
+            {
+                if (dr != null)
+                    dr.Close();
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return lstReport;
         }
 
@@ -155,8 +177,14 @@ namespace DORSANEX.CRMDAL
                 command.Parameters.AddWithValue("@ParameterName", SMSTemplateParameter.ParameterName);
             }
             command.Parameters.AddWithValue("@OrderNo", SMSTemplateParameter.OrderNo);
-            command.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
         }
 
         public static void Delete(Guid gParameterID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -166,8 +194,14 @@ namespace DORSANEX.CRMDAL
             command.CommandType = CommandType.StoredProcedure;
             command.Parameters.AddWithValue("@GParameterID", gParameterID);
 
-            command.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -182,13 +216,21 @@ namespace DORSANEX.CRMDAL
             command.Parameters.AddWithValue("@GTemplateID", GTemplateID);
             command.CommandType = CommandType.StoredProcedure;
             List<SMSTemplateParameterModel> lstReport = new List<SMSTemplateParameterModel>();
-            IDataReader dr = command.ExecuteReader();
-            while (dr.Read())
+            IDataReader dr = null;
+            try
             {
-                lstReport.Add(ConvertDataRowToObject(dr));
+                dr = command.ExecuteReader();
+                while (dr.Read())
+                {
+                    lstReport.Add(ConvertDataRowToObject(dr));
+                }
             }
-            dr.Close();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            finally
+            {
+                if (dr != null)
+                    dr.Close();
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return lstReport;
         }
 
@@ -201,8 +243,14 @@ namespace DORSANEX.CRMDAL
             command.CommandText = "usp_SMSTemplateParameterDeleteByGTemplateId";
             command.CommandType = CommandType.StoredProcedure;
             command.Parameters.AddWithValue("@GTemplateID", GTemplateID);
-            command.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -214,8 +262,14 @@ namespace DORSANEX.CRMDAL
             SqlCommand command = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             command.CommandText = "Delete  from SMSActionToParameter WHERE GParameterID = @GParameterID";
             command.Parameters.AddWithValue("@GParameterID", GParameterID);
-            command.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -227,13 +281,21 @@ namespace DORSANEX.CRMDAL
             command.CommandText = "SELECT * FROM SMSActionToParameter WHERE GParameterID = @GParameterID";
             command.Parameters.AddWithValue("@GParameterID", GParameterID);
             List<SMSActionToParameterModel> lstReport = new List<SMSActionToParameterModel>();
-            IDataReader dr = command.ExecuteReader();
-            while (dr.Read())
+            IDataReader dr = null;
+            try
             {
-                lstReport.Add(ConvertDataRowToObjectActionToParam(dr));
+                dr = command.ExecuteReader();
+                while (dr.Read())
+                {
+                    lstReport.Add(ConvertDataRowToObjectActionToParam(dr));
+                }
             }
-            dr.Close();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            finally
+            {
+                if (dr != null)
+                    dr.Close();
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return lstReport;
         }
 

@@ -117,10 +117,15 @@ namespace DORSANEX.CRMDAL
 			else
 				cmd.Parameters.AddWithValue("@P10", SMSTemplateValue.P10);
 			
-			cmd.ExecuteNonQuery();
-            // CloseConnection is reached only when the command succeeds; an exception from
-            // ExecuteNonQuery skips it and leaves the connection as it was.
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+			try
+			{
+				cmd.ExecuteNonQuery();
+			}
+			finally
+			{
+				// CloseConnection is reached whether the command succeeds or throws.
+				DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+			}
 		}
 		
 		
@@ -133,18 +138,25 @@ namespace DORSANEX.CRMDAL
 			
 			cmd.Parameters.AddWithValue("@GCRMActivityID", gCRMActivityID);
 			
-			// The reader must be closed before CloseConnection, because a connection with an open
-			// reader cannot run another command on it.
-			IDataReader iDataReader = cmd.ExecuteReader();
+			IDataReader iDataReader = null;
 			SMSTemplateValueModel objSMSTemplateValue = null;
 			
-			// Only the first row is read; if the procedure returns none, the method returns null,
-			// and any further rows are ignored.
-			if(iDataReader.Read())
-				objSMSTemplateValue = ConvertDataRowToObject(iDataReader);
-			
-			iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+			try
+			{
+				iDataReader = cmd.ExecuteReader();
+				// Only the first row is read; if the procedure returns none, the method returns null,
+				// and any further rows are ignored.
+				if(iDataReader.Read())
+					objSMSTemplateValue = ConvertDataRowToObject(iDataReader);
+			}
+			finally
+			{
+				// The reader must be closed before CloseConnection, because a connection with an open
+				// reader cannot run another command on it.
+				if(iDataReader != null)
+					iDataReader.Close();
+				DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+			}
 			
 			return objSMSTemplateValue;
 		}
@@ -159,14 +171,21 @@ namespace DORSANEX.CRMDAL
 			
 			List<SMSTemplateValueModel> SMSTemplateValueCollection = new List<SMSTemplateValueModel>();
 			
-			IDataReader iDataReader = cmd.ExecuteReader();
+			IDataReader iDataReader = null;
 			
-			// An empty result gives an empty list, never null.
-			while(iDataReader.Read())
-				SMSTemplateValueCollection.Add(ConvertDataRowToObject(iDataReader));
-
-			iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+			try
+			{
+				iDataReader = cmd.ExecuteReader();
+				// An empty result gives an empty list, never null.
+				while(iDataReader.Read())
+					SMSTemplateValueCollection.Add(ConvertDataRowToObject(iDataReader));
+			}
+			finally
+			{
+				if(iDataReader != null)
+					iDataReader.Close();
+				DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+			}
 			
 			return SMSTemplateValueCollection;
 		}
@@ -254,8 +273,14 @@ namespace DORSANEX.CRMDAL
 			else
 				cmd.Parameters.AddWithValue("@P10", SMSTemplateValue.P10);
 			
-			cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+			try
+			{
+				cmd.ExecuteNonQuery();
+			}
+			finally
+			{
+				DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+			}
 		}
 		
 		
@@ -270,8 +295,14 @@ namespace DORSANEX.CRMDAL
 			// and Update.
 			cmd.Parameters.AddWithValue("@GCRMActivityID", gCRMActivityID);
 			
-			cmd.ExecuteNonQuery();
-           DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+			try
+			{
+				cmd.ExecuteNonQuery();
+			}
+			finally
+			{
+				DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+			}
 		}
 	}
 }

@@ -49,8 +49,15 @@ namespace DORSANEX.CRMDAL
             sqlCmd.Parameters.AddWithValue("@SQLServer", model.SQLServer);
             sqlCmd.Parameters.AddWithValue("@SQLUser", model.SQLUser);
             sqlCmd.Parameters.AddWithValue("@SQLPass", model.SQLPass);
-            Guid id = new Guid(sqlCmd.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            Guid id;
+            try
+            {
+                id = new Guid(sqlCmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return id;
         }
 
@@ -59,12 +66,20 @@ namespace DORSANEX.CRMDAL
             SqlCommand sqlCmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             sqlCmd.CommandText = "Select * From View_SaleFactorQRCodeSettings Where SaleFactQRSettingID = @SaleFactQRSettingID";
             sqlCmd.Parameters.AddWithValue("@SaleFactQRSettingID", SaleFactQRSettingID);
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
+            IDataReader iDataReader = null;
             SaleFactorQRSettingsModel model = null;
-            if (iDataReader.Read())
-                model = ConvertDataRowToObject(iDataReader);
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                if (iDataReader.Read())
+                    model = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return model;
         }
 
@@ -74,11 +89,19 @@ namespace DORSANEX.CRMDAL
             // No ORDER BY, so the list order is whatever the view returns.
             sqlCmd.CommandText = "Select * From View_SaleFactorQRCodeSettings";
             List<SaleFactorQRSettingsModel> models = new List<SaleFactorQRSettingsModel>();
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
-            while (iDataReader.Read())
-                models.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                while (iDataReader.Read())
+                    models.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return models;
         }
 
@@ -96,8 +119,14 @@ namespace DORSANEX.CRMDAL
             sqlCmd.Parameters.AddWithValue("@SQLServer", model.SQLServer);
             sqlCmd.Parameters.AddWithValue("@SQLUser", model.SQLUser);
             sqlCmd.Parameters.AddWithValue("@SQLPass", model.SQLPass);
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         public static void Delete(Guid SaleFactorQRSettingsID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, String DatabaseName = "")
@@ -105,8 +134,14 @@ namespace DORSANEX.CRMDAL
             SqlCommand sqlCmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             sqlCmd.CommandText = "Delete From [SaleFactQRSettings] Where SaleFactQRSettingID = @SaleFactQRSettingID";
             sqlCmd.Parameters.AddWithValue("@SaleFactQRSettingID", SaleFactorQRSettingsID);
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -123,8 +158,14 @@ namespace DORSANEX.CRMDAL
                                     ([SaleFactQRSettingID],[GGroupID],[Url],[ChCount],[SQLServer],[SQLUser],[SQLPass]) 
                                 Select newid() , GGroupID, '', 0, '', '', '' From KalaGroup 
                                     Where GGroupID Not In (Select GGroupID From SaleFactQRSettings)";
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
     }
 }

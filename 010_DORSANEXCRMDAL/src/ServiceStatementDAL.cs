@@ -66,8 +66,15 @@ namespace DORSANEX.CRMDAL
 
             // Convert.ToString turns a null scalar into an empty string, and new Guid then throws
             // a FormatException rather than a NullReferenceException.
-            Guid NewGid = new Guid(System.Convert.ToString(command.ExecuteScalar()));
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            Guid NewGid;
+            try
+            {
+                NewGid = new Guid(System.Convert.ToString(command.ExecuteScalar()));
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return NewGid;
         }
 
@@ -80,13 +87,21 @@ namespace DORSANEX.CRMDAL
                 @"usp_ServiceStatementSelect";
             command.CommandType = CommandType.StoredProcedure;
             command.Parameters.AddWithValue("@GServiceStatementID", GServiceStatementID);
-            IDataReader ireader = command.ExecuteReader();
+            IDataReader ireader = null;
             // Stays null when the procedure returns no row for that id.
             ServiceStatementModel ServiceStatement = null;
-            if (ireader.Read())
-                ServiceStatement = ConvertDataRowToObject(ireader);
-            ireader.Close();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                ireader = command.ExecuteReader();
+                if (ireader.Read())
+                    ServiceStatement = ConvertDataRowToObject(ireader);
+            }
+            finally
+            {
+                if (ireader != null)
+                    ireader.Close();
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return ServiceStatement;
         }
         
@@ -97,11 +112,19 @@ namespace DORSANEX.CRMDAL
                 @"usp_ServiceStatementSelectAll";
             command.CommandType = CommandType.StoredProcedure;
             List<ServiceStatementModel> lstServiceStatement = new List<ServiceStatementModel>();
-            IDataReader ireader = command.ExecuteReader();
-            while (ireader.Read())
-                lstServiceStatement.Add(ConvertDataRowToObject(ireader));
-            ireader.Close();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            IDataReader ireader = null;
+            try
+            {
+                ireader = command.ExecuteReader();
+                while (ireader.Read())
+                    lstServiceStatement.Add(ConvertDataRowToObject(ireader));
+            }
+            finally
+            {
+                if (ireader != null)
+                    ireader.Close();
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return lstServiceStatement;
         }
         public static void Update(ServiceStatementModel ServiceStatement,
@@ -126,8 +149,14 @@ namespace DORSANEX.CRMDAL
             command.Parameters.AddWithValue("@StatementStartDate", ServiceStatement.StatementStartDate);
             command.Parameters.AddWithValue("@GCompanyID", ServiceStatement.GCompanyID);
             
-            command.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
         }
         public static void Delete(Guid GServiceStatementID,
             SqlConnection SqlCon = default(SqlConnection), SqlTransaction sqlTran = default(SqlTransaction), string DatabaseName = "")
@@ -137,8 +166,14 @@ namespace DORSANEX.CRMDAL
                 @"usp_ServiceStatementDelete";
             command.CommandType = CommandType.StoredProcedure;
             command.Parameters.AddWithValue("@GServiceStatementID", GServiceStatementID);
-            command.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
         }
         #endregion
 
@@ -151,8 +186,15 @@ namespace DORSANEX.CRMDAL
             SqlCommand command = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             command.CommandText = SqlQuery;
             // Pads to five digits, so 7 becomes "00007".
-            string NewID = command.ExecuteScalar().ToString().PadLeft(5, '0');
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            string NewID;
+            try
+            {
+                NewID = command.ExecuteScalar().ToString().PadLeft(5, '0');
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return NewID;
         }
     }

@@ -81,8 +81,15 @@ namespace DORSANEX.CRMDAL
             // rather than NULL.
             command.Parameters.AddWithValue("@GCompanyID", servicestatementModel.GCompanyID);
 
-            Guid NewGid = new Guid(System.Convert.ToString(command.ExecuteScalar()));
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            Guid NewGid;
+            try
+            {
+                NewGid = new Guid(System.Convert.ToString(command.ExecuteScalar()));
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return NewGid;
         }
 
@@ -97,12 +104,20 @@ namespace DORSANEX.CRMDAL
             // The argument is bound as the detail row's id, not the parent statement's id, despite
             // the parameter name.
             command.Parameters.AddWithValue("@GServiceStatementDetailID", gServiceStatementID);
-            IDataReader ireader = command.ExecuteReader();
+            IDataReader ireader = null;
             ServiceStatementDetailModel ServiceStatement = null;
-            if (ireader.Read())
-                ServiceStatement = ConvertDataRowToObject(ireader);
-            ireader.Close();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                ireader = command.ExecuteReader();
+                if (ireader.Read())
+                    ServiceStatement = ConvertDataRowToObject(ireader);
+            }
+            finally
+            {
+                if (ireader != null)
+                    ireader.Close();
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return ServiceStatement;
         }
         public static List<ServiceStatementDetailModel> SelectByGServiceStatementID(Guid gServiceStatementID, 
@@ -121,11 +136,19 @@ namespace DORSANEX.CRMDAL
 
             List<ServiceStatementDetailModel> lstServiceStatement = new List<ServiceStatementDetailModel>();
             // Returns an empty list when no lines exist for the statement.
-            IDataReader ireader = command.ExecuteReader();
-            while (ireader.Read())
-                lstServiceStatement.Add(ConvertDataRowToObject(ireader));
-            ireader.Close();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            IDataReader ireader = null;
+            try
+            {
+                ireader = command.ExecuteReader();
+                while (ireader.Read())
+                    lstServiceStatement.Add(ConvertDataRowToObject(ireader));
+            }
+            finally
+            {
+                if (ireader != null)
+                    ireader.Close();
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return lstServiceStatement;
         }
         
@@ -142,8 +165,14 @@ namespace DORSANEX.CRMDAL
             else
                 command.Parameters.AddWithValue("@GServiceStatementID", gServiceStatementID);
             
-            command.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
         }
         #endregion
     }

@@ -123,10 +123,16 @@ namespace DORSANEX.CRMDAL
                 command.Parameters.AddWithValue("@LineNumber", SmsSettings.LineNumber);
             }
 
-            command.ExecuteNonQuery();
-            // CloseConnection is passed the transaction, so a caller's transaction can keep its
-            // connection open. It is not reached if ExecuteNonQuery throws.
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                // CloseConnection is passed the transaction, so a caller's transaction can keep its
+                // connection open. It runs even if ExecuteNonQuery throws.
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -137,14 +143,22 @@ namespace DORSANEX.CRMDAL
         {
             SqlCommand command = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             command.CommandText = "SELECT * FROM SmsSettings";
-            IDataReader dr = command.ExecuteReader();
+            IDataReader dr = null;
             SmsSettingsModel o = null;
-            if (dr.Read())
+            try
             {
-                o = ConvertDataRowToObject(dr);
+                dr = command.ExecuteReader();
+                if (dr.Read())
+                {
+                    o = ConvertDataRowToObject(dr);
+                }
             }
-            dr.Close();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            finally
+            {
+                if (dr != null)
+                    dr.Close();
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return o;
         }
     }

@@ -144,19 +144,27 @@ namespace DORSANEX.CRMDAL
                 "OUTER APPLY" +
                 "	(SELECT TOP 1 VizitorName FROM VisitorToCustomer INNER JOIN View_AllVisitors ON VisitorToCustomer.GVisitorID = View_AllVisitors.GVisitorID WHERE View_Customer.GCustomerID = VisitorToCustomer.GCustomerID) AS VIS " +
                 "WHERE " + CondStr;
-            IDataReader dataReader = sqlcomm.ExecuteReader();
             List<TblCustomerModel> tblCustomerCollection = new List<TblCustomerModel>();
-            while (dataReader.Read())
+            IDataReader dataReader = null;
+            try
             {
-                TblCustomerModel tblCustomerModel = ConvertDataRowToObject(dataReader);
-                tblCustomerModel.VizitorName = dataReader["VizitorName"].ToString();
-                tblCustomerCollection.Add(tblCustomerModel);
+                dataReader = sqlcomm.ExecuteReader();
+                while (dataReader.Read())
+                {
+                    TblCustomerModel tblCustomerModel = ConvertDataRowToObject(dataReader);
+                    tblCustomerModel.VizitorName = dataReader["VizitorName"].ToString();
+                    tblCustomerCollection.Add(tblCustomerModel);
+                }
             }
-            dataReader.Close();
-            #endregion Custom Codes
-            #region Standard Codes
-            DorsanexConnectionManager.CloseConnection(sqlcomm.Connection, sqlTran);
-            #endregion Standard Codes
+            finally
+            {
+                if (dataReader != null)
+                    dataReader.Close();
+                #endregion Custom Codes
+                #region Standard Codes
+                DorsanexConnectionManager.CloseConnection(sqlcomm.Connection, sqlTran);
+                #endregion Standard Codes
+            }
             return tblCustomerCollection;
         }
 
@@ -213,11 +221,18 @@ namespace DORSANEX.CRMDAL
             sqlcomm.Parameters.AddWithValue("@uID", Customer.uID);
             sqlcomm.Parameters.AddWithValue("@GRouteID", Customer.GRouteID);
             sqlcomm.Parameters.AddWithValue("@GAreaGeoghrafiID", Customer.GAreaGeoghrafiID);
-            Guid newlyCreatedRecordID = new Guid(sqlcomm.ExecuteScalar().ToString());
-            #endregion Custom Codes
-            #region Standard Codes
-            DorsanexConnectionManager.CloseConnection(sqlcomm.Connection, sqlTran);
-            #endregion Standard Codes
+            Guid newlyCreatedRecordID;
+            try
+            {
+                newlyCreatedRecordID = new Guid(sqlcomm.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                #endregion Custom Codes
+                #region Standard Codes
+                DorsanexConnectionManager.CloseConnection(sqlcomm.Connection, sqlTran);
+                #endregion Standard Codes
+            }
             return newlyCreatedRecordID;
         }
 
@@ -227,11 +242,20 @@ namespace DORSANEX.CRMDAL
             sqlcomm.CommandText = "SELECT * FROM View_Customer WHERE (Mobile = @Mobile OR Phone = @Mobile) AND (Status = @Status OR @Status = '3')";
             sqlcomm.Parameters.AddWithValue("@Status", Status);
             sqlcomm.Parameters.AddWithValue("@Mobile", Mobile);
-            IDataReader dataReader = sqlcomm.ExecuteReader();
+            IDataReader dataReader = null;
             TblCustomerModel tblCustomerModel = null;
-            if (dataReader.Read())
-                tblCustomerModel = ConvertDataRowToObject(dataReader);
-            DorsanexConnectionManager.CloseConnection(sqlcomm.Connection, sqlTran);
+            try
+            {
+                dataReader = sqlcomm.ExecuteReader();
+                if (dataReader.Read())
+                    tblCustomerModel = ConvertDataRowToObject(dataReader);
+            }
+            finally
+            {
+                if (dataReader != null)
+                    dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlcomm.Connection, sqlTran);
+            }
             return tblCustomerModel;
         }
 
@@ -240,11 +264,20 @@ namespace DORSANEX.CRMDAL
             SqlCommand sqlcomm = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             sqlcomm.CommandText = "SELECT * FROM View_Customer WHERE GCustomerID = @GCustomerID";
             sqlcomm.Parameters.AddWithValue("@GCustomerID", GcustomerID);
-            IDataReader dataReader = sqlcomm.ExecuteReader();
+            IDataReader dataReader = null;
             TblCustomerModel tblCustomerModel = null;
-            if (dataReader.Read())
-                tblCustomerModel = ConvertDataRowToObject(dataReader);
-            DorsanexConnectionManager.CloseConnection(sqlcomm.Connection, sqlTran);
+            try
+            {
+                dataReader = sqlcomm.ExecuteReader();
+                if (dataReader.Read())
+                    tblCustomerModel = ConvertDataRowToObject(dataReader);
+            }
+            finally
+            {
+                if (dataReader != null)
+                    dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlcomm.Connection, sqlTran);
+            }
             return tblCustomerModel;
         }
 
@@ -253,11 +286,20 @@ namespace DORSANEX.CRMDAL
             SqlCommand sqlcomm = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             sqlcomm.CommandText = "SELECT * FROM View_Customer Where GCrmIndustryID = @GCrmIndustryID";
             sqlcomm.Parameters.AddWithValue("@GCrmIndustryID", GcrmIndustryID);
-            IDataReader dataReader = sqlcomm.ExecuteReader();
+            IDataReader dataReader = null;
             TblCustomerModel tblCustomerModel = null;
-            if (dataReader.Read())
-                tblCustomerModel = ConvertDataRowToObject(dataReader);
-            DorsanexConnectionManager.CloseConnection(sqlcomm.Connection, sqlTran);
+            try
+            {
+                dataReader = sqlcomm.ExecuteReader();
+                if (dataReader.Read())
+                    tblCustomerModel = ConvertDataRowToObject(dataReader);
+            }
+            finally
+            {
+                if (dataReader != null)
+                    dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlcomm.Connection, sqlTran);
+            }
             return tblCustomerModel;
         }
 
@@ -269,15 +311,23 @@ namespace DORSANEX.CRMDAL
                 "WHERE CustTypeCode = @CustTypeCode AND (GSubDetailID IN (SELECT GSubDetailID FROM #Sdtl) OR @GuCode IS NULL)";
             sqlcomm.Parameters.AddWithValue("@CustTypeCode", CustTypeCode);
             if (GuCode == default(Guid)) sqlcomm.Parameters.AddWithValue("@GuCode", DBNull.Value); else sqlcomm.Parameters.AddWithValue("@GuCode", GuCode);
-            IDataReader dataReader = sqlcomm.ExecuteReader();
             List<TblCustomerModel> tblCustomerCollection = new List<TblCustomerModel>();
-            while (dataReader.Read())
+            IDataReader dataReader = null;
+            try
             {
-                TblCustomerModel tblCustomerModel = ConvertDataRowToObject(dataReader);
-                tblCustomerCollection.Add(tblCustomerModel);
+                dataReader = sqlcomm.ExecuteReader();
+                while (dataReader.Read())
+                {
+                    TblCustomerModel tblCustomerModel = ConvertDataRowToObject(dataReader);
+                    tblCustomerCollection.Add(tblCustomerModel);
+                }
             }
-            dataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlcomm.Connection, sqlTran);
+            finally
+            {
+                if (dataReader != null)
+                    dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlcomm.Connection, sqlTran);
+            }
             return tblCustomerCollection;
         }
 
@@ -289,15 +339,23 @@ namespace DORSANEX.CRMDAL
                 "UNION ALL " +
                 "SELECT * From View_Customer WHERE CustTypeCode = 1";
             sqlcomm.Parameters.AddWithValue("@GuCode", GuCode);
-            IDataReader dataReader = sqlcomm.ExecuteReader();
             List<TblCustomerModel> tblCustomerCollection = new List<TblCustomerModel>();
-            while (dataReader.Read())
+            IDataReader dataReader = null;
+            try
             {
-                TblCustomerModel tblCustomerModel = ConvertDataRowToObject(dataReader);
-                tblCustomerCollection.Add(tblCustomerModel);
+                dataReader = sqlcomm.ExecuteReader();
+                while (dataReader.Read())
+                {
+                    TblCustomerModel tblCustomerModel = ConvertDataRowToObject(dataReader);
+                    tblCustomerCollection.Add(tblCustomerModel);
+                }
             }
-            dataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlcomm.Connection, sqlTran);
+            finally
+            {
+                if (dataReader != null)
+                    dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlcomm.Connection, sqlTran);
+            }
             return tblCustomerCollection;
         }
 
@@ -350,8 +408,14 @@ namespace DORSANEX.CRMDAL
             sqlcomm.Parameters.AddWithValue("@GRouteID", Customer.GRouteID);
             sqlcomm.Parameters.AddWithValue("@GAreaGeoghrafiID", Customer.GAreaGeoghrafiID);
             
-            sqlcomm.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlcomm.Connection, sqlTran);
+            try
+            {
+                sqlcomm.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlcomm.Connection, sqlTran);
+            }
         }
 
         public static void Delete(Guid GcustomerID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -360,8 +424,14 @@ namespace DORSANEX.CRMDAL
             sqlcomm.CommandText = "usp_tblCustomerDelete";
             sqlcomm.CommandType = CommandType.StoredProcedure;
             sqlcomm.Parameters.AddWithValue("@GCustomerID", GcustomerID);
-            sqlcomm.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlcomm.Connection, sqlTran);
+            try
+            {
+                sqlcomm.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlcomm.Connection, sqlTran);
+            }
         }
 
         public static void DeleteBySubDetailID(Guid GsubDetailID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -370,16 +440,29 @@ namespace DORSANEX.CRMDAL
             sqlcomm.CommandText = "usp_tblCustomerDeleteBySubDetailID";
             sqlcomm.CommandType = CommandType.StoredProcedure;
             sqlcomm.Parameters.AddWithValue("@GSubDetailID", GsubDetailID);
-            sqlcomm.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlcomm.Connection, sqlTran);
+            try
+            {
+                sqlcomm.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlcomm.Connection, sqlTran);
+            }
         }
 
         public static string SelectNewCode(SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
             SqlCommand sqlcomm = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             sqlcomm.CommandText = "SELECT ISNULL(MAX(CAST(CustNo AS BIGINT)), 0) + 1 FROM tblCustomer";
-            string result = sqlcomm.ExecuteScalar().ToString().PadLeft(5, '0');
-            DorsanexConnectionManager.CloseConnection(sqlcomm.Connection, sqlTran);
+            string result;
+            try
+            {
+                result = sqlcomm.ExecuteScalar().ToString().PadLeft(5, '0');
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlcomm.Connection, sqlTran);
+            }
             return result;
         }
 
@@ -416,16 +499,24 @@ namespace DORSANEX.CRMDAL
             "WHERE     (GCustomerGroupID = @GCustomerGroupID) OR " +
                                 "(@GCustomerGroupID is null)))";
 
-            sqlcomm.Parameters.AddWithValue("@GCustomerGroupID", GcustomerGroupID);
+            if (GcustomerGroupID == Guid.Empty) sqlcomm.Parameters.AddWithValue("@GCustomerGroupID", DBNull.Value); else sqlcomm.Parameters.AddWithValue("@GCustomerGroupID", GcustomerGroupID);
             sqlcomm.Parameters.AddWithValue("@ActivityKindID", activityKindID);
             sqlcomm.Parameters.AddWithValue("@FromDate", fromDate);
             sqlcomm.Parameters.AddWithValue("@ToDate", toDate);
             List<TblCustomerModel> tblCustomerCollection = new List<TblCustomerModel>();
-            IDataReader dataReader = sqlcomm.ExecuteReader();
-            while (dataReader.Read())
-                tblCustomerCollection.Add(ConvertDataRowToObjectNew(dataReader));
-            dataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlcomm.Connection, sqlTran);
+            IDataReader dataReader = null;
+            try
+            {
+                dataReader = sqlcomm.ExecuteReader();
+                while (dataReader.Read())
+                    tblCustomerCollection.Add(ConvertDataRowToObjectNew(dataReader));
+            }
+            finally
+            {
+                if (dataReader != null)
+                    dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlcomm.Connection, sqlTran);
+            }
             return tblCustomerCollection;
         }
 
@@ -436,11 +527,19 @@ namespace DORSANEX.CRMDAL
             sqlcomm.CommandText = "SELECT TOP 1 * FROM TblCustomer WHERE CustName = @CustName AND GCustomerID <> @GCustomerID";
             sqlcomm.Parameters.AddWithValue("@CustName", CustName);
             sqlcomm.Parameters.AddWithValue("@GCustomerID", GCustomerID);
-            IDataReader dataReader = sqlcomm.ExecuteReader();
-            if (dataReader.Read())
-                result = true;
-            dataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlcomm.Connection, sqlTran);
+            IDataReader dataReader = null;
+            try
+            {
+                dataReader = sqlcomm.ExecuteReader();
+                if (dataReader.Read())
+                    result = true;
+            }
+            finally
+            {
+                if (dataReader != null)
+                    dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlcomm.Connection, sqlTran);
+            }
             return result;
         }
 
@@ -451,8 +550,14 @@ namespace DORSANEX.CRMDAL
                                 @" Insert Into tblCustomerExt (GCustomerID, CrmCustomerBudjectID) Values (@GCustomerID, @CrmCustomerBudjectID) ";
             sqlcomm.Parameters.AddWithValue("@GCustomerID", GCustomerID);
             sqlcomm.Parameters.AddWithValue("@CrmCustomerBudjectID", CrmCustomerBudgectID);
-            sqlcomm.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlcomm.Connection, sqlTran);
+            try
+            {
+                sqlcomm.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlcomm.Connection, sqlTran);
+            }
         }
 
         public static void DeleteCustomerGroup(Guid GCustomerID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -461,8 +566,14 @@ namespace DORSANEX.CRMDAL
             SqlCommand sqlcomm = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             sqlcomm.CommandText = DeleteStr;
             sqlcomm.Parameters.AddWithValue("@GCustomerID", GCustomerID);
-            sqlcomm.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlcomm.Connection, sqlTran);
+            try
+            {
+                sqlcomm.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlcomm.Connection, sqlTran);
+            }
         }
 
         public static void InsertCustomerGroup(Guid GCustomerID, Guid GCustomerGroupID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -471,8 +582,14 @@ namespace DORSANEX.CRMDAL
             sqlcomm.CommandText = "INSERT INTO Customer2Group (GCustomerID, GCustomerGroupID) VALUES (@GCustomerID, @GCustomerGroupID)";
             sqlcomm.Parameters.AddWithValue("@GCustomerID", GCustomerID);
             sqlcomm.Parameters.AddWithValue("@GCustomerGroupID", GCustomerGroupID);
-            sqlcomm.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlcomm.Connection, sqlTran);
+            try
+            {
+                sqlcomm.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlcomm.Connection, sqlTran);
+            }
         }
         #endregion SelectAll Method	
     }

@@ -45,15 +45,21 @@ namespace DORSANEX.CRMDAL
             sqlComm.CommandText = "SELECT * FROM TUA_User";
             var lstUserModel = new List<UserModel>();
 
-            IDataReader iDataReader = sqlComm.ExecuteReader();
+            IDataReader iDataReader = null;
 
-            while (iDataReader.Read())
-                lstUserModel.Add(ConvertDataRowToObject(iDataReader));
-
-            // The reader is closed before the connection is handed back, since a connection with
-            // an open reader cannot run another command.
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlComm.Connection, sqlTran);
+            try
+            {
+                iDataReader = sqlComm.ExecuteReader();
+                while (iDataReader.Read())
+                    lstUserModel.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                // The reader is closed before the connection is handed back, since a connection with
+                // an open reader cannot run another command.
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlComm.Connection, sqlTran);
+            }
             return lstUserModel;
         }
 
@@ -71,13 +77,19 @@ namespace DORSANEX.CRMDAL
             sqlComm.Parameters.AddWithValue("@ParentGuCode", GuCode);
             var lstUserModel = new List<UserModel>();
 
-            IDataReader iDataReader = sqlComm.ExecuteReader();
+            IDataReader iDataReader = null;
 
-            while (iDataReader.Read())
-                lstUserModel.Add(ConvertDataRowToObject(iDataReader));
-
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlComm.Connection, sqlTran);
+            try
+            {
+                iDataReader = sqlComm.ExecuteReader();
+                while (iDataReader.Read())
+                    lstUserModel.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlComm.Connection, sqlTran);
+            }
             return lstUserModel;
         }
 
@@ -89,13 +101,19 @@ namespace DORSANEX.CRMDAL
                                     CRMChildUser crmu On u.GuCode = crmu.GuCode
                                     Where crmu.CanView = 1 And crmu.ParentGuCode = @ParentGuCode";
             sqlComm.Parameters.AddWithValue("@ParentGuCode", GuCode);
-            IDataReader iDataReader = sqlComm.ExecuteReader();
+            IDataReader iDataReader = null;
             var lstUserModel = new List<UserModel>();
-            while (iDataReader.Read())
-                lstUserModel.Add(ConvertDataRowToObject(iDataReader));
-
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlComm.Connection, sqlTran);
+            try
+            {
+                iDataReader = sqlComm.ExecuteReader();
+                while (iDataReader.Read())
+                    lstUserModel.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlComm.Connection, sqlTran);
+            }
             return lstUserModel;
         }
     }

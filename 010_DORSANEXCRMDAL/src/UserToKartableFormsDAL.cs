@@ -65,9 +65,16 @@ namespace DORSANEX.CRMDAL
                 SqlCom.Parameters.AddWithValue("@CreateDateTime", UserToKartableForms.CreateDateTime);
 
             // The procedure must return the new id as a Guid-parsable scalar. Otherwise this
-            // throws before the connection is closed.
-            Guid Id = new Guid(Convert.ToString(SqlCom.ExecuteScalar()));
-            DorsanexConnectionManager.CloseConnection(SqlCom.Connection, sqlTran);
+            // throws once the connection has been closed.
+            Guid Id;
+            try
+            {
+                Id = new Guid(Convert.ToString(SqlCom.ExecuteScalar()));
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(SqlCom.Connection, sqlTran);
+            }
 
             return Id;
         }
@@ -84,14 +91,22 @@ namespace DORSANEX.CRMDAL
             SqlCommand.Parameters.AddWithValue("@KartableFormsId", kartableFormsId);
 
             List<UserToKartableFormsModel> UserListObjectList = new List<UserToKartableFormsModel>();
-            IDataReader iDataReader = SqlCommand.ExecuteReader();
-            while (iDataReader.Read())
+            IDataReader iDataReader = null;
+            try
             {
-                UserListObjectList.Add(ConvertDataRowToObject(iDataReader));
+                iDataReader = SqlCommand.ExecuteReader();
+                while (iDataReader.Read())
+                {
+                    UserListObjectList.Add(ConvertDataRowToObject(iDataReader));
+                }
             }
-            iDataReader.Close();
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
 
-            DorsanexConnectionManager.CloseConnection(SqlCommand.Connection, sqlTran);
+                DorsanexConnectionManager.CloseConnection(SqlCommand.Connection, sqlTran);
+            }
 
             return UserListObjectList;
 
@@ -120,8 +135,14 @@ namespace DORSANEX.CRMDAL
             SqlCom.CommandText = "usp_UserToKartableFormsDelete";
             SqlCom.CommandType = CommandType.StoredProcedure;
             SqlCom.Parameters.AddWithValue("@UserToKartableFormsId", userToKartableFormsId);
-            SqlCom.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(SqlCom.Connection, sqlTran);
+            try
+            {
+                SqlCom.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(SqlCom.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -134,8 +155,14 @@ namespace DORSANEX.CRMDAL
             SqlCom.CommandText = "usp_UserToKartableFormsDeleteByKartableFormsId";
             SqlCom.CommandType = CommandType.StoredProcedure;
             SqlCom.Parameters.AddWithValue("@KartableFormsId", kartableFormsId);
-            SqlCom.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(SqlCom.Connection, sqlTran);
+            try
+            {
+                SqlCom.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(SqlCom.Connection, sqlTran);
+            }
         }
     }
 }

@@ -29,19 +29,33 @@ namespace DORSANEX.CRMDAL
             if (WhatsappSetting.APIKey == null) sqlCmd.Parameters.AddWithValue("@APIKey", ""); else sqlCmd.Parameters.AddWithValue("@APIKey", WhatsappSetting.APIKey);
             if (WhatsappSetting.Url == null) sqlCmd.Parameters.AddWithValue("@Url", ""); else sqlCmd.Parameters.AddWithValue("@Url", WhatsappSetting.Url);
             if (WhatsappSetting.Sender == null) sqlCmd.Parameters.AddWithValue("@Sender", ""); else sqlCmd.Parameters.AddWithValue("@Sender", WhatsappSetting.Sender);
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
         public static WhatsappSettingModel Select(SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
 
             var sqlCmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             sqlCmd.CommandText = "SELECT * FROM WhatsappSetting";
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
+            IDataReader iDataReader = null;
             WhatsappSettingModel WhatsappSetting = null;
-            if (iDataReader.Read()) WhatsappSetting = ConvertDataRowToObject(iDataReader);
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                if (iDataReader.Read()) WhatsappSetting = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return WhatsappSetting;
         }
     }

@@ -302,7 +302,7 @@ namespace DORSANEX.CRMDAL
         {
             SqlCommand sqlCmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             /*اگر این جدول هم شماره داشت طبق کد زیر عمل میشود در غیر این صورت آن را به ذره بین معرفی کنید  */
-            sqlCmd.CommandText = "SELECT ISNULL(MAX(CAST(CRMReceptionNo AS INT)), 0) + 1 FROM CRMReception";
+            sqlCmd.CommandText = "SELECT ISNULL(MAX(CAST(CRMReceptionNo AS INT)), 0) + 1 FROM CRMReception WHERE FinancialYear = @FinancialYear";
 
             sqlCmd.CommandType = CommandType.Text;
             sqlCmd.Parameters.AddWithValue("@FinancialYear", FinancialYear);

@@ -48,8 +48,15 @@ namespace DORSANEX.CRMDAL
             sqlCmd.Parameters.AddWithValue("@PersonToOperatorType", PersonToOperator.PersonToOperatorType);
             sqlCmd.Parameters.AddWithValue("@GSubDetailID", PersonToOperator.GSubDetailID);
             sqlCmd.Parameters.AddWithValue("@GCRMReceptionID", PersonToOperator.GCRMReceptionID);
-            Guid result = new Guid(sqlCmd.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            Guid result;
+            try
+            {
+                result = new Guid(sqlCmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
 
             return result;
         }
@@ -62,12 +69,20 @@ namespace DORSANEX.CRMDAL
 
             sqlCmd.CommandText = "SELECT * FROM CRMReceptionToOperator WHERE CRMReceptionToOperatorID = @GCRMReceptionToOperatorID";
             sqlCmd.Parameters.AddWithValue("@GCRMReceptionToOperatorID", GCRMReceptionToOperatorID);
-            IDataReader dr = sqlCmd.ExecuteReader();
+            IDataReader dr = null;
             CRMReceptionToOperatorModel model = null;
-            if (dr.Read())
-                model = ConvertDataRowToObject(dr);
-            dr.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                dr = sqlCmd.ExecuteReader();
+                if (dr.Read())
+                    model = ConvertDataRowToObject(dr);
+            }
+            finally
+            {
+                if (dr != null)
+                    dr.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return model;
         }
         /// <summary>
@@ -81,11 +96,19 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "SELECT * FROM CRMReceptionToOperator WHERE gCRMReceptionID = @gCRMReceptionID";
             sqlCmd.Parameters.AddWithValue("@gCRMReceptionID", gCRMReceptionID);
             List<CRMReceptionToOperatorModel> liResult = new List<CRMReceptionToOperatorModel>();
-            IDataReader dr = sqlCmd.ExecuteReader();
-            while (dr.Read())
-                liResult.Add(ConvertDataRowToObject(dr));
-            dr.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            IDataReader dr = null;
+            try
+            {
+                dr = sqlCmd.ExecuteReader();
+                while (dr.Read())
+                    liResult.Add(ConvertDataRowToObject(dr));
+            }
+            finally
+            {
+                if (dr != null)
+                    dr.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return liResult;
         }
 
@@ -99,8 +122,14 @@ namespace DORSANEX.CRMDAL
 
             sqlCmd.CommandText = "Delete FROM CRMReceptionToOperator WHERE gCRMReceptionID = @gCRMReceptionID";
             sqlCmd.Parameters.AddWithValue("@gCRMReceptionID", gCRMReceptionID);
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         public static void Delete(Guid CRMReceptionToOperatorID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -109,8 +138,14 @@ namespace DORSANEX.CRMDAL
 
             sqlCmd.CommandText = "DELETE FROM CRMReceptionToOperator WHERE CRMReceptionToOperatorID = @CRMReceptionToOperatorID";
             sqlCmd.Parameters.AddWithValue("@CRMReceptionToOperatorID", CRMReceptionToOperatorID);
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
     }
 }

@@ -129,9 +129,16 @@ namespace DORSANEX.CRMDAL
 
             // The insert procedure must return the new Guid as its first column; the text is
             // parsed back with new Guid.
-            Guid id = new Guid(cmd.ExecuteScalar().ToString());
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran); return id;
+            Guid id;
+            try
+            {
+                id = new Guid(cmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
+            return id;
         }
 
 
@@ -145,10 +152,21 @@ namespace DORSANEX.CRMDAL
 
             cmd.Parameters.AddWithValue("@GCrmForsatForoshID", GcrmForsatForoshID);
 
-            IDataReader iDataReader = cmd.ExecuteReader();
+            CrmForsatForoshModel crmForsatForoshModel = null;
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
 
-            if (iDataReader.Read()) { CrmForsatForoshModel crmForsatForoshModel = ConvertDataRowToObject(iDataReader); iDataReader.Close(); DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran); return crmForsatForoshModel; }
-            else { iDataReader.Close(); DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran); return null; }
+                if (iDataReader.Read()) crmForsatForoshModel = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
+            return crmForsatForoshModel;
         }
 
         //SelectAll
@@ -160,12 +178,19 @@ namespace DORSANEX.CRMDAL
             cmd.CommandType = CommandType.StoredProcedure;
 
             List<CrmForsatForoshModel> ilist = new List<CrmForsatForoshModel>();
-            IDataReader iDataReader = cmd.ExecuteReader();
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
 
-            while (iDataReader.Read()) ilist.Add(ConvertDataRowToObjectFull(iDataReader));
-
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+                while (iDataReader.Read()) ilist.Add(ConvertDataRowToObjectFull(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return ilist;
         }
 
@@ -192,8 +217,14 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@LastUpdatedDate", lastUpdatedDate);
             cmd.Parameters.AddWithValue("@uID", uID);
 
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         //Delete
@@ -206,8 +237,14 @@ namespace DORSANEX.CRMDAL
 
             cmd.Parameters.AddWithValue("@GCrmForsatForoshID", GcrmForsatForoshID);
 
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
 
@@ -241,8 +278,14 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("PriceList", PriceList);
             cmd.Parameters.AddWithValue("GCrmForsatForoshID", GCrmForsatForoshID);
 
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -281,26 +324,33 @@ namespace DORSANEX.CRMDAL
             // to 0, which turns the price filter off.
             cmd.Parameters.AddWithValue("@FromPrice", fromPrice);
             cmd.Parameters.AddWithValue("@ToPrice", toPrice);
-            // An empty or "0" bound is sent as the number 0, which the WHERE clause reads as no
-            // limit; other text must parse as a decimal or this throws.
-            if (toPercent.Trim() == "" || toPercent.Trim() == "0")
-                cmd.Parameters.AddWithValue("@ToPercent", 0);
-            else
-                cmd.Parameters.AddWithValue("@ToPercent", decimal.Parse(toPercent.Trim()));
-            // A null fromPercent or toPercent throws on Trim, so callers must pass a string, even
-            // an empty one.
-            if (fromPercent.Trim() == "" || fromPercent.Trim() == "0")
-                cmd.Parameters.AddWithValue("@FromPercent", 0);
-            else
-                cmd.Parameters.AddWithValue("@FromPercent", decimal.Parse(fromPercent.Trim()));
-
             List<CrmForsatForoshModel> ilist = new List<CrmForsatForoshModel>();
-            IDataReader iDataReader = cmd.ExecuteReader();
+            IDataReader iDataReader = null;
+            try
+            {
+                // An empty or "0" bound is sent as the number 0, which the WHERE clause reads as no
+                // limit; other text must parse as a decimal or this throws.
+                if (toPercent.Trim() == "" || toPercent.Trim() == "0")
+                    cmd.Parameters.AddWithValue("@ToPercent", 0);
+                else
+                    cmd.Parameters.AddWithValue("@ToPercent", decimal.Parse(toPercent.Trim()));
+                // A null fromPercent or toPercent throws on Trim, so callers must pass a string, even
+                // an empty one.
+                if (fromPercent.Trim() == "" || fromPercent.Trim() == "0")
+                    cmd.Parameters.AddWithValue("@FromPercent", 0);
+                else
+                    cmd.Parameters.AddWithValue("@FromPercent", decimal.Parse(fromPercent.Trim()));
 
-            while (iDataReader.Read()) ilist.Add(ConvertDataRowToObject(iDataReader));
+                iDataReader = cmd.ExecuteReader();
 
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+                while (iDataReader.Read()) ilist.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return ilist;
         }
        

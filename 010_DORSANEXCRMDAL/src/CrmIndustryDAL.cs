@@ -37,11 +37,18 @@ namespace DORSANEX.CRMDAL
 
             cmd.Parameters.AddWithValue("@CrmIndustryTitle", crmIndustryTitle);
 
-            // The procedure must return the new Guid as its first value; a null result throws
-            // before the connection is closed.
-            Guid id = new Guid(cmd.ExecuteScalar().ToString());
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran); return id;
+            // The procedure must return the new Guid as its first value; a null result throws,
+            // and the connection is still closed.
+            Guid id;
+            try
+            {
+                id = new Guid(cmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
+            return id;
         }
 
         //Select
@@ -54,10 +61,21 @@ namespace DORSANEX.CRMDAL
 
             cmd.Parameters.AddWithValue("@GCrmIndustryID", GcrmIndustryID);
 
-            IDataReader iDataReader = cmd.ExecuteReader();
+            IDataReader iDataReader = null;
+            CrmIndustryModel crmIndustryModel = null;
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
 
-            if (iDataReader.Read()) { CrmIndustryModel crmIndustryModel = ConvertDataRowToObject(iDataReader); iDataReader.Close(); DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran); return crmIndustryModel; }
-            else { iDataReader.Close(); DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran); return null; }
+                if (iDataReader.Read()) crmIndustryModel = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
+            return crmIndustryModel;
         }
 
         //SelectAll
@@ -69,12 +87,19 @@ namespace DORSANEX.CRMDAL
             cmd.CommandType = CommandType.StoredProcedure;
 
             List<CrmIndustryModel> iCrmIndustry = new List<CrmIndustryModel>();
-            IDataReader iDataReader = cmd.ExecuteReader();
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
 
-            while (iDataReader.Read()) iCrmIndustry.Add(ConvertDataRowToObject(iDataReader));
-
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+                while (iDataReader.Read()) iCrmIndustry.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return iCrmIndustry;
         }
 
@@ -90,9 +115,15 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@GCrmIndustryID", GcrmIndustryID);
             cmd.Parameters.AddWithValue("@CrmIndustryTitle", crmIndustryTitle);
 
-            // No affected-row count is checked, so an unknown Guid is updated silently.
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                // No affected-row count is checked, so an unknown Guid is updated silently.
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         //Delete
@@ -105,9 +136,15 @@ namespace DORSANEX.CRMDAL
 
             cmd.Parameters.AddWithValue("@GCrmIndustryID", GcrmIndustryID);
 
-            // Deleting a Guid with no row is not reported as an error.
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                // Deleting a Guid with no row is not reported as an error.
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
     }

@@ -103,9 +103,16 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@Description", description);
             cmd.Parameters.AddWithValue("@GCrmIndustryID", GcrmIndustryID);
             // The procedure must return the new key as its first column of the first row. A null
-            // or non-GUID result makes this line throw before the connection is closed.
-            Guid guid = new Guid(cmd.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            // or non-GUID result makes this line throw; the connection is closed all the same.
+            Guid guid;
+            try
+            {
+                guid = new Guid(cmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return guid;
         }
         /// <summary>
@@ -117,12 +124,19 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CrmPotentialCustomerSelect";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCrmPotentialCustomerID", GcrmPotentialCustomerID);
-            IDataReader dataReader = cmd.ExecuteReader();
+            IDataReader dataReader = null;
             CrmPotentialCustomerModel crmPotentialCustomerModel = null;
-            if (dataReader.Read())
-                crmPotentialCustomerModel = ConvertDataRowToObject(dataReader);
-            dataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                dataReader = cmd.ExecuteReader();
+                if (dataReader.Read())
+                    crmPotentialCustomerModel = ConvertDataRowToObject(dataReader);
+            }
+            finally
+            {
+                if (dataReader != null) dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return crmPotentialCustomerModel;
         }
         /// <summary>
@@ -135,11 +149,18 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CrmPotentialCustomerSelectAll";
             cmd.CommandType = CommandType.StoredProcedure;
             List<CrmPotentialCustomerModel> crmPotentialCustomerModelList = new List<CrmPotentialCustomerModel>();
-            IDataReader dataReader = cmd.ExecuteReader();
-            while (dataReader.Read())
-                crmPotentialCustomerModelList.Add(ConvertDataRowToObject(dataReader));
-            dataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader dataReader = null;
+            try
+            {
+                dataReader = cmd.ExecuteReader();
+                while (dataReader.Read())
+                    crmPotentialCustomerModelList.Add(ConvertDataRowToObject(dataReader));
+            }
+            finally
+            {
+                if (dataReader != null) dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return crmPotentialCustomerModelList;
         }
         /// <summary>
@@ -192,8 +213,14 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@CallWithLetter", callWithLetter);
             cmd.Parameters.AddWithValue("@Description", description);
             cmd.Parameters.AddWithValue("@GCrmIndustryID", GcrmIndustryID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         /// <summary>
         /// Removes the customer by GUID. Affecting no rows is not reported.
@@ -204,8 +231,14 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CrmPotentialCustomerDelete";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCrmPotentialCustomerID", GcrmPotentialCustomerID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
     }
 }

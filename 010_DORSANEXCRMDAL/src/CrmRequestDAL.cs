@@ -109,8 +109,15 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@DeclarationWay", (object)declarationWay);
             cmd.Parameters.AddWithValue("@StartTime", (object)startTime);
             cmd.Parameters.AddWithValue("@EndTime", (object)endTime);
-            Guid guid = new Guid(cmd.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            Guid guid;
+            try
+            {
+                guid = new Guid(cmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return guid;
         }
         public static CrmRequestModel Select(Guid GcrmRequestID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -119,12 +126,20 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CrmRequestSelect";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCrmRequestID", (object)GcrmRequestID);
-            IDataReader dataReader = cmd.ExecuteReader();
             CrmRequestModel crmRequestModel = null;
-            if (dataReader.Read())
-                crmRequestModel = ConvertDataRowToObject(dataReader);
-            dataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader dataReader = null;
+            try
+            {
+                dataReader = cmd.ExecuteReader();
+                if (dataReader.Read())
+                    crmRequestModel = ConvertDataRowToObject(dataReader);
+            }
+            finally
+            {
+                if (dataReader != null)
+                    dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return crmRequestModel;
         }
         public static List<CrmRequestModel> SelectAll(SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -133,11 +148,19 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CrmRequestSelectAll";
             cmd.CommandType = CommandType.StoredProcedure;
             List<CrmRequestModel> crmRequestModelList = new List<CrmRequestModel>();
-            IDataReader dataReader = cmd.ExecuteReader();
-            while (dataReader.Read())
-                crmRequestModelList.Add(ConvertDataRowToObject(dataReader));
-            dataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader dataReader = null;
+            try
+            {
+                dataReader = cmd.ExecuteReader();
+                while (dataReader.Read())
+                    crmRequestModelList.Add(ConvertDataRowToObject(dataReader));
+            }
+            finally
+            {
+                if (dataReader != null)
+                    dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return crmRequestModelList;
         }
         /// <summary>
@@ -169,8 +192,14 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@DeclarationWay", (object)declarationWay);
             cmd.Parameters.AddWithValue("@StartTime", (object)startTime);
             cmd.Parameters.AddWithValue("@EndTime", (object)endTime);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         /// <summary>
         /// Removes only the header. Line items are removed separately with
@@ -182,8 +211,14 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CrmRequestDelete";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCrmRequestID", (object)GcrmRequestID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         /// <summary>
         /// Computes the next request number as text for display and insert, without reserving it.
@@ -196,8 +231,15 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "SELECT ISNULL(MAX(CAST(CrmRequestNo AS BIGINT)), 0) + 1 FROM CrmRequest";
             // Pads to six digits. A maximum of "000041" gives "000042", and an empty table gives
             // "000001". Numbers of seven or more digits come back unpadded and untrimmed.
-            string str = cmd.ExecuteScalar().ToString().PadLeft(6, '0');
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            string str;
+            try
+            {
+                str = cmd.ExecuteScalar().ToString().PadLeft(6, '0');
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return str;
         }
     }

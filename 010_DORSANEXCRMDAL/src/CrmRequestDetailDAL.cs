@@ -62,8 +62,15 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@Description", (object)description);
             cmd.Parameters.AddWithValue("@RespondDate", (object)respondDate);
             cmd.Parameters.AddWithValue("@Forcible", (object)forcible);
-            Guid guid = new Guid(cmd.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            Guid guid;
+            try
+            {
+                guid = new Guid(cmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return guid;
         }
         /// <summary>
@@ -79,12 +86,19 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CrmRequestDetailSelect";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCrmRequestDetailID", (object)GcrmRequestDetailID);
-            IDataReader dataReader = cmd.ExecuteReader();
+            IDataReader dataReader = null;
             CrmRequestDetailModel crmRequestDetailModel = null;
-            if (dataReader.Read())
-                crmRequestDetailModel = ConvertDataRowToObject(dataReader);
-            dataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                dataReader = cmd.ExecuteReader();
+                if (dataReader.Read())
+                    crmRequestDetailModel = ConvertDataRowToObject(dataReader);
+            }
+            finally
+            {
+                if (dataReader != null) dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return crmRequestDetailModel;
         }
         /// <summary>
@@ -101,11 +115,18 @@ namespace DORSANEX.CRMDAL
             cmd.CommandType = CommandType.StoredProcedure;
             List<CrmRequestDetailModel> requestDetailModelList = new List<CrmRequestDetailModel>();
             cmd.Parameters.AddWithValue("@GCrmRequestID", (object)GcrmRequestID);
-            IDataReader dataReader = cmd.ExecuteReader();
-            while (dataReader.Read())
-                requestDetailModelList.Add(ConvertDataRowToObject(dataReader));
-            dataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader dataReader = null;
+            try
+            {
+                dataReader = cmd.ExecuteReader();
+                while (dataReader.Read())
+                    requestDetailModelList.Add(ConvertDataRowToObject(dataReader));
+            }
+            finally
+            {
+                if (dataReader != null) dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return requestDetailModelList;
         }
         /// <summary>
@@ -120,11 +141,18 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CrmRequestDetailSelectAll";
             cmd.CommandType = CommandType.StoredProcedure;
             List<CrmRequestDetailModel> requestDetailModelList = new List<CrmRequestDetailModel>();
-            IDataReader dataReader = cmd.ExecuteReader();
-            while (dataReader.Read())
-                requestDetailModelList.Add(ConvertDataRowToObject(dataReader));
-            dataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader dataReader = null;
+            try
+            {
+                dataReader = cmd.ExecuteReader();
+                while (dataReader.Read())
+                    requestDetailModelList.Add(ConvertDataRowToObject(dataReader));
+            }
+            finally
+            {
+                if (dataReader != null) dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return requestDetailModelList;
         }
         /// <summary>
@@ -155,8 +183,14 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@Description", (object)description);
             cmd.Parameters.AddWithValue("@RespondDate", (object)respondDate);
             cmd.Parameters.AddWithValue("@Forcible", (object)forcible);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         public static void Delete(
           Guid GcrmRequestDetailID,
@@ -168,8 +202,14 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CrmRequestDetailDelete";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCrmRequestDetailID", (object)GcrmRequestDetailID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         /// <summary>
         /// Removes all items of one request, for use before deleting its header. Affecting no rows
@@ -185,8 +225,14 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CrmRequestDetailDeleteByCrmRequestID";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCrmRequestID", (object)GcrmRequestID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
     }
 }

@@ -38,8 +38,15 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CrmRequestTypeInsert";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@CrmRequestTypeTitle", (object)crmRequestTypeTitle);
-            Guid guid = new Guid(cmd.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            Guid guid;
+            try
+            {
+                guid = new Guid(cmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return guid;
         }
         /// <summary>
@@ -55,12 +62,20 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CrmRequestTypeSelect";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCrmRequestTypeID", (object)GcrmRequestTypeID);
-            IDataReader dataReader = cmd.ExecuteReader();
+            IDataReader dataReader = null;
             CrmRequestTypeModel crmRequestTypeModel = null;
-            if (dataReader.Read())
-                crmRequestTypeModel = ConvertDataRowToObject(dataReader);
-            dataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                dataReader = cmd.ExecuteReader();
+                if (dataReader.Read())
+                    crmRequestTypeModel = ConvertDataRowToObject(dataReader);
+            }
+            finally
+            {
+                if (dataReader != null)
+                    dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return crmRequestTypeModel;
         }
         /// <summary>
@@ -76,11 +91,19 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CrmRequestTypeSelectAll";
             cmd.CommandType = CommandType.StoredProcedure;
             List<CrmRequestTypeModel> crmRequestTypeModelList = new List<CrmRequestTypeModel>();
-            IDataReader dataReader = cmd.ExecuteReader();
-            while (dataReader.Read())
-                crmRequestTypeModelList.Add(ConvertDataRowToObject(dataReader));
-            dataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader dataReader = null;
+            try
+            {
+                dataReader = cmd.ExecuteReader();
+                while (dataReader.Read())
+                    crmRequestTypeModelList.Add(ConvertDataRowToObject(dataReader));
+            }
+            finally
+            {
+                if (dataReader != null)
+                    dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return crmRequestTypeModelList;
         }
         /// <summary>
@@ -99,8 +122,14 @@ namespace DORSANEX.CRMDAL
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCrmRequestTypeID", (object)GcrmRequestTypeID);
             cmd.Parameters.AddWithValue("@CrmRequestTypeTitle", (object)crmRequestTypeTitle);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         /// <summary>
         /// Removes the type. Whether items that still reference it block the removal depends on the
@@ -116,8 +145,14 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CrmRequestTypeDelete";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCrmRequestTypeID", (object)GcrmRequestTypeID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
     }
 }

@@ -44,8 +44,8 @@ namespace DORSANEX.CRMDAL
         }
         /// <summary>
         /// Returns the new link's Guid, which the stored procedure must give back as the first
-        /// column of its first row. A null scalar would throw on ToString before the connection is
-        /// closed.
+        /// column of its first row. A null scalar would throw on ToString; the connection is closed
+        /// all the same.
         /// </summary>
         public static Guid Insert(Guid GVisitorID, Guid GcustomerOrderID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
@@ -56,8 +56,15 @@ namespace DORSANEX.CRMDAL
 cmd.Parameters.AddWithValue("@GCustomerOrderID", GcustomerOrderID);
 			// The returned value is parsed as text, so any type whose string form is a Guid is
 			// accepted.
-			Guid GcustomerOrderToVisitorID = new Guid(cmd.ExecuteScalar().ToString());
-			DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            Guid GcustomerOrderToVisitorID;
+            try
+            {
+                GcustomerOrderToVisitorID = new Guid(cmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return GcustomerOrderToVisitorID;
 		}
         /// <summary>
@@ -69,11 +76,18 @@ cmd.Parameters.AddWithValue("@GCustomerOrderID", GcustomerOrderID);
 			cmd.CommandText = "usp_CustomerOrderToVisitorSelect";
 			cmd.CommandType = CommandType.StoredProcedure;
 			cmd.Parameters.AddWithValue("@GCustomerOrderToVisitorID", GcustomerOrderToVisitorID);
-            IDataReader reader = cmd.ExecuteReader();
+            IDataReader reader = null;
             CustomerOrderToVisitorModel res = null;
-            if (reader.Read()) res = ConvertDataRowToObject(reader);
-            reader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                reader = cmd.ExecuteReader();
+                if (reader.Read()) res = ConvertDataRowToObject(reader);
+            }
+            finally
+            {
+                if (reader != null) reader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return res;
 		}
         /// <summary>
@@ -85,10 +99,17 @@ cmd.Parameters.AddWithValue("@GCustomerOrderID", GcustomerOrderID);
 			cmd.CommandText = "usp_CustomerOrderToVisitorSelectAll";
 			cmd.CommandType = CommandType.StoredProcedure;
             List<CustomerOrderToVisitorModel> res = new List<CustomerOrderToVisitorModel>();
-            IDataReader reader = cmd.ExecuteReader();
-            while (reader.Read()) res.Add(ConvertDataRowToObject(reader));
-            reader.Close();
-			DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader reader = null;
+            try
+            {
+                reader = cmd.ExecuteReader();
+                while (reader.Read()) res.Add(ConvertDataRowToObject(reader));
+            }
+            finally
+            {
+                if (reader != null) reader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return res;
 		}
         /// <summary>
@@ -102,8 +123,14 @@ cmd.Parameters.AddWithValue("@GCustomerOrderID", GcustomerOrderID);
 			cmd.Parameters.AddWithValue("@GCustomerOrderToVisitorID", GcustomerOrderToVisitorID);
 cmd.Parameters.AddWithValue("@GVisitorID", GVisitorID);
 cmd.Parameters.AddWithValue("@GCustomerOrderID", GcustomerOrderID);
-			cmd.ExecuteNonQuery();
-			DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 		}
 		public static void Delete(Guid GcustomerOrderToVisitorID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
@@ -111,8 +138,14 @@ cmd.Parameters.AddWithValue("@GCustomerOrderID", GcustomerOrderID);
 			cmd.CommandText = "usp_CustomerOrderToVisitorDelete";
 			cmd.CommandType = CommandType.StoredProcedure;
 			cmd.Parameters.AddWithValue("@GCustomerOrderToVisitorID", GcustomerOrderToVisitorID);
-			cmd.ExecuteNonQuery();
-			DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 		}
         /// <summary>
         /// Removes every visitor link of one order, whether there are zero, one or many. This is
@@ -124,8 +157,14 @@ cmd.Parameters.AddWithValue("@GCustomerOrderID", GcustomerOrderID);
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = "Delete from CustomerOrderToVisitor Where GCustomerOrderID = @GCustomerOrderID";
             cmd.Parameters.AddWithValue("@GCustomerOrderID", GCustomerOrderID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         /// <summary>
         /// Unlike SelectAll, this query joins the visitor name and code, and the LEFT OUTER JOIN
@@ -141,10 +180,17 @@ cmd.Parameters.AddWithValue("@GCustomerOrderID", GcustomerOrderID);
                                         WHERE     (dbo.CustomerOrderToVisitor.GCustomerOrderID = @GCustomerOrderID)";
             cmd.Parameters.AddWithValue("@GCustomerOrderID", GCustomerOrderID);
             List<CustomerOrderToVisitorModel> res = new List<CustomerOrderToVisitorModel>();
-            IDataReader reader = cmd.ExecuteReader();
-            while (reader.Read()) res.Add(ConvertDataRowToObjectNew(reader));
-            reader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader reader = null;
+            try
+            {
+                reader = cmd.ExecuteReader();
+                while (reader.Read()) res.Add(ConvertDataRowToObjectNew(reader));
+            }
+            finally
+            {
+                if (reader != null) reader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return res;
         }
 

@@ -63,9 +63,16 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@VisitorName", "");
 
 			// The new row's Guid comes back as the scalar result. A null result throws, and the
-			// connection is left open.
-			Guid GcustomerProductID = new Guid(cmd.ExecuteScalar().ToString());
-			DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+			// connection is still closed.
+            Guid GcustomerProductID;
+            try
+            {
+                GcustomerProductID = new Guid(cmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return GcustomerProductID;
 		}
         public static CustomerProductModel Select(Guid GcustomerProductID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -74,11 +81,18 @@ namespace DORSANEX.CRMDAL
 			cmd.CommandText = "usp_CustomerProductSelect";
 			cmd.CommandType = CommandType.StoredProcedure;
 			cmd.Parameters.AddWithValue("@GCustomerProductID", GcustomerProductID);
-            IDataReader reader = cmd.ExecuteReader();
+            IDataReader reader = null;
             CustomerProductModel res = null;
-            if (reader.Read()) res = ConvertDataRowToObject(reader);
-            reader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                reader = cmd.ExecuteReader();
+                if (reader.Read()) res = ConvertDataRowToObject(reader);
+            }
+            finally
+            {
+                if (reader != null) reader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return res;
 		}
         public static List<CustomerProductModel> SelectAll(SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -87,10 +101,17 @@ namespace DORSANEX.CRMDAL
 			cmd.CommandText = "usp_CustomerProductSelectAll";
 			cmd.CommandType = CommandType.StoredProcedure;
             List<CustomerProductModel> res = new List<CustomerProductModel>();
-            IDataReader reader = cmd.ExecuteReader();
-            while (reader.Read()) res.Add(ConvertDataRowToObject(reader));
-            reader.Close();
-			DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader reader = null;
+            try
+            {
+                reader = cmd.ExecuteReader();
+                while (reader.Read()) res.Add(ConvertDataRowToObject(reader));
+            }
+            finally
+            {
+                if (reader != null) reader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return res;
 		}
         public static void Update(Guid GcustomerProductID, Guid GcustomerID, Guid GproductID, string buyDate, decimal buyPrice, byte statusCode, string desc, decimal quantity, Guid GsaleFactorDetailID, Guid GsaleFactorMasterID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -111,8 +132,14 @@ namespace DORSANEX.CRMDAL
             // @VisitorName is always sent as empty, as in Insert; the update passes no
             // @GCompanyID.
             cmd.Parameters.AddWithValue("@VisitorName", "");
-            cmd.ExecuteNonQuery();
-			DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 		}
 		public static void Delete(Guid GcustomerProductID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
@@ -120,8 +147,14 @@ namespace DORSANEX.CRMDAL
 			cmd.CommandText = "usp_CustomerProductDelete";
 			cmd.CommandType = CommandType.StoredProcedure;
 			cmd.Parameters.AddWithValue("@GCustomerProductID", GcustomerProductID);
-			cmd.ExecuteNonQuery();
-			DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 		}
 
         public static object SelectAllByCustomer(Guid GcustomerID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -131,10 +164,17 @@ namespace DORSANEX.CRMDAL
             cmd.CommandType = CommandType.StoredProcedure;
             List<CustomerProductModel> res = new List<CustomerProductModel>();
             cmd.Parameters.AddWithValue("@GCustomerID", GcustomerID);
-            IDataReader reader = cmd.ExecuteReader();
-            while (reader.Read()) res.Add(ConvertDataRowToObject(reader));
-            reader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader reader = null;
+            try
+            {
+                reader = cmd.ExecuteReader();
+                while (reader.Read()) res.Add(ConvertDataRowToObject(reader));
+            }
+            finally
+            {
+                if (reader != null) reader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return res;
         }
         /// <summary>
@@ -148,8 +188,14 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = sql;
             cmd.Parameters.AddWithValue("@GSaleFactorDetailID", GSaleFactorDetailID);
             cmd.Parameters.AddWithValue("@GCustomerProductID", GCustomerProductID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         /// <summary>
         /// Removes all product rows of one invoice master. Zero rows affected is not treated as an
@@ -161,8 +207,14 @@ namespace DORSANEX.CRMDAL
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = sql;
             cmd.Parameters.AddWithValue("@GSaleFactorMasterID", GsaleFactorMasterID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         /// <summary>
         /// The join goes through the integer ProductID. The INNER JOIN drops rows with no match in
@@ -180,10 +232,17 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = sql;
             List<CustomerProductModel> res = new List<CustomerProductModel>();
             cmd.Parameters.AddWithValue("@GSaleFactorMasterID", GsaleFactorMasterID);
-            IDataReader reader = cmd.ExecuteReader();
-            while (reader.Read()) res.Add(ConvertDataRowToObject(reader));
-            reader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader reader = null;
+            try
+            {
+                reader = cmd.ExecuteReader();
+                while (reader.Read()) res.Add(ConvertDataRowToObject(reader));
+            }
+            finally
+            {
+                if (reader != null) reader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return res;
         }
     }

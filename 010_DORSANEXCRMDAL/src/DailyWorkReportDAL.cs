@@ -55,10 +55,6 @@ namespace DORSANEX.CRMDAL
             res.CRMActivityTitle = iDataReader["CRMActivityTitle"].ToString();
             return res;
         }
-        /// <summary>
-        /// Unlike the other Insert methods, this one never calls CloseConnection after
-        /// ExecuteScalar.
-        /// </summary>
         public static Guid Insert(string date, Guid GeghdamTypesID, Guid GcRMActivityID, string startTime, string finishTime, string usefullTime, string eghdamDescription, decimal cost, decimal darsadpishraft, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
 			SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
@@ -73,7 +69,15 @@ namespace DORSANEX.CRMDAL
 			cmd.Parameters.AddWithValue("@EghdamDescription", eghdamDescription);
             cmd.Parameters.AddWithValue("@Cost", cost);
             cmd.Parameters.AddWithValue("@darsadpishraft", darsadpishraft);
-			Guid GdailyWorkReportID = new Guid(cmd.ExecuteScalar().ToString());
+            Guid GdailyWorkReportID;
+            try
+            {
+                GdailyWorkReportID = new Guid(cmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return GdailyWorkReportID;
 		}
         public static DailyWorkReportModel Select(Guid GdailyWorkReportID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -89,12 +93,20 @@ namespace DORSANEX.CRMDAL
                                                   dbo.EghdamTypes ON dbo.DailyWorkReport.GEghdamTypesID = dbo.EghdamTypes.GEghdamTypesID
                             WHERE     (dbo.DailyWorkReport.GDailyWorkReportID = @GDailyWorkReportID)";
 			cmd.Parameters.AddWithValue("@GDailyWorkReportID", GdailyWorkReportID);
-            IDataReader reader = cmd.ExecuteReader();
+            IDataReader reader = null;
             
             DailyWorkReportModel res = null;
-            if (reader.Read()) res = ConvertDataRowToObjectNew(reader);
-            reader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                reader = cmd.ExecuteReader();
+                if (reader.Read()) res = ConvertDataRowToObjectNew(reader);
+            }
+            finally
+            {
+                if (reader != null)
+                    reader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return res;
 		}
         public static List<DailyWorkReportModel> SelectAll(SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -107,15 +119,20 @@ namespace DORSANEX.CRMDAL
                                               dbo.CRMActivity ON dbo.DailyWorkReport.GCRMActivityID = dbo.CRMActivity.GCRMActivityID LEFT OUTER JOIN
                                               dbo.EghdamTypes ON dbo.DailyWorkReport.GEghdamTypesID = dbo.EghdamTypes.GEghdamTypesID";
             List<DailyWorkReportModel> res = new List<DailyWorkReportModel>();
-            IDataReader reader = cmd.ExecuteReader();
-            while (reader.Read()) res.Add(ConvertDataRowToObjectNew(reader));
-            reader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader reader = null;
+            try
+            {
+                reader = cmd.ExecuteReader();
+                while (reader.Read()) res.Add(ConvertDataRowToObjectNew(reader));
+            }
+            finally
+            {
+                if (reader != null)
+                    reader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return res;
 		}
-        /// <summary>
-        /// Neither Update nor Delete releases the connection after executing.
-        /// </summary>
         public static void Update(Guid GdailyWorkReportID, string date, Guid GeghdamTypesID, Guid GcRMActivityID, string startTime, string finishTime, string usefullTime, string eghdamDescription, decimal cost, decimal darsadpishraft, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
 			SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
@@ -131,7 +148,14 @@ namespace DORSANEX.CRMDAL
 			cmd.Parameters.AddWithValue("@EghdamDescription", eghdamDescription);
             cmd.Parameters.AddWithValue("@Cost", cost);
             cmd.Parameters.AddWithValue("@darsadpishraft", darsadpishraft);
-			cmd.ExecuteNonQuery();
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 		}
         public static void Delete(Guid GdailyWorkReportID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
@@ -139,7 +163,14 @@ namespace DORSANEX.CRMDAL
 			cmd.CommandText = "usp_DailyWorkReportDelete";
 			cmd.CommandType = CommandType.StoredProcedure;
 			cmd.Parameters.AddWithValue("@GDailyWorkReportID", GdailyWorkReportID);
-			cmd.ExecuteNonQuery();
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 		}
     }
 }

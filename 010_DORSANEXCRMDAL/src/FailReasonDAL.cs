@@ -39,7 +39,7 @@ namespace DORSANEX.CRMDAL
 
         /// <summary>
         /// Returns the new row's Guid, read from the first column of the first row the procedure
-        /// yields; a null result makes ToString throw before the connection is closed.
+        /// yields; a null result makes ToString throw, and the connection is closed all the same.
         /// </summary>
         public static Guid Insert(string failReasonName, SqlConnection SqlCon = null,
             SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -50,8 +50,15 @@ namespace DORSANEX.CRMDAL
             sqlCmd.Parameters.AddWithValue("@FailReasonName", failReasonName);
             // ExecuteScalar's value goes through ToString and back into a Guid, so any type whose
             // text form parses as a Guid is accepted.
-            var id = new Guid(sqlCmd.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            Guid id;
+            try
+            {
+                id = new Guid(sqlCmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return id;
         }
 
@@ -62,11 +69,18 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "usp_FailReasonSelect";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@GFailReasonID", GfailReasonID);
-            var iDataReader = sqlCmd.ExecuteReader();
+            IDataReader iDataReader = null;
             FailReasonModel failReasonModel = null;
-            if (iDataReader.Read()) failReasonModel = ConvertDataRowToObject(iDataReader);
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                if (iDataReader.Read()) failReasonModel = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return failReasonModel;
         }
 
@@ -80,10 +94,17 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "usp_FailReasonSelectAll";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             var failReasonModelList = new List<FailReasonModel>();
-            var iDataReader = sqlCmd.ExecuteReader();
-            while (iDataReader.Read()) failReasonModelList.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                while (iDataReader.Read()) failReasonModelList.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return failReasonModelList;
         }
 
@@ -99,8 +120,14 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@GFailReasonID", GfailReasonID);
             sqlCmd.Parameters.AddWithValue("@FailReasonName", failReasonName);
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         public static void Delete(Guid GfailReasonID, SqlConnection SqlCon = null,
@@ -110,8 +137,14 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "usp_FailReasonDelete";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@GFailReasonID", GfailReasonID);
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         #endregion

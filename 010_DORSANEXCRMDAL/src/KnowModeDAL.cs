@@ -51,8 +51,15 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@KnowModeTitle", knowModeTitle);
             sqlCmd.Parameters.AddWithValue("@Description", description);
-            var id = new Guid(sqlCmd.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            Guid id;
+            try
+            {
+                id = new Guid(sqlCmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return id;
         }
 
@@ -63,12 +70,18 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "usp_KnowModeSelect";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@GKnowModeID", GknowModeID);
-            var iDataReader = sqlCmd.ExecuteReader();
+            IDataReader iDataReader = null;
             KnowModeModel knowModeModel = null;
-            if (iDataReader.Read()) knowModeModel = ConvertDataRowToObject(iDataReader);
-
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                if (iDataReader.Read()) knowModeModel = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return knowModeModel;
         }
 
@@ -82,10 +95,17 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "usp_KnowModeSelectAll";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             var knowModeModelList = new List<KnowModeModel>();
-            var iDataReader = sqlCmd.ExecuteReader();
-            while (iDataReader.Read()) knowModeModelList.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                while (iDataReader.Read()) knowModeModelList.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return knowModeModelList;
         }
 
@@ -102,8 +122,14 @@ namespace DORSANEX.CRMDAL
             sqlCmd.Parameters.AddWithValue("@GKnowModeID", GknowModeID);
             sqlCmd.Parameters.AddWithValue("@KnowModeTitle", knowModeTitle);
             sqlCmd.Parameters.AddWithValue("@Description", description);
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -116,8 +142,14 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "usp_KnowModeDelete";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@GKnowModeID", GknowModeID);
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         #endregion

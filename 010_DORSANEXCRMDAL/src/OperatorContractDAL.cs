@@ -88,8 +88,15 @@ namespace DORSANEX.CRMDAL
             sqlCmd.Parameters.AddWithValue("@ServicePercent", operatorcontractModel.ServicePercent);
             // Convert.ToString turns a null scalar into an empty string, so a missing new ID
             // surfaces as a Guid format error rather than a null reference.
-            var id = new Guid(Convert.ToString(sqlCmd.ExecuteScalar()));
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            Guid id;
+            try
+            {
+                id = new Guid(Convert.ToString(sqlCmd.ExecuteScalar()));
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return id;
         }
 
@@ -105,11 +112,19 @@ namespace DORSANEX.CRMDAL
                 sqlCmd.Parameters.AddWithValue("@GOperatorContractID", DBNull.Value);
             else
                 sqlCmd.Parameters.AddWithValue("@GOperatorContractID", gOperatorContractID);
-            var iDataReader = sqlCmd.ExecuteReader();
+            IDataReader iDataReader = null;
             OperatorContractModel operatorContractModel = null;
-            if (iDataReader.Read()) operatorContractModel = ConvertDataRowToObject(iDataReader);
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                if (iDataReader.Read()) operatorContractModel = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return operatorContractModel;
         }
 
@@ -124,11 +139,19 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "usp_OperatorContractSelectByOperatorContractId";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@OperatorContractID", operatorContractID);
-            var iDataReader = sqlCmd.ExecuteReader();
+            IDataReader iDataReader = null;
             OperatorContractModel operatorContractModel = null;
-            if (iDataReader.Read()) operatorContractModel = ConvertDataRowToObject(iDataReader);
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                if (iDataReader.Read()) operatorContractModel = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return operatorContractModel;
         }
 
@@ -147,12 +170,19 @@ namespace DORSANEX.CRMDAL
             else
                 sqlCmd.Parameters.AddWithValue("@GServiceStatementID", gServiceStatementID);
             var operatorcontractModelList = new List<OperatorContractModel>();
-            var iDataReader = sqlCmd.ExecuteReader();
-            while (iDataReader.Read())
-                operatorcontractModelList.Add(ConvertDataRowToObject(iDataReader));
-
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                while (iDataReader.Read())
+                    operatorcontractModelList.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return operatorcontractModelList;
         }
 
@@ -171,12 +201,19 @@ namespace DORSANEX.CRMDAL
             else
                 sqlCmd.Parameters.AddWithValue("@GServiceStatementDetailID", gServiceStatementDetailID);
             var operatorcontractModelList = new List<OperatorContractModel>();
-            var iDataReader = sqlCmd.ExecuteReader();
-            while (iDataReader.Read())
-                operatorcontractModelList.Add(ConvertDataRowToObject(iDataReader));
-
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                while (iDataReader.Read())
+                    operatorcontractModelList.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return operatorcontractModelList;
         }
 
@@ -194,8 +231,15 @@ namespace DORSANEX.CRMDAL
                 sqlCmd.Parameters.AddWithValue("@GServiceStatementID", DBNull.Value);
             else
                 sqlCmd.Parameters.AddWithValue("@GServiceStatementID", gServiceStatementID);
-            var o = sqlCmd.ExecuteScalar();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            object o;
+            try
+            {
+                o = sqlCmd.ExecuteScalar();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return o;
         }
 
@@ -213,8 +257,15 @@ namespace DORSANEX.CRMDAL
                 sqlCmd.Parameters.AddWithValue("@GServiceStatementDetailID", DBNull.Value);
             else
                 sqlCmd.Parameters.AddWithValue("@GServiceStatementDetailID", gServiceStatementDetailID);
-            var o = sqlCmd.ExecuteScalar();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            object o;
+            try
+            {
+                o = sqlCmd.ExecuteScalar();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return o;
         }
 
@@ -225,12 +276,19 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "usp_OperatorContractSelectAll";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             var operatorcontractModelList = new List<OperatorContractModel>();
-            var iDataReader = sqlCmd.ExecuteReader();
-            while (iDataReader.Read())
-                operatorcontractModelList.Add(ConvertDataRowToObject(iDataReader));
-
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                while (iDataReader.Read())
+                    operatorcontractModelList.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return operatorcontractModelList;
         }
 
@@ -267,8 +325,14 @@ namespace DORSANEX.CRMDAL
             sqlCmd.Parameters.AddWithValue("@ServicePrice", operatorcontractModel.ServicePrice);
             sqlCmd.Parameters.AddWithValue("@FixPrice", operatorcontractModel.FixPrice);
             sqlCmd.Parameters.AddWithValue("@ServicePercent", operatorcontractModel.ServicePercent);
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -285,8 +349,14 @@ namespace DORSANEX.CRMDAL
                 sqlCmd.Parameters.AddWithValue("@GOperatorContractID", DBNull.Value);
             else
                 sqlCmd.Parameters.AddWithValue("@GOperatorContractID", gOperatorContractID);
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -303,8 +373,14 @@ namespace DORSANEX.CRMDAL
                 sqlCmd.Parameters.AddWithValue("@GServiceStatementID", DBNull.Value);
             else
                 sqlCmd.Parameters.AddWithValue("@GServiceStatementID", gServiceStatementID);
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -321,8 +397,14 @@ namespace DORSANEX.CRMDAL
                 sqlCmd.Parameters.AddWithValue("@GServiceStatementDetailID", DBNull.Value);
             else
                 sqlCmd.Parameters.AddWithValue("@GServiceStatementDetailID", gServiceStatementDetailID);
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         #endregion

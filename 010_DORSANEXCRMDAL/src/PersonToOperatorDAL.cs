@@ -72,13 +72,19 @@ namespace DORSANEX.CRMDAL
             // sends Guid.Empty.
             Cmd.Parameters.AddWithValue("@GSubDetailID", PersonToOperator.GSubDetailID);
 
-            Guid GPersonToOperatorID = new Guid(Cmd.ExecuteScalar().ToString());
-
-            // The local SqlCon is replaced with the command's own connection so that
-            // CloseConnection acts on the connection actually used. Passing sqlTran lets it decide
-            // whether to leave a caller's transaction open.
-            SqlCon = Cmd.Connection;
-            DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            Guid GPersonToOperatorID;
+            try
+            {
+                GPersonToOperatorID = new Guid(Cmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                // The local SqlCon is replaced with the command's own connection so that
+                // CloseConnection acts on the connection actually used. Passing sqlTran lets it decide
+                // whether to leave a caller's transaction open.
+                SqlCon = Cmd.Connection;
+                DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            }
 
             return GPersonToOperatorID;
         }
@@ -111,16 +117,21 @@ namespace DORSANEX.CRMDAL
                         WHERE GOperatorID = @GOperatorID";
 
             Cmd.Parameters.AddWithValue("@GOperatorID", GOperatorID);
-            IDataReader iDataReader = Cmd.ExecuteReader();
-
+            IDataReader iDataReader = null;
             PersonToOperatorModel personToOperatorModel = null;
-            if (iDataReader.Read())
-                personToOperatorModel = ConvertDataRowToObject(iDataReader);
-
-            iDataReader.Close();
-
-            SqlCon = Cmd.Connection;
-            DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            try
+            {
+                iDataReader = Cmd.ExecuteReader();
+                if (iDataReader.Read())
+                    personToOperatorModel = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                SqlCon = Cmd.Connection;
+                DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            }
 
             return personToOperatorModel;
         }
@@ -149,16 +160,21 @@ namespace DORSANEX.CRMDAL
                         WHERE GPersonToOperatorID = @GPersonToOperatorID";
 
             Cmd.Parameters.AddWithValue("@GPersonToOperatorID", GPersonToOperatorID);
-            IDataReader iDataReader = Cmd.ExecuteReader();
-
+            IDataReader iDataReader = null;
             PersonToOperatorModel personToOperatorModel = null;
-            if (iDataReader.Read())
-                personToOperatorModel = ConvertDataRowToObject(iDataReader);
-
-            iDataReader.Close();
-
-            SqlCon = Cmd.Connection;
-            DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            try
+            {
+                iDataReader = Cmd.ExecuteReader();
+                if (iDataReader.Read())
+                    personToOperatorModel = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                SqlCon = Cmd.Connection;
+                DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            }
 
             return personToOperatorModel;
         }
@@ -186,14 +202,20 @@ namespace DORSANEX.CRMDAL
                                 WHERE  (dbo.PersonToOperator.PersonToOperatorType = 3)) AS PersonToOperator                        ";
 
             List<PersonToOperatorModel> ListPersonToOperatorModel = new List<PersonToOperatorModel>();
-            IDataReader iDataReader = Cmd.ExecuteReader();
-            while (iDataReader.Read())
-                ListPersonToOperatorModel.Add(ConvertDataRowToObject(iDataReader));
-
-            iDataReader.Close();
-
-            SqlCon = Cmd.Connection;
-            DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = Cmd.ExecuteReader();
+                while (iDataReader.Read())
+                    ListPersonToOperatorModel.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                SqlCon = Cmd.Connection;
+                DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            }
 
             return ListPersonToOperatorModel;
         }
@@ -206,9 +228,15 @@ namespace DORSANEX.CRMDAL
             SqlCommand Cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             Cmd.CommandText = "DELETE FROM PersonToOperator WHERE GPersonToOperatorID = @GPersonToOperatorID";
             Cmd.Parameters.AddWithValue("@GPersonToOperatorID", GPersonToOperatorID);
-            Cmd.ExecuteNonQuery();
-            SqlCon = Cmd.Connection;
-            DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            try
+            {
+                Cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                SqlCon = Cmd.Connection;
+                DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            }
         }
     }
 }

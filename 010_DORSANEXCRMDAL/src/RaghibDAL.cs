@@ -36,7 +36,8 @@ namespace DORSANEX.CRMDAL
 
         /// <summary>
         /// The new GRaghibID is taken from the first column of the first row that usp_RaghibInsert
-        /// returns. If the procedure returns no row, ExecuteScalar gives null and ToString throws.
+        /// returns. If the procedure returns no row, ExecuteScalar gives null and ToString throws;
+        /// the connection is closed all the same.
         /// </summary>
         public static Guid Insert(string raghibName, string raghibPhone, string raghibAddress, string raghibWebsite, string raghibEmail, string managerName, string strength, string weakness, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
@@ -54,10 +55,16 @@ namespace DORSANEX.CRMDAL
             Cmd.Parameters.AddWithValue("@Strength", strength);
             Cmd.Parameters.AddWithValue("@Weakness", weakness);
 
-            Guid GRaghibID = new Guid(Cmd.ExecuteScalar().ToString());
-
-            SqlCon = Cmd.Connection;
-            DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            Guid GRaghibID;
+            try
+            {
+                GRaghibID = new Guid(Cmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                SqlCon = Cmd.Connection;
+                DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            }
 
             return GRaghibID;
         }
@@ -71,16 +78,22 @@ namespace DORSANEX.CRMDAL
             Cmd.CommandText = "usp_RaghibSelect";
             Cmd.CommandType = CommandType.StoredProcedure;
             Cmd.Parameters.AddWithValue("@GRaghibID", GRaghibID);
-            IDataReader iDataReader = Cmd.ExecuteReader();
+            IDataReader iDataReader = null;
 
             RaghibModel raghibModel = null;
-            if (iDataReader.Read())
-                raghibModel = ConvertDataRowToObject(iDataReader);
+            try
+            {
+                iDataReader = Cmd.ExecuteReader();
+                if (iDataReader.Read())
+                    raghibModel = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
 
-            iDataReader.Close();
-
-            SqlCon = Cmd.Connection;
-            DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+                SqlCon = Cmd.Connection;
+                DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            }
 
             return raghibModel;
         }
@@ -92,14 +105,20 @@ namespace DORSANEX.CRMDAL
             Cmd.CommandType = CommandType.StoredProcedure;
 
             List<RaghibModel> ListRaghibModel = new List<RaghibModel>();
-            IDataReader iDataReader = Cmd.ExecuteReader();
-            while (iDataReader.Read())
-                ListRaghibModel.Add(ConvertDataRowToObject(iDataReader));
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = Cmd.ExecuteReader();
+                while (iDataReader.Read())
+                    ListRaghibModel.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
 
-            iDataReader.Close();
-
-            SqlCon = Cmd.Connection;
-            DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+                SqlCon = Cmd.Connection;
+                DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            }
 
             return ListRaghibModel;
         }
@@ -122,10 +141,15 @@ namespace DORSANEX.CRMDAL
             Cmd.Parameters.AddWithValue("@ManagerName", managerName);
             Cmd.Parameters.AddWithValue("@Strength", strength);
             Cmd.Parameters.AddWithValue("@Weakness", weakness);
-            Cmd.ExecuteNonQuery();
-
-            SqlCon = Cmd.Connection;
-            DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            try
+            {
+                Cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                SqlCon = Cmd.Connection;
+                DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            }
         }
 
         public static void Delete(Guid GRaghibID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -134,10 +158,15 @@ namespace DORSANEX.CRMDAL
             Cmd.CommandText = "usp_RaghibDelete";
             Cmd.CommandType = CommandType.StoredProcedure;
             Cmd.Parameters.AddWithValue("@GRaghibID", GRaghibID);
-            Cmd.ExecuteNonQuery();
-
-            SqlCon = Cmd.Connection;
-            DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            try
+            {
+                Cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                SqlCon = Cmd.Connection;
+                DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            }
         }
     }
 }

@@ -45,10 +45,16 @@ namespace DORSANEX.CRMDAL
             Cmd.Parameters.AddWithValue("@ReceptionStatusDes", crmreceptionstatusModel.ReceptionStatusDes);
             Cmd.Parameters.AddWithValue("@EndWorking", crmreceptionstatusModel.EndWorking);
 
-            Guid GReceptionStatusID = new Guid(Convert.ToString(Cmd.ExecuteScalar()));
-
-            SqlCon = Cmd.Connection;
-            DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            Guid GReceptionStatusID;
+            try
+            {
+                GReceptionStatusID = new Guid(Convert.ToString(Cmd.ExecuteScalar()));
+            }
+            finally
+            {
+                SqlCon = Cmd.Connection;
+                DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            }
 
             return GReceptionStatusID;
         }
@@ -64,16 +70,22 @@ namespace DORSANEX.CRMDAL
                 Cmd.Parameters.AddWithValue("@GReceptionStatusID", DBNull.Value);
             else
                 Cmd.Parameters.AddWithValue("@GReceptionStatusID", gReceptionStatusID);
-            IDataReader iDataReader = Cmd.ExecuteReader();
-
             ReceptionStatusModel receptionStatusModel = null;
-            if (iDataReader.Read())
-                receptionStatusModel = ConvertDataRowToObject(iDataReader);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = Cmd.ExecuteReader();
 
-            iDataReader.Close();
-
-            SqlCon = Cmd.Connection;
-            DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+                if (iDataReader.Read())
+                    receptionStatusModel = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                SqlCon = Cmd.Connection;
+                DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            }
 
             return receptionStatusModel;
         }
@@ -85,14 +97,20 @@ namespace DORSANEX.CRMDAL
             Cmd.CommandType = CommandType.StoredProcedure;
 
             List<ReceptionStatusModel> ListCRMReceptionStatusModel = new List<ReceptionStatusModel>();
-            IDataReader iDataReader = Cmd.ExecuteReader();
-            while (iDataReader.Read())
-                ListCRMReceptionStatusModel.Add(ConvertDataRowToObject(iDataReader));
-
-            iDataReader.Close();
-
-            SqlCon = Cmd.Connection;
-            DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = Cmd.ExecuteReader();
+                while (iDataReader.Read())
+                    ListCRMReceptionStatusModel.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                SqlCon = Cmd.Connection;
+                DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            }
 
             return ListCRMReceptionStatusModel;
         }
@@ -113,10 +131,15 @@ namespace DORSANEX.CRMDAL
             Cmd.Parameters.AddWithValue("@ReceptionStatusCode", crmreceptionstatusModel.ReceptionStatusCode);
             Cmd.Parameters.AddWithValue("@ReceptionStatusDes", crmreceptionstatusModel.ReceptionStatusDes);
             Cmd.Parameters.AddWithValue("@EndWorking", crmreceptionstatusModel.EndWorking);
-            Cmd.ExecuteNonQuery();
-
-            SqlCon = Cmd.Connection;
-            DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            try
+            {
+                Cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                SqlCon = Cmd.Connection;
+                DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            }
         }
 
         public static void Delete(Guid gReceptionStatusID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -128,10 +151,15 @@ namespace DORSANEX.CRMDAL
                 Cmd.Parameters.AddWithValue("@GReceptionStatusID", DBNull.Value);
             else
                 Cmd.Parameters.AddWithValue("@GReceptionStatusID", gReceptionStatusID);
-            Cmd.ExecuteNonQuery();
-
-            SqlCon = Cmd.Connection;
-            DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            try
+            {
+                Cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                SqlCon = Cmd.Connection;
+                DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            }
         }
 
         /// <summary>
@@ -151,10 +179,15 @@ namespace DORSANEX.CRMDAL
                 Cmd.CommandText = Str;
 
                 // PadLeft only adds characters, so 123456 stays six digits long.
-                newCode = Cmd.ExecuteScalar().ToString().PadLeft(5, '0');
-
-                SqlCon = Cmd.Connection;
-                DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+                try
+                {
+                    newCode = Cmd.ExecuteScalar().ToString().PadLeft(5, '0');
+                }
+                finally
+                {
+                    SqlCon = Cmd.Connection;
+                    DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+                }
             }
             catch { }
             return newCode;
@@ -172,9 +205,16 @@ namespace DORSANEX.CRMDAL
             Cmd.CommandText = "SELECT TOP 1 1 FROM CRMReceptionStatus WHERE ReceptionStatusCode = @ReceptionStatusCode AND GReceptionStatusID <> @GReceptionStatusID";
             Cmd.Parameters.AddWithValue("@GReceptionStatusID", GReceptionStatusID);
             Cmd.Parameters.AddWithValue("@ReceptionStatusCode", ReceptionStatusCode);
-            Object obj = Cmd.ExecuteScalar();
-            SqlCon = Cmd.Connection;
-            DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            Object obj;
+            try
+            {
+                obj = Cmd.ExecuteScalar();
+            }
+            finally
+            {
+                SqlCon = Cmd.Connection;
+                DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            }
             // ExecuteScalar returns null when no row matches, so that case reports false.
             if (obj != null && obj.ToString() == "1")
                 return true;

@@ -37,10 +37,16 @@ namespace DORSANEX.CRMDAL
 
             // The first column that usp_ResponseTypeInsert returns has to be the new Guid as
             // parseable text. If it returns no row, ToString on null throws.
-            Guid GResponseTypeID = new Guid(Cmd.ExecuteScalar().ToString());
-
-            SqlCon = Cmd.Connection;
-            DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            Guid GResponseTypeID;
+            try
+            {
+                GResponseTypeID = new Guid(Cmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                SqlCon = Cmd.Connection;
+                DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            }
 
             return GResponseTypeID;
         }
@@ -55,16 +61,21 @@ namespace DORSANEX.CRMDAL
             Cmd.CommandText = "usp_ResponseTypeSelect";
             Cmd.CommandType = CommandType.StoredProcedure;
             Cmd.Parameters.AddWithValue("@GResponseTypeID", GResponseTypeID);
-            IDataReader iDataReader = Cmd.ExecuteReader();
-
             ResponseTypeModel responseTypeModel = null;
-            if (iDataReader.Read())
-                responseTypeModel = ConvertDataRowToObject(iDataReader);
-
-            iDataReader.Close();
-
-            SqlCon = Cmd.Connection;
-            DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = Cmd.ExecuteReader();
+                if (iDataReader.Read())
+                    responseTypeModel = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                SqlCon = Cmd.Connection;
+                DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            }
 
             return responseTypeModel;
         }
@@ -76,14 +87,20 @@ namespace DORSANEX.CRMDAL
             Cmd.CommandType = CommandType.StoredProcedure;
 
             List<ResponseTypeModel> ListResponseTypeModel = new List<ResponseTypeModel>();
-            IDataReader iDataReader = Cmd.ExecuteReader();
-            while (iDataReader.Read())
-                ListResponseTypeModel.Add(ConvertDataRowToObject(iDataReader));
-
-            iDataReader.Close();
-
-            SqlCon = Cmd.Connection;
-            DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = Cmd.ExecuteReader();
+                while (iDataReader.Read())
+                    ListResponseTypeModel.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                SqlCon = Cmd.Connection;
+                DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            }
 
             return ListResponseTypeModel;
         }
@@ -98,10 +115,15 @@ namespace DORSANEX.CRMDAL
             Cmd.CommandType = CommandType.StoredProcedure;
             Cmd.Parameters.AddWithValue("@GResponseTypeID", GResponseTypeID);
             Cmd.Parameters.AddWithValue("@ResponseTypeName", responseTypeName);
-            Cmd.ExecuteNonQuery();
-
-            SqlCon = Cmd.Connection;
-            DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            try
+            {
+                Cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                SqlCon = Cmd.Connection;
+                DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            }
         }
 
         public static void Delete(Guid GResponseTypeID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -110,10 +132,15 @@ namespace DORSANEX.CRMDAL
             Cmd.CommandText = "usp_ResponseTypeDelete";
             Cmd.CommandType = CommandType.StoredProcedure;
             Cmd.Parameters.AddWithValue("@GResponseTypeID", GResponseTypeID);
-            Cmd.ExecuteNonQuery();
-
-            SqlCon = Cmd.Connection;
-            DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            try
+            {
+                Cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                SqlCon = Cmd.Connection;
+                DorsanexConnectionManager.CloseConnection(SqlCon, sqlTran);
+            }
         }
     }
 }

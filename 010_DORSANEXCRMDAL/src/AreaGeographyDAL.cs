@@ -39,9 +39,15 @@ namespace DORSANEX.CRMDAL
             sqlCmd.Parameters.AddWithValue("@GAreaGeographyParentID", GAreaGeographyParentID);
             sqlCmd.Parameters.AddWithValue("@Code", code);
             sqlCmd.Parameters.AddWithValue("@Name", name);
-            Guid result = new Guid(sqlCmd.ExecuteScalar().ToString());
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            Guid result;
+            try
+            {
+                result = new Guid(sqlCmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
 
             return result;
         }
@@ -57,20 +63,21 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "usp_AreaGeographySelect";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@GAreaGeographyID", GAreaGeographyID);
-            IDataReader dr = sqlCmd.ExecuteReader();
-            if (dr.Read())
+            AreaGeographyModel obj = null;
+            IDataReader dr = null;
+            try
             {
-                AreaGeographyModel obj = ConvertDataRowToObject(dr);
-                dr.Close();
-                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
-                return obj;
+                dr = sqlCmd.ExecuteReader();
+                if (dr.Read())
+                    obj = ConvertDataRowToObject(dr);
             }
-            else
+            finally
             {
-                dr.Close();
+                if (dr != null)
+                    dr.Close();
                 DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
-                return null;
             }
+            return obj;
         }
 
         /// <summary>
@@ -83,11 +90,19 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "usp_AreaGeographySelectAll";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             List<AreaGeographyModel> liobjResult = new List<AreaGeographyModel>();
-            IDataReader dr = sqlCmd.ExecuteReader();
-            while (dr.Read())
-                liobjResult.Add(ConvertDataRowToObject(dr));
-            dr.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            IDataReader dr = null;
+            try
+            {
+                dr = sqlCmd.ExecuteReader();
+                while (dr.Read())
+                    liobjResult.Add(ConvertDataRowToObject(dr));
+            }
+            finally
+            {
+                if (dr != null)
+                    dr.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return liobjResult;
         }
 
@@ -101,9 +116,14 @@ namespace DORSANEX.CRMDAL
             sqlCmd.Parameters.AddWithValue("@GAreaGeographyParentID", GAreaGeographyParentID);
             sqlCmd.Parameters.AddWithValue("@Code", code);
             sqlCmd.Parameters.AddWithValue("@Name", name);
-            sqlCmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         public static void Delete(Guid GAreaGeographyID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -113,9 +133,14 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "usp_AreaGeographyDelete";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@GAreaGeographyID", GAreaGeographyID);
-            sqlCmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -132,14 +157,22 @@ namespace DORSANEX.CRMDAL
             sqlCmd.Parameters.AddWithValue("@Code", Code);
             sqlCmd.Parameters.AddWithValue("@GAreaGeographyID", GAreaGeographyID);
 
-            IDataReader dr = sqlCmd.ExecuteReader();
             AreaGeographyModel obj = new AreaGeographyModel();
-            if (dr.Read())
+            IDataReader dr = null;
+            try
             {
-                obj = ConvertDataRowToObject(dr);
+                dr = sqlCmd.ExecuteReader();
+                if (dr.Read())
+                {
+                    obj = ConvertDataRowToObject(dr);
+                }
             }
-            dr.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            finally
+            {
+                if (dr != null)
+                    dr.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
 
             return obj;
         }

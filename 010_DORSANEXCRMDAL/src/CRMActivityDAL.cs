@@ -182,8 +182,15 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@CommunicationType", CRMActivity.CommunicationType);
             // The procedure must return the new id as its first column, otherwise the Guid parse
             // throws.
-            Guid result = new Guid(cmd.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            Guid result;
+            try
+            {
+                result = new Guid(cmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return result;
         }
 
@@ -199,14 +206,21 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CRMActivitySelect";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCRMActivityID", GCrmActivityId);
-            IDataReader iDataReader = cmd.ExecuteReader();
+            IDataReader iDataReader = null;
             // Stays null when no row matches the id.
             CRMActivityModel result = null;
-            // check whether iDataReader have some rows
-            if (iDataReader.Read())
-                result = ConvertDataRowToObject(iDataReader);
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
+                // check whether iDataReader have some rows
+                if (iDataReader.Read())
+                    result = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return result;
         }
 
@@ -221,14 +235,21 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CRMActivitySelectAllByCustomerID";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCustomerID", GcustomerID);
-            IDataReader iDataReader = cmd.ExecuteReader();
+            IDataReader iDataReader = null;
             // 2.Convert iDataReader into List<CRMActivityModel>
             List<CRMActivityModel> CRMActivityModelList = new List<CRMActivityModel>();
-            while (iDataReader.Read())
-                CRMActivityModelList.Add(ConvertDataRowToObject(iDataReader));
-            // 3.iDataReader close after reading
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
+                while (iDataReader.Read())
+                    CRMActivityModelList.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                // 3.iDataReader close after reading
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return CRMActivityModelList;
         }
 
@@ -242,14 +263,21 @@ namespace DORSANEX.CRMDAL
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName); 
             cmd.CommandText = "usp_CRMActivitySelectAll";
             cmd.CommandType = CommandType.StoredProcedure;
-            IDataReader iDataReader = cmd.ExecuteReader();
+            IDataReader iDataReader = null;
             // 2.Convert iDataReader into List<CRMActivityModel>
             List<CRMActivityModel> CRMActivityModelList = new List<CRMActivityModel>();
-            while (iDataReader.Read())
-                CRMActivityModelList.Add(ConvertDataRowToObject(iDataReader));
-            // 3.iDataReader close after reading
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
+                while (iDataReader.Read())
+                    CRMActivityModelList.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                // 3.iDataReader close after reading
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return CRMActivityModelList;
         }
         /// <summary>
@@ -299,8 +327,14 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@MohlatTime", CRMActivity.MohlatTime == null ? "" : CRMActivity.MohlatTime);
             cmd.Parameters.AddWithValue("@CommunicationReason", CRMActivity.CommunicationReason);
             cmd.Parameters.AddWithValue("@CommunicationType", CRMActivity.CommunicationType);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -312,8 +346,14 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CRMActivityDelete";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCRMActivityID", GCrmActivityId);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         #endregion
@@ -333,14 +373,21 @@ namespace DORSANEX.CRMDAL
 Where GCustomerID = @GCustomerID And GCustomerProductID = @GCustomerProductID ";
             cmd.Parameters.AddWithValue("@GCustomerID", GcustomerID);
             cmd.Parameters.AddWithValue("@GCustomerProductID", GcustomerProductID);
-            IDataReader iDataReader = cmd.ExecuteReader();
+            IDataReader iDataReader = null;
             // 2.Convert iDataReader into List<CRMActivityModel>
             List<CRMActivityModel> CRMActivityModelList = new List<CRMActivityModel>();
-            while (iDataReader.Read())
-                CRMActivityModelList.Add(ConvertDataRowToObject(iDataReader));
-            // 3.iDataReader close after reading
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
+                while (iDataReader.Read())
+                    CRMActivityModelList.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                // 3.iDataReader close after reading
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return CRMActivityModelList;
         }
 
@@ -352,14 +399,21 @@ Where GCustomerID = @GCustomerID And GCustomerProductID = @GCustomerProductID ";
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName); ;
             cmd.CommandText = @"SELECT * FROM View_CRMActivity WHERE GOperId = @GOperId ";
             cmd.Parameters.AddWithValue("@GOperId", GOperId);
-            IDataReader iDataReader = cmd.ExecuteReader();
+            IDataReader iDataReader = null;
             // 2.Convert iDataReader into List<CRMActivityModel>
             List<CRMActivityModel> CRMActivityModelList = new List<CRMActivityModel>();
-            while (iDataReader.Read())
-                CRMActivityModelList.Add(ConvertDataRowToObject(iDataReader));
-            // 3.iDataReader close after reading
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
+                while (iDataReader.Read())
+                    CRMActivityModelList.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                // 3.iDataReader close after reading
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return CRMActivityModelList;
         }
 
@@ -378,8 +432,14 @@ Where GCustomerID = @GCustomerID And GCustomerProductID = @GCustomerProductID ";
             cmd.Parameters.AddWithValue("@CRMActivityStatusCode", CRMactivityStatusCode);
             cmd.Parameters.AddWithValue("@TempNo", no);
             cmd.Parameters.AddWithValue("@TempDate", date);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -393,8 +453,14 @@ Where GCustomerID = @GCustomerID And GCustomerProductID = @GCustomerProductID ";
                                     Where GCRMActivityID = @GCRMActivityID ";
             cmd.Parameters.AddWithValue("@GCRMActivityID", GCRMactivityID);
             cmd.Parameters.AddWithValue("@CRMActivityStatusCode", CRMactivityStatusCode);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         public static void UpdateStatusByGOperId(Guid GOperId, byte CRMactivityStatusCode, string uId,
@@ -407,8 +473,14 @@ WHERE GOperId = @GOperId AND CRMActivityStatusCode <> @CRMActivityStatusCode";
             cmd.Parameters.AddWithValue("@GOperId", GOperId);
             cmd.Parameters.AddWithValue("@uId", uId);
             cmd.Parameters.AddWithValue("@CRMActivityStatusCode", CRMactivityStatusCode);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -426,84 +498,91 @@ WHERE GOperId = @GOperId AND CRMActivityStatusCode <> @CRMActivityStatusCode";
             cmd.Parameters.AddWithValue("@GCustomerProductID", GcustomerProductID);
             cmd.Parameters.AddWithValue("@CRMActivityKindID", cRMActivityKindID);
             List<CRMDatReportA5> listCRMDatReport = new List<CRMDatReportA5>();
-            IDataReader iDataReader = cmd.ExecuteReader();
-            // datecount starts at 1 and is raised before the switch. The first row gets the label
-            // of case 2, the next rows follow in order, and rows after the eleventh keep the
-            // default label set before the switch.
-            var datecount = 1;
-            while (iDataReader.Read())
+            IDataReader iDataReader = null;
+            try
             {
-                datecount++;
-                var t = new CRMDatReportA5();
-                t.DateDesc = "تاریخ خرید";
-                switch (datecount)
+                iDataReader = cmd.ExecuteReader();
+                // datecount starts at 1 and is raised before the switch. The first row gets the label
+                // of case 2, the next rows follow in order, and rows after the eleventh keep the
+                // default label set before the switch.
+                var datecount = 1;
+                while (iDataReader.Read())
                 {
-                    case 1:
-                        t.DateDesc = "تاریخ خرید";
-                        break;
-                    case 2:
-                        t.DateDesc = "نوبت اول";
-                        break;
-                    case 3:
-                        t.DateDesc = "نوبت دوم";
-                        break;
-                    case 4:
-                        t.DateDesc = "نوبت سوم";
-                        break;
-                    case 5:
-                        t.DateDesc = "نوبت چهارم";
-                        break;
-                    case 6:
-                        t.DateDesc = "نوبت پنجم";
-                        break;
-                    case 7:
-                        t.DateDesc = "نوبت ششم";
-                        break;
-                    case 8:
-                        t.DateDesc = "نوبت هفتم";
-                        break;
-                    case 9:
-                        t.DateDesc = "نوبت هشتم";
-                        break;
-                    case 10:
-                        t.DateDesc = "نوبت نهم";
-                        break;
-                    case 11:
-                        t.DateDesc = "نوبت دهم";
-                        break;
+                    datecount++;
+                    var t = new CRMDatReportA5();
+                    t.DateDesc = "تاریخ خرید";
+                    switch (datecount)
+                    {
+                        case 1:
+                            t.DateDesc = "تاریخ خرید";
+                            break;
+                        case 2:
+                            t.DateDesc = "نوبت اول";
+                            break;
+                        case 3:
+                            t.DateDesc = "نوبت دوم";
+                            break;
+                        case 4:
+                            t.DateDesc = "نوبت سوم";
+                            break;
+                        case 5:
+                            t.DateDesc = "نوبت چهارم";
+                            break;
+                        case 6:
+                            t.DateDesc = "نوبت پنجم";
+                            break;
+                        case 7:
+                            t.DateDesc = "نوبت ششم";
+                            break;
+                        case 8:
+                            t.DateDesc = "نوبت هفتم";
+                            break;
+                        case 9:
+                            t.DateDesc = "نوبت هشتم";
+                            break;
+                        case 10:
+                            t.DateDesc = "نوبت نهم";
+                            break;
+                        case 11:
+                            t.DateDesc = "نوبت دهم";
+                            break;
+                    }
+                    t.BuyDate = iDataReader["BuyDate"].ToString();
+                    t.TempNo = iDataReader["TempNo"].ToString();
+                    // TempDate of the report row is filled from DueDate, not from the activity's own
+                    // TempDate.
+                    t.TempDate = iDataReader["DueDate"].ToString();
+                    t.CustomerName = iDataReader["CustomerName"].ToString();
+                    t.EshterakNo = iDataReader["EshterakNo"].ToString();
+                    t.ProductName = iDataReader["ProductName"].ToString();
+                    t.CRMActivityDesc = iDataReader["CRMActivityDesc"].ToString();
+                    t.GCustomerProductID = new Guid(iDataReader["GCustomerProductID"].ToString());
+                    t.GCRMActivityID = new Guid(iDataReader["GCRMActivityID"].ToString());
+                    t.NobatCount = int.Parse(iDataReader["NobatCount"].ToString());
+                    t.CRMActivityKindID = cRMActivityKindID;
+                    t.CRMActivityKindName = iDataReader["CRMActivityKindName"].ToString();
+                    // Key of kind id and product id, for example "2-" followed by the product Guid.
+                    t.CustomerProductActivityID = (cRMActivityKindID).ToString() + "-" + t.GCustomerProductID.ToString();
+                    // A stored end date is turned into a Shamsi date string.
+                    if (iDataReader["EndDate"] != DBNull.Value)
+                        t.EndDate = AHelper.ToShamsi(
+                            DateTime.Parse(iDataReader["EndDate"].ToString()));
+                    else
+                    {
+                        // Without a stored end date, it adds one year to the leading four-digit year
+                        // of BuyDate and keeps the rest. For example "1398/05/12" becomes
+                        // "1399/05/12". BuyDate must begin with four digits, otherwise Substring or
+                        // int.Parse throws.
+                        t.EndDate = Convert.ToString(int.Parse(t.BuyDate.Substring(0, 4)) + 1) + t.BuyDate.Substring(4);
+                    }
+                    listCRMDatReport.Add(t);
                 }
-                t.BuyDate = iDataReader["BuyDate"].ToString();
-                t.TempNo = iDataReader["TempNo"].ToString();
-                // TempDate of the report row is filled from DueDate, not from the activity's own
-                // TempDate.
-                t.TempDate = iDataReader["DueDate"].ToString();
-                t.CustomerName = iDataReader["CustomerName"].ToString();
-                t.EshterakNo = iDataReader["EshterakNo"].ToString();
-                t.ProductName = iDataReader["ProductName"].ToString();
-                t.CRMActivityDesc = iDataReader["CRMActivityDesc"].ToString();
-                t.GCustomerProductID = new Guid(iDataReader["GCustomerProductID"].ToString());
-                t.GCRMActivityID = new Guid(iDataReader["GCRMActivityID"].ToString());
-                t.NobatCount = int.Parse(iDataReader["NobatCount"].ToString());
-                t.CRMActivityKindID = cRMActivityKindID;
-                t.CRMActivityKindName = iDataReader["CRMActivityKindName"].ToString();
-                // Key of kind id and product id, for example "2-" followed by the product Guid.
-                t.CustomerProductActivityID = (cRMActivityKindID).ToString() + "-" + t.GCustomerProductID.ToString();
-                // A stored end date is turned into a Shamsi date string.
-                if (iDataReader["EndDate"] != DBNull.Value)
-                    t.EndDate = AHelper.ToShamsi(
-                        DateTime.Parse(iDataReader["EndDate"].ToString()));
-                else
-                {
-                    // Without a stored end date, it adds one year to the leading four-digit year
-                    // of BuyDate and keeps the rest. For example "1398/05/12" becomes
-                    // "1399/05/12". BuyDate must begin with four digits, otherwise Substring or
-                    // int.Parse throws.
-                    t.EndDate = Convert.ToString(int.Parse(t.BuyDate.Substring(0, 4)) + 1) + t.BuyDate.Substring(4);
-                }
-                listCRMDatReport.Add(t);
             }
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             
             return listCRMDatReport;
         }
@@ -521,9 +600,15 @@ WHERE GOperId = @GOperId AND CRMActivityStatusCode <> @CRMActivityStatusCode";
             cmd.CommandText = InsertSQL;
             cmd.Parameters.AddWithValue("@SaleFactorDetailID", GsaleFactorDetailID);
             cmd.Parameters.AddWithValue("@EndDate", date);
-            cmd.ExecuteNonQuery();
             Guid result = GsaleFactorDetailID;
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return result;
         }
         public static string SelectEndDateByCustomerProductID(Guid GsaleFactorID, Guid GcustomerProductID, 
@@ -534,13 +619,18 @@ WHERE GOperId = @GOperId AND CRMActivityStatusCode <> @CRMActivityStatusCode";
             cmd.CommandText =
                 "SELECT Top 1 EndDate From SaleFactorCrmActivity Where CustomerProductID = @CustomerProductID ";
             cmd.Parameters.AddWithValue("@CustomerProductID", GcustomerProductID);
-            object obj = cmd.ExecuteScalar();
             string _EndDate = string.Empty;
-            if (obj != null)
-                _EndDate = AHelper.ToShamsi(
-                    DateTime.Parse(obj.ToString()));
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                object obj = cmd.ExecuteScalar();
+                if (obj != null)
+                    _EndDate = AHelper.ToShamsi(
+                        DateTime.Parse(obj.ToString()));
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return _EndDate;
         }
 
@@ -556,8 +646,14 @@ WHERE GOperId = @GOperId AND CRMActivityStatusCode <> @CRMActivityStatusCode";
             cmd.CommandText = SQLPro;
             var CRMActivityModelList = new List<CRMActivityModel>();
             cmd.Parameters.AddWithValue("@GCustomerProductID", GCustomerProductID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         public static void DeleteByGSaleFactorMasterID(Guid GSaleFactorID,
@@ -566,8 +662,14 @@ WHERE GOperId = @GOperId AND CRMActivityStatusCode <> @CRMActivityStatusCode";
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = @"Delete dbo.CRMActivity Where GSaleFactorID = @GSaleFactorID";
             cmd.Parameters.AddWithValue("@GSaleFactorID", GSaleFactorID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         public static void MasdodAllBySaleFactor(Guid GsaleFactorID, SqlConnection SqlCon = null, 
@@ -609,8 +711,14 @@ WHERE GOperId = @GOperId AND CRMActivityStatusCode <> @CRMActivityStatusCode";
                 cmd.Parameters.AddWithValue("@Attachment", DBNull.Value);
             else
                 cmd.Parameters.AddWithValue("@Attachment", Attachment);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -624,8 +732,14 @@ WHERE GOperId = @GOperId AND CRMActivityStatusCode <> @CRMActivityStatusCode";
                 "UPDATE [CRMActivity] SET DestinationAddress = @DestinationAddress WHERE GCRMActivityID = @GCRMActivityID";
             cmd.Parameters.AddWithValue("@GCRMActivityID", GCRMActivityID);
             cmd.Parameters.AddWithValue("@DestinationAddress", DestinationAddress);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         public static List<CRMActivityModel> SelectAllByDate(string FromDate, string ToDate, Guid GCustomerID,
@@ -644,14 +758,21 @@ WHERE GOperId = @GOperId AND CRMActivityStatusCode <> @CRMActivityStatusCode";
             else
                 cmd.Parameters.AddWithValue("@GCustomerID", GCustomerID);
             cmd.Parameters.AddWithValue("@CommunicationReasonId", CommunicationReasonId);
-            IDataReader iDataReader = cmd.ExecuteReader();
+            IDataReader iDataReader = null;
             // 2.Convert iDataReader into List<CRMActivityModel>
             List<CRMActivityModel> CRMActivityModelList = new List<CRMActivityModel>();
-            while (iDataReader.Read())
-                CRMActivityModelList.Add(ConvertDataRowToObject(iDataReader));
-            // 3.iDataReader close after reading
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
+                while (iDataReader.Read())
+                    CRMActivityModelList.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                // 3.iDataReader close after reading
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return CRMActivityModelList;
         }
         
@@ -671,8 +792,14 @@ WHERE GOperId = @GOperId AND CRMActivityStatusCode <> @CRMActivityStatusCode";
             string SQLCommand = "Delete FROM dbo.CRMActivity Where GCRMactivityID IN (" + strAry.Substring(1) + ")";
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = SQLCommand;
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         public static string SelectFromDate(Guid GCustomerID, SqlConnection SqlCon = null, 
@@ -683,13 +810,20 @@ WHERE GOperId = @GOperId AND CRMActivityStatusCode <> @CRMActivityStatusCode";
             // yields "".
             cmd.CommandText = "SELECT  min(DueDate) AS FromDate FROM CRMActivity where GcustomerID = @GCustomerID";
             cmd.Parameters.AddWithValue("@GCustomerID", GCustomerID);
-            IDataReader iDataReader = cmd.ExecuteReader();
+            IDataReader iDataReader = null;
             string result = "";
-            // check whether iDataReader have some rows
-            if (iDataReader.Read())
-                result = iDataReader["FromDate"].ToString();
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
+                // check whether iDataReader have some rows
+                if (iDataReader.Read())
+                    result = iDataReader["FromDate"].ToString();
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return result;
         }
 
@@ -700,13 +834,20 @@ WHERE GOperId = @GOperId AND CRMActivityStatusCode <> @CRMActivityStatusCode";
             // Same as SelectFromDate: no activities gives "".
             cmd.CommandText = "SELECT MAX(DueDate) AS ToDate FROM CRMActivity where GcustomerID = @GCustomerID";
             cmd.Parameters.AddWithValue("@GCustomerID", GCustomerID);
-            IDataReader iDataReader = cmd.ExecuteReader();
+            IDataReader iDataReader = null;
             string result = "";
-            // check whether iDataReader have some rows
-            if (iDataReader.Read())
-                result = iDataReader["ToDate"].ToString();
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
+                // check whether iDataReader have some rows
+                if (iDataReader.Read())
+                    result = iDataReader["ToDate"].ToString();
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return result;
         }
 
@@ -749,12 +890,19 @@ WHERE";
             // Null dates are turned into empty strings so the '' checks in the SQL apply.
             cmd.Parameters.AddWithValue("@fromDate", fromDate ?? "");
             cmd.Parameters.AddWithValue("@toDate", toDate ?? "");
-            IDataReader iDataReader = cmd.ExecuteReader();
+            IDataReader iDataReader = null;
             List<CRMActivityModel> CRMActivityModelList = new List<CRMActivityModel>();
-            while (iDataReader.Read())
-                CRMActivityModelList.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
+                while (iDataReader.Read())
+                    CRMActivityModelList.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return CRMActivityModelList;
         }
 
@@ -835,12 +983,19 @@ END";
             cmd.Parameters.AddWithValue("@ShowAllActivities", ShowAllActivities ? 1 : 0);
             // Zero means any communication reason.
             cmd.Parameters.AddWithValue("@CommunicationReasonId", CommunicationReasonId);
-            IDataReader iDataReader = cmd.ExecuteReader();
+            IDataReader iDataReader = null;
             List<CRMActivityModel> CRMActivityModelList = new List<CRMActivityModel>();
-            while (iDataReader.Read())
-                CRMActivityModelList.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
+                while (iDataReader.Read())
+                    CRMActivityModelList.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return CRMActivityModelList;
         }
 
@@ -893,12 +1048,19 @@ SELECT VW.* FROM View_CRMActivity AS VW INNER JOIN #Activity ON VW.GCRMActivityI
                 cmd.Parameters.AddWithValue("@GReceiverID", GReceiverID);
             cmd.Parameters.AddWithValue("@fromDate", fromDate);
             cmd.Parameters.AddWithValue("@toDate", toDate);
-            IDataReader iDataReader = cmd.ExecuteReader();
+            IDataReader iDataReader = null;
             List<CRMActivityModel> CRMActivityModelList = new List<CRMActivityModel>();
-            while (iDataReader.Read())
-                CRMActivityModelList.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
+                while (iDataReader.Read())
+                    CRMActivityModelList.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return CRMActivityModelList;
         }
 
@@ -926,11 +1088,17 @@ WHERE TUA_User.uID = @uId";
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = SQLPro;
             cmd.Parameters.AddWithValue("@uId", uId.ToString());
-            var o = cmd.ExecuteScalar();
             var count = 0;
-            // A null scalar counts as 0.
-            if (o != null) count = int.Parse(o.ToString());
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                var o = cmd.ExecuteScalar();
+                // A null scalar counts as 0.
+                if (o != null) count = int.Parse(o.ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return count;
         }
 
@@ -959,12 +1127,19 @@ WHERE
             cmd.Parameters.AddWithValue("@CRMActivityKindID", activityKindID);
             cmd.Parameters.AddWithValue("@FromDate", fromDate);
             cmd.Parameters.AddWithValue("@ToDate", toDate);
-            var iDataReader = cmd.ExecuteReader();
+            IDataReader iDataReader = null;
             var CRMActivityModelList = new List<CRMActivityModel>();
-            while (iDataReader.Read())
-                CRMActivityModelList.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
+                while (iDataReader.Read())
+                    CRMActivityModelList.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return CRMActivityModelList;
         }
 
@@ -1017,12 +1192,19 @@ WHERE
                 cmd.Parameters.AddWithValue("@CrmActivityKindID", activityKindID);
             cmd.Parameters.AddWithValue("@FromDate", fromDate);
             cmd.Parameters.AddWithValue("@ToDate", toDate);
-            var iDataReader = cmd.ExecuteReader();
+            IDataReader iDataReader = null;
             var CRMActivityModelList = new List<SaleFactorMasterModel>();
-            while (iDataReader.Read())
-                CRMActivityModelList.Add(ConvertDataRowToObjectNew(iDataReader));
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
+                while (iDataReader.Read())
+                    CRMActivityModelList.Add(ConvertDataRowToObjectNew(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return CRMActivityModelList;
         }
 
@@ -1163,8 +1345,15 @@ WHERE
             cmd.Parameters.AddWithValue("@GSenderID", GSenderID);
             // 2.return Guid
 
-            Guid result = new Guid(cmd.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            Guid result;
+            try
+            {
+                result = new Guid(cmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return result;
         }
 
@@ -1191,8 +1380,14 @@ WHERE
             cmd.Parameters.AddWithValue("@GCrmActivityID", result);
             cmd.Parameters.AddWithValue("@GFormKindID", Guid.Empty);
 
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -1217,8 +1412,14 @@ WHERE GCRMActivityID = @GCRMActivityID";
             cmd.Parameters.AddWithValue("@CRMActivityResultDate", CRMActivity.CRMActivityResultDate);
             cmd.Parameters.AddWithValue("@CRMActivityResultTime", CRMActivity.CRMActivityResultTime);
             cmd.Parameters.AddWithValue("@CRMActivityStatusCode", CRMActivity.CRMActivityStatusCode);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -1233,8 +1434,15 @@ WHERE GCRMActivityID = @GCRMActivityID";
                 "SELECT TOP 1 1 FROM dbo.CRMActivity WHERE [uID] = @uId AND DueDate < @ToDate AND CRMActivityStatusCode <> 3";
             cmd.Parameters.AddWithValue("@uId", uId);
             cmd.Parameters.AddWithValue("@ToDate", ToDate);
-            var Result = cmd.ExecuteScalar();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            object Result;
+            try
+            {
+                Result = cmd.ExecuteScalar();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             if (Result != null && Result.ToString() == "1")
                 return true;
             else

@@ -41,10 +41,17 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@CRMActivityKindName", cRMActivityKindName);
 
             // The procedure must return the new ID as its first scalar; if it returns nothing,
-            // ToString on null throws before the connection is closed.
-            int id = int.Parse(cmd.ExecuteScalar().ToString());
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran); return id;
+            // ToString on null throws, and the connection is still closed.
+            int id;
+            try
+            {
+                id = int.Parse(cmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
+            return id;
         }
 
         //Select
@@ -57,12 +64,21 @@ namespace DORSANEX.CRMDAL
 
             cmd.Parameters.AddWithValue("@CRMActivityKindID", cRMActivityKindID);
 
-            IDataReader iDataReader = cmd.ExecuteReader();
-
-            // Both the hit and the not-found path close the reader and the connection
-            // before returning.
-            if (iDataReader.Read()) { CRMActivityKindModel iCRMActivityKind = ConvertDataRowToObject(iDataReader); iDataReader.Close(); DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran); return iCRMActivityKind; }
-            else { iDataReader.Close(); DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran); return null; }
+            IDataReader iDataReader = null;
+            CRMActivityKindModel iCRMActivityKind = null;
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
+                if (iDataReader.Read()) iCRMActivityKind = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                // Both the hit and the not-found path close the reader and the connection
+                // before returning.
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
+            return iCRMActivityKind;
         }
 
         //SelectAll
@@ -74,12 +90,18 @@ namespace DORSANEX.CRMDAL
             cmd.CommandType = CommandType.StoredProcedure;
 
             List<CRMActivityKindModel> iCRMActivityKind = new List<CRMActivityKindModel>();
-            IDataReader iDataReader = cmd.ExecuteReader();
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
 
-            while (iDataReader.Read()) iCRMActivityKind.Add(ConvertDataRowToObject(iDataReader));
-
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+                while (iDataReader.Read()) iCRMActivityKind.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return iCRMActivityKind;
         }
 
@@ -96,8 +118,14 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@CRMActivityKindName", cRMActivityKindName);
 
             // No row count is checked, so updating an ID that does not exist passes silently.
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         //Delete
@@ -111,8 +139,14 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@CRMActivityKindID", cRMActivityKindID);
 
             // Deleting an unknown ID is not reported; the call just affects no rows.
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
     }

@@ -53,9 +53,14 @@ VALUES  (@GCRMActivityNoteId, @GCRMActivityId, @CRMActivityNote1, @CRMActivityNo
             sqlCmd.Parameters.AddWithValue("@GLastUpdatedBy", new Guid());
             sqlCmd.Parameters.AddWithValue("@LastUpdatedDate", "");
 
-            sqlCmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -68,20 +73,20 @@ VALUES  (@GCRMActivityNoteId, @GCRMActivityId, @CRMActivityNote1, @CRMActivityNo
 
             sqlCmd.CommandText = "SELECT * FROM CRMActivityNote WHERE GCRMActivityId = @GCRMActivityId";
             sqlCmd.Parameters.AddWithValue("@GCRMActivityId", GCRMActivityId);
-            IDataReader dr = sqlCmd.ExecuteReader();
-            if (dr.Read())
+            IDataReader dr = null;
+            CRMActivityNoteModel item = null;
+            try
             {
-                CRMActivityNoteModel item = ConvertDataRowToObject(dr);
-                dr.Close();
-                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
-                return item;
+                dr = sqlCmd.ExecuteReader();
+                if (dr.Read())
+                    item = ConvertDataRowToObject(dr);
             }
-            else
+            finally
             {
-                dr.Close();
+                if (dr != null) dr.Close();
                 DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
-                return null;
             }
+            return item;
         }
 
         /// <summary>
@@ -105,9 +110,14 @@ WHERE GCRMActivityNoteId = @GCRMActivityNoteId";
             sqlCmd.Parameters.AddWithValue("@GLastUpdatedBy", CRMActivityNote.GLastUpdatedBy);
             sqlCmd.Parameters.AddWithValue("@LastUpdatedDate", CRMActivityNote.LastUpdatedDate);
 
-            sqlCmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -119,9 +129,14 @@ WHERE GCRMActivityNoteId = @GCRMActivityNoteId";
 
             sqlCmd.CommandText = @"DELETE FROM CRMActivityNote WHERE GCRMActivityId = @GCRMActivityId";
             sqlCmd.Parameters.AddWithValue("@GCRMActivityId", GCRMActivityId);
-            sqlCmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
     }
 }

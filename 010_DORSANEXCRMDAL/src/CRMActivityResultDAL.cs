@@ -44,8 +44,15 @@ SELECT @GCRMActivityResultID AS Id ";
             sqlCom.Parameters.AddWithValue("@CRMActivityResultTitle", CRMActivityResultTitle);
             // ExecuteScalar reads the first column of the first row, which is the Id selected
             // after the insert.
-            var result = new Guid(sqlCom.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            Guid result;
+            try
+            {
+                result = new Guid(sqlCom.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
             return result;
         }
 
@@ -58,12 +65,20 @@ SELECT @GCRMActivityResultID AS Id ";
             SqlCommand sqlCom = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             sqlCom.CommandText = "SELECT * FROM dbo.CRMActivityResult WHERE (GCRMActivityResultID = @GCRMActivityResultID)";
             sqlCom.Parameters.AddWithValue("@GCRMActivityResultID", GCRMActivityResultID);
-            IDataReader iDataReader = sqlCom.ExecuteReader();
+            IDataReader iDataReader = null;
             CRMActivityResultModel sCRMActivityResult = null;
-            if (iDataReader.Read())
-                sCRMActivityResult = ConvertDataRowToObject(iDataReader);
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            try
+            {
+                iDataReader = sqlCom.ExecuteReader();
+                if (iDataReader.Read())
+                    sCRMActivityResult = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
             return sCRMActivityResult;
         }
 
@@ -72,12 +87,20 @@ SELECT @GCRMActivityResultID AS Id ";
         {
             SqlCommand sqlCom = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             sqlCom.CommandText = "SELECT * FROM dbo.CRMActivityResult";
-            IDataReader iDataReader = sqlCom.ExecuteReader();
+            IDataReader iDataReader = null;
             var lstCRMActivityResult = new List<CRMActivityResultModel>();
-            while (iDataReader.Read())
-                lstCRMActivityResult.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            try
+            {
+                iDataReader = sqlCom.ExecuteReader();
+                while (iDataReader.Read())
+                    lstCRMActivityResult.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
             return lstCRMActivityResult;
         }
 
@@ -88,8 +111,14 @@ SELECT @GCRMActivityResultID AS Id ";
                 @"UPDATE [dbo].[CRMActivityResult] Set [CRMActivityResultTitle] = @CRMActivityResultTitle Where [GCRMActivityResultID] = @GCRMActivityResultID";
             sqlCom.Parameters.AddWithValue("@GCRMActivityResultID", GCRMActivityResultID);
             sqlCom.Parameters.AddWithValue("@CRMActivityResultTitle", CRMActivityResultTitle);
-            sqlCom.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            try
+            {
+                sqlCom.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -109,8 +138,15 @@ END
 DELETE FROM [CRMActivityResult] Where [GCRMActivityResultID] = @GCRMActivityResultID
     SELECT 1 ";
             sqlCom.Parameters.AddWithValue("@GCRMActivityResultID", GCRMActivityResultID);
-            var result = int.Parse(sqlCom.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            int result;
+            try
+            {
+                result = int.Parse(sqlCom.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
             return result;
         }
     }

@@ -116,13 +116,20 @@ namespace DORSANEX.CRMDAL
             sqlCmd.Parameters.AddWithValue("@CRMActivityStatementID", cRMActivityStatementID);
 
             CRMActivityStatementModel crmactivitystatementModel = null;
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
-            if (iDataReader.Read())
-                crmactivitystatementModel = ConvertDataRowToObject(iDataReader);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                if (iDataReader.Read())
+                    crmactivitystatementModel = ConvertDataRowToObject(iDataReader);
                     
-            iDataReader.Close();
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
 
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return crmactivitystatementModel;
         }
         /// <summary>
@@ -138,12 +145,19 @@ namespace DORSANEX.CRMDAL
 
             List<CRMActivityStatementModel> listcrmactivitystatementModeles = new List<CRMActivityStatementModel>();
 
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
-            while (iDataReader.Read())
-                listcrmactivitystatementModeles.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                while (iDataReader.Read())
+                    listcrmactivitystatementModeles.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
 
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return listcrmactivitystatementModeles;
         }
         /// <summary>
@@ -158,8 +172,15 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandType = CommandType.StoredProcedure;
             if (gCRMActivityStatementMasterID==default(Guid)) sqlCmd.Parameters.AddWithValue("@GCRMActivityStatementMasterID", DBNull.Value); else sqlCmd.Parameters.AddWithValue("@GCRMActivityStatementMasterID", gCRMActivityStatementMasterID);
 
-            var Result = sqlCmd.ExecuteScalar();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            object Result;
+            try
+            {
+                Result = sqlCmd.ExecuteScalar();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return Result;
         }
         /// <summary>
@@ -174,12 +195,19 @@ namespace DORSANEX.CRMDAL
 
             List<CRMActivityStatementModel> listcrmactivitystatementModeles = new List<CRMActivityStatementModel>();
 
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
-            while (iDataReader.Read())
-                listcrmactivitystatementModeles.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                while (iDataReader.Read())
+                    listcrmactivitystatementModeles.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
 
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return listcrmactivitystatementModeles;
         }
         /// <summary>
@@ -201,9 +229,14 @@ namespace DORSANEX.CRMDAL
             sqlCmd.Parameters.AddWithValue("@PriodStep", crmactivitystatementModel.PriodStep);
             sqlCmd.Parameters.AddWithValue("@CDescription", crmactivitystatementModel.CDescription);
 
-            sqlCmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
         /// <summary>
         /// Removes one line by Guid. An empty Guid becomes NULL and deletes nothing under ordinary
@@ -217,9 +250,14 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandType = CommandType.StoredProcedure;
             if (gCRMActivityStatementID==default(Guid)) sqlCmd.Parameters.AddWithValue("@GCRMActivityStatementID", DBNull.Value); else sqlCmd.Parameters.AddWithValue("@GCRMActivityStatementID", gCRMActivityStatementID);
 
-            sqlCmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
         /// <summary>
         /// Removes all lines of a header. Delete these before the header if a foreign key links
@@ -233,9 +271,14 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandType = CommandType.StoredProcedure;
             if (gCRMActivityStatementMasterID==default(Guid)) sqlCmd.Parameters.AddWithValue("@GCRMActivityStatementMasterID", DBNull.Value); else sqlCmd.Parameters.AddWithValue("@GCRMActivityStatementMasterID", gCRMActivityStatementMasterID);
 
-            sqlCmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>

@@ -52,9 +52,15 @@ namespace DORSANEX.CRMDAL
             if (crmactivitystatementmasterModel.GEshterakTypeID==default(Guid)) sqlCmd.Parameters.AddWithValue("@GEshterakTypeID", DBNull.Value); else sqlCmd.Parameters.AddWithValue("@GEshterakTypeID", crmactivitystatementmasterModel.GEshterakTypeID);
             sqlCmd.Parameters.AddWithValue("@SDescription", crmactivitystatementmasterModel.SDescription);
 
-            Guid gGCRMActivityStatementMasterID = new Guid(Convert.ToString(sqlCmd.ExecuteScalar()));
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            Guid gGCRMActivityStatementMasterID;
+            try
+            {
+                gGCRMActivityStatementMasterID = new Guid(Convert.ToString(sqlCmd.ExecuteScalar()));
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return gGCRMActivityStatementMasterID;
         }
 
@@ -152,9 +158,14 @@ namespace DORSANEX.CRMDAL
             if (crmactivitystatementmasterModel.GEshterakTypeID==default(Guid)) sqlCmd.Parameters.AddWithValue("@GEshterakTypeID", DBNull.Value); else sqlCmd.Parameters.AddWithValue("@GEshterakTypeID", crmactivitystatementmasterModel.GEshterakTypeID);
             sqlCmd.Parameters.AddWithValue("@SDescription", crmactivitystatementmasterModel.SDescription);
 
-            sqlCmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
         /// <summary>
         /// Lines that still reference this header may block this delete or be left without a
@@ -168,9 +179,14 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandType = CommandType.StoredProcedure;
             if (gCRMActivityStatementMasterID==default(Guid)) sqlCmd.Parameters.AddWithValue("@GCRMActivityStatementMasterID", DBNull.Value); else sqlCmd.Parameters.AddWithValue("@GCRMActivityStatementMasterID", gCRMActivityStatementMasterID);
 
-            sqlCmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -187,8 +203,15 @@ namespace DORSANEX.CRMDAL
             SqlCommand sqlCmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             sqlCmd.CommandText = selectQuery;
             // Padding is applied here, not in SQL, because the int result loses the leading zeros.
-            string Code = sqlCmd.ExecuteScalar().ToString().PadLeft(6, '0');
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            string Code;
+            try
+            {
+                Code = sqlCmd.ExecuteScalar().ToString().PadLeft(6, '0');
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return Code;
 
         }

@@ -62,11 +62,18 @@ namespace DORSANEX.CRMDAL
             else
                 cmd.Parameters.AddWithValue("@GKalaID", CrmActivityStatementMasterToKala.GKalaID);
             // A NULL or missing scalar becomes an empty string here, and new Guid then throws a
-            // FormatException. The connection is then left for the caller's error handling.
-            Guid result = new Guid(Convert.ToString(cmd.ExecuteScalar()));
-            // CloseConnection receives the transaction, so closing can depend on whether the
-            // caller's transaction is still open.
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            // FormatException. The connection is closed all the same.
+            Guid result;
+            try
+            {
+                result = new Guid(Convert.ToString(cmd.ExecuteScalar()));
+            }
+            finally
+            {
+                // CloseConnection receives the transaction, so closing can depend on whether the
+                // caller's transaction is still open.
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return result;
         }
         /// <summary>
@@ -82,21 +89,21 @@ namespace DORSANEX.CRMDAL
             else
                 cmd.Parameters.AddWithValue("@GCRMActivityStatementMasterToKalaID", gCRMActivityStatementMasterToKalaID);
             // On a hit the model is read before the reader and the connection are closed.
-            // The miss path closes both as well.
-            IDataReader dataReader = cmd.ExecuteReader();
-            if (dataReader.Read())
+            // The miss path, and a command or mapping that throws, close both as well.
+            CRMActivityStatementMasterToKalaModel model = null;
+            IDataReader dataReader = null;
+            try
             {
-                CRMActivityStatementMasterToKalaModel model = ConvertDataRowToObject(dataReader);
-                dataReader.Close();
-                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return model;
+                dataReader = cmd.ExecuteReader();
+                if (dataReader.Read())
+                    model = ConvertDataRowToObject(dataReader);
             }
-            else
+            finally
             {
-                dataReader.Close();
+                if (dataReader != null) dataReader.Close();
                 DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return null;
             }
+            return model;
         }
 
         /// <summary>
@@ -111,20 +118,20 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CRMActivityStatementMasterToKalaSelectByCRMActivityStatementMasterToKalaId";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@CRMActivityStatementMasterToKalaID", cRMActivityStatementMasterToKalaID);
-            IDataReader dataReader = cmd.ExecuteReader();
-            if (dataReader.Read())
+            CRMActivityStatementMasterToKalaModel model = null;
+            IDataReader dataReader = null;
+            try
             {
-                CRMActivityStatementMasterToKalaModel model = ConvertDataRowToObject(dataReader);
-                dataReader.Close();
-                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return model;
+                dataReader = cmd.ExecuteReader();
+                if (dataReader.Read())
+                    model = ConvertDataRowToObject(dataReader);
             }
-            else
+            finally
             {
-                dataReader.Close();
+                if (dataReader != null) dataReader.Close();
                 DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return null;
             }
+            return model;
         }
 
 
@@ -142,11 +149,18 @@ namespace DORSANEX.CRMDAL
                 cmd.Parameters.AddWithValue("@GCRMActivityStatementMasterID", gCRMActivityStatementMasterID);
             // Returns an empty list, never null, when nothing matches.
             List<CRMActivityStatementMasterToKalaModel> crmactivitystatementmastertokalaCol = new List<CRMActivityStatementMasterToKalaModel>();
-            IDataReader dataReader = cmd.ExecuteReader();
-            while (dataReader.Read())
-                crmactivitystatementmastertokalaCol.Add(ConvertDataRowToObject(dataReader));
-            dataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader dataReader = null;
+            try
+            {
+                dataReader = cmd.ExecuteReader();
+                while (dataReader.Read())
+                    crmactivitystatementmastertokalaCol.Add(ConvertDataRowToObject(dataReader));
+            }
+            finally
+            {
+                if (dataReader != null) dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return crmactivitystatementmastertokalaCol;
         }
 
@@ -163,9 +177,15 @@ namespace DORSANEX.CRMDAL
                 cmd.Parameters.AddWithValue("@GCRMActivityStatementMasterID", DBNull.Value);
             else
                 cmd.Parameters.AddWithValue("@GCRMActivityStatementMasterID", gCRMActivityStatementMasterID);
-            object dataReader = cmd.ExecuteScalar();
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            object dataReader;
+            try
+            {
+                dataReader = cmd.ExecuteScalar();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return dataReader;
         }
         /// <summary>
@@ -177,11 +197,18 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CRMActivityStatementMasterToKalaSelectAll";
             cmd.CommandType = CommandType.StoredProcedure;
             List<CRMActivityStatementMasterToKalaModel> crmactivitystatementmastertokalaCol = new List<CRMActivityStatementMasterToKalaModel>();
-            IDataReader dataReader = cmd.ExecuteReader();
-            while (dataReader.Read())
-                crmactivitystatementmastertokalaCol.Add(ConvertDataRowToObject(dataReader));
-            dataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader dataReader = null;
+            try
+            {
+                dataReader = cmd.ExecuteReader();
+                while (dataReader.Read())
+                    crmactivitystatementmastertokalaCol.Add(ConvertDataRowToObject(dataReader));
+            }
+            finally
+            {
+                if (dataReader != null) dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return crmactivitystatementmastertokalaCol;
         }
         /// <summary>
@@ -207,8 +234,14 @@ namespace DORSANEX.CRMDAL
                 cmd.Parameters.AddWithValue("@GKalaID", DBNull.Value);
             else
                 cmd.Parameters.AddWithValue("@GKalaID", crmactivitystatementmastertokalaModel.GKalaID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         /// <summary>
         /// Guid.Empty is sent as NULL. Whether that removes nothing depends on how the procedure
@@ -223,8 +256,14 @@ namespace DORSANEX.CRMDAL
                 cmd.Parameters.AddWithValue("@GCRMActivityStatementMasterToKalaID", DBNull.Value);
             else
                 cmd.Parameters.AddWithValue("@GCRMActivityStatementMasterToKalaID", gCRMActivityStatementMasterToKalaID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         /// <summary>
         /// Removes every product link of one master, for example before re-inserting the full set
@@ -239,8 +278,14 @@ namespace DORSANEX.CRMDAL
                 cmd.Parameters.AddWithValue("@GCRMActivityStatementMasterID", DBNull.Value);
             else
                 cmd.Parameters.AddWithValue("@GCRMActivityStatementMasterID", gCRMActivityStatementMasterID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         #endregion
     }

@@ -37,17 +37,19 @@ namespace DORSANEX.CRMDAL
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = "SELECT * FROM [CRMActivityStatus]";
             
-            IDataReader myDataRead = cmd.ExecuteReader();
+            IDataReader myDataRead = null;
             List<CRMActivityStatusModel> lstCRMActivityStatusModels = new List<CRMActivityStatusModel>();
 
             try
             {
+                myDataRead = cmd.ExecuteReader();
                 while (myDataRead.Read())
                     lstCRMActivityStatusModels.Add(ConvertDataRowToObject(myDataRead));
             }
             finally
             {
-                myDataRead.Close();
+                if (myDataRead != null)
+                    myDataRead.Close();
                 DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
             }
 

@@ -223,14 +223,22 @@ namespace DORSANEX.CRMDAL
             oSqlCommand.Parameters.AddWithValue("@GCRMDoServiceID", gCRMDoServiceID);
             // The reader must be closed before CloseConnection, because the same connection can
             // hold only one open reader at a time.
-            IDataReader iDataReader = oSqlCommand.ExecuteReader();
+            IDataReader iDataReader = null;
             CRMDoServiceModel oCRMDoService = null;
-            // Only the first row is read; when no row matches the id, null is returned instead of
-            // an empty model.
-            if (iDataReader.Read())
-                oCRMDoService = ConvertDataRowToObject(iDataReader);
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(oSqlCommand.Connection, sqlTran);
+            try
+            {
+                iDataReader = oSqlCommand.ExecuteReader();
+                // Only the first row is read; when no row matches the id, null is returned instead of
+                // an empty model.
+                if (iDataReader.Read())
+                    oCRMDoService = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(oSqlCommand.Connection, sqlTran);
+            }
             return oCRMDoService;
         }
 
@@ -247,13 +255,21 @@ namespace DORSANEX.CRMDAL
             else
                 oSqlCommand.Parameters.AddWithValue("@GCRMReceptionID", GCRMReceptionID);
             List<CRMDoServiceModel> lstCRMDoService = new List<CRMDoServiceModel>();
-            IDataReader iDataReader = oSqlCommand.ExecuteReader();
-            while (iDataReader.Read())
+            IDataReader iDataReader = null;
+            try
             {
-                lstCRMDoService.Add(ConvertDataRowToObject(iDataReader));
+                iDataReader = oSqlCommand.ExecuteReader();
+                while (iDataReader.Read())
+                {
+                    lstCRMDoService.Add(ConvertDataRowToObject(iDataReader));
+                }
             }
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(oSqlCommand.Connection, sqlTran);
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(oSqlCommand.Connection, sqlTran);
+            }
             return lstCRMDoService;
         }
 

@@ -192,9 +192,15 @@ namespace DORSANEX.CRMDAL
 
             // The result is a raw object, so the caller must cast it and handle null, and also
             // DBNull if that cell holds NULL.
-            object retVal = sqlCmd.ExecuteScalar();
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            object retVal;
+            try
+            {
+                retVal = sqlCmd.ExecuteScalar();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
 
             return retVal;
         }
@@ -209,9 +215,15 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@GCRMDoServiceDetailID", gCRMDoServiceDetailID);
 
-            object retVal = sqlCmd.ExecuteScalar();
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            object retVal;
+            try
+            {
+                retVal = sqlCmd.ExecuteScalar();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
 
             return retVal;
         }
@@ -299,9 +311,14 @@ namespace DORSANEX.CRMDAL
                 sqlCmd.Parameters.AddWithValue("@GCompanyID", DBNull.Value);
             else
                 sqlCmd.Parameters.AddWithValue("@GCompanyID", CRMDoServiceDetailElement.GCompanyID);
-            sqlCmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -313,9 +330,14 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "usp_CRMDoServiceDetailElementDelete";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@GCRMDoServiceDetailElementID", gCRMDoServiceDetailElementID);
-            sqlCmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -327,9 +349,14 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "usp_CRMDoServiceDetailElementDeleteByGCRMDoServiceID";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@GCRMDoServiceID", gCRMDoServiceID);
-            sqlCmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -341,9 +368,14 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "usp_CRMDoServiceDetailElementDeleteByGCRMDoServiceDetailID";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@GCRMDoServiceDetailID", gCRMDoServiceDetailID);
-            sqlCmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
     }
 }

@@ -174,8 +174,15 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@GCRMDoServiceID", gCRMDoServiceID);
             // ExecuteScalar returns only the first column of the first row from the same procedure
             // the list method uses, or null when the service has no elements.
-            object myReader = cmd.ExecuteScalar();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            object myReader;
+            try
+            {
+                myReader = cmd.ExecuteScalar();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return myReader;
         }
 
@@ -253,8 +260,14 @@ namespace DORSANEX.CRMDAL
                 cmd.Parameters.AddWithValue("@GCompanyID", CRMDoServiceElement.GCompanyID);
             // The row count is not checked, so updating a record that does not exist completes
             // without error.
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         #endregion
 
@@ -270,8 +283,14 @@ namespace DORSANEX.CRMDAL
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCRMDoServiceElementID", gCRMDoServiceElementID);
             // Deleting an identifier that matches no row completes silently.
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -284,8 +303,14 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CRMDoServiceElementDeleteByGCRMDoServiceID";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCRMDoServiceID", gCRMDoServiceID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         #endregion
     }

@@ -108,8 +108,14 @@ VALUES
             else
                 sqlCom.Parameters.AddWithValue("@GDaryaftID", CRMFactorGhest.GDaryaftID);
 
-            sqlCom.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            try
+            {
+                sqlCom.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
             return CRMFactorGhest.GCRMFactorGhestID;
         }
 
@@ -123,27 +129,33 @@ VALUES
                 "UPDATE CRMFactorGhest SET PayDate = @PayDate, PayPrice = @PayPrice, GDaryaftID = @GDaryaftID, GhestPrice = @GhestPrice WHERE GCRMFactorGhestId = @GCRMFactorGhestId";
             SqlCommand sqlCom = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             sqlCom.CommandText = strPay;
-            foreach (CRMFactorGhestModel x in LstSaleFactGhest)
+            try
             {
-                sqlCom.Parameters.AddWithValue("@GCRMFactorGhestID", x.GCRMFactorGhestID);
-                if (x.PayDate == DateTime.MinValue)
-                    sqlCom.Parameters.AddWithValue("@PayDate", DBNull.Value);
-                else
-                    sqlCom.Parameters.AddWithValue("@PayDate", x.PayDate);
-                sqlCom.Parameters.AddWithValue("@PayPrice", x.PayPrice);
-                sqlCom.Parameters.AddWithValue("@GhestPrice", x.GhestPrice);
-                // As in Insert, an empty GDaryaftID is written as NULL, so such a row still
-                // matches "GDaryaftID IS NULL".
-                if (x.GDaryaftID == new Guid())
-                    sqlCom.Parameters.AddWithValue("@GDaryaftID", DBNull.Value);
-                else
-                    sqlCom.Parameters.AddWithValue("@GDaryaftID", x.GDaryaftID);
-                sqlCom.ExecuteNonQuery();
-                // Parameters must be cleared before the next item, or re-adding the same names on
-                // the same command throws.
-                sqlCom.Parameters.Clear();
+                foreach (CRMFactorGhestModel x in LstSaleFactGhest)
+                {
+                    sqlCom.Parameters.AddWithValue("@GCRMFactorGhestID", x.GCRMFactorGhestID);
+                    if (x.PayDate == DateTime.MinValue)
+                        sqlCom.Parameters.AddWithValue("@PayDate", DBNull.Value);
+                    else
+                        sqlCom.Parameters.AddWithValue("@PayDate", x.PayDate);
+                    sqlCom.Parameters.AddWithValue("@PayPrice", x.PayPrice);
+                    sqlCom.Parameters.AddWithValue("@GhestPrice", x.GhestPrice);
+                    // As in Insert, an empty GDaryaftID is written as NULL, so such a row still
+                    // matches "GDaryaftID IS NULL".
+                    if (x.GDaryaftID == new Guid())
+                        sqlCom.Parameters.AddWithValue("@GDaryaftID", DBNull.Value);
+                    else
+                        sqlCom.Parameters.AddWithValue("@GDaryaftID", x.GDaryaftID);
+                    sqlCom.ExecuteNonQuery();
+                    // Parameters must be cleared before the next item, or re-adding the same names on
+                    // the same command throws.
+                    sqlCom.Parameters.Clear();
+                }
             }
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -166,13 +178,21 @@ WHERE  (GSubDetailID = @GSubDetailID OR @GSubDetailID IS NULL) AND (dbo.CRMFacto
             // filter always applies.
             sqlCom.Parameters.AddWithValue("@GSubDetailID", GSubDetailID);
             sqlCom.Parameters.AddWithValue("@GDaryaftID", GDaryaftID);
-            var iDataReader = sqlCom.ExecuteReader();
+            IDataReader iDataReader = null;
             var lstCRMFactorGhest = new List<CRMFactorGhestModel>();
 
-            while (iDataReader.Read())
-                lstCRMFactorGhest.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            try
+            {
+                iDataReader = sqlCom.ExecuteReader();
+                while (iDataReader.Read())
+                    lstCRMFactorGhest.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
             return lstCRMFactorGhest;
         }
 
@@ -186,9 +206,14 @@ WHERE  (GSubDetailID = @GSubDetailID OR @GSubDetailID IS NULL) AND (dbo.CRMFacto
 
             sqlCom.Parameters.AddWithValue("@GCRMFactorServiceID", GCRMFactorServiceID);
 
-            sqlCom.ExecuteNonQuery();
-
-           DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            try
+            {
+                sqlCom.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
             
         }
 
@@ -199,13 +224,21 @@ WHERE  (GSubDetailID = @GSubDetailID OR @GSubDetailID IS NULL) AND (dbo.CRMFacto
 FROM  dbo.CRMFactorGhest 
 WHERE GCRMFactorServiceID = @GCRMFactorServiceID";
             sqlCom.Parameters.AddWithValue("@GCRMFactorServiceID", GCRMFactorServiceID);
-            var iDataReader = sqlCom.ExecuteReader();
+            IDataReader iDataReader = null;
             var lstCRMFactorGhest = new List<CRMFactorGhestModel>();
 
-            while (iDataReader.Read())
-                lstCRMFactorGhest.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            try
+            {
+                iDataReader = sqlCom.ExecuteReader();
+                while (iDataReader.Read())
+                    lstCRMFactorGhest.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
             return lstCRMFactorGhest;
         }
        
@@ -216,13 +249,21 @@ WHERE GCRMFactorServiceID = @GCRMFactorServiceID";
 FROM  dbo.CRMFactorGhest
 WHERE GDaryaftID = @GDaryaftID";
             sqlCom.Parameters.AddWithValue("@GDaryaftID", GDaryaftID);
-            var iDataReader = sqlCom.ExecuteReader();
+            IDataReader iDataReader = null;
             var lstCRMFactorGhest = new List<CRMFactorGhestModel>();
 
-            while (iDataReader.Read())
-                lstCRMFactorGhest.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            try
+            {
+                iDataReader = sqlCom.ExecuteReader();
+                while (iDataReader.Read())
+                    lstCRMFactorGhest.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
             return lstCRMFactorGhest;
         }
         /// <summary>
@@ -239,11 +280,17 @@ WHERE GDaryaftID = @GDaryaftID";
             var sqlCom = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             sqlCom.CommandText = @"SELECT COUNT(*) FROM dbo.CRMFactorGhest WHERE GCRMFactorServiceID = @GCRMFactorServiceID AND UserCreate = 1";
             sqlCom.Parameters.AddWithValue("@GCRMFactorServiceID", GCRMFactorServiceID);
-            var iData = sqlCom.ExecuteScalar();
-            if (iData != null)
-                result = int.Parse(iData.ToString());
-            if (SqlCon == null)
-                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            try
+            {
+                var iData = sqlCom.ExecuteScalar();
+                if (iData != null)
+                    result = int.Parse(iData.ToString());
+            }
+            finally
+            {
+                if (SqlCon == null)
+                    DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
 
             var sqlComGhest = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             sqlComGhest.CommandText = @"SELECT GDaryaftID FROM dbo.tblDaryaft
@@ -252,30 +299,45 @@ WHERE GDaryaftID = @GDaryaftID";
             sqlComGhest.Parameters.AddWithValue("@GCRMFactorServiceID", GCRMFactorServiceID);
             // This reader stays open while the inner commands run on the same connection, which
             // only works if that connection allows several active result sets.
-            IDataReader iDataReaderGhest = sqlComGhest.ExecuteReader();
-           
-            while (iDataReaderGhest.Read())
+            IDataReader iDataReaderGhest = null;
+            try
             {
-                flag = 1;
-                var sqlComA = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
-                sqlComA.CommandText = @"SELECT CheckStatus FROM dbo.tblChkd WHERE (OperKind = 100) AND (GOperID = @GOperID)";
-                sqlComA.Parameters.AddWithValue("@GOperID", new Guid(iDataReaderGhest["GDaryaftID"].ToString()));
-                var iDataReaderA = sqlComA.ExecuteReader();
+                iDataReaderGhest = sqlComGhest.ExecuteReader();
 
-                while (iDataReaderA.Read())
+                while (iDataReaderGhest.Read())
                 {
-                    // Only a non-blank status counts; an empty or whitespace CheckStatus leaves
-                    // the flag unchanged.
-                    if (iDataReaderA["CheckStatus"].ToString().Trim() != "")
-                        flagAfterSale = 2;
+                    flag = 1;
+                    var sqlComA = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
+                    sqlComA.CommandText = @"SELECT CheckStatus FROM dbo.tblChkd WHERE (OperKind = 100) AND (GOperID = @GOperID)";
+                    sqlComA.Parameters.AddWithValue("@GOperID", new Guid(iDataReaderGhest["GDaryaftID"].ToString()));
+                    IDataReader iDataReaderA = null;
+                    try
+                    {
+                        iDataReaderA = sqlComA.ExecuteReader();
+
+                        while (iDataReaderA.Read())
+                        {
+                            // Only a non-blank status counts; an empty or whitespace CheckStatus leaves
+                            // the flag unchanged.
+                            if (iDataReaderA["CheckStatus"].ToString().Trim() != "")
+                                flagAfterSale = 2;
+                        }
+                    }
+                    finally
+                    {
+                        if (iDataReaderA != null)
+                            iDataReaderA.Close();
+                        if (SqlCon == null)
+                            DorsanexConnectionManager.CloseConnection(sqlComA.Connection, sqlTran);
+                    }
                 }
-                iDataReaderA.Close();
-                if (SqlCon == null)
-                    DorsanexConnectionManager.CloseConnection(sqlComA.Connection, sqlTran);
             }
-                        
-            iDataReaderGhest.Close();
-            DorsanexConnectionManager.CloseConnection(sqlComGhest.Connection, sqlTran);
+            finally
+            {
+                if (iDataReaderGhest != null)
+                    iDataReaderGhest.Close();
+                DorsanexConnectionManager.CloseConnection(sqlComGhest.Connection, sqlTran);
+            }
             if (flagAfterSale > 0)
                 return flagAfterSale;
             else if (result > 0)
@@ -298,13 +360,20 @@ WHERE GDaryaftID = @GDaryaftID";
                     WHERE     GSubDetailID4 = @GSubDetailID AND dbo.CRMFactorGhest.GDaryaftID is null ";
             sqlCom.Parameters.AddWithValue("@GSubDetailID", GSubDetailID);
 
-            IDataReader iDataReader = sqlCom.ExecuteReader();
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCom.ExecuteReader();
 
-            if (iDataReader.Read())
-                result = true;
-
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+                if (iDataReader.Read())
+                    result = true;
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
             return result;
         }
 
@@ -322,37 +391,44 @@ FROM  dbo.CRMFactorService INNER JOIN dbo.CRMFactorGhest ON dbo.CRMFactorService
 WHERE dbo.CRMFactorGhest.GDaryaftID IS NULL";
           
            
-            var iDataReader = sqlCom.ExecuteReader();
+            IDataReader iDataReader = null;
             var lstCRMFactorGhest = new List<CRMFactorGhestModel>();
 
-            while (iDataReader.Read())
+            try
             {
-                var sCRMFactorGhest = new CRMFactorGhestModel();
+                iDataReader = sqlCom.ExecuteReader();
+                while (iDataReader.Read())
+                {
+                    var sCRMFactorGhest = new CRMFactorGhestModel();
 
-                sCRMFactorGhest.GCRMFactorGhestID = new Guid(iDataReader["GCRMFactorGhestID"].ToString());
-                if (iDataReader["GCRMFactorServiceID"] != DBNull.Value)
-                    sCRMFactorGhest.GCRMFactorServiceID = new Guid(iDataReader["GCRMFactorServiceID"].ToString());
-                if (iDataReader["GCustomerID"] != DBNull.Value)
-                    sCRMFactorGhest.GCustomerId = new Guid(iDataReader["GCustomerID"].ToString());
-                if (iDataReader["GhestNo"] != DBNull.Value)
-                    sCRMFactorGhest.GhestNo = int.Parse(iDataReader["GhestNo"].ToString());
-                if (iDataReader["GhestDate"] != DBNull.Value)
-                    sCRMFactorGhest.GhestDate = DateTime.Parse(iDataReader["GhestDate"].ToString());
-                if (iDataReader["GhestPrice"] != DBNull.Value)
-                    sCRMFactorGhest.GhestPrice = decimal.Parse(iDataReader["GhestPrice"].ToString());
-                if (iDataReader["PayDate"] != DBNull.Value)
-                    sCRMFactorGhest.PayDate = DateTime.Parse(iDataReader["PayDate"].ToString());
-                if (iDataReader["PayPrice"] != DBNull.Value)
-                    sCRMFactorGhest.PayPrice = decimal.Parse(iDataReader["PayPrice"].ToString());
-                if (iDataReader["GDaryaftID"] != DBNull.Value)
-                    sCRMFactorGhest.GDaryaftID = new Guid(iDataReader["GDaryaftID"].ToString());
-                sCRMFactorGhest.DaryaftTypeCode = byte.Parse(iDataReader["DaryaftTypeCode"].ToString());
+                    sCRMFactorGhest.GCRMFactorGhestID = new Guid(iDataReader["GCRMFactorGhestID"].ToString());
+                    if (iDataReader["GCRMFactorServiceID"] != DBNull.Value)
+                        sCRMFactorGhest.GCRMFactorServiceID = new Guid(iDataReader["GCRMFactorServiceID"].ToString());
+                    if (iDataReader["GCustomerID"] != DBNull.Value)
+                        sCRMFactorGhest.GCustomerId = new Guid(iDataReader["GCustomerID"].ToString());
+                    if (iDataReader["GhestNo"] != DBNull.Value)
+                        sCRMFactorGhest.GhestNo = int.Parse(iDataReader["GhestNo"].ToString());
+                    if (iDataReader["GhestDate"] != DBNull.Value)
+                        sCRMFactorGhest.GhestDate = DateTime.Parse(iDataReader["GhestDate"].ToString());
+                    if (iDataReader["GhestPrice"] != DBNull.Value)
+                        sCRMFactorGhest.GhestPrice = decimal.Parse(iDataReader["GhestPrice"].ToString());
+                    if (iDataReader["PayDate"] != DBNull.Value)
+                        sCRMFactorGhest.PayDate = DateTime.Parse(iDataReader["PayDate"].ToString());
+                    if (iDataReader["PayPrice"] != DBNull.Value)
+                        sCRMFactorGhest.PayPrice = decimal.Parse(iDataReader["PayPrice"].ToString());
+                    if (iDataReader["GDaryaftID"] != DBNull.Value)
+                        sCRMFactorGhest.GDaryaftID = new Guid(iDataReader["GDaryaftID"].ToString());
+                    sCRMFactorGhest.DaryaftTypeCode = byte.Parse(iDataReader["DaryaftTypeCode"].ToString());
 
-                lstCRMFactorGhest.Add(sCRMFactorGhest);
+                    lstCRMFactorGhest.Add(sCRMFactorGhest);
+                }
             }
-            iDataReader.Close();
-           
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
             return lstCRMFactorGhest;
         }
 
@@ -363,10 +439,14 @@ WHERE dbo.CRMFactorGhest.GDaryaftID IS NULL";
 
                 sqlCom.CommandText = @"DELETE FROM CRMFactorGhest WHERE GCRMFactorGhestID = @GCRMFactorGhestID";
                 sqlCom.Parameters.AddWithValue("@GCRMFactorGhestID", GCRMFactorGhestID);
-                sqlCom.ExecuteNonQuery();
-           
-
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+                try
+                {
+                    sqlCom.ExecuteNonQuery();
+                }
+                finally
+                {
+                    DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+                }
         }
 
         /// <summary>
@@ -382,12 +462,20 @@ WHERE GCRMFactorServiceID = @GCRMFactorServiceID AND ISNULL(PayPrice, 0) = 0";
             
             sqlCom.Parameters.AddWithValue("@GCRMFactorServiceID", GCRMFactorServiceID);
             var lstCRMFactorGhest = new List<CRMFactorGhestModel>();
-            var iDataReader = sqlCom.ExecuteReader();
+            IDataReader iDataReader = null;
 
-            while (iDataReader.Read())
-                lstCRMFactorGhest.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            try
+            {
+                iDataReader = sqlCom.ExecuteReader();
+                while (iDataReader.Read())
+                    lstCRMFactorGhest.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
             return lstCRMFactorGhest;
         }
         
@@ -428,11 +516,19 @@ WHERE MabnaKind = 2 AND GMabnaOperID = @GMabnaOperID";
             sqlCom.Parameters.AddWithValue("@DaryaftTypeCode", DaryaftTypeCode);
 
             CRMFactorGhestModel result = null;
-            IDataReader iDataReader = sqlCom.ExecuteReader();
-            if (iDataReader.Read())
-                result = ConvertDataRowToObject(iDataReader);
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCom.ExecuteReader();
+                if (iDataReader.Read())
+                    result = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
             return result;
         }
 
@@ -441,8 +537,15 @@ WHERE MabnaKind = 2 AND GMabnaOperID = @GMabnaOperID";
             var sqlCom = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             sqlCom.CommandText = StrCmd;
             sqlCom.Parameters.AddWithValue("@GCRMFactorServiceID", GCRMFactorServiceID);
-            var result = int.Parse(sqlCom.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            int result;
+            try
+            {
+                result = int.Parse(sqlCom.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
             return result;
         }
         

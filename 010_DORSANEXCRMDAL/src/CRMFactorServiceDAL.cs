@@ -154,10 +154,17 @@ namespace DORSANEX.CRMDAL
 
 
             //Execute the command
-            Guid retGuid = new Guid(Convert.ToString(cmd.ExecuteScalar()));
-            // The connection is closed through the shared helper together with the transaction,
-            // the same way as in every other method of this class.
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            Guid retGuid;
+            try
+            {
+                retGuid = new Guid(Convert.ToString(cmd.ExecuteScalar()));
+            }
+            finally
+            {
+                // The connection is closed through the shared helper together with the transaction,
+                // the same way as in every other method of this class.
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return retGuid;
         }
 
@@ -177,14 +184,21 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@GCRMFactorServiceID", gCRMFactorServiceID);
 
             //Execute the command
-            IDataReader iDataReader = cmd.ExecuteReader();
+            IDataReader iDataReader = null;
             CRMFactorServiceModel retObject = null;
 
-            if (iDataReader.Read()) retObject = ConvertDataRowToObject(iDataReader);
-            // The reader is closed before the connection is handed back, because a connection
-            // cannot run another command while a reader is open on it.
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
+                if (iDataReader.Read()) retObject = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                // The reader is closed before the connection is handed back, because a connection
+                // cannot run another command while a reader is open on it.
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return retObject;
         }
 
@@ -202,12 +216,19 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@AccYear", AccYear);
 
             //Execute the command
-            IDataReader iDataReader = cmd.ExecuteReader();
+            IDataReader iDataReader = null;
             List<CRMFactorServiceModel> retList = new List<CRMFactorServiceModel>();
 
-            while (iDataReader.Read()) retList.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
+                while (iDataReader.Read()) retList.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return retList;
         }
 
@@ -509,8 +530,14 @@ namespace DORSANEX.CRMDAL
 
 
             //Execute the command
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -527,8 +554,14 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@GCRMFactorServiceID", gCRMFactorServiceID);
 
             //Execute the command
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -560,8 +593,14 @@ namespace DORSANEX.CRMDAL
             if (CRMFactorService.OkDate == null) cmd.Parameters.AddWithValue("@OkDate", "");
             else cmd.Parameters.AddWithValue("@OkDate", CRMFactorService.OkDate);
 
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -579,8 +618,15 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@AccYear", AccYear);
 
             //Execute the command
-            string ret = cmd.ExecuteScalar().ToString().PadLeft(6, '0');
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            string ret;
+            try
+            {
+                ret = cmd.ExecuteScalar().ToString().PadLeft(6, '0');
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return ret;
         }
 
@@ -602,12 +648,17 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@GCRMFactorServiceID", GCRMFactorServiceID);
 
             //Execute the command
-            object code = cmd.ExecuteScalar();
-            // TOP 1 1 returns either the single value 1 or no row at all, and no row gives null
-            // from ExecuteScalar, which leaves ret false.
-            if (code != null && code.ToString() == "1") ret = true;
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                object code = cmd.ExecuteScalar();
+                // TOP 1 1 returns either the single value 1 or no row at all, and no row gives null
+                // from ExecuteScalar, which leaves ret false.
+                if (code != null && code.ToString() == "1") ret = true;
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return ret;
         }
 
@@ -628,8 +679,14 @@ namespace DORSANEX.CRMDAL
             // stored as the all-zero value and not as NULL, unlike in Insert and Update.
             cmd.Parameters.AddWithValue("@GSanadID", CRMFactorService.GSanadID);
             cmd.Parameters.AddWithValue("@GOrderStockID", CRMFactorService.GOrderStockID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -666,11 +723,18 @@ WHERE FactorService.GCRMFactorServiceID IN (SELECT DISTINCT GCRMFactorServiceID 
             cmd.Parameters.AddWithValue("@GDaryaftId", GDaryaftId);
 
             //Execute the command
-            IDataReader iDataReader = cmd.ExecuteReader();
+            IDataReader iDataReader = null;
             List<CRMFactorServiceModel> retList = new List<CRMFactorServiceModel>();
-            while (iDataReader.Read()) retList.Add(ConvertDataRowToObject(iDataReader));
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
+                while (iDataReader.Read()) retList.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return retList;
         }
     }

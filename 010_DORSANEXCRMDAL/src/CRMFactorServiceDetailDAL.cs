@@ -273,8 +273,14 @@ namespace DORSANEX.CRMDAL
 
             sqlCom.Parameters.AddWithValue("@GCRMFactorServiceID", gCRMFactorServiceID);
 
-            sqlCom.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            try
+            {
+                sqlCom.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
         }
         
         

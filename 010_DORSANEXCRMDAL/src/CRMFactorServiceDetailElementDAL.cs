@@ -195,8 +195,15 @@ namespace DORSANEX.CRMDAL
 
             sqlCom.Parameters.AddWithValue("@GCRMFactorServiceID", gCRMFactorServiceID);
 
-            object count = sqlCom.ExecuteScalar();
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            object count;
+            try
+            {
+                count = sqlCom.ExecuteScalar();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
             
             return count;
         }
@@ -213,8 +220,15 @@ namespace DORSANEX.CRMDAL
 
             sqlCom.Parameters.AddWithValue("@GCRMFactorServiceDetailID", gCRMFactorServiceDetailID);
 
-            object count = sqlCom.ExecuteScalar();
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            object count;
+            try
+            {
+                count = sqlCom.ExecuteScalar();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
 
             return count;
         }
@@ -299,8 +313,14 @@ namespace DORSANEX.CRMDAL
             else
                 sqlCom.Parameters.AddWithValue("@GCompanyID", CRMFactorServiceDetailElement.GCompanyID);
 
-            sqlCom.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            try
+            {
+                sqlCom.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
         }
         
         /// <summary>
@@ -314,8 +334,14 @@ namespace DORSANEX.CRMDAL
 
             sqlCom.Parameters.AddWithValue("@GCRMFactorServiceDetailElementID", gCRMFactorServiceDetailElementID);
 
-            sqlCom.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            try
+            {
+                sqlCom.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
         }
         
         /// <summary>
@@ -329,8 +355,14 @@ namespace DORSANEX.CRMDAL
 
             sqlCom.Parameters.AddWithValue("@GCRMFactorServiceID", gCRMFactorServiceID);
 
-            sqlCom.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            try
+            {
+                sqlCom.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
         }
         
         /// <summary>
@@ -344,8 +376,14 @@ namespace DORSANEX.CRMDAL
 
             sqlCom.Parameters.AddWithValue("@GCRMFactorServiceDetailID", gCRMFactorServiceDetailID);
 
-            sqlCom.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            try
+            {
+                sqlCom.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCom.Connection, sqlTran);
+            }
         }
         
         

@@ -183,8 +183,16 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CRMFactorServiceElementSelectByGCRMFactorServiceID";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCRMFactorServiceID", gCRMFactorServiceID);
-            var res = cmd.ExecuteScalar();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran); return res;
+            object res;
+            try
+            {
+                res = cmd.ExecuteScalar();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
+            return res;
         }
 
 		// <summary>
@@ -270,8 +278,14 @@ namespace DORSANEX.CRMDAL
                 cmd.Parameters.AddWithValue("@GCompanyID", DBNull.Value);
             else
                 cmd.Parameters.AddWithValue("@GCompanyID", CRMFactorServiceElement.GCompanyID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -285,8 +299,14 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CRMFactorServiceElementDelete";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCRMFactorServiceElementID", gCRMFactorServiceElementID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -299,8 +319,14 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CRMFactorServiceElementDeleteByGCRMFactorServiceID";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCRMFactorServiceID", gCRMFactorServiceID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 		#endregion
     }

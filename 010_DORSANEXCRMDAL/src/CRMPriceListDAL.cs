@@ -43,8 +43,15 @@ namespace DORSANEX.CRMDAL
 
             // Throws NullReferenceException if the procedure returns no row, because ExecuteScalar
             // then yields null.
-            Guid result = new Guid(cmd.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            Guid result;
+            try
+            {
+                result = new Guid(cmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return result;
         }
 
@@ -58,20 +65,26 @@ namespace DORSANEX.CRMDAL
             cmd.CommandType = CommandType.StoredProcedure;
             // The Guid is sent as is. Unlike the link DAL, Guid.Empty is not turned into NULL.
             cmd.Parameters.AddWithValue("@GCRMPriceListID", GcRMPriceListID);
-            IDataReader dataReader = cmd.ExecuteReader();
-            // Both paths close the reader and the connection before returning.
-            if (dataReader.Read())
+            IDataReader dataReader = null;
+            try
             {
-                CRMPriceListModel crmpricelistModel = ConvertDataRowToObject(dataReader);
-                dataReader.Close();
-                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return crmpricelistModel;
+                dataReader = cmd.ExecuteReader();
+                if (dataReader.Read())
+                {
+                    CRMPriceListModel crmpricelistModel = ConvertDataRowToObject(dataReader);
+                    return crmpricelistModel;
+                }
+                else
+                {
+                    return null;
+                }
             }
-            else
+            finally
             {
-                dataReader.Close();
+                // Every path, a failing one included, closes the reader and the connection.
+                if (dataReader != null)
+                    dataReader.Close();
                 DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return null;
             }
         }
         /// <summary>
@@ -83,11 +96,19 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CRMPriceListSelectAll";
             cmd.CommandType = CommandType.StoredProcedure;
             List<CRMPriceListModel> crmpricelistCol = new List<CRMPriceListModel>();
-            IDataReader dataReader = cmd.ExecuteReader();
-            while (dataReader.Read())
-                crmpricelistCol.Add(ConvertDataRowToObject(dataReader));
-            dataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader dataReader = null;
+            try
+            {
+                dataReader = cmd.ExecuteReader();
+                while (dataReader.Read())
+                    crmpricelistCol.Add(ConvertDataRowToObject(dataReader));
+            }
+            finally
+            {
+                if (dataReader != null)
+                    dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return crmpricelistCol;
         }
 
@@ -104,8 +125,14 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@Code", code);
             cmd.Parameters.AddWithValue("@Name", name);
             cmd.Parameters.AddWithValue("@Description", description);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         public static void Delete(Guid GcRMPriceListID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -114,8 +141,14 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CRMPriceListDelete";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCRMPriceListID", GcRMPriceListID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -129,20 +162,27 @@ namespace DORSANEX.CRMDAL
             // Any code that cannot be cast to BIGINT makes the whole query fail. Two callers
             // running at the same moment can receive the same number.
             cmd.CommandText = @"SELECT ISNULL(MAX(CAST(Code AS BIGINT)), 0) + 1 AS Code FROM CRMPriceList";
-            IDataReader dataReader = cmd.ExecuteReader();
-            // An aggregate always returns one row, so the else branch does not run in practice.
-            // The hit path closes the reader and the connection before returning.
-            if (dataReader.Read())
+            IDataReader dataReader = null;
+            try
             {
-                string code = dataReader["Code"].ToString().PadLeft(6, '0');
-                dataReader.Close();
-                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return code;
+                dataReader = cmd.ExecuteReader();
+                // An aggregate always returns one row, so the else branch does not run in practice.
+                if (dataReader.Read())
+                {
+                    string code = dataReader["Code"].ToString().PadLeft(6, '0');
+                    return code;
+                }
+                else
+                {
+                    return "";
+                }
             }
-            else
+            finally
             {
+                // Every path, a failing one included, closes the reader and the connection.
+                if (dataReader != null)
+                    dataReader.Close();
                 DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return "";
             }
         }
 
@@ -158,19 +198,25 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = @"SELECT * FROM CRMPriceList where Code = @Code and GCRMPriceListID != @GCRMPriceListID";
             cmd.Parameters.AddWithValue("@Code", Code);
             cmd.Parameters.AddWithValue("@GCRMPriceListID", GCRMPriceListID);
-            IDataReader dataReader = cmd.ExecuteReader();
-            if (dataReader.Read())
+            IDataReader dataReader = null;
+            try
             {
-                CRMPriceListModel crmpricelistModel = ConvertDataRowToObject(dataReader );
-                dataReader.Close();
-                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return crmpricelistModel;
+                dataReader = cmd.ExecuteReader();
+                if (dataReader.Read())
+                {
+                    CRMPriceListModel crmpricelistModel = ConvertDataRowToObject(dataReader );
+                    return crmpricelistModel;
+                }
+                else
+                {
+                    return new CRMPriceListModel();
+                }
             }
-            else
+            finally
             {
-                dataReader.Close();
+                if (dataReader != null)
+                    dataReader.Close();
                 DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return new CRMPriceListModel();
             }
         }
 

@@ -48,9 +48,15 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@Price", price);
             cmd.Parameters.AddWithValue("@Description", description);
             // Fails with NullReferenceException when the procedure returns no scalar.
-            Guid result = new Guid(cmd.ExecuteScalar().ToString());
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            Guid result;
+            try
+            {
+                result = new Guid(cmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return result;
         }
 
@@ -63,21 +69,22 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CRMPriceListDetailSelect";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCRMPriceListDetailID", GcRMPriceListDetailID);
-            IDataReader dataReader = cmd.ExecuteReader();
-            // Closes the reader and the connection on both the hit and the miss path.
-            if (dataReader.Read())
+            IDataReader dataReader = null;
+            CRMPriceListDetailModel result = null;
+            try
             {
-                CRMPriceListDetailModel result = ConvertDataRowToObject(dataReader);
-                dataReader.Close();
-                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return result;
+                dataReader = cmd.ExecuteReader();
+                if (dataReader.Read())
+                    result = ConvertDataRowToObject(dataReader);
             }
-            else
+            finally
             {
-                dataReader.Close();
+                // Closes the reader and the connection on both the hit and the miss path.
+                if (dataReader != null)
+                    dataReader.Close();
                 DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return null;
             }
+            return result;
         }
         /// <summary>
         /// Uses SelectAll Stored Procedure
@@ -88,11 +95,19 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CRMPriceListDetailSelectAll";
             cmd.CommandType = CommandType.StoredProcedure;
             List<CRMPriceListDetailModel> crmpricelistdetailCol = new List<CRMPriceListDetailModel>();
-            IDataReader dataReader = cmd.ExecuteReader();
-            while (dataReader.Read())
-                crmpricelistdetailCol.Add(ConvertDataRowToObject(dataReader));
-            dataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader dataReader = null;
+            try
+            {
+                dataReader = cmd.ExecuteReader();
+                while (dataReader.Read())
+                    crmpricelistdetailCol.Add(ConvertDataRowToObject(dataReader));
+            }
+            finally
+            {
+                if (dataReader != null)
+                    dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return crmpricelistdetailCol;
         }
 
@@ -110,8 +125,14 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@GKalaID", GkalaID);
             cmd.Parameters.AddWithValue("@Price", price);
             cmd.Parameters.AddWithValue("@Description", description);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         public static void Delete(Guid GcRMPriceListDetailID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -120,8 +141,14 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CRMPriceListDetailDelete";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCRMPriceListDetailID", GcRMPriceListDetailID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -140,11 +167,19 @@ namespace DORSANEX.CRMDAL
                             WHERE     (dbo.CRMPriceListDetail.GCRMPriceListID = @GCRMPriceListID)";
             cmd.Parameters.AddWithValue("@GCRMPriceListID", GCRMPriceListID);
             List<CRMPriceListDetailModel> crmpricelistdetailCol = new List<CRMPriceListDetailModel>();
-            IDataReader dataReader = cmd.ExecuteReader();
-            while (dataReader.Read())
-                crmpricelistdetailCol.Add(ConvertDataRowToObject(dataReader));
-            dataReader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader dataReader = null;
+            try
+            {
+                dataReader = cmd.ExecuteReader();
+                while (dataReader.Read())
+                    crmpricelistdetailCol.Add(ConvertDataRowToObject(dataReader));
+            }
+            finally
+            {
+                if (dataReader != null)
+                    dataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return crmpricelistdetailCol;
         }
 
@@ -158,8 +193,14 @@ namespace DORSANEX.CRMDAL
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = "Delete CRMPriceListDetail where GCRMPriceListID = @GCRMPriceListID";
             cmd.Parameters.AddWithValue("@GCRMPriceListID", GcRMPriceListID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         #endregion
     }

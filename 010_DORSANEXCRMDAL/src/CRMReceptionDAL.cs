@@ -138,9 +138,15 @@ namespace DORSANEX.CRMDAL
             else
                 sqlCmd.Parameters.AddWithValue("@LastUpdatedDate", CRMReception.LastUpdatedDate);
 
-            Guid gmaxID = new Guid(Convert.ToString(sqlCmd.ExecuteScalar()));
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            Guid gmaxID;
+            try
+            {
+                gmaxID = new Guid(Convert.ToString(sqlCmd.ExecuteScalar()));
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
 
             return gmaxID;
         }
@@ -155,9 +161,10 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandType = CommandType.StoredProcedure;
 
             sqlCmd.Parameters.AddWithValue("@GCRMReceptionID", gCRMReceptionID);
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
+            IDataReader iDataReader = null;
             try
             {
+                iDataReader = sqlCmd.ExecuteReader();
                 if (iDataReader.Read())
                 {
                     CRMReceptionModel CRMReception = ConvertDataRowToObject(iDataReader);
@@ -170,7 +177,8 @@ namespace DORSANEX.CRMDAL
             }
             finally
             {
-                iDataReader.Close();
+                if (iDataReader != null)
+                    iDataReader.Close();
                 DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
             }
         }
@@ -188,14 +196,20 @@ namespace DORSANEX.CRMDAL
             sqlCmd.Parameters.AddWithValue("@FinancialYear", FinancialYear);
             sqlCmd.Parameters.AddWithValue("@EndWorking", EndWorking);
 
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
             List<CRMReceptionModel> CRMReceptionList = new List<CRMReceptionModel>();
-            while (iDataReader.Read())
-                CRMReceptionList.Add(ConvertDataRowToObject(iDataReader));
-
-            iDataReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                while (iDataReader.Read())
+                    CRMReceptionList.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
 
             return CRMReceptionList;
         }
@@ -276,8 +290,14 @@ namespace DORSANEX.CRMDAL
             else
                 sqlCmd.Parameters.AddWithValue("@LastUpdatedDate", CRMReception.LastUpdatedDate);
 
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -290,8 +310,14 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandType = CommandType.StoredProcedure;
 
             sqlCmd.Parameters.AddWithValue("@GCRMReceptionID", gCRMReceptionID);
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -307,8 +333,15 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandType = CommandType.Text;
             sqlCmd.Parameters.AddWithValue("@FinancialYear", FinancialYear);
 
-            object objResult = sqlCmd.ExecuteScalar();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            object objResult;
+            try
+            {
+                objResult = sqlCmd.ExecuteScalar();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return objResult.ToString();
         }
 
@@ -357,14 +390,20 @@ WHERE CRMReception.GCRMReceptionID = @GCRMReceptionID OR @GCRMReceptionID IS NUL
             else
                 sqlCmd.Parameters.AddWithValue("@GCRMReceptionID", GCRMReceptionID);
 
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
             List<CRMReceptionWithDetailModel> CRMReceptionList = new List<CRMReceptionWithDetailModel>();
-            while (iDataReader.Read())
-                CRMReceptionList.Add(ConvertDataRowToObjectWithDetail(iDataReader));
-
-            iDataReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                while (iDataReader.Read())
+                    CRMReceptionList.Add(ConvertDataRowToObjectWithDetail(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
 
             return CRMReceptionList;
         }
@@ -466,14 +505,20 @@ FROM   dbo.CRMReception INNER JOIN
 WHERE FinancialYear = @FinancialYear AND " + StrCond;
 
             sqlCmd.Parameters.AddWithValue("@FinancialYear", FinancialYear);
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
             List<CRMReceptionModel> CRMReceptionList = new List<CRMReceptionModel>();
-            while (iDataReader.Read())
-                CRMReceptionList.Add(ConvertDataRowToObject(iDataReader));
-
-            iDataReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                while (iDataReader.Read())
+                    CRMReceptionList.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
 
             return CRMReceptionList;
 
@@ -489,20 +534,27 @@ WHERE FinancialYear = @FinancialYear AND " + StrCond;
             sqlCmd.Parameters.AddWithValue("@GCRMReceptionID", GCRMReceptionID);
 
             CRMReceptionSendModel CRMReceptionSend = new CRMReceptionSendModel();
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
-            if (iDataReader.Read())
+            IDataReader iDataReader = null;
+            try
             {
-                CRMReceptionSend.GCRMReceptionSendID = new Guid(iDataReader["GCRMReceptionSendID"].ToString());
-                CRMReceptionSend.PSDate = iDataReader["PSDate"].ToString();
-                CRMReceptionSend.PSDescription = iDataReader["PSDescription"].ToString();
-                CRMReceptionSend.PSReciever = iDataReader["PSReciever"].ToString();
-                CRMReceptionSend.GCRMReceptionID = GCRMReceptionID;
-                if (iDataReader["SendSMSCheck"] != DBNull.Value)
-                    CRMReceptionSend.SendSMSCheck = Boolean.Parse(iDataReader["SendSMSCheck"].ToString());
+                iDataReader = sqlCmd.ExecuteReader();
+                if (iDataReader.Read())
+                {
+                    CRMReceptionSend.GCRMReceptionSendID = new Guid(iDataReader["GCRMReceptionSendID"].ToString());
+                    CRMReceptionSend.PSDate = iDataReader["PSDate"].ToString();
+                    CRMReceptionSend.PSDescription = iDataReader["PSDescription"].ToString();
+                    CRMReceptionSend.PSReciever = iDataReader["PSReciever"].ToString();
+                    CRMReceptionSend.GCRMReceptionID = GCRMReceptionID;
+                    if (iDataReader["SendSMSCheck"] != DBNull.Value)
+                        CRMReceptionSend.SendSMSCheck = Boolean.Parse(iDataReader["SendSMSCheck"].ToString());
+                }
             }
-
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
             return CRMReceptionSend;
         }
 
@@ -520,8 +572,14 @@ WHERE FinancialYear = @FinancialYear AND " + StrCond;
             sqlCmd.Parameters.AddWithValue("@PSReciever", (object)CRMReceptionSend.PSReciever ?? DBNull.Value);
             sqlCmd.Parameters.AddWithValue("@PSDescription", (object)CRMReceptionSend.PSDescription ?? DBNull.Value);
             sqlCmd.Parameters.AddWithValue("@SendSMSCheck", CRMReceptionSend.SendSMSCheck);
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
         #endregion
 
@@ -537,8 +595,14 @@ WHERE FinancialYear = @FinancialYear AND " + StrCond;
             sqlCmd.Parameters.AddWithValue("@GCRMReceptionStatusID", CRMReception.GCRMReceptionStatusID);
             sqlCmd.Parameters.AddWithValue("@ExitDate", CRMReception.ExitDate ?? "");
 
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
 
         #endregion

@@ -76,9 +76,15 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@Budje", budje);
             // The scalar is read as text and parsed, so the procedure must return a single
             // uniqueidentifier; a null result throws here.
-            Guid gRes = new Guid(cmd.ExecuteScalar().ToString());
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            Guid gRes;
+            try
+            {
+                gRes = new Guid(cmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
             return gRes;
         }
@@ -101,20 +107,21 @@ namespace DORSANEX.CRMDAL
                     FROM         dbo.Campain LEFT OUTER JOIN dbo.CRMPriceList ON dbo.Campain.GCRMPriceListID = dbo.CRMPriceList.GCRMPriceListID
                     WHERE     (dbo.Campain.GCampainID = @GCampainID)";
             cmd.Parameters.AddWithValue("@GCampainID", GCampainID);
-            IDataReader myDataRead = cmd.ExecuteReader();
-            if (myDataRead.Read())
+            IDataReader myDataRead = null;
+            CampainModel _CampainModel = null;
+            try
             {
-                CampainModel _CampainModel = ConvertDataRowToObject(myDataRead);
-                myDataRead.Close();
-                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return _CampainModel;
+                myDataRead = cmd.ExecuteReader();
+                if (myDataRead.Read())
+                    _CampainModel = ConvertDataRowToObject(myDataRead);
             }
-            else
+            finally
             {
-                myDataRead.Close();
+                if (myDataRead != null)
+                    myDataRead.Close();
                 DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return null;
             }
+            return _CampainModel;
         }
 
         /// <summary>
@@ -132,11 +139,19 @@ namespace DORSANEX.CRMDAL
                       dbo.CRMPriceList.Name AS CRMPriceListName, dbo.CRMPriceList.Code AS CRMPriceListCode
                 FROM         dbo.Campain LEFT OUTER JOIN dbo.CRMPriceList ON dbo.Campain.GCRMPriceListID = dbo.CRMPriceList.GCRMPriceListID";
             List<CampainModel> lstCampainModels = new List<CampainModel>();
-            IDataReader myDataRead = cmd.ExecuteReader();
-            while (myDataRead.Read())
-                lstCampainModels.Add(ConvertDataRowToObject(myDataRead));
-            myDataRead.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader myDataRead = null;
+            try
+            {
+                myDataRead = cmd.ExecuteReader();
+                while (myDataRead.Read())
+                    lstCampainModels.Add(ConvertDataRowToObject(myDataRead));
+            }
+            finally
+            {
+                if (myDataRead != null)
+                    myDataRead.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return lstCampainModels;
         }
 
@@ -169,9 +184,14 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@Description", description);
             cmd.Parameters.AddWithValue("@CostPishBini", costPishBini);
             cmd.Parameters.AddWithValue("@Budje", budje);
-            cmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -186,9 +206,14 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CampainDelete";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCampainID", GCampainID);
-            cmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         #endregion
 

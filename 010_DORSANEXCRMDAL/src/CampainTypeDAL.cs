@@ -41,9 +41,15 @@ namespace DORSANEX.CRMDAL
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@CampainTypeName", campainTypeName);
             // The procedure's first result must be a Guid in text form, or this parse throws.
-            Guid gRes = new Guid(cmd.ExecuteScalar().ToString());
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            Guid gRes;
+            try
+            {
+                gRes = new Guid(cmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
             return gRes;
         }
@@ -60,20 +66,21 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CampainTypeSelect";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCampainTypeID", GcampainTypeID);
-            IDataReader myDataRead = cmd.ExecuteReader();
-            if (myDataRead.Read())
+            CampainTypeModel _CampainTypeModel = null;
+            IDataReader myDataRead = null;
+            try
             {
-                CampainTypeModel _CampainTypeModel = ConvertDataRowToObject(myDataRead);
-                myDataRead.Close();
-                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return _CampainTypeModel;
+                myDataRead = cmd.ExecuteReader();
+                if (myDataRead.Read())
+                    _CampainTypeModel = ConvertDataRowToObject(myDataRead);
             }
-            else
+            finally
             {
-                myDataRead.Close();
+                if (myDataRead != null)
+                    myDataRead.Close();
                 DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return null;
             }
+            return _CampainTypeModel;
         }
 
         /// <summary>
@@ -88,11 +95,19 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CampainTypeSelectAll";
             cmd.CommandType = CommandType.StoredProcedure;
             List<CampainTypeModel> lstCampainTypeModels = new List<CampainTypeModel>();
-            IDataReader myDataRead = cmd.ExecuteReader();
-            while (myDataRead.Read())
-                lstCampainTypeModels.Add(ConvertDataRowToObject(myDataRead));
-            myDataRead.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader myDataRead = null;
+            try
+            {
+                myDataRead = cmd.ExecuteReader();
+                while (myDataRead.Read())
+                    lstCampainTypeModels.Add(ConvertDataRowToObject(myDataRead));
+            }
+            finally
+            {
+                if (myDataRead != null)
+                    myDataRead.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return lstCampainTypeModels;
         }
 
@@ -110,9 +125,14 @@ namespace DORSANEX.CRMDAL
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCampainTypeID", GcampainTypeID);
             cmd.Parameters.AddWithValue("@CampainTypeName", campainTypeName);
-            cmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -128,9 +148,14 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CampainTypeDelete";
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@GCampainTypeID", GcampainTypeID);
-            cmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         #endregion
 

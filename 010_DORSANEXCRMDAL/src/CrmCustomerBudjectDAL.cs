@@ -50,15 +50,22 @@ namespace DORSANEX.CRMDAL
             // than NULL.
             cmd.Parameters.AddWithValue("@OrderBy", model.OrderBy);
 
-            var res = new Guid(cmd.ExecuteScalar().ToString());
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            Guid res;
+            try
+            {
+                res = new Guid(cmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return res;
         }
 
 
         /// <summary>
-        /// Both branches close the reader before the connection; returns null when nothing matches.
+        /// The reader is closed before the connection, also when the row fails to map; returns
+        /// null when nothing matches.
         /// </summary>
         public static CrmCustomerBudjectModel Select(Guid CrmCustomerBudjectID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
@@ -66,21 +73,21 @@ namespace DORSANEX.CRMDAL
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = strSql;
             cmd.Parameters.AddWithValue("@CrmCustomerBudjectID", CrmCustomerBudjectID);
-            IDataReader iDataReader = cmd.ExecuteReader();
-            if (iDataReader.Read())
+            CrmCustomerBudjectModel res = null;
+            IDataReader iDataReader = null;
+            try
             {
-                var res = ConvertDataRowToObject(iDataReader);
-                iDataReader.Close();
-                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return res;
+                iDataReader = cmd.ExecuteReader();
+                if (iDataReader.Read())
+                    res = ConvertDataRowToObject(iDataReader);
             }
-
-            else
+            finally
             {
-                iDataReader.Close();
+                if (iDataReader != null)
+                    iDataReader.Close();
                 DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return null;
             }
+            return res;
         }
 
         /// <summary>
@@ -93,14 +100,21 @@ namespace DORSANEX.CRMDAL
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = strSql;
             List<CrmCustomerBudjectModel> res = new List<CrmCustomerBudjectModel>();
-            IDataReader iDataReader = cmd.ExecuteReader();
-            while (iDataReader.Read())
+            IDataReader iDataReader = null;
+            try
             {
-                res.Add(ConvertDataRowToObject(iDataReader));
+                iDataReader = cmd.ExecuteReader();
+                while (iDataReader.Read())
+                {
+                    res.Add(ConvertDataRowToObject(iDataReader));
+                }
             }
-            iDataReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return res;
         }
 
@@ -119,8 +133,14 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@CrmCustomerBudjectTitle", model.CrmCustomerBudjectTitle);
             cmd.Parameters.AddWithValue("@OrderBy", model.OrderBy);
 
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         public static void Delete(Guid CrmCustomerBudjectID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -128,8 +148,14 @@ namespace DORSANEX.CRMDAL
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = "Delete From CrmCustomerBudject Where CrmCustomerBudjectID = @CrmCustomerBudjectID";
             cmd.Parameters.AddWithValue("@CrmCustomerBudjectID", CrmCustomerBudjectID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
         #endregion
     }

@@ -45,9 +45,15 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@CrmKalaServiceVahed", model.CrmKalaServiceVahed);
             cmd.Parameters.AddWithValue("@IsActive", model.IsActive);
 
-            var res = new Guid(cmd.ExecuteScalar().ToString());
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            Guid res;
+            try
+            {
+                res = new Guid(cmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return res;
         }
 
@@ -61,13 +67,19 @@ namespace DORSANEX.CRMDAL
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = strSql;
             cmd.Parameters.AddWithValue("@CrmKalaServiceID", CrmKalaServiceID);
-            IDataReader iDataReader = cmd.ExecuteReader();
+            IDataReader iDataReader = null;
             CrmKalaServiceModel res = null;
-            if (iDataReader.Read())
-                res = ConvertDataRowToObject(iDataReader);
-            iDataReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = cmd.ExecuteReader();
+                if (iDataReader.Read())
+                    res = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return res;
         }
 
@@ -84,14 +96,20 @@ namespace DORSANEX.CRMDAL
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = strSql;
             List<CrmKalaServiceModel> res = new List<CrmKalaServiceModel>();
-            IDataReader iDataReader = cmd.ExecuteReader();
-            while (iDataReader.Read())
+            IDataReader iDataReader = null;
+            try
             {
-                res.Add(ConvertDataRowToObject(iDataReader));
+                iDataReader = cmd.ExecuteReader();
+                while (iDataReader.Read())
+                {
+                    res.Add(ConvertDataRowToObject(iDataReader));
+                }
             }
-            iDataReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return res;
         }
 
@@ -109,8 +127,14 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@CrmKalaServiceVahed", model.CrmKalaServiceVahed);
             cmd.Parameters.AddWithValue("@IsActive", model.IsActive);
 
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -121,8 +145,14 @@ namespace DORSANEX.CRMDAL
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = "DELETE FROM CrmKalaService Where CrmKalaServiceID = @CrmKalaServiceID";
             cmd.Parameters.AddWithValue("@CrmKalaServiceID", CrmKalaServiceID);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -136,17 +166,23 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = strSql;
             List<CrmKalaServiceModel> res = new List<CrmKalaServiceModel>();
             cmd.Parameters.AddWithValue("@GCustomerID", guid);
-            IDataReader iDataReader = cmd.ExecuteReader();
-            while (iDataReader.Read())
+            IDataReader iDataReader = null;
+            try
             {
-                res.Add(new CrmKalaServiceModel
+                iDataReader = cmd.ExecuteReader();
+                while (iDataReader.Read())
                 {
-                    CrmKalaServiceID = new Guid(iDataReader["CrmKalaServiceID"].ToString())
-                });
+                    res.Add(new CrmKalaServiceModel
+                    {
+                        CrmKalaServiceID = new Guid(iDataReader["CrmKalaServiceID"].ToString())
+                    });
+                }
             }
-            iDataReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return res;
 
         }

@@ -74,10 +74,17 @@ namespace DORSANEX.CRMDAL
 
             // The first column of the first row is read as text and parsed, so the procedure must
             // return a Guid-formatted value.
-            Guid Id = new Guid(sqlCommand.ExecuteScalar().ToString());
-            // The transaction is passed so CloseConnection can tell a caller-owned connection from
-            // one it may close; if execution throws, this line is never reached.
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            Guid Id;
+            try
+            {
+                Id = new Guid(sqlCommand.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                // The transaction is passed so CloseConnection can tell a caller-owned connection from
+                // one it may close; in a finally block, it is also reached when execution throws.
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
             return Id;
         }
 
@@ -95,14 +102,21 @@ namespace DORSANEX.CRMDAL
             sqlCommand.Parameters.AddWithValue("@GCrmMarketingID", GcrmMarketingID);
 
             CrmMarketingModel crmMarketingModel = null;
-            IDataReader iDataReader = sqlCommand.ExecuteReader();
-            if (iDataReader.Read())
-                crmMarketingModel = ConvertDataRowToObject(iDataReader);
-
-            // The reader must be closed before the connection is released, since an open reader
-            // keeps the connection busy.
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCommand.ExecuteReader();
+                if (iDataReader.Read())
+                    crmMarketingModel = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                // The reader must be closed before the connection is released, since an open reader
+                // keeps the connection busy.
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
             return crmMarketingModel;
         }
 
@@ -117,12 +131,19 @@ namespace DORSANEX.CRMDAL
             sqlCommand.CommandType = CommandType.StoredProcedure;
 
             List<CrmMarketingModel> crmMarketingModelContainer = new List<CrmMarketingModel>();
-            IDataReader iDataReader = sqlCommand.ExecuteReader();
-            while (iDataReader.Read())
-                crmMarketingModelContainer.Add(ConvertDataRowToObject(iDataReader));
-
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCommand.ExecuteReader();
+                while (iDataReader.Read())
+                    crmMarketingModelContainer.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
             return crmMarketingModelContainer;
         }
         /// <summary>
@@ -155,8 +176,14 @@ namespace DORSANEX.CRMDAL
             // without regard to case only under a case-insensitive collation.
             sqlCommand.Parameters.AddWithValue("@listGoal", listGoal);
 
-            sqlCommand.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            try
+            {
+                sqlCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
         }
         public static void Delete(Guid GcrmMarketingID,
                 SqlConnection SqlCon = null, SqlTransaction sqlTran = null, String DatabaseName = "")
@@ -166,8 +193,14 @@ namespace DORSANEX.CRMDAL
             sqlCommand.CommandType = CommandType.StoredProcedure;
             sqlCommand.Parameters.AddWithValue("@GCrmMarketingID", GcrmMarketingID);
 
-            sqlCommand.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            try
+            {
+                sqlCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
         }
         /// <summary>
         /// Proposes the next campaign number as one more than the largest numeric CrmMarketingNo,
@@ -183,8 +216,15 @@ namespace DORSANEX.CRMDAL
 
             // PadLeft only pads and never truncates: a maximum of 41 gives "000042", while 1234567
             // gives "1234568" at seven characters.
-            string code = sqlCommand.ExecuteScalar().ToString().PadLeft(6, '0');
-            DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            string code;
+            try
+            {
+                code = sqlCommand.ExecuteScalar().ToString().PadLeft(6, '0');
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCommand.Connection, sqlTran);
+            }
             return code;
         }
     }

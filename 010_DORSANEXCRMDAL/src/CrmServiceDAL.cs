@@ -46,9 +46,16 @@ namespace DORSANEX.CRMDAL
             com.Parameters.AddWithValue("@DoTime", doTime);
             com.Parameters.AddWithValue("@Price", price);
             // The procedure must return the new row's Guid as its first scalar; a null result
-            // throws here before the connection is closed.
-            System.Guid guid = new System.Guid(com.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(com.Connection, sqlTran);
+            // throws here.
+            System.Guid guid;
+            try
+            {
+                guid = new System.Guid(com.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(com.Connection, sqlTran);
+            }
             return guid;
 
         }
@@ -64,16 +71,23 @@ namespace DORSANEX.CRMDAL
             com.Parameters.AddWithValue("@GCrmServiceID", GcrmServiceID);
             // Reader is opened before the connection is released; it must be closed first, since
             // the connection cannot be handed back while a reader is still open on it.
-            var iDataReader = com.ExecuteReader();
+            IDataReader iDataReader = null;
             CrmServiceModel results = null;
 
-            // Only the first row is used; an unknown id yields null rather than an exception.
-            if (iDataReader.Read())
-                results = ConvertDataRowToObject(iDataReader);
+            try
+            {
+                iDataReader = com.ExecuteReader();
+                // Only the first row is used; an unknown id yields null rather than an exception.
+                if (iDataReader.Read())
+                    results = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
 
-            iDataReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(com.Connection, sqlTran);
+                DorsanexConnectionManager.CloseConnection(com.Connection, sqlTran);
+            }
             return results;
 
         }
@@ -87,15 +101,22 @@ namespace DORSANEX.CRMDAL
             com.CommandText = "usp_CrmServiceSelectAll";
             com.CommandType = CommandType.StoredProcedure;
             var results = new List<CrmServiceModel>();
-            var iDataReader = com.ExecuteReader();
+            IDataReader iDataReader = null;
 
             // An empty table gives an empty list, never null.
-            while (iDataReader.Read())
-                results.Add(ConvertDataRowToObject(iDataReader));
+            try
+            {
+                iDataReader = com.ExecuteReader();
+                while (iDataReader.Read())
+                    results.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
 
-            iDataReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(com.Connection, sqlTran);
+                DorsanexConnectionManager.CloseConnection(com.Connection, sqlTran);
+            }
             return results;
 
         }
@@ -115,8 +136,14 @@ namespace DORSANEX.CRMDAL
             com.Parameters.AddWithValue("@DoTime", doTime);
             com.Parameters.AddWithValue("@Price", price);
             // The affected row count is discarded, so updating a missing id passes silently.
-            com.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(com.Connection, sqlTran);
+            try
+            {
+                com.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(com.Connection, sqlTran);
+            }
 
         }
 
@@ -130,8 +157,14 @@ namespace DORSANEX.CRMDAL
             com.CommandType = CommandType.StoredProcedure;
             com.Parameters.AddWithValue("@GCrmServiceID", GcrmServiceID);
             // As with Update, deleting an id that does not exist raises no error.
-            com.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(com.Connection, sqlTran);
+            try
+            {
+                com.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(com.Connection, sqlTran);
+            }
         }
         //-------------------------------------------------------------------------
         public static string SelectNewCode(SqlConnection SqlCon = null, SqlTransaction sqlTran = null,
@@ -145,8 +178,15 @@ namespace DORSANEX.CRMDAL
             // Codes are padded to six digits, e.g. max 41 gives "000042"; values past six digits
             // are not truncated. Two callers can receive the same code unless this runs inside a
             // transaction that blocks concurrent inserts.
-            string serviceCode = com.ExecuteScalar().ToString().PadLeft(6, '0');
-            DorsanexConnectionManager.CloseConnection(com.Connection, sqlTran);
+            string serviceCode;
+            try
+            {
+                serviceCode = com.ExecuteScalar().ToString().PadLeft(6, '0');
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(com.Connection, sqlTran);
+            }
             return serviceCode;
 
         }

@@ -63,8 +63,15 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@SecUnitAmt", secUnitAmt); 
             cmd.Parameters.AddWithValue("@Quantity", quantity); 
             // The procedure must return the new detail row's GUID as a scalar.
-            Guid l = new Guid(cmd.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            Guid l;
+            try
+            {
+                l = new Guid(cmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return l;
         }
 
@@ -80,8 +87,14 @@ namespace DORSANEX.CRMDAL
                               + "WHERE GCustomerOrderID = @GCustomerOrderID";
             cmd.Parameters.AddWithValue("@GCustomerOrderID", GCustomerOrderID);
 
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         public static List<CustomerOrderDetailModel> SelectByCustomerOrderID(Guid GCustomerOrderID, SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
@@ -95,13 +108,19 @@ namespace DORSANEX.CRMDAL
             // With no matching lines the list is returned empty, never null.
             var outList = new List<CustomerOrderDetailModel>();
             cmd.Parameters.AddWithValue("@GCustomerOrderID", GCustomerOrderID);
-            IDataReader reader = cmd.ExecuteReader();
-            while (reader.Read())
-                outList.Add(ConvertDataRowToObject(reader));
-            reader.Close();
-
-
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader reader = null;
+            try
+            {
+                reader = cmd.ExecuteReader();
+                while (reader.Read())
+                    outList.Add(ConvertDataRowToObject(reader));
+            }
+            finally
+            {
+                if (reader != null)
+                    reader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return outList;
         }
 
@@ -115,11 +134,19 @@ namespace DORSANEX.CRMDAL
             var outList = new List<CustomerOrderDetailModel>();
             // The parameter added here is @GOrderGroupID, but the text uses @orderGroupID.
             cmd.Parameters.AddWithValue("@GOrderGroupID", GOrderGroupID);
-            IDataReader reader = cmd.ExecuteReader();
-            while (reader.Read())
-                outList.Add(ConvertDataRowToObject(reader));
-            reader.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader reader = null;
+            try
+            {
+                reader = cmd.ExecuteReader();
+                while (reader.Read())
+                    outList.Add(ConvertDataRowToObject(reader));
+            }
+            finally
+            {
+                if (reader != null)
+                    reader.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return outList;
         }
     }

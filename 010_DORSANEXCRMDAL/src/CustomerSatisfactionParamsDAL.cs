@@ -47,8 +47,15 @@ namespace DORSANEX.CRMDAL
             iSqlCommand.Parameters.AddWithValue("@CSTitle", CSTitle);
             // ExecuteScalar reads the first column of the first row, which is the Id selected at
             // the end of the batch.
-            Guid Id = new Guid(iSqlCommand.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(iSqlCommand.Connection, sqlTran);
+            Guid Id;
+            try
+            {
+                Id = new Guid(iSqlCommand.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(iSqlCommand.Connection, sqlTran);
+            }
             return Id;
         }
 
@@ -60,22 +67,23 @@ namespace DORSANEX.CRMDAL
             SqlCommand iSqlCommand = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             iSqlCommand.CommandText = "SELECT * From dbo.CustomerSatisfactionParams WHERE (GCSParamID = @GCSParamID)";
             iSqlCommand.Parameters.AddWithValue("@GCSParamID", GCSParamID);
-            IDataReader iDataReader = iSqlCommand.ExecuteReader();
-            // The reader is closed on both branches before the connection is handed back, because
-            // an open reader would keep the connection busy.
-            if (iDataReader.Read())
+            IDataReader iDataReader = null;
+            CustomerSatisfactionParamModel iCustomerSatisfactionParamModel = null;
+            try
             {
-                CustomerSatisfactionParamModel iCustomerSatisfactionParamModel = ConvertDataRowToObject(iDataReader);
-                iDataReader.Close();
-                DorsanexConnectionManager.CloseConnection(iSqlCommand.Connection, sqlTran);
-                return iCustomerSatisfactionParamModel;
+                iDataReader = iSqlCommand.ExecuteReader();
+                if (iDataReader.Read())
+                    iCustomerSatisfactionParamModel = ConvertDataRowToObject(iDataReader);
             }
-            else
+            finally
             {
-                iDataReader.Close();
+                // The reader is closed on both branches before the connection is handed back, because
+                // an open reader would keep the connection busy.
+                if (iDataReader != null)
+                    iDataReader.Close();
                 DorsanexConnectionManager.CloseConnection(iSqlCommand.Connection, sqlTran);
-                return null;
             }
+            return iCustomerSatisfactionParamModel;
         }
 
         /// <summary>
@@ -87,12 +95,19 @@ namespace DORSANEX.CRMDAL
             SqlCommand iSqlCommand = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             iSqlCommand.CommandText = "SELECT * From dbo.CustomerSatisfactionParams";
             List<CustomerSatisfactionParamModel> lstCustomerSatisfactionParamModel = new List<CustomerSatisfactionParamModel>();
-            IDataReader iDataReader = iSqlCommand.ExecuteReader();
-            while (iDataReader.Read())
-                lstCustomerSatisfactionParamModel.Add(ConvertDataRowToObject(iDataReader));
-
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(iSqlCommand.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = iSqlCommand.ExecuteReader();
+                while (iDataReader.Read())
+                    lstCustomerSatisfactionParamModel.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(iSqlCommand.Connection, sqlTran);
+            }
             return lstCustomerSatisfactionParamModel;
         }
 
@@ -105,8 +120,14 @@ namespace DORSANEX.CRMDAL
             iSqlCommand.CommandText = "UPDATE [dbo].[CustomerSatisfactionParams] Set [CSTitle] = @CSTitle Where [GCSParamID] = @GCSParamID";
             iSqlCommand.Parameters.AddWithValue("@GCSParamID", GCSParamID);
             iSqlCommand.Parameters.AddWithValue("@CSTitle", CSTitle);
-            iSqlCommand.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(iSqlCommand.Connection, sqlTran);
+            try
+            {
+                iSqlCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(iSqlCommand.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -126,8 +147,15 @@ END
 DELETE FROM [CustomerSatisfactionParams] WHERE [GCSParamID] = @GCSParamID
     SELECT 1 ";
             iSqlCommand.Parameters.AddWithValue("@GCSParamID", GCSParamID);
-            int result = int.Parse(iSqlCommand.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(iSqlCommand.Connection, sqlTran);
+            int result;
+            try
+            {
+                result = int.Parse(iSqlCommand.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(iSqlCommand.Connection, sqlTran);
+            }
             return result;
         }
     }

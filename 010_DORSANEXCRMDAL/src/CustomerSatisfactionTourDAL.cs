@@ -146,9 +146,15 @@ namespace DORSANEX.CRMDAL
 
             // The procedure must return the new tour id as its first scalar. A NULL or non-Guid
             // result makes the Guid constructor throw after the insert has already run.
-            Guid retVal = new Guid(Convert.ToString(command.ExecuteScalar()));
-
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            Guid retVal;
+            try
+            {
+                retVal = new Guid(Convert.ToString(command.ExecuteScalar()));
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return retVal;
         }
 
@@ -166,14 +172,21 @@ namespace DORSANEX.CRMDAL
             command.Parameters.AddWithValue("@GCustomerSatisfactionTourID", GCustomerSatisfactionTourID);
 
             // Only the first row is read, since the id identifies a single tour.
-            IDataReader iDataReader = command.ExecuteReader();
+            IDataReader iDataReader = null;
             CustomerSatisfactionTourModel retItem = null;
-            if (iDataReader.Read())
+            try
             {
-                retItem = ConvertDataRowToObject(iDataReader);
+                iDataReader = command.ExecuteReader();
+                if (iDataReader.Read())
+                {
+                    retItem = ConvertDataRowToObject(iDataReader);
+                }
             }
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return retItem;
         }
 
@@ -194,14 +207,21 @@ namespace DORSANEX.CRMDAL
             command.CommandText = "SELECT * FROM View_CustomerSatisfactionTour WHERE CSTourYear = @CSTourYear ORDER BY CSTourNumber DESC";
             command.Parameters.AddWithValue("@CSTourYear", CSTourYear);
 
-            IDataReader iDataReader = command.ExecuteReader();
+            IDataReader iDataReader = null;
             List<CustomerSatisfactionTourModel> retItem = new List<CustomerSatisfactionTourModel>();
-            while (iDataReader.Read())
+            try
             {
-                retItem.Add(ConvertDataRowToObject(iDataReader));
+                iDataReader = command.ExecuteReader();
+                while (iDataReader.Read())
+                {
+                    retItem.Add(ConvertDataRowToObject(iDataReader));
+                }
             }
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            finally
+            {
+                if (iDataReader != null) iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return retItem;
         }
 
@@ -283,8 +303,14 @@ namespace DORSANEX.CRMDAL
             else
                 command.Parameters.AddWithValue("@LastTakmilDate", csTour.LastTakmilDate);
 
-            command.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
         }
 
         #endregion
@@ -299,8 +325,14 @@ namespace DORSANEX.CRMDAL
             SqlCommand command = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             command.CommandText = "DELETE FROM CustomerSatisfactionTour WHERE GCustomerSatisfactionTourID = @GCustomerSatisfactionTourID";
             command.Parameters.AddWithValue("@GCustomerSatisfactionTourID", GCustomerSatisfactionTourID);
-            command.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
         }
 
         #endregion
@@ -320,8 +352,15 @@ namespace DORSANEX.CRMDAL
             // The next number is returned as six digits. With no tours for the year, ISNULL gives
             // 0 + 1 = 1, which becomes "000001". A year whose highest number is 123 yields
             // "000124". PadLeft never truncates, so 1000000 stays seven digits.
-            string retVal = command.ExecuteScalar().ToString().PadLeft(6, '0');
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            string retVal;
+            try
+            {
+                retVal = command.ExecuteScalar().ToString().PadLeft(6, '0');
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
             return retVal;
         }
 
@@ -361,8 +400,14 @@ namespace DORSANEX.CRMDAL
             else
                 command.Parameters.AddWithValue("@LastTakmilDate", csTour.LastTakmilDate);
 
-            command.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
         }
 
         #endregion
@@ -406,8 +451,14 @@ WHERE GCustomerSatisfactionTourID = @GCustomerSatisfactionTourID";
             else
                 command.Parameters.AddWithValue("@LastTakmilDate", csTour.LastTakmilDate);
 
-            command.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
+            }
         }
 
         #endregion

@@ -81,20 +81,21 @@ namespace DORSANEX.CRMDAL
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = @"Select * From View_GarantyBuyers Where Id = @Id ";
             cmd.Parameters.AddWithValue("@Id", Id);
-            IDataReader myDataRead = cmd.ExecuteReader();
-            if (myDataRead.Read())
+            IDataReader myDataRead = null;
+            GarantyBuyersModel _GarantyBuyersModel = null;
+            try
             {
-                GarantyBuyersModel _GarantyBuyersModel = ConvertDataRowToObject(myDataRead);
-                myDataRead.Close();
-                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return _GarantyBuyersModel;
+                myDataRead = cmd.ExecuteReader();
+                if (myDataRead.Read())
+                    _GarantyBuyersModel = ConvertDataRowToObject(myDataRead);
             }
-            else
+            finally
             {
-                myDataRead.Close();
+                if (myDataRead != null)
+                    myDataRead.Close();
                 DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
-                return null;
             }
+            return _GarantyBuyersModel;
         }
 
         /// <summary>
@@ -109,8 +110,14 @@ namespace DORSANEX.CRMDAL
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = @"Delete From Buyers Where Id = @Id ";
             cmd.Parameters.AddWithValue("@Id", Id);
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         /// <summary>
@@ -126,12 +133,20 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = @"Select * From View_GarantyBuyers Where RegDate Between @FromDate And @ToDate";
             cmd.Parameters.AddWithValue("@FromDate", FromDate);
             cmd.Parameters.AddWithValue("@ToDate", ToDate);
-            IDataReader myDataRead = cmd.ExecuteReader();
+            IDataReader myDataRead = null;
             List<GarantyBuyersModel> LstGarantyBuyersModel = new List<GarantyBuyersModel>();
-            while (myDataRead.Read())
-                LstGarantyBuyersModel.Add(ConvertDataRowToObject(myDataRead));
-            myDataRead.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                myDataRead = cmd.ExecuteReader();
+                while (myDataRead.Read())
+                    LstGarantyBuyersModel.Add(ConvertDataRowToObject(myDataRead));
+            }
+            finally
+            {
+                if (myDataRead != null)
+                    myDataRead.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
             return LstGarantyBuyersModel;
         }
 

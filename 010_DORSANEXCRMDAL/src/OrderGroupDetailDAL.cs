@@ -28,9 +28,14 @@ namespace DORSANEX.CRMDAL
             sqlCmd.Parameters.AddWithValue("@GCustomerOrderID", GCustomerOrderID);
             sqlCmd.Parameters.AddWithValue("@GOrderGroupID", GOrderGroupID);
 
-            sqlCmd.ExecuteNonQuery();
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
 
             // The new row's key is not read back, so callers always get Guid.Empty.
             return Guid.Empty;
@@ -46,8 +51,14 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = @"DELETE FROM [OrderGroupDetail] WHERE [GOrderGroupID] = @GOrderGroupID";
             sqlCmd.Parameters.AddWithValue("@GOrderGroupID", GOrderGroupID);
 
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }        
     }
 }

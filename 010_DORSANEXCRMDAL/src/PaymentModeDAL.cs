@@ -36,10 +36,16 @@ namespace DORSANEX.CRMDAL
             sqlCmd.Parameters.AddWithValue("@Code", code);
             sqlCmd.Parameters.AddWithValue("@Name", name);
             // The procedure must return the new mode's Guid as its first column; a NULL result
-            // throws before the connection is closed.
-            Guid varScopeIdentity = new Guid(sqlCmd.ExecuteScalar().ToString());
-
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            // throws, and the connection is still closed.
+            Guid varScopeIdentity;
+            try
+            {
+                varScopeIdentity = new Guid(sqlCmd.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
 
             return varScopeIdentity;
         }
@@ -53,20 +59,26 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "usp_PaymentModeSelect";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@GPaymentModeID", GPaymentModeID);
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
 
-            if (iDataReader.Read())
-            {
-                PaymentModeModel paymentModeModel = ConvertDataRowToObject(iDataReader);
-                iDataReader.Close();
-                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
-                return paymentModeModel;
+                if (iDataReader.Read())
+                {
+                    PaymentModeModel paymentModeModel = ConvertDataRowToObject(iDataReader);
+                    return paymentModeModel;
+                }
+                else
+                {
+                    return null;
+                }
             }
-            else
+            finally
             {
-                iDataReader.Close();
+                if (iDataReader != null)
+                    iDataReader.Close();
                 DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
-                return null;
             }
         }
         /// <summary>
@@ -80,11 +92,18 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandType = CommandType.StoredProcedure;
             List<PaymentModeModel> lst = new List<PaymentModeModel>();
 
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
-            while (iDataReader.Read()) lst.Add(ConvertDataRowToObject(iDataReader));
-
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                while (iDataReader.Read()) lst.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
 
             return lst;
         }
@@ -100,8 +119,14 @@ namespace DORSANEX.CRMDAL
             sqlCmd.Parameters.AddWithValue("@GPaymentModeID", GPaymentModeID);
             sqlCmd.Parameters.AddWithValue("@Code", code);
             sqlCmd.Parameters.AddWithValue("@Name", name);
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
         /// <summary>
         /// Delete
@@ -113,8 +138,14 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "usp_PaymentModeDelete";
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.AddWithValue("@GPaymentModeID", GPaymentModeID);
-            sqlCmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                sqlCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
         }
         /// <summary>
        /// Tekrarinabudanekod
@@ -126,15 +157,22 @@ namespace DORSANEX.CRMDAL
             sqlCmd.CommandText = "SELECT * FROM PaymentMode WHERE Code = @Code and GPaymentModeID != @GPaymentModeID";
             sqlCmd.Parameters.AddWithValue("@Code", Code);
             sqlCmd.Parameters.AddWithValue("@GPaymentModeID", GPaymentModeID);
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
+            IDataReader iDataReader = null;
 
             // On no match this returns an empty model, not null, so callers must check its fields
             // (for example a GPaymentModeID of Guid.Empty) to tell that no duplicate exists.
             PaymentModeModel paymentModeModel = new PaymentModeModel();
-            if (iDataReader.Read()) paymentModeModel = ConvertDataRowToObject(iDataReader);
-
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                if (iDataReader.Read()) paymentModeModel = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
 
             return paymentModeModel;
         }
@@ -150,15 +188,22 @@ namespace DORSANEX.CRMDAL
             // the query throw. An empty table yields 1.
             sqlCmd.CommandText = "SELECT ISNULL(MAX(CAST(Code AS BIGINT)),0) + 1 AS Code FROM PaymentMode";
            
-            IDataReader iDataReader = sqlCmd.ExecuteReader();
+            IDataReader iDataReader = null;
 
             String PaymentModeCode = "";
-            // Pads to at least six digits: 7 becomes "000007". The reader always returns one row
-            // from the aggregate, so the empty fallback is only reached if none comes back.
-            if (iDataReader.Read()) PaymentModeCode = iDataReader["Code"].ToString().PadLeft(6, '0');
-
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            try
+            {
+                iDataReader = sqlCmd.ExecuteReader();
+                // Pads to at least six digits: 7 becomes "000007". The reader always returns one row
+                // from the aggregate, so the empty fallback is only reached if none comes back.
+                if (iDataReader.Read()) PaymentModeCode = iDataReader["Code"].ToString().PadLeft(6, '0');
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(sqlCmd.Connection, sqlTran);
+            }
 
             return PaymentModeCode;
         }

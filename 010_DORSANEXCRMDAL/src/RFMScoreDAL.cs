@@ -51,21 +51,26 @@ namespace DORSANEX.CRMDAL
 
             // One command is reused for every row; an empty list runs nothing but still closes the
             // connection.
-            foreach (RFMScoreModel rfmModel in lstScores)
+            try
             {
-                cmd.Parameters.AddWithValue("@kind", rfmModel.kind);
-                cmd.Parameters.AddWithValue("@fromAmount", rfmModel.FromAmount);
-                cmd.Parameters.AddWithValue("@toAmount", rfmModel.ToAmount);
-                cmd.Parameters.AddWithValue("@Score", rfmModel.Score);
-                cmd.ExecuteNonQuery();
-                // Parameters are cleared after each row so the next row's AddWithValue does not
-                // add a second @kind and fail.
-                cmd.Parameters.Clear();
+                foreach (RFMScoreModel rfmModel in lstScores)
+                {
+                    cmd.Parameters.AddWithValue("@kind", rfmModel.kind);
+                    cmd.Parameters.AddWithValue("@fromAmount", rfmModel.FromAmount);
+                    cmd.Parameters.AddWithValue("@toAmount", rfmModel.ToAmount);
+                    cmd.Parameters.AddWithValue("@Score", rfmModel.Score);
+                    cmd.ExecuteNonQuery();
+                    // Parameters are cleared after each row so the next row's AddWithValue does not
+                    // add a second @kind and fail.
+                    cmd.Parameters.Clear();
+                }
             }
-
-            // If any row throws, earlier rows stay written unless the caller's transaction is
-            // rolled back.
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            finally
+            {
+                // If any row throws, earlier rows stay written unless the caller's transaction is
+                // rolled back.
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         public static List<RFMScoreModel> SelectAll(
@@ -78,13 +83,19 @@ namespace DORSANEX.CRMDAL
 
             List<RFMScoreModel> lstRFMScoreModels = new List<RFMScoreModel>();
 
-            IDataReader myDataRead = cmd.ExecuteReader();
-
-            while (myDataRead.Read())
-                lstRFMScoreModels.Add(ConvertDataRowToObject(myDataRead));
-
-            myDataRead.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader myDataRead = null;
+            try
+            {
+                myDataRead = cmd.ExecuteReader();
+                while (myDataRead.Read())
+                    lstRFMScoreModels.Add(ConvertDataRowToObject(myDataRead));
+            }
+            finally
+            {
+                if (myDataRead != null)
+                    myDataRead.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
             return lstRFMScoreModels;
         }

@@ -40,8 +40,15 @@ namespace DORSANEX.CRMDAL
             com.Parameters.AddWithValue("@TakhminTimeTitle", takhminTimeTitle);
             // The insert procedure must return a Guid-formatted scalar, although records are later
             // looked up by the byte code; a non-Guid result throws here.
-            System.Guid guid = new System.Guid(com.ExecuteScalar().ToString());
-            DorsanexConnectionManager.CloseConnection(com.Connection, sqlTran);
+            System.Guid guid;
+            try
+            {
+                guid = new System.Guid(com.ExecuteScalar().ToString());
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(com.Connection, sqlTran);
+            }
             return guid;
 
         }
@@ -55,16 +62,24 @@ namespace DORSANEX.CRMDAL
             com.CommandText = "usp_TakhminTimeSelect";
             com.CommandType = CommandType.StoredProcedure;
             com.Parameters.AddWithValue("@TakhminTimeCode", takhminTimeCode);
-            // The reader must be closed before CloseConnection, or the connection stays busy with
-            // the open result set.
-            var iDataReader = com.ExecuteReader();
             TakhminTimeModel results = null;
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = com.ExecuteReader();
 
-            // A missing code returns null.
-            if (iDataReader.Read())
-                results = ConvertDataRowToObject(iDataReader);
-            iDataReader.Close();
-            DorsanexConnectionManager.CloseConnection(com.Connection, sqlTran);
+                // A missing code returns null.
+                if (iDataReader.Read())
+                    results = ConvertDataRowToObject(iDataReader);
+            }
+            finally
+            {
+                // The reader must be closed before CloseConnection, or the connection stays busy with
+                // the open result set.
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(com.Connection, sqlTran);
+            }
 
             return results;
 
@@ -79,15 +94,21 @@ namespace DORSANEX.CRMDAL
             com.CommandText = "usp_TakhminTimeSelectAll";
             com.CommandType = CommandType.StoredProcedure;
             var results = new List<TakhminTimeModel>();
-            var iDataReader = com.ExecuteReader();
+            IDataReader iDataReader = null;
+            try
+            {
+                iDataReader = com.ExecuteReader();
 
-            // Rows keep the order the procedure returns them in; no sorting happens here.
-            while (iDataReader.Read())
-                results.Add(ConvertDataRowToObject(iDataReader));
-
-            iDataReader.Close();
-
-            DorsanexConnectionManager.CloseConnection(com.Connection, sqlTran);
+                // Rows keep the order the procedure returns them in; no sorting happens here.
+                while (iDataReader.Read())
+                    results.Add(ConvertDataRowToObject(iDataReader));
+            }
+            finally
+            {
+                if (iDataReader != null)
+                    iDataReader.Close();
+                DorsanexConnectionManager.CloseConnection(com.Connection, sqlTran);
+            }
             return results;
 
         }
@@ -103,8 +124,14 @@ namespace DORSANEX.CRMDAL
             com.Parameters.AddWithValue("@TakhminTimeCode", takhminTimeCode);
             com.Parameters.AddWithValue("@TakhminTimeTitle", takhminTimeTitle);
             // No row-count check, so an unknown code updates nothing without an error.
-            com.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(com.Connection, sqlTran);
+            try
+            {
+                com.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(com.Connection, sqlTran);
+            }
 
         }
 
@@ -119,8 +146,14 @@ namespace DORSANEX.CRMDAL
             com.Parameters.AddWithValue("@TakhminTimeCode", takhminTimeCode);
             // Deleting an unknown code is silent; any foreign key failure surfaces as a
             // SqlException from this call.
-            com.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(com.Connection, sqlTran);
+            try
+            {
+                com.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(com.Connection, sqlTran);
+            }
         }
     }
 

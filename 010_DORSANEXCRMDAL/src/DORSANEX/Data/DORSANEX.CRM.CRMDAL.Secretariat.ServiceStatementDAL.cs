@@ -90,8 +90,15 @@ namespace DORSANEX.Data
 
             // No returned row means an empty string, and the Guid constructor throws
             // FormatException.
-            System.Guid newGUID = new System.Guid(Convert.ToString(cmd.ExecuteScalar()));
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            System.Guid newGUID;
+            try
+            {
+                newGUID = new System.Guid(Convert.ToString(cmd.ExecuteScalar()));
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
             return newGUID;
         }
@@ -104,15 +111,22 @@ namespace DORSANEX.Data
             // The key is sent as is. Guid.Empty is passed as a value, not as NULL.
             cmd.Parameters.AddWithValue("@GServiceStatementID", GServiceStatementID);
 
-            IDataReader idr = cmd.ExecuteReader();
-
+            IDataReader idr = null;
             // The reader and connection are closed on both paths. The result is null when no row
             // matches.
             DORSANEX.Model.ServiceStatementModel resultModel = null;
-            if (idr.Read())
-                resultModel = ConvertDataRowToObject(idr);
-            idr.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                idr = cmd.ExecuteReader();
+                if (idr.Read())
+                    resultModel = ConvertDataRowToObject(idr);
+            }
+            finally
+            {
+                if (idr != null)
+                    idr.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
             return resultModel;
         }
@@ -128,11 +142,19 @@ namespace DORSANEX.Data
             cmd.CommandType = CommandType.StoredProcedure;
 
             List<DORSANEX.Model.ServiceStatementModel> objs = new List<DORSANEX.Model.ServiceStatementModel>();
-            IDataReader idr = cmd.ExecuteReader();
-            while (idr.Read())
-                objs.Add(ConvertDataRowToObject(idr));
-            idr.Close();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            IDataReader idr = null;
+            try
+            {
+                idr = cmd.ExecuteReader();
+                while (idr.Read())
+                    objs.Add(ConvertDataRowToObject(idr));
+            }
+            finally
+            {
+                if (idr != null)
+                    idr.Close();
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
             return objs;
         }
@@ -163,8 +185,14 @@ namespace DORSANEX.Data
             cmd.Parameters.AddWithValue("@StatementStartDate", ServiceStatement.StatementStartDate);
             cmd.Parameters.AddWithValue("@GCompanyID", ServiceStatement.GCompanyID);
 
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         public static void Delete(System.Guid GServiceStatementID, SqlConnection sqlcon = null, SqlTransaction sqlTran = null)
@@ -176,8 +204,14 @@ namespace DORSANEX.Data
             // The key is sent as is, with no NULL mapping.
             cmd.Parameters.AddWithValue("@GServiceStatementID", GServiceStatementID);
 
-            cmd.ExecuteNonQuery();
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
         }
 
         #region 自定义
@@ -193,8 +227,15 @@ namespace DORSANEX.Data
             cmd.CommandText = strSQL;
 
             // Pads to five digits and never truncates longer numbers.
-            string maxNewId = cmd.ExecuteScalar().ToString().PadLeft(5, '0');
-            DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            string maxNewId;
+            try
+            {
+                maxNewId = cmd.ExecuteScalar().ToString().PadLeft(5, '0');
+            }
+            finally
+            {
+                DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
+            }
 
             return maxNewId;
         }

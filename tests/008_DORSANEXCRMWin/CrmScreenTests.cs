@@ -107,6 +107,18 @@ namespace Tests.CrmWin
         }
 
         [Fact]
+        public void NewReceptionNumberFollowsOnlyTheReceptionsOfItsYear()
+        {
+            // The reception screen takes the next number for the session's year; a higher number in another year does not count.
+            DORSANEX.CommonLibrary.CGolobalValue.year = InventoryWin.CGolobalValue.year = 1391;
+            new DORSANEX.Bussiness.CRMReceptionBLL().Insert(new CRMReceptionModel { CRMReceptionNo = "41", CRMReceptionDate = "1391/02/01", FinancialYear = 1391,
+                CustomerName = "Ali", GCRMReceptionStatusID = OpenStatus, LstCRMReceptionDetail = new System.Collections.Generic.List<CRMReceptionDetailModel>() });
+            new DORSANEX.Bussiness.CRMReceptionBLL().Insert(new CRMReceptionModel { CRMReceptionNo = "9000", CRMReceptionDate = "1392/02/01", FinancialYear = 1392,
+                CustomerName = "Reza", GCRMReceptionStatusID = OpenStatus, LstCRMReceptionDetail = new System.Collections.Generic.List<CRMReceptionDetailModel>() });
+            Assert.Equal("42", CRMReceptionDAL.GetNewCode(DORSANEX.CommonLibrary.CGolobalValue.year, null, null));
+        }
+
+        [Fact]
         public void ServiceInvoiceListShowsASavedInvoiceWithItsServiceLine()
         {
             // Entered from a reception of the seed (the reception list's "فاکتور سرویس"), at the user's service centre. Saved with

@@ -76,6 +76,21 @@ namespace Tests.CRM
         }
 
         [Fact]
+        public void RouteDuplicateCodeIsFound()
+        {
+            Guid id = Guid.NewGuid();
+            var route = new RouteModel { Code = U(), GRouteID = Guid.NewGuid() };
+            using (SqlConnection con = DorsanexConnectionManager.GetConnection(""))
+            using (var cmd = new SqlCommand("INSERT INTO Route (GRouteID, Code, Title) VALUES (@id, @code, 'r')", con))
+            {
+                cmd.Parameters.AddWithValue("@id", id);
+                cmd.Parameters.AddWithValue("@code", route.Code);
+                cmd.ExecuteNonQuery();
+            }
+            Assert.Equal(id, new RouteBLL().Tekrarinabudanekod(route).GRouteID);
+        }
+
+        [Fact]
         public void RequestIsSavedWithItsDetails()
         {
             var req = new CrmRequestModel { CrmRequestNo = U(), RequestDate = DateTime.Today, AtfNo = "", DeclarationType = 1, GDeclarationTypeID = Guid.NewGuid(), DeclarationWay = 1,

@@ -112,7 +112,7 @@ namespace Dorsanex.Data
             ExecuteCommand(cm);
         }
 
-#if false // built from FixTables.159.cs
+#if false // built from FixTables.KalaAssembly.cs
         /// <summary>
         /// These columns are added in a single ALTER statement, so if any one of them already
         /// exists the whole statement fails and none of them are added. The NOT NULL sub-detail
@@ -147,7 +147,7 @@ namespace Dorsanex.Data
         }
 #endif
 
-#if false // built from FixTables.159.cs
+#if false // built from FixTables.KalaAssembly.cs
         /// <summary>
         /// Creates the staging table for imported item rows. ID is an identity column and serves as
         /// the clustered key. GID defaults to newid(), so an insert can leave it out.
@@ -192,7 +192,7 @@ namespace Dorsanex.Data
         }
 #endif
 
-#if false // built from FixTables.159.cs
+#if false // built from FixTables.KalaAssembly.cs
         /// <summary>
         /// Renumbers duplicate assembly numbers, enforces uniqueness per year, adds IsHamgen and
         /// rewrites the CRUD procedures. The order matters: the column must exist before any
@@ -391,7 +391,7 @@ namespace Dorsanex.Data
         }
 #endif
 
-#if false // built from FixTables.160.cs
+#if false // built from FixTables.KalaAssemblyProduct.cs
         /// <summary>
         /// Widens Quantity and UnitPrice to four decimal places, adds secondary-unit columns and
         /// TotalPrice, then rewrites the product procedures so they use them.

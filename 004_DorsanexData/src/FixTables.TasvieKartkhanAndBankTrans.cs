@@ -64,7 +64,7 @@ namespace Dorsanex.Data
             ExecuteCommand(command);
         }
 
-#if false // built from FixTables.4.cs
+#if false // built from FixTables.CRMReceptionB2BAndKartKhan.cs
         /// <summary>
         /// This creates the Persian number-to-words function. CREATE FUNCTION fails if the function
         /// already exists.
@@ -159,7 +159,7 @@ namespace Dorsanex.Data
         }
 #endif
 
-#if false // built from FixTables.4.cs
+#if false // built from FixTables.CRMReceptionB2BAndKartKhan.cs
         /// <summary>
         /// This creates the card-reader terminal table, its defaults and extra columns, and the
         /// view over non-deleted terminals.
@@ -243,7 +243,7 @@ namespace Dorsanex.Data
         }
 #endif
 
-#if false // built from FixTables.4.cs
+#if false // built from FixTables.CRMReceptionB2BAndKartKhan.cs
         /// <summary>
         /// This creates the table that links received payments to card readers, with its foreign
         /// keys.

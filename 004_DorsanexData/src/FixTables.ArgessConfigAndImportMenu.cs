@@ -254,7 +254,7 @@ namespace Dorsanex.Data
                 SqlCon.Close();
             return result;
         }
-#if false // built from FixTables.184.cs
+#if false // built from FixTables.DropAndCreateMenu.cs
         /// <summary>
         /// This drops the target TUA_Menu and creates it again with the expected columns, then adds
         /// its defaults and refills it from the accessible source entries. The word DataBaseName in

@@ -12,7 +12,7 @@ namespace Dorsanex.Data;
 
 public partial class FixTables
 {
-#if false // built from FixTables.161.2.cs
+#if false // built from FixTables.StoreWieldCountingAndInv.cs
     /// <summary>
     /// Adds the NoCalc and CloseInvDate columns to tblInv and drops its old account columns. It
     /// then re-declares the view, function and insert/update procedures so they match the new

@@ -11,7 +11,7 @@ namespace Dorsanex.Data
 {
     public partial class FixTables
     {
-#if false // built from FixTables.111.2.cs
+#if false // built from FixTables.PymankarStatement.cs
         /// <summary>
         /// Creates the line table for a statement: each row ties one GServiceID to a Price under
         /// the statement named by GPymankarStatementID.
@@ -44,7 +44,7 @@ namespace Dorsanex.Data
         }
 #endif
 
-#if false // built from FixTables.111.2.cs
+#if false // built from FixTables.PymankarStatement.cs
         /// <summary>
         /// Creates a link table that pairs a statement (GPymankarStatementID) with a
         /// GPersonToPymankarID row.
@@ -71,7 +71,7 @@ namespace Dorsanex.Data
         }
 #endif
 
-#if false // built from FixTables.111.2.cs
+#if false // built from FixTables.PymankarStatement.cs
         /// <summary>
         /// Creates the settings table that holds the ledger accounts used for contractor vouchers,
         /// plus its delete, insert and select-all procedures.
@@ -239,7 +239,7 @@ FROM  dbo.PeymankarSanadSetting AS Pss LEFT OUTER JOIN
         }
 #endif
         
-#if false // built from FixTables.111.2.cs
+#if false // built from FixTables.PymankarStatement.cs
         /// <summary>
         /// Creates the header table for goods sent to a contractor, then adds the two extra
         /// columns, column descriptions, a joined view and the delete, insert and update

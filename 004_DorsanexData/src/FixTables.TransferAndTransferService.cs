@@ -375,7 +375,7 @@ FROM  dbo.tblTransfer AS Tr LEFT OUTER JOIN
             ExecuteCommand(sql);
         }
 
-#if false // built from FixTables.2.5.cs
+#if false // built from FixTables.TransferItems.cs
         private void TransferItems()
         {
             var sql = @"ALTER TABLE dbo.tblTransferItems ADD GBasisTransferID uniqueidentifier NULL";

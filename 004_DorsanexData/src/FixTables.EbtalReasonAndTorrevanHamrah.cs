@@ -5,7 +5,7 @@ namespace Dorsanex.Data
 {
     public partial class FixTables
     {
-#if false // built from FixTables.cs and FixTables.2.cs
+#if false // built from FixTables.cs and FixTables.SetNewDataChange.cs
         SqlConnection SqlCon;
         string ConStr;
         Guid m_GCompanyID;

@@ -44,7 +44,7 @@ namespace Dorsanex.Data
         }
 
 
-#if false // built from FixTables.183.2.cs
+#if false // built from FixTables.ArgessConfigAndImportMenu.cs
         /// <summary>
         /// Upgrades year, company and user-access structures in a fixed order. Later steps depend
         /// on earlier ones: the UComp fill needs Company.GCompanyID, and the ToDate fix needs
@@ -204,7 +204,7 @@ SELECT NEWID(), GCompanyID, GuCode, yYear FROM TUA_User CROSS JOIN Company INNER
 #endif
 
 
-#if false // built from FixTables.183.2.cs
+#if false // built from FixTables.ArgessConfigAndImportMenu.cs
         /// <summary>
         /// Copies users from other company databases into the current TUA_User table, skipping any
         /// uID already present. It returns false if any single copy throws, but it still tries
@@ -259,7 +259,7 @@ WHERE [uID] NOT IN (SELECT [uID] FROM TUA_User)", SqlCon);
 #endif
 
 
-#if false // built from FixTables.183.2.cs
+#if false // built from FixTables.ArgessConfigAndImportMenu.cs
         /// <summary>
         /// Pushes menus from the current database into the named database in three steps: delete,
         /// update, then insert. Only menus whose mCode equals the reverse of an Accessibility.MCode
@@ -487,7 +487,7 @@ WHERE Mnu.mCode COLLATE Arabic_CI_AS NOT IN (SELECT mCode FROM " + QuoteDatabase
 
         }
 
-#if false // built from FixTables.183.2.cs
+#if false // built from FixTables.ArgessConfigAndImportMenu.cs
         /// <summary>
         /// Creates the query-parameter table and makes sure the PDisplay column exists in it.
         /// </summary>
@@ -514,7 +514,7 @@ WHERE Mnu.mCode COLLATE Arabic_CI_AS NOT IN (SELECT mCode FROM " + QuoteDatabase
 
         }
 #endif
-#if false // built from FixTables.183.2.cs
+#if false // built from FixTables.ArgessConfigAndImportMenu.cs
         /// <summary>
         /// Creates the custom-form action table. Its GActionAccessID column has the same type as
         /// the ActionAccess key, but no foreign key is declared.
@@ -533,7 +533,7 @@ WHERE Mnu.mCode COLLATE Arabic_CI_AS NOT IN (SELECT mCode FROM " + QuoteDatabase
 
         }
 #endif
-#if false // built from FixTables.183.2.cs
+#if false // built from FixTables.ArgessConfigAndImportMenu.cs
         /// <summary>
         /// Creates the field-filter table and its insert, update, select and delete procedures.
         /// CREATE PROCEDURE fails if the procedure already exists, so a re-run leaves existing
@@ -667,7 +667,7 @@ WHERE Mnu.mCode COLLATE Arabic_CI_AS NOT IN (SELECT mCode FROM " + QuoteDatabase
             ExecuteCommand(SQLString);
         }
 #endif
-#if false // built from FixTables.183.2.cs
+#if false // built from FixTables.ArgessConfigAndImportMenu.cs
         /// <summary>
         /// Creates the mail server settings table. Port is text of at most five characters, which
         /// is enough for 65535.
@@ -683,7 +683,7 @@ WHERE Mnu.mCode COLLATE Arabic_CI_AS NOT IN (SELECT mCode FROM " + QuoteDatabase
 
         }
 #endif
-#if false // built from FixTables.183.2.cs
+#if false // built from FixTables.ArgessConfigAndImportMenu.cs
         /// <summary>
         /// Creates a link table that pairs form GUIDs with user GuCode values, with one generated
         /// key per pair.
@@ -700,7 +700,7 @@ WHERE Mnu.mCode COLLATE Arabic_CI_AS NOT IN (SELECT mCode FROM " + QuoteDatabase
         }
 #endif
 
-#if false // built from FixTables.183.2.cs
+#if false // built from FixTables.ArgessConfigAndImportMenu.cs
         /// <summary>
         /// Creates the newer menu table with form and report links, its joined view, the action
         /// list and the user-to-menu access table with its view.

@@ -188,7 +188,7 @@ GO";
             this.ExecuteCommand(commandText);
         }
 
-#if false // built from FixTables.195.cs
+#if false // built from FixTables.EbtalReasonAndTorrevanHamrah.cs
         /// <summary>
         /// Creates the EbtalReason table and its insert, select, select-all, update and delete
         /// procedures. Every step first checks the catalog, so running the method again leaves

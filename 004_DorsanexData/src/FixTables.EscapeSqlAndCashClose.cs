@@ -15,7 +15,7 @@ namespace Dorsanex.Data
             return value == null ? null : value.Replace("'", "''");
         }
 
-#if false // built from FixTables.86.cs
+#if false // built from FixTables.CashCloseAndProvinceCities.cs
         /// <summary>
         /// Inserts the province if its GProvinceID is not present, otherwise updates its code and
         /// names. GProvinceID is the only key, so calling this again with the same ID overwrites
@@ -45,7 +45,7 @@ END", GProvinceID, GProvinceID, ProvinceCode, ProvinceName,ProvinceNameLatin, Pr
             ExecuteCommand(command);
         }
 #endif
-#if false // built from FixTables.86.cs
+#if false // built from FixTables.CashCloseAndProvinceCities.cs
         /// <summary>
         /// Inserts the city if its GCitiesID is not present, otherwise updates it. GProvinceID is
         /// written only on insert; the update branch leaves a city's province as it was.
@@ -75,7 +75,7 @@ END", GCitiesID, GProvinceID, GCitiesID, CitiesCode, CityNameFarsi, CityNameLati
         }
 #endif
 
-#if false // built from FixTables.86.cs
+#if false // built from FixTables.CashCloseAndProvinceCities.cs
         /// <summary>
         /// Builds the cash-closing schema in dependency order. Tables come first, then their
         /// defaults and foreign keys, then the procedures that use them, and the later ALTERs last.

@@ -206,7 +206,7 @@ WHERE
         }
 
 
-#if false // built from FixTables.159.2.cs
+#if false // built from FixTables.KalaAssemblyConsumAndMasrafUnit.cs
         /// <summary>
         /// Follows the same order for KalaAssemblyConsum: column changes first, then six
         /// procedures. This table has no CostPrice column, and its UnitPrice column is left at its
@@ -402,7 +402,7 @@ WHERE
         }
 #endif
 
-#if false // built from FixTables.159.2.cs
+#if false // built from FixTables.KalaAssemblyConsumAndMasrafUnit.cs
         /// <summary>
         /// Each CREATE fails if its object already exists. The order is fixed: the table comes
         /// first, then its default, then the view, then the procedures, and each statement refers

@@ -76,15 +76,15 @@ namespace Tests.CrmWin
         static readonly Guid OpenStatus = new Guid("5d0a1f3c-0000-4000-8000-000000000801"), EndedStatus = new Guid("5d0a1f3c-0000-4000-8000-000000000802"),
             Good = new Guid("5d0a1f3c-0000-4000-8000-000000000821");
 
-        static string U() { return Guid.NewGuid().ToString("N").Substring(0, 8); }
+        static string Unique() { return Guid.NewGuid().ToString("N").Substring(0, 8); }
 
         [Fact]
         public void ReceptionListShowsASavedReceptionUnderItsOpenStatusWithItsLine()
         {
-            var r = new CRMReceptionModel { CRMReceptionNo = U(), CRMReceptionDate = "1403/06/10", FinancialYear = 1403, CustomerName = "Ali", GCRMReceptionStatusID = OpenStatus,
+            var r = new CRMReceptionModel { CRMReceptionNo = Unique(), CRMReceptionDate = "1403/06/10", FinancialYear = 1403, CustomerName = "Ali", GCRMReceptionStatusID = OpenStatus,
                 LstCRMReceptionDetail = new System.Collections.Generic.List<CRMReceptionDetailModel> { new CRMReceptionDetailModel { GKalaID = Good, DefectDesc = "noise", EstimatedDate = "" } } };
             Guid id = new DORSANEX.Bussiness.CRMReceptionBLL().Insert(r);
-            Guid ended = new DORSANEX.Bussiness.CRMReceptionBLL().Insert(new CRMReceptionModel { CRMReceptionNo = U(), CRMReceptionDate = "1403/06/11", FinancialYear = 1403,
+            Guid ended = new DORSANEX.Bussiness.CRMReceptionBLL().Insert(new CRMReceptionModel { CRMReceptionNo = Unique(), CRMReceptionDate = "1403/06/11", FinancialYear = 1403,
                 CustomerName = "Reza", GCRMReceptionStatusID = EndedStatus, LstCRMReceptionDetail = new System.Collections.Generic.List<CRMReceptionDetailModel>() });
 
             // The list screen lists it with the other open receptions; with its second row selected, the finished ones are shown.
@@ -171,7 +171,7 @@ namespace Tests.CrmWin
         public void ServiceInvoiceUnderWarrantyWritesNoVoucher()
         {
             // A reception, branch, serviceman and service of the seed (the list joins them).
-            var f = new CRMFactorServiceModel { CRMFactorServiceNo = U(), CRMFactorServiceDate = "1403/06/10", AccYear = 1403, CreatedDate = "", LastUpdatedDate = "", OkDate = "",
+            var f = new CRMFactorServiceModel { CRMFactorServiceNo = Unique(), CRMFactorServiceDate = "1403/06/10", AccYear = 1403, CreatedDate = "", LastUpdatedDate = "", OkDate = "",
                 GCRMReceptionID = new Guid("5d0a1f3c-0000-4000-8000-000000000b11"), GBranchID = new Guid("5d0a1f3c-0000-4000-8000-000000000b01"),
                 LstCRMFactorServiceElement = new System.Collections.Generic.List<CRMFactorServiceElementModel>(), LstCRMFactorServiceDetail = new System.Collections.Generic.List<CRMFactorServiceDetailModel> {
                     new CRMFactorServiceDetailModel { GServiceID = new Guid("5d0a1f3c-0000-4000-8000-000000000b51"), GOperatorID = new Guid("5d0a1f3c-0000-4000-8000-000000000b21"), Quantity = 2, UnitPrice = 5000, QFPrice = 10000, HasWarranty = true,
@@ -188,9 +188,9 @@ namespace Tests.CrmWin
         [Fact]
         public void SavedCampaignIsListedWithItsPriceListForTheResponseReport()
         {
-            var list = new CRMPriceListModel { Code = U(), Name = "p" + U(), Description = "" };
+            var list = new CRMPriceListModel { Code = Unique(), Name = "p" + Unique(), Description = "" };
             Guid gList = new DORSANEX.CRMBLL.CRMPriceListBLL().Insert(list);
-            var c = new CampainModel { Name = "k" + U(), GCampainTypeID = Guid.NewGuid(), GCRMPriceListID = gList, Suggest = "", AlmostStartTime = "", AlmostFinishTime = "",
+            var c = new CampainModel { Name = "k" + Unique(), GCampainTypeID = Guid.NewGuid(), GCRMPriceListID = gList, Suggest = "", AlmostStartTime = "", AlmostFinishTime = "",
                 RealStartTime = "", RealFinishTime = "", Description = "", CostPishBini = 10, Budje = 20 };
             Guid id = new DORSANEX.CRMBLL.CampainBLL().Insert(c);
             Assert.Contains(new DORSANEX.CRMBLL.CampainBLL().SelectAll(), x => x.GCampainID == id && x.CRMPriceListName == list.Name);
@@ -214,7 +214,7 @@ namespace Tests.CrmWin
             // A customer (kind 2) with one sale invoice of today: usp_RFMCustomerScore scores it recent, once, small (a newcomer).
             Guid cust = Guid.NewGuid(), invoice = Guid.NewGuid();
             string today = DORSANEX.CommonLibrary.AHelper.ToShamsi(DateTime.Today);
-            Exec("INSERT INTO tblCustomer (GCustomerID, CustNo, CustName, CustTypeCode) VALUES (@p0, @p1, 'r', 2)", cust, U());
+            Exec("INSERT INTO tblCustomer (GCustomerID, CustNo, CustName, CustTypeCode) VALUES (@p0, @p1, 'r', 2)", cust, Unique());
             Exec("INSERT INTO SaleFactorMaster (GSaleFactorMasterID, SaleFactorDate, GCustomerID, SaleFactorStatusCode) VALUES (@p0, @p1, @p2, 1)", invoice, today, cust);
             Exec("INSERT INTO SaleFactorDetail (GSaleFactorDetailID, GSaleFactorMasterID, Quantity, UnitPrice, Discount, Discount_Koli, OtherCost_Koli) VALUES (@p0, @p1, 2, 1000, 100, 50, 30)",
                 Guid.NewGuid(), invoice);
@@ -230,7 +230,7 @@ namespace Tests.CrmWin
             // A customer (kind 2) with no sale invoice in the period has no recency: it is in no segment, not a newcomer.
             Guid cust = Guid.NewGuid();
             string today = DORSANEX.CommonLibrary.AHelper.ToShamsi(DateTime.Today);
-            Exec("INSERT INTO tblCustomer (GCustomerID, CustNo, CustName, CustTypeCode) VALUES (@p0, @p1, 'n', 2)", cust, U());
+            Exec("INSERT INTO tblCustomer (GCustomerID, CustNo, CustName, CustTypeCode) VALUES (@p0, @p1, 'n', 2)", cust, Unique());
             RFMReportDAL.SelectVazn("1403/01/01", today);
             var form = new FormRFMDashboard();
             Click(form, "picTazeVared_Click");
@@ -287,7 +287,7 @@ namespace Tests.CrmWin
             // The preview writes its PDF into C:/EmailPDF of the working folder (README); the fax dialog's OK stores the row in
             // SendFax, which the start makes through 004's step.
             System.IO.Directory.CreateDirectory("C:/EmailPDF");
-            string number = U(), report = System.IO.Path.GetTempPath().TrimEnd('/') + "\\Fax" + number + ".frx";
+            string number = Unique(), report = System.IO.Path.GetTempPath().TrimEnd('/') + "\\Fax" + number + ".frx";
             new FastReport.Report().Save(report.Replace('\\', '/'));
             DORSANEX.CommonLibrary.AHelper.LocalPrintFile = true;
             using (var preview = new DORSANEX.FastReports.FormFastReport(new System.Data.DataSet(), report, null, "", number))

@@ -14,7 +14,7 @@ namespace Tests.CRM
     {
         public CrmBllTests() { ProgramStart.Crm(); }
 
-        static string U() { return Guid.NewGuid().ToString("N").Substring(0, 8); }
+        static string Unique() { return Guid.NewGuid().ToString("N").Substring(0, 8); }
 
         static int Count(string table, string column, Guid id)
         {
@@ -30,7 +30,7 @@ namespace Tests.CRM
         public void CustomerInsertStampsItsLinksWithTheNewKey()
         {
             var link = new Customer2CrmKalaServiceModel { CrmKalaServiceID = Guid.NewGuid() };
-            var cust = new TblCustomerModel { CustName = "c" + U(), CustNo = U(), Status = "1", lstKalaService = new List<Customer2CrmKalaServiceModel> { link } };
+            var cust = new TblCustomerModel { CustName = "c" + Unique(), CustNo = Unique(), Status = "1", lstKalaService = new List<Customer2CrmKalaServiceModel> { link } };
             Guid id = new TblCustomerBLL().Insert(cust);
             Assert.Equal(id, link.GCustomerID);
             Assert.Equal(1, Count("Customer2CrmKalaService", "GCustomerID", id));
@@ -41,7 +41,7 @@ namespace Tests.CRM
         public void ReceptionUpdateReplacesItsDetails()
         {
             var bll = new CRMReceptionBLL();
-            var r = new CRMReceptionModel { CRMReceptionNo = U(), CRMReceptionDate = "1403/01/01", FinancialYear = 1403, GCustomerID = Guid.NewGuid(), CRMReceptionDesc = "",
+            var r = new CRMReceptionModel { CRMReceptionNo = Unique(), CRMReceptionDate = "1403/01/01", FinancialYear = 1403, GCustomerID = Guid.NewGuid(), CRMReceptionDesc = "",
                 LstCRMReceptionDetail = new List<CRMReceptionDetailModel> { new CRMReceptionDetailModel { GKalaID = Guid.NewGuid() }, new CRMReceptionDetailModel { GKalaID = Guid.NewGuid() } } };
             r.GCRMReceptionID = bll.Insert(r);
             Assert.Equal(2, Count("CRMReceptionDetail", "GCRMReceptionID", r.GCRMReceptionID));
@@ -53,7 +53,7 @@ namespace Tests.CRM
         [Fact]
         public void ServiceOrderSkipsLinesWithoutQuantity()
         {
-            var s = new CRMDoServiceModel { CRMDoServiceNo = U(), CRMDoServiceDate = "1403/01/01", AccYear = 1403, LstCRMDoServiceElement = new List<CRMDoServiceElementModel>(),
+            var s = new CRMDoServiceModel { CRMDoServiceNo = Unique(), CRMDoServiceDate = "1403/01/01", AccYear = 1403, LstCRMDoServiceElement = new List<CRMDoServiceElementModel>(),
                 LstCRMDoServiceDetail = new List<CRMDoServiceDetailModel>() };
             foreach (decimal q in new[] { 2m, 0m })
                 s.LstCRMDoServiceDetail.Add(new CRMDoServiceDetailModel { GServiceID = Guid.NewGuid(), Quantity = q, UnitPrice = 5,
@@ -67,7 +67,7 @@ namespace Tests.CRM
         public void PriceListDuplicateCodeIsFound()
         {
             var bll = new CRMPriceListBLL();
-            var list = new CRMPriceListModel { Code = U(), Name = "p", Description = "",
+            var list = new CRMPriceListModel { Code = Unique(), Name = "p", Description = "",
                 lstCRMPriceListDetail = new List<CRMPriceListDetailModel> { new CRMPriceListDetailModel { GKalaID = Guid.NewGuid(), Price = 7, Description = "" } } };
             Guid id = bll.Insert(list);
             Assert.Equal(1, Count("CRMPriceListDetail", "GCRMPriceListID", id));
@@ -79,7 +79,7 @@ namespace Tests.CRM
         public void RouteDuplicateCodeIsFound()
         {
             Guid id = Guid.NewGuid();
-            var route = new RouteModel { Code = U(), GRouteID = Guid.NewGuid() };
+            var route = new RouteModel { Code = Unique(), GRouteID = Guid.NewGuid() };
             using (SqlConnection con = DorsanexConnectionManager.GetConnection(""))
             using (var cmd = new SqlCommand("INSERT INTO Route (GRouteID, Code, Title) VALUES (@id, @code, 'r')", con))
             {
@@ -93,7 +93,7 @@ namespace Tests.CRM
         [Fact]
         public void RequestIsSavedWithItsDetails()
         {
-            var req = new CrmRequestModel { CrmRequestNo = U(), RequestDate = DateTime.Today, AtfNo = "", DeclarationType = 1, GDeclarationTypeID = Guid.NewGuid(), DeclarationWay = 1,
+            var req = new CrmRequestModel { CrmRequestNo = Unique(), RequestDate = DateTime.Today, AtfNo = "", DeclarationType = 1, GDeclarationTypeID = Guid.NewGuid(), DeclarationWay = 1,
                 StartTime = "08:00", EndTime = "09:00",
                 LstCrmRequestDetail = new List<CrmRequestDetailModel> { new CrmRequestDetailModel { CrmRequestDetailNo = "1", GKalaID = Guid.NewGuid(), GCrmRequestTypeID = Guid.NewGuid(), Description = "", RespondDate = DateTime.Today } } };
             Guid id = new CrmRequestBLL().Insert(req);

@@ -157,7 +157,7 @@ namespace SqlServerStandIn
                             r = "(SELECT 1 FROM pragma_table_info(" + Lit(BareName(L(0) ?? "")) + ") WHERE name = " + Lit(L(1) ?? "") + " COLLATE NOCASE)"; break;
                     }
                     if (r != null) { o.Append(r).Append(' '); i = c; continue; }
-                    string ren = u == "ISNULL" ? "IFNULL" : u == "LEN" ? "length" : u == "SUBSTRING" ? "substr" : u == "CEILING" ? "ceil" : u == "DATALENGTH" ? "length" : u == "SPACE" ? null : null;
+                    string ren = u == "ISNULL" ? "IFNULL" : u == "LEN" ? "length" : u == "SUBSTRING" ? "substr" : u == "CEILING" ? "ceil" : u == "DATALENGTH" ? "length" : null;
                     if (ren != null) { o.Append(ren).Append(' '); continue; }
                     if (ses.IsFunction(k.Name)) { o.Append("__udf('" + k.Name + "'" + (t[i + 2].T == ")" ? " " : ", ")); i++; continue; }
                 }

@@ -4,14 +4,14 @@ using System.Linq;
 
 namespace SqlServerStandIn
 {
-    /// <summary>One T-SQL token: w word, v @variable, s string, n number, p punctuation.</summary>
+    /// <summary>One T-SQL token; its Kind: w word, v @variable, s string, n number, p punctuation.</summary>
     public class Tok
     {
-        public char K; public string T; public int Pos, End, Depth;
-        public string U { get { return T.ToUpperInvariant(); } }
+        public char Kind; public string Text; public int Pos, End, Depth;
+        public string Upper { get { return Text.ToUpperInvariant(); } }
         /// <summary>The name without brackets or quotes.</summary>
-        public string Name { get { return K == 'w' && (T[0] == '[' || T[0] == '"') ? T.Substring(1, T.Length - 2) : T; } }
-        public bool Is(params string[] words) { return K == 'w' && words.Contains(Name.ToUpperInvariant()); }
+        public string Name { get { return Kind == 'w' && (Text[0] == '[' || Text[0] == '"') ? Text.Substring(1, Text.Length - 2) : Text; } }
+        public bool Is(params string[] words) { return Kind == 'w' && words.Contains(Name.ToUpperInvariant()); }
     }
 
     public static class Lexer
@@ -52,7 +52,7 @@ namespace SqlServerStandIn
                     if ((c == '<' || c == '>' || c == '!') && i < s.Length && (s[i] == '=' || s[i] == '>')) i++;
                     else if ((c == '|' && nx == '|') || ((c == '+' || c == '-') && nx == '=')) i++;
                 }
-                var t = new Tok { K = k, T = s.Substring(st, i - st), Pos = st, End = i };
+                var t = new Tok { Kind = k, Text = s.Substring(st, i - st), Pos = st, End = i };
                 if (k == 'p' && c == '(') t.Depth = d++; else if (k == 'p' && c == ')') t.Depth = --d; else t.Depth = d;
                 l.Add(t);
             }
@@ -69,20 +69,20 @@ namespace SqlServerStandIn
         /// <summary>Index just after the statement that starts at a.</summary>
         public static int StmtEnd(List<Tok> t, int a, int to)
         {
-            string first = t[a].U; int d0 = t[a].Depth, cases = 0; bool sawSet = false, sawSelect = first == "SELECT", altered = false;
+            string first = t[a].Upper; int d0 = t[a].Depth, cases = 0; bool sawSet = false, sawSelect = first == "SELECT", altered = false;
             if (first == "BEGIN" || first == "COMMIT" || first == "ROLLBACK" || first == "SAVE")
             {
                 int j = a + 1; if (j < to && t[j].Is("TRAN", "TRANSACTION", "WORK", "DISTRIBUTED")) j++;
                 if (j < to && t[j - 1].Is("DISTRIBUTED") && t[j].Is("TRAN", "TRANSACTION")) j++;
-                if (j < to && (t[j].K == 'v' || (t[j].K == 'w' && !StatementStarts.Contains(t[j].U) && !t[j].Is("SELECT", "SET", "END", "ELSE")))) j++;
+                if (j < to && (t[j].Kind == 'v' || (t[j].Kind == 'w' && !StatementStarts.Contains(t[j].Upper) && !t[j].Is("SELECT", "SET", "END", "ELSE")))) j++;
                 return j;
             }
             for (int i = a + 1; i < to; i++)
             {
-                var k = t[i]; if (k.Depth != d0 || k.T == "(" || k.T == ")") continue;
-                if (k.T == ";") return i;
-                if (k.K != 'w') continue;
-                string u = k.U;
+                var k = t[i]; if (k.Depth != d0 || k.Text == "(" || k.Text == ")") continue;
+                if (k.Text == ";") return i;
+                if (k.Kind != 'w') continue;
+                string u = k.Upper;
                 if (u == "CASE") cases++;
                 else if (u == "END") { if (cases > 0) cases--; else return i; }
                 else if (u == "ELSE") { if (cases == 0) return i; }
@@ -113,9 +113,9 @@ namespace SqlServerStandIn
             int n = 0, d0 = t[a].Depth;
             for (int i = a; i < to; i++)
             {
-                var k = t[i]; if (k.Depth != d0 || k.K != 'w') continue;
-                if ((k.U == "BEGIN" && !IsTranWord(t, i)) || k.U == "CASE") n++;
-                else if (k.U == "END" && --n == 0) return i;
+                var k = t[i]; if (k.Depth != d0 || k.Kind != 'w') continue;
+                if ((k.Upper == "BEGIN" && !IsTranWord(t, i)) || k.Upper == "CASE") n++;
+                else if (k.Upper == "END" && --n == 0) return i;
             }
             throw new SqlError("BEGIN without END");
         }
@@ -123,7 +123,7 @@ namespace SqlServerStandIn
         /// <summary>Index after one unit: a BEGIN..END block, an IF with its branches, or a statement.</summary>
         public static int UnitEnd(List<Tok> t, int a, int to)
         {
-            while (a < to && t[a].T == ";") a++;
+            while (a < to && t[a].Text == ";") a++;
             if (a >= to) return a;
             if (t[a].Is("BEGIN") && !IsTranWord(t, a))
             {
@@ -136,7 +136,7 @@ namespace SqlServerStandIn
             if (t[a].Is("IF"))
             {
                 int c = StmtEnd(t, a, to), b = UnitEnd(t, c, to), e = b;
-                while (e < to && t[e].T == ";") e++;
+                while (e < to && t[e].Text == ";") e++;
                 return e < to && t[e].Is("ELSE") ? UnitEnd(t, e + 1, to) : b;
             }
             return StmtEnd(t, a, to);
@@ -146,14 +146,14 @@ namespace SqlServerStandIn
         public static List<int[]> SplitCommas(List<Tok> t, int a, int b)
         {
             var r = new List<int[]>(); if (a >= b) return r; int d0 = t[a].Depth, st = a;
-            for (int i = a; i < b; i++) if (t[i].T == "," && t[i].Depth == d0) { r.Add(new[] { st, i }); st = i + 1; }
+            for (int i = a; i < b; i++) if (t[i].Text == "," && t[i].Depth == d0) { r.Add(new[] { st, i }); st = i + 1; }
             r.Add(new[] { st, b }); return r;
         }
 
         /// <summary>Index of the parenthesis closing the one at a.</summary>
         public static int Close(List<Tok> t, int a)
         {
-            for (int i = a + 1; i < t.Count; i++) if (t[i].T == ")" && t[i].Depth == t[a].Depth) return i;
+            for (int i = a + 1; i < t.Count; i++) if (t[i].Text == ")" && t[i].Depth == t[a].Depth) return i;
             return t.Count;
         }
     }

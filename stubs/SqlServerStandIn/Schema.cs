@@ -23,11 +23,11 @@ namespace SqlServerStandIn
             }
         }
 
-        /// <summary>Reads "[cat].dbo.T" at i: the schema prefix for SQLite ("" or "cat".) and the table name.</summary>
+        /// <summary>Reads "[cat].dbo.Text" at i: the schema prefix for SQLite ("" or "cat".) and the table name.</summary>
         static int Name(string sql, List<Tok> t, int i, Session ses, out string prefix, out string table)
         {
             var parts = new List<string> { t[i].Name };
-            while (i + 1 < t.Count && t[i + 1].T == ".") { i += 2; if (t[i].T == ".") { parts.Add(""); i--; continue; } parts.Add(t[i].Name); }
+            while (i + 1 < t.Count && t[i + 1].Text == ".") { i += 2; if (t[i].Text == ".") { parts.Add(""); i--; continue; } parts.Add(t[i].Name); }
             table = parts[parts.Count - 1]; prefix = table[0] == '#' || table[0] == '@' ? "temp." : "";
             if (parts.Count >= 3 && !parts[0].Equals(ses.Database, StringComparison.OrdinalIgnoreCase)) { ses.Attach(parts[0]); prefix = "\"" + parts[0] + "\"."; }
             return i + 1;
@@ -62,17 +62,17 @@ namespace SqlServerStandIn
             identity = false;
             if (s + 1 >= e || t[s + 1].Is("AS")) return null;
             string name = t[s].Name; int j = s + 2; string type = t[s + 1].Name;
-            if (j < e && t[j].T == "(") { int c = Lexer.Close(t, j); string size = Lexer.Text(sql, t, j, c + 1); if (!size.ToLowerInvariant().Contains("max")) type += size; j = c + 1; }
+            if (j < e && t[j].Text == "(") { int c = Lexer.Close(t, j); string size = Lexer.Text(sql, t, j, c + 1); if (!size.ToLowerInvariant().Contains("max")) type += size; j = c + 1; }
             var o = new StringBuilder("\"" + name + "\" " + Affine(type) + Collate(type));
             for (; j < e; j++)
             {
                 var k = t[j];
-                if (k.Is("IDENTITY")) { identity = true; if (j + 1 < e && t[j + 1].T == "(") j = Lexer.Close(t, j + 1); }
+                if (k.Is("IDENTITY")) { identity = true; if (j + 1 < e && t[j + 1].Text == "(") j = Lexer.Close(t, j + 1); }
                 else if (k.Is("CONSTRAINT", "COLLATE")) j++;
                 else if (k.Is("DEFAULT"))
                 {
-                    int a = j + 1, b = t[a].T == "(" ? Lexer.Close(t, a) + 1 : (t[a].T == "-" ? a + 2 : a + 1);
-                    if (b < e && t[b].T == "(" && t[a].K == 'w') b = Lexer.Close(t, b) + 1;
+                    int a = j + 1, b = t[a].Text == "(" ? Lexer.Close(t, a) + 1 : (t[a].Text == "-" ? a + 2 : a + 1);
+                    if (b < e && t[b].Text == "(" && t[a].Kind == 'w') b = Lexer.Close(t, b) + 1;
                     string expr = Lexer.Text(sql, t, a, b); j = b - 1;
                     string lit = expr; while (lit.StartsWith("(") && lit.EndsWith(")")) lit = lit.Substring(1, lit.Length - 2).Trim();
                     bool plain = Regex.IsMatch(lit, @"^(-?[\d.]+|N?'[^']*')$");
@@ -113,7 +113,7 @@ namespace SqlServerStandIn
             foreach (var it in Lexer.SplitCommas(t, open + 1, close))
             {   // a table constraint written after the last column without a comma: "... NOT NULL CONSTRAINT PK PRIMARY KEY (c)"
                 int s = it[0], e = it[1], x = Enumerable.Range(s + 1, Math.Max(0, e - s - 1)).FirstOrDefault(j => t[j].Depth == t[s].Depth && t[j].Is("PRIMARY", "UNIQUE", "FOREIGN")
-                    && t.Skip(j + 1).Take(e - j - 1).Any(k => k.T == "(") && t.Skip(j + 1).TakeWhile(k => k.T != "(").All(k => k.Is("KEY", "CLUSTERED", "NONCLUSTERED")));
+                    && t.Skip(j + 1).Take(e - j - 1).Any(k => k.Text == "(") && t.Skip(j + 1).TakeWhile(k => k.Text != "(").All(k => k.Is("KEY", "CLUSTERED", "NONCLUSTERED")));
                 if (x > s && !t[s].Is("CONSTRAINT", "PRIMARY", "UNIQUE", "FOREIGN")) { if (t[x - 2].Is("CONSTRAINT")) x -= 2; items.Add(new[] { s, x }); items.Add(new[] { x, e }); }
                 else items.Add(it);
             }
@@ -124,7 +124,7 @@ namespace SqlServerStandIn
                 if (t[s].Is("PRIMARY", "UNIQUE"))
                 {
                     if (existing.Count > 0) continue;
-                    int p = s; while (p < e && t[p].T != "(") p++;
+                    int p = s; while (p < e && t[p].Text != "(") p++;
                     var cols = Lexer.SplitCommas(t, p + 1, Lexer.Close(t, p)).Select(c => "\"" + t[c[0]].Name + "\"");
                     defs.Add((t[s].Is("PRIMARY") ? "PRIMARY KEY (" : "UNIQUE (") + string.Join(", ", cols) + ")");
                     continue;

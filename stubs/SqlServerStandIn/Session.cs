@@ -108,11 +108,11 @@ namespace SqlServerStandIn
             int i = a;
             while (i < to && !ctx.Returned && ctx.Jump == 0)
             {
-                if (t[i].T == ";") { i++; continue; }
+                if (t[i].Text == ";") { i++; continue; }
                 if (t[i].Is("IF"))
                 {
                     int c = Lexer.StmtEnd(t, i, to), b = Lexer.UnitEnd(t, c, to), e = b;
-                    while (e < to && t[e].T == ";") e++;
+                    while (e < to && t[e].Text == ";") e++;
                     bool hasElse = e < to && t[e].Is("ELSE"); int ee = hasElse ? Lexer.UnitEnd(t, e + 1, to) : b;
                     bool cond;
                     string condText = Lexer.Text(s, t, i + 1, c);
@@ -163,7 +163,7 @@ namespace SqlServerStandIn
 
         void Statement(string sql, Ctx ctx)
         {
-            var t = Lexer.Lex(sql); string u = t[0].U;
+            var t = Lexer.Lex(sql); string u = t[0].Upper;
             try
             {
                 switch (u)
@@ -171,22 +171,22 @@ namespace SqlServerStandIn
                     case "DECLARE":
                         foreach (var p in Lexer.SplitCommas(t, 1, t.Count))
                         {
-                            if (t[p[0]].K != 'v') throw new SqlError("Unsupported DECLARE");
+                            if (t[p[0]].Kind != 'v') throw new SqlError("Unsupported DECLARE");
                             if (p[0] + 1 < p[1] && t[p[0] + 1].Is("CURSOR")) throw new SqlError("Cursors are not supported");
                             if (p[0] + 1 < p[1] && t[p[0] + 1].Is("TABLE"))
                             {
-                                string c = "CREATE TABLE [" + t[p[0]].T + "] " + Lexer.Text(sql, t, p[0] + 2, p[1]);
-                                Exec(cn, "DROP TABLE IF EXISTS temp.\"" + t[p[0]].T + "\""); Schema.CreateTable(cn, c, Lexer.Lex(c), this); continue;
+                                string c = "CREATE TABLE [" + t[p[0]].Text + "] " + Lexer.Text(sql, t, p[0] + 2, p[1]);
+                                Exec(cn, "DROP TABLE IF EXISTS temp.\"" + t[p[0]].Text + "\""); Schema.CreateTable(cn, c, Lexer.Lex(c), this); continue;
                             }
-                            int eq = Enumerable.Range(p[0], p[1] - p[0]).FirstOrDefault(j => t[j].T == "=");
-                            ctx.Vars[t[p[0]].T] = eq > 0 ? Scalar(Lexer.Text(sql, t, eq + 1, p[1]), ctx) : null;
+                            int eq = Enumerable.Range(p[0], p[1] - p[0]).FirstOrDefault(j => t[j].Text == "=");
+                            ctx.Vars[t[p[0]].Text] = eq > 0 ? Scalar(Lexer.Text(sql, t, eq + 1, p[1]), ctx) : null;
                         }
                         return;
                     case "SET":
-                        if (t.Count > 2 && t[1].K == 'v')
+                        if (t.Count > 2 && t[1].Kind == 'v')
                         {
-                            string op = t[2].T; string e = Lexer.Text(sql, t, 3, t.Count);
-                            ctx.Vars[t[1].T] = Scalar(op == "=" ? e : t[1].T + " " + op.Substring(0, 1) + " (" + e + ")", ctx);
+                            string op = t[2].Text; string e = Lexer.Text(sql, t, 3, t.Count);
+                            ctx.Vars[t[1].Text] = Scalar(op == "=" ? e : t[1].Text + " " + op.Substring(0, 1) + " (" + e + ")", ctx);
                         }
                         return;
                     case "BEGIN": case "COMMIT": case "ROLLBACK": case "SAVE": Tran(u, t); return;
@@ -196,8 +196,8 @@ namespace SqlServerStandIn
                     case "BREAK": ctx.Jump = 1; return;
                     case "CONTINUE": ctx.Jump = 2; return;
                     case "RAISERROR": case "THROW":
-                        var m = t.FirstOrDefault(x => x.K == 's');
-                        throw new SqlError(m == null ? sql : m.T.TrimStart('N').Trim('\'').Replace("''", "'"), 50000);
+                        var m = t.FirstOrDefault(x => x.Kind == 's');
+                        throw new SqlError(m == null ? sql : m.Text.TrimStart('N').Trim('\'').Replace("''", "'"), 50000);
                     case "EXEC": case "EXECUTE": Exec(sql, t, ctx); return;
                     case "SELECT": case "INSERT": case "UPDATE": case "DELETE": case "WITH":
                         var r = Query(sql, ctx); if (r != null) ctx.Items.Add(r); return;
@@ -233,8 +233,8 @@ namespace SqlServerStandIn
             // FROM/JOIN dbo.F(args) of a table-valued function reads a temporary table of its rows
             for (int i = 1; i + 1 < t.Count; i++)
             {
-                int s = i; while (s > 1 && t[s - 1].T == ".") s -= 2;
-                if (t[i].K != 'w' || t[i + 1].T != "(" || !t[s - 1].Is("FROM", "JOIN") || !IsFunction(t[i].Name)) continue;
+                int s = i; while (s > 1 && t[s - 1].Text == ".") s -= 2;
+                if (t[i].Kind != 'w' || t[i + 1].Text != "(" || !t[s - 1].Is("FROM", "JOIN") || !IsFunction(t[i].Name)) continue;
                 int c = Lexer.Close(t, i + 1);
                 var args = Lexer.SplitCommas(t, i + 2, c).Select(a => Scalar(Lexer.Text(sql, t, a[0], a[1]), ctx)).ToArray();
                 sql = sql.Substring(0, t[s].Pos) + "[" + TableFunction(t[i].Name, args) + "]" + sql.Substring(t[c].End); t = Lexer.Lex(sql);
@@ -244,10 +244,10 @@ namespace SqlServerStandIn
             {
                 // SELECT @v = expr, ... assigns the last row's values to the variables.
                 var parts = Lexer.SplitCommas(t, 1, FromIndex(t));
-                if (parts.Count > 0 && t[parts[0][0]].K == 'v' && parts[0][0] + 1 < t.Count && t[parts[0][0] + 1].T == "=")
+                if (parts.Count > 0 && t[parts[0][0]].Kind == 'v' && parts[0][0] + 1 < t.Count && t[parts[0][0] + 1].Text == "=")
                 {
-                    if (FromIndex(t) == t.Count) { foreach (var p in parts) ctx.Vars[t[p[0]].T] = Scalar(Lexer.Text(sql, t, p[0] + 2, p[1]), ctx); return null; }
-                    var exprs = parts.Select(p => { assign.Add(t[p[0]].T); return Lexer.Text(sql, t, p[0] + 2, p[1]); });
+                    if (FromIndex(t) == t.Count) { foreach (var p in parts) ctx.Vars[t[p[0]].Text] = Scalar(Lexer.Text(sql, t, p[0] + 2, p[1]), ctx); return null; }
+                    var exprs = parts.Select(p => { assign.Add(t[p[0]].Text); return Lexer.Text(sql, t, p[0] + 2, p[1]); });
                     int f = FromIndex(t);
                     sql = "SELECT " + string.Join(", ", exprs) + " " + (f < t.Count ? sql.Substring(t[f].Pos) : "");
                 }
@@ -256,7 +256,7 @@ namespace SqlServerStandIn
             string intoTable = null;
             if (into > 0 && into < FromIndex(t))
             {
-                while (ne + 1 < t.Count && t[ne + 1].T == ".") ne += 2;
+                while (ne + 1 < t.Count && t[ne + 1].Text == ".") ne += 2;
                 intoTable = t[ne].Name; sql = Lexer.Text(sql, t, 0, into) + " " + (ne + 1 < t.Count ? sql.Substring(t[ne + 1].Pos) : "");
             }
             string q = Rewrite.Run(sql, this);
@@ -266,11 +266,11 @@ namespace SqlServerStandIn
                 var qt = Lexer.Lex(q);
                 for (int j = qt.Count - 1; j >= 0; j--)
                 {   // a compared number parameter gets NUMERIC affinity (see Rewrite.Compared)
-                    object val; if (qt[j].K == 'v' && ctx.Vars.TryGetValue(qt[j].T, out val) && (ToDb(val) is long || ToDb(val) is double) && Rewrite.Compared(qt, j))
-                        q = q.Substring(0, qt[j].Pos) + "CAST(" + qt[j].T + " AS NUMERIC)" + q.Substring(qt[j].End);
+                    object val; if (qt[j].Kind == 'v' && ctx.Vars.TryGetValue(qt[j].Text, out val) && (ToDb(val) is long || ToDb(val) is double) && Rewrite.Compared(qt, j))
+                        q = q.Substring(0, qt[j].Pos) + "CAST(" + qt[j].Text + " AS NUMERIC)" + q.Substring(qt[j].End);
                 }
                 cmd.CommandText = q;
-                foreach (var v in Lexer.Lex(q).Where(x => x.K == 'v').Select(x => x.T).Distinct(StringComparer.OrdinalIgnoreCase))
+                foreach (var v in Lexer.Lex(q).Where(x => x.Kind == 'v').Select(x => x.Text).Distinct(StringComparer.OrdinalIgnoreCase))
                 {
                     if (!ctx.Vars.ContainsKey(v)) throw new SqlError("Must declare the scalar variable \"" + v + "\".", 137);
                     cmd.Parameters.Add(new SqliteParameter(v, ToDb(ctx.Vars[v])));
@@ -322,10 +322,10 @@ namespace SqlServerStandIn
             foreach (var p in Lexer.SplitCommas(t, 1, FromIndex(t)))
             {
                 int a = p[0], b = p[1] - 2; if (b - a < 3 || !t[b].Is("AS") || !t[a].Is("CAST", "CONVERT", "ISNULL", "COALESCE", "TRY_CAST", "TRY_CONVERT")) continue;
-                int c = Enumerable.Range(a, b - a).FirstOrDefault(j => t[j].Is("CAST", "CONVERT", "TRY_CAST", "TRY_CONVERT") && t[j + 1].T == "(");
+                int c = Enumerable.Range(a, b - a).FirstOrDefault(j => t[j].Is("CAST", "CONVERT", "TRY_CAST", "TRY_CONVERT") && t[j + 1].Text == "(");
                 if (c == 0) continue;
-                int cl = Lexer.Close(t, c + 1), at = t[c].U.EndsWith("CAST") ? Enumerable.Range(c, cl - c).Last(j => t[j].Depth == t[c + 1].Depth + 1 && t[j].Is("AS")) + 1 : c + 2;
-                h[t[b + 1].Name] = t[at].Name + (t[at + 1].T == "(" ? string.Concat(t.Skip(at + 1).Take(Lexer.Close(t, at + 1) - at).Select(x => x.T)) : "");
+                int cl = Lexer.Close(t, c + 1), at = t[c].Upper.EndsWith("CAST") ? Enumerable.Range(c, cl - c).Last(j => t[j].Depth == t[c + 1].Depth + 1 && t[j].Is("AS")) + 1 : c + 2;
+                h[t[b + 1].Name] = t[at].Name + (t[at + 1].Text == "(" ? string.Concat(t.Skip(at + 1).Take(Lexer.Close(t, at + 1) - at).Select(x => x.Text)) : "");
             }
             return h;
         }
@@ -398,17 +398,17 @@ namespace SqlServerStandIn
         void Exec(string sql, List<Tok> t, Ctx ctx)
         {
             int i = 1;
-            if (t[i].T == "(") { ctx.Items.AddRange(Batch(Convert.ToString(Scalar(Lexer.Text(sql, t, 2, Lexer.Close(t, 1)), ctx)), null)); return; }
-            string ret = null; if (t[i].K == 'v' && t[i + 1].T == "=") { ret = t[i].T; i += 2; }
-            int ns = i; while (i + 1 < t.Count && t[i + 1].T == ".") i += 2;
+            if (t[i].Text == "(") { ctx.Items.AddRange(Batch(Convert.ToString(Scalar(Lexer.Text(sql, t, 2, Lexer.Close(t, 1)), ctx)), null)); return; }
+            string ret = null; if (t[i].Kind == 'v' && t[i + 1].Text == "=") { ret = t[i].Text; i += 2; }
+            int ns = i; while (i + 1 < t.Count && t[i + 1].Text == ".") i += 2;
             string name = Lexer.Text(sql, t, ns, i + 1); i++;
             var ps = new List<Param>(); var outs = new Dictionary<Param, string>();
             foreach (var a in Lexer.SplitCommas(t, i, t.Count))
             {
                 if (a[0] >= a[1]) continue;
                 var p = new Param(); int s = a[0], e = a[1];
-                if (t[s].K == 'v' && s + 1 < e && t[s + 1].T == "=") { p.Name = t[s].T; s += 2; }
-                if (t[e - 1].Is("OUTPUT", "OUT")) { p.Output = true; e--; if (t[s].K == 'v') outs[p] = t[s].T; }
+                if (t[s].Kind == 'v' && s + 1 < e && t[s + 1].Text == "=") { p.Name = t[s].Text; s += 2; }
+                if (t[e - 1].Is("OUTPUT", "OUT")) { p.Output = true; e--; if (t[s].Kind == 'v') outs[p] = t[s].Text; }
                 p.Value = Scalar(Lexer.Text(sql, t, s, e), ctx); ps.Add(p);
             }
             ctx.Items.AddRange(Call(name, ps));
@@ -480,16 +480,16 @@ namespace SqlServerStandIn
             string body = Body(n), tn = "#__tvf" + (++savepoint); var t = Lexer.Lex(body); var ps = args.Select(v => new Param { Value = v is DBNull ? null : v }).ToList();
             int r = t.FindIndex(x => x.Depth == 0 && x.Is("RETURNS"));
             if (r < 0) throw new SqlError("'" + n + "' is not a table-valued function.", 215);
-            if (t[r + 1].K == 'v')
+            if (t[r + 1].Kind == 'v')
             {
-                string tv = t[r + 1].T, c = "CREATE TABLE [" + tv + "] " + Lexer.Text(body, t, r + 3, Lexer.Close(t, r + 3) + 1);
+                string tv = t[r + 1].Text, c = "CREATE TABLE [" + tv + "] " + Lexer.Text(body, t, r + 3, Lexer.Close(t, r + 3) + 1);
                 Exec(cn, "DROP TABLE IF EXISTS temp.\"" + tv + "\""); Schema.CreateTable(cn, c, Lexer.Lex(c), this);
                 RunBody(body, ps); Exec(cn, "ALTER TABLE temp.\"" + tv + "\" RENAME TO \"" + tn + "\"");
             }
             else
             {
-                int ret = t.FindIndex(r, x => x.Depth == 0 && x.Is("RETURN")), e = t.Count; while (t[e - 1].T == ";") e--;
-                int b = ret + 1; if (t[b].T == "(" && Lexer.Close(t, b) == e - 1) { b++; e--; }
+                int ret = t.FindIndex(r, x => x.Depth == 0 && x.Is("RETURN")), e = t.Count; while (t[e - 1].Text == ";") e--;
+                int b = ret + 1; if (t[b].Text == "(" && Lexer.Close(t, b) == e - 1) { b++; e--; }
                 RunBody(body.Substring(0, t[ret].Pos) + "SELECT * INTO [" + tn + "] FROM (" + Lexer.Text(body, t, b, e) + ") AS x__", ps);
             }
             return tn;
@@ -499,18 +499,18 @@ namespace SqlServerStandIn
         {
             var t = Lexer.Lex(body); int i = 0;
             while (i < t.Count && !t[i].Is("PROC", "PROCEDURE", "FUNCTION")) i++;
-            int s = ++i; i++; while (i < t.Count && t[i].T == ".") i += 2;
+            int s = ++i; i++; while (i < t.Count && t[i].Text == ".") i += 2;
             string proc = Rewrite.BareName(Lexer.Text(body, t, s, i)); int a = i; while (i < t.Count && !(t[i].Depth == 0 && t[i].Is("AS", "RETURNS"))) i++;
             int b = i; while (i < t.Count && !(t[i].Depth == 0 && t[i].Is("AS"))) i++;
             if (i >= t.Count) throw new SqlError("No AS in the procedure text");
-            if (a < b && t[a].T == "(" && Lexer.Close(t, a) == b - 1) { a++; b--; }
+            if (a < b && t[a].Text == "(" && Lexer.Close(t, a) == b - 1) { a++; b--; }
             var ctx = new Ctx(); var names = new List<string>(); var outs = new List<string>();
             foreach (var p in Lexer.SplitCommas(t, a, b))
             {
-                if (p[0] >= p[1] || t[p[0]].K != 'v') continue;
-                string pn = t[p[0]].T; names.Add(pn); int e = p[1];
+                if (p[0] >= p[1] || t[p[0]].Kind != 'v') continue;
+                string pn = t[p[0]].Text; names.Add(pn); int e = p[1];
                 if (t[e - 1].Is("OUTPUT", "OUT", "READONLY")) e--;
-                int eq = Enumerable.Range(p[0], e - p[0]).FirstOrDefault(j => t[j].T == "=");
+                int eq = Enumerable.Range(p[0], e - p[0]).FirstOrDefault(j => t[j].Text == "=");
                 ctx.Vars[pn] = eq > 0 ? Scalar(Lexer.Text(body, t, eq + 1, e), ctx) : null;
             }
             for (int k = 0; k < ps.Count; k++)
@@ -529,7 +529,7 @@ namespace SqlServerStandIn
         // ---------------------------------------------------------------- DDL
         void Ddl(string sql, List<Tok> t, Ctx ctx)
         {
-            int i = t.Count > 2 && t[1].Is("OR") ? 3 : 1; string kind = t[i].U, verb = t[0].U;
+            int i = t.Count > 2 && t[1].Is("OR") ? 3 : 1; string kind = t[i].Upper, verb = t[0].Upper;
             if (verb == "TRUNCATE") { Query("DELETE FROM " + Lexer.Text(sql, t, 2, t.Count), ctx); return; }
             if (verb == "ALTER" && t[i].Is("PROC", "PROCEDURE", "FUNCTION", "VIEW"))
             {
@@ -563,8 +563,8 @@ namespace SqlServerStandIn
                 {
                     string n = Rewrite.BareName(NameAt(sql, t, i + 1)); int asAt = t.FindIndex(x => x.Depth == 0 && x.Is("AS"));
                     Exec(cn, "DROP VIEW IF EXISTS \"" + n + "\"");
-                    int b = asAt + 1, e = t.Count; while (t[e - 1].T == ";") e--;
-                    if (t[b].T == "(" && Lexer.Close(t, b) == e - 1) { b++; e--; }
+                    int b = asAt + 1, e = t.Count; while (t[e - 1].Text == ";") e--;
+                    if (t[b].Text == "(" && Lexer.Close(t, b) == e - 1) { b++; e--; }
                     Exec(cn, "CREATE VIEW \"" + n + "\" AS " + Rewrite.Run(Lexer.Text(sql, t, b, e), this)); return;
                 }
                 if (verb == "CREATE" && t.Skip(1).TakeWhile(x => !x.Is("ON")).Any(x => x.Is("INDEX")))
@@ -580,7 +580,7 @@ namespace SqlServerStandIn
 
         static string NameAt(string sql, List<Tok> t, int i)
         {
-            int s = i; while (i + 1 < t.Count && t[i + 1].T == ".") i += 2;
+            int s = i; while (i + 1 < t.Count && t[i + 1].Text == ".") i += 2;
             return Lexer.Text(sql, t, s, i + 1);
         }
     }

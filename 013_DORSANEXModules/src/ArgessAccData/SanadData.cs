@@ -36,24 +36,24 @@ DELETE FROM dbo.tblSanad WHERE GSanadID = @GSanadID
 INSERT INTO dbo.tblSanad (GSanadID, SanadNo, SanadDate, SanadDesc, FinancialYear, OperKind, GOperID, [Status], CreatedBy, CreatedDate, LastUpdatedBy, LastUpdatedDate, OkDate, GCompanyID, OkBy, SanadTime, SanadNote1, SanadNote2, SanadNote3)
 VALUES (@GSanadID, @SanadNo, @SanadDate, @SanadDesc, @FinancialYear, @OperKind, @GOperID, @Status, @CreatedBy, @CreatedDate, @LastUpdatedBy, @LastUpdatedDate, @OkDate, @GCompanyID, @OkBy, @SanadTime, @SanadNote1, @SanadNote2, @SanadNote3)";
             cmd.Parameters.AddWithValue("@GSanadID", id);
-            cmd.Parameters.AddWithValue("@SanadNo", (object)Sanad.SanadNo ?? "");
-            cmd.Parameters.AddWithValue("@SanadDate", (object)Sanad.SanadDate ?? "");
-            cmd.Parameters.AddWithValue("@SanadDesc", (object)Sanad.SanadDesc ?? "");
+            cmd.Parameters.AddWithValue("@SanadNo", Sanad.SanadNo ?? "");
+            cmd.Parameters.AddWithValue("@SanadDate", Sanad.SanadDate ?? "");
+            cmd.Parameters.AddWithValue("@SanadDesc", Sanad.SanadDesc ?? "");
             cmd.Parameters.AddWithValue("@FinancialYear", Sanad.FinancialYear);
             cmd.Parameters.AddWithValue("@OperKind", Sanad.OperKind);
             cmd.Parameters.AddWithValue("@GOperID", Sanad.GOperID);
-            cmd.Parameters.AddWithValue("@Status", (object)Sanad.Status ?? "");
+            cmd.Parameters.AddWithValue("@Status", Sanad.Status ?? "");
             cmd.Parameters.AddWithValue("@CreatedBy", Sanad.CreatedBy);
-            cmd.Parameters.AddWithValue("@CreatedDate", (object)Sanad.CreatedDate ?? "");
+            cmd.Parameters.AddWithValue("@CreatedDate", Sanad.CreatedDate ?? "");
             cmd.Parameters.AddWithValue("@LastUpdatedBy", Sanad.LastUpdatedBy);
-            cmd.Parameters.AddWithValue("@LastUpdatedDate", (object)Sanad.LastUpdatedDate ?? "");
-            cmd.Parameters.AddWithValue("@OkDate", (object)Sanad.OkDate ?? "");
+            cmd.Parameters.AddWithValue("@LastUpdatedDate", Sanad.LastUpdatedDate ?? "");
+            cmd.Parameters.AddWithValue("@OkDate", Sanad.OkDate ?? "");
             cmd.Parameters.AddWithValue("@GCompanyID", Sanad.GCompanyID);
             cmd.Parameters.AddWithValue("@OkBy", Sanad.OkBy);
-            cmd.Parameters.AddWithValue("@SanadTime", (object)Sanad.SanadTime ?? "");
-            cmd.Parameters.AddWithValue("@SanadNote1", (object)Sanad.SanadNote1 ?? "");
-            cmd.Parameters.AddWithValue("@SanadNote2", (object)Sanad.SanadNote2 ?? "");
-            cmd.Parameters.AddWithValue("@SanadNote3", (object)Sanad.SanadNote3 ?? "");
+            cmd.Parameters.AddWithValue("@SanadTime", Sanad.SanadTime ?? "");
+            cmd.Parameters.AddWithValue("@SanadNote1", Sanad.SanadNote1 ?? "");
+            cmd.Parameters.AddWithValue("@SanadNote2", Sanad.SanadNote2 ?? "");
+            cmd.Parameters.AddWithValue("@SanadNote3", Sanad.SanadNote3 ?? "");
             cmd.ExecuteNonQuery();
             foreach (SanadradModel row in Sanad.lstSanadrad ?? new System.Collections.Generic.List<SanadradModel>())
             {
@@ -66,7 +66,7 @@ VALUES (@GSanadID, @GAccID, @Debit, @Credit, @AccKind, @SerialId, @Description, 
                 cmd.Parameters.AddWithValue("@Credit", row.Credit);
                 cmd.Parameters.AddWithValue("@AccKind", row.AccKind);
                 cmd.Parameters.AddWithValue("@SerialId", row.SerialId);
-                cmd.Parameters.AddWithValue("@Description", (object)row.Description ?? "");
+                cmd.Parameters.AddWithValue("@Description", row.Description ?? "");
                 cmd.Parameters.AddWithValue("@GSubDetailID", row.GSubDetailID);
                 cmd.Parameters.AddWithValue("@GSubDetailID5", row.GSubDetailID5);
                 cmd.Parameters.AddWithValue("@GSubDetailID6", row.GSubDetailID6);

@@ -16,7 +16,7 @@ namespace BuyAndSale.Data
             {
                 string c = "C" + i.ToString("0000");
                 cols += ", [" + c + "]"; vals += ", @" + c;
-                cmd.Parameters.AddWithValue("@" + c, (object)typeof(TakmilDetailModel).GetField(c).GetValue(Model) ?? "");
+                cmd.Parameters.AddWithValue("@" + c, typeof(TakmilDetailModel).GetField(c).GetValue(Model) ?? "");
             }
             cmd.CommandText = "INSERT INTO dbo.TakmilDetail (OperKindCode, MasterDetailKind, GOperID" + cols + ") VALUES (@OperKindCode, @MasterDetailKind, @GOperID" + vals + ")";
             cmd.Parameters.AddWithValue("@OperKindCode", Model.OperKindCode);

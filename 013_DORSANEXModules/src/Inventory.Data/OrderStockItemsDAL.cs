@@ -18,8 +18,8 @@ VALUES (NEWID(), @GOrderStockID, @GSubDetailID, @GKalaID, @Quantityv1, @QualityC
             cmd.Parameters.AddWithValue("@Quantityv1", Item.Quantityv1);
             cmd.Parameters.AddWithValue("@QualityCode", Item.QualityCode);
             cmd.Parameters.AddWithValue("@UnitPrice", Item.UnitPrice);
-            cmd.Parameters.AddWithValue("@RadyabiNo", (object)Item.RadyabiNo ?? "");
-            cmd.Parameters.AddWithValue("@SefareshNo", (object)Item.SefareshNo ?? "");
+            cmd.Parameters.AddWithValue("@RadyabiNo", Item.RadyabiNo ?? "");
+            cmd.Parameters.AddWithValue("@SefareshNo", Item.SefareshNo ?? "");
             cmd.Parameters.AddWithValue("@GKalaSecUnitID", Item.GKalaSecUnitID);
             cmd.Parameters.AddWithValue("@SecUnitQuantity", Item.SecUnitQuantity);
             cmd.Parameters.AddWithValue("@IsAward", Item.IsAward);

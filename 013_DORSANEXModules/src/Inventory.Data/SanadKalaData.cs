@@ -30,13 +30,13 @@ VALUES (NEWID(), @FinancialYear, @GCompanyID, @GInvID, @GKalaID, @OperDate, @GOp
                 cmd.Parameters.AddWithValue("@GCompanyID", it.GCompanyID);
                 cmd.Parameters.AddWithValue("@GInvID", it.GInvID);
                 cmd.Parameters.AddWithValue("@GKalaID", it.GKalaID);
-                cmd.Parameters.AddWithValue("@OperDate", (object)it.OperDate ?? "");
+                cmd.Parameters.AddWithValue("@OperDate", it.OperDate ?? "");
                 cmd.Parameters.AddWithValue("@GOperID", it.GOperID);
                 cmd.Parameters.AddWithValue("@OperKind", it.OperKind);
-                cmd.Parameters.AddWithValue("@OperNo", (object)it.OperNo ?? "");
+                cmd.Parameters.AddWithValue("@OperNo", it.OperNo ?? "");
                 cmd.Parameters.AddWithValue("@OtherCost", it.OtherCost);
-                cmd.Parameters.AddWithValue("@RadyabiNo", (object)it.RadyabiNo ?? "");
-                cmd.Parameters.AddWithValue("@SefareshNo", (object)it.SefareshNo ?? "");
+                cmd.Parameters.AddWithValue("@RadyabiNo", it.RadyabiNo ?? "");
+                cmd.Parameters.AddWithValue("@SefareshNo", it.SefareshNo ?? "");
                 cmd.Parameters.AddWithValue("@Varede", it.Varede);
                 cmd.Parameters.AddWithValue("@Sadere", it.Sadere);
                 cmd.Parameters.AddWithValue("@UnitPrice", it.UnitPrice);
@@ -45,7 +45,7 @@ VALUES (NEWID(), @FinancialYear, @GCompanyID, @GInvID, @GKalaID, @OperDate, @GOp
                 cmd.Parameters.AddWithValue("@SecUnitVarede", it.SecUnitVarede);
                 cmd.Parameters.AddWithValue("@SecUnitSadere", it.SecUnitSadere);
                 cmd.Parameters.AddWithValue("@TotalPrice", it.TotalPrice);
-                cmd.Parameters.AddWithValue("@Descript", (object)it.Descript ?? "");
+                cmd.Parameters.AddWithValue("@Descript", it.Descript ?? "");
                 cmd.ExecuteNonQuery();
             }
             ModuleConnection.Close(cmd, sqlTran);

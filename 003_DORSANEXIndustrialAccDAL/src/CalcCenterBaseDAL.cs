@@ -92,12 +92,12 @@ WHERE  dbo.tblSanad.SanadDate BETWEEN @FromDate AND @ToDate AND dbo.tblSanad.Fin
             command.Parameters.AddWithValue("@FromDate", FromDate);
             command.Parameters.AddWithValue("@ToDate", ToDate);
             command.Parameters.AddWithValue("@FinancialYear", FinancialYear);
-            var iDataReader = command.ExecuteScalar();
+            var scalar = command.ExecuteScalar();
             var Price = 0m;
 
             // With no matching lines SUM yields NULL, and the method then returns zero.
-            if (iDataReader != null && iDataReader != DBNull.Value)
-                Price = decimal.Parse(iDataReader.ToString());
+            if (scalar != null && scalar != DBNull.Value)
+                Price = decimal.Parse(scalar.ToString());
 
             DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
             return Price;
@@ -168,11 +168,11 @@ DROP TABLE #CbTashim";
             command.Parameters.AddWithValue("@FromDate", FromDate);
             command.Parameters.AddWithValue("@ToDate", ToDate);
             command.Parameters.AddWithValue("@FinancialYear", FinancialYear);
-            var iDataReader = command.ExecuteScalar();
+            var scalar = command.ExecuteScalar();
             var Price = 0m;
 
-            if (iDataReader != null && iDataReader != DBNull.Value)
-                Price = decimal.Parse(iDataReader.ToString());
+            if (scalar != null && scalar != DBNull.Value)
+                Price = decimal.Parse(scalar.ToString());
 
             DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
             return Price;
@@ -195,14 +195,14 @@ WHERE  sYear = @yYear AND sMonth BETWEEN @FromMonth AND @ToMonth AND GCenterBase
             command.Parameters.AddWithValue("@yYear", int.Parse(FromDate.Substring(0, 4)));
             command.Parameters.AddWithValue("@FromMonth", int.Parse(FromDate.Substring(5, 2)));
             command.Parameters.AddWithValue("@ToMonth", int.Parse(ToDate.Substring(5, 2)));
-            var iDataReader = command.ExecuteScalar();
-            var Price = 0m;
+            var scalar = command.ExecuteScalar();
+            var WorkCount = 0m;
 
-            if (iDataReader != null && iDataReader != DBNull.Value)
-                Price = decimal.Parse(iDataReader.ToString());
+            if (scalar != null && scalar != DBNull.Value)
+                WorkCount = decimal.Parse(scalar.ToString());
 
             DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
-            return Price;
+            return WorkCount;
         }
 
         /// <summary>
@@ -216,9 +216,9 @@ WHERE  sYear = @yYear AND sMonth BETWEEN @FromMonth AND @ToMonth AND GCenterBase
             command.CommandText = commandText;
             command.Parameters.AddWithValue("@GCenterBaseID", GCbID);
             var Isval = false;
-            var iDataReader = command.ExecuteScalar();
+            var scalar = command.ExecuteScalar();
 
-            if (iDataReader != null && iDataReader != DBNull.Value && iDataReader.ToString() == "1")
+            if (scalar != null && scalar != DBNull.Value && scalar.ToString() == "1")
                 Isval = true;
 
             DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);

@@ -24,7 +24,7 @@ namespace DORSANEX.IndustrialAccDAL
             // A fresh connection is always opened from conStr, so passed connection, transaction
             // and database name are overridden or unused.
             sqlcon = new SqlConnection(conStr);
-            object iDataReader;
+            object scalar;
             try
             {
                 sqlcon.Open();
@@ -34,14 +34,14 @@ namespace DORSANEX.IndustrialAccDAL
                 // The cutoff is built as text: year 1402 and month 3 give "1402/03/01", compared as a
                 // string with the stored date.
                 sqlcom.Parameters.AddWithValue("ReceiptStockDate", year + "/" + (month++).ToString().PadLeft(2, '0') + @"/01");
-                iDataReader = sqlcom.ExecuteScalar();
+                scalar = sqlcom.ExecuteScalar();
             }
             finally
             {
                 sqlcon.Close();
             }
 
-            if (iDataReader != null && iDataReader.ToString() == "1")
+            if (scalar != null && scalar.ToString() == "1")
             {
                 Is = true;
             }
@@ -57,7 +57,7 @@ namespace DORSANEX.IndustrialAccDAL
             var Is = false;
 
             sqlcon = new SqlConnection(conStr);
-            object iDataReader;
+            object scalar;
             try
             {
                 sqlcon.Open();
@@ -65,14 +65,14 @@ namespace DORSANEX.IndustrialAccDAL
                 sqlcom.CommandText = "SELECT TOP 1 1 From tblOrderStock Where OrderKindCode = 2 And FinalStatusCode < 5  AND FinancialYear = @FinancialYear AND OrderStockDate < @OrderStockDate";
                 sqlcom.Parameters.AddWithValue("FinancialYear", year);
                 sqlcom.Parameters.AddWithValue("OrderStockDate", year + "/" + (month++).ToString().PadLeft(2, '0') + @"/01");
-                iDataReader = sqlcom.ExecuteScalar();
+                scalar = sqlcom.ExecuteScalar();
             }
             finally
             {
                 sqlcon.Close();
             }
 
-            if (iDataReader != null && iDataReader.ToString() == "1")
+            if (scalar != null && scalar.ToString() == "1")
             {
                 Is = true;
             }

@@ -536,14 +536,14 @@ WHERE  Pd.GProductionOrderId = @GProductionOrderId";
             Cmd.Parameters.AddWithValue("@GProductionOrderId", GProductionOrderId);
             Cmd.Parameters.AddWithValue("@OrderNo", OrderNo);
 
-            object dr = Cmd.ExecuteScalar();
+            object scalar = Cmd.ExecuteScalar();
 
             DorsanexConnectionManager.CloseConnection(Cmd.Connection, sqlTran);
             bool ReturnValue = false;
 
             // ExecuteScalar returns null when no row matches. It returns 1 only when some other
             // order already uses this number.
-            if (dr != null && dr.ToString() == "1")
+            if (scalar != null && scalar.ToString() == "1")
                 ReturnValue = true;
 
             return ReturnValue;

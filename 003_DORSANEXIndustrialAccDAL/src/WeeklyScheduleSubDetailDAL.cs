@@ -173,13 +173,13 @@ namespace DORSANEX.IndustrialAccDAL
             // @GPauseId. The procedure's parameter name must match this one.
             sqlcmd.Parameters.AddWithValue("@PauseId", GPauseId);
 
-            DataSet iDataReader = null;
+            DataSet dataSet = null;
             // The rows come back as a DataSet filled through the helper, not as models, so the
             // caller reads columns by name.
-            iDataReader = DorsanexConnectionManager.ExecuteDataset(sqlcmd);
+            dataSet = DorsanexConnectionManager.ExecuteDataset(sqlcmd);
 
             DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
-            return iDataReader;
+            return dataSet;
         }
         /// <summary>
         /// This method returns the first value found for one WeeklyScheduleDetail 
@@ -196,11 +196,11 @@ namespace DORSANEX.IndustrialAccDAL
             // methods here.
             sqlcmd.Parameters.AddWithValue("@WeeklyScheduleDetailId", GWeeklyScheduleDetailId);
 
-            object iDataReader = null;
-            iDataReader = sqlcmd.ExecuteScalar();
+            object scalar = null;
+            scalar = sqlcmd.ExecuteScalar();
 
             DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
-            return iDataReader;
+            return scalar;
         }
         /// <summary>
         /// This method returns the first value found for one pause 
@@ -215,10 +215,10 @@ namespace DORSANEX.IndustrialAccDAL
             // pause.
             sqlcmd.Parameters.AddWithValue("@GPauseId", GPauseId);
 
-            object iDataReader = sqlcmd.ExecuteScalar();
+            object scalar = sqlcmd.ExecuteScalar();
 
             DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);
-            return iDataReader;
+            return scalar;
         }
         /// <summary>
         /// this method select all of rows in WeeklyScheduleSubDetail 

@@ -267,13 +267,13 @@ namespace Dorsanex.Data
 
             // The number is only computed, not reserved. Two callers asking before either one
             // inserts get the same value unless the surrounding transaction prevents it.
-            object iDataReader;
+            object scalar;
             try
             {
-                iDataReader = sqlcmmnd.ExecuteScalar();
+                scalar = sqlcmmnd.ExecuteScalar();
 
-                if (iDataReader != null)
-                    tazminBarparer = iDataReader.ToString();
+                if (scalar != null)
+                    tazminBarparer = scalar.ToString();
             }
             finally
             {

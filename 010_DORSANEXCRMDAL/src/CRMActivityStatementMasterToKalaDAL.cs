@@ -177,16 +177,16 @@ namespace DORSANEX.CRMDAL
                 cmd.Parameters.AddWithValue("@GCRMActivityStatementMasterID", DBNull.Value);
             else
                 cmd.Parameters.AddWithValue("@GCRMActivityStatementMasterID", gCRMActivityStatementMasterID);
-            object dataReader;
+            object scalar;
             try
             {
-                dataReader = cmd.ExecuteScalar();
+                scalar = cmd.ExecuteScalar();
             }
             finally
             {
                 DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
             }
-            return dataReader;
+            return scalar;
         }
         /// <summary>
         /// Uses SelectAll Stored Procedure

@@ -174,16 +174,16 @@ namespace DORSANEX.CRMDAL
             cmd.Parameters.AddWithValue("@GCRMDoServiceID", gCRMDoServiceID);
             // ExecuteScalar returns only the first column of the first row from the same procedure
             // the list method uses, or null when the service has no elements.
-            object myReader;
+            object scalar;
             try
             {
-                myReader = cmd.ExecuteScalar();
+                scalar = cmd.ExecuteScalar();
             }
             finally
             {
                 DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
             }
-            return myReader;
+            return scalar;
         }
 
         public static List<CRMDoServiceElementModel> SelectAll(SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")

@@ -727,14 +727,13 @@ namespace DORSANEX.IndustrialAcc
             try
             {
                 // Each string is read as two-digit fields at offsets 0, 3 and 6, so "08:30:15"
-                // gives 8*3600 + 30*60 + 15 = 30615 seconds. The result is in seconds even though
-                // the variable name says minutes.
-                decimal TotalMinutes1 = decimal.Parse(FromTime.Substring(0, 2)) * 60 * 60 + decimal.Parse(FromTime.Substring(3, 2)) * 60 + decimal.Parse(FromTime.Substring(6, 2));
-                decimal TotalMinutes2 = decimal.Parse(ToTime.Substring(0, 2)) * 60 * 60 + decimal.Parse(ToTime.Substring(3, 2)) * 60 + decimal.Parse(ToTime.Substring(6, 2));
+                // gives 8*3600 + 30*60 + 15 = 30615 seconds.
+                decimal TotalSeconds1 = decimal.Parse(FromTime.Substring(0, 2)) * 60 * 60 + decimal.Parse(FromTime.Substring(3, 2)) * 60 + decimal.Parse(FromTime.Substring(6, 2));
+                decimal TotalSeconds2 = decimal.Parse(ToTime.Substring(0, 2)) * 60 * 60 + decimal.Parse(ToTime.Substring(3, 2)) * 60 + decimal.Parse(ToTime.Substring(6, 2));
                 // The difference in seconds is divided by 3600 to get hours, so 08:00:00 to
                 // 10:30:00 gives 9000 / 3600 = 2.5. If ToTime is earlier than FromTime, the result
                 // is negative.
-                Hours = (TotalMinutes2 - TotalMinutes1) / 3600;
+                Hours = (TotalSeconds2 - TotalSeconds1) / 3600;
             }
             catch { }
 

@@ -104,17 +104,17 @@ namespace DORSANEX.IndustrialAccDAL
 
             // The value returned is whatever the procedure selects first, read here as the new
             // line's key. It must be parseable as a Guid.
-            Guid GPinpFormulaID;
+            Guid GPinpFormulaDetailID;
             try
             {
-                GPinpFormulaID = new Guid(Convert.ToString(SqlCmd.ExecuteScalar()));
+                GPinpFormulaDetailID = new Guid(Convert.ToString(SqlCmd.ExecuteScalar()));
             }
             finally
             {
                 DorsanexConnectionManager.CloseConnection(SqlCmd.Connection, sqlTran);
             }
 
-            return GPinpFormulaID;
+            return GPinpFormulaDetailID;
         }
 
 

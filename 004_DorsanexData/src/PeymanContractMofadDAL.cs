@@ -100,18 +100,17 @@ namespace Dorsanex.Data
 
             // Convert.ToString turns a null scalar into an empty string, which new Guid rejects
             // with FormatException.
-            Guid MasalehID;
+            Guid GPeymanContractMofadID;
             try
             {
-                MasalehID = new Guid(Convert.ToString(cmd.ExecuteScalar()));
+                GPeymanContractMofadID = new Guid(Convert.ToString(cmd.ExecuteScalar()));
             }
             finally
             {
                 DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
             }
 
-            // The local's name does not match its content: it holds the new Mofad row's id.
-            return MasalehID;
+            return GPeymanContractMofadID;
         }
 
         /// <summary>

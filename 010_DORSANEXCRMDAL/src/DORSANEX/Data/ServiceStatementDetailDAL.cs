@@ -85,15 +85,14 @@ namespace DORSANEX.Data
             return q;
         }
         /// <summary>
-        /// The argument is bound to the detail key, not the statement key its name suggests.
         /// Returns null when no row matches; only the first row is read.
         /// </summary>
-        public static ServiceStatementDetailModel Select(Guid gServiceStatementID, SqlConnection sqlcon = null, SqlTransaction sqlTran = null)
+        public static ServiceStatementDetailModel Select(Guid gServiceStatementDetailID, SqlConnection sqlcon = null, SqlTransaction sqlTran = null)
         {
             var cmd = DorsanexConnectionManager.ConfigureCommand(sqlcon, sqlTran, "");
             cmd.CommandText = "usp_ServiceStatementDetailSelect";
             cmd.CommandType = CommandType.StoredProcedure;
-            cmd.Parameters.AddWithValue("@GServiceStatementDetailID", gServiceStatementID);
+            cmd.Parameters.AddWithValue("@GServiceStatementDetailID", gServiceStatementDetailID);
             IDataReader dr = null;
             ServiceStatementDetailModel model = null;
             try

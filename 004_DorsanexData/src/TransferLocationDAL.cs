@@ -60,10 +60,10 @@ namespace Dorsanex.Data
             cmd.Parameters.AddWithValue("@TransferLocationName", TransferLocationName);
 
             // The returned value is the new TransferLocationCode that the database assigned.
-            int z;
+            int transferLocationCode;
             try
             {
-                z = int.Parse(cmd.ExecuteScalar().ToString());
+                transferLocationCode = int.Parse(cmd.ExecuteScalar().ToString());
             }
             finally
             {
@@ -71,7 +71,7 @@ namespace Dorsanex.Data
             }
 
           
-           return z;
+           return transferLocationCode;
         }
 
 

@@ -913,9 +913,9 @@ INSERT INTO ReportFile (ReportFileName, ReportFileDoc, GCreatedBy, CreatedDate, 
             FileInfo fi = new FileInfo(FileName);
             using (Stream s = fi.Create())
             {
-                PDFExport gg = new PDFExport();
+                PDFExport pdfExport = new PDFExport();
                 // The export uses the report shown in the preview control, including its watermark.
-                gg.Export(previewControl1.Report, s);
+                pdfExport.Export(previewControl1.Report, s);
             }
             return FileName;
         }
@@ -932,8 +932,8 @@ INSERT INTO ReportFile (ReportFileName, ReportFileDoc, GCreatedBy, CreatedDate, 
             // The returned name has no extension, while the file is written with ".jpg", so
             // callers must add the extension themselves.
             string FileName = di + @"\tmpMail" + rnd.Next(10000).ToString().PadLeft(4, '0');
-            ImageExport gg = new ImageExport();
-            gg.Export(previewControl1.Report, FileName + ".jpg");
+            ImageExport imageExport = new ImageExport();
+            imageExport.Export(previewControl1.Report, FileName + ".jpg");
             return FileName;
         }
 

@@ -112,8 +112,7 @@ namespace DORSANEX.IndustrialAccDAL
                 cmd.Parameters.AddWithValue("@MasrafUnitId", PopM.MasrafUnitId);
                 try
                 {
-                    var id = new Guid(Convert.ToString(cmd.ExecuteScalar()));
-                    return id;
+                    return new Guid(Convert.ToString(cmd.ExecuteScalar()));
                 }
                 finally
                 {

@@ -266,8 +266,7 @@ namespace DORSANEX.CRM.Win {
 
             using (var response = (HttpWebResponse)request.GetResponse())
             using (var reader = new StreamReader(response.GetResponseStream())) {
-                var responseString = reader.ReadToEnd();
-                return responseString;
+                return reader.ReadToEnd();
             }
         }
 
@@ -285,8 +284,7 @@ namespace DORSANEX.CRM.Win {
 
             using (var response = (HttpWebResponse)request.GetResponse())
             using (var reader = new StreamReader(response.GetResponseStream())) {
-                var responseString = reader.ReadToEnd();
-                return responseString;
+                return reader.ReadToEnd();
             }
         }
 

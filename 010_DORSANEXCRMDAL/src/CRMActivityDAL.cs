@@ -600,7 +600,6 @@ WHERE GOperId = @GOperId AND CRMActivityStatusCode <> @CRMActivityStatusCode";
             cmd.CommandText = InsertSQL;
             cmd.Parameters.AddWithValue("@SaleFactorDetailID", GsaleFactorDetailID);
             cmd.Parameters.AddWithValue("@EndDate", date);
-            Guid result = GsaleFactorDetailID;
             try
             {
                 cmd.ExecuteNonQuery();
@@ -609,7 +608,7 @@ WHERE GOperId = @GOperId AND CRMActivityStatusCode <> @CRMActivityStatusCode";
             {
                 DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
             }
-            return result;
+            return GsaleFactorDetailID;
         }
         public static string SelectEndDateByCustomerProductID(Guid GsaleFactorID, Guid GcustomerProductID, 
             SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")

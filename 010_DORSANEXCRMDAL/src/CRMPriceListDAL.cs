@@ -71,8 +71,7 @@ namespace DORSANEX.CRMDAL
                 dataReader = cmd.ExecuteReader();
                 if (dataReader.Read())
                 {
-                    CRMPriceListModel crmpricelistModel = ConvertDataRowToObject(dataReader);
-                    return crmpricelistModel;
+                    return ConvertDataRowToObject(dataReader);
                 }
                 else
                 {
@@ -169,8 +168,7 @@ namespace DORSANEX.CRMDAL
                 // An aggregate always returns one row, so the else branch does not run in practice.
                 if (dataReader.Read())
                 {
-                    string code = dataReader["Code"].ToString().PadLeft(6, '0');
-                    return code;
+                    return dataReader["Code"].ToString().PadLeft(6, '0');
                 }
                 else
                 {
@@ -204,8 +202,7 @@ namespace DORSANEX.CRMDAL
                 dataReader = cmd.ExecuteReader();
                 if (dataReader.Read())
                 {
-                    CRMPriceListModel crmpricelistModel = ConvertDataRowToObject(dataReader );
-                    return crmpricelistModel;
+                    return ConvertDataRowToObject(dataReader );
                 }
                 else
                 {

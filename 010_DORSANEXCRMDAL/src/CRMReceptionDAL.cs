@@ -167,8 +167,7 @@ namespace DORSANEX.CRMDAL
                 iDataReader = sqlCmd.ExecuteReader();
                 if (iDataReader.Read())
                 {
-                    CRMReceptionModel CRMReception = ConvertDataRowToObject(iDataReader);
-                    return CRMReception;
+                    return ConvertDataRowToObject(iDataReader);
                 }
                 else
                 {

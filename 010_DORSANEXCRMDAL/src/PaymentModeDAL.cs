@@ -66,8 +66,7 @@ namespace DORSANEX.CRMDAL
 
                 if (iDataReader.Read())
                 {
-                    PaymentModeModel paymentModeModel = ConvertDataRowToObject(iDataReader);
-                    return paymentModeModel;
+                    return ConvertDataRowToObject(iDataReader);
                 }
                 else
                 {

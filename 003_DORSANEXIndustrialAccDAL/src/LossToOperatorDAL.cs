@@ -45,7 +45,7 @@ namespace DORSANEX.IndustrialAccDAL
             // row is not detected here.
             try
             {
-                sqlComm.ExecuteNonQuery().ToString();
+                sqlComm.ExecuteNonQuery();
             }
             finally
             {

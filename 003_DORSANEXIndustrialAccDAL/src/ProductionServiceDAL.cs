@@ -123,7 +123,7 @@ VALUES (@GProductionID, @Description, @GServiceId, @Quantity, @UnitPrice, @GSale
             // The returned row count is not used.
             try
             {
-                sqlcmd.ExecuteNonQuery().ToString();
+                sqlcmd.ExecuteNonQuery();
             }
             finally
             {

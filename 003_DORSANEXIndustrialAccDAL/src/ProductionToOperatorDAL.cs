@@ -101,7 +101,7 @@ p2oModel.EmpName = iDataReader[nameof(p2oModel.EmpName)].ToString();
             // The result of ToString is thrown away; the call only runs the insert.
             try
             {
-                command.ExecuteNonQuery().ToString();
+                command.ExecuteNonQuery();
             }
             finally
             {

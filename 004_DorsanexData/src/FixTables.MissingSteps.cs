@@ -1,5 +1,5 @@
-// Steps that SetNewDataChange lists but whose T-SQL no file of the first commit holds (no body,
-// no schema text, no caller that names their objects). Each sends nothing, so the list runs on
+// Steps that SetNewDataChange lists but whose T-SQL the program does not hold (no body, no
+// schema text, no caller that names their objects). Each sends nothing, so the list runs on
 // and every later step stays reachable.
 namespace Dorsanex.Data
 {

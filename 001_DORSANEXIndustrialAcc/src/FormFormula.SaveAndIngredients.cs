@@ -60,7 +60,7 @@ namespace DORSANEX.IndustrialAcc
             Formula.OrderNo = txtProductionOrder.Text;
             Formula.GCustomerID = new Guid(txtCustName.Tag.ToString());
             Formula.CustName = txtCustName.Text;
-            Formula.FormulaStatusCode = 1;
+            Formula.FormulaStatusCode = (Byte)EnumFormulaStatus.فعال;
              Formula.GKalaSecUnitID = new Guid(txtSecUnitName.Tag.ToString());
             Formula.SecUnitName = txtSecUnitName.Text ;
             Formula.SecUnitQuantity = decimal.Parse(txtSecUnitQuantity.Value.ToString());

@@ -313,7 +313,7 @@ namespace DORSANEX.IndustrialAcc
 
             // A status code of 1 is treated as active; any other value, including an unknown one,
             // flips to active.
-            if (mdl.FormulaStatusCode == 1) {
+            if (mdl.FormulaStatusCode == (Byte)EnumFormulaStatus.فعال) {
                 mdl.FormulaStatusCode = (Byte)EnumFormulaStatus.غیر_فعال;
                 mdl.FormulaStatusName = "غیر فعال";
             } else {

@@ -236,11 +236,11 @@ namespace DORSANEX.IndustrialAcc
 				foreach (ProductionLossProductModel PL in ProductionLossProductBS)
 				{
 					// Loss rows with a zero amount are dropped and never saved; a kind of 0 is
-					// treated as kind 1.
+					// treated as Lost.
 					if (PL.Amount == 0)
 						continue;
 					if (PL.ProductionLossKindId == 0)
-						PL.ProductionLossKindId = 1;
+						PL.ProductionLossKindId = (Byte)ProductionLossKind.Lost;
 					PL.GSaleRequestID = P.GSaleRequestID;
 					PL.SaleRequestNo = P.SaleRequestNo;
 					PL.SaleReqCustName = P.SaleReqCustName;

@@ -26,16 +26,15 @@ namespace DORSANEX.IndustrialAccModel
         /// </summary>
         public static decimal CTtoS(string hds)
         {
-            string ss = hds.Substring(0, 6);
-            string tt = hds.Substring(7, 2);
-            string ff = hds.Substring(10, 2);
+            string hoursText = hds.Substring(0, 6);
+            string minutesText = hds.Substring(7, 2);
+            string secondsText = hds.Substring(10, 2);
 
-            decimal h = Decimal.Parse(ss) * 3600;
-            decimal m = Decimal.Parse(tt) * 60;
-            decimal s = Decimal.Parse(ff);
+            decimal h = Decimal.Parse(hoursText) * 3600;
+            decimal m = Decimal.Parse(minutesText) * 60;
+            decimal s = Decimal.Parse(secondsText);
 
-            decimal x = h + m + s;
-            return x;
+            return h + m + s;
         }
 
         public static string CStoT(decimal secend)

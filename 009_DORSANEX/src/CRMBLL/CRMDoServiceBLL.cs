@@ -23,10 +23,10 @@ namespace DORSANEX.CRMBLL
         /// </summary>
         public CRMDoServiceModel Select(CRMDoServiceModel CRMDoServiceModel,string DatabaseName = "")
         {
-            CRMDoServiceModel CRMDoServicetanımla=new CRMDoServiceModel();
+            CRMDoServiceModel selectedModel=new CRMDoServiceModel();
             if (CRMDoServiceModel!=null)
-                CRMDoServicetanımla = CRMDoServiceDAL.Select(CRMDoServiceModel.GCRMDoServiceID, null, null, DatabaseName);
-            return CRMDoServicetanımla;
+                selectedModel = CRMDoServiceDAL.Select(CRMDoServiceModel.GCRMDoServiceID, null, null, DatabaseName);
+            return selectedModel;
         }
         public  List<CRMDoServiceModel> SelectAll(int accYear,string DatabaseName = "")
         {

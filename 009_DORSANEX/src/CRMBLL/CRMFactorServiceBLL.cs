@@ -51,8 +51,7 @@ namespace DORSANEX.CRMBLL
 
         public DataSet SelectAllByDataSet(int accYear, string DatabaseName = "")
         {
-            DataSet Result = null;
-            return Result;
+            return null;
         }
 
         private bool CanDelete(CRMFactorServiceModel CRMFactorServiceModel, string DatabaseName = "")

@@ -91,8 +91,7 @@ namespace DORSANEX.CRMBLL
         /// </summary>
         private bool CanDelete(CrmMarketingDetailModel crmmarketingdetailModel, string DatabaseName = "")
         {
-            bool result = true;
-            return result;
+            return true;
         }
         public void Delete(CrmMarketingDetailModel crmmarketingdetailModel, string DatabaseName = "")
         {

@@ -88,8 +88,7 @@ namespace DORSANEX.CRMBLL
         /// </summary>
         private bool CanDelete(CrmNoteToForsatForoshModel crmnotetoforsatforoshModel, string DatabaseName = "")
         {
-            bool result = true;
-            return result;
+            return true;
         }
         public void Delete(CrmNoteToForsatForoshModel crmnotetoforsatforoshModel, string DatabaseName = "")
         {

@@ -92,8 +92,7 @@ namespace DORSANEX.CRMBLL
         /// </summary>
         private bool CanDelete(CrmPotentialCustomerModel crmpotentialcustomerModel, string DatabaseName = "")
         {
-            bool result = true;
-            return result;
+            return true;
         }
         public void Delete(CrmPotentialCustomerModel crmpotentialcustomerModel, string DatabaseName = "")
         {

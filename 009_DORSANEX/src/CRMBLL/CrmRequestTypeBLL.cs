@@ -84,8 +84,7 @@ namespace DORSANEX.CRMBLL
         /// </summary>
         private bool CanDelete(CrmRequestTypeModel crmrequesttypeModel, string DatabaseName = "")
         {
-            bool result = true;
-            return result;
+            return true;
         }
         public void Delete(CrmRequestTypeModel crmrequesttypeModel, string DatabaseName = "")
         {

@@ -85,8 +85,7 @@ namespace DORSANEX.CRMBLL
         /// </summary>
         private bool CanDelete(CrmServiceModel crmserviceModel, string DatabaseName = "")
         {
-            bool result = true;
-            return result;
+            return true;
         }
         public void Delete(CrmServiceModel crmserviceModel, string DatabaseName = "")
         {

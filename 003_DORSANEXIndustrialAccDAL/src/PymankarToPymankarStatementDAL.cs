@@ -65,8 +65,7 @@ namespace DORSANEX.IndustrialAccDAL
             cmd.Parameters.AddWithValue("@GPymankarStatementID", PyTOPystatM.GPymankarStatementID);
             cmd.Parameters.AddWithValue("@GPersonToPymankarID", PyTOPystatM.GPersonToPymankarID);
             
-            Guid ReturnVal = new Guid(cmd.ExecuteScalar().ToString());
-            return ReturnVal;
+            return new Guid(cmd.ExecuteScalar().ToString());
         }
 
         /// <summary>

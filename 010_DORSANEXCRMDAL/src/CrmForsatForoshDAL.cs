@@ -260,8 +260,7 @@ namespace DORSANEX.CRMDAL
             cmd.CommandType = CommandType.StoredProcedure;
 
             cmd.Parameters.AddWithValue("@GCrmForsatForoshID", GcrmForsatForoshID);
-            IDataReader iDataReader = cmd.ExecuteReader();
-            return iDataReader;
+            return cmd.ExecuteReader();
         }
 
         public static void UpdatePriceList(Guid GCrmForsatForoshID, byte[] PriceList, string FileName,  SqlConnection SqlCon = null, SqlTransaction sqlTran = null, string DatabaseName = "")

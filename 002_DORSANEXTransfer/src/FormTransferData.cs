@@ -153,8 +153,8 @@ namespace DORSANEX.Transfer
             {
                 case 1:
                     {
-                        List<SaleFactorMasterModel> lstSrc = SaleFactorMasterDAL.SelectAll(int.Parse(CmbYear.Text), Src_uGuid, txtStartDate.Text.ToString(), txtEndDate.Text.ToString(), 0, new Guid(), null, 0, false, 0, SqlCon_Src, null, "");
-                        List<SaleFactorMasterModel> lstDst = SaleFactorMasterDAL.SelectAll(int.Parse(CmbDestYear.Text), Dst_uGuid, txtStartDate.Text.ToString(), txtEndDate.Text.ToString(), 0, new Guid(), null, 0, false, 0, SqlCon_dst, null, "");
+                        List<SaleFactorMasterModel> lstSrc = SaleFactorMasterDAL.SelectAll(int.Parse(CmbYear.Text), Src_uGuid, txtStartDate.Text, txtEndDate.Text, 0, new Guid(), null, 0, false, 0, SqlCon_Src, null, "");
+                        List<SaleFactorMasterModel> lstDst = SaleFactorMasterDAL.SelectAll(int.Parse(CmbDestYear.Text), Dst_uGuid, txtStartDate.Text, txtEndDate.Text, 0, new Guid(), null, 0, false, 0, SqlCon_dst, null, "");
                         SaleFactorBS.DataSource = GetDiference(lstSrc, lstDst);
                         break;
                     }

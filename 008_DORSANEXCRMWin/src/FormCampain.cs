@@ -191,7 +191,7 @@ namespace DORSANEX.CRM.Win
             // only checks the display text, so the text and Tag must be kept in step wherever
             // either is set.
             campainmodel.GCRMPriceListID                   = new Guid(txtCRMPriceListName.Tag.ToString());
-            campainmodel.CRMPriceListName                  = txtCRMPriceListName.Text.ToString();
+            campainmodel.CRMPriceListName                  = txtCRMPriceListName.Text;
             campainmodel.status                            = cbxStatus.SelectedIndex;
             DORSANEX.CRMBLL.CampainBLL campainbll = new DORSANEX.CRMBLL.CampainBLL();
             switch (m_currentFormMode)

@@ -239,9 +239,9 @@ namespace DORSANEX.IndustrialAcc
                 Itm.GKalaID = RecProduction.GProductId;
                 Itm.GInvID = RecProduction.GInvID;
                 // The production id is the GOperID under which DeleteProductions later deletes
-                // these movements with kind 150.
+                // these movements with kind Tolid.
                 Itm.GOperID =  AggregareToProduction.GProductionId;
-                Itm.OperKind = 150;
+                Itm.OperKind = (byte)enumOperKind.Tolid;
                 Itm.OperDate = RecProduction.ShamsiProductionDate;
                 Itm.RadyabiNo = "";
                 Itm.SefareshNo = "";
@@ -257,7 +257,7 @@ namespace DORSANEX.IndustrialAcc
                     Itm.GKalaID = Ingredients.GKalaId;
                     Itm.GInvID = Ingredients.GInvID;
                     Itm.GOperID = AggregareToProduction.GProductionId;
-                    Itm.OperKind = 150;
+                    Itm.OperKind = (byte)enumOperKind.Tolid;
                     Itm.OperDate = CmbProductionDate.Text;
                     Itm.RadyabiNo = "";
                     Itm.SefareshNo = "";
@@ -274,7 +274,7 @@ namespace DORSANEX.IndustrialAcc
                     Itm.GKalaID = LossProduce.GKalaId;
                     Itm.GInvID = LossProduce.GInvID;
                     Itm.GOperID = AggregareToProduction.GProductionId;
-                    Itm.OperKind = 150;
+                    Itm.OperKind = (byte)enumOperKind.Tolid;
                     Itm.OperDate = CmbProductionDate.Text;
                     Itm.RadyabiNo = "";
                     Itm.SefareshNo = "";
@@ -340,7 +340,7 @@ namespace DORSANEX.IndustrialAcc
                 Itm.GKalaID = FormulaRes.GProductId;
                 Itm.GInvID = FormulaRes.GInvID;
                 Itm.GOperID = new Guid();
-                Itm.OperKind = 150;
+                Itm.OperKind = (byte)enumOperKind.Tolid;
                 Itm.OperNo = "";
                 Itm.OperDate = CmbProductionDate.Text;
                 Itm.RadyabiNo = "";
@@ -354,7 +354,7 @@ namespace DORSANEX.IndustrialAcc
                     Itm.GKalaID = Ingredients.GKalaId;
                     Itm.GInvID = Ingredients.GInvID;
                     Itm.GOperID = new Guid();
-                    Itm.OperKind = 150;
+                    Itm.OperKind = (byte)enumOperKind.Tolid;
                     Itm.OperNo = "";
                     Itm.OperDate = CmbProductionDate.Text;
                     Itm.RadyabiNo = "";
@@ -370,7 +370,7 @@ namespace DORSANEX.IndustrialAcc
                     Itm.GKalaID = LossProduct.GKalaId;
                     Itm.GInvID = LossProduct.GInvID;
                     Itm.GOperID = new Guid();
-                    Itm.OperKind = 150;
+                    Itm.OperKind = (byte)enumOperKind.Tolid;
                     Itm.OperNo = "";
                     Itm.OperDate = CmbProductionDate.Text;
                     Itm.RadyabiNo = "";
@@ -383,7 +383,7 @@ namespace DORSANEX.IndustrialAcc
                         
             Kala BLL = new Kala();
             List<DORSANEX.CommonLibrary.ErrorEntity> LstErrMsg = new List<DORSANEX.CommonLibrary.ErrorEntity>();
-            List<DORSANEX.CommonLibrary.ErrorEntity> LstErrMsgVirtual = BLL.CheckVirtualMojoodi_ForTajmi(LstDeleteSanadKala, LstInsertSanadKala, CGolobalValue.year, 150, kind, ref LstErrMsg);
+            List<DORSANEX.CommonLibrary.ErrorEntity> LstErrMsgVirtual = BLL.CheckVirtualMojoodi_ForTajmi(LstDeleteSanadKala, LstInsertSanadKala, CGolobalValue.year, (int)enumOperKind.Tolid, kind, ref LstErrMsg);
             // Entries here mean stock is insufficient, and the save is stopped.
             if (LstErrMsgVirtual.Count > 0)
             {
@@ -404,7 +404,7 @@ namespace DORSANEX.IndustrialAcc
 
         /// <summary>
         /// Removes every production previously created for this master, together with its
-        /// centre-base links, waste rows, ingredient rows and kind 150 stock movements, and then
+        /// centre-base links, waste rows, ingredient rows and kind Tolid stock movements, and then
         /// the master-to-production link rows. This runs in every mode, including Delete.
         /// </summary>
         private void DeleteProductions()
@@ -417,7 +417,7 @@ namespace DORSANEX.IndustrialAcc
                 ProductionToCenterBaseDAL.DeleteByGProductionId(AggregareToProduction.GProductionId);
                 ProductionLossProductDAL.DeleteByProductionId(AggregareToProduction.GProductionId);
                 ProductionIngredientsDAL.DeleteByProductionId(AggregareToProduction.GProductionId);
-                SanadKalaData.DeleteSanadKalaByGOperID(AggregareToProduction.GProductionId, 150 );
+                SanadKalaData.DeleteSanadKalaByGOperID(AggregareToProduction.GProductionId, (byte)enumOperKind.Tolid );
                 ProductionDAL.Delete(AggregareToProduction.GProductionId);
             }
             IndAggregateProductionDAL.DeleteAggregareToProduction(CurrentIndAggregateProductionMaster.GIndAggregateProductionMasterId);
@@ -501,7 +501,7 @@ namespace DORSANEX.IndustrialAcc
                 }
 
                 // The stock movements for this production are the product in, each ingredient out
-                // and each waste item in. All share GOperID = production id and OperKind 150,
+                // and each waste item in. All share GOperID = production id and OperKind Tolid,
                 // which is how DeleteProductions finds them later.
                 List<SanadKalaEntity> LstInsertSanadKala = new List<SanadKalaEntity>();
                 SanadKalaEntity Itm = new SanadKalaEntity();
@@ -509,7 +509,7 @@ namespace DORSANEX.IndustrialAcc
                 Itm.GKalaID = RecProduction.GProductId;
                 Itm.GInvID = RecProduction.GInvID;
                 Itm.GOperID = RecProduction.GProductionId;
-                Itm.OperKind = 150;
+                Itm.OperKind = (byte)enumOperKind.Tolid;
                 Itm.OperNo = RecProduction.ProductionNo;
                 Itm.OperDate = AHelper.ToShamsi(RecProduction.ProductionDate);
                 Itm.RadyabiNo = RecProduction.RadyabiNo;
@@ -529,7 +529,7 @@ namespace DORSANEX.IndustrialAcc
                     Itm.GKalaID = Ingredients.GKalaId;
                     Itm.GInvID = Ingredients.GInvID;
                     Itm.GOperID = RecProduction.GProductionId;
-                    Itm.OperKind = 150;
+                    Itm.OperKind = (byte)enumOperKind.Tolid;
                     Itm.OperNo = RecProduction.ProductionNo;
                     Itm.OperDate = AHelper.ToShamsi(RecProduction.ProductionDate);
                     Itm.RadyabiNo = RecProduction.RadyabiNo;
@@ -551,7 +551,7 @@ namespace DORSANEX.IndustrialAcc
                     Itm.GKalaID = LossProduct.GKalaId;
                     Itm.GInvID = LossProduct.GInvID;
                     Itm.GOperID = RecProduction.GProductionId;
-                    Itm.OperKind = 150;
+                    Itm.OperKind = (byte)enumOperKind.Tolid;
                     Itm.OperNo = RecProduction.ProductionNo;
                     Itm.OperDate = AHelper.ToShamsi(RecProduction.ProductionDate);
                     Itm.RadyabiNo = RecProduction.RadyabiNo;

@@ -348,8 +348,8 @@ namespace DORSANEX.IndustrialAcc
             skala.GKalaID = Production.GProductId;
             skala.GInvID = Production.GInvID;
             skala.GOperID = Production.GProductionId;
-            // This value has to stay equal to the 150 passed to CheckVirtualMojoodi below.
-            skala.OperKind = (byte)150;
+            // This value has to stay equal to the kind passed to CheckVirtualMojoodi below.
+            skala.OperKind = (byte)enumOperKind.Tolid;
             skala.OperDate = Production.ShamsiProductionDate;
             skala.RadyabiNo = Production.RadyabiNo;
             skala.SefareshNo = Production.SefareshNo;
@@ -369,7 +369,7 @@ namespace DORSANEX.IndustrialAcc
                 skala.GKalaID = productionIngradient.GKalaId;
                 skala.GInvID = productionIngradient.GInvID;
                 skala.GOperID = productionIngradient.GProductionId;
-                skala.OperKind = (byte)150;
+                skala.OperKind = (byte)enumOperKind.Tolid;
                 skala.OperDate = Production.ShamsiProductionDate;
                 skala.RadyabiNo = productionIngradient.RadyabiNo;
                 skala.SefareshNo = productionIngradient.SefareshNo;
@@ -380,10 +380,10 @@ namespace DORSANEX.IndustrialAcc
             Inventory.Business.Kala oKala = new Inventory.Business.Kala();
 
             List<DORSANEX.CommonLibrary.ErrorEntity> lstWarn = new List<DORSANEX.CommonLibrary.ErrorEntity>();
-            // OperKind 150 here must match the OperKind set on each line above. The operation id
+            // OperKind Tolid here must match the OperKind set on each line above. The operation id
             // is read from ProductionBS.Current, not from the Production argument, so callers are
             // expected to pass the current row. lst_Shop is always empty here.
-            List<DORSANEX.CommonLibrary.ErrorEntity> lstNeg = oKala.CheckVirtualMojoodi(lst_Inventory, lst_Shop, DORSANEX.CommonLibrary.CGolobalValue.year, ((DORSANEX.IndustrialAccModel.ProductionModel)ProductionBS.Current).GProductionId, 150, kind, out lstWarn);
+            List<DORSANEX.CommonLibrary.ErrorEntity> lstNeg = oKala.CheckVirtualMojoodi(lst_Inventory, lst_Shop, DORSANEX.CommonLibrary.CGolobalValue.year, ((DORSANEX.IndustrialAccModel.ProductionModel)ProductionBS.Current).GProductionId, (int)enumOperKind.Tolid, kind, out lstWarn);
 
             if (lstNeg.Count > 0)
             {

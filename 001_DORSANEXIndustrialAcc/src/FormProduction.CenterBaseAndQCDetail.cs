@@ -220,7 +220,7 @@ namespace DORSANEX.IndustrialAcc
                 FMod = InventoryWin.FormMode.View;
             InvModel Inv = InvDAL.Select(new Guid(txtInv.Tag.ToString()), null, null, "");
             InventoryWin.FormSerials FS = new InventoryWin.FormSerials(Kala, Inv, GSecUnitID, SecUnitName,
-                CurrentProduction.LstKalaSerials, lstResultForm, FMod, (byte)150);
+                CurrentProduction.LstKalaSerials, lstResultForm, FMod, (int)enumOperKind.Tolid);
             if (FS.ShowDialog() == DialogResult.OK)
             {
                 #region CalcLstSerial

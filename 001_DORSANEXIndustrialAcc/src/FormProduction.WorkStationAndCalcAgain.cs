@@ -173,11 +173,11 @@ namespace DORSANEX.IndustrialAcc
             // prices the service at zero instead of raising an error.
             try
             {
-                decimal FromSecond = ((decimal.Parse(FromTime.Substring(0, 2))) * (decimal)3600) + ((decimal.Parse(FromTime.Substring(3, 2))) * (decimal)60) + decimal.Parse(FromTime.Substring(6, 2));
-                decimal ToSecond = ((decimal.Parse(ToTime.Substring(0, 2))) * (decimal)3600) + ((decimal.Parse(ToTime.Substring(3, 2))) * (decimal)60) + decimal.Parse(ToTime.Substring(6, 2));
+                decimal FromSecond = ((decimal.Parse(FromTime.Substring(0, 2))) * 3600) + ((decimal.Parse(FromTime.Substring(3, 2))) * 60) + decimal.Parse(FromTime.Substring(6, 2));
+                decimal ToSecond = ((decimal.Parse(ToTime.Substring(0, 2))) * 3600) + ((decimal.Parse(ToTime.Substring(3, 2))) * 60) + decimal.Parse(ToTime.Substring(6, 2));
                 // A ToTime earlier than FromTime gives a negative result; there is no wrap past
                 // midnight.
-                value = (ToSecond - FromSecond) / (decimal)3600;
+                value = (ToSecond - FromSecond) / 3600;
             }
             catch
             {
@@ -398,12 +398,12 @@ namespace DORSANEX.IndustrialAcc
                     // Per-unit seconds are scaled to the produced count and cut to a whole second,
                     // e.g. 200 units × 90 s / 10 per service quantity = 1800 s, which is
                     // 000000:30:00. A ServiceQuantity of zero throws DivideByZeroException.
-                    int iMF = (int)(TedadTolid * (decimal)item.MFSecound / item.ServiceQuantity);
+                    int iMF = (int)(TedadTolid * item.MFSecound / item.ServiceQuantity);
                     int ihr = iMF / 3600;
                     int imin = (iMF - ihr * 3600) / 60;
                     int isec = (iMF - ihr * 3600 - imin * 60);
                     EntityPTCB.MachineFunction = ihr.ToString().PadLeft(6, '0') + ":" + imin.ToString().PadLeft(2, '0') + ":" + isec.ToString().PadLeft(2, '0');
-                    int iPF = (int)(TedadTolid * (decimal)item.PFSecound / item.ServiceQuantity);
+                    int iPF = (int)(TedadTolid * item.PFSecound / item.ServiceQuantity);
                     ihr = iPF / 3600;
                     imin = (iPF - ihr * 3600) / 60;
                     isec = (iPF - ihr * 3600 - imin * 60);
@@ -426,7 +426,7 @@ namespace DORSANEX.IndustrialAcc
         /// <summary>
         /// Builds the stock movements this production would post and checks them against stock, net
         /// of the movements in LstDeleteSanadKala being replaced. Products and waste are inbound
-        /// (Varede) and ingredients are outbound (Sadere), all under operation kind 150. A hard
+        /// (Varede) and ingredients are outbound (Sadere), all under operation kind Tolid. A hard
         /// shortage blocks the save; items that would only turn negative are warned about, and the
         /// save still goes ahead.
         /// </summary>
@@ -446,7 +446,7 @@ namespace DORSANEX.IndustrialAcc
                 en.RadyabiNo = item.RadyabiNo;
                 en.GInvID = new Guid(txtInv.Tag.ToString());
                 en.GOperID = m_ProductionId;
-                en.OperKind = 150;
+                en.OperKind = (byte)enumOperKind.Tolid;
                 en.OperDate = txtDate.Text;
                 en.Varede = item.Amount;
                 LstForCheck.Add(en);
@@ -460,7 +460,7 @@ namespace DORSANEX.IndustrialAcc
                 en.GKalaID = item.GKalaId;
                 en.GInvID = item.GInvID;
                 en.GOperID = m_ProductionId;
-                en.OperKind = 150;
+                en.OperKind = (byte)enumOperKind.Tolid;
                 en.OperDate = txtDate.Text;
                 en.RadyabiNo = item.RadyabiNo;
                 en.SefareshNo = item.SefareshNo;
@@ -477,7 +477,7 @@ namespace DORSANEX.IndustrialAcc
                 en.GKalaID = item.GKalaId;
                 en.GInvID = item.GInvID;
                 en.GOperID = m_ProductionId;
-                en.OperKind = 150;
+                en.OperKind = (byte)enumOperKind.Tolid;
                 en.OperDate = txtDate.Text;
                 en.RadyabiNo = item.RadyabiNo;
                 en.SefareshNo = item.SefareshNo;
@@ -508,7 +508,7 @@ namespace DORSANEX.IndustrialAcc
 
             Inventory.Business.Kala BLL = new Inventory.Business.Kala();
             List<DORSANEX.CommonLibrary.ErrorEntity> LstErr = new List<DORSANEX.CommonLibrary.ErrorEntity>();
-            List<DORSANEX.CommonLibrary.ErrorEntity> LstNegativeMojoodi = BLL.CheckVirtualMojoodi(this.LstDeleteSanadKala, LstForCheck, CGolobalValue.year, m_ProductionId, 150, kind, ref LstErr, "");
+            List<DORSANEX.CommonLibrary.ErrorEntity> LstNegativeMojoodi = BLL.CheckVirtualMojoodi(this.LstDeleteSanadKala, LstForCheck, CGolobalValue.year, m_ProductionId, (int)enumOperKind.Tolid, kind, ref LstErr, "");
             if (LstNegativeMojoodi.Count > 0)
             {
                 DORSANEX.CommonLibrary.FMessageBox.Show("موجودی کالاهای ذیل برای انجام این عملیات کافی نمیباشد", "کمبود موجودی کالا", MessageBoxIcon.Hand, LstNegativeMojoodi, true);
@@ -542,7 +542,7 @@ namespace DORSANEX.IndustrialAcc
                 en.GKalaID = new Guid(this.txtKalaNo.Tag.ToString());
                 en.GInvID = new Guid(txtInv.Tag.ToString());
                 en.GOperID = m_ProductionId;
-                en.OperKind = 150;
+                en.OperKind = (byte)enumOperKind.Tolid;
                 en.OperDate = txtDate.Text;
                 en.RadyabiNo = txtRadyabiNo.Text;
                 en.SefareshNo = txtSefareshNo.Text;
@@ -558,7 +558,7 @@ namespace DORSANEX.IndustrialAcc
                 en.GKalaID = item.GKalaId;
                 en.GInvID = item.GInvID;
                 en.GOperID = m_ProductionId;
-                en.OperKind = 150;
+                en.OperKind = (byte)enumOperKind.Tolid;
                 en.OperDate = txtDate.Text;
                 en.RadyabiNo = item.RadyabiNo;
                 en.SefareshNo = item.SefareshNo;
@@ -575,7 +575,7 @@ namespace DORSANEX.IndustrialAcc
                 en.GKalaID = item.GKalaId;
                 en.GInvID = item.GInvID;
                 en.GOperID = m_ProductionId;
-                en.OperKind = 150;
+                en.OperKind = (byte)enumOperKind.Tolid;
                 en.OperDate = txtDate.Text;
                 en.RadyabiNo = item.RadyabiNo;
                 en.SefareshNo = item.SefareshNo;
@@ -583,7 +583,7 @@ namespace DORSANEX.IndustrialAcc
                 en.Varede = item.Amount;
                 this.LstDeleteSanadKala.Add(en);
             }
-            // QC mode adds an outbound of the loss amount against the main product under kind 150,
+            // QC mode adds an outbound of the loss amount against the main product under kind Tolid,
             // not kind 136.
             if (ForQC && FMode != FormMode.Insert)
             {
@@ -592,7 +592,7 @@ namespace DORSANEX.IndustrialAcc
                 en.GKalaID = new Guid(this.txtKalaNo.Tag.ToString());
                 en.GInvID = new Guid(txtInv.Tag.ToString());
                 en.GOperID = m_ProductionId;
-                en.OperKind = 150;
+                en.OperKind = (byte)enumOperKind.Tolid;
                 en.OperDate = txtDate.Text;
                 en.RadyabiNo = txtRadyabiNo.Text;
                 en.SefareshNo = txtSefareshNo.Text;

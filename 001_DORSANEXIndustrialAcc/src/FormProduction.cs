@@ -459,9 +459,9 @@ namespace DORSANEX.IndustrialAcc
             ProductionToOperatorBS.DataSource = ProductionToOperatorDAL.SelectAllByProductionId(CurrentProduction.GProductionId);
             ProductionServiceBS.DataSource = ProductionServiceDAL.SelectAllByProductionId(CurrentProduction.GProductionId);
             ProductionKardexBS.DataSource = ProductionKardexDAL.SelectAllByProductionId(CurrentProduction.GProductionId);
-            // Serials are fetched per warehouse and year for operation code 150 and then filtered
+            // Serials are fetched per warehouse and year for operation code Tolid and then filtered
             // by item. The produced item keeps only rows whose GKalaID matches the product.
-            List<KalaSerialModel> LstSerials = KalaSerialDAL.SelectAllByOperation(CurrentProduction.GProductionId, CurrentProduction.GInvID, CGolobalValue.year, 150);
+            List<KalaSerialModel> LstSerials = KalaSerialDAL.SelectAllByOperation(CurrentProduction.GProductionId, CurrentProduction.GInvID, CGolobalValue.year, (byte)enumOperKind.Tolid);
             productionModel.LstKalaSerials = LstSerials.Where(p => p.GKalaID == CurrentProduction.GProductId).ToList();
             // The filtered list is copied onto CurrentProduction as well, so it holds the serials
             // even when it was not replaced by the loaded model.
@@ -472,13 +472,13 @@ namespace DORSANEX.IndustrialAcc
             // constructor. Each line issues its own query.
             foreach (ProductionIngredientsModel item in ProductionIngredientsBS)
             {
-                LstSerials = KalaSerialDAL.SelectAllByOperation(CurrentProduction.GProductionId, item.GInvID, CGolobalValue.year, 150);
+                LstSerials = KalaSerialDAL.SelectAllByOperation(CurrentProduction.GProductionId, item.GInvID, CGolobalValue.year, (byte)enumOperKind.Tolid);
                 item.LstKalaSerials = LstSerials.Where(p => p.GKalaID == item.GKalaId && p.GInvID == item.GInvID).ToList();
             }
             List<LossToOperatorEntity> _ListLossToOperator = LossToOperatorDAL.SelectAllByGProductionId(CurrentProduction.GProductionId);
             foreach (ProductionLossProductModel item in ProductionLossProductBS)
             {
-                LstSerials = KalaSerialDAL.SelectAllByOperation(CurrentProduction.GProductionId, item.GInvID, CGolobalValue.year, 150);
+                LstSerials = KalaSerialDAL.SelectAllByOperation(CurrentProduction.GProductionId, item.GInvID, CGolobalValue.year, (byte)enumOperKind.Tolid);
                 // Lines are matched on both item and warehouse, so the same item in two warehouses
                 // does not share serials.
                 item.LstKalaSerials = LstSerials.Where(p => p.GKalaID == item.GKalaId && p.GInvID == item.GInvID).ToList();

@@ -64,7 +64,7 @@ namespace DORSANEX.IndustrialAcc
                         ((ProductionIngredientsModel)ProductionIngredientsBS.Current).GKalaId = K.KalaSelect.GKalaID;
                         ((ProductionIngredientsModel)ProductionIngredientsBS.Current).KalaName = K.KalaSelect.KalaName;
                         ((ProductionIngredientsModel)ProductionIngredientsBS.Current).Effective = K.KalaSelect.Effective;
-                        ((ProductionIngredientsModel)ProductionIngredientsBS.Current).Scale = (decimal)K.KalaSelect.SCALE;
+                        ((ProductionIngredientsModel)ProductionIngredientsBS.Current).Scale = K.KalaSelect.SCALE;
                         ((ProductionIngredientsModel)ProductionIngredientsBS.Current).KalaUnitName = K.KalaSelect.vahed1;
                         ((ProductionIngredientsModel)ProductionIngredientsBS.Current).KalaNo = K.KalaSelect.KalaNo;
                         ((ProductionIngredientsModel)ProductionIngredientsBS.Current).FaniNo = K.KalaSelect.FaniNo;
@@ -269,7 +269,7 @@ namespace DORSANEX.IndustrialAcc
                     ((ProductionIngredientsModel)ProductionIngredientsBS.Current).GKalaId = K.KalaSelect.GKalaID;
                     ((ProductionIngredientsModel)ProductionIngredientsBS.Current).KalaName = K.KalaSelect.KalaName;
                     ((ProductionIngredientsModel)ProductionIngredientsBS.Current).Effective = K.KalaSelect.Effective;
-                    ((ProductionIngredientsModel)ProductionIngredientsBS.Current).Scale = (decimal)K.KalaSelect.SCALE;
+                    ((ProductionIngredientsModel)ProductionIngredientsBS.Current).Scale = K.KalaSelect.SCALE;
                     ((ProductionIngredientsModel)ProductionIngredientsBS.Current).KalaUnitName = K.KalaSelect.vahed1;
                     ((ProductionIngredientsModel)ProductionIngredientsBS.Current).KalaNo = K.KalaSelect.KalaNo;
                     ((ProductionIngredientsModel)ProductionIngredientsBS.Current).FaniNo = K.KalaSelect.FaniNo;
@@ -363,9 +363,9 @@ namespace DORSANEX.IndustrialAcc
             }
             else return false;
 
-            // A missing or zero loss kind defaults to 1 instead of blocking the row.
+            // A missing or zero loss kind defaults to Lost instead of blocking the row.
             if (grdProductionLossProduct.GetValue("ProductionLossKindId") == null || grdProductionLossProduct.GetValue("ProductionLossKindId").ToString() == string.Empty || grdProductionLossProduct.GetValue("ProductionLossKindId").ToString() == "0")
-                grdProductionLossProduct.SetValue("ProductionLossKindId", 1);
+                grdProductionLossProduct.SetValue("ProductionLossKindId", (int)ProductionLossKind.Lost);
 
             if (grdProductionLossProduct.GetValue("Amount") == null || grdProductionLossProduct.GetValue("Amount").ToString() == string.Empty || grdProductionLossProduct.GetValue("Amount").ToString() == "0")
                 return false;

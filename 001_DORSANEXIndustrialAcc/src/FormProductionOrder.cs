@@ -209,9 +209,9 @@ namespace DORSANEX.IndustrialAcc
                 // request without clearing first adds its lines alongside the earlier ones.
                 foreach (var item in f.SaleRequestMaster.LstSaleRequestDetail)
                 {
-                    // When the system type is 0, only request lines in the approved status are
+                    // When the system type is Argess, only request lines in the approved status are
                     // copied. Other system types copy every line.
-                    if(AHelper.SystemType == (Aplus)0 && item.SaleRequestDetailStatusCode != (byte)BuyAndSale.RequestStatus.TaeedDarkhast)
+                    if(AHelper.SystemType == Aplus.Argess && item.SaleRequestDetailStatusCode != (byte)BuyAndSale.RequestStatus.TaeedDarkhast)
                     {
                         continue;
                     }
@@ -253,10 +253,10 @@ namespace DORSANEX.IndustrialAcc
         /// </summary>
         private void CheckSaleRequest()
         {
-            // The grid lock below applies only when AHelper.SystemType is 0. Other system types
+            // The grid lock below applies only when AHelper.SystemType is Argess. Other system types
             // keep whatever the designer and DeleteInitForm set. Delete and View modes are not
             // opened here, only locked below.
-            if (AHelper.SystemType != (Aplus)0) return;
+            if (AHelper.SystemType != Aplus.Argess) return;
             if (_showFormMode != FormMode.Delete && _showFormMode != FormMode.View)
             {
                 this.GrdDetail.AllowAddNew = InheritableBoolean.True;
@@ -592,7 +592,7 @@ namespace DORSANEX.IndustrialAcc
                 else
                     ProductionOrderDetail = ((ProductionOrderDetailModel)ProductionOrderDetailBS.Current);
 
-                BuyAndSale.FormTakmilDetail f = new BuyAndSale.FormTakmilDetail(KalaNo, KalaName, ProductionOrderDetail.TakmilDetail, mode, 150);
+                BuyAndSale.FormTakmilDetail f = new BuyAndSale.FormTakmilDetail(KalaNo, KalaName, ProductionOrderDetail.TakmilDetail, mode, (int)BuyAndSale.TakmilDetailOperKindCode.ProductionOrder);
                 if (f.ShowDialog() == DialogResult.OK)
                 {
                     // A fresh model is built and the 26 fields are copied one by one, so the row
@@ -849,7 +849,7 @@ namespace DORSANEX.IndustrialAcc
             
             // The master extra details are keyed by order number and customer name. In View mode
             // they are opened read-only.
-            BuyAndSale.FormTakmilDetail f = new BuyAndSale.FormTakmilDetail(txtOrderNo.Text, txtCustName.Text, this.MasterTakmilDetail, mode, 150);
+            BuyAndSale.FormTakmilDetail f = new BuyAndSale.FormTakmilDetail(txtOrderNo.Text, txtCustName.Text, this.MasterTakmilDetail, mode, (int)BuyAndSale.TakmilDetailOperKindCode.ProductionOrder);
             if (f.ShowDialog() == DialogResult.OK)
             {
                 // Unlike the line details, the dialog's object is kept as-is rather than copied.

@@ -96,9 +96,9 @@ namespace DORSANEX.IndustrialAcc
             // status, not the copy held by the grid, which may be stale if another user changed
             // it.
             model = ProductionOrderDAL.Select(model.GProductionOrderId);
-            // Only an order with status 1 can be edited. The same rule holds for delete, approve
+            // Only an order with status Shode can be edited. The same rule holds for delete, approve
             // and cancel. Return from approval needs status 2.
-            if (model.OrderStatusCode != 1)
+            if (model.OrderStatusCode != (byte)Orderstatus.Shode)
             {
                 FMessageBox.Show("این سفارش قابل ویرایش نمی باشد.", "خطا", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
@@ -166,7 +166,7 @@ namespace DORSANEX.IndustrialAcc
                 return;
             ProductionOrderModel model = (ProductionOrderModel) ProductionOrderBS.Current;
             model = ProductionOrderDAL.Select(model.GProductionOrderId);
-            if (model.OrderStatusCode != 1)
+            if (model.OrderStatusCode != (byte)Orderstatus.Shode)
             {
                 FMessageBox.Show("این سفارش قابل حذف نمی باشد.", "خطا", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
@@ -324,7 +324,7 @@ namespace DORSANEX.IndustrialAcc
             ProductionOrderModel model = (ProductionOrderModel)ProductionOrderBS.Current;
             model = ProductionOrderDAL.Select(model.GProductionOrderId);
 
-            if (model.OrderStatusCode != 1)
+            if (model.OrderStatusCode != (byte)Orderstatus.Shode)
             {
                 FMessageBox.Show("این سفارش قابل تائید نمی باشد.", "خطا", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
@@ -350,7 +350,7 @@ namespace DORSANEX.IndustrialAcc
             ProductionOrderModel model = (ProductionOrderModel)ProductionOrderBS.Current;
             model = ProductionOrderDAL.Select(model.GProductionOrderId);
 
-            if (model.OrderStatusCode != 1)
+            if (model.OrderStatusCode != (byte)Orderstatus.Shode)
             {
                 FMessageBox.Show("این سفارش قابل ابطال نمی باشد.", "خطا", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
@@ -390,7 +390,7 @@ namespace DORSANEX.IndustrialAcc
 
             }
 
-            model.OrderStatusCode = 1;
+            model.OrderStatusCode = (byte)Orderstatus.Shode;
             model.GReturnOkBy = CGolobalValue.GUCode;
             model.ReturnOkDate = AHelper.ToShamsi(DateTime.Now);
             ProductionOrderDAL.Update(model);

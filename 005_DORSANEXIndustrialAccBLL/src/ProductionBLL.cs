@@ -361,7 +361,7 @@ namespace DORSANEX.IndustrialAccBLL
             sanadKalaEntity.SecUnitVarede = Production.SecUnitQuantity;
             // The finished-product receipt is added only when the real amount is above zero. A run
             // with no output posts only the ingredient issues and the waste.
-            if (sanadKalaEntity.Varede > (decimal)0) SanadKalalst.Add(sanadKalaEntity);
+            if (sanadKalaEntity.Varede > 0) SanadKalalst.Add(sanadKalaEntity);
             foreach (var item in Production.LstProductionIngredients)
             {
                 // Ingredients with a zero amount post no stock movement, although they are still
@@ -407,9 +407,9 @@ namespace DORSANEX.IndustrialAccBLL
                 sanadKalaEntity.GKalaSecUnitID = item.GKalaSecUnitID;
                 sanadKalaEntity.SecUnitSadere = 0;
                 sanadKalaEntity.SecUnitVarede = item.SecUnitQuantity;
-                if (item.ProductionLossKindId == 1)
+                if (item.ProductionLossKindId == (int)ProductionLossKind.Lost)
                 {
-                    // For waste of kind 1, the unit price is the cost divided by the quantity. For
+                    // For waste of kind Lost, the unit price is the cost divided by the quantity. For
                     // example, a cost of 1200 over an amount of 4 gives 300 per unit. The zero
                     // check a few lines up means Amount is never 0 here.
                     sanadKalaEntity.UnitPrice = item.Cost / item.Amount;
@@ -436,12 +436,12 @@ namespace DORSANEX.IndustrialAccBLL
             SanadModel.GOperID = Production.GProductionId;
             SanadModel.Status = "0";
             SanadModel.FinancialYear = Production.FinancialYear;
-            ((ArgessAccModel.BaseEntity)SanadModel).CreatedBy = Production.GCreatedBy;
-            ((ArgessAccModel.BaseEntity)SanadModel).CreatedDate = Production.CreatedDate;
-            ((ArgessAccModel.BaseEntity)SanadModel).LastUpdatedBy = Production.GLastUpdatedBy;
-            ((ArgessAccModel.BaseEntity)SanadModel).LastUpdatedDate = Production.LastUpdatedDate;
-            ((ArgessAccModel.BaseEntity)SanadModel).OkBy = new Guid();
-            ((ArgessAccModel.BaseEntity)SanadModel).OkDate = "";
+            SanadModel.CreatedBy = Production.GCreatedBy;
+            SanadModel.CreatedDate = Production.CreatedDate;
+            SanadModel.LastUpdatedBy = Production.GLastUpdatedBy;
+            SanadModel.LastUpdatedDate = Production.LastUpdatedDate;
+            SanadModel.OkBy = new Guid();
+            SanadModel.OkDate = "";
 
             List<SanadradModel> lstSanadrad = new List<SanadradModel>();
 
@@ -503,7 +503,7 @@ namespace DORSANEX.IndustrialAccBLL
             {
                 // The credit check runs only when the system type is Argess, and it runs before
                 // the insert.
-                if (AHelper.SystemType == Aplus.Argess) ArgessAccData.SanadData.CheckCredSanad(SanadModel, (byte)1, SqlCon, SqlTran, DatabaseName);
+                if (AHelper.SystemType == Aplus.Argess) ArgessAccData.SanadData.CheckCredSanad(SanadModel, (byte)AccKindEnum.NonSpecific, SqlCon, SqlTran, DatabaseName);
                 GSanadID = ArgessAccData.SanadData.Insert(SanadModel, SqlCon, SqlTran, DatabaseName);
             }
             else ArgessAccData.SanadData.Delete(SanadModel.GSanadID, Production.GLastUpdatedBy, SqlCon, SqlTran, DatabaseName);

@@ -45,7 +45,7 @@ namespace DORSANEX.IndustrialAccBLL
                     // Sales request detail lines change status only when the order is linked to a
                     // request. The update matches each detail by its GKalaID.
                     if (ProductionOrder.GSaleRequestID != default(Guid))
-                        SaleRequestDetailDAL.UpdateStatusByKala(ProductionOrder.GSaleRequestID, d.GKalaID, (byte)4, decimal.Zero, cn, sqlTran);
+                        SaleRequestDetailDAL.UpdateStatusByKala(ProductionOrder.GSaleRequestID, d.GKalaID, 4, decimal.Zero, cn, sqlTran);
                 }
                 // This runs even when GSaleRequestID is empty, so the data layer receives an empty
                 // key in that case.
@@ -120,7 +120,7 @@ namespace DORSANEX.IndustrialAccBLL
                     TakmilDetailDAL.Insert(d.TakmilDetail, cn, sqlTran);
 
                     if (ProductionOrder.GSaleRequestID != default(Guid))
-                        SaleRequestDetailDAL.UpdateStatusByKala(ProductionOrder.GSaleRequestID, d.GKalaID, (byte)4, decimal.Zero, cn, sqlTran);
+                        SaleRequestDetailDAL.UpdateStatusByKala(ProductionOrder.GSaleRequestID, d.GKalaID, 4, decimal.Zero, cn, sqlTran);
                 }
                 SaleRequestMasterDAL.UpdateStatus(ProductionOrder.GSaleRequestID, 2, ProductionOrder.GCreatedBy, "", cn, sqlTran);
                 
@@ -160,7 +160,7 @@ namespace DORSANEX.IndustrialAccBLL
                     TakmilDetailDAL.Delete(d.GProductionOrderDetailID, cn, sqlTran, "");
 
                     if (ProductionOrder.GSaleRequestID != default(Guid))
-                        SaleRequestDetailDAL.UpdateStatusByKala(ProductionOrder.GSaleRequestID, d.GKalaID, (byte)2, decimal.Zero, cn, sqlTran);
+                        SaleRequestDetailDAL.UpdateStatusByKala(ProductionOrder.GSaleRequestID, d.GKalaID, (byte)BuyAndSale.RequestStatus.TaeedDarkhast, decimal.Zero, cn, sqlTran);
                 }
                 SaleRequestMasterDAL.UpdateStatus(ProductionOrder.GSaleRequestID, 1, Guid.Empty, "", cn, sqlTran);
 

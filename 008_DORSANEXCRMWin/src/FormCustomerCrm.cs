@@ -1108,12 +1108,12 @@ namespace DORSANEX.CRM.Win
         }
 
         /// <summary>
-        /// Only applies when SystemType is 0. The surname box widens by the company box width plus
+        /// Only applies when SystemType is Argess. The surname box widens by the company box width plus
         /// the 2 px gap: 185 + 106 + 2 = 293, so it fills the space the hidden company box leaves.
         /// </summary>
         private void rdHaghighi_CheckedChanged(object sender, EventArgs e)
         {
-            if (AHelper.SystemType != 0)
+            if (AHelper.SystemType != Aplus.Argess)
                 return;
             if (rdHaghighi.Checked)
             {

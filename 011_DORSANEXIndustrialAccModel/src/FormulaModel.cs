@@ -65,7 +65,7 @@ namespace DORSANEX.IndustrialAccModel
         /// including 0, gives the second. A name set here is stored in _FormulaStatusName but never
         /// returned, so change FormulaStatusCode to change the status.
         /// </summary>
-        public string FormulaStatusName { get => FormulaStatusCode == 1 ? "فعال" : "غیرفعال"; set => _FormulaStatusName = value; }
+        public string FormulaStatusName { get => FormulaStatusCode == (byte)EnumFormulaStatus.فعال ? "فعال" : "غیرفعال"; set => _FormulaStatusName = value; }
         public string InvCode { get; set; }
         public string InvName { get; set; }
         public string ProductUnit { get; set; }

@@ -327,7 +327,7 @@ namespace DORSANEX.IndustrialAcc
             List<ErrorEntity> lstCheckMojodiIsa = new List<ErrorEntity>();
             // lstmanfi lists shortages that block the operation. lstCheckMojodiIsa is filled
             // through ref and lists items that would go negative but are only warned about.
-            List<ErrorEntity> lstmanfi = kala.CheckVirtualMojoodi(LstDeleteSanadKala, LstMojodiKomykiTrue, CGolobalValue.year,GetKalaFromPymankar.GGetKalaFromPymankarID, (int)GetKalaFromPymankar.OperKind, kind, ref lstCheckMojodiIsa);
+            List<ErrorEntity> lstmanfi = kala.CheckVirtualMojoodi(LstDeleteSanadKala, LstMojodiKomykiTrue, CGolobalValue.year,GetKalaFromPymankar.GGetKalaFromPymankarID, GetKalaFromPymankar.OperKind, kind, ref lstCheckMojodiIsa);
             if (lstmanfi.Count > 0)
             {
                 FMessageBox.Show("موجودی کالاهای ذیل برای انجام این عملیات کافی نمیباشد", "کمبود موجودی کالا", MessageBoxIcon.Error, lstmanfi);

@@ -181,8 +181,8 @@ namespace DORSANEX.IndustrialAcc
 
             decimal _diffAmount = _inAmount - _outAmount;
 
-            this.txtStAmount.Value = _diffAmount / (decimal)_KalaModel.SCALE;
-            this.txtDifference.Value = (_diffAmount / (decimal)_KalaModel.SCALE) - Decimal.Parse(this.txtAmount.Value.ToString());
+            this.txtStAmount.Value = _diffAmount / _KalaModel.SCALE;
+            this.txtDifference.Value = (_diffAmount / _KalaModel.SCALE) - Decimal.Parse(this.txtAmount.Value.ToString());
         }
 
 

@@ -82,7 +82,7 @@ namespace DORSANEX.IndustrialAcc
                                 ((ProductionLossProductModel) ProductionLossProductBS.Current).KalaName =
                                     openFormkala.KalaSelect.KalaName;
                                 ((ProductionLossProductModel) ProductionLossProductBS.Current).Scale =
-                                    (decimal) (openFormkala.KalaSelect.SCALE);
+                                    openFormkala.KalaSelect.SCALE;
                                 ((ProductionLossProductModel) ProductionLossProductBS.Current).Effective =
                                     openFormkala.KalaSelect.Effective;
                                 ((ProductionLossProductModel) ProductionLossProductBS.Current).KalaUnitName =
@@ -101,7 +101,7 @@ namespace DORSANEX.IndustrialAcc
                             // not yet a record keeps it until RecordAdded.
                             ProductionLossProduct.GKalaId = openFormkala.KalaSelect.GKalaID;
                             ProductionLossProduct.KalaName = openFormkala.KalaSelect.KalaName;
-                            ProductionLossProduct.Scale = (decimal) (openFormkala.KalaSelect.SCALE);
+                            ProductionLossProduct.Scale = openFormkala.KalaSelect.SCALE;
                             ProductionLossProduct.Effective = openFormkala.KalaSelect.Effective;
                             ProductionLossProduct.KalaUnitName = openFormkala.KalaSelect.vahed1;
                             ProductionLossProduct.KalaNo = openFormkala.KalaSelect.KalaNo;
@@ -572,7 +572,7 @@ namespace DORSANEX.IndustrialAcc
                         ((ProductionLossProductModel) ProductionLossProductBS.Current).Effective =
                             openFormkala.KalaSelect.Effective;
                         ((ProductionLossProductModel) ProductionLossProductBS.Current).Scale =
-                            (decimal) (openFormkala.KalaSelect.SCALE);
+                            openFormkala.KalaSelect.SCALE;
                         ((ProductionLossProductModel) ProductionLossProductBS.Current).KalaUnitName =
                             openFormkala.KalaSelect.vahed1;
                         ((ProductionLossProductModel) ProductionLossProductBS.Current).KalaNo =

@@ -524,8 +524,8 @@ namespace DORSANEX.IndustrialAcc
                     // Status 2 marks the report as confirmed. Every check that blocks edit, delete
                     // or serials tests StatusCode > 1. The grid row is updated in place so no
                     // reload is needed.
-                    ProductionDAL.UpdateStatus(Production, (Byte)2, null, null, "");
-                    ((ProductionModel)ProductionBS.Current).StatusCode = (Byte)2;
+                    ProductionDAL.UpdateStatus(Production, 2, null, null, "");
+                    ((ProductionModel)ProductionBS.Current).StatusCode = 2;
                     ((ProductionModel)ProductionBS.Current).StatusName = "تائید شده";
                     GrdProduction.Refetch();
                 }
@@ -547,8 +547,8 @@ namespace DORSANEX.IndustrialAcc
             {
                 // Unlike confirmation, this uses the grid's copy of the record without reloading
                 // it.
-                ProductionDAL.UpdateStatus(Production, (Byte)1, null, null, "");
-                ((ProductionModel)ProductionBS.Current).StatusCode = (Byte)1;
+                ProductionDAL.UpdateStatus(Production, 1, null, null, "");
+                ((ProductionModel)ProductionBS.Current).StatusCode = 1;
                 ((ProductionModel)ProductionBS.Current).StatusName = "ثبت شده";
                 GrdProduction.Refetch();
             }

@@ -833,7 +833,7 @@ namespace DORSANEX.Transfer
             Fact.LstSaleFactorDetail = SaleFactorDetailDAL.SelectBySaleFactorMasterID(SaleFactorMaster.GSaleFactorMasterID, false, SqlCon_Src);
             Fact.LstSaleFactorDetailElement = SaleFactorDetailElementDAL.SelectAllBySaleFactorId(SaleFactorMaster.GSaleFactorMasterID, SqlCon_Src);
             Fact.LstSaleFactorElement = SaleFactorElementDAL.SelectBySaleFactorMasterID(SaleFactorMaster.GSaleFactorMasterID, SqlCon_Src);
-            Fact.LstSaleFactorToVisitor = SaleFactorToVisitorDAL.SelectAllByGSaleFactorId(SaleFactorMaster.GSaleFactorMasterID, (byte)1, SqlCon_Src);
+            Fact.LstSaleFactorToVisitor = SaleFactorToVisitorDAL.SelectAllByGSaleFactorId(SaleFactorMaster.GSaleFactorMasterID, 1, SqlCon_Src);
 
             if (ChkBranch.Checked)
                 Fact.GBranchID = GBranchId;
@@ -850,7 +850,7 @@ namespace DORSANEX.Transfer
                 Fact.SaleFactorNo = SaleFactorMaster.LegalNo;
 
             Fact.NeedToEdit = true;
-            Fact.MabnaKind = (byte)1;
+            Fact.MabnaKind = 1;
             Fact.GMabnaOperID = new Guid();
 
             try

@@ -17,7 +17,7 @@ namespace DORSANEX.IndustrialAccDAL
         private static IndKalaSerialRingStatusModel ConvertDataRowToObject(IDataReader iDataReader)
         {
             IndKalaSerialRingStatusModel indKalaSerialRingStatusModel = new IndKalaSerialRingStatusModel();
-            if (iDataReader["KalaSerialRingStatusCode"] != (object)DBNull.Value) indKalaSerialRingStatusModel.KalaSerialRingStatusCode = byte.Parse(iDataReader["KalaSerialRingStatusCode"].ToString());
+            if (iDataReader["KalaSerialRingStatusCode"] != DBNull.Value) indKalaSerialRingStatusModel.KalaSerialRingStatusCode = byte.Parse(iDataReader["KalaSerialRingStatusCode"].ToString());
             indKalaSerialRingStatusModel.KalaSerialRingStatusName = iDataReader["KalaSerialRingStatusName"].ToString();
             return indKalaSerialRingStatusModel;
         }

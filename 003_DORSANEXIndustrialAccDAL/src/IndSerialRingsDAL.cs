@@ -28,15 +28,15 @@ namespace DORSANEX.IndustrialAccDAL
 
             // The value is read as text and parsed. A column type that does not print as a GUID or
             // an integer throws here rather than being skipped.
-            if (iDataReader["GIndSerialRingsID"] != (object)DBNull.Value) indKalaSerialringsModel.GIndSerialRingsID = new Guid(iDataReader["GIndSerialRingsID"].ToString());
-            if (iDataReader["IndSerialRingsID"] != (object)DBNull.Value) indKalaSerialringsModel.IndSerialRingsID = int.Parse(iDataReader["IndSerialRingsID"].ToString());
-            if (iDataReader["StartNumber"] != (object)DBNull.Value) indKalaSerialringsModel.StartNumber = long.Parse(iDataReader["StartNumber"].ToString());
-            if (iDataReader["Amount"] != (object)DBNull.Value) indKalaSerialringsModel.Amount = int.Parse(iDataReader["Amount"].ToString());
-            if (iDataReader["KalaSerialRingStatusCode"] != (object)DBNull.Value) indKalaSerialringsModel.KalaSerialRingStatusCode = byte.Parse(iDataReader["KalaSerialRingStatusCode"].ToString());
+            if (iDataReader["GIndSerialRingsID"] != DBNull.Value) indKalaSerialringsModel.GIndSerialRingsID = new Guid(iDataReader["GIndSerialRingsID"].ToString());
+            if (iDataReader["IndSerialRingsID"] != DBNull.Value) indKalaSerialringsModel.IndSerialRingsID = int.Parse(iDataReader["IndSerialRingsID"].ToString());
+            if (iDataReader["StartNumber"] != DBNull.Value) indKalaSerialringsModel.StartNumber = long.Parse(iDataReader["StartNumber"].ToString());
+            if (iDataReader["Amount"] != DBNull.Value) indKalaSerialringsModel.Amount = int.Parse(iDataReader["Amount"].ToString());
+            if (iDataReader["KalaSerialRingStatusCode"] != DBNull.Value) indKalaSerialringsModel.KalaSerialRingStatusCode = byte.Parse(iDataReader["KalaSerialRingStatusCode"].ToString());
             // The name columns come from a joined lookup and have no NULL check. A NULL here
             // becomes an empty string instead of throwing.
             indKalaSerialringsModel.KalaSerialRingStatusName = iDataReader["KalaSerialRingStatusName"].ToString();
-            if (iDataReader["GIndProductionLineID"] != (object)DBNull.Value) indKalaSerialringsModel.GIndProductionLineID = new Guid(iDataReader["GIndProductionLineID"].ToString());
+            if (iDataReader["GIndProductionLineID"] != DBNull.Value) indKalaSerialringsModel.GIndProductionLineID = new Guid(iDataReader["GIndProductionLineID"].ToString());
             indKalaSerialringsModel.ProductionLineName = iDataReader["ProductionLineName"].ToString();
 
             return indKalaSerialringsModel;

@@ -170,7 +170,7 @@ namespace DORSANEX.FastReports
             // The data source is named after the table's TableName, so the layout must refer to
             // that same name.
             FReport.RegisterData(m_MasterDataSet, m_MasterDataSet.TableName);
-            ((FastReport.Data.DataComponentBase)FReport.GetDataSource(m_MasterDataSet.TableName)).Enabled = true;
+            FReport.GetDataSource(m_MasterDataSet.TableName).Enabled = true;
             if (m_DataMode == DataMode.MasterDetail)
                 FReport.RegisterData(m_DetailDataSet, "DetailData");
             SetImage();

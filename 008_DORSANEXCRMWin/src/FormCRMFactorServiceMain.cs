@@ -147,7 +147,7 @@ namespace DORSANEX.CRM.Win
 
             m_CurrentCRMFactorService = (CRMFactorServiceModel)CRMFactorServiceBS.Current;
 
-            if (m_CurrentCRMFactorService.CRMFactorServiceStatusCode == (byte)2)
+            if (m_CurrentCRMFactorService.CRMFactorServiceStatusCode == 2)
             {
                 FMessageBox.Show("این فاکتور تائید شده است و قابل حذف نیست");
                 return;
@@ -378,13 +378,13 @@ namespace DORSANEX.CRM.Win
             // Status 2 (confirmed) and status 3 (cancelled) both block editing.
             m_CurrentCRMFactorService = (CRMFactorServiceModel)CRMFactorServiceBS.Current;
 
-            if (m_CurrentCRMFactorService.CRMFactorServiceStatusCode == (byte)2)
+            if (m_CurrentCRMFactorService.CRMFactorServiceStatusCode == 2)
             {
                 FMessageBox.Show("این فاکتور نهایی شده است و قابل اصلاح نیست");
                 return;
             }
 
-            if (m_CurrentCRMFactorService.CRMFactorServiceStatusCode == (byte)3)
+            if (m_CurrentCRMFactorService.CRMFactorServiceStatusCode == 3)
             {
                 FMessageBox.Show("این فاکتور باطل شده است و قابل اصلاح نیست");
                 return;
@@ -480,19 +480,19 @@ namespace DORSANEX.CRM.Win
 
             m_CurrentCRMFactorService = (CRMFactorServiceModel)CRMFactorServiceBS.Current;
 
-            if (m_CurrentCRMFactorService.CRMFactorServiceStatusCode == (byte)2)
+            if (m_CurrentCRMFactorService.CRMFactorServiceStatusCode == 2)
             {
                 FMessageBox.Show("این فاکتور قبلا نهایی شده است.", "اخطار", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
 
-            if (m_CurrentCRMFactorService.CRMFactorServiceStatusCode == (byte)3)
+            if (m_CurrentCRMFactorService.CRMFactorServiceStatusCode == 3)
             {
                 FMessageBox.Show("این فاکتور باطل شده است و غیر قابل تائید می باشد.", "خطا", MessageBoxButtons.OK, MessageBoxIcon.Stop);
                 return;
             }
 
-            m_CurrentCRMFactorService.CRMFactorServiceStatusCode = (byte)2;
+            m_CurrentCRMFactorService.CRMFactorServiceStatusCode = 2;
             m_CurrentCRMFactorService.CRMFactorServiceStatusName = "تائید شده";
             CRMFactorServiceDAL.UpdateStatus(m_CurrentCRMFactorService);
             GrdCRMFactorService.Refetch();
@@ -518,19 +518,19 @@ namespace DORSANEX.CRM.Win
 
             m_CurrentCRMFactorService = (CRMFactorServiceModel)CRMFactorServiceBS.Current;
 
-            if (m_CurrentCRMFactorService.CRMFactorServiceStatusCode == (byte)1)
+            if (m_CurrentCRMFactorService.CRMFactorServiceStatusCode == 1)
             {
                 FMessageBox.Show("این فاکتور قبلا موقت شده است.", "اخطار", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
 
-            if (m_CurrentCRMFactorService.CRMFactorServiceStatusCode == (byte)3)
+            if (m_CurrentCRMFactorService.CRMFactorServiceStatusCode == 3)
             {
                 FMessageBox.Show("این فاکتور باطل شده است و غیر قابل تغییر می باشد.", "خطا", MessageBoxButtons.OK, MessageBoxIcon.Stop);
                 return;
             }
 
-            m_CurrentCRMFactorService.CRMFactorServiceStatusCode = (byte)1;
+            m_CurrentCRMFactorService.CRMFactorServiceStatusCode = 1;
             m_CurrentCRMFactorService.CRMFactorServiceStatusName = "ثبت شده";
             CRMFactorServiceDAL.UpdateStatus(m_CurrentCRMFactorService);
             GrdCRMFactorService.Refetch();

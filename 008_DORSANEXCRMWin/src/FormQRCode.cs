@@ -139,14 +139,14 @@ namespace DORSANEX.CRM.Win
       {
         foreach (var row in grdSaleFactorMaster.GetCheckedRows())
         {
-          var SaleFactorMasterModel = (SaleFactorMasterModel) (object) row.DataRow;
+          var SaleFactorMasterModel = (SaleFactorMasterModel) row.DataRow;
           // Invoices with status 4 are skipped. Status 4 is the "issued" filter value and the row
           // highlighted in light cyan on load.
           if (SaleFactorMasterModel.SaleFactorStatusCode == 4)
           {
             continue;
           }
-          var list = BuyAndSale.Data.SaleFactorDetailDAL.SelectBySaleFactorMasterID(((SaleFactorMasterModel)(object)row.DataRow).GSaleFactorMasterID, false, SqlCon);
+          var list = BuyAndSale.Data.SaleFactorDetailDAL.SelectBySaleFactorMasterID(((SaleFactorMasterModel)row.DataRow).GSaleFactorMasterID, false, SqlCon);
           foreach (SaleFactorDetailModel s in list)
           {
             bool FindGroup = false;

@@ -154,9 +154,9 @@ namespace DORSANEX.CRM.Win
             // scores 3, 4 and 5 give 12 / 3, shown as "4.0000".
             foreach (RFMReportModel o in CustomerBS)
             {
-                R += (decimal)o.RScore;
-                F += (decimal)o.FScore;
-                M += (decimal)o.MScore;
+                R += o.RScore;
+                F += o.FScore;
+                M += o.MScore;
                 Price += o.MPrice;
             }
             // InvariantCulture fixes the separators whatever the Windows locale is. N0 turns

@@ -101,14 +101,14 @@ namespace DORSANEX.CRMDAL
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = "usp_CrmRequestInsert";
             cmd.CommandType = CommandType.StoredProcedure;
-            cmd.Parameters.AddWithValue("@CrmRequestNo", (object)crmRequestNo);
-            cmd.Parameters.AddWithValue("@RequestDate", (object)requestDate);
-            cmd.Parameters.AddWithValue("@AtfNo", (object)atfNo);
-            cmd.Parameters.AddWithValue("@DeclarationType", (object)declarationType);
-            cmd.Parameters.AddWithValue("@GDeclarationTypeID", (object)GdeclarationTypeID);
-            cmd.Parameters.AddWithValue("@DeclarationWay", (object)declarationWay);
-            cmd.Parameters.AddWithValue("@StartTime", (object)startTime);
-            cmd.Parameters.AddWithValue("@EndTime", (object)endTime);
+            cmd.Parameters.AddWithValue("@CrmRequestNo", crmRequestNo);
+            cmd.Parameters.AddWithValue("@RequestDate", requestDate);
+            cmd.Parameters.AddWithValue("@AtfNo", atfNo);
+            cmd.Parameters.AddWithValue("@DeclarationType", declarationType);
+            cmd.Parameters.AddWithValue("@GDeclarationTypeID", GdeclarationTypeID);
+            cmd.Parameters.AddWithValue("@DeclarationWay", declarationWay);
+            cmd.Parameters.AddWithValue("@StartTime", startTime);
+            cmd.Parameters.AddWithValue("@EndTime", endTime);
             Guid guid;
             try
             {
@@ -125,7 +125,7 @@ namespace DORSANEX.CRMDAL
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = "usp_CrmRequestSelect";
             cmd.CommandType = CommandType.StoredProcedure;
-            cmd.Parameters.AddWithValue("@GCrmRequestID", (object)GcrmRequestID);
+            cmd.Parameters.AddWithValue("@GCrmRequestID", GcrmRequestID);
             CrmRequestModel crmRequestModel = null;
             IDataReader dataReader = null;
             try
@@ -183,15 +183,15 @@ namespace DORSANEX.CRMDAL
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = "usp_CrmRequestUpdate";
             cmd.CommandType = CommandType.StoredProcedure;
-            cmd.Parameters.AddWithValue("@GCrmRequestID", (object)GcrmRequestID);
-            cmd.Parameters.AddWithValue("@CrmRequestNo", (object)crmRequestNo);
-            cmd.Parameters.AddWithValue("@RequestDate", (object)requestDate);
-            cmd.Parameters.AddWithValue("@AtfNo", (object)atfNo);
-            cmd.Parameters.AddWithValue("@DeclarationType", (object)declarationType);
-            cmd.Parameters.AddWithValue("@GDeclarationTypeID", (object)GdeclarationTypeID);
-            cmd.Parameters.AddWithValue("@DeclarationWay", (object)declarationWay);
-            cmd.Parameters.AddWithValue("@StartTime", (object)startTime);
-            cmd.Parameters.AddWithValue("@EndTime", (object)endTime);
+            cmd.Parameters.AddWithValue("@GCrmRequestID", GcrmRequestID);
+            cmd.Parameters.AddWithValue("@CrmRequestNo", crmRequestNo);
+            cmd.Parameters.AddWithValue("@RequestDate", requestDate);
+            cmd.Parameters.AddWithValue("@AtfNo", atfNo);
+            cmd.Parameters.AddWithValue("@DeclarationType", declarationType);
+            cmd.Parameters.AddWithValue("@GDeclarationTypeID", GdeclarationTypeID);
+            cmd.Parameters.AddWithValue("@DeclarationWay", declarationWay);
+            cmd.Parameters.AddWithValue("@StartTime", startTime);
+            cmd.Parameters.AddWithValue("@EndTime", endTime);
             try
             {
                 cmd.ExecuteNonQuery();
@@ -210,7 +210,7 @@ namespace DORSANEX.CRMDAL
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = "usp_CrmRequestDelete";
             cmd.CommandType = CommandType.StoredProcedure;
-            cmd.Parameters.AddWithValue("@GCrmRequestID", (object)GcrmRequestID);
+            cmd.Parameters.AddWithValue("@GCrmRequestID", GcrmRequestID);
             try
             {
                 cmd.ExecuteNonQuery();

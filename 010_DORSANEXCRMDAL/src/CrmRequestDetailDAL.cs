@@ -55,13 +55,13 @@ namespace DORSANEX.CRMDAL
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = "usp_CrmRequestDetailInsert";
             cmd.CommandType = CommandType.StoredProcedure;
-            cmd.Parameters.AddWithValue("@GCrmRequestID", (object)GcrmRequestID);
-            cmd.Parameters.AddWithValue("@CrmRequestDetailNo", (object)crmRequestDetailNo);
-            cmd.Parameters.AddWithValue("@GKalaID", (object)GkalaID);
-            cmd.Parameters.AddWithValue("@GCrmRequestTypeID", (object)GcrmRequestTypeID);
-            cmd.Parameters.AddWithValue("@Description", (object)description);
-            cmd.Parameters.AddWithValue("@RespondDate", (object)respondDate);
-            cmd.Parameters.AddWithValue("@Forcible", (object)forcible);
+            cmd.Parameters.AddWithValue("@GCrmRequestID", GcrmRequestID);
+            cmd.Parameters.AddWithValue("@CrmRequestDetailNo", crmRequestDetailNo);
+            cmd.Parameters.AddWithValue("@GKalaID", GkalaID);
+            cmd.Parameters.AddWithValue("@GCrmRequestTypeID", GcrmRequestTypeID);
+            cmd.Parameters.AddWithValue("@Description", description);
+            cmd.Parameters.AddWithValue("@RespondDate", respondDate);
+            cmd.Parameters.AddWithValue("@Forcible", forcible);
             Guid guid;
             try
             {
@@ -85,7 +85,7 @@ namespace DORSANEX.CRMDAL
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = "usp_CrmRequestDetailSelect";
             cmd.CommandType = CommandType.StoredProcedure;
-            cmd.Parameters.AddWithValue("@GCrmRequestDetailID", (object)GcrmRequestDetailID);
+            cmd.Parameters.AddWithValue("@GCrmRequestDetailID", GcrmRequestDetailID);
             IDataReader dataReader = null;
             CrmRequestDetailModel crmRequestDetailModel = null;
             try
@@ -114,7 +114,7 @@ namespace DORSANEX.CRMDAL
             cmd.CommandText = "usp_CrmRequestDetailSelectAllByCrmRequestID";
             cmd.CommandType = CommandType.StoredProcedure;
             List<CrmRequestDetailModel> requestDetailModelList = new List<CrmRequestDetailModel>();
-            cmd.Parameters.AddWithValue("@GCrmRequestID", (object)GcrmRequestID);
+            cmd.Parameters.AddWithValue("@GCrmRequestID", GcrmRequestID);
             IDataReader dataReader = null;
             try
             {
@@ -175,14 +175,14 @@ namespace DORSANEX.CRMDAL
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = "usp_CrmRequestDetailUpdate";
             cmd.CommandType = CommandType.StoredProcedure;
-            cmd.Parameters.AddWithValue("@GCrmRequestDetailID", (object)GcrmRequestDetailID);
-            cmd.Parameters.AddWithValue("@GCrmRequestID", (object)GcrmRequestID);
-            cmd.Parameters.AddWithValue("@CrmRequestDetailNo", (object)crmRequestDetailNo);
-            cmd.Parameters.AddWithValue("@GKalaID", (object)GkalaID);
-            cmd.Parameters.AddWithValue("@GCrmRequestTypeID", (object)GcrmRequestTypeID);
-            cmd.Parameters.AddWithValue("@Description", (object)description);
-            cmd.Parameters.AddWithValue("@RespondDate", (object)respondDate);
-            cmd.Parameters.AddWithValue("@Forcible", (object)forcible);
+            cmd.Parameters.AddWithValue("@GCrmRequestDetailID", GcrmRequestDetailID);
+            cmd.Parameters.AddWithValue("@GCrmRequestID", GcrmRequestID);
+            cmd.Parameters.AddWithValue("@CrmRequestDetailNo", crmRequestDetailNo);
+            cmd.Parameters.AddWithValue("@GKalaID", GkalaID);
+            cmd.Parameters.AddWithValue("@GCrmRequestTypeID", GcrmRequestTypeID);
+            cmd.Parameters.AddWithValue("@Description", description);
+            cmd.Parameters.AddWithValue("@RespondDate", respondDate);
+            cmd.Parameters.AddWithValue("@Forcible", forcible);
             try
             {
                 cmd.ExecuteNonQuery();
@@ -201,7 +201,7 @@ namespace DORSANEX.CRMDAL
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = "usp_CrmRequestDetailDelete";
             cmd.CommandType = CommandType.StoredProcedure;
-            cmd.Parameters.AddWithValue("@GCrmRequestDetailID", (object)GcrmRequestDetailID);
+            cmd.Parameters.AddWithValue("@GCrmRequestDetailID", GcrmRequestDetailID);
             try
             {
                 cmd.ExecuteNonQuery();
@@ -224,7 +224,7 @@ namespace DORSANEX.CRMDAL
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = "usp_CrmRequestDetailDeleteByCrmRequestID";
             cmd.CommandType = CommandType.StoredProcedure;
-            cmd.Parameters.AddWithValue("@GCrmRequestID", (object)GcrmRequestID);
+            cmd.Parameters.AddWithValue("@GCrmRequestID", GcrmRequestID);
             try
             {
                 cmd.ExecuteNonQuery();

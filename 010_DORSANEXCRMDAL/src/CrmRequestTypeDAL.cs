@@ -37,7 +37,7 @@ namespace DORSANEX.CRMDAL
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = "usp_CrmRequestTypeInsert";
             cmd.CommandType = CommandType.StoredProcedure;
-            cmd.Parameters.AddWithValue("@CrmRequestTypeTitle", (object)crmRequestTypeTitle);
+            cmd.Parameters.AddWithValue("@CrmRequestTypeTitle", crmRequestTypeTitle);
             Guid guid;
             try
             {
@@ -61,7 +61,7 @@ namespace DORSANEX.CRMDAL
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = "usp_CrmRequestTypeSelect";
             cmd.CommandType = CommandType.StoredProcedure;
-            cmd.Parameters.AddWithValue("@GCrmRequestTypeID", (object)GcrmRequestTypeID);
+            cmd.Parameters.AddWithValue("@GCrmRequestTypeID", GcrmRequestTypeID);
             IDataReader dataReader = null;
             CrmRequestTypeModel crmRequestTypeModel = null;
             try
@@ -120,8 +120,8 @@ namespace DORSANEX.CRMDAL
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = "usp_CrmRequestTypeUpdate";
             cmd.CommandType = CommandType.StoredProcedure;
-            cmd.Parameters.AddWithValue("@GCrmRequestTypeID", (object)GcrmRequestTypeID);
-            cmd.Parameters.AddWithValue("@CrmRequestTypeTitle", (object)crmRequestTypeTitle);
+            cmd.Parameters.AddWithValue("@GCrmRequestTypeID", GcrmRequestTypeID);
+            cmd.Parameters.AddWithValue("@CrmRequestTypeTitle", crmRequestTypeTitle);
             try
             {
                 cmd.ExecuteNonQuery();
@@ -144,7 +144,7 @@ namespace DORSANEX.CRMDAL
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(SqlCon, sqlTran, DatabaseName);
             cmd.CommandText = "usp_CrmRequestTypeDelete";
             cmd.CommandType = CommandType.StoredProcedure;
-            cmd.Parameters.AddWithValue("@GCrmRequestTypeID", (object)GcrmRequestTypeID);
+            cmd.Parameters.AddWithValue("@GCrmRequestTypeID", GcrmRequestTypeID);
             try
             {
                 cmd.ExecuteNonQuery();

@@ -15,17 +15,22 @@ namespace DORSANEX.IndustrialAcc
 		this.ExecuteCommand(commandText);
             
             
-		// The old key columns are dropped before the uniqueidentifier columns GKalaId, GFormulaId
-		// and GInvId are added below. The view, the procedures and the GTaminInvID copy all depend
-		// on the new columns.
-		commandText = @"ALTER TABLE dbo.Ingredients DROP COLUMN FormulaId, KalaId, InvID";
-		this.ExecuteCommand(commandText);
-            
-            
 		commandText = @"ALTER TABLE dbo.Ingredients ADD
 	GKalaId uniqueidentifier NULL,
 	GFormulaId uniqueidentifier NULL,
 	GInvId uniqueidentifier NULL";
+		this.ExecuteCommand(commandText);
+            
+            
+		// The uniqueidentifier columns GKalaId, GFormulaId and GInvId take each existing row's
+		// links from its old key columns before those are dropped (a link already set is kept).
+		// The view, the procedures and the GTaminInvID copy all depend on the new columns.
+		commandText = @"UPDATE dbo.Ingredients SET
+	GFormulaId = ISNULL(GFormulaId, (SELECT F.GFormulaId FROM dbo.Formula AS F WHERE F.FormulaId = Ingredients.FormulaId)),
+	GKalaId = ISNULL(GKalaId, (SELECT K.GKalaID FROM dbo.tblKala AS K WHERE K.KalaID = Ingredients.KalaId)),
+	GInvId = ISNULL(GInvId, (SELECT V.GInvID FROM dbo.tblInv AS V WHERE V.InvID = Ingredients.InvID))";
+		this.ExecuteCommand(commandText);
+		commandText = @"ALTER TABLE dbo.Ingredients DROP COLUMN FormulaId, KalaId, InvID";
 		this.ExecuteCommand(commandText);
             
             

@@ -439,12 +439,12 @@ namespace DORSANEX.IndustrialAcc
             if (!UserHasAccess(UserButtonAccess.OK)) return;
 
             if (ProductionBS.Count == 0) return;
-            // Every grid row whose check box is Unchecked is turned into a confirmed production
+            // Every grid row whose check box is Checked is turned into a confirmed production
             // record. Rows in any other check state are skipped. The list is reloaded once, after
             // all rows are done.
             foreach (Janus.Windows.GridEX.GridEXRow row in this.grdProduction.GetRows())
             {
-                if (row.CheckState == Janus.Windows.GridEX.RowCheckState.Unchecked)
+                if (row.CheckState == Janus.Windows.GridEX.RowCheckState.Checked)
                 {
                     DORSANEX.IndustrialAccModel.PreProductionModel preProdModel = ((DORSANEX.IndustrialAccModel.PreProductionModel)row.DataRow);
 
@@ -508,7 +508,7 @@ namespace DORSANEX.IndustrialAcc
 
                     // Ingredients and waste are read again from the database rather than from the
                     // detail grids, because those grids only hold the selected row while this loop
-                    // covers every unchecked row.
+                    // covers every checked row.
                     foreach (PreProductionIngredientsModel ingredientModel in lstIng)
                     {
                         DORSANEX.IndustrialAccDAL.ProductionIngredientsDAL.Insert(productionID, ingredientModel.GKalaId

@@ -34,8 +34,7 @@ namespace DORSANEX.IndustrialAccDAL
                 obj.Power = Int32.Parse(iDataReader["Power"].ToString());
             if (iDataReader["SharingBaseCode"] != DBNull.Value)
                 obj.SharingBaseCode = Byte.Parse(iDataReader["SharingBaseCode"].ToString());
-            // The title takes the sharing base code text, so a NULL there yields an empty string.
-            obj.CenterBaseTypeTitle = iDataReader["SharingBaseCode"].ToString();
+            obj.CenterBaseTypeTitle = iDataReader["CenterBaseTypeTitle"].ToString();
             if (iDataReader["GSubDetailID"] != DBNull.Value)
                 obj.GSubDetailID = new Guid(iDataReader["GSubDetailID"].ToString());
 

@@ -41,9 +41,8 @@ namespace DORSANEX.IndustrialAccDAL
             getKalaFromPymankar.SendKalaToPymankarDate = iDataReader["SendKalaToPymankarDate"].ToString();
             if (iDataReader["GInvPeymankarId"] != DBNull.Value) getKalaFromPymankar.GInvPeymankarId = new Guid(iDataReader["GInvPeymankarId"].ToString());
             getKalaFromPymankar.InvPeymankarName = iDataReader["InvPeymankarName"].ToString();
-            // SendAtfNo is read from the same AtfNo column as the receipt's own AtfNo, so both
-            // fields always hold the same value.
-            getKalaFromPymankar.SendAtfNo = iDataReader["AtfNo"].ToString();
+            // SendAtfNo is the shipment's own AtfNo, which the view returns as SkpAtfNo.
+            getKalaFromPymankar.SendAtfNo = iDataReader["SkpAtfNo"].ToString();
 
             if(iDataReader["GSanadId"] != DBNull.Value) getKalaFromPymankar.GSanadId = new Guid(iDataReader["GSanadId"].ToString());
             getKalaFromPymankar.SanadNo = iDataReader["SanadNo"].ToString();

@@ -595,7 +595,7 @@ FROM (SELECT     dbo.tblCenterBase.cbCode, dbo.tblCenterBase.cbName, dbo.KartSef
 			    dbo.tblCenterBase ON dbo.KartSefareshToCenterBase.GCbId = dbo.tblCenterBase.GcbID INNER JOIN
 			    dbo.KartSefaresh ON KartSefaresh.GKartSefareshId = dbo.KartSefareshToCenterBase.GKartSefareshId INNER JOIN
 			    dbo.SharingBase ON dbo.tblCenterBase.SharingBaseCode = dbo.SharingBase.SharingBaseCode OUTER APPLY
-			    (SELECT * FROM dbo.CenterBaseHourRate WHERE dbo.tblCenterBase.GcbID = dbo.CenterBaseHourRate.GCbID
+			    (SELECT TOP 1 * FROM dbo.CenterBaseHourRate WHERE dbo.tblCenterBase.GcbID = dbo.CenterBaseHourRate.GCbID
 				AND KartSefaresh.FinancialYear = dbo.CenterBaseHourRate.yYear
 				AND SUBSTRING(dbo.DateMDToSHD2(KartSefaresh.KartSefareshDate), 6, 2) = dbo.CenterBaseHourRate.[Month]) AS CBHourRate
 	WHERE dbo.KartSefaresh.GProductId = @GProductId AND dbo.DateMDToSHD2(dbo.KartSefaresh.KartSefareshDate) BETWEEN @FromDate AND @ToDate AND

@@ -82,7 +82,7 @@ namespace DORSANEX.IndustrialAccDAL
             return machine;
         }
 
-        public static DataSet SelectByKalaId(int kalaId, SqlConnection sqlcon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        public static DataSet SelectByKalaId(Guid kalaId, SqlConnection sqlcon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
             SqlCommand command = DorsanexConnectionManager.ConfigureCommand(sqlcon, sqlTran, DatabaseName);
             command.CommandText = "usp_MachineSelectByKalaId";
@@ -99,7 +99,7 @@ namespace DORSANEX.IndustrialAccDAL
         /// Returns the first column of the first row as is; callers get null when no row matches
         /// and must handle a DBNull value.
         /// </summary>
-        public static object SelectByKalaIdTop(int kalaId, SqlConnection sqlcon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        public static object SelectByKalaIdTop(Guid kalaId, SqlConnection sqlcon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
             SqlCommand command = DorsanexConnectionManager.ConfigureCommand(sqlcon, sqlTran, DatabaseName);
             command.CommandText = "usp_MachineSelectByKalaIdTop";

@@ -665,7 +665,7 @@ FROM (SELECT     dbo.tblCenterBase.cbCode, dbo.tblCenterBase.cbName, dbo.Product
 			    dbo.tblCenterBase ON dbo.ProductionToCenterBase.GCbId = dbo.tblCenterBase.GcbID INNER JOIN
 			    dbo.Production ON Production.GProductionId = dbo.ProductionToCenterBase.GProductionId INNER JOIN
 			    dbo.SharingBase ON dbo.tblCenterBase.SharingBaseCode = dbo.SharingBase.SharingBaseCode OUTER APPLY
-			    (SELECT * FROM dbo.CenterBaseHourRate WHERE dbo.tblCenterBase.GcbID = dbo.CenterBaseHourRate.GCbID
+			    (SELECT TOP 1 * FROM dbo.CenterBaseHourRate WHERE dbo.tblCenterBase.GcbID = dbo.CenterBaseHourRate.GCbID
 				AND Production.FinancialYear = dbo.CenterBaseHourRate.yYear
 				AND SUBSTRING(dbo.DateMDToSHD2(Production.ProductionDate), 6, 2) = dbo.CenterBaseHourRate.[Month]) AS CBHourRate
 	WHERE dbo.Production.GProductId = @GProductId AND dbo.DateMDToSHD2(dbo.Production.ProductionDate) BETWEEN @FromDate AND @ToDate AND
@@ -1106,7 +1106,7 @@ GROUP BY Pd.GProductionId, Pd.Amount, pd.GProductId
 
 SELECT SUM(dbo.TimeToDec(PTCB.PersonelFunction) * ISNULL(WageRate, 0)) AS SumPayment, pdt.GProductionId INTO #DastMozd
 FROM #Prod AS pdt INNER JOIN dbo.ProductionToCenterBase AS PTCB ON pdt.GProductionId = PTCB.GProductionId OUTER APPLY 
-	(SELECT WageRate FROM dbo.CenterBaseHourRate WHERE PTCB.GcbID = dbo.CenterBaseHourRate.GCbID
+	(SELECT TOP 1 WageRate FROM dbo.CenterBaseHourRate WHERE PTCB.GcbID = dbo.CenterBaseHourRate.GCbID
 		AND pdt.FinancialYear = dbo.CenterBaseHourRate.yYear
 		AND SUBSTRING(dbo.DateMDToSHD2(pdt.ProductionDate), 6, 2) = dbo.CenterBaseHourRate.[Month]) AS CBHourRate
 GROUP BY pdt.GProductionId
@@ -1205,7 +1205,7 @@ FROM  dbo.ProductionIngredients AS PIng INNER JOIN dbo.View_KalaServiceWithGroup
 		SUM(CAST(SUBSTRING(PTCB.PersonelFunction, 8, 2) AS int) * ISNULL(WageRate, 0) / 60) +
 		SUM(CAST(SUBSTRING(PTCB.PersonelFunction, 11, 2) AS int) * ISNULL(WageRate, 0) / 3600) AS SumPayment
 	 FROM dbo.Production AS pdt INNER JOIN dbo.ProductionToCenterBase AS PTCB ON pdt.GProductionId = PTCB.GProductionId OUTER APPLY 
-		(SELECT WageRate FROM dbo.CenterBaseHourRate WHERE PTCB.GcbID = dbo.CenterBaseHourRate.GCbID
+		(SELECT TOP 1 WageRate FROM dbo.CenterBaseHourRate WHERE PTCB.GcbID = dbo.CenterBaseHourRate.GCbID
 				AND pdt.FinancialYear = dbo.CenterBaseHourRate.yYear
 				AND SUBSTRING(dbo.DateMDToSHD2(pdt.ProductionDate), 6, 2) = dbo.CenterBaseHourRate.[Month]) AS CBHourRate
 		 WHERE pdt.GProductId = PIng.GKalaId AND dbo.DateMDToSHD2(ProductionDate) BETWEEN @FromDate AND @ToDate) AS DastMozd OUTER APPLY
@@ -1286,7 +1286,7 @@ FROM dbo.Production INNER JOIN
 		SUM(CAST(SUBSTRING(PTCB.PersonelFunction, 8, 2) AS int) * ISNULL(WageRate, 0) / 60) +
 		SUM(CAST(SUBSTRING(PTCB.PersonelFunction, 11, 2) AS int) * ISNULL(WageRate, 0) / 3600) AS SumPayment
 	 FROM dbo.Production AS pdt INNER JOIN dbo.ProductionToCenterBase AS PTCB ON pdt.GProductionId = PTCB.GProductionId OUTER APPLY 
-		(SELECT WageRate FROM dbo.CenterBaseHourRate WHERE PTCB.GcbID = dbo.CenterBaseHourRate.GCbID
+		(SELECT TOP 1 WageRate FROM dbo.CenterBaseHourRate WHERE PTCB.GcbID = dbo.CenterBaseHourRate.GCbID
 				AND pdt.FinancialYear = dbo.CenterBaseHourRate.yYear
 				AND SUBSTRING(dbo.DateMDToSHD2(pdt.ProductionDate), 6, 2) = dbo.CenterBaseHourRate.[Month]) AS CBHourRate
 		 WHERE pdt.GProductId = Production.GProductId) AS DastMozd OUTER APPLY

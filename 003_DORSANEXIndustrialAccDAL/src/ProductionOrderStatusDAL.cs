@@ -44,11 +44,10 @@ namespace DORSANEX.IndustrialAccDAL
         #region Insert
 
         /// <summary>
-        /// Returns a Guid even though status rows use a byte code. The scalar the procedure returns
-        /// must be text that parses as a Guid, or the constructor throws. A null scalar throws on
-        /// ToString.
+        /// Returns the new status's byte code, read from the scalar the procedure returns. A null
+        /// scalar throws on ToString.
         /// </summary>
-        public static Guid Insert(string productionOrderStatusName, SqlConnection sqlcon = null,
+        public static byte Insert(string productionOrderStatusName, SqlConnection sqlcon = null,
             SqlTransaction sqlTran = null, string DatabaseName = "")
         {
             using (var cmd = DorsanexConnectionManager.ConfigureCommand(sqlcon, sqlTran, DatabaseName))
@@ -56,7 +55,7 @@ namespace DORSANEX.IndustrialAccDAL
                 cmd.CommandText = "usp_ProductionOrderStatusInsert";
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.Parameters.AddWithValue("@ProductionOrderStatusName", productionOrderStatusName);
-                var id = new Guid(cmd.ExecuteScalar().ToString());
+                var id = byte.Parse(cmd.ExecuteScalar().ToString());
                 DorsanexConnectionManager.CloseConnection(cmd.Connection, sqlTran);
                 return id;
             }

@@ -18,14 +18,14 @@ namespace DORSANEX.IndustrialAccBLL
     {
         public ProductionOrderStatusBLL() { }
 
-        public Guid Insert(ProductionOrderStatusModel productionorderstatusModel, string DatabaseName="")
+        public byte Insert(ProductionOrderStatusModel productionorderstatusModel, string DatabaseName="")
         {
-            Guid _NewCode=new Guid();
+            byte _NewCode=0;
             try
             {
                 using(TransactionScope _TransactionScope=new TransactionScope())
                 {
-                    // Only the name is passed, so the new code comes from the data layer. The Guid
+                    // Only the name is passed, so the new code comes from the data layer. The code
                     // it returns is handed back as is.
                     _NewCode=ProductionOrderStatusDAL.Insert(productionorderstatusModel.ProductionOrderStatusName, null, null, DatabaseName);
                     _TransactionScope.Complete();

@@ -197,6 +197,36 @@ namespace Tests.IndustrialAcc
         }
 
         [Fact]
+        public void RegisterProductionTurnsOnlyTheTickedPreProductionsIntoProductions()
+        {
+            Assert.NotNull(Db.Value);
+            foreach (var old in PreProductionDAL.SelectAllIsOk()) PreProductionDAL.Confirm(old.GPreProductionId);
+            Guid shift = WorkShiftDAL.SelectAll().First().GWorkShiftId, store = Store(), product = Goods("PT");
+            Guid ticked = PreProductionDAL.Insert("08:00", "12:00", Guid.Empty, product, Guid.Empty, shift, store, Guid.Empty, 3, 3, "", "04:00", "02:00", Guid.Empty);
+            Guid unticked = PreProductionDAL.Insert("13:00", "15:00", Guid.Empty, Goods("PU"), Guid.Empty, shift, store, Guid.Empty, 2, 2, "", "02:00", "01:00", Guid.Empty);
+            PreProductionDAL.Close(ticked);
+            PreProductionDAL.Close(unticked);
+            // The list's rows as the admin sees them; one is ticked, then "register production" (ثبت تولید) runs.
+            DORSANEX.CommonLibrary.CGolobalValue.User_Code = "admin";
+            var form = new DORSANEX.IndustrialAcc.FormPreProductionMain(DORSANEX.IndustrialAcc.SoftwareType.Namadpa);
+            form.Show();
+            const System.Reflection.BindingFlags Own = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            var grid = (Janus.Windows.GridEX.GridEX)form.GetType().GetField("grdProduction", Own).GetValue(form);
+            grid.GetRows().Single(r => ((PreProductionModel)r.DataRow).GPreProductionId == ticked).CheckState = Janus.Windows.GridEX.RowCheckState.Checked;
+            Tests.CrmWin.UserInput.Answer<System.Windows.Forms.Form>(() => form.GetType().GetMethod("btnOK_Click", Own).Invoke(form, new object[] { null, EventArgs.Empty }));
+            form.Dispose();
+            // The ticked one became a production and left the list; the other waits there.
+            Assert.Equal(new[] { unticked }, PreProductionDAL.SelectAllIsOk().Select(p => p.GPreProductionId));
+            using (var con = new SqlConnection(Db.Value))
+            {
+                con.Open();
+                var cmd = new SqlCommand("SELECT COUNT(*) FROM dbo.Production WHERE GProductId = @product", con);
+                cmd.Parameters.AddWithValue("@product", product);
+                Assert.Equal(1, Convert.ToInt32(cmd.ExecuteScalar()));
+            }
+        }
+
+        [Fact]
         public void ProductCompletionFormulaIsSavedAndListed()
         {
             Guid store = Store();
@@ -266,6 +296,28 @@ namespace Tests.IndustrialAcc
             Assert.Equal(4m, GetKalaFromPymankarDAL.Select(id).Quantity);
             // What the screen shows as received before when the sending is chosen again.
             Assert.Equal(4m, GetKalaFromPymankarDAL.SumDaryaftGhabl(gSend, "1403/05/06", Guid.Empty));
+        }
+
+        [Fact]
+        public void GoodsFromContractorShowTheSendingsOwnNumber()
+        {
+            Guid store = Store(), product = Goods("KS"), contractor = Guid.NewGuid();
+            using (var con = new SqlConnection(Db.Value))
+            {
+                con.Open();
+                var cmd = new SqlCommand("INSERT INTO dbo.tblCustomer (GCustomerID, CustNo, CustName) VALUES (@id, '7002', 'Contractor')", con);
+                cmd.Parameters.AddWithValue("@id", contractor);
+                cmd.ExecuteNonQuery();
+            }
+            // The sending carries its own number (S-7); the receipt against it has another (G-3).
+            Guid gSend = new SendKalaToPymankarBLL().Insert(new SendKalaToPymankarModel { SendKalaToPymankarNo = "S" + DateTime.Now.Ticks % 100000, SendKalaToPymankarDate = "1403/05/04",
+                AtfNo = "S-7", RegTime = "1403/05/04", GPersonID = contractor, PersonToPymankarType = 1, GInvId = store, GKalaId = product, Quantity = 5, CreatedBy = User, CreatedDate = "1403/05/04", LastUpdatedDate = "" }, 1403);
+            Guid id = GetKalaFromPymankarDAL.Insert(new GetKalaFromPymankarModel { GetKalaFromPymankarNo = GetKalaFromPymankarDAL.SelectNextNo(), GetKalaFromPymankarDate = "1403/05/05", GSendKalaToPymankarID = gSend,
+                AtfNo = "G-3", RegDate = "1403/05/05", GPersonID = contractor, GInvId = store, GKalaId = product, Quantity = 2, CreatedBy = User, CreatedDate = "1403/05/05" });
+            // FormGetKalaFromPymankar shows the sending's number next to the receipt's own.
+            var saved = GetKalaFromPymankarDAL.Select(id);
+            Assert.Equal("G-3", saved.AtfNo);
+            Assert.Equal("S-7", saved.SendAtfNo);
         }
 
         [Fact]

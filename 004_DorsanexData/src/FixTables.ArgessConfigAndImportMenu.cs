@@ -328,8 +328,8 @@ namespace Dorsanex.Data
             if (SqlCon.State != ConnectionState.Closed)
                 SqlCon.Close();
             // This is the same insert as in ImportMenuToDB, so the rebuilt table gets every
-            // accessible entry. On failure the method calls itself, which drops and creates the
-            // table again.
+            // accessible entry. On a first failure the method calls itself once, which drops and
+            // creates the table again; a failure during that rebuild is left as it is.
             commandStr = "INSERT INTO " + QuoteName(DataBaseName) + ".dbo.TUA_Menu ([mCode], [mParentCode], [mTitle], [mType], [mActive], [mDate], [mOrder], [mPrgCode], [pcode],\r\n" +
 "\t[SoftwareTypeCode], [GCompanyID], [GMenuID], [NavigateUrl], [ImageUrl], [GLanguageID])\r\n" +
 "SELECT Mnu.[mCode], [mParentCode], [mTitle], [mType], [mActive], [mDate], [mOrder], [mPrgCode], [pcode],\r\n" +
@@ -345,7 +345,18 @@ namespace Dorsanex.Data
             }
             catch
             {
-                DropAndCreateMenu(DataBaseName);
+                if (!rebuildingMenu)
+                {
+                    rebuildingMenu = true;
+                    try
+                    {
+                        DropAndCreateMenu(DataBaseName);
+                    }
+                    finally
+                    {
+                        rebuildingMenu = false;
+                    }
+                }
             }
             if (SqlCon.State != ConnectionState.Closed)
                 SqlCon.Close();

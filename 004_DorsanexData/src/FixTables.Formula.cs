@@ -555,8 +555,8 @@ BEGIN
     INSERT INTO #Issue (fID, Reason)
     SELECT fID, N'تعداد پرانتزهای باز و بسته در متن فرمول برابر نیست.'
     FROM #F
-    WHERE LEN(Expr) - LEN(REPLACE(Expr, N'(', N'')) <>
-          LEN(Expr) - LEN(REPLACE(Expr, N')', N''));
+    WHERE DATALENGTH(Expr) - DATALENGTH(REPLACE(Expr, N'(', N'')) <>
+          DATALENGTH(Expr) - DATALENGTH(REPLACE(Expr, N')', N''));
 
     -- Same employment status + year + month only.
     INSERT INTO #Issue (fID, Reason)

@@ -35,7 +35,7 @@ namespace Dorsanex.Data
 	[InternalSaleId] [int] IDENTITY(1,1) NOT NULL,
 	[InternalSaleNo] [nvarchar](10) NOT NULL,
 	[InternalSaleDate] [nvarchar](10) NOT NULL,
-	[Description] [varchar](50) NULL,
+	[Description] [nvarchar](50) NULL,
 	[RegDate] [nvarchar](10) NOT NULL,
 	[FinancialYear] [int] NOT NULL,
 	[AtfNo] [nvarchar](10) NULL,

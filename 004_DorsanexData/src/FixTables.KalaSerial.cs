@@ -272,7 +272,7 @@ SELECT  OperKind, N'ارسال به پیمانکار' AS OperName, NULL AS GCrea
 FROM  dbo.[Serial] AS sr INNER JOIN dbo.tblInv AS Inv ON sr.GInvID = Inv.GInvID INNER JOIN
       dbo.View_ShippingToMC AS ShpMc ON sr.GOperID = ShpMc.GShippingToMCID LEFT OUTER JOIN
       dbo.tblSecondaryUnits AS SU ON sr.GSecUnitID = SU.GSecUnitID
-WHERE OperKind = 141
+WHERE OperKind = 142
 UNION ALL
 SELECT  OperKind, N'دریافت از پیمانکار' AS OperName, NULL AS GCreatedBy, ShpMc.ReceiveFromMCDate AS CreatedDate, InvCode, InvName, sr.FinancialYear, sr.OperationDate, sr.SerialNo, sr.Varede, sr.Sadere,
 	ReceiveFromMCNo AS OperNo, sr.GInvID, sr.GKalaSerialId, sr.GOperID, sr.SerialID, sr.GSerialID, '' AS AtfNo, sr.GSecUnitID, SU.SecUnitName,
@@ -280,7 +280,7 @@ SELECT  OperKind, N'دریافت از پیمانکار' AS OperName, NULL AS GCr
 FROM  dbo.[Serial] AS sr INNER JOIN dbo.tblInv AS Inv ON sr.GInvID = Inv.GInvID INNER JOIN
       dbo.View_ReceiveFromMC AS ShpMc ON sr.GOperID = ShpMc.GReceiveFromMCID LEFT OUTER JOIN
       dbo.tblSecondaryUnits AS SU ON sr.GSecUnitID = SU.GSecUnitID
-WHERE OperKind = 142
+WHERE OperKind = 143
 UNION ALL
 SELECT  OperKind, N'تولید' AS OperName, NULL AS GCreatedBy, dbo.DateMDToSHD(Pr.ProductionDate) AS CreatedDate, InvCode, InvName, sr.FinancialYear, sr.OperationDate, sr.SerialNo, sr.Varede, sr.Sadere,
 	ProductionNo AS OperNo, sr.GInvID, sr.GKalaSerialId, sr.GOperID, sr.SerialID, sr.GSerialID, '' AS AtfNo, sr.GSecUnitID, SU.SecUnitName,

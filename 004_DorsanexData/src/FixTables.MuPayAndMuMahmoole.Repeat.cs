@@ -194,18 +194,18 @@ namespace Dorsanex.Data
                      "		@SubDetailKindCode int, @SubDetailKindCode5 int, @SubDetailKindCode6 int\r\n" +
                      "Declare @GCreditAccID uniqueidentifier, @GCreditSubDetailID uniqueidentifier,\r\n" +
                      "		@GCreditSubDetailID5 uniqueidentifier, @GCreditSubDetailID6 uniqueidentifier\r\n" +
-                     "Select @GDebitAccID = GAccID, @SubDetailKindCode = SubDetailKindCode\r\n" +
+                     "Select @GDebitAccID = GAccID, @SubDetailKindCode = SubDetailKindCode, @SubDetailKindCode5 = SubDetailKindCode5, @SubDetailKindCode6 = SubDetailKindCode6\r\n" +
                      "	From FOCostInfo Where GFOCostInfoID = @GFOCostInfoID\r\n" +
                      "if (@SubDetailKindCode = 1)\r\n" +
                      "	    Select @GDebitSubDetailID = GSubDetailID From FOCostInfo Where GFOCostInfoID = @GFOCostInfoID\r\n" +
                      "else if (@SubDetailKindCode = 2)\r\n" +
                      "	Select @GDebitSubDetailID = GSubDetailID From MuOrder Where GMuOrderID = @GMuOrderID\r\n" +
-                     "if (@SubDetailKindCode5 = 2)\r\n" +
-                     "	    Select @GDebitSubDetailID5 = GSubDetailID From FOCostInfo Where GFOCostInfoID = @GFOCostInfoID\r\n" +
+                     "if (@SubDetailKindCode5 = 1)\r\n" +
+                     "	    Select @GDebitSubDetailID5 = GSubDetailID5 From FOCostInfo Where GFOCostInfoID = @GFOCostInfoID\r\n" +
                      "else if (@SubDetailKindCode5 = 2)\r\n" +
                      "	Select @GDebitSubDetailID5 = GSubDetailID From MuOrder Where GMuOrderID = @GMuOrderID\r\n" +
-                     "if (@SubDetailKindCode6 = 2)\r\n" +
-                     "	    Select @GDebitSubDetailID6 = GSubDetailID From FOCostInfo Where GFOCostInfoID = @GFOCostInfoID\r\n" +
+                     "if (@SubDetailKindCode6 = 1)\r\n" +
+                     "	    Select @GDebitSubDetailID6 = GSubDetailID6 From FOCostInfo Where GFOCostInfoID = @GFOCostInfoID\r\n" +
                      "else if (@SubDetailKindCode6 = 2)\r\n" +
                      "	Select @GDebitSubDetailID6 = GSubDetailID From MuOrder Where GMuOrderID = @GMuOrderID\r\n" +
                      "if (@PardakhtTypeCode = 1) --Bank\r\n" +

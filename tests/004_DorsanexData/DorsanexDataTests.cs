@@ -136,6 +136,87 @@ namespace Tests.DorsanexData
         }
 
         [Fact]
+        public void AWorkflowMadeActiveByAnUpdateReplacesTheFormsActiveOne()
+        {
+            Guid form = Dorsanex.Data.Domain.BPMS.BOFormsDAL.Insert("F2", "Invoices", "", Con());
+            Guid first = WorkflowDAL.Insert(form, new byte[] { 1 }, "v1", Guid.NewGuid(), true, Con());
+            Guid second = WorkflowDAL.Insert(form, new byte[] { 2 }, "v2", Guid.NewGuid(), false, Con());
+            WorkflowDAL.Update(second, form, new byte[] { 2 }, "v2", Guid.NewGuid(), true, Con());
+            Assert.Equal(second, WorkflowDAL.SelectByGFormIDActive(form, Con()).GWorkflowID);
+            Assert.False(WorkflowDAL.Select(first, Con()).Active);
+        }
+
+        [Fact]
+        public void AStockTransfersMessageFieldsReadItsNumberAndDate()
+        {
+            Guid order = Guid.NewGuid();
+            var values = new List<string>();
+            Exec("CREATE TABLE [dbo].[tblOrderStock] ([GOrderStockID] [uniqueidentifier] NOT NULL, [OrderStockNo] [nvarchar](20) NULL, [OrderStockDate] [nvarchar](10) NULL)");
+            try
+            {
+                Exec("INSERT INTO [dbo].[tblOrderStock] (GOrderStockID, OrderStockNo, OrderStockDate) VALUES (@p0, N'000007', N'1403/02/01')", order);
+                // The seeded number and date fields of the stock-transfer action, run as a message runs them.
+                foreach (string field in new[] { "e02e4687-cbba-471c-a3a6-7c01d4adb7ee", "1b0a4e00-5330-4851-a139-81a5732b9983" })
+                    using (var con = Con())
+                    {
+                        con.Open();
+                        var cmd = new SqlCommand(Scalar("SELECT FieldQuery FROM [dbo].[SMSActionField] WHERE ActionFieldID = '" + field + "'").ToString(), con);
+                        cmd.Parameters.AddWithValue("@GID", order);
+                        values.Add(Convert.ToString(cmd.ExecuteScalar()));
+                    }
+            }
+            finally { Exec("DROP TABLE [dbo].[tblOrderStock]"); }
+            Assert.Equal(new[] { "000007", "1403/02/01" }, values);
+        }
+
+        [Fact]
+        public void TheMessageListOfReceiptsShowsEachReceiptsOwnCustomer()
+        {
+            Guid r1 = Guid.NewGuid(), r2 = Guid.NewGuid(), c1 = Guid.NewGuid(), c2 = Guid.NewGuid(), s1 = Guid.NewGuid(), s2 = Guid.NewGuid();
+            var listed = new Dictionary<Guid, Guid>();
+            Exec("CREATE TABLE [dbo].[tblCustomer] ([GCustomerID] [uniqueidentifier] NOT NULL, [GSubDetailID] [uniqueidentifier] NULL)");
+            Exec("CREATE TABLE [dbo].[tblDaryaft] ([GDaryaftID] [uniqueidentifier] NOT NULL, [DaryaftDate] [nvarchar](10) NULL)");
+            Exec("CREATE TABLE [dbo].[DaryaftDetail] ([GDaryaftID] [uniqueidentifier] NULL, [GTafzilID] [uniqueidentifier] NULL)");
+            try
+            {
+                Exec("INSERT INTO [dbo].[tblCustomer] (GCustomerID, GSubDetailID) VALUES (@p0, @p1), (@p2, @p3)", c1, s1, c2, s2);
+                Exec("INSERT INTO [dbo].[tblDaryaft] (GDaryaftID, DaryaftDate) VALUES (@p0, N'1403/03/01'), (@p1, N'1403/03/02')", r1, r2);
+                Exec("INSERT INTO [dbo].[DaryaftDetail] (GDaryaftID, GTafzilID) VALUES (@p0, @p1), (@p2, @p3)", r1, s1, r2, s2);
+                using (var con = Con())
+                {
+                    con.Open();
+                    // The seeded listing of the receipt action: receipt, customer, date.
+                    var cmd = new SqlCommand(Scalar("SELECT Query FROM [dbo].[SMSActionTable] WHERE ActionTableID = '95605aa4-ca5c-41c5-a4b3-021459cf7e8e'").ToString(), con);
+                    using (var r = cmd.ExecuteReader())
+                        while (r.Read()) listed[new Guid(r[0].ToString())] = new Guid(r[1].ToString());
+                }
+            }
+            finally { Exec("DROP TABLE [dbo].[tblCustomer] DROP TABLE [dbo].[tblDaryaft] DROP TABLE [dbo].[DaryaftDetail]"); }
+            Assert.Equal(c1, listed[r1]);
+            Assert.Equal(c2, listed[r2]);
+        }
+
+        [Fact]
+        public void APaymentsDebitLineTakesItsCostEntrysFifthAndSixthSubDetails()
+        {
+            Guid cost = Guid.NewGuid(), sub5 = Guid.NewGuid(), sub6 = Guid.NewGuid(), voucher = Guid.NewGuid();
+            // The voucher columns that the payment's save procedure writes.
+            Exec("ALTER TABLE [dbo].[tblSanad] ADD [SanadDate] [nvarchar](10) NULL, [SanadDesc] [nvarchar](500) NULL, [LastUpdatedBy] [uniqueidentifier] NULL, [LastUpdatedDate] [nvarchar](10) NULL");
+            Exec("ALTER TABLE [dbo].[tblSanadrad] ADD [GAccID] [uniqueidentifier] NULL, [Debit] [decimal](18, 0) NULL, [Credit] [decimal](18, 0) NULL, [AccKind] [nvarchar](10) NULL, [SerialId] [int] NULL, [Description] [nvarchar](1500) NULL, " +
+                "[GSubDetailID] [uniqueidentifier] NULL, [GSubDetailID5] [uniqueidentifier] NULL, [GSubDetailID6] [uniqueidentifier] NULL, [GCurrencyTypeID] [uniqueidentifier] NULL, [CurrencyPrice] [decimal](18, 0) NULL, [CurrencyRate] [decimal](18, 0) NULL");
+            // A cost entry whose debit takes its own sub-details on levels 4, 5 and 6 (kind 1).
+            Exec("INSERT INTO [dbo].[FOCostInfo] (GFOCostInfoID, FOCostCode, FOCostName, GAccID, SubDetailKindCode, GSubDetailID, SubDetailKindCode5, GSubDetailID5, SubDetailKindCode6, GSubDetailID6, OnKala, OnMahmoleh, FOCostKindCode) " +
+                "VALUES (@p0, N'C1', N'Freight', NEWID(), 1, NEWID(), 1, @p1, 1, @p2, 0, 0, 1)", cost, sub5, sub6);
+            Exec("INSERT INTO [dbo].[tblSanad] (GSanadID, OperKind, FinancialYear) VALUES (@p0, 113, 1403)", voucher);
+            Exec("EXEC [dbo].[usp_MuPayInsertUpdate] @GMuPayID = NULL, @GFOCostInfoID = @p0, @MuPayMahmooleID = NEWID(), @GMuPayKalaID = NEWID(), @PayDate = N'1403/05/01', @PayPrice = 1000, " +
+                "@PardakhtTypeCode = 4, @GBankID = NULL, @GTankhahID = NULL, @GCashID = NULL, @GMoeinID = NEWID(), @GSubDetailID = NULL, @GSubDetailID5 = NULL, @GSubDetailID6 = NULL, @GSanadID = @p1, " +
+                "@Descript = N'Freight', @CreatedBy = N'u1', @CreatedDate = N'1403/05/01', @LastUpdatedBy = N'u1', @LastUpdatedDate = N'1403/05/01', @GCreatedBy = NULL, @GLastUpdatedBy = NULL", cost, voucher);
+            string debit = "FROM [dbo].[tblSanadrad] WHERE GSanadID = '" + voucher + "' AND Debit > 0";
+            Assert.Equal(sub5, new Guid(Scalar("SELECT GSubDetailID5 " + debit).ToString()));
+            Assert.Equal(sub6, new Guid(Scalar("SELECT GSubDetailID6 " + debit).ToString()));
+        }
+
+        [Fact]
         public void UserAccessIsTheGroupsAccessOrNoneAtAll()
         {
             using (var con = Con())
@@ -282,6 +363,72 @@ namespace Tests.DorsanexData
                 Assert.Equal(1, listed);
                 Assert.Equal(0, segments);
             }
+        }
+
+        // usp_RetBuySanadChange as the update's step writes it, on tables the test makes (and drops again) and on
+        // the columns it adds to tblSanadrad: a purchase return whose sums differ rebuilds its own voucher only.
+        [Fact]
+        public void AReturnVoucherRebuildLeavesOtherVouchersLinesWithoutAccount()
+        {
+            Guid order = Guid.NewGuid(), inv = Guid.NewGuid(), voucher = Guid.NewGuid(), other = Guid.NewGuid();
+            foreach (string sql in new[] {
+                "CREATE TABLE [dbo].[tblOrderStock] ([GOrderStockID] [uniqueidentifier] NOT NULL, [GInvID] [uniqueidentifier] NULL, [OrderStockNo] [nvarchar](10) NULL, [AtfNo] [nvarchar](10) NULL, [OrderStockDate] [nvarchar](10) NULL, [FinancialYear] [int] NULL, [GSanadID] [uniqueidentifier] NULL, [GReturnBuyAccID] [uniqueidentifier] NULL, [GTafzilID] [uniqueidentifier] NULL, [GTafzilID5] [uniqueidentifier] NULL, [GTafzilID6] [uniqueidentifier] NULL)",
+                "CREATE TABLE [dbo].[tblInv] ([GInvID] [uniqueidentifier] NOT NULL, [GAccID] [uniqueidentifier] NULL, [GTafzilID] [uniqueidentifier] NULL, [GTafzilID5] [uniqueidentifier] NULL, [GTafzilID6] [uniqueidentifier] NULL)",
+                "CREATE TABLE [dbo].[tblGlobalValue] ([FinancialYear] [int] NULL, [AccYear] [int] NULL, [GVATAccID] [uniqueidentifier] NULL, [GAvarezAccID] [uniqueidentifier] NULL, [EarnedSubDetail4] [int] NULL, [EarnedSubDetail5] [int] NULL, [EarnedSubDetail6] [int] NULL, [GEarnedAccID] [uniqueidentifier] NULL, [GEarnedSubDetailId] [uniqueidentifier] NULL, [GEarnedSubDetailId5] [uniqueidentifier] NULL, [GEarnedSubDetailId6] [uniqueidentifier] NULL)",
+                "ALTER TABLE [dbo].[tblSanadrad] ADD [Debit] [decimal](18, 0) NULL, [Credit] [decimal](18, 0) NULL, [Description] [nvarchar](1000) NULL, [GAccID] [uniqueidentifier] NULL, [GSubDetailID] [uniqueidentifier] NULL, [GSubDetailID5] [uniqueidentifier] NULL, [GSubDetailID6] [uniqueidentifier] NULL, [AccKind] [int] NULL",
+                "CREATE PROCEDURE [dbo].[usp_RetBuySanadChange] AS SELECT 1" })
+                Exec(sql);
+            typeof(FixTables).GetMethod("usp_RetBuySanadChange", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(new FixTables(Db.Value, Guid.NewGuid()), null);
+            Exec("INSERT INTO [dbo].[tblGlobalValue] (FinancialYear, AccYear, GVATAccID, GAvarezAccID, GEarnedAccID) VALUES (1404, 1404, NEWID(), NEWID(), NEWID())");
+            Exec("INSERT INTO [dbo].[tblInv] (GInvID, GAccID) VALUES (@p0, NEWID())", inv);
+            Exec("INSERT INTO [dbo].[tblOrderStock] (GOrderStockID, GInvID, OrderStockNo, AtfNo, OrderStockDate, FinancialYear, GSanadID, GReturnBuyAccID) VALUES (@p0, @p1, N'7', N'', N'1404/01/10', 1404, @p2, NEWID())", order, inv, voucher);
+            // One line without an account in the return's voucher and one in another voucher.
+            Exec("INSERT INTO [dbo].[tblSanadrad] (GSanadradID, GSanadID, Debit, Credit) VALUES (NEWID(), @p0, 5, 0), (NEWID(), @p1, 5, 0)", voucher, other);
+            Exec("EXEC [dbo].[usp_RetBuySanadChange] @p0, 1000, 800", order);
+            int ownLeft = Convert.ToInt32(Scalar("SELECT COUNT(*) FROM [dbo].[tblSanadrad] WHERE GSanadID = '" + voucher + "' AND GAccID IS NULL"));
+            int otherLeft = Convert.ToInt32(Scalar("SELECT COUNT(*) FROM [dbo].[tblSanadrad] WHERE GSanadID = '" + other + "'"));
+            decimal debit = Convert.ToDecimal(Scalar("SELECT SUM(Debit) FROM [dbo].[tblSanadrad] WHERE GSanadID = '" + voucher + "'"));
+            // Dropped again, so that a later update in this catalog runs as it did without them.
+            Exec("DROP TABLE [dbo].[tblOrderStock] DROP TABLE [dbo].[tblInv] DROP TABLE [dbo].[tblGlobalValue]");
+            Assert.Equal(0, ownLeft);
+            Assert.Equal(1, otherLeft);
+            Assert.Equal(1000m, debit);
+        }
+
+        // View_Serial as the update's step writes it, on the base tables of its branches (made by the test and dropped
+        // again; Montaj, PinpProduct and DateMDToSHD come from the update): serials of a sending to and a receipt from
+        // a contractor (stock kinds 142 and 143, as in View_SanadKala) are listed with their operation's number.
+        [Fact]
+        public void SerialsOfContractorSendingsAndReceiptsAreListed()
+        {
+            Guid inv = Guid.NewGuid(), send = Guid.NewGuid(), receive = Guid.NewGuid(), s1 = Guid.NewGuid(), s2 = Guid.NewGuid();
+            string[] made = { "Serial", "tblInv", "tblSecondaryUnits", "tblReceiptStock", "tblOrderStock", "StockInventoryBalancing", "StoreWield", "tblTransfer", "KalaAssembly", "View_ShippingToMC", "View_ReceiveFromMC", "Production" };
+            foreach (string sql in new[] {
+                "CREATE TABLE [dbo].[Serial] ([SerialID] [int] NULL, [GSerialID] [uniqueidentifier] NOT NULL, [OperKind] [tinyint] NULL, [FinancialYear] [int] NULL, [OperationDate] [nvarchar](10) NULL, [SerialNo] [nvarchar](50) NULL, [Varede] [decimal](20, 8) NULL, [Sadere] [decimal](20, 8) NULL, [GInvID] [uniqueidentifier] NULL, [GKalaSerialId] [uniqueidentifier] NULL, [GOperID] [uniqueidentifier] NULL, [GSecUnitID] [uniqueidentifier] NULL, [SecUnitQuantity] [decimal](20, 8) NULL)",
+                "CREATE TABLE [dbo].[tblInv] ([GInvID] [uniqueidentifier] NOT NULL, [InvCode] [nvarchar](10) NULL, [InvName] [nvarchar](50) NULL)",
+                "CREATE TABLE [dbo].[tblSecondaryUnits] ([GSecUnitID] [uniqueidentifier] NOT NULL, [SecUnitName] [nvarchar](50) NULL)",
+                "CREATE TABLE [dbo].[tblReceiptStock] ([GReceiptStockID] [uniqueidentifier] NOT NULL, [GCreatedBy] [uniqueidentifier] NULL, [CreatedDate] [nvarchar](10) NULL, [ReceiptStockNo] [nvarchar](10) NULL, [AtfNo] [nvarchar](10) NULL, [ReceiptStockDate] [nvarchar](10) NULL)",
+                "CREATE TABLE [dbo].[tblOrderStock] ([GOrderStockID] [uniqueidentifier] NOT NULL, [GCreatedBy] [uniqueidentifier] NULL, [CreatedDate] [nvarchar](10) NULL, [OrderStockNo] [nvarchar](10) NULL, [AtfNo] [nvarchar](10) NULL, [OrderStockDate] [nvarchar](10) NULL)",
+                "CREATE TABLE [dbo].[StockInventoryBalancing] ([GStockInventoryBalancingID] [uniqueidentifier] NOT NULL, [DateRegister] [datetime] NULL, [StockInventoryBalancingNo] [nvarchar](10) NULL, [InventoryBalancingTypeCode] [int] NULL, [Description] [nvarchar](500) NULL)",
+                "CREATE TABLE [dbo].[StoreWield] ([GStoreWieldID] [uniqueidentifier] NOT NULL, [DateRegister] [datetime] NULL, [StoreWieldNo] [nvarchar](10) NULL, [StoreWieldNumber] [nvarchar](10) NULL)",
+                "CREATE TABLE [dbo].[tblTransfer] ([GTransferID] [uniqueidentifier] NOT NULL, [GCreatedBy] [uniqueidentifier] NULL, [CreatedDate] [nvarchar](10) NULL, [TransferNo] [nvarchar](10) NULL, [AtfNo] [nvarchar](10) NULL, [Description] [nvarchar](500) NULL)",
+                "CREATE TABLE [dbo].[KalaAssembly] ([GKalaAssemblyID] [uniqueidentifier] NOT NULL, [CreatedBy] [uniqueidentifier] NULL, [CreatedDate] [nvarchar](10) NULL, [KalaAssemblyNo] [nvarchar](10) NULL, [KalaAssemblyDescription] [nvarchar](500) NULL)",
+                "CREATE TABLE [dbo].[View_ShippingToMC] ([GShippingToMCID] [uniqueidentifier] NOT NULL, [ShippingToMCDate] [nvarchar](10) NULL, [ShippingToMCNo] [nvarchar](10) NULL, [SDescription] [nvarchar](500) NULL)",
+                "CREATE TABLE [dbo].[View_ReceiveFromMC] ([GReceiveFromMCID] [uniqueidentifier] NOT NULL, [ReceiveFromMCDate] [nvarchar](10) NULL, [ReceiveFromMCNo] [nvarchar](10) NULL, [SDescription] [nvarchar](500) NULL)",
+                "CREATE TABLE [dbo].[Production] ([GProductionId] [uniqueidentifier] NOT NULL, [ProductionDate] [datetime] NULL, [ProductionNo] [nvarchar](10) NULL, [pDesc] [nvarchar](200) NULL)" })
+                Exec(sql);
+            // The step again, now that the view's tables and its date function stand.
+            typeof(FixTables).GetMethod("Serial", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(new FixTables(Db.Value, Guid.NewGuid()), null);
+            Exec("INSERT INTO [dbo].[tblInv] (GInvID, InvCode, InvName) VALUES (@p0, N'1', N'Main')", inv);
+            Exec("INSERT INTO [dbo].[View_ShippingToMC] (GShippingToMCID, ShippingToMCDate, ShippingToMCNo) VALUES (@p0, N'1404/02/01', N'S7')", send);
+            Exec("INSERT INTO [dbo].[View_ReceiveFromMC] (GReceiveFromMCID, ReceiveFromMCDate, ReceiveFromMCNo) VALUES (@p0, N'1404/02/09', N'R7')", receive);
+            Exec("INSERT INTO [dbo].[Serial] (GSerialID, OperKind, FinancialYear, SerialNo, Varede, Sadere, GInvID, GOperID) VALUES (@p0, 142, 1404, N'SN-1', 0, 1, @p2, @p3), (@p1, 143, 1404, N'SN-1', 1, 0, @p2, @p4)", s1, s2, inv, send, receive);
+            string sent = Convert.ToString(Scalar("SELECT MAX(OperNo) FROM [dbo].[View_Serial] WHERE GSerialID = '" + s1 + "'"));
+            string received = Convert.ToString(Scalar("SELECT MAX(OperNo) FROM [dbo].[View_Serial] WHERE GSerialID = '" + s2 + "'"));
+            // Dropped again, so that a later update in this catalog runs as it did without them.
+            Exec(string.Concat(made.Select(t => "DROP TABLE [dbo].[" + t + "] ")));
+            Assert.Equal("S7", sent);
+            Assert.Equal("R7", received);
         }
     }
 }

@@ -245,10 +245,10 @@ IF (@Active = 1)
         {
             SqlCommand cmd = DorsanexConnectionManager.ConfigureCommand(sqlcon, sqlTran, DatabaseName);
 
-            // Unlike Insert, setting Active to 1 here does not deactivate the form's other
-            // workflows, so a form can end up with more than one active workflow. CreatedBy is
-            // overwritten too.
-            cmd.CommandText = "Update [Workflow] Set [GFormID] = @GFormID,[WorkflowFile] = @WorkflowFile,[WorkflowName] = @WorkflowName,[CreatedBy] = @CreatedBy,[Active] = @Active Where  GWorkflowID = @GWorkflowID";
+            // As in Insert, setting Active to 1 first deactivates the form's other workflows, so
+            // each form has at most one active workflow. CreatedBy is overwritten too.
+            cmd.CommandText = "IF (@Active = 1) Update [Workflow] Set [Active] = 0 Where GFormID = @GFormID AND GWorkflowID <> @GWorkflowID " +
+                              "Update [Workflow] Set [GFormID] = @GFormID,[WorkflowFile] = @WorkflowFile,[WorkflowName] = @WorkflowName,[CreatedBy] = @CreatedBy,[Active] = @Active Where  GWorkflowID = @GWorkflowID";
 
 
             cmd.Parameters.AddWithValue("@GWorkflowID", GWorkflowID);

@@ -285,39 +285,21 @@ namespace Tests.IndustrialAcc
                 cmd.ExecuteNonQuery();
             }
             // The sending that FormGetKalaFromPymankar picks (FormSendKalaToPymankarMain), then its receipt as btnSave_Click builds it.
-            var send = new SendKalaToPymankarModel { SendKalaToPymankarNo = "S" + DateTime.Now.Ticks % 100000, SendKalaToPymankarDate = "1403/05/04", AtfNo = "", RegTime = "1403/05/04", GPersonID = contractor,
+            var send = new SendKalaToPymankarModel { SendKalaToPymankarNo = "S" + DateTime.Now.Ticks % 100000, SendKalaToPymankarDate = "1403/05/04", AtfNo = "S-7", RegTime = "1403/05/04", GPersonID = contractor,
                 PersonToPymankarType = 1, GInvId = store, GKalaId = product, Quantity = 5, CreatedBy = User, CreatedDate = "1403/05/04", LastUpdatedDate = "" };
             Guid gSend = new SendKalaToPymankarBLL().Insert(send, 1403);
-            var get = new GetKalaFromPymankarModel { GetKalaFromPymankarNo = GetKalaFromPymankarDAL.SelectNextNo(), GetKalaFromPymankarDate = "1403/05/05", GSendKalaToPymankarID = gSend, AtfNo = "", SendAtfNo = "",
+            var get = new GetKalaFromPymankarModel { GetKalaFromPymankarNo = GetKalaFromPymankarDAL.SelectNextNo(), GetKalaFromPymankarDate = "1403/05/05", GSendKalaToPymankarID = gSend, AtfNo = "G-3", SendAtfNo = "",
                 RegDate = "1403/05/04", GPersonID = contractor, PersonName = "Contractor", GInvId = store, GInvPeymankarId = store, GKalaId = product, Quantity = 4, OrderNo = "", CreatedBy = User, CreatedDate = "1403/05/05", LastUpdatedDate = "" };
             get.LstGetKalaFromPymankarIng.Add(new GetKalaFromPymankarIngModel { GInvID = store, GKalaID = Goods("KM"), Quantity = 8, Descript = "", RadyabiNo = "", SefareshNo = "" });
             get.LstGetKalaFromPymankarService.Add(new GetKalaFromPymankarServiceModel { GServiceId = Guid.NewGuid(), Quantity = 4, UnitPrice = 1000, TotalPrice = 4000 });
             Guid id = new GetKalaFromPymankarBLL().Insert(get, 1403, Guid.NewGuid()).GGetKalaFromPymankarID;
-            Assert.Equal(4m, GetKalaFromPymankarDAL.Select(id).Quantity);
-            // What the screen shows as received before when the sending is chosen again.
-            Assert.Equal(4m, GetKalaFromPymankarDAL.SumDaryaftGhabl(gSend, "1403/05/06", Guid.Empty));
-        }
-
-        [Fact]
-        public void GoodsFromContractorShowTheSendingsOwnNumber()
-        {
-            Guid store = Store(), product = Goods("KS"), contractor = Guid.NewGuid();
-            using (var con = new SqlConnection(Db.Value))
-            {
-                con.Open();
-                var cmd = new SqlCommand("INSERT INTO dbo.tblCustomer (GCustomerID, CustNo, CustName) VALUES (@id, '7002', 'Contractor')", con);
-                cmd.Parameters.AddWithValue("@id", contractor);
-                cmd.ExecuteNonQuery();
-            }
-            // The sending carries its own number (S-7); the receipt against it has another (G-3).
-            Guid gSend = new SendKalaToPymankarBLL().Insert(new SendKalaToPymankarModel { SendKalaToPymankarNo = "S" + DateTime.Now.Ticks % 100000, SendKalaToPymankarDate = "1403/05/04",
-                AtfNo = "S-7", RegTime = "1403/05/04", GPersonID = contractor, PersonToPymankarType = 1, GInvId = store, GKalaId = product, Quantity = 5, CreatedBy = User, CreatedDate = "1403/05/04", LastUpdatedDate = "" }, 1403);
-            Guid id = GetKalaFromPymankarDAL.Insert(new GetKalaFromPymankarModel { GetKalaFromPymankarNo = GetKalaFromPymankarDAL.SelectNextNo(), GetKalaFromPymankarDate = "1403/05/05", GSendKalaToPymankarID = gSend,
-                AtfNo = "G-3", RegDate = "1403/05/05", GPersonID = contractor, GInvId = store, GKalaId = product, Quantity = 2, CreatedBy = User, CreatedDate = "1403/05/05" });
-            // FormGetKalaFromPymankar shows the sending's number next to the receipt's own.
+            // The receipt reopens with its own number (G-3) and the sending's (S-7) beside it.
             var saved = GetKalaFromPymankarDAL.Select(id);
+            Assert.Equal(4m, saved.Quantity);
             Assert.Equal("G-3", saved.AtfNo);
             Assert.Equal("S-7", saved.SendAtfNo);
+            // What the screen shows as received before when the sending is chosen again.
+            Assert.Equal(4m, GetKalaFromPymankarDAL.SumDaryaftGhabl(gSend, "1403/05/06", Guid.Empty));
         }
 
         [Fact]

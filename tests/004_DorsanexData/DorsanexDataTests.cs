@@ -47,9 +47,15 @@ namespace Tests.DorsanexData
 
         static SqlConnection Con() { return new SqlConnection(Db.Value); }
 
-        static object Scalar(string sql)
+        static object Scalar(string sql, params object[] values)
         {
-            using (var con = Con()) { con.Open(); return new SqlCommand(sql, con).ExecuteScalar(); }
+            using (var con = Con())
+            {
+                con.Open();
+                var cmd = new SqlCommand(sql, con);
+                for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("@p" + i, values[i]);
+                return cmd.ExecuteScalar();
+            }
         }
 
         [Fact]
@@ -160,7 +166,7 @@ namespace Tests.DorsanexData
                     using (var con = Con())
                     {
                         con.Open();
-                        var cmd = new SqlCommand(Scalar("SELECT FieldQuery FROM [dbo].[SMSActionField] WHERE ActionFieldID = '" + field + "'").ToString(), con);
+                        var cmd = new SqlCommand(Scalar("SELECT FieldQuery FROM [dbo].[SMSActionField] WHERE ActionFieldID = @p0", new Guid(field)).ToString(), con);
                         cmd.Parameters.AddWithValue("@GID", order);
                         values.Add(Convert.ToString(cmd.ExecuteScalar()));
                     }
@@ -211,9 +217,9 @@ namespace Tests.DorsanexData
             Exec("EXEC [dbo].[usp_MuPayInsertUpdate] @GMuPayID = NULL, @GFOCostInfoID = @p0, @MuPayMahmooleID = NEWID(), @GMuPayKalaID = NEWID(), @PayDate = N'1403/05/01', @PayPrice = 1000, " +
                 "@PardakhtTypeCode = 4, @GBankID = NULL, @GTankhahID = NULL, @GCashID = NULL, @GMoeinID = NEWID(), @GSubDetailID = NULL, @GSubDetailID5 = NULL, @GSubDetailID6 = NULL, @GSanadID = @p1, " +
                 "@Descript = N'Freight', @CreatedBy = N'u1', @CreatedDate = N'1403/05/01', @LastUpdatedBy = N'u1', @LastUpdatedDate = N'1403/05/01', @GCreatedBy = NULL, @GLastUpdatedBy = NULL", cost, voucher);
-            string debit = "FROM [dbo].[tblSanadrad] WHERE GSanadID = '" + voucher + "' AND Debit > 0";
-            Assert.Equal(sub5, new Guid(Scalar("SELECT GSubDetailID5 " + debit).ToString()));
-            Assert.Equal(sub6, new Guid(Scalar("SELECT GSubDetailID6 " + debit).ToString()));
+            string debit = "FROM [dbo].[tblSanadrad] WHERE GSanadID = @p0 AND Debit > 0";
+            Assert.Equal(sub5, new Guid(Scalar("SELECT GSubDetailID5 " + debit, voucher).ToString()));
+            Assert.Equal(sub6, new Guid(Scalar("SELECT GSubDetailID6 " + debit, voucher).ToString()));
         }
 
         [Fact]
@@ -385,9 +391,9 @@ namespace Tests.DorsanexData
             // One line without an account in the return's voucher and one in another voucher.
             Exec("INSERT INTO [dbo].[tblSanadrad] (GSanadradID, GSanadID, Debit, Credit) VALUES (NEWID(), @p0, 5, 0), (NEWID(), @p1, 5, 0)", voucher, other);
             Exec("EXEC [dbo].[usp_RetBuySanadChange] @p0, 1000, 800", order);
-            int ownLeft = Convert.ToInt32(Scalar("SELECT COUNT(*) FROM [dbo].[tblSanadrad] WHERE GSanadID = '" + voucher + "' AND GAccID IS NULL"));
-            int otherLeft = Convert.ToInt32(Scalar("SELECT COUNT(*) FROM [dbo].[tblSanadrad] WHERE GSanadID = '" + other + "'"));
-            decimal debit = Convert.ToDecimal(Scalar("SELECT SUM(Debit) FROM [dbo].[tblSanadrad] WHERE GSanadID = '" + voucher + "'"));
+            int ownLeft = Convert.ToInt32(Scalar("SELECT COUNT(*) FROM [dbo].[tblSanadrad] WHERE GSanadID = @p0 AND GAccID IS NULL", voucher));
+            int otherLeft = Convert.ToInt32(Scalar("SELECT COUNT(*) FROM [dbo].[tblSanadrad] WHERE GSanadID = @p0", other));
+            decimal debit = Convert.ToDecimal(Scalar("SELECT SUM(Debit) FROM [dbo].[tblSanadrad] WHERE GSanadID = @p0", voucher));
             // Dropped again, so that a later update in this catalog runs as it did without them.
             Exec("DROP TABLE [dbo].[tblOrderStock] DROP TABLE [dbo].[tblInv] DROP TABLE [dbo].[tblGlobalValue]");
             Assert.Equal(0, ownLeft);
@@ -423,8 +429,8 @@ namespace Tests.DorsanexData
             Exec("INSERT INTO [dbo].[View_ShippingToMC] (GShippingToMCID, ShippingToMCDate, ShippingToMCNo) VALUES (@p0, N'1404/02/01', N'S7')", send);
             Exec("INSERT INTO [dbo].[View_ReceiveFromMC] (GReceiveFromMCID, ReceiveFromMCDate, ReceiveFromMCNo) VALUES (@p0, N'1404/02/09', N'R7')", receive);
             Exec("INSERT INTO [dbo].[Serial] (GSerialID, OperKind, FinancialYear, SerialNo, Varede, Sadere, GInvID, GOperID) VALUES (@p0, 142, 1404, N'SN-1', 0, 1, @p2, @p3), (@p1, 143, 1404, N'SN-1', 1, 0, @p2, @p4)", s1, s2, inv, send, receive);
-            string sent = Convert.ToString(Scalar("SELECT MAX(OperNo) FROM [dbo].[View_Serial] WHERE GSerialID = '" + s1 + "'"));
-            string received = Convert.ToString(Scalar("SELECT MAX(OperNo) FROM [dbo].[View_Serial] WHERE GSerialID = '" + s2 + "'"));
+            string sent = Convert.ToString(Scalar("SELECT MAX(OperNo) FROM [dbo].[View_Serial] WHERE GSerialID = @p0", s1));
+            string received = Convert.ToString(Scalar("SELECT MAX(OperNo) FROM [dbo].[View_Serial] WHERE GSerialID = @p0", s2));
             // Dropped again, so that a later update in this catalog runs as it did without them.
             Exec(string.Concat(made.Select(t => "DROP TABLE [dbo].[" + t + "] ")));
             Assert.Equal("S7", sent);

@@ -138,6 +138,11 @@ namespace Dorsanex.Data
             sql = "ALTER VIEW [dbo].[View_ABCAccKind]\r\nAS\r\nSELECT dbo.ABCAccKind.* , dbo.ABCCostKind.CostKindTitle, dbo.ABCDataResource.DataResourceTitle\r\nFROM   dbo.ABCCostKind INNER JOIN\r\n       dbo.ABCAccKind ON dbo.ABCCostKind.CostKindCode = dbo.ABCAccKind.CostKindCode INNER JOIN\r\n       dbo.ABCDataResource ON dbo.ABCAccKind.DataResourceCode = dbo.ABCDataResource.DataResourceCode";
             ExecuteCommand(sql);
 
+            // Holds the place codes that ABCTashimMabna.TashimPlaceCode and View_ABCTashimMabna
+            // join on.
+            sql = "CREATE TABLE [dbo].[ABCTashimPlace](\r\n\t[TashimPlaceCode] [int] NOT NULL,\r\n\t[TashimPlaceTitle] [nvarchar](50) NOT NULL,\r\n CONSTRAINT [PK_ABCTashimPlace] PRIMARY KEY CLUSTERED\r\n(\r\n\t[TashimPlaceCode] ASC\r\n) ON [PRIMARY]\r\n) ON [PRIMARY]";
+            ExecuteCommand(sql);
+
             sql = "CREATE VIEW [dbo].[View_ABCTashimMabna] AS Select 1 AS Id";
             ExecuteCommand(sql);
 
@@ -177,11 +182,6 @@ namespace Dorsanex.Data
             // The master ties an ordering to one period through GDoreMaliID. TashimPlaceCode is
             // nullable, so a master need not name a place.
             sql = "CREATE TABLE [dbo].[ABCTashimOrderMaster](\r\n\t[GTashimOrderMasterID] [uniqueidentifier] ROWGUIDCOL  NOT NULL,\r\n\t[GDoreMaliID] [uniqueidentifier] NOT NULL,\r\n\t[TashimPlaceCode] [int] NULL,\r\n CONSTRAINT [PK_ABCTashimOrderMaster] PRIMARY KEY CLUSTERED\r\n(\r\n\t[GTashimOrderMasterID] ASC\r\n) ON [PRIMARY]\r\n) ON [PRIMARY]";
-            ExecuteCommand(sql);
-
-            // Holds the place codes that ABCTashimMabna.TashimPlaceCode and View_ABCTashimMabna
-            // join on.
-            sql = "CREATE TABLE [dbo].[ABCTashimPlace](\r\n\t[TashimPlaceCode] [int] NOT NULL,\r\n\t[TashimPlaceTitle] [nvarchar](50) NOT NULL,\r\n CONSTRAINT [PK_ABCTashimPlace] PRIMARY KEY CLUSTERED\r\n(\r\n\t[TashimPlaceCode] ASC\r\n) ON [PRIMARY]\r\n) ON [PRIMARY]";
             ExecuteCommand(sql);
 
             // Two ALTER statements go in one batch, adding the newid() key defaults for both order
@@ -243,7 +243,7 @@ namespace Dorsanex.Data
             ExecuteCommand(sql);
 
             // Deletes by period, removing every row whose GDoreMaliID matches.
-            sql = "CREATE PROCEDURE [dbo].[usp_ABCDirectZaribSahmGiriDelete]\r\n(\r\n\t@GDoreMaliID uniqueidentifier\r\n)\r\nAS\r\nSET NOCOUNT ON\r\nDELETE FROM\r\n\t[ABCDirectZaribSahmGiri]\r\nWHERE\r\n\t[GDoreMaliID] = @GDoreMaliID";
+            sql = "CREATE PROCEDURE [dbo].[usp_ABCDirectZaribSahmGiriDeleteByGDoreMaliID]\r\n(\r\n\t@GDoreMaliID uniqueidentifier\r\n)\r\nAS\r\nSET NOCOUNT ON\r\nDELETE FROM\r\n\t[ABCDirectZaribSahmGiri]\r\nWHERE\r\n\t[GDoreMaliID] = @GDoreMaliID";
             ExecuteCommand(sql);
 
         }

@@ -194,6 +194,16 @@ FROM   dbo.ABCCostKind INNER JOIN
        dbo.ABCDataResource ON dbo.ABCAccKind.DataResourceCode = dbo.ABCDataResource.DataResourceCode";
             ExecuteCommand(sql);
 
+            sql = @"CREATE TABLE [dbo].[ABCTashimPlace](
+	[TashimPlaceCode] [int] NOT NULL,
+	[TashimPlaceTitle] [nvarchar](50) NOT NULL,
+ CONSTRAINT [PK_ABCTashimPlace] PRIMARY KEY CLUSTERED
+(
+	[TashimPlaceCode] ASC
+) ON [PRIMARY]
+) ON [PRIMARY]";
+            ExecuteCommand(sql);
+
             // Same stub-then-ALTER pattern as View_ABCAccKind. The definition that counts is the
             // ALTER below.
             sql = @"CREATE VIEW [dbo].[View_ABCTashimMabna] AS Select 1 AS Id";
@@ -290,16 +300,6 @@ END";
  CONSTRAINT [PK_ABCTashimOrderMaster] PRIMARY KEY CLUSTERED
 (
 	[GTashimOrderMasterID] ASC
-) ON [PRIMARY]
-) ON [PRIMARY]";
-            ExecuteCommand(sql);
-
-            sql = @"CREATE TABLE [dbo].[ABCTashimPlace](
-	[TashimPlaceCode] [int] NOT NULL,
-	[TashimPlaceTitle] [nvarchar](50) NOT NULL,
- CONSTRAINT [PK_ABCTashimPlace] PRIMARY KEY CLUSTERED
-(
-	[TashimPlaceCode] ASC
 ) ON [PRIMARY]
 ) ON [PRIMARY]";
             ExecuteCommand(sql);
@@ -457,7 +457,7 @@ WHERE
             ExecuteCommand(sql);
 
             // This delete removes every factor row of one fiscal period.
-            sql = @"CREATE PROCEDURE [dbo].[usp_ABCDirectZaribSahmGiriDelete]
+            sql = @"CREATE PROCEDURE [dbo].[usp_ABCDirectZaribSahmGiriDeleteByGDoreMaliID]
 (
 	@GDoreMaliID uniqueidentifier
 )

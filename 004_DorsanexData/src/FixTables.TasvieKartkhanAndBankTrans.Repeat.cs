@@ -247,6 +247,7 @@ SELECT @GTasvKartkhanDetailID AS GTasvKartkhanDetailID";
             ExecuteCommand(query);
 
             query = @"ALTER TABLE [dbo].[BankTrans] ADD  CONSTRAINT [DF_BankTrans_GBankTransID]  DEFAULT (newid()) FOR [GBankTransID]
+IF COL_LENGTH('dbo.BankTrans', 'BankTransPrice') IS NOT NULL
 ALTER TABLE [dbo].[BankTrans] ADD  CONSTRAINT [DF_BankTrans_BankTransPrice]  DEFAULT ((0)) FOR [BankTransPrice]";
 
             ExecuteCommand(query);

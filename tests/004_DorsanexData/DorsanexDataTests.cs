@@ -342,6 +342,17 @@ namespace Tests.DorsanexData
         }
 
         [Fact]
+        public void ADirectFactorIsDeletedByItsKeyAndAPeriodsFactorsByThePeriod()
+        {
+            Guid period = Guid.NewGuid(), one = Guid.NewGuid(), other = Guid.NewGuid();
+            Exec("INSERT INTO [dbo].[ABCDirectZaribSahmGiri] (ABCDirectZaribSahmGiriId, ABCZaribSahmDahandeId, GDoreMaliID, Olaviat, GCbId, AccKindCode, GTashimMabnaID) VALUES (@p0, NEWID(), @p2, 1, NEWID(), 1, NEWID()), (@p1, NEWID(), @p2, 2, NEWID(), 1, NEWID())", one, other, period);
+            Exec("EXEC usp_ABCDirectZaribSahmGiriDelete @ABCDirectZaribSahmGiriId = @p0", one);
+            Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM [dbo].[ABCDirectZaribSahmGiri] WHERE GDoreMaliID = @p0", period)));
+            Exec("EXEC usp_ABCDirectZaribSahmGiriDeleteByGDoreMaliID @GDoreMaliID = @p0", period);
+            Assert.Equal(0, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM [dbo].[ABCDirectZaribSahmGiri] WHERE GDoreMaliID = @p0", period)));
+        }
+
+        [Fact]
         public void RfmScoringPutsACustomerWithoutInvoicesInNoSegment()
         {
             // A customer (kind 2) with no sale invoice in the period: usp_RFMCustomerScore (the update's text) lists it, but in no segment (not as a newcomer).

@@ -9,10 +9,17 @@ namespace Dorsanex.Data
         {
             // The new GUID link columns are added before the old ones are dropped, so there is
             // never a moment when the table has no link columns. Both are NULL-able because rows
-            // already in the table get no value for them.
+            // already in the table get their values only from the next statement.
             string sql = "ALTER TABLE dbo.Relation_orderStockItem_ChattelsInfo ADD\r\n" +
                         "	GOrderStockItemsID uniqueidentifier NULL,\r\n" +
                         "	GChattelsID uniqueidentifier NULL";
+            ExecuteCommand(sql);
+
+            // Each existing link takes its order item's and chattel's uniqueidentifier from the
+            // old key columns before those are dropped (a link already set is kept).
+            sql = "UPDATE dbo.Relation_orderStockItem_ChattelsInfo SET\r\n" +
+                        "	GOrderStockItemsID = ISNULL(GOrderStockItemsID, (SELECT I.GOrderStockItemsID FROM dbo.tblOrderStockItems AS I WHERE I.OrderStockItemsID = Relation_orderStockItem_ChattelsInfo.OrderStockItemsID)),\r\n" +
+                        "	GChattelsID = ISNULL(GChattelsID, (SELECT C.GChattelsID FROM dbo.ChattelsInfo AS C WHERE C.ChattelsID = Relation_orderStockItem_ChattelsInfo.ChattelsID))";
             ExecuteCommand(sql);
 
             // This has to run after the ADD above. OrderStockItemsID and ChattelsID are removed

@@ -21,10 +21,17 @@ namespace Dorsanex.Data
         private void Relation_orderStockItem_ChattelsInfo()
         {
             // Both new columns are nullable so they can be added to a table that already holds
-            // rows; those rows get NULL in them.
+            // rows; the next statement fills them from the old keys.
             string sqlStatement = "ALTER TABLE dbo.Relation_orderStockItem_ChattelsInfo ADD\r\n" +
                 "	GOrderStockItemsID uniqueidentifier NULL,\r\n" +
                 "	GChattelsID uniqueidentifier NULL";
+            ExecuteCommand(sqlStatement);
+
+            // Each existing link takes its order item's and chattel's uniqueidentifier from the
+            // old key columns before those are dropped (a link already set is kept).
+            sqlStatement = "UPDATE dbo.Relation_orderStockItem_ChattelsInfo SET\r\n" +
+                "	GOrderStockItemsID = ISNULL(GOrderStockItemsID, (SELECT I.GOrderStockItemsID FROM dbo.tblOrderStockItems AS I WHERE I.OrderStockItemsID = Relation_orderStockItem_ChattelsInfo.OrderStockItemsID)),\r\n" +
+                "	GChattelsID = ISNULL(GChattelsID, (SELECT C.GChattelsID FROM dbo.ChattelsInfo AS C WHERE C.ChattelsID = Relation_orderStockItem_ChattelsInfo.ChattelsID))";
             ExecuteCommand(sqlStatement);
 
             //https://docs.microsoft.com/en-us/sql/t-sql/statements/alter-table-transact-sql?view=sql-server-2017#limitations-and-restrictions

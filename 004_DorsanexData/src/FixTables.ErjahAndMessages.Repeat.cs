@@ -22,8 +22,15 @@ namespace Dorsanex.Data
         /// </summary>
         private void MessageAttachedFiles()
         {
+            // The column is added as NULL because the table may already hold rows, and SQL Server
+            // only allows a NOT NULL column on a populated table when it has a default; existing
+            // attachments take their message link from MessageID before that column is dropped.
+            string sql = @"ALTER TABLE dbo.MessageAttachedFiles ADD GMessageID uniqueidentifier NULL";
+            this.ExecuteCommand(sql);
+            sql = "UPDATE dbo.MessageAttachedFiles SET GMessageID = ISNULL(GMessageID, (SELECT M.GMessageID FROM dbo.Messages AS M WHERE M.MessageID = MessageAttachedFiles.MessageID))";
+            this.ExecuteCommand(sql);
 
-            string sql = "ALTER TABLE dbo.MessageAttachedFiles DROP COLUMN MessageID";
+            sql = "ALTER TABLE dbo.MessageAttachedFiles DROP COLUMN MessageID";
             this.ExecuteCommand(sql);
 
             // A table can hold only one primary key, so the old key must be dropped before
@@ -36,12 +43,6 @@ namespace Dorsanex.Data
 	(
 	GAttachedFilesID
 	) WITH( STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]";
-            this.ExecuteCommand(sql);
-
-            // The column is added as NULL because the table may already hold rows, and SQL Server
-            // only allows a NOT NULL column on a populated table when it has a default; existing
-            // attachments therefore start with no message link.
-            sql = @"ALTER TABLE dbo.MessageAttachedFiles ADD GMessageID uniqueidentifier NULL";
             this.ExecuteCommand(sql);
         }
 

@@ -6,7 +6,13 @@ namespace Dorsanex.Data
     {
         private void MessageAttachedFiles()
         {
-            string sqlCommand = @"ALTER TABLE dbo.MessageAttachedFiles DROP COLUMN MessageID";
+            // GMessageID is added as nullable and takes each existing attachment's message from
+            // MessageID before that column is dropped (a link already set is kept).
+            string sqlCommand = @"ALTER TABLE dbo.MessageAttachedFiles ADD GMessageID uniqueidentifier NULL";
+            ExecuteCommand(sqlCommand);
+            sqlCommand = @"UPDATE dbo.MessageAttachedFiles SET GMessageID = ISNULL(GMessageID, (SELECT M.GMessageID FROM dbo.Messages AS M WHERE M.MessageID = MessageAttachedFiles.MessageID))";
+            ExecuteCommand(sqlCommand);
+            sqlCommand = @"ALTER TABLE dbo.MessageAttachedFiles DROP COLUMN MessageID";
             ExecuteCommand(sqlCommand);
             // A table holds one primary key, so the old key is dropped before a new one is built
             // on GAttachedFilesID.
@@ -17,11 +23,6 @@ namespace Dorsanex.Data
 	(
 	GAttachedFilesID
 	) WITH( STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]";
-            ExecuteCommand(sqlCommand);
-
-            // GMessageID is added as nullable, so existing rows get NULL and nothing has to be
-            // backfilled here.
-            sqlCommand = @"ALTER TABLE dbo.MessageAttachedFiles ADD GMessageID uniqueidentifier NULL";
             ExecuteCommand(sqlCommand);
         }
 

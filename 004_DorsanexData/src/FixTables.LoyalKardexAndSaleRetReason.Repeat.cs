@@ -117,8 +117,8 @@ WHERE
             // all in a single batch.
             sql = @"ALTER TABLE dbo.LoyalKardex ALTER COLUMN LoyalUnitPrice decimal(25, 8) NOT NULL
 ALTER TABLE dbo.LoyalKardex ADD FinancialYear int NOT NULL CONSTRAINT DF_LoyalKardex_FinancialYear DEFAULT 1401
-ALTER TABLE dbo.LoyalKardex ADD KalaBonusTypeCode tinyint NOT NULL
-ALTER TABLE dbo.LoyalKardex ADD LoyalKardexStatusCode tinyint NOT NULL";
+ALTER TABLE dbo.LoyalKardex ADD KalaBonusTypeCode tinyint NOT NULL CONSTRAINT DF_LoyalKardex_KalaBonusTypeCode DEFAULT 0
+ALTER TABLE dbo.LoyalKardex ADD LoyalKardexStatusCode tinyint NOT NULL CONSTRAINT DF_LoyalKardex_LoyalKardexStatusCode DEFAULT 1";
             ExecuteCommand(sql);
 
             sql = @"ALTER TABLE dbo.LoyalKardex ADD FromDate nvarchar(10) NOT NULL CONSTRAINT DF_LoyalKardex_FromDate DEFAULT '1403/01/01'

@@ -36,7 +36,7 @@ namespace Dorsanex.Data
             // These ALTERs bring an already existing table in the old layout up to the columns
             // that the copy at the rebuild step reads: FinancialYear, KalaBonusTypeCode,
             // LoyalKardexStatusCode, FromDate, ToDate, TotalPrice and CalcDate.
-            sql = "ALTER TABLE dbo.LoyalKardex ALTER COLUMN LoyalUnitPrice decimal(25, 8) NOT NULL\r\nALTER TABLE dbo.LoyalKardex ADD FinancialYear int NOT NULL CONSTRAINT DF_LoyalKardex_FinancialYear DEFAULT 1401\r\nALTER TABLE dbo.LoyalKardex ADD KalaBonusTypeCode tinyint NOT NULL\r\nALTER TABLE dbo.LoyalKardex ADD LoyalKardexStatusCode tinyint NOT NULL";
+            sql = "ALTER TABLE dbo.LoyalKardex ALTER COLUMN LoyalUnitPrice decimal(25, 8) NOT NULL\r\nALTER TABLE dbo.LoyalKardex ADD FinancialYear int NOT NULL CONSTRAINT DF_LoyalKardex_FinancialYear DEFAULT 1401\r\nALTER TABLE dbo.LoyalKardex ADD KalaBonusTypeCode tinyint NOT NULL CONSTRAINT DF_LoyalKardex_KalaBonusTypeCode DEFAULT 0\r\nALTER TABLE dbo.LoyalKardex ADD LoyalKardexStatusCode tinyint NOT NULL CONSTRAINT DF_LoyalKardex_LoyalKardexStatusCode DEFAULT 1";
             ExecuteCommand(sql);
             sql = "ALTER TABLE dbo.LoyalKardex ADD FromDate nvarchar(10) NOT NULL CONSTRAINT DF_LoyalKardex_FromDate DEFAULT '1403/01/01'\r\nALTER TABLE dbo.LoyalKardex ADD ToDate nvarchar(10) NOT NULL CONSTRAINT DF_LoyalKardex_ToDate DEFAULT '1403/01/01'";
             ExecuteCommand(sql);

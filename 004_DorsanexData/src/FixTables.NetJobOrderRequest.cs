@@ -9,17 +9,20 @@ namespace Dorsanex.Data
         /// </summary>
         private void usp_NetJobOrderRequest()
         {
-            // The integer link values are discarded. The GUID column added next starts NULL on
-            // existing rows.
-            string query = " ALTER TABLE [dbo].[NetJobOrderRequest] DROP COLUMN NetJobOrderID ";
+            // The GUID column is added first and takes each existing row's job order from the
+            // integer link (a link already set is kept); only then is the integer link dropped.
+            string query = " ALTER TABLE [dbo].[NetJobOrderRequest] ADD GNetJobOrderID uniqueidentifier ";
             this.ExecuteCommand(query);
-            query = " ALTER TABLE [dbo].[NetJobOrderRequest] ADD GNetJobOrderID uniqueidentifier ";
+            query = " UPDATE [dbo].[NetJobOrderRequest] SET GNetJobOrderID = ISNULL(GNetJobOrderID, (SELECT J.GNetJobOrderID FROM [dbo].[NetJobOrder] AS J WHERE J.NetJobOrderID = NetJobOrderRequest.NetJobOrderID)) ";
             this.ExecuteCommand(query);
-            // Same drop-then-add for the request link. No data moves between the old and new
-            // columns.
-            query = " ALTER TABLE [dbo].[NetJobOrderRequest] DROP COLUMN NetRequestID ";
+            query = " ALTER TABLE [dbo].[NetJobOrderRequest] DROP COLUMN NetJobOrderID ";
             this.ExecuteCommand(query);
+            // Same add, copy and drop for the request link.
             query = " ALTER TABLE [dbo].[NetJobOrderRequest] ADD GNetRequestID uniqueidentifier ";
+            this.ExecuteCommand(query);
+            query = " UPDATE [dbo].[NetJobOrderRequest] SET GNetRequestID = ISNULL(GNetRequestID, (SELECT R.GNetRequestID FROM [dbo].[NetRequest] AS R WHERE R.NetRequestID = NetJobOrderRequest.NetRequestID)) ";
+            this.ExecuteCommand(query);
+            query = " ALTER TABLE [dbo].[NetJobOrderRequest] DROP COLUMN NetRequestID ";
             this.ExecuteCommand(query);
 
             // Phone accepts up to 50 characters. The generated GUID key comes back as column id.

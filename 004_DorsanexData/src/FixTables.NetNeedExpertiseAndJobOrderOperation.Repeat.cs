@@ -447,16 +447,21 @@ public partial class FixTables
     private void usp_NetJobOrderRequest()
     {
         string Z;
-        // The job order link is swapped first, then the request link. Each ADD must still come
-        // before the ALTER PROCEDURE statements that reference it.
-        Z = "ALTER TABLE [dbo].[NetJobOrderRequest] DROP COLUMN NetJobOrderID";
-        ExecuteCommand(Z);
+        // The job order link is swapped first, then the request link. Each GUID column is added
+        // and filled from its integer link before that link is dropped, and each ADD must still
+        // come before the ALTER PROCEDURE statements that reference it.
         Z = "ALTER TABLE [dbo].[NetJobOrderRequest] ADD GNetJobOrderID uniqueidentifier";
         ExecuteCommand(Z);
-
-        Z = "ALTER TABLE [dbo].[NetJobOrderRequest] DROP COLUMN NetRequestID";
+        Z = "UPDATE [dbo].[NetJobOrderRequest] SET GNetJobOrderID = ISNULL(GNetJobOrderID, (SELECT J.GNetJobOrderID FROM [dbo].[NetJobOrder] AS J WHERE J.NetJobOrderID = NetJobOrderRequest.NetJobOrderID))";
         ExecuteCommand(Z);
+        Z = "ALTER TABLE [dbo].[NetJobOrderRequest] DROP COLUMN NetJobOrderID";
+        ExecuteCommand(Z);
+
         Z = "ALTER TABLE [dbo].[NetJobOrderRequest] ADD GNetRequestID uniqueidentifier";
+        ExecuteCommand(Z);
+        Z = "UPDATE [dbo].[NetJobOrderRequest] SET GNetRequestID = ISNULL(GNetRequestID, (SELECT R.GNetRequestID FROM [dbo].[NetRequest] AS R WHERE R.NetRequestID = NetJobOrderRequest.NetRequestID))";
+        ExecuteCommand(Z);
+        Z = "ALTER TABLE [dbo].[NetJobOrderRequest] DROP COLUMN NetRequestID";
         ExecuteCommand(Z);
 
         // Phone is nvarchar(50), so longer text is cut to 50 characters when it is passed in. The

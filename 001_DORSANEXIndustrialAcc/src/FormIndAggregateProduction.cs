@@ -413,7 +413,7 @@ namespace DORSANEX.IndustrialAcc
             lstAggregareToProduction = IndAggregateProductionDAL.SelectAggregareToProduction(CurrentIndAggregateProductionMaster.GIndAggregateProductionMasterId);
             foreach (IndAggregareToProductionModel AggregareToProduction in lstAggregareToProduction)
             {
-                ProductionToCenterBaseDAL.DeleteByGProductionId(AggregareToProduction.GProductionId);
+                ProductionToWorkStationDAL.DeleteByGProductionId(AggregareToProduction.GProductionId);
                 ProductionToCenterBaseDAL.DeleteByGProductionId(AggregareToProduction.GProductionId);
                 ProductionLossProductDAL.DeleteByProductionId(AggregareToProduction.GProductionId);
                 ProductionIngredientsDAL.DeleteByProductionId(AggregareToProduction.GProductionId);

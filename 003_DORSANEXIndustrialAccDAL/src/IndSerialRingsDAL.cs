@@ -87,6 +87,7 @@ namespace DORSANEX.IndustrialAccDAL
             {
                 IndSerialRings = ConvertDataRowToObject(reader);
             }
+            reader.Close();
             DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);//<-This is for close connection            
             return IndSerialRings;
         }
@@ -109,6 +110,7 @@ namespace DORSANEX.IndustrialAccDAL
             {
                 IndSerialRingsModels.Add(ConvertDataRowToObject(reader));
             }
+            reader.Close();
             DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);//<-This is for close connection            
             return IndSerialRingsModels;
         }
@@ -130,6 +132,7 @@ namespace DORSANEX.IndustrialAccDAL
             {
                 IndSerialRingsModels.Add(ConvertDataRowToObject(reader));
             }
+            reader.Close();
             DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);//<-This is for close connection            
             return IndSerialRingsModels;
         }
@@ -180,6 +183,7 @@ namespace DORSANEX.IndustrialAccDAL
             {                
                 IndSerialRings.Add(ConvertDataRowToObject(iDataReader));
             }
+            iDataReader.Close();
             DorsanexConnectionManager.CloseConnection(sqlcmd.Connection, sqlTran);//<-This is for close connection            
             return IndSerialRings;
         }

@@ -151,7 +151,7 @@ namespace DORSANEX.IndustrialAccDAL
             DorsanexConnectionManager.CloseConnection(command.Connection, sqlTran);
         }
 
-        public static void DeleteByKalaId(int kalaId, SqlConnection sqlcon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
+        public static void DeleteByKalaId(Guid kalaId, SqlConnection sqlcon = null, SqlTransaction sqlTran = null, string DatabaseName = "")
         {
             SqlCommand command = DorsanexConnectionManager.ConfigureCommand(sqlcon, sqlTran, DatabaseName);
             command.CommandText = "usp_MachineDeleteByKalaId";

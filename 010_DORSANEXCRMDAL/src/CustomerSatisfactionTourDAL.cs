@@ -102,8 +102,8 @@ namespace DORSANEX.CRMDAL
             command.Parameters.AddWithValue("@CRMActivityKindCode", csTour.CRMActivityKindCode);
             command.Parameters.AddWithValue("@GuCode", csTour.GuCode);
             command.Parameters.AddWithValue("@SaveToCRM", csTour.SaveToCRM);
-            command.Parameters.AddWithValue("@CSTourWebLink", csTour.CSTourWebLink);
-            command.Parameters.AddWithValue("@CSTourWebCode", csTour.CSTourWebCode);
+            command.Parameters.AddWithValue("@CSTourWebLink", (object)csTour.CSTourWebLink ?? DBNull.Value);
+            command.Parameters.AddWithValue("@CSTourWebCode", (object)csTour.CSTourWebCode ?? DBNull.Value);
             
             // Guid.Empty means "no user", so it is stored as NULL rather than as an all-zero id.
             if (csTour.GCreatedBy == new Guid())
@@ -262,8 +262,8 @@ namespace DORSANEX.CRMDAL
             command.Parameters.AddWithValue("@CRMActivityKindCode", csTour.CRMActivityKindCode);
             command.Parameters.AddWithValue("@GuCode", csTour.GuCode);
             command.Parameters.AddWithValue("@SaveToCRM", csTour.SaveToCRM);
-            command.Parameters.AddWithValue("@CSTourWebLink", csTour.CSTourWebLink);
-            command.Parameters.AddWithValue("@CSTourWebCode", csTour.CSTourWebCode);
+            command.Parameters.AddWithValue("@CSTourWebLink", (object)csTour.CSTourWebLink ?? DBNull.Value);
+            command.Parameters.AddWithValue("@CSTourWebCode", (object)csTour.CSTourWebCode ?? DBNull.Value);
 
             // The same Guid.Empty-to-NULL and null-to-empty-string rules as Insert apply to every
             // audit field.

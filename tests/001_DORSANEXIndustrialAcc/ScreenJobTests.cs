@@ -330,6 +330,41 @@ namespace Tests.IndustrialAcc
                 cmd.Parameters.AddWithValue("@kala", formula.GProductId); cmd.Parameters.AddWithValue("@none", Guid.Empty);
                 Assert.Equal(0, Convert.ToInt32(cmd.ExecuteScalar()));
             }
+            // Saved again, a batch first removes the productions it made before, with their work-station rows.
+            var batch = new IndAggregateProductionMasterModel { FinancialYear = 1403, IndAggregateProductionDate = new DateTime(2024, 7, 23), IndAggregateProductionNo = "2" };
+            batch.GIndAggregateProductionMasterId = bll.InsertMaster(batch);
+            var p = new ProductionModel { FinancialYear = 1403, ProductionDate = new DateTime(2024, 7, 23), GInvID = store, GProductId = formula.GProductId, Amount = 6, RealAmount = 6,
+                StartTime = "08:00", EndTime = "12:00", Atf = "", pDesc = "", SefareshNo = "", RadyabiNo = "", GFormulaId = gFormula };
+            p.LstProductionToWorkStation.Add(new ProductionToWorkStationModel { GWorkStationId = Guid.NewGuid(), wFunction = "000004:00:00", SetupTime = "000000:00:00", FromTime = "08:00", ToTime = "12:00" });
+            Guid made = new ProductionBLL().Insert(p, new BuyAndSale.Entity.SaleGlobalValue(), "");
+            // The batch's link to it, as InsertAggregateToProduction stores it; the key that the table's default gives is written
+            // here, as the stand-in keeps no default added by ALTER TABLE.
+            using (var con = new SqlConnection(Db.Value))
+            {
+                con.Open();
+                var cmd = new SqlCommand("INSERT INTO dbo.IndAggregareToProduction (GIndAggregareToProductionId, GIndAggregateProductionMasterId, GProductionId) VALUES (NEWID(), @batch, @made)", con);
+                cmd.Parameters.AddWithValue("@batch", batch.GIndAggregateProductionMasterId); cmd.Parameters.AddWithValue("@made", made);
+                cmd.ExecuteNonQuery();
+            }
+            using (var form = new DORSANEX.IndustrialAcc.FormIndAggregateProduction(DORSANEX.IndustrialAcc.FormMode.Update, batch))
+                form.GetType().GetMethod("DeleteProductions", Own).Invoke(form, null);
+            Assert.Empty(ProductionToWorkStationDAL.SelectAllByProductionId(made));
+        }
+
+        [Fact]
+        public void SerialRingIsReadWithinTheCallersTransaction()
+        {
+            string cs = Db.Value;
+            Guid ring = new IndSerialRingsBLL().Insert(new IndSerialRingsModel { StartNumber = 5000, Amount = 20, KalaSerialRingStatusCode = 1 });
+            using (var con = new SqlConnection(cs))
+            {
+                con.Open();
+                var tran = con.BeginTransaction();
+                Assert.Equal(20, IndSerialRingsDAL.Select(ring, con, tran).Amount);
+                // The transaction's next command runs on the same connection.
+                Assert.Equal(5000L, IndSerialRingsDAL.SelectAll(con, tran).Single(r => r.GIndSerialRingsID == ring).StartNumber);
+                tran.Rollback();
+            }
         }
 
         [Fact]

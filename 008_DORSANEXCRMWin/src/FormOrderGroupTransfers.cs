@@ -124,18 +124,18 @@ namespace DORSANEX.CRM.Win {
             m_CurrentTransfers.CompanyName = txtCompanyName.Text;
             m_CurrentTransfers.BarnameNo = txtBarnameNo.Text;
             m_CurrentTransfers.BarnameDate = txtBarnameDate.Text;
-            // Prefixing "0" lets an empty box parse as zero instead of throwing, and leaves a
-            // typed number unchanged, e.g. "12.5" becomes "012.5", which parses as 12.5. A leading
-            // sign or other text still makes decimal.Parse throw here, outside the try block.
-            m_CurrentTransfers.Price = decimal.Parse("0" + txtPrice.Text);
-            m_CurrentTransfers.BeforBargeNo = txtBeforBargeNo.Text;
-            m_CurrentTransfers.AfterbargeNo = txtAfterbargeNo.Text;
-            // Same "0" prefix as the price, so an empty weight saves as zero.
-            m_CurrentTransfers.FreeScale = decimal.Parse("0" + txtFreeScale.Text);
-            m_CurrentTransfers.PoorScale = decimal.Parse("0" + txtPoorScale.Text);
-            m_CurrentTransfers.UnitName = txtVahed.Text;
             try
             {
+                // Prefixing "0" lets an empty box parse as zero instead of throwing, and leaves a
+                // typed number unchanged, e.g. "12.5" becomes "012.5", which parses as 12.5. A leading
+                // sign or other text makes decimal.Parse throw, and the message below is shown.
+                m_CurrentTransfers.Price = decimal.Parse("0" + txtPrice.Text);
+                m_CurrentTransfers.BeforBargeNo = txtBeforBargeNo.Text;
+                m_CurrentTransfers.AfterbargeNo = txtAfterbargeNo.Text;
+                // Same "0" prefix as the price, so an empty weight saves as zero.
+                m_CurrentTransfers.FreeScale = decimal.Parse("0" + txtFreeScale.Text);
+                m_CurrentTransfers.PoorScale = decimal.Parse("0" + txtPoorScale.Text);
+                m_CurrentTransfers.UnitName = txtVahed.Text;
                 // Insert is called whether the record was loaded or new, and its return value
                 // replaces the record's ID.
                 m_CurrentTransfers.GOrderGroupTransfersID = new OrderGroupTransfersBLL().Insert(m_CurrentTransfers);

@@ -214,7 +214,7 @@ WHERE
             // both mean "no contract" here. Remain is Quantity minus the received total, with no
             // receipt counting as 0. For example, 100 contracted and receipts of 30 and 45 give
             // Remain 25, and over-receipt gives a negative value. If a contract lists the same
-            // item on two lines, both lines take the full received total.
+            // item on two lines, they share the received total in proportion to their quantities.
             sql = @"CREATE PROCEDURE [dbo].[usp_BuyContractReport]
 (
 	@FromDate nchar(10),
@@ -231,7 +231,7 @@ BEGIN
 	SELECT  bc.Atf, bc.BuyContractDate, bc.BuyContractDesc, bc.BuyContractNo, BCD.BuyContractDetailId, BCD.BuyContractId, BCD.GKalaId, BCD.Quantity, BCD.GKalaSecUnitID, BCD.SecUnitQuantity, BCD.KalaDescript, BCD.SefareshNo, BCD.RadyabiNo,
 		BCD.BuyContractStatusCode, BCD.GSaleRequestID, BCD.CenterProjectId1, BCD.CenterProjectId2, BCD.MasrafUnitId, Kl.KalaNo, Kl.KalaName, Kl.vahed1, Kl.FaniNo,
 		Bcs.BuyContractStatusName, Sr.SaleRequestNo, Sr.CustName AS SaleReqCustName, Mu.MasrafUnitCode, Vcp1.SubDetailCode AS VcpCode1, Vcp1.SubDetailName AS VcpName1,
-		Vcp2.SubDetailCode AS VcpCode2, Vcp2.SubDetailName AS VcpName2, Mu.MasrafUnitName, Su.SecUnitName, BCD.Quantity - ISNULL(RecQuantity, 0) AS Remain
+		Vcp2.SubDetailCode AS VcpCode2, Vcp2.SubDetailName AS VcpName2, Mu.MasrafUnitName, Su.SecUnitName, BCD.Quantity - ISNULL(RecQuantity * BCD.Quantity / NULLIF((SELECT SUM(Quantity) FROM dbo.BuyContractDetail WHERE BuyContractId = BCD.BuyContractId AND GKalaId = BCD.GKalaId), 0), 0) AS Remain
 	FROM   dbo.BuyContractDetail AS BCD Inner Join
 	BuyContract bc On BCD.BuyContractId = bc.BuyContractId INNER JOIN
 		dbo.tblKala AS Kl ON BCD.GKalaId = Kl.GKalaID INNER JOIN

@@ -257,7 +257,7 @@ BEGIN
 	SELECT  bc.Atf, bc.BuyContractDate, bc.BuyContractDesc, bc.BuyContractNo, BCD.BuyContractDetailId, BCD.BuyContractId, BCD.GKalaId, BCD.Quantity, BCD.GKalaSecUnitID, BCD.SecUnitQuantity, BCD.KalaDescript, BCD.SefareshNo, BCD.RadyabiNo,
 		BCD.BuyContractStatusCode, BCD.GSaleRequestID, BCD.CenterProjectId1, BCD.CenterProjectId2, BCD.MasrafUnitId, Kl.KalaNo, Kl.KalaName, Kl.vahed1, Kl.FaniNo,
 		Bcs.BuyContractStatusName, Sr.SaleRequestNo, Sr.CustName AS SaleReqCustName, Mu.MasrafUnitCode, Vcp1.SubDetailCode AS VcpCode1, Vcp1.SubDetailName AS VcpName1,
-		Vcp2.SubDetailCode AS VcpCode2, Vcp2.SubDetailName AS VcpName2, Mu.MasrafUnitName, Su.SecUnitName, BCD.Quantity - ISNULL(RecQuantity, 0) AS Remain
+		Vcp2.SubDetailCode AS VcpCode2, Vcp2.SubDetailName AS VcpName2, Mu.MasrafUnitName, Su.SecUnitName, BCD.Quantity - ISNULL(RecQuantity * BCD.Quantity / NULLIF((SELECT SUM(Quantity) FROM dbo.BuyContractDetail WHERE BuyContractId = BCD.BuyContractId AND GKalaId = BCD.GKalaId), 0), 0) AS Remain
 	FROM   dbo.BuyContractDetail AS BCD Inner Join
 	BuyContract bc On BCD.BuyContractId = bc.BuyContractId INNER JOIN
 		dbo.tblKala AS Kl ON BCD.GKalaId = Kl.GKalaID INNER JOIN
@@ -454,7 +454,7 @@ BEGIN
 	SELECT BCD.BuyContractDetailId, BCD.BuyContractId, BCD.GKalaId, BCD.Quantity, BCD.GKalaSecUnitID, BCD.SecUnitQuantity, BCD.KalaDescript, BCD.SefareshNo, BCD.RadyabiNo,
 		BCD.BuyContractStatusCode, BCD.GSaleRequestID, BCD.CenterProjectId1, BCD.CenterProjectId2, BCD.MasrafUnitId, Kl.KalaNo, Kl.KalaName, Kl.vahed1, Kl.FaniNo,
 		Bcs.BuyContractStatusName, Sr.SaleRequestNo, Sr.CustName AS SaleReqCustName, Mu.MasrafUnitCode, Vcp1.SubDetailCode AS VcpCode1, Vcp1.SubDetailName AS VcpName1,
-		Vcp2.SubDetailCode AS VcpCode2, Vcp2.SubDetailName AS VcpName2, Mu.MasrafUnitName, Su.SecUnitName, BCD.Quantity - ISNULL(RecQuantity, 0) AS Remain
+		Vcp2.SubDetailCode AS VcpCode2, Vcp2.SubDetailName AS VcpName2, Mu.MasrafUnitName, Su.SecUnitName, BCD.Quantity - ISNULL(RecQuantity * BCD.Quantity / NULLIF((SELECT SUM(Quantity) FROM dbo.BuyContractDetail WHERE BuyContractId = BCD.BuyContractId AND GKalaId = BCD.GKalaId), 0), 0) AS Remain
 	FROM   dbo.BuyContractDetail AS BCD INNER JOIN
 		dbo.tblKala AS Kl ON BCD.GKalaId = Kl.GKalaID INNER JOIN
 		dbo.BuyContractStatus AS Bcs ON BCD.BuyContractStatusCode = Bcs.BuyContractStatusCode LEFT OUTER JOIN
@@ -499,7 +499,7 @@ BEGIN
 		BCD.BuyContractStatusCode, BCD.GSaleRequestID, BCD.CenterProjectId1, BCD.CenterProjectId2, BCD.MasrafUnitId, Kl.KalaNo, Kl.KalaName, Kl.vahed1, Kl.FaniNo,
 		Bcs.BuyContractStatusName, Sr.SaleRequestNo, Sr.CustName AS SaleReqCustName, Mu.MasrafUnitCode, Vcp1.SubDetailCode AS VcpCode1, Vcp1.SubDetailName AS VcpName1,
 		Vcp2.SubDetailCode AS VcpCode2, Vcp2.SubDetailName AS VcpName2, Mu.MasrafUnitName, Su.SecUnitName, Bct.BuyContractNo, Bct.BuyContractDate, Bct.Atf, Bct.GSubDetailId,
-		Bct.BuyContractDesc, Sdtl.SubDetailCode, Sdtl.SubDetailName, BCD.Quantity - ISNULL(#Recid.RecQuantity, 0) AS Remain
+		Bct.BuyContractDesc, Sdtl.SubDetailCode, Sdtl.SubDetailName, BCD.Quantity - ISNULL(#Recid.RecQuantity * BCD.Quantity / NULLIF((SELECT SUM(Quantity) FROM dbo.BuyContractDetail WHERE BuyContractId = BCD.BuyContractId AND GKalaId = BCD.GKalaId), 0), 0) AS Remain
 	FROM dbo.BuyContract AS Bct INNER JOIN
 		dbo.tblSubDetailGroup AS Sdtl ON Bct.GSubDetailId = Sdtl.GSubDetailID INNER JOIN
 		dbo.BuyContractDetail AS BCD ON BCD.BuyContractId = Bct.BuyContractId INNER JOIN
@@ -511,7 +511,7 @@ BEGIN
 		dbo.View_CenterProjects AS Vcp2 ON BCD.CenterProjectId2 = Vcp2.gID LEFT OUTER JOIN
 		dbo.MasrafUnit AS Mu ON BCD.MasrafUnitId = Mu.MasrafUnitId LEFT OUTER JOIN
 		#Recid ON #Recid.GKalaID = BCD.GKalaId AND #Recid.BuyContractId = BCD.BuyContractId
-	WHERE BCD.BuyContractStatusCode = 2 AND Bct.GSubDetailId = @GSubDetailID AND BCD.Quantity - ISNULL(RecQuantity, 0) > 0
+	WHERE BCD.BuyContractStatusCode = 2 AND Bct.GSubDetailId = @GSubDetailID AND BCD.Quantity - ISNULL(RecQuantity * BCD.Quantity / NULLIF((SELECT SUM(Quantity) FROM dbo.BuyContractDetail WHERE BuyContractId = BCD.BuyContractId AND GKalaId = BCD.GKalaId), 0), 0) > 0
 END";
             // Only lines with BuyContractStatusCode 2, on contracts for this supplier, with Remain
             // still above zero are returned. A line of 50 with 50 received gives 0 and drops out;

@@ -116,8 +116,8 @@ FROM   dbo.BuyContractDetail
 WHERE [BuyContractId] = @BuyContractId";
             ExecuteCommand(sql);
             // Receipts are grouped by item only, because the contract is fixed by the parameter.
-            // Two lines for the same item in one contract both subtract the whole received total,
-            // so the receipts are counted twice.
+            // Receipts name the contract and item but not the line, so two lines for the same item
+            // share the received total in proportion to their quantities.
             sql = @"ALTER PROCEDURE [dbo].[usp_BuyContractDetailSelectByBuyContractId]
 (
 	@BuyContractId uniqueidentifier
@@ -133,7 +133,7 @@ BEGIN
 	SELECT BCD.BuyContractDetailId, BCD.BuyContractId, BCD.GKalaId, BCD.Quantity, BCD.GKalaSecUnitID, BCD.SecUnitQuantity, BCD.KalaDescript, BCD.SefareshNo, BCD.RadyabiNo,
 		BCD.BuyContractStatusCode, BCD.GSaleRequestID, BCD.CenterProjectId1, BCD.CenterProjectId2, BCD.MasrafUnitId, Kl.KalaNo, Kl.KalaName, Kl.vahed1, Kl.FaniNo,
 		Bcs.BuyContractStatusName, Sr.SaleRequestNo, Sr.CustName AS SaleReqCustName, Mu.MasrafUnitCode, Vcp1.SubDetailCode AS VcpCode1, Vcp1.SubDetailName AS VcpName1,
-		Vcp2.SubDetailCode AS VcpCode2, Vcp2.SubDetailName AS VcpName2, Mu.MasrafUnitName, Su.SecUnitName, BCD.Quantity - ISNULL(RecQuantity, 0) AS Remain
+		Vcp2.SubDetailCode AS VcpCode2, Vcp2.SubDetailName AS VcpName2, Mu.MasrafUnitName, Su.SecUnitName, BCD.Quantity - ISNULL(RecQuantity * BCD.Quantity / NULLIF((SELECT SUM(Quantity) FROM dbo.BuyContractDetail WHERE BuyContractId = BCD.BuyContractId AND GKalaId = BCD.GKalaId), 0), 0) AS Remain
 	FROM   dbo.BuyContractDetail AS BCD INNER JOIN
 		dbo.tblKala AS Kl ON BCD.GKalaId = Kl.GKalaID INNER JOIN
 		dbo.BuyContractStatus AS Bcs ON BCD.BuyContractStatusCode = Bcs.BuyContractStatusCode LEFT OUTER JOIN
@@ -173,7 +173,7 @@ BEGIN
 		BCD.BuyContractStatusCode, BCD.GSaleRequestID, BCD.CenterProjectId1, BCD.CenterProjectId2, BCD.MasrafUnitId, Kl.KalaNo, Kl.KalaName, Kl.vahed1, Kl.FaniNo,
 		Bcs.BuyContractStatusName, Sr.SaleRequestNo, Sr.CustName AS SaleReqCustName, Mu.MasrafUnitCode, Vcp1.SubDetailCode AS VcpCode1, Vcp1.SubDetailName AS VcpName1,
 		Vcp2.SubDetailCode AS VcpCode2, Vcp2.SubDetailName AS VcpName2, Mu.MasrafUnitName, Su.SecUnitName, Bct.BuyContractNo, Bct.BuyContractDate, Bct.Atf, Bct.GSubDetailId,
-		Bct.BuyContractDesc, Sdtl.SubDetailCode, Sdtl.SubDetailName, BCD.Quantity - ISNULL(#Recid.RecQuantity, 0) AS Remain
+		Bct.BuyContractDesc, Sdtl.SubDetailCode, Sdtl.SubDetailName, BCD.Quantity - ISNULL(#Recid.RecQuantity * BCD.Quantity / NULLIF((SELECT SUM(Quantity) FROM dbo.BuyContractDetail WHERE BuyContractId = BCD.BuyContractId AND GKalaId = BCD.GKalaId), 0), 0) AS Remain
 	FROM dbo.BuyContract AS Bct INNER JOIN
 		dbo.tblSubDetailGroup AS Sdtl ON Bct.GSubDetailId = Sdtl.GSubDetailID INNER JOIN
 		dbo.BuyContractDetail AS BCD ON BCD.BuyContractId = Bct.BuyContractId INNER JOIN
@@ -185,7 +185,7 @@ BEGIN
 		dbo.View_CenterProjects AS Vcp2 ON BCD.CenterProjectId2 = Vcp2.gID LEFT OUTER JOIN
 		dbo.MasrafUnit AS Mu ON BCD.MasrafUnitId = Mu.MasrafUnitId LEFT OUTER JOIN
 		#Recid ON #Recid.GKalaID = BCD.GKalaId AND #Recid.BuyContractId = BCD.BuyContractId
-	WHERE BCD.BuyContractStatusCode = 2 AND Bct.GSubDetailId = @GSubDetailID AND BCD.Quantity - ISNULL(RecQuantity, 0) > 0
+	WHERE BCD.BuyContractStatusCode = 2 AND Bct.GSubDetailId = @GSubDetailID AND BCD.Quantity - ISNULL(RecQuantity * BCD.Quantity / NULLIF((SELECT SUM(Quantity) FROM dbo.BuyContractDetail WHERE BuyContractId = BCD.BuyContractId AND GKalaId = BCD.GKalaId), 0), 0) > 0
 END";
             ExecuteCommand(sql);
         }

@@ -634,11 +634,10 @@ namespace Dorsanex.Data
             // VosolPrice, and anything else, NULL included, goes to VosolNashodePrice. Example:
             // prices 100 with status '0', 200 with '3' and 50 with NULL give a ChkdCount of 3, a
             // ChkdPrice of 350, KharjPrice 100, VosolPrice 200 and VosolNashodePrice 50. A cheque
-            // is counted once for each View_DaryaftDetail row it matches, that is, once per
-            // distinct GAccID listed with that tafzil under the same GDaryaftID.
+            // is counted once, however many GAccIDs list its tafzil under the same GDaryaftID.
             sqlCommand = "ALTER VIEW [dbo].[View_ChkdBySubDetailGroup]\r\n" +
 	                        "AS\r\n" +
-	                        "SELECT     COUNT(Chkd.ChkdID) AS ChkdCount, SUM(Chkd.CheckPrice) AS ChkdPrice, dbo.View_DaryaftDetail.GTafzilID, SUM(Chkd.KharjPrice) AS KharjPrice,\r\n" +
+	                        "SELECT     COUNT(Chkd.ChkdID) AS ChkdCount, SUM(Chkd.CheckPrice) AS ChkdPrice, Ddt.GTafzilID, SUM(Chkd.KharjPrice) AS KharjPrice,\r\n" +
 		                                    "                        SUM(Chkd.VosolPrice) AS VosolPrice, SUM(Chkd.VosolNashodePrice) AS VosolNashodePrice\r\n" +
 	                        "FROM         (SELECT     ChkdID, CheckNo, SarDate, CheckPrice, DaryaftDate, OperKind, CASE WHEN ISNULL(CheckStatus, '') = '0' THEN 2 WHEN ISNULL(CheckStatus, '') IN ('2',\r\n" +
 		                                    "                    '3', '4') THEN 3 ELSE 1 END AS ChkdStatus, BackNumber, VosolDate, NaghdDate, VakhastFromBankDate, VakhastFromCustomerDate, ReturnFromCustomerDate,\r\n" +
@@ -647,9 +646,9 @@ namespace Dorsanex.Data
 		                                    "                    THEN CheckPrice ELSE 0 END AS VosolPrice, CASE WHEN ISNULL(CheckStatus, '') NOT IN ('0', '2', '3', '4')\r\n" +
 		                                    "                    THEN CheckPrice ELSE 0 END AS VosolNashodePrice\r\n" +
 			                                    "                        FROM         dbo.tblChkd) AS Chkd INNER JOIN\r\n" +
-			                                    "                        dbo.View_DaryaftDetail ON Chkd.GOperID = dbo.View_DaryaftDetail.GDaryaftID AND Chkd.GSubDetailId_Dar = dbo.View_DaryaftDetail.GTafzilID\r\n" +
+			                                    "                        (SELECT DISTINCT GTafzilID, GDaryaftID FROM dbo.View_DaryaftDetail) AS Ddt ON Chkd.GOperID = Ddt.GDaryaftID AND Chkd.GSubDetailId_Dar = Ddt.GTafzilID\r\n" +
 	                        "WHERE     (Chkd.OperKind = 100)\r\n" +
-	                        "GROUP BY dbo.View_DaryaftDetail.GTafzilID";
+	                        "GROUP BY Ddt.GTafzilID";
             ExecuteCommand(sqlCommand);
 
             // Adds each customer's cheque totals from View_ChkdBySubDetailGroup by matching the

@@ -290,9 +290,9 @@ namespace Dorsanex.Data
                     "		WHERE @TransactionPrice BETWEEN FromPrice AND ToPrice AND GBranchId = @GBranchId\r\n" +
                     "	END\r\n" +
                     "	-- ذخیره اطلاعات فاکتور و تخفیف و گرید جدید\r\n" +
-                    "	DELETE FROM CustomerGradeResult WHERE GSaleFactorId IS NOT NULL and GSaleFactorId = @GSaleFactorId\r\n" +
                     "	IF @SaveToDB = 1\r\n" +
                     "	BEGIN\r\n" +
+                    "		DELETE FROM CustomerGradeResult WHERE GSaleFactorId IS NOT NULL and GSaleFactorId = @GSaleFactorId\r\n" +
                     "		INSERT INTO CustomerGradeResult (GCustomerGradeResultId, GCustomerId, GSaleFactorId, SaleFactorNo, TransactionTypeCode, RegisterDate, TransactionDate, TransactionPrice, ClubDiscount, GradeBeforeId, GradeAfterId)\r\n" +
                     "			VALUES (NEWID(), @GCustomerId, @GSaleFactorId, @SaleFactorNo, 1, GETDATE(), @SaleFactorDate, @QFPrice - (@ZaribDiscount * @DiscountPrice), ISNULL(@DiscountThisFactor, 0), @GradeBeforeId, @GradeAfterId)\r\n" +
                     "		IF EXISTS (SELECT TOP 1 1 FROM CustomerGrade WHERE GCustomerGradeID = @GradeAfterId)\r\n" +

@@ -542,13 +542,13 @@ BEGIN
 	SELECT * INTO #Vop FROM dbo.View_OperNo WHERE FinancialYear = @FinancialYear
 	SELECT DISTINCT tblSanadrad.GSanadID INTO #TmpSId
 	FROM tblSanadrad INNER JOIN tblSanad ON tblSanadrad.GSanadID = tblSanad.GSanadID
-	WHERE FinancialYear = @FinancialYear AND (ISNULL(GSubDetailID, '00000000-0000-0000-0000-000000000000') NOT IN (SELECT GSubDetailID FROM #TmpSubDetail))
+	WHERE FinancialYear = @FinancialYear AND ((ISNULL(GSubDetailID, '00000000-0000-0000-0000-000000000000') NOT IN (SELECT GSubDetailID FROM #TmpSubDetail))
   		OR (ISNULL(GSubDetailID5, '00000000-0000-0000-0000-000000000000') NOT IN (SELECT GSubDetailID FROM #TmpSubDetail))
-  		OR (ISNULL(GSubDetailID6, '00000000-0000-0000-0000-000000000000') NOT IN (SELECT GSubDetailID FROM #TmpSubDetail))
+  		OR (ISNULL(GSubDetailID6, '00000000-0000-0000-0000-000000000000') NOT IN (SELECT GSubDetailID FROM #TmpSubDetail)))
 	SELECT GuCode INTO #Childs FROM TUA_ChildUser WHERE ParentGuCode = @ParentGuCode
 	INSERT INTO #Childs (GuCode) VALUES ('00000000-0000-0000-0000-000000000000')
 	SELECT * INTO #Snd FROM dbo.tblSanad WHERE tblSanad.FinancialYear = @FinancialYear
-		AND ISNULL(CreatedBy, '00000000-0000-0000-0000-000000000000') IN (SELECT GuCode FROM #Childs)
+		AND ISNULL(CreatedBy, '00000000-0000-0000-0000-000000000000') IN (SELECT GuCode FROM #Childs) AND GSanadID NOT IN (SELECT GSanadID FROM #TmpSId)
 	SELECT COUNT(*) AS ZamimeCount, GOperID INTO #tmpAttach FROM DORSANEX_Attachment..AttachedFiles GROUP BY GOperID
 	SELECT GSerialId, MIN(SanadNo) AS SanadNo INTO #Snd2 FROM tblSanad2 INNER JOIN tblSanadrad2 ON tblSanad2.GSanadID = tblSanadrad2.GSanadID WHERE FinancialYear = @FinancialYear GROUP BY GSerialId
 	SELECT #Snd.SanadID, #Snd.SanadMosalsal, #Snd.GSanadID, #Snd.SanadNo, #Snd.SanadDate, #Snd.SanadDesc, #Snd.OperKind,

@@ -18,7 +18,7 @@ namespace Dorsanex.Data
 AS
 SELECT GTafzilID, SUM(ChkdCount) AS ChkdCount, SUM(ChkdPrice) AS ChkdPrice, SUM(KharjPrice) AS KharjPrice,
         SUM(VosolPrice) AS VosolPrice, SUM(VosolNashodePrice) AS VosolNashodePrice
-FROM (SELECT COUNT(Chkd.ChkdID) AS ChkdCount, SUM(Chkd.CheckPrice) AS ChkdPrice, dbo.View_DaryaftDetail.GTafzilID, SUM(Chkd.KharjPrice) AS KharjPrice,
+FROM (SELECT COUNT(Chkd.ChkdID) AS ChkdCount, SUM(Chkd.CheckPrice) AS ChkdPrice, Chkd.GSubDetailId_Dar AS GTafzilID, SUM(Chkd.KharjPrice) AS KharjPrice,
            SUM(Chkd.VosolPrice) AS VosolPrice, SUM(Chkd.VosolNashodePrice) AS VosolNashodePrice
     FROM   (SELECT ChkdID, CheckNo, SarDate, CheckPrice, DaryaftDate, OperKind, BackNumber, VosolDate, NaghdDate, VakhastFromBankDate, VakhastFromCustomerDate,
                     CASE WHEN ISNULL(CheckStatus, '') = '0' THEN 2 WHEN ISNULL(CheckStatus, '') IN ('2', '3', '4') THEN 3 ELSE 1 END AS ChkdStatus,
@@ -26,8 +26,8 @@ FROM (SELECT COUNT(Chkd.ChkdID) AS ChkdCount, SUM(Chkd.CheckPrice) AS ChkdPrice,
                     CASE WHEN ISNULL(CheckStatus, '') = '0' THEN CheckPrice ELSE 0 END AS KharjPrice, CASE WHEN ISNULL(CheckStatus, '') IN ('2', '3', '4')
                     THEN CheckPrice ELSE 0 END AS VosolPrice, CASE WHEN ISNULL(CheckStatus, '') NOT IN ('0', '2', '3', '4')
                     THEN CheckPrice ELSE 0 END AS VosolNashodePrice
-            FROM  dbo.tblChkd) AS Chkd INNER JOIN dbo.View_DaryaftDetail ON Chkd.GOperID = dbo.View_DaryaftDetail.GDaryaftID AND Chkd.GSubDetailId_Dar = dbo.View_DaryaftDetail.GTafzilID
-    WHERE Chkd.OperKind = 100 AND
+            FROM  dbo.tblChkd) AS Chkd
+    WHERE Chkd.OperKind = 100 AND EXISTS (SELECT * FROM dbo.View_DaryaftDetail WHERE GDaryaftID = Chkd.GOperID AND GTafzilID = Chkd.GSubDetailId_Dar AND
          (dbo.View_DaryaftDetail.GAccID NOT IN
                (SELECT GEntezamAccID
                 FROM   dbo.tblOrganDesc
@@ -36,8 +36,8 @@ FROM (SELECT COUNT(Chkd.ChkdID) AS ChkdCount, SUM(Chkd.CheckPrice) AS ChkdPrice,
                 FROM   dbo.tblOrganDesc AS tblOrganDesc_2
                 UNION
                 SELECT GResponseAccID
-                FROM   dbo.tblOrganDesc AS tblOrganDesc_1))
-    GROUP BY dbo.View_DaryaftDetail.GTafzilID
+                FROM   dbo.tblOrganDesc AS tblOrganDesc_1)))
+    GROUP BY Chkd.GSubDetailId_Dar
     UNION ALL
     SELECT COUNT(Chkd.ChkdID) AS ChkdCount, SUM(Chkd.CheckPrice) AS ChkdPrice, GSubDetailId_Dar AS GTafzilID, SUM(Chkd.KharjPrice) AS KharjPrice,
            SUM(Chkd.VosolPrice) AS VosolPrice, SUM(Chkd.VosolNashodePrice) AS VosolNashodePrice

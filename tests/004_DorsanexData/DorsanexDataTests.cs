@@ -485,5 +485,122 @@ namespace Tests.DorsanexData
             Assert.Equal("S7", sent);
             Assert.Equal("R7", received);
         }
+
+        // usp_BuyContractDetailSelectByBuyContractId as the update's step writes it, on the base tables it reads (made by the
+        // test and dropped again): receipts name a contract and an item, not a line, so two lines of one item share them.
+        [Fact]
+        public void AContractsTwoLinesOfOneItemShareItsReceipts()
+        {
+            Assert.True(AbcBase.Value);
+            Guid contract = Guid.NewGuid(), kala = Guid.NewGuid();
+            var remain = new List<decimal>();
+            Exec("CREATE TABLE [dbo].[tblKala] ([GKalaID] [uniqueidentifier] NOT NULL, [KalaNo] [nvarchar](20) NULL, [KalaName] [nvarchar](100) NULL, [vahed1] [nvarchar](20) NULL, [FaniNo] [nvarchar](20) NULL)");
+            Exec("CREATE TABLE [dbo].[tblSecondaryUnits] ([GSecUnitID] [uniqueidentifier] NOT NULL, [SecUnitName] [nvarchar](50) NULL)");
+            Exec("CREATE TABLE [dbo].[View_SaleRequestMaster] ([GSaleRequestMasterID] [uniqueidentifier] NOT NULL, [SaleRequestNo] [nvarchar](20) NULL, [CustName] [nvarchar](100) NULL)");
+            Exec("CREATE TABLE [dbo].[tblReceiptStockItem] ([GReceiptStockItemID] [uniqueidentifier] NOT NULL, [GKalaID] [uniqueidentifier] NULL, [Quantityv1] [decimal](20, 8) NULL, [BuyContractId] [uniqueidentifier] NULL)");
+            try
+            {
+                Exec("INSERT INTO [dbo].[tblKala] (GKalaID, KalaNo, KalaName) VALUES (@p0, N'K1', N'Bolt')", kala);
+                Exec("INSERT INTO [dbo].[BuyContractDetail] (BuyContractDetailId, BuyContractId, GKalaId, Quantity, SecUnitQuantity, BuyContractStatusCode) VALUES (NEWID(), @p0, @p1, 60, 0, 1), (NEWID(), @p0, @p1, 40, 0, 1)", contract, kala);
+                Exec("INSERT INTO [dbo].[tblReceiptStockItem] (GReceiptStockItemID, GKalaID, Quantityv1, BuyContractId) VALUES (NEWID(), @p0, 50, @p1)", kala, contract);
+                using (var con = Con())
+                {
+                    con.Open();
+                    var cmd = new SqlCommand("EXEC [dbo].[usp_BuyContractDetailSelectByBuyContractId] @p0", con);
+                    cmd.Parameters.AddWithValue("@p0", contract);
+                    using (var r = cmd.ExecuteReader())
+                        while (r.Read()) remain.Add(Convert.ToDecimal(r["Remain"]));
+                }
+            }
+            finally { Exec("DROP TABLE [dbo].[tblKala] DROP TABLE [dbo].[tblSecondaryUnits] DROP TABLE [dbo].[View_SaleRequestMaster] DROP TABLE [dbo].[tblReceiptStockItem]"); }
+            Assert.Equal(new[] { 30m, 20m }, remain.OrderByDescending(x => x));
+        }
+
+        // usp_CalculateCustomerClub as the update's step writes it: a preview (SaveToDB off) of an invoice whose grade result
+        // is stored leaves that result in place.
+        [Fact]
+        public void AClubPreviewKeepsTheInvoicesSavedGradeResult()
+        {
+            Guid cust = Guid.NewGuid(), invoice = Guid.NewGuid();
+            Exec("INSERT INTO [dbo].[CustomerGradeResult] (GCustomerGradeResultId, GCustomerId, GSaleFactorId, SaleFactorNo, TransactionTypeCode, RegisterDate, TransactionDate, TransactionPrice, ClubDiscount) " +
+                "VALUES (NEWID(), @p0, @p1, N'5', 1, GETDATE(), N'1403/05/01', 1000, 0)", cust, invoice);
+            Exec("EXEC [dbo].[usp_CalculateCustomerClub] @GSaleFactorId = @p1, @GBranchId = NULL, @SaveToDB = 0, @SaleFactorNo = N'5', @GCustomerId = @p0, @QFPrice = 2000, @DiscountPrice = 0, @SaleFactorDate = N'1403/05/01'", cust, invoice);
+            Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM [dbo].[CustomerGradeResult] WHERE GSaleFactorId = @p0", invoice)));
+        }
+
+        // View_ChkdBySubDetailGroup as Alter_Chkd and then Alter_Views_ForCustomerReport write it, on the base tables and
+        // views they alter (made by the test and dropped again): a receipt's cheque counts once for a customer that its
+        // lines name under two accounts.
+        [Fact]
+        public void AChequeCountsOnceForASubDetailNamedUnderTwoAccounts()
+        {
+            Guid receipt = Guid.NewGuid(), sub = Guid.NewGuid();
+            var totals = new List<string>();
+            Exec("CREATE TABLE [dbo].[tblChkd] ([ChkdID] [int] NULL, [CheckNo] [varchar](20) NULL, [SarDate] [char](10) NULL, [CheckPrice] [numeric](18, 0) NULL, [DaryaftDate] [char](10) NULL, [OperKind] [tinyint] NULL, [CheckStatus] [char](1) NULL, " +
+                "[BackNumber] [nvarchar](10) NULL, [VosolDate] [nvarchar](10) NULL, [NaghdDate] [nvarchar](10) NULL, [VakhastFromBankDate] [nvarchar](10) NULL, [VakhastFromCustomerDate] [nvarchar](10) NULL, [ReturnFromCustomerDate] [nvarchar](10) NULL, " +
+                "[ReturnToCustomerDate] [nvarchar](10) NULL, [GChkdID] [uniqueidentifier] NOT NULL, [GCashID] [uniqueidentifier] NULL, [GParID] [uniqueidentifier] NULL, [GDarJarID] [uniqueidentifier] NULL, [GAccountId] [uniqueidentifier] NULL, " +
+                "[GSubDetailId_Par] [uniqueidentifier] NULL, [GSubDetailId_Dar] [uniqueidentifier] NULL, [GOperID] [uniqueidentifier] NULL)");
+            Exec("CREATE TABLE [dbo].[DaryaftDetail] ([GDaryaftID] [uniqueidentifier] NULL, [GAccID] [uniqueidentifier] NULL, [GTafzilID] [uniqueidentifier] NULL, [GTafzilID5] [uniqueidentifier] NULL, [GTafzilID6] [uniqueidentifier] NULL)");
+            Exec("CREATE TABLE [dbo].[tblOrganDesc] ([GEntezamAccID] [uniqueidentifier] NULL, [GBenefitAccID] [uniqueidentifier] NULL, [GResponseAccID] [uniqueidentifier] NULL)");
+            Exec("CREATE VIEW [dbo].[View_DaryaftDetail] AS SELECT 1 AS IDD");
+            Exec("CREATE VIEW [dbo].[View_ChkdBySubDetailGroup] AS SELECT 1 AS IDD");
+            try
+            {
+                Exec("INSERT INTO [dbo].[tblChkd] (ChkdID, CheckNo, CheckPrice, OperKind, CheckStatus, GChkdID, GSubDetailId_Dar, GOperID) VALUES (1, '77', 100, 100, '1', NEWID(), @p0, @p1)", sub, receipt);
+                Exec("INSERT INTO [dbo].[DaryaftDetail] (GDaryaftID, GAccID, GTafzilID) VALUES (@p0, NEWID(), @p1), (@p0, NEWID(), @p1)", receipt, sub);
+                foreach (string step in new[] { "Alter_Chkd", "Alter_Views_ForCustomerReport" })
+                {
+                    typeof(FixTables).GetMethod(step, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(new FixTables(Db.Value, Guid.NewGuid()), null);
+                    totals.Add(Scalar("SELECT ChkdCount FROM [dbo].[View_ChkdBySubDetailGroup] WHERE GTafzilID = @p0", sub) + "/" + Convert.ToDecimal(Scalar("SELECT ChkdPrice FROM [dbo].[View_ChkdBySubDetailGroup] WHERE GTafzilID = @p0", sub)));
+                }
+            }
+            finally { Exec("DROP VIEW [dbo].[View_ChkdBySubDetailGroup] DROP VIEW [dbo].[View_DaryaftDetail] DROP TABLE [dbo].[tblChkd] DROP TABLE [dbo].[DaryaftDetail] DROP TABLE [dbo].[tblOrganDesc]"); }
+            Assert.Equal(new[] { "1/100", "1/100" }, totals);
+        }
+
+        // usp_SanadErpSelectAll as the update's step writes it, on the base tables and date function that it and View_OperNo
+        // read (made by the test and dropped again, or given the columns it reads; the view's step runs again once the
+        // function stands): a voucher with a line on a sub-detail that the user may not see is left out of the listing.
+        [Fact]
+        public void TheErpVoucherListLeavesOutVouchersOnSubDetailsTheUserMayNotSee()
+        {
+            Assert.True(AbcBase.Value);
+            Guid user = Guid.NewGuid(), allowed = Guid.NewGuid(), seen = Guid.NewGuid(), hidden = Guid.NewGuid();
+            var listed = new List<Guid>();
+            var made = new Dictionary<string, string> {
+                { "tblDaryaft", "DaryaftNo, GDaryaftID, FinancialYear" }, { "tblPardakht", "PardakhtNo, GPardakhtID, FinancialYear" }, { "TankhahCost", "TankhahCostNo, GTankhahCostID, FinancialYear" },
+                { "tblChkpPass", "PassID, GPassID, PassDate" }, { "tblChkpEbtal", "EbtalID, GEbtalID, EbtalDate" }, { "TransChkdMaster", "TransChkdNo, GTransChkdMasterId, FinancialYear" },
+                { "tblBankToCashChkp", "BankToCashID, GBankToCashID, BankToCashDate" }, { "BuyFacture", "BuyFactureNo, GBuyFactureID, FinancialYear" }, { "SaleFactorMaster", "SaleFactorNo, GSaleFactorMasterID, AccYear" },
+                { "tblReceiptStock", "ReceiptStockNo, GReceiptStockID, FinancialYear" }, { "tblOrderStock", "OrderStockNo, GOrderStockID, FinancialYear" }, { "tblTransfer", "TransferNo, GTransferID, FinancialYear" },
+                { "StockInventoryBalancing", "StockInventoryBalancingNo, GStockInventoryBalancingID, DateRegister" }, { "SaleReturnFactorMaster", "SaleReturnFactorNo, GSaleReturnFactorMasterID, AccYear" },
+                { "CRMFactorService", "CRMFactorServiceNo, GCRMFactorServiceID, AccYear" }, { "TreasuryAuto", "TreasuryAutoNumber, GTreasuryAutoID, FinancialYear" }, { "KalaAssembly", "KalaAssemblyNo, GKalaAssemblyID, FinancialYear" },
+                { "VatOperation", "GOperID" }, { "tblSanad2", "GSanadID, SanadNo, FinancialYear" }, { "tblSanadrad2", "GSanadID, GSerialId" }, { "TUA_ChildUser", "ParentGuCode, GuCode" }, { "OperKind", "Code, Title" } };
+            foreach (var t in made) Exec("CREATE TABLE [dbo].[" + t.Key + "] (" + string.Join(", ", t.Value.Split(',').Select(c => "[" + c.Trim() + "] [nvarchar](50) NULL")) + ")");
+            Exec("CREATE FUNCTION [dbo].[DateMDToSHD2] (@Date datetime) RETURNS nvarchar(10) AS BEGIN RETURN N'' END");
+            try
+            {
+                typeof(FixTables).GetMethod("View_OperNo", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(new FixTables(Db.Value, Guid.NewGuid()), null);
+                Exec("ALTER TABLE [dbo].[tblSubDetailGroup] ADD [DetailId] [int] NULL, [SubDetailID] [int] NULL, [Description] [nvarchar](1000) NULL, [Status] [char](1) NULL, [CostKindID] [int] NULL, [GDetailID] [uniqueidentifier] NULL");
+                Exec("ALTER TABLE [dbo].[tblSanad] ADD [SanadID] [int] NULL, [SanadMosalsal] [int] NULL, [SanadNo] [nvarchar](10) NULL, [SanadDate] [nvarchar](10) NULL, [SanadDesc] [nvarchar](500) NULL, [GOperID] [uniqueidentifier] NULL, " +
+                    "[Status] [int] NULL, [CreatedBy] [uniqueidentifier] NULL, [CreatedDate] [nvarchar](10) NULL, [LastUpdatedBy] [uniqueidentifier] NULL, [LastUpdatedDate] [nvarchar](10) NULL, [OkBy] [uniqueidentifier] NULL, [OkDate] [nvarchar](10) NULL, " +
+                    "[GCompanyID] [uniqueidentifier] NULL, [SanadNote1] [nvarchar](50) NULL, [SanadNote2] [nvarchar](50) NULL, [SanadNote3] [nvarchar](50) NULL, [SanadTime] [nvarchar](8) NULL, [IsMerge] [bit] NULL, [TaxID] [nvarchar](50) NULL");
+                Exec("ALTER TABLE [dbo].[tblSanadrad] ADD [GSubDetailID] [uniqueidentifier] NULL, [GSubDetailID5] [uniqueidentifier] NULL, [GSubDetailID6] [uniqueidentifier] NULL");
+                Exec("INSERT INTO [dbo].[tblSubDetailGroup] (GSubDetailID, SubDetailCode, SubDetailName) VALUES (@p0, N'S-A', N'Allowed')", allowed);
+                Exec("INSERT INTO [dbo].[SubDetailUser] (SubDetailUserId, GuCode, GSubDetailId) VALUES (NEWID(), @p0, @p1)", user, allowed);
+                // Two vouchers of the year without a creator: one on the user's sub-detail, one on another.
+                Exec("INSERT INTO [dbo].[tblSanad] (GSanadID, FinancialYear, SanadNo) VALUES (@p0, 1399, N'1'), (@p1, 1399, N'2')", seen, hidden);
+                Exec("INSERT INTO [dbo].[tblSanadrad] (GSanadradID, GSanadID, GSubDetailID) VALUES (NEWID(), @p0, @p1), (NEWID(), @p2, NEWID())", seen, allowed, hidden);
+                using (var con = Con())
+                {
+                    con.Open();
+                    var cmd = new SqlCommand("EXEC [dbo].[usp_SanadErpSelectAll] 1399, @p0", con);
+                    cmd.Parameters.AddWithValue("@p0", user);
+                    using (var r = cmd.ExecuteReader())
+                        while (r.Read()) listed.Add(new Guid(r["GSanadID"].ToString()));
+                }
+            }
+            finally { Exec(string.Concat(made.Keys.Select(t => "DROP TABLE [dbo].[" + t + "] ")) + "DROP FUNCTION [dbo].[DateMDToSHD2]"); }
+            Assert.Equal(new[] { seen }, listed);
+        }
     }
 }

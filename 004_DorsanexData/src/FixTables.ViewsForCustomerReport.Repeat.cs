@@ -30,13 +30,13 @@ FROM (SELECT COUNT(Chkd.ChkdID) AS ChkdCount, SUM(Chkd.CheckPrice) AS ChkdPrice,
     WHERE Chkd.OperKind = 100 AND EXISTS (SELECT * FROM dbo.View_DaryaftDetail WHERE GDaryaftID = Chkd.GOperID AND GTafzilID = Chkd.GSubDetailId_Dar AND
          (dbo.View_DaryaftDetail.GAccID NOT IN
                (SELECT GEntezamAccID
-                FROM   dbo.tblOrganDesc
+                FROM   dbo.tblOrganDesc WHERE GEntezamAccID IS NOT NULL
                 UNION
                 SELECT GBenefitAccID
-                FROM   dbo.tblOrganDesc AS tblOrganDesc_2
+                FROM   dbo.tblOrganDesc AS tblOrganDesc_2 WHERE GBenefitAccID IS NOT NULL
                 UNION
                 SELECT GResponseAccID
-                FROM   dbo.tblOrganDesc AS tblOrganDesc_1)))
+                FROM   dbo.tblOrganDesc AS tblOrganDesc_1 WHERE GResponseAccID IS NOT NULL)))
     GROUP BY Chkd.GSubDetailId_Dar
     UNION ALL
     SELECT COUNT(Chkd.ChkdID) AS ChkdCount, SUM(Chkd.CheckPrice) AS ChkdPrice, GSubDetailId_Dar AS GTafzilID, SUM(Chkd.KharjPrice) AS KharjPrice,

@@ -47,13 +47,13 @@ FROM (SELECT COUNT(Chkd.ChkdID) AS ChkdCount, SUM(Chkd.CheckPrice) AS ChkdPrice,
     WHERE Chkd.OperKind = 100 AND EXISTS (SELECT * FROM dbo.View_DaryaftDetail WHERE GDaryaftID = Chkd.GOperID AND GTafzilID = Chkd.GSubDetailId_Dar AND
          (dbo.View_DaryaftDetail.GAccID NOT IN
                (SELECT GEntezamAccID
-                FROM   dbo.tblOrganDesc
+                FROM   dbo.tblOrganDesc WHERE GEntezamAccID IS NOT NULL
                 UNION
                 SELECT GBenefitAccID
-                FROM   dbo.tblOrganDesc AS tblOrganDesc_2
+                FROM   dbo.tblOrganDesc AS tblOrganDesc_2 WHERE GBenefitAccID IS NOT NULL
                 UNION
                 SELECT GResponseAccID
-                FROM   dbo.tblOrganDesc AS tblOrganDesc_1)))
+                FROM   dbo.tblOrganDesc AS tblOrganDesc_1 WHERE GResponseAccID IS NOT NULL)))
     GROUP BY Chkd.GSubDetailId_Dar
     UNION ALL
     SELECT COUNT(Chkd.ChkdID) AS ChkdCount, SUM(Chkd.CheckPrice) AS ChkdPrice, GSubDetailId_Dar AS GTafzilID, SUM(Chkd.KharjPrice) AS KharjPrice,
@@ -70,7 +70,7 @@ FROM (SELECT COUNT(Chkd.ChkdID) AS ChkdCount, SUM(Chkd.CheckPrice) AS ChkdPrice,
 GROUP BY GTafzilID";
             // Rows with OperKind 100 count once when View_DaryaftDetail lists their operation id
             // and sub-detail id under a GAccID that is in none of the three tblOrganDesc account
-            // columns, however many such accounts list it. Rows with OperKind 99 skip that test
+            // columns that are set, however many such accounts list it. Rows with OperKind 99 skip that test
             // and are grouped straight by GSubDetailId_Dar. The outer GROUP BY adds both
             // halves into one row per GTafzilID. This view must be altered before the customer
             // view below, because that view selects these five summed columns and SQL Server

@@ -548,6 +548,7 @@ namespace Tests.DorsanexData
             {
                 Exec("INSERT INTO [dbo].[tblChkd] (ChkdID, CheckNo, CheckPrice, OperKind, CheckStatus, GChkdID, GSubDetailId_Dar, GOperID) VALUES (1, '77', 100, 100, '1', NEWID(), @p0, @p1)", sub, receipt);
                 Exec("INSERT INTO [dbo].[DaryaftDetail] (GDaryaftID, GAccID, GTafzilID) VALUES (@p0, NEWID(), @p1), (@p0, NEWID(), @p1)", receipt, sub);
+                Exec("INSERT INTO [dbo].[tblOrganDesc] (GEntezamAccID) VALUES (NEWID())"); // the other two accounts not yet set
                 foreach (string step in new[] { "Alter_Chkd", "Alter_Views_ForCustomerReport" })
                 {
                     typeof(FixTables).GetMethod(step, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(new FixTables(Db.Value, Guid.NewGuid()), null);

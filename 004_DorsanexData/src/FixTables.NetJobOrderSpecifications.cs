@@ -9,26 +9,35 @@ namespace Dorsanex.Data
         /// </summary>
         private void usp_NetJobOrderSpecifications()
         {
-            // Each drop discards the integer values, and nothing copies them into the GUID column
-            // that follows. After this method every existing specification has NULL links.
-            string query = " ALTER TABLE [dbo].[NetJobOrderSpecifications] DROP COLUMN NetJobOrderID ";
+            // Each GUID column is added first and takes each existing specification's link from
+            // the integer column (a link already set is kept); only then is the integer column
+            // dropped.
+            string query = " ALTER TABLE [dbo].[NetJobOrderSpecifications] ADD GNetJobOrderID uniqueidentifier ";
             this.ExecuteCommand(query);
-            query = " ALTER TABLE [dbo].[NetJobOrderSpecifications] ADD GNetJobOrderID uniqueidentifier ";
+            query = " UPDATE [dbo].[NetJobOrderSpecifications] SET GNetJobOrderID = ISNULL(GNetJobOrderID, (SELECT J.GNetJobOrderID FROM [dbo].[NetJobOrder] AS J WHERE J.NetJobOrderID = NetJobOrderSpecifications.NetJobOrderID)) ";
             this.ExecuteCommand(query);
-            query = " ALTER TABLE [dbo].[NetJobOrderSpecifications] DROP COLUMN ServicesTypesID ";
+            query = " ALTER TABLE [dbo].[NetJobOrderSpecifications] DROP COLUMN NetJobOrderID ";
             this.ExecuteCommand(query);
             query = " ALTER TABLE [dbo].[NetJobOrderSpecifications] ADD GServicesTypesID uniqueidentifier ";
             this.ExecuteCommand(query);
+            query = " UPDATE [dbo].[NetJobOrderSpecifications] SET GServicesTypesID = ISNULL(GServicesTypesID, (SELECT T.GServicesTypesID FROM [dbo].[NetServicesTypes] AS T WHERE T.ServicesTypesID = NetJobOrderSpecifications.ServicesTypesID)) ";
+            this.ExecuteCommand(query);
+            query = " ALTER TABLE [dbo].[NetJobOrderSpecifications] DROP COLUMN ServicesTypesID ";
+            this.ExecuteCommand(query);
             // The operation-grouping link becomes GOperationGroupingID. Note that the view below
             // joins it to OperationsGrouping.GOperationsGroupingID, which is spelled differently.
-            query = " ALTER TABLE [dbo].[NetJobOrderSpecifications] DROP COLUMN OperationGroupingID ";
-            this.ExecuteCommand(query);
             query = " ALTER TABLE [dbo].[NetJobOrderSpecifications] ADD GOperationGroupingID uniqueidentifier ";
             this.ExecuteCommand(query);
-            // Work-shift link; the view joins it to WorkShift.GWorkShiftId.
-            query = " ALTER TABLE [dbo].[NetJobOrderSpecifications] DROP COLUMN WorkShiftID ";
+            query = " UPDATE [dbo].[NetJobOrderSpecifications] SET GOperationGroupingID = ISNULL(GOperationGroupingID, (SELECT G.GOperationsGroupingID FROM [dbo].[OperationsGrouping] AS G WHERE G.OperationsGroupingID = NetJobOrderSpecifications.OperationGroupingID)) ";
             this.ExecuteCommand(query);
+            query = " ALTER TABLE [dbo].[NetJobOrderSpecifications] DROP COLUMN OperationGroupingID ";
+            this.ExecuteCommand(query);
+            // Work-shift link; the view joins it to WorkShift.GWorkShiftId.
             query = " ALTER TABLE [dbo].[NetJobOrderSpecifications] ADD GWorkShiftID uniqueidentifier ";
+            this.ExecuteCommand(query);
+            query = " UPDATE [dbo].[NetJobOrderSpecifications] SET GWorkShiftID = ISNULL(GWorkShiftID, (SELECT W.GWorkShiftId FROM [dbo].[WorkShift] AS W WHERE W.WorkShiftId = NetJobOrderSpecifications.WorkShiftID)) ";
+            this.ExecuteCommand(query);
+            query = " ALTER TABLE [dbo].[NetJobOrderSpecifications] DROP COLUMN WorkShiftID ";
             this.ExecuteCommand(query);
 
             // StartHour and TimeOut hold at most five characters, enough for an "HH:mm" value such

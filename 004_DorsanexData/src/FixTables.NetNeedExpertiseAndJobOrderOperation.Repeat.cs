@@ -1,7 +1,7 @@
 /*
  * Converts six maintenance tables from integer link columns to uniqueidentifier link columns by
  * sending a fixed series of T-SQL statements through ExecuteCommand. Each private method handles
- * one table in the same order: it drops each old link column and adds a G-prefixed replacement,
+ * one table in the same order: it replaces each old link column with a G-prefixed one,
  * then rewrites the table's insert and update procedures around the new columns. For four of the
  * tables it also rebuilds a lookup view that joins the linked records through those identifiers.
  * The steps must run in the written order, because SQL Server checks the column names of an
@@ -302,35 +302,40 @@ public partial class FixTables
     {
         string Z;
 
-        // Each of the four links follows the drop-then-add order. All four ADD statements must
-        // complete before the procedures below, which name every new column.
+        // Each of the four links is added, filled from its integer link and only then dropped.
+        // All four ADD statements must complete before the procedures below, which name every
+        // new column.
+        Z = "ALTER TABLE [dbo].[NetJobOrderSpecifications] ADD GNetJobOrderID uniqueidentifier";
+        ExecuteCommand(Z);
+        Z = "UPDATE [dbo].[NetJobOrderSpecifications] SET GNetJobOrderID = ISNULL(GNetJobOrderID, (SELECT J.GNetJobOrderID FROM [dbo].[NetJobOrder] AS J WHERE J.NetJobOrderID = NetJobOrderSpecifications.NetJobOrderID))";
+        ExecuteCommand(Z);
         Z = "ALTER TABLE [dbo].[NetJobOrderSpecifications] DROP COLUMN NetJobOrderID";
         ExecuteCommand(Z);
 
-        Z = "ALTER TABLE [dbo].[NetJobOrderSpecifications] ADD GNetJobOrderID uniqueidentifier";
-        ExecuteCommand(Z);
-
-        Z = "ALTER TABLE [dbo].[NetJobOrderSpecifications] DROP COLUMN ServicesTypesID";
-        ExecuteCommand(Z);
-
         Z = "ALTER TABLE [dbo].[NetJobOrderSpecifications] ADD GServicesTypesID uniqueidentifier";
+        ExecuteCommand(Z);
+        Z = "UPDATE [dbo].[NetJobOrderSpecifications] SET GServicesTypesID = ISNULL(GServicesTypesID, (SELECT T.GServicesTypesID FROM [dbo].[NetServicesTypes] AS T WHERE T.ServicesTypesID = NetJobOrderSpecifications.ServicesTypesID))";
+        ExecuteCommand(Z);
+        Z = "ALTER TABLE [dbo].[NetJobOrderSpecifications] DROP COLUMN ServicesTypesID";
         ExecuteCommand(Z);
 
         // This column becomes GOperationGroupingID, but the view joins it to
         // OperationsGrouping.GOperationsGroupingID. The two names differ by one letter and must be
         // kept exactly as written on each side.
-        Z = "ALTER TABLE [dbo].[NetJobOrderSpecifications] DROP COLUMN OperationGroupingID";
-        ExecuteCommand(Z);
-
         Z = "ALTER TABLE [dbo].[NetJobOrderSpecifications] ADD GOperationGroupingID uniqueidentifier";
+        ExecuteCommand(Z);
+        Z = "UPDATE [dbo].[NetJobOrderSpecifications] SET GOperationGroupingID = ISNULL(GOperationGroupingID, (SELECT G.GOperationsGroupingID FROM [dbo].[OperationsGrouping] AS G WHERE G.OperationsGroupingID = NetJobOrderSpecifications.OperationGroupingID))";
+        ExecuteCommand(Z);
+        Z = "ALTER TABLE [dbo].[NetJobOrderSpecifications] DROP COLUMN OperationGroupingID";
         ExecuteCommand(Z);
 
         // The work shift link is the last column swapped. Its new column joins WorkShift in the
         // view below.
-        Z = "ALTER TABLE [dbo].[NetJobOrderSpecifications] DROP COLUMN WorkShiftID";
-        ExecuteCommand(Z);
-
         Z = "ALTER TABLE [dbo].[NetJobOrderSpecifications] ADD GWorkShiftID uniqueidentifier";
+        ExecuteCommand(Z);
+        Z = "UPDATE [dbo].[NetJobOrderSpecifications] SET GWorkShiftID = ISNULL(GWorkShiftID, (SELECT W.GWorkShiftId FROM [dbo].[WorkShift] AS W WHERE W.WorkShiftId = NetJobOrderSpecifications.WorkShiftID))";
+        ExecuteCommand(Z);
+        Z = "ALTER TABLE [dbo].[NetJobOrderSpecifications] DROP COLUMN WorkShiftID";
         ExecuteCommand(Z);
 
         // AccessToServicesCode, PrioritiesCode and JobOrderType are tinyint, so each must lie in 0

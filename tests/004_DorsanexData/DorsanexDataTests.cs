@@ -68,14 +68,15 @@ namespace Tests.DorsanexData
                 Assert.NotNull(Scalar("SELECT COUNT(*) FROM [dbo].[" + table + "]"));
         }
 
-        // An older database whose link rows point at their order item, chattel, job order, request and message by integer
-        // keys: the update turns each link into its target's uniqueidentifier.
+        // An older database whose link rows point at their order item, chattel, job order, request, message, service type,
+        // operation grouping and work shift by integer keys: the update turns each link into its target's uniqueidentifier.
         [Fact]
         public void AnUpdatedDatabaseKeepsTheLinksItsRowsHeldByIntegerKeys()
         {
             var sb = new SqlConnectionStringBuilder(DorsanexConnectionManager.Decript(ConfigurationManager.ConnectionStrings["SQLCON"].ConnectionString))
             { InitialCatalog = "Dx004Old_" + DateTime.Now.Ticks };
             Guid item = Guid.NewGuid(), chattel = Guid.NewGuid(), order = Guid.NewGuid(), request = Guid.NewGuid(), message = Guid.NewGuid();
+            Guid service = Guid.NewGuid(), grouping = Guid.NewGuid(), shift = Guid.NewGuid();
             Func<string, object[], object> run = (sql, values) =>
             {
                 using (var con = new SqlConnection(sb.ConnectionString))
@@ -94,16 +95,24 @@ namespace Tests.DorsanexData
                 "CREATE TABLE [dbo].[NetRequest] ([NetRequestID] [int] NOT NULL, [GNetRequestID] [uniqueidentifier] NOT NULL)",
                 "CREATE TABLE [dbo].[NetJobOrderRequest] ([GNetJobOrderRequestID] [uniqueidentifier] NOT NULL, [NetJobOrderID] [int] NULL, [NetRequestID] [int] NULL)",
                 "CREATE TABLE [dbo].[Messages] ([MessageID] [int] NOT NULL, [GMessageID] [uniqueidentifier] NOT NULL)",
-                "CREATE TABLE [dbo].[MessageAttachedFiles] ([GAttachedFilesID] [uniqueidentifier] NOT NULL, [MessageID] [int] NULL)" })
+                "CREATE TABLE [dbo].[MessageAttachedFiles] ([GAttachedFilesID] [uniqueidentifier] NOT NULL, [MessageID] [int] NULL)",
+                "CREATE TABLE [dbo].[NetServicesTypes] ([ServicesTypesID] [int] NOT NULL, [GServicesTypesID] [uniqueidentifier] NOT NULL)",
+                "CREATE TABLE [dbo].[OperationsGrouping] ([OperationsGroupingID] [int] NOT NULL, [GOperationsGroupingID] [uniqueidentifier] NOT NULL)",
+                "CREATE TABLE [dbo].[WorkShift] ([WorkShiftId] [int] NOT NULL, [GWorkShiftId] [uniqueidentifier] NOT NULL)",
+                "CREATE TABLE [dbo].[NetJobOrderSpecifications] ([GNetJobOrderSpecificationsID] [uniqueidentifier] NOT NULL, [NetJobOrderID] [int] NULL, [ServicesTypesID] [int] NULL, [OperationGroupingID] [int] NULL, [WorkShiftID] [int] NULL)" })
                 run(sql, new object[0]);
             run("INSERT INTO [dbo].[tblOrderStockItems] VALUES (6, NEWID()), (7, @p0) INSERT INTO [dbo].[ChattelsInfo] VALUES (8, @p1), (9, NEWID()) " +
                 "INSERT INTO [dbo].[Relation_orderStockItem_ChattelsInfo] VALUES (7, 8) INSERT INTO [dbo].[NetJobOrder] VALUES (3, @p2) INSERT INTO [dbo].[NetRequest] VALUES (4, @p3) " +
                 "INSERT INTO [dbo].[NetJobOrderRequest] VALUES (NEWID(), 3, 4) INSERT INTO [dbo].[Messages] VALUES (5, @p4) INSERT INTO [dbo].[MessageAttachedFiles] VALUES (NEWID(), 5)",
                 new object[] { item, chattel, order, request, message });
+            run("INSERT INTO [dbo].[NetServicesTypes] VALUES (2, @p0) INSERT INTO [dbo].[OperationsGrouping] VALUES (2, NEWID()), (3, @p1) INSERT INTO [dbo].[WorkShift] VALUES (4, @p2) " +
+                "INSERT INTO [dbo].[NetJobOrderSpecifications] VALUES (NEWID(), 3, 2, 3, 4)", new object[] { service, grouping, shift });
             new FixTables(sb.ConnectionString, Guid.NewGuid()).SetNewDataChange(Path.GetTempPath(), (d, t, n) => { });
             Assert.Equal(1, Convert.ToInt32(run("SELECT COUNT(*) FROM [dbo].[Relation_orderStockItem_ChattelsInfo] WHERE GOrderStockItemsID = @p0 AND GChattelsID = @p1", new object[] { item, chattel })));
             Assert.Equal(1, Convert.ToInt32(run("SELECT COUNT(*) FROM [dbo].[NetJobOrderRequest] WHERE GNetJobOrderID = @p0 AND GNetRequestID = @p1", new object[] { order, request })));
             Assert.Equal(1, Convert.ToInt32(run("SELECT COUNT(*) FROM [dbo].[MessageAttachedFiles] WHERE GMessageID = @p0", new object[] { message })));
+            Assert.Equal(1, Convert.ToInt32(run("SELECT COUNT(*) FROM [dbo].[NetJobOrderSpecifications] WHERE GNetJobOrderID = @p0 AND GServicesTypesID = @p1 AND GOperationGroupingID = @p2 AND GWorkShiftID = @p3",
+                new object[] { order, service, grouping, shift })));
         }
 
         [Fact]

@@ -389,10 +389,10 @@ namespace Dorsanex.Data
     ")\r\n" +
     "SELECT @GSaleElementsID AS GSaleElementsID";
             ExecuteCommand(sqlStr);
-            // Acts as an upsert keyed on CalcKindCode, not on the @GSaleElementsID argument. If
-            // any element has that code, one matching row chosen by TOP 1 with the highest Active gets
-            // every field overwritten. Otherwise a row is inserted under a NEWID that replaces the
-            // incoming @GSaleElementsID. Unlike the plain insert, GCompanyID is not set here.
+            // Acts as an upsert keyed on the @GSaleElementsID argument, else on CalcKindCode. The
+            // row with that id, or without one a row of that code chosen by TOP 1 with the highest
+            // Active, gets every field overwritten. Otherwise a row is inserted under a NEWID that
+            // replaces the incoming @GSaleElementsID. Unlike the plain insert, GCompanyID is not set here.
             sqlStr =
 "ALTER PROCEDURE [dbo].[usp_SaleElementUpdateInsert]\r\n" +
 "(\r\n" +
@@ -430,9 +430,9 @@ namespace Dorsanex.Data
     "    @IsClub bit = 0\r\n" +
     ")\r\n" +
     "AS\r\n" +
-    "IF EXISTS (SELECT TOP 1 1 FROM saleelement WHERE CalcKindcode = @CalcKindCode)\r\n" +
+    "IF EXISTS (SELECT TOP 1 1 FROM saleelement WHERE CalcKindcode = @CalcKindCode OR [GSaleElementsID] = @GSaleElementsID)\r\n" +
     "BEGIN\r\n" +
-	"	SET @GSaleElementsID = (SELECT TOP 1 [GSaleElementsID] FROM [SaleElement] WHERE [CalcKindCode] = @CalcKindCode ORDER BY Active DESC)\r\n" +
+	"	SET @GSaleElementsID = (SELECT TOP 1 [GSaleElementsID] FROM [SaleElement] WHERE [CalcKindCode] = @CalcKindCode OR [GSaleElementsID] = @GSaleElementsID ORDER BY CASE WHEN [GSaleElementsID] = @GSaleElementsID THEN 0 ELSE 1 END, Active DESC)\r\n" +
 	"	UPDATE [SaleElement] SET\r\n" +
 	"		[ElementCode] = @ElementCode,\r\n" +
 	"		[ElementName] = @ElementName,\r\n" +
@@ -539,9 +539,10 @@ namespace Dorsanex.Data
 	"	)\r\n" +
     "END\r\n" +
     "SELECT @GSaleElementsID AS GSaleElementsID";
-            // Returns the id of an element with that CalcKindCode and prefers higher Active
-            // values. For example, with two rows for code 3 whose Active values are 0 and 1, the
-            // id of the row with Active 1 is returned.
+            // Returns the id of the row it wrote: the one passed in if it exists, else one with
+            // that CalcKindCode, preferring higher Active values. For example, with two rows for
+            // code 3 whose Active values are 0 and 1 and a new id passed, the row with Active 1 is
+            // written and its id returned.
             ExecuteCommand(sqlStr);
             // Updates exactly the row named by @GSaleElementsID and overwrites every listed field.
             // GCompanyID is not a parameter, so an element's company is left unchanged by this

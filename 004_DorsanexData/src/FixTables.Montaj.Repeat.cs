@@ -231,7 +231,7 @@ WHERE
         /// <summary>
         /// Must run after Montaj. The steps are: create the table, add constraints, add the delete
         /// procedures, widen the quantity columns, add the insert, select and update procedures,
-        /// then add TotalPrice and alter two procedures to use it.
+        /// then add TotalPrice and alter three procedures to use it.
         /// </summary>
         private void MontajProduct()
         {
@@ -575,6 +575,46 @@ VALUES
 )
 
 SELECT @GMontajProductID AS GMontajProductID";
+            ExecuteCommand(script);
+
+            // Redefined so callers can pass TotalPrice with an edited line; when @TotalPrice is
+            // omitted or NULL, the stored total is kept.
+            script = @"ALTER PROCEDURE [dbo].[usp_MontajProductUpdate] (
+	@GMontajProductID uniqueidentifier,
+	@GMontajID uniqueidentifier,
+	@GKalaID uniqueidentifier,
+	@GInvID uniqueidentifier,
+	@Quantity decimal(20, 8),
+	@CostPrice decimal(18, 0),
+	@GCompanyID uniqueidentifier,
+	@UnitPrice decimal(18, 4),
+	@GSaleRequestId uniqueidentifier,
+	@SefareshNo nvarchar(50),
+	@RadyabiNo nvarchar(50),
+	@GKalaSecUnitID uniqueidentifier,
+	@SecUnitQuantity decimal(20, 8),
+	@TotalPrice decimal(18, 0) = NULL
+)
+AS
+SET NOCOUNT ON
+UPDATE
+	[MontajProduct]
+SET
+	[GMontajID] = @GMontajID,
+	[GKalaID] = @GKalaID,
+	[GInvID] = @GInvID,
+	[Quantity] = @Quantity,
+	[CostPrice] = @CostPrice,
+	[GCompanyID] = @GCompanyID,
+	[UnitPrice] = @UnitPrice,
+	[GSaleRequestId] = @GSaleRequestId,
+	[SefareshNo] = @SefareshNo,
+	[RadyabiNo] = @RadyabiNo,
+	[GKalaSecUnitID] = @GKalaSecUnitID,
+	[SecUnitQuantity] = @SecUnitQuantity,
+	[TotalPrice] = COALESCE(@TotalPrice, [TotalPrice])
+WHERE
+	[GMontajProductID] = @GMontajProductID";
             ExecuteCommand(script);
 
             // Adds TotalPrice as the last result column and qualifies GMontajID in the WHERE

@@ -513,6 +513,45 @@ VALUES
 
 SELECT @GMontajProductID AS GMontajProductID";
             this.ExecuteCommand(sql);
+            // Redefined so callers can pass TotalPrice with an edited line; when @TotalPrice is
+            // omitted or NULL, the stored total is kept.
+            sql = @"ALTER PROCEDURE [dbo].[usp_MontajProductUpdate] (
+	@GMontajProductID uniqueidentifier,
+	@GMontajID uniqueidentifier,
+	@GKalaID uniqueidentifier,
+	@GInvID uniqueidentifier,
+	@Quantity decimal(20, 8),
+	@CostPrice decimal(18, 0),
+	@GCompanyID uniqueidentifier,
+	@UnitPrice decimal(18, 4),
+	@GSaleRequestId uniqueidentifier,
+	@SefareshNo nvarchar(50),
+	@RadyabiNo nvarchar(50),
+	@GKalaSecUnitID uniqueidentifier,
+	@SecUnitQuantity decimal(20, 8),
+	@TotalPrice decimal(18, 0) = NULL
+)
+AS
+SET NOCOUNT ON
+UPDATE
+	[MontajProduct]
+SET
+	[GMontajID] = @GMontajID,
+	[GKalaID] = @GKalaID,
+	[GInvID] = @GInvID,
+	[Quantity] = @Quantity,
+	[CostPrice] = @CostPrice,
+	[GCompanyID] = @GCompanyID,
+	[UnitPrice] = @UnitPrice,
+	[GSaleRequestId] = @GSaleRequestId,
+	[SefareshNo] = @SefareshNo,
+	[RadyabiNo] = @RadyabiNo,
+	[GKalaSecUnitID] = @GKalaSecUnitID,
+	[SecUnitQuantity] = @SecUnitQuantity,
+	[TotalPrice] = COALESCE(@TotalPrice, [TotalPrice])
+WHERE
+	[GMontajProductID] = @GMontajProductID";
+            this.ExecuteCommand(sql);
             // Redefined to also return TotalPrice. The single-line and select-all procedures above
             // still return the column list from before TotalPrice was added.
             sql = @"ALTER PROCEDURE [dbo].[usp_MontajProductSelectByGMontajID]

@@ -336,10 +336,9 @@ INSERT INTO [SaleElement] (
 SELECT @GSaleElementsID AS GSaleElementsID";
             ExecuteCommand(strSql);
 
-            // Rows are matched by CalcKindCode, not by the @GSaleElementsID passed in. If a row
-            // with that kind exists, the one with the highest Active, chosen by TOP 1, is
-            // overwritten. Otherwise a new row is inserted with a new id, and @GCompanyID is not
-            // set on that path.
+            // The row whose id is passed in is overwritten; without one, a row with that
+            // CalcKindCode, the one with the highest Active chosen by TOP 1, is. Otherwise a new
+            // row is inserted with a new id, and @GCompanyID is not set on that path.
             strSql = @"ALTER PROCEDURE [dbo].[usp_SaleElementUpdateInsert]
 (
     @GSaleElementsID uniqueidentifier,
@@ -376,9 +375,9 @@ SELECT @GSaleElementsID AS GSaleElementsID";
     @IsClub bit = 0
 )
 AS
-IF EXISTS (SELECT TOP 1 1 FROM saleelement WHERE CalcKindcode = @CalcKindCode)
+IF EXISTS (SELECT TOP 1 1 FROM saleelement WHERE CalcKindcode = @CalcKindCode OR [GSaleElementsID] = @GSaleElementsID)
 BEGIN
-	SET @GSaleElementsID = (SELECT TOP 1 [GSaleElementsID] FROM [SaleElement] WHERE [CalcKindCode] = @CalcKindCode ORDER BY Active DESC)
+	SET @GSaleElementsID = (SELECT TOP 1 [GSaleElementsID] FROM [SaleElement] WHERE [CalcKindCode] = @CalcKindCode OR [GSaleElementsID] = @GSaleElementsID ORDER BY CASE WHEN [GSaleElementsID] = @GSaleElementsID THEN 0 ELSE 1 END, Active DESC)
 	UPDATE [SaleElement] SET
 		[ElementCode] = @ElementCode,
 		[ElementName] = @ElementName,

@@ -389,7 +389,7 @@ FROM  dbo.BankTransDetail";
     @GBankTransID uniqueidentifier,
     @BankTransDate nvarchar(10),
     @GAccID uniqueidentifier,
-    @Description nvarchar(100),
+    @Description nvarchar(1000),
     @GSubDetailID uniqueidentifier,
     @GSubDetailID5 uniqueidentifier,
     @GSubDetailID6 uniqueidentifier,

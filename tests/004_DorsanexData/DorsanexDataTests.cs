@@ -612,5 +612,40 @@ namespace Tests.DorsanexData
             finally { Exec(string.Concat(made.Keys.Select(t => "DROP TABLE [dbo].[" + t + "] ")) + "DROP FUNCTION [dbo].[DateMDToSHD2]"); }
             Assert.Equal(new[] { seen }, listed);
         }
+
+        // usp_SaleElementUpdateInsert as the SaleElement step writes it, on the base table that it alters (made by the test
+        // with a placeholder procedure, dropped again): an element saved by its id is the one written and returned, though
+        // another element of its calculation kind is active.
+        [Fact]
+        public void ASavedSaleElementIsTheOneWhoseIdIsPassed()
+        {
+            Guid mine = Guid.NewGuid(), other = Guid.NewGuid();
+            object saved;
+            Exec("CREATE TABLE [dbo].[SaleElement] ([GSaleElementsID] [uniqueidentifier] NOT NULL, [ElementName] [nvarchar](50) NULL, " + string.Join(", ", ("ElementCode CalcPreority PrintPreority LatinElementName ElementKindCode CalcKindCode OperativeCode RelationKindCode CanditionKindCode " +
+                "PriceElemanTAShimKindCode UseInDocumentCode PriceKindCode ShowInHesabDocument ShowInSaleDocument ShowElemanInFactor Active KhonsaElemanHesabKindCode GAccID GSubDetailID4 GSubDetailID5 GSubDetailID6 " +
+                "DarsadMaliat IsVAT IsLoyal GCompanyID SubDetail4 SubDetail5").Split(' ').Select(c => "[" + c + "] [int] NULL")) + ")");
+            Exec("CREATE PROCEDURE [dbo].[usp_SaleElementUpdateInsert] AS SELECT 1");
+            try
+            {
+                typeof(FixTables).GetMethod("SaleElement", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(new FixTables(Db.Value, Guid.NewGuid()), null);
+                Exec("INSERT INTO [dbo].[SaleElement] (GSaleElementsID, ElementName, CalcKindCode, Active) VALUES (@p0, N'Freight', 3, 0), (@p1, N'Insurance', 3, 1)", mine, other);
+                saved = Scalar("EXEC [dbo].[usp_SaleElementUpdateInsert] @GSaleElementsID = @p0, @ElementName = N'Road freight', @CalcKindCode = 3, @Active = 0", mine);
+                Assert.Equal("Insurance", Scalar("SELECT ElementName FROM [dbo].[SaleElement] WHERE GSaleElementsID = @p0", other));
+                Assert.Equal("Road freight", Scalar("SELECT ElementName FROM [dbo].[SaleElement] WHERE GSaleElementsID = @p0", mine));
+            }
+            finally { Exec("DROP PROCEDURE [dbo].[usp_SaleElementUpdateInsert] DROP TABLE [dbo].[SaleElement]"); }
+            Assert.Equal(mine, new Guid(saved.ToString()));
+        }
+
+        // usp_MontajProductUpdate as the update's step writes it: an assembly line edited with its new total keeps that total.
+        [Fact]
+        public void AnEditedAssemblyLineKeepsItsNewTotal()
+        {
+            Guid line = Guid.NewGuid(), montaj = Guid.NewGuid(), kala = Guid.NewGuid(), inv = Guid.NewGuid();
+            Exec("INSERT INTO [dbo].[MontajProduct] (GMontajProductID, GMontajID, GKalaID, GInvID, Quantity, CostPrice, UnitPrice, TotalPrice) VALUES (@p0, @p1, @p2, @p3, 2, 0, 50, 100)", line, montaj, kala, inv);
+            Exec("EXEC [dbo].[usp_MontajProductUpdate] @GMontajProductID = @p0, @GMontajID = @p1, @GKalaID = @p2, @GInvID = @p3, @Quantity = 3, @CostPrice = 0, @GCompanyID = NULL, @UnitPrice = 50, " +
+                "@GSaleRequestId = NULL, @SefareshNo = NULL, @RadyabiNo = NULL, @GKalaSecUnitID = NULL, @SecUnitQuantity = 0, @TotalPrice = 150", line, montaj, kala, inv);
+            Assert.Equal(150m, Convert.ToDecimal(Scalar("SELECT TotalPrice FROM [dbo].[MontajProduct] WHERE GMontajProductID = @p0", line)));
+        }
     }
 }

@@ -198,8 +198,7 @@ WHERE [MontajConsum].[GKalaID] = @GKalaID";
 
             // Overwrites every column except the key, finding the row by GMontajConsumID, so the
             // caller must send all values, including unchanged ones. No row changes when the id is
-            // unknown. TotalPrice, added later, is not part of this procedure, so an update leaves
-            // it as it was.
+            // unknown. TotalPrice, added later, is added to this procedure once the column exists.
             sql = @"CREATE PROCEDURE [dbo].[usp_MontajConsumUpdate] (
 	@GMontajConsumID uniqueidentifier,
 	@GMontajID uniqueidentifier,
@@ -362,6 +361,45 @@ VALUES
 
 SELECT @GMontajConsumID AS GMontajConsumID";
 
+            ExecuteCommand(sql);
+
+            // Replaces the earlier update procedure so callers can pass TotalPrice. When
+            // @TotalPrice is omitted or NULL, the stored total is kept.
+            sql =
+            @"ALTER PROCEDURE [dbo].[usp_MontajConsumUpdate] (
+	@GMontajConsumID uniqueidentifier,
+	@GMontajID uniqueidentifier,
+	@GKalaID uniqueidentifier,
+	@GInvID uniqueidentifier,
+	@Quantity decimal(20, 8),
+	@GCompanyID uniqueidentifier,
+	@UnitPrice decimal(18, 0),
+	@GSaleRequestId uniqueidentifier,
+	@SefareshNo nvarchar(50),
+	@RadyabiNo nvarchar(50),
+	@GKalaSecUnitID uniqueidentifier,
+	@SecUnitQuantity decimal(20, 8),
+	@TotalPrice decimal(18, 0) = NULL
+)
+AS
+SET NOCOUNT ON
+UPDATE
+	[MontajConsum]
+SET
+	[GMontajID] = @GMontajID,
+	[GKalaID] = @GKalaID,
+	[GInvID] = @GInvID,
+	[Quantity] = @Quantity,
+	[GCompanyID] = @GCompanyID,
+	[UnitPrice] = @UnitPrice,
+	[GSaleRequestId] = @GSaleRequestId,
+	[SefareshNo] = @SefareshNo,
+	[RadyabiNo] = @RadyabiNo,
+	[GKalaSecUnitID] = @GKalaSecUnitID,
+	[SecUnitQuantity] = @SecUnitQuantity,
+	[TotalPrice] = COALESCE(@TotalPrice, [TotalPrice])
+WHERE
+	[GMontajConsumID] = @GMontajConsumID";
             ExecuteCommand(sql);
 
             // Replaces the by-document query with the same joins and a TotalPrice column at the

@@ -227,9 +227,13 @@ namespace DORSANEX.CRM.Win
         }
         /// <summary>
         /// Each refresh starts a new loader thread and shows the spinner until isLoad turns false.
+        /// A click while a load still runs is ignored, so the end of that load does not stop a
+        /// newer one halfway.
         /// </summary>
         private void btnVakeshi_Click(object sender, EventArgs e)
         {
+            if (isLoad)
+                return;
             isLoad = true;
             timer1.Enabled = true;
             pictureBox1.Visible = true;

@@ -21,7 +21,8 @@ namespace DORSANEX.CRM.Win
     public partial class FormCRMFactorServiceMain : frmBase
     {
         /// <summary>
-        /// Worker thread that runs LoadData; btnVakeshi_Click creates a new one on every refresh.
+        /// Worker thread that runs LoadData; btnVakeshi_Click creates a new one on every refresh
+        /// clicked while no load runs.
         /// </summary>
         Thread progressThread;
         ThreadStart StartMethod;
@@ -281,10 +282,13 @@ namespace DORSANEX.CRM.Win
 
         /// <summary>
         /// Shows the loading image and starts the load on a new thread. timer1 hides the image
-        /// again once isLoad drops back to false.
+        /// again once isLoad drops back to false. A click while a load still runs is ignored, so
+        /// the end of that load does not stop a newer one halfway.
         /// </summary>
         private void btnVakeshi_Click(object sender, EventArgs e)
         {
+            if (isLoad)
+                return;
             isLoad = true;
             timer1.Enabled = true;
             pictureBox1.Visible = true;

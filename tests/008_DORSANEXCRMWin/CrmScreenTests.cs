@@ -168,6 +168,23 @@ namespace Tests.CrmWin
         }
 
         [Fact]
+        public void ServiceListsRefreshedAgainWhileLoadingKeepTheLoadThatRuns()
+        {
+            // Refresh clicked twice before the first load has bound its rows: the second click starts no second load, which the
+            // first load's end would stop halfway.
+            foreach (var list in new Form[] { new FormCRMFactorServiceMain(), new FormCRMDoServiceMain() })
+            {
+                Opened(list, list is FormCRMDoServiceMain ? "CRMDoServiceBS" : "CRMFactorServiceBS");
+                Click(list, "btnVakeshi_Click");
+                var load = Field<System.Threading.Thread>(list, "progressThread");
+                Click(list, "btnVakeshi_Click");
+                Assert.Same(load, Field<System.Threading.Thread>(list, "progressThread"));
+                while (Field<PictureBox>(list, "pictureBox1").Visible) Application.DoEvents();
+                list.Close();
+            }
+        }
+
+        [Fact]
         public void ServiceInvoiceUnderWarrantyWritesNoVoucher()
         {
             // A reception, branch, serviceman and service of the seed (the list joins them).
@@ -194,6 +211,17 @@ namespace Tests.CrmWin
                 RealStartTime = "", RealFinishTime = "", Description = "", CostPishBini = 10, Budje = 20 };
             Guid id = new DORSANEX.CRMBLL.CampainBLL().Insert(c);
             Assert.Contains(new DORSANEX.CRMBLL.CampainBLL().SelectAll(), x => x.GCampainID == id && x.CRMPriceListName == list.Name);
+        }
+
+        [Fact]
+        public void CustomerIsReadBackWithItsCampaignsName()
+        {
+            var campaign = new CampainModel { Name = "k" + Unique(), GCampainTypeID = Guid.NewGuid(), Suggest = "", AlmostStartTime = "", AlmostFinishTime = "", RealStartTime = "", RealFinishTime = "", Description = "" };
+            var cust = new TblCustomerModel { CustName = "c" + Unique(), CustNo = Unique(), Status = "1", GCampainID = new DORSANEX.CRMBLL.CampainBLL().Insert(campaign),
+                lstKalaService = new System.Collections.Generic.List<Customer2CrmKalaServiceModel>() };
+            var read = new DORSANEX.CRMBLL.TblCustomerBLL().Select(new TblCustomerModel { GCustomerID = new DORSANEX.CRMBLL.TblCustomerBLL().Insert(cust) });
+            Assert.Equal(cust.CustName, read.CustName);
+            Assert.Equal(campaign.Name, read.CampainName);
         }
 
         [Fact]

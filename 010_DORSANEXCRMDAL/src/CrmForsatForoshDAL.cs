@@ -313,12 +313,10 @@ namespace DORSANEX.CRMDAL
                             (Ehtemal * 10 <= @ToPercent OR @ToPercent = 0) AND
                             (TakhminPrice >= @FromPrice OR @FromPrice = 0) AND
                             (TakhminPrice <= @ToPrice OR @ToPrice = 0)";
-            // A Guid parameter is never NULL, so the "@GcustomerID IS NULL" branch is never taken
-            // from this call.
-            cmd.Parameters.AddWithValue("@GCustomerID", GcustomerID);
-            // A null uID gives a parameter with no value, which fails on execution, so callers
-            // must pass a value.
-            cmd.Parameters.AddWithValue("@uID", uID);
+            // Guid.Empty (all customers) and a null uID (all users) are sent as NULL, which turns
+            // that filter off.
+            if (GcustomerID == default(Guid)) cmd.Parameters.AddWithValue("@GCustomerID", DBNull.Value); else cmd.Parameters.AddWithValue("@GCustomerID", GcustomerID);
+            cmd.Parameters.AddWithValue("@uID", (object)uID ?? DBNull.Value);
             // Prices are sent as strings and converted by SQL Server; an empty string is converted
             // to 0, which turns the price filter off.
             cmd.Parameters.AddWithValue("@FromPrice", fromPrice);

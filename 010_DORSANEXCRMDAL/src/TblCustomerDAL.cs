@@ -66,7 +66,7 @@ namespace DORSANEX.CRMDAL
             if (iDataReader["GKnowModeID"].ToString() != String.Empty) tblCustomerModel.GKnowModeID = new Guid(iDataReader["GKnowModeID"].ToString());
             tblCustomerModel.KnowModeTitle = iDataReader["KnowModeTitle"].ToString();
             if (iDataReader["GCampainID"].ToString() != String.Empty) tblCustomerModel.GCampainID = new Guid(iDataReader["GCampainID"].ToString());
-            tblCustomerModel.CampainName = iDataReader["Name"].ToString();
+            tblCustomerModel.CampainName = iDataReader["CampainName"].ToString();
             tblCustomerModel.uID = iDataReader["uID"].ToString();
             tblCustomerModel.UserName = iDataReader["uName"].ToString();
             if (iDataReader["CrmCustomerBudjectID"].ToString() != String.Empty)

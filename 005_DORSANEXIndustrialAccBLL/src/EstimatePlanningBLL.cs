@@ -17,18 +17,18 @@ namespace DORSANEX.IndustrialAccBLL
         public EstimatePlanningBLL() { }
         public Guid Insert(EstimatePlanningModel EstimatePlanning, string DatabaseName = "")
         {
-            var cn = DORSANEX.IndustrialAccDAL.DorsanexConnectionManager.GetConnection();
+            var cn = DORSANEX.IndustrialAccDAL.DorsanexConnectionManager.GetConnection(DatabaseName);
             var trans = cn.BeginTransaction();
             try
             {
                 // The new id is stored on the model itself and returned at the end, not kept in a
                 // local.
-                EstimatePlanning.GEstimatePlanningID= EstimatePlanningDAL.Insert(EstimatePlanning, cn, trans);
+                EstimatePlanning.GEstimatePlanningID= EstimatePlanningDAL.Insert(EstimatePlanning, cn, trans, DatabaseName);
                 
                 foreach (var det in EstimatePlanning.LstEstimatePlanningDetail)
                 {
                     det.GEstimatePlanningID = EstimatePlanning.GEstimatePlanningID;
-                    det.GEstimatePlanningDetailID = EstimatePlanningDetailDAL.Insert(det, cn, trans);
+                    det.GEstimatePlanningDetailID = EstimatePlanningDetailDAL.Insert(det, cn, trans, DatabaseName);
 
                     foreach(var inv in det.LstEstimatePlanningDetailInv)
                     {
@@ -36,7 +36,7 @@ namespace DORSANEX.IndustrialAccBLL
                         inv.GEstimatePlanningDetailId = det.GEstimatePlanningDetailID;
                         // Inventory rows carry both the plan id and their own detail's id. They
                         // are inserted right after that detail so its id is already known.
-                        inv.GEstimatePlanningDetailInvId = EstimatePlanningDetailInvDAL.Insert(inv, cn, trans);
+                        inv.GEstimatePlanningDetailInvId = EstimatePlanningDetailInvDAL.Insert(inv, cn, trans, DatabaseName);
                     }
 
                 }
@@ -70,7 +70,7 @@ namespace DORSANEX.IndustrialAccBLL
         public void Update(EstimatePlanningModel EstimatePlanning, string DatabaseName = "")
         {
             //// در صورت بروز خطا باید عملیات بازگشت به حالت اولیه صورت گیرد
-            var cn = DORSANEX.IndustrialAccDAL.DorsanexConnectionManager.GetConnection();
+            var cn = DORSANEX.IndustrialAccDAL.DorsanexConnectionManager.GetConnection(DatabaseName);
             var trans = cn.BeginTransaction();
             try
             {
@@ -79,22 +79,22 @@ namespace DORSANEX.IndustrialAccBLL
                 // rolls back this header update together with the child rows.
                 EstimatePlanningDAL.Update(EstimatePlanning, cn, trans, DatabaseName);
                 // Inventory rows are deleted before details because they reference detail ids.
-                EstimatePlanningDetailInvDAL.DeleteByGEstimatePlanningId(EstimatePlanning.GEstimatePlanningID, cn, trans);
+                EstimatePlanningDetailInvDAL.DeleteByGEstimatePlanningId(EstimatePlanning.GEstimatePlanningID, cn, trans, DatabaseName);
 
-                EstimatePlanningDetailDAL.DeleteByGEstimatePlanningID(EstimatePlanning.GEstimatePlanningID, cn, trans);
+                EstimatePlanningDetailDAL.DeleteByGEstimatePlanningID(EstimatePlanning.GEstimatePlanningID, cn, trans, DatabaseName);
 
                 // Details and inventory rows are recreated from the model, so their ids change on
                 // every update.
                 foreach (var det in EstimatePlanning.LstEstimatePlanningDetail)
                 {
                     det.GEstimatePlanningID = EstimatePlanning.GEstimatePlanningID;
-                    det.GEstimatePlanningDetailID = EstimatePlanningDetailDAL.Insert(det, cn, trans);
+                    det.GEstimatePlanningDetailID = EstimatePlanningDetailDAL.Insert(det, cn, trans, DatabaseName);
 
                     foreach (var inv in det.LstEstimatePlanningDetailInv)
                     {
                         inv.GEstimatePlanningId = EstimatePlanning.GEstimatePlanningID;
                         inv.GEstimatePlanningDetailId = det.GEstimatePlanningDetailID;
-                        inv.GEstimatePlanningDetailInvId = EstimatePlanningDetailInvDAL.Insert(inv, cn, trans);
+                        inv.GEstimatePlanningDetailInvId = EstimatePlanningDetailInvDAL.Insert(inv, cn, trans, DatabaseName);
                     }
 
                 }
@@ -114,18 +114,18 @@ namespace DORSANEX.IndustrialAccBLL
         }
         public void Delete(EstimatePlanningModel EstimatePlanning, string DatabaseName = "")
         {
-            var cn = DORSANEX.IndustrialAccDAL.DorsanexConnectionManager.GetConnection();
+            var cn = DORSANEX.IndustrialAccDAL.DorsanexConnectionManager.GetConnection(DatabaseName);
             var trans = cn.BeginTransaction();
             try
             {
                 // Deletion order is inventory, then detail, then plan, from the most dependent
                 // level to the least.
-                EstimatePlanningDetailInvDAL.DeleteByGEstimatePlanningId(EstimatePlanning.GEstimatePlanningID,cn,trans);
+                EstimatePlanningDetailInvDAL.DeleteByGEstimatePlanningId(EstimatePlanning.GEstimatePlanningID, cn, trans, DatabaseName);
 
-                EstimatePlanningDetailDAL.DeleteByGEstimatePlanningID(EstimatePlanning.GEstimatePlanningID,cn, trans);
+                EstimatePlanningDetailDAL.DeleteByGEstimatePlanningID(EstimatePlanning.GEstimatePlanningID, cn, trans, DatabaseName);
 
                 // این قسمت در حذف باید حتما آخرین عمل باشد
-                EstimatePlanningDAL.Delete(EstimatePlanning.GEstimatePlanningID,cn, trans);
+                EstimatePlanningDAL.Delete(EstimatePlanning.GEstimatePlanningID, cn, trans, DatabaseName);
                 trans.Commit();
                 trans = null;
                 DORSANEX.IndustrialAccDAL.DorsanexConnectionManager.CloseConnection(cn, trans);

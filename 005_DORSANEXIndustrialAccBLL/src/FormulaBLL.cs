@@ -18,7 +18,7 @@ namespace DORSANEX.IndustrialAccBLL
         public Guid Insert(FormulaModel FM, string DatabaseName = "")
         {
             Guid idForReturn = Guid.Empty;
-            var cn = DORSANEX.IndustrialAccDAL.DorsanexConnectionManager.GetConnection();
+            var cn = DORSANEX.IndustrialAccDAL.DorsanexConnectionManager.GetConnection(DatabaseName);
             // The transaction is begun before the try block. If GetConnection or BeginTransaction
             // throws, no rollback runs and the exception propagates directly.
             var trans = cn.BeginTransaction();
@@ -29,7 +29,7 @@ namespace DORSANEX.IndustrialAccBLL
                 {
                     // The new formula id must exist before the child loops, because each child row
                     // is stamped with it.
-                    idForReturn = FormulaDAL.Insert(FM, cn,trans);
+                    idForReturn = FormulaDAL.Insert(FM, cn, trans, DatabaseName);
 
 
                     foreach (IngredientsModel ingredients in FM.LstIngredients)
@@ -38,7 +38,7 @@ namespace DORSANEX.IndustrialAccBLL
                         // Each child model receives its generated id in place, so the caller's FM
                         // object reflects the saved rows afterwards. A null list throws in foreach
                         // and rolls back everything.
-                        ingredients.GIngredientsId = IngredientsDAL.Insert(ingredients, cn, trans);
+                        ingredients.GIngredientsId = IngredientsDAL.Insert(ingredients, cn, trans, DatabaseName);
                     }
 
 
@@ -46,32 +46,32 @@ namespace DORSANEX.IndustrialAccBLL
                     foreach (CapsuleModel Capsule in FM.LstCapsule)
                     {
                         Capsule.GFormulaId = idForReturn;
-                        Capsule.GCapsuleId = CapsuleDAL.Insert(Capsule, cn, trans);
+                        Capsule.GCapsuleId = CapsuleDAL.Insert(Capsule, cn, trans, DatabaseName);
                     }
 
                     foreach (QualityControlModel qualityControl in FM.LstQualityControl)
                     {
                         qualityControl.GFormulaID = idForReturn;
-                        qualityControl.QualityControlID = QualityControlDAL.Insert(qualityControl, cn, trans);
+                        qualityControl.QualityControlID = QualityControlDAL.Insert(qualityControl, cn, trans, DatabaseName);
                     }
 
                     foreach (LossProductModel lossProduct in FM.LstLossProduct)
                     {
                         lossProduct.GFormulaId = idForReturn;
-                        lossProduct.GLossProductId = LossProductDAL.Insert(lossProduct, cn, trans);
+                        lossProduct.GLossProductId = LossProductDAL.Insert(lossProduct, cn, trans, DatabaseName);
                     }
                     foreach (var item in FM.LstFormulaToCenterBase)
                     {
                         item.GFormulaId = idForReturn;
                         // Center and workstation links get no id assigned back; only the formula
                         // id is set on them.
-                        FormulaToCenterBaseDAL.Insert(item, cn, trans);
+                        FormulaToCenterBaseDAL.Insert(item, cn, trans, DatabaseName);
                     }
 
                     foreach (var item in FM.LstFormulaToWorkStation)
                     {
                         item.GFormulaId = idForReturn;
-                        FormulaToWorkStationDAL.Insert(item, cn, trans);
+                        FormulaToWorkStationDAL.Insert(item, cn, trans, DatabaseName);
                         
                     }
                     // The transaction is nulled after Commit so CloseConnection receives no
@@ -120,55 +120,55 @@ namespace DORSANEX.IndustrialAccBLL
         /// </summary>
         public void Update(FormulaModel FM, string DatabaseName = "")
         {
-            var cn = DORSANEX.IndustrialAccDAL.DorsanexConnectionManager.GetConnection();
+            var cn = DORSANEX.IndustrialAccDAL.DorsanexConnectionManager.GetConnection(DatabaseName);
             var trans = cn.BeginTransaction();
             try
             {
                 {
-                    FormulaDAL.Update(FM, cn, trans);
+                    FormulaDAL.Update(FM, cn, trans, DatabaseName);
 
                     // The delete must precede the inserts of the same table, or the new rows would
                     // be removed as well.
-                    IngredientsDAL.DeleteByFormulaId(FM.GFormulaId, cn, trans);
+                    IngredientsDAL.DeleteByFormulaId(FM.GFormulaId, cn, trans, DatabaseName);
                     // اضافه کردن محصول جدید
                     foreach (IngredientsModel ingredient in FM.LstIngredients)
                     {
                         ingredient.GFormulaId = FM.GFormulaId;
-                        ingredient.GIngredientsId = IngredientsDAL.Insert(ingredient, cn, trans);
+                        ingredient.GIngredientsId = IngredientsDAL.Insert(ingredient, cn, trans, DatabaseName);
                     }
 
-                    CapsuleDAL.DeleteByFormulaId(FM.GFormulaId, cn, trans);
+                    CapsuleDAL.DeleteByFormulaId(FM.GFormulaId, cn, trans, DatabaseName);
 
                     foreach (CapsuleModel Capsule in FM.LstCapsule)
                     {
                         Capsule.GFormulaId = FM.GFormulaId;
-                        Capsule.GCapsuleId = CapsuleDAL.Insert(Capsule, cn, trans);
+                        Capsule.GCapsuleId = CapsuleDAL.Insert(Capsule, cn, trans, DatabaseName);
                     }
 
-                    QualityControlDAL.DeleteByGFormulaID(FM.GFormulaId, cn, trans);
+                    QualityControlDAL.DeleteByGFormulaID(FM.GFormulaId, cn, trans, DatabaseName);
                     foreach (QualityControlModel qualityControl in FM.LstQualityControl)
                     {
                         qualityControl.GFormulaID = FM.GFormulaId;
-                        qualityControl.QualityControlID = QualityControlDAL.Insert(qualityControl, cn, trans);
+                        qualityControl.QualityControlID = QualityControlDAL.Insert(qualityControl, cn, trans, DatabaseName);
                     }
 
-                    LossProductDAL.DeleteByFormulaId(FM.GFormulaId, cn, trans);
+                    LossProductDAL.DeleteByFormulaId(FM.GFormulaId, cn, trans, DatabaseName);
                     foreach (LossProductModel lossProduct in FM.LstLossProduct)
                     {
                         lossProduct.GFormulaId = FM.GFormulaId;
-                        lossProduct.GLossProductId = LossProductDAL.Insert(lossProduct, cn, trans);
+                        lossProduct.GLossProductId = LossProductDAL.Insert(lossProduct, cn, trans, DatabaseName);
                     }
-                    FormulaToCenterBaseDAL.DeleteByGFormulaId(FM.GFormulaId, cn, trans);
+                    FormulaToCenterBaseDAL.DeleteByGFormulaId(FM.GFormulaId, cn, trans, DatabaseName);
                     foreach (var item in FM.LstFormulaToCenterBase)
                     {
                         item.GFormulaId = FM.GFormulaId;
-                        FormulaToCenterBaseDAL.Insert(item, cn, trans);
+                        FormulaToCenterBaseDAL.Insert(item, cn, trans, DatabaseName);
                     }
-                    FormulaToWorkStationDAL.DeleteByGFormulaId(FM.GFormulaId, cn, trans);
+                    FormulaToWorkStationDAL.DeleteByGFormulaId(FM.GFormulaId, cn, trans, DatabaseName);
                     foreach (var item in FM.LstFormulaToWorkStation)
                     {
                         item.GFormulaId = FM.GFormulaId;
-                        FormulaToWorkStationDAL.Insert(item, cn, trans);
+                        FormulaToWorkStationDAL.Insert(item, cn, trans, DatabaseName);
 
                     }
 
@@ -194,24 +194,24 @@ namespace DORSANEX.IndustrialAccBLL
         /// </summary>
         public void Delete(FormulaModel FM, string DatabaseName = "")
         { 
-            var cn = DORSANEX.IndustrialAccDAL.DorsanexConnectionManager.GetConnection();
+            var cn = DORSANEX.IndustrialAccDAL.DorsanexConnectionManager.GetConnection(DatabaseName);
             var trans = cn.BeginTransaction();
             try
             {
                 {
                     // ابتدا محصولات مربوط به فرمول حذف می گردند
-                    IngredientsDAL.DeleteByFormulaId(FM.GFormulaId, cn, trans);
+                    IngredientsDAL.DeleteByFormulaId(FM.GFormulaId, cn, trans, DatabaseName);
 
                     //محصولات زائد مربوط به فرمول حذف می گردند
-                    LossProductDAL.DeleteByFormulaId(FM.GFormulaId, cn, trans);
+                    LossProductDAL.DeleteByFormulaId(FM.GFormulaId, cn, trans, DatabaseName);
 
-                    QualityControlDAL.DeleteByGFormulaID(FM.GFormulaId, cn, trans);
-                    CapsuleDAL.DeleteByFormulaId(FM.GFormulaId, cn, trans);
-                    FormulaToCenterBaseDAL.DeleteByGFormulaId(FM.GFormulaId, cn, trans);
-                    FormulaToWorkStationDAL.DeleteByGFormulaId(FM.GFormulaId, cn, trans);
+                    QualityControlDAL.DeleteByGFormulaID(FM.GFormulaId, cn, trans, DatabaseName);
+                    CapsuleDAL.DeleteByFormulaId(FM.GFormulaId, cn, trans, DatabaseName);
+                    FormulaToCenterBaseDAL.DeleteByGFormulaId(FM.GFormulaId, cn, trans, DatabaseName);
+                    FormulaToWorkStationDAL.DeleteByGFormulaId(FM.GFormulaId, cn, trans, DatabaseName);
 
                     // این قسمت در حذف باید حتما آخرین عمل باشد
-                    FormulaDAL.Delete(FM.GFormulaId, cn, trans);
+                    FormulaDAL.Delete(FM.GFormulaId, cn, trans, DatabaseName);
                     trans.Commit();
                     trans = null;
                     DORSANEX.IndustrialAccDAL.DorsanexConnectionManager.CloseConnection(cn, trans);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
+using System.IO;
 using System.Linq;
 using DORSANEX.IndustrialAccBLL;
 using DORSANEX.IndustrialAccModel;
@@ -59,6 +60,51 @@ namespace Tests.IndustrialAccBLL
             new ProductionBLL().Update(saved, new BuyAndSale.Entity.SaleGlobalValue(), "");
             Assert.Null(ArgessAccData.SanadData.Select(saved.GSanadID));
             Assert.Equal(Guid.Empty, new ProductionBLL().Select(new ProductionModel { GProductionId = id }).GSanadID);
+        }
+
+        /// <summary>The setup whose one connection string is SQLCOM (no SQLCON): the data classes open the database named by the
+        /// caller. A formula and an estimate plan saved and edited under the year database's name reach that database.</summary>
+        [Fact]
+        public void SavesUnderADatabaseNameWriteToThatDatabase()
+        {
+            var year = new SqlConnectionStringBuilder(ScreenJobTests.Db.Value);
+            string config = Path.Combine(Path.GetTempPath(), "sqlcom" + Guid.NewGuid() + ".config");
+            File.WriteAllText(config, "<configuration><connectionStrings><add name=\"SQLCOM\" connectionString=\"" +
+                System.Security.SecurityElement.Escape(new SqlConnectionStringBuilder(year.ConnectionString) { InitialCatalog = "master" }.ConnectionString) + "\" /></connectionStrings></configuration>");
+            var domain = AppDomain.CreateDomain("SQLCOM", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
+            try
+            {
+                domain.SetData("db", year.InitialCatalog);
+                domain.SetData("inv", ScreenJobTests.Store());
+                domain.SetData("product", ScreenJobTests.Goods("DB"));
+                domain.DoCallBack(SaveUnderDatabaseName);
+                Assert.Equal("DB1", DORSANEX.IndustrialAccDAL.FormulaDAL.Select((Guid)domain.GetData("formula")).FormulaName);
+                using (var con = new SqlConnection(year.ConnectionString))
+                {
+                    con.Open();
+                    var cmd = new SqlCommand("SELECT EstimatePlanningDesc FROM dbo.IndEstimatePlanning WHERE GEstimatePlanningID = @id", con);
+                    cmd.Parameters.AddWithValue("@id", (Guid)domain.GetData("plan"));
+                    Assert.Equal("DB2", cmd.ExecuteScalar());
+                }
+            }
+            finally { AppDomain.Unload(domain); File.Delete(config); }
+        }
+
+        static void SaveUnderDatabaseName()
+        {
+            var d = AppDomain.CurrentDomain;
+            string db = (string)d.GetData("db");
+            var f = new FormulaModel { FormulaCode = "DB1", FormulaName = "DB0", FormulaDesc = "", FormulaDate = "1403/05/01", GInvID = (Guid)d.GetData("inv"),
+                GProductId = (Guid)d.GetData("product"), Amount = 1, FormulaStatusCode = 1 };
+            f.GFormulaId = new FormulaBLL().Insert(f, db);
+            f.FormulaName = "DB1";
+            new FormulaBLL().Update(f, db);
+            d.SetData("formula", f.GFormulaId);
+            var plan = new EstimatePlanningModel { EstimatePlanningNo = "DB2", EstimatePlanningDate = "1403/05/01", EstimatePlanningDesc = "DB0" };
+            new EstimatePlanningBLL().Insert(plan, db);
+            plan.EstimatePlanningDesc = "DB2";
+            new EstimatePlanningBLL().Update(plan, db);
+            d.SetData("plan", plan.GEstimatePlanningID);
         }
 
         [Fact]

@@ -853,25 +853,37 @@ namespace DORSANEX.Transfer
             Fact.MabnaKind = 1;
             Fact.GMabnaOperID = new Guid();
 
+            // The invoice and its rows reach the destination together or not at all, so a failed send can be sent again.
+            SqlTransaction tran = null;
             try
             {
-                SaleFactorMasterDAL.InsertWithGSaleFactorMasterID(Fact, SqlCon_dst);
+                if (SqlCon_dst.State != System.Data.ConnectionState.Open)
+                    SqlCon_dst.Open();
+                tran = SqlCon_dst.BeginTransaction();
+                SaleFactorMasterDAL.InsertWithGSaleFactorMasterID(Fact, SqlCon_dst, tran);
                 foreach (var row in Fact.LstSaleFactorDetail)
-                    SaleFactorDetailDAL.InsertWithID(row, SqlCon_dst);
+                    SaleFactorDetailDAL.InsertWithID(row, SqlCon_dst, tran);
 
 
                 foreach (var row in Fact.LstSaleFactorDetailElement)
-                    SaleFactorDetailElementDAL.Insert(row, SqlCon_dst);
+                    SaleFactorDetailElementDAL.Insert(row, SqlCon_dst, tran);
 
                 foreach (var row in Fact.LstSaleFactorElement)
-                    SaleFactorElementDAL.Insert(row, SqlCon_dst);
+                    SaleFactorElementDAL.Insert(row, SqlCon_dst, tran);
 
                 foreach (var row in Fact.LstSaleFactorToVisitor)
-                    SaleFactorToVisitorDAL.Insert(row, SqlCon_dst);
+                    SaleFactorToVisitorDAL.Insert(row, SqlCon_dst, tran);
+                tran.Commit();
             }
             catch (Exception ex)
             {
+                if (tran != null)
+                    try { tran.Rollback(); } catch { }
                 result = ex.Message;
+            }
+            finally
+            {
+                SqlCon_dst.Close();
             }
 
             return result;

@@ -220,7 +220,8 @@ namespace SqlServerStandIn
                     if (k.Kind != 'w') continue;
                     bool q = alias != "" && k.Name.Equals(alias, StringComparison.OrdinalIgnoreCase) && j + 2 < n && t[j + 1].Text == "." && (j == 0 || t[j - 1].Text != ".");
                     bool bare = !q && j > skipTo && cols.Any(x => x.Key.Equals(k.Name, StringComparison.OrdinalIgnoreCase)) && t[j - 1].Text != "." && !t[j - 1].Is("AS")
-                        && !(j + 1 < n && (t[j + 1].Text == "." || t[j + 1].Text == "("));
+                        && !(j + 1 < n && (t[j + 1].Text == "." || t[j + 1].Text == "("))
+                        && !(t[0].Is("UPDATE") && k.Depth == 0 && j < selEnd && t[j + 1].Text == "=" && (t[j - 1].Is("SET") || t[j - 1].Text == ",")); // an UPDATE's SET column
                     if (!q && !bare) continue;
                     int e = q ? j + 2 : j; string c = t[e].Name;
                     bool item = k.Depth == d && j < selEnd && (t[j - 1].Text == "," || t[j - 1].Is("SELECT", "DISTINCT")) && (e + 1 >= n || t[e + 1].Text == "," || t[e + 1].Is("FROM"));
@@ -336,7 +337,7 @@ namespace SqlServerStandIn
                 if (!aliased && !table.EndsWith(target, StringComparison.OrdinalIgnoreCase)) table = Lexer.Text(sql, t, tg, te + 1);
                 return "DELETE FROM " + table + " WHERE rowid IN (SELECT " + (target.Contains(" ") ? "[" + target + "]" : target) + ".rowid " + sql.Substring(t[from].Pos) + ")";
             }
-            if (!(aliased ? t[al].Name : t[ae].Name).Equals(target, StringComparison.OrdinalIgnoreCase)) return TargetJoined(sql, t, te, from, w, target, where);
+            if (!(aliased && t[al].Name.Equals(target, StringComparison.OrdinalIgnoreCase)) && !t[ae].Name.Equals(target, StringComparison.OrdinalIgnoreCase)) return TargetJoined(sql, t, te, from, w, target, where);
             int next = aliased ? al + 1 : ae + 1;
             if (next < w && t[next].Is("WITH") && next + 1 < w && t[next + 1].Text == "(") next = Lexer.Close(t, next + 1) + 1;
             string head = "UPDATE " + table + (aliased ? " AS " + t[al].Text : "") + " " + Lexer.Text(sql, t, te + 1, from), rest = "", cond = null;

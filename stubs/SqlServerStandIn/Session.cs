@@ -242,14 +242,15 @@ namespace SqlServerStandIn
             var assign = new List<string>();
             if (t[0].Is("SELECT"))
             {
-                // SELECT @v = expr, ... assigns the last row's values to the variables.
-                var parts = Lexer.SplitCommas(t, 1, FromIndex(t));
+                // SELECT [TOP n] @v = expr, ... assigns the last row's values to the variables.
+                int li = !t[1].Is("TOP") ? 1 : t[2].Text == "(" ? Lexer.Close(t, 2) + 1 : 3;
+                var parts = Lexer.SplitCommas(t, li, FromIndex(t));
                 if (parts.Count > 0 && t[parts[0][0]].Kind == 'v' && parts[0][0] + 1 < t.Count && t[parts[0][0] + 1].Text == "=")
                 {
                     if (FromIndex(t) == t.Count) { foreach (var p in parts) ctx.Vars[t[p[0]].Text] = Scalar(Lexer.Text(sql, t, p[0] + 2, p[1]), ctx); return null; }
                     var exprs = parts.Select(p => { assign.Add(t[p[0]].Text); return Lexer.Text(sql, t, p[0] + 2, p[1]); });
                     int f = FromIndex(t);
-                    sql = "SELECT " + string.Join(", ", exprs) + " " + (f < t.Count ? sql.Substring(t[f].Pos) : "");
+                    sql = "SELECT " + Lexer.Text(sql, t, 1, li) + " " + string.Join(", ", exprs) + " " + (f < t.Count ? sql.Substring(t[f].Pos) : "");
                 }
             }
             int into = t[0].Is("SELECT") ? t.FindIndex(x => x.Depth == 0 && x.Is("INTO")) : -1, ne = into + 1;

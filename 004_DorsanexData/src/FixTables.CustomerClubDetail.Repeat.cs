@@ -250,7 +250,7 @@ namespace Dorsanex.Data
                     "	WHERE GCustomerId = @GCustomerId\r\n" +
                     "	  AND (GSaleFactorId <> @GSaleFactorId OR @GSaleFactorId IS NULL)\r\n" +
                     "	  AND (TransactionDate < @SaleFactorDate OR (TransactionDate = @SaleFactorDate AND ISNULL(SaleFactorNo, '') < @SaleFactorNo))\r\n" +
-                    "	ORDER BY RegisterDate DESC\r\n" +
+                    "	ORDER BY TransactionDate DESC, SaleFactorNo DESC\r\n" +
                     "	IF @GradeBeforeId IS NULL\r\n" +
                     "		SELECT TOP 1 @GradeBeforeId = GCustomerGradeID\r\n" +
                     "		FROM CustomerToGrade\r\n" +
@@ -329,6 +329,7 @@ namespace Dorsanex.Data
                     "		 WHERE GCustomerId = CustomerGradeResult.GCustomerId\r\n" +
                     "			AND TransactionTypeCode IN (1, 3)\r\n" +
                     "			AND (TransactionPrice >= CG.BuyPrice OR TransactionTypeCode = 3)\r\n" +
+                    "			AND NOT (TransactionTypeCode = 3 AND TransactionDate = @TransactionDate)\r\n" +
                     "		 ORDER BY TransactionDate DESC, CAST(SaleFactorNo AS bigint) DESC) AS CGR\r\n" +
                     "	--  تاریخ را بررسی و آنهایی که درصد کسری و تعداد روز آنها صفر است را نیز حذف میکنیم\r\n" +
                     "	SELECT CGR.GCustomerGradeResultId, CGR.GCustomerId, CGR.GradeAfterId, CG.GCustomerGradeID AS GradeBeforeId, CG.GradeName, CG.GradeName AS NewGradeName,\r\n" +

@@ -105,15 +105,15 @@ END";
             query = @"CREATE VIEW [dbo].[View_TasvKartkhan] AS SELECT 1 AS ID";
             ExecuteCommand(query);
 
-            // Terminal, voucher and creator are INNER joins, so a settlement appears only when all
-            // three match. The updater is a LEFT join because TasvUpdatedBy is NULL until the
-            // first update.
+            // Terminal and creator are INNER joins, so a settlement appears only when both match.
+            // The voucher and the updater are LEFT joins because the upsert never sets GSanadID
+            // and TasvUpdatedBy is NULL until the first update.
             query = @"ALTER VIEW [dbo].[View_TasvKartkhan]
 AS
 SELECT TKK.GTasvID, TKK.TasvNo, TKK.AtfNo, TKK.FinancialYear, TKK.TasvDate, TKK.GKartkhanID, DKK.TerminalNo, DKK.KartKhanName, TKK.TasvPrice, TKK.TasvDescription, TKK.GSanadID,
 	Snd.SanadNo, TKK.TasvCreatedBy, Cr.uName AS TasvCreatedByName, TKK.TasvCreatedDate, TKK.TasvUpdatedBy, Lu.uName AS TasvUpdatedByName, TKK.TasvUpdatedDate
 FROM   dbo.TasvKartkhan AS TKK INNER JOIN
-    dbo.DefineKartKhan AS DKK ON TKK.GKartkhanID = DKK.GKartKhanID INNER JOIN
+    dbo.DefineKartKhan AS DKK ON TKK.GKartkhanID = DKK.GKartKhanID LEFT OUTER JOIN
     dbo.tblSanad AS Snd ON TKK.GSanadID = Snd.GSanadID INNER JOIN
     dbo.TUA_User AS Cr ON TKK.TasvCreatedBy = Cr.GuCode LEFT OUTER JOIN
     dbo.TUA_User AS Lu ON TKK.TasvUpdatedBy = Lu.GuCode";

@@ -368,15 +368,15 @@ namespace Dorsanex.Data
             command = "CREATE VIEW [dbo].[View_TasvKartkhan] AS SELECT 1 AS ID";
             ExecuteCommand(command);
 
-            // The joins to tblSanad and the creating user are inner joins. A settlement whose
-            // GSanadID is NULL, or whose creator has no TUA_User row, is left out of this view.
-            // Only the updating user is an outer join.
+            // The join to the creating user is an inner join, so a settlement whose creator has
+            // no TUA_User row is left out of this view. tblSanad and the updating user are outer
+            // joins, since the upsert never sets GSanadID.
             command = "ALTER VIEW [dbo].[View_TasvKartkhan]\r\n" +
             "AS\r\n" +
             "SELECT TKK.GTasvID, TKK.TasvNo, TKK.AtfNo, TKK.FinancialYear, TKK.TasvDate, TKK.GKartkhanID, DKK.TerminalNo, DKK.KartKhanName, TKK.TasvPrice, TKK.TasvDescription, TKK.GSanadID,\r\n" +
             "\tSnd.SanadNo, TKK.TasvCreatedBy, Cr.uName AS TasvCreatedByName, TKK.TasvCreatedDate, TKK.TasvUpdatedBy, Lu.uName AS TasvUpdatedByName, TKK.TasvUpdatedDate\r\n" +
             "FROM   dbo.TasvKartkhan AS TKK INNER JOIN\r\n" +
-            "    dbo.DefineKartKhan AS DKK ON TKK.GKartkhanID = DKK.GKartKhanID INNER JOIN\r\n" +
+            "    dbo.DefineKartKhan AS DKK ON TKK.GKartkhanID = DKK.GKartKhanID LEFT OUTER JOIN\r\n" +
             "    dbo.tblSanad AS Snd ON TKK.GSanadID = Snd.GSanadID INNER JOIN\r\n" +
             "    dbo.TUA_User AS Cr ON TKK.TasvCreatedBy = Cr.GuCode LEFT OUTER JOIN\r\n" +
             "    dbo.TUA_User AS Lu ON TKK.TasvUpdatedBy = Lu.GuCode";

@@ -537,6 +537,55 @@ namespace Tests.DorsanexData
             Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM [dbo].[CustomerGradeResult] WHERE GSaleFactorId = @p0", invoice)));
         }
 
+        // usp_CalculateCustomerClub as the update's step writes it: the grade before an invoice is the one after the
+        // customer's latest earlier invoice by date and number, though an older invoice was saved again after it.
+        [Fact]
+        public void AClubInvoiceTakesTheGradeOfTheLatestEarlierInvoice()
+        {
+            Guid cust = Guid.NewGuid(), low = Guid.NewGuid(), high = Guid.NewGuid();
+            Exec("INSERT INTO [dbo].[CustomerGrade] (GCustomerGradeID, GradeCode, GradeName, FromPrice, ToPrice, ClubPercent, DaysForKasr, BuyPrice, KasrPercent, GCreatedBy, CreatedDate) " +
+                "VALUES (@p0, N'L', N'Low', 0, 0, 5, 0, 0, 0, NEWID(), N'1403/01/01'), (@p1, N'H', N'High', 0, 0, 20, 0, 0, 0, NEWID(), N'1403/01/01')", low, high);
+            Exec("INSERT INTO [dbo].[CustomerGradeResult] (GCustomerGradeResultId, GCustomerId, GSaleFactorId, SaleFactorNo, TransactionTypeCode, RegisterDate, TransactionDate, TransactionPrice, ClubDiscount, GradeAfterId) " +
+                "VALUES (NEWID(), @p0, NEWID(), N'000002', 1, '2024-07-23', N'1403/05/02', 1000, 0, @p2), (NEWID(), @p0, NEWID(), N'000001', 1, '2024-07-24', N'1403/05/01', 1000, 0, @p1)", cust, low, high);
+            object grade = Scalar("EXEC [dbo].[usp_CalculateCustomerClub] @GSaleFactorId = @p1, @GBranchId = NULL, @SaveToDB = 0, @SaleFactorNo = N'000003', @GCustomerId = @p0, @QFPrice = 1000, @DiscountPrice = 0, @SaleFactorDate = N'1403/05/03'", cust, Guid.NewGuid());
+            Assert.Equal(high, new Guid(grade.ToString()));
+        }
+
+        // usp_CustomerClubKasrCredit as the update's step writes it, with the date functions it calls (made by the test and
+        // dropped again): run and saved a second time for one date, it keeps the customer's credit reduction of that date.
+        [Fact]
+        public void AClubCreditReductionSavedAgainForItsDateIsKept()
+        {
+            Guid cust = Guid.NewGuid(), grade = Guid.NewGuid();
+            Exec("CREATE TABLE [dbo].[tblCustomer] ([GCustomerID] [uniqueidentifier] NOT NULL, [CustNo] [nvarchar](50) NULL, [CustName] [nvarchar](250) NULL, [Mobile] [nvarchar](50) NULL, [Phone] [nvarchar](50) NULL, [EshterakNo] [nvarchar](50) NULL)");
+            Exec("CREATE FUNCTION [dbo].[DateSHDTOMD] (@Date nvarchar(10)) RETURNS datetime AS BEGIN RETURN REPLACE(@Date, N'/', N'-') END");
+            Exec("CREATE FUNCTION [dbo].[DateMDToSHD2] (@Date datetime) RETURNS nvarchar(10) AS BEGIN RETURN REPLACE(LEFT(CONVERT(nvarchar(19), @Date, 120), 10), N'-', N'/') END");
+            try
+            {
+                Exec("INSERT INTO [dbo].[tblCustomer] (GCustomerID, CustNo) VALUES (@p0, N'kc1')", cust);
+                Exec("INSERT INTO [dbo].[CustomerGrade] (GCustomerGradeID, GradeCode, GradeName, FromPrice, ToPrice, ClubPercent, DaysForKasr, BuyPrice, KasrPercent, GCreatedBy, CreatedDate) " +
+                    "VALUES (@p0, N'K', N'Kasr', 1, 999999999, 0, 10, 0, 50, NEWID(), N'2024/01/01')", grade);
+                Exec("INSERT INTO [dbo].[CustomerGradeResult] (GCustomerGradeResultId, GCustomerId, GSaleFactorId, SaleFactorNo, TransactionTypeCode, RegisterDate, TransactionDate, TransactionPrice, ClubDiscount, GradeAfterId) " +
+                    "VALUES (NEWID(), @p0, NEWID(), N'000001', 1, GETDATE(), N'2024/07/01', 1000, 0, @p1)", cust, grade);
+                for (int run = 0; run < 2; run++) Exec("EXEC [dbo].[usp_CustomerClubKasrCredit] 1, N'2024/07/11'");
+                Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM [dbo].[CustomerGradeResult] WHERE GCustomerId = @p0 AND TransactionTypeCode = 3 AND TransactionPrice = -500", cust)));
+            }
+            finally { Exec("DROP TABLE [dbo].[tblCustomer] DROP FUNCTION [dbo].[DateSHDTOMD] DROP FUNCTION [dbo].[DateMDToSHD2]"); }
+        }
+
+        // usp_TasvKartkhanUpsert and View_TasvKartkhan as the update's step writes them (tblSanad given the voucher number the
+        // view reads): a new card-terminal settlement, which has no voucher yet, is listed.
+        [Fact]
+        public void ANewCardSettlementWithoutAVoucherIsListed()
+        {
+            Guid terminal = Guid.NewGuid(), user = Guid.NewGuid();
+            Exec("ALTER TABLE [dbo].[tblSanad] ADD [SanadNo] [nvarchar](10) NULL");
+            Exec("INSERT INTO [dbo].[DefineKartKhan] (GKartKhanID, TerminalNo, KartKhanName) VALUES (@p0, N'T1', N'Pos')", terminal);
+            Exec("INSERT INTO [dbo].[TUA_User] (uID, uPW, uName, uActive, isAdmin, GuCode) VALUES (N'tsv', N'x', N'Tsv', 1, 0, @p0)", user);
+            object id = Scalar("EXEC [dbo].[usp_TasvKartkhanUpsert] '00000000-0000-0000-0000-000000000000', N'', N'', 1403, N'1403/05/01', @p0, 500, N'', @p1, N'1403/05/01', NULL, NULL", terminal, user);
+            Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM [dbo].[View_TasvKartkhan] WHERE GTasvID = @p0", new Guid(id.ToString()))));
+        }
+
         // View_ChkdBySubDetailGroup as Alter_Chkd and then Alter_Views_ForCustomerReport write it, on the base tables and
         // views they alter (made by the test and dropped again): a receipt's cheque counts once for a customer that its
         // lines name under two accounts.

@@ -35,7 +35,7 @@ namespace DORSANEX.IndustrialAccBLL
         public GetKalaFromPymankarModel Insert(GetKalaFromPymankarModel GetKalaFromPymankar, int FinancialYear, Guid GMPardakhtAccCodeID, string DatabaseName = "")
         {
             Guid gGetKalaFromPymankarID = new Guid();
-            SqlConnection SqlCon = DorsanexConnectionManager.GetConnection();
+            SqlConnection SqlCon = DorsanexConnectionManager.GetConnection(DatabaseName);
             SqlTransaction SqlTran = SqlCon.BeginTransaction();
             try
             {
@@ -109,7 +109,7 @@ namespace DORSANEX.IndustrialAccBLL
         public GetKalaFromPymankarModel Update(GetKalaFromPymankarModel GetKalaFromPymankar, int FinancialYear, Guid GMPardakhtAccCodeID, string DatabaseName = "")
         {
 
-            SqlConnection SqlCon = DorsanexConnectionManager.GetConnection();
+            SqlConnection SqlCon = DorsanexConnectionManager.GetConnection(DatabaseName);
             SqlTransaction SqlTran = SqlCon.BeginTransaction();
             try
             {
@@ -170,7 +170,7 @@ namespace DORSANEX.IndustrialAccBLL
         public void Delete(GetKalaFromPymankarModel GetKalaFromPymankar, Guid GuCode, string DatabaseName = "")
         {
 
-            SqlConnection SqlCon = DorsanexConnectionManager.GetConnection();
+            SqlConnection SqlCon = DorsanexConnectionManager.GetConnection(DatabaseName);
             SqlTransaction SqlTran = SqlCon.BeginTransaction();
             try
             {

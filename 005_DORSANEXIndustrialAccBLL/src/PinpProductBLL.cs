@@ -31,7 +31,7 @@ namespace DORSANEX.IndustrialAccBLL
         {
             // Starts as the empty GUID and is replaced by the ID that the header insert returns.
             Guid ret = new Guid();
-            SqlConnection SqlCon = DorsanexConnectionManager.GetConnection();
+            SqlConnection SqlCon = DorsanexConnectionManager.GetConnection(DatabaseName);
             SqlTransaction SqlTran = null;
             try
             {
@@ -105,7 +105,7 @@ namespace DORSANEX.IndustrialAccBLL
         // ###########################################################################
         public void Update(PinpProductModel PinpProduct, string DatabaseName = "")
         {
-            SqlConnection SqlCon = DorsanexConnectionManager.GetConnection();
+            SqlConnection SqlCon = DorsanexConnectionManager.GetConnection(DatabaseName);
             SqlTransaction SqlTran = SqlCon.BeginTransaction();
             try
             {
@@ -144,7 +144,7 @@ namespace DORSANEX.IndustrialAccBLL
         // ###########################################################################
         public void Delete(PinpProductModel PinpProduct, string DatabaseName = "")
         {
-            SqlConnection SqlCon = DorsanexConnectionManager.GetConnection();
+            SqlConnection SqlCon = DorsanexConnectionManager.GetConnection(DatabaseName);
             SqlTransaction SqlTran = SqlCon.BeginTransaction();
             try
             {

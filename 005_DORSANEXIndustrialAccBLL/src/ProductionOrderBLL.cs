@@ -29,7 +29,7 @@ namespace DORSANEX.IndustrialAccBLL
         public Guid Insert(ProductionOrderModel ProductionOrder, string DatabaseName="")
         {
             Guid _NewCode = new Guid();
-            SqlConnection cn = DorsanexConnectionManager.GetConnection();
+            SqlConnection cn = DorsanexConnectionManager.GetConnection(DatabaseName);
             SqlTransaction sqlTran = cn.BeginTransaction();
             try
             {
@@ -99,7 +99,7 @@ namespace DORSANEX.IndustrialAccBLL
         /// </summary>
         public void Update(ProductionOrderModel ProductionOrder, string DatabaseName="")
         {
-            SqlConnection cn = DorsanexConnectionManager.GetConnection();
+            SqlConnection cn = DorsanexConnectionManager.GetConnection(DatabaseName);
             SqlTransaction sqlTran = cn.BeginTransaction();
             try
             {
@@ -151,7 +151,7 @@ namespace DORSANEX.IndustrialAccBLL
         /// </summary>
         public void Delete(ProductionOrderModel ProductionOrder, string DatabaseName="")
         {
-            SqlConnection cn = DorsanexConnectionManager.GetConnection();
+            SqlConnection cn = DorsanexConnectionManager.GetConnection(DatabaseName);
             SqlTransaction sqlTran = cn.BeginTransaction();
             try
             {

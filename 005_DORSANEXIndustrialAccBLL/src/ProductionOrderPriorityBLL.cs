@@ -22,7 +22,7 @@ namespace DORSANEX.IndustrialAccBLL
         public Guid Insert(ProductionOrderPriorityModel ProductionOrderPriority, string DatabaseName="")
         {
             Guid _NewCode = new Guid();
-            SqlConnection cn = DorsanexConnectionManager.GetConnection();
+            SqlConnection cn = DorsanexConnectionManager.GetConnection(DatabaseName);
             SqlTransaction sqlTran = cn.BeginTransaction();
             try
             {
@@ -74,7 +74,7 @@ namespace DORSANEX.IndustrialAccBLL
         /// </summary>
         public void Update(ProductionOrderPriorityModel ProductionOrderPriority, string DatabaseName="")
         {
-            SqlConnection cn = DorsanexConnectionManager.GetConnection();
+            SqlConnection cn = DorsanexConnectionManager.GetConnection(DatabaseName);
             SqlTransaction sqlTran = cn.BeginTransaction();
             try
             {
@@ -108,7 +108,7 @@ namespace DORSANEX.IndustrialAccBLL
         /// </summary>
         public void Delete(ProductionOrderPriorityModel ProductionOrderPriority, string DatabaseName="")
         {
-            SqlConnection cn = DorsanexConnectionManager.GetConnection();
+            SqlConnection cn = DorsanexConnectionManager.GetConnection(DatabaseName);
             SqlTransaction sqlTran = cn.BeginTransaction();
             try
             {

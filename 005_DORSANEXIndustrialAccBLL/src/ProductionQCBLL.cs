@@ -25,7 +25,7 @@ namespace DORSANEX.IndustrialAccBLL
         {
             Guid _NewCode = new Guid();
 
-            SqlConnection cn = DorsanexConnectionManager.GetConnection();
+            SqlConnection cn = DorsanexConnectionManager.GetConnection(DatabaseName);
             SqlTransaction sqlTran = cn.BeginTransaction();
 
             try
@@ -124,7 +124,7 @@ namespace DORSANEX.IndustrialAccBLL
         /// </summary>
         public void Update(ProductionQCModel ProductionQC, string DatabaseName = "")
         {
-            SqlConnection cn = DorsanexConnectionManager.GetConnection();
+            SqlConnection cn = DorsanexConnectionManager.GetConnection(DatabaseName);
             SqlTransaction sqlTran = cn.BeginTransaction();
             try
             {
@@ -191,7 +191,7 @@ namespace DORSANEX.IndustrialAccBLL
         /// </summary>
         public void Delete(ProductionQCModel ProductionQC, string DatabaseName = "")
         {
-            SqlConnection cn = DorsanexConnectionManager.GetConnection();
+            SqlConnection cn = DorsanexConnectionManager.GetConnection(DatabaseName);
             SqlTransaction sqlTran = cn.BeginTransaction();
             try
             {

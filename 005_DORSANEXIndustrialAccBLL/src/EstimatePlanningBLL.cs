@@ -23,12 +23,12 @@ namespace DORSANEX.IndustrialAccBLL
             {
                 // The new id is stored on the model itself and returned at the end, not kept in a
                 // local.
-                EstimatePlanning.GEstimatePlanningID= EstimatePlanningDAL.Insert(EstimatePlanning, cn, trans, DatabaseName);
+                EstimatePlanning.GEstimatePlanningID= EstimatePlanningDAL.Insert(EstimatePlanning, cn, trans);
                 
                 foreach (var det in EstimatePlanning.LstEstimatePlanningDetail)
                 {
                     det.GEstimatePlanningID = EstimatePlanning.GEstimatePlanningID;
-                    det.GEstimatePlanningDetailID = EstimatePlanningDetailDAL.Insert(det, cn, trans, DatabaseName);
+                    det.GEstimatePlanningDetailID = EstimatePlanningDetailDAL.Insert(det, cn, trans);
 
                     foreach(var inv in det.LstEstimatePlanningDetailInv)
                     {
@@ -36,7 +36,7 @@ namespace DORSANEX.IndustrialAccBLL
                         inv.GEstimatePlanningDetailId = det.GEstimatePlanningDetailID;
                         // Inventory rows carry both the plan id and their own detail's id. They
                         // are inserted right after that detail so its id is already known.
-                        inv.GEstimatePlanningDetailInvId = EstimatePlanningDetailInvDAL.Insert(inv, cn, trans, DatabaseName);
+                        inv.GEstimatePlanningDetailInvId = EstimatePlanningDetailInvDAL.Insert(inv, cn, trans);
                     }
 
                 }
@@ -79,22 +79,22 @@ namespace DORSANEX.IndustrialAccBLL
                 // rolls back this header update together with the child rows.
                 EstimatePlanningDAL.Update(EstimatePlanning, cn, trans, DatabaseName);
                 // Inventory rows are deleted before details because they reference detail ids.
-                EstimatePlanningDetailInvDAL.DeleteByGEstimatePlanningId(EstimatePlanning.GEstimatePlanningID, cn, trans, DatabaseName);
+                EstimatePlanningDetailInvDAL.DeleteByGEstimatePlanningId(EstimatePlanning.GEstimatePlanningID, cn, trans);
 
-                EstimatePlanningDetailDAL.DeleteByGEstimatePlanningID(EstimatePlanning.GEstimatePlanningID, cn, trans, DatabaseName);
+                EstimatePlanningDetailDAL.DeleteByGEstimatePlanningID(EstimatePlanning.GEstimatePlanningID, cn, trans);
 
                 // Details and inventory rows are recreated from the model, so their ids change on
                 // every update.
                 foreach (var det in EstimatePlanning.LstEstimatePlanningDetail)
                 {
                     det.GEstimatePlanningID = EstimatePlanning.GEstimatePlanningID;
-                    det.GEstimatePlanningDetailID = EstimatePlanningDetailDAL.Insert(det, cn, trans, DatabaseName);
+                    det.GEstimatePlanningDetailID = EstimatePlanningDetailDAL.Insert(det, cn, trans);
 
                     foreach (var inv in det.LstEstimatePlanningDetailInv)
                     {
                         inv.GEstimatePlanningId = EstimatePlanning.GEstimatePlanningID;
                         inv.GEstimatePlanningDetailId = det.GEstimatePlanningDetailID;
-                        inv.GEstimatePlanningDetailInvId = EstimatePlanningDetailInvDAL.Insert(inv, cn, trans, DatabaseName);
+                        inv.GEstimatePlanningDetailInvId = EstimatePlanningDetailInvDAL.Insert(inv, cn, trans);
                     }
 
                 }
@@ -120,12 +120,12 @@ namespace DORSANEX.IndustrialAccBLL
             {
                 // Deletion order is inventory, then detail, then plan, from the most dependent
                 // level to the least.
-                EstimatePlanningDetailInvDAL.DeleteByGEstimatePlanningId(EstimatePlanning.GEstimatePlanningID, cn, trans, DatabaseName);
+                EstimatePlanningDetailInvDAL.DeleteByGEstimatePlanningId(EstimatePlanning.GEstimatePlanningID,cn,trans);
 
-                EstimatePlanningDetailDAL.DeleteByGEstimatePlanningID(EstimatePlanning.GEstimatePlanningID, cn, trans, DatabaseName);
+                EstimatePlanningDetailDAL.DeleteByGEstimatePlanningID(EstimatePlanning.GEstimatePlanningID,cn, trans);
 
                 // این قسمت در حذف باید حتما آخرین عمل باشد
-                EstimatePlanningDAL.Delete(EstimatePlanning.GEstimatePlanningID, cn, trans, DatabaseName);
+                EstimatePlanningDAL.Delete(EstimatePlanning.GEstimatePlanningID,cn, trans);
                 trans.Commit();
                 trans = null;
                 DORSANEX.IndustrialAccDAL.DorsanexConnectionManager.CloseConnection(cn, trans);

@@ -29,7 +29,7 @@ namespace DORSANEX.IndustrialAccBLL
                 {
                     // The new formula id must exist before the child loops, because each child row
                     // is stamped with it.
-                    idForReturn = FormulaDAL.Insert(FM, cn, trans, DatabaseName);
+                    idForReturn = FormulaDAL.Insert(FM, cn,trans);
 
 
                     foreach (IngredientsModel ingredients in FM.LstIngredients)
@@ -38,7 +38,7 @@ namespace DORSANEX.IndustrialAccBLL
                         // Each child model receives its generated id in place, so the caller's FM
                         // object reflects the saved rows afterwards. A null list throws in foreach
                         // and rolls back everything.
-                        ingredients.GIngredientsId = IngredientsDAL.Insert(ingredients, cn, trans, DatabaseName);
+                        ingredients.GIngredientsId = IngredientsDAL.Insert(ingredients, cn, trans);
                     }
 
 
@@ -46,32 +46,32 @@ namespace DORSANEX.IndustrialAccBLL
                     foreach (CapsuleModel Capsule in FM.LstCapsule)
                     {
                         Capsule.GFormulaId = idForReturn;
-                        Capsule.GCapsuleId = CapsuleDAL.Insert(Capsule, cn, trans, DatabaseName);
+                        Capsule.GCapsuleId = CapsuleDAL.Insert(Capsule, cn, trans);
                     }
 
                     foreach (QualityControlModel qualityControl in FM.LstQualityControl)
                     {
                         qualityControl.GFormulaID = idForReturn;
-                        qualityControl.QualityControlID = QualityControlDAL.Insert(qualityControl, cn, trans, DatabaseName);
+                        qualityControl.QualityControlID = QualityControlDAL.Insert(qualityControl, cn, trans);
                     }
 
                     foreach (LossProductModel lossProduct in FM.LstLossProduct)
                     {
                         lossProduct.GFormulaId = idForReturn;
-                        lossProduct.GLossProductId = LossProductDAL.Insert(lossProduct, cn, trans, DatabaseName);
+                        lossProduct.GLossProductId = LossProductDAL.Insert(lossProduct, cn, trans);
                     }
                     foreach (var item in FM.LstFormulaToCenterBase)
                     {
                         item.GFormulaId = idForReturn;
                         // Center and workstation links get no id assigned back; only the formula
                         // id is set on them.
-                        FormulaToCenterBaseDAL.Insert(item, cn, trans, DatabaseName);
+                        FormulaToCenterBaseDAL.Insert(item, cn, trans);
                     }
 
                     foreach (var item in FM.LstFormulaToWorkStation)
                     {
                         item.GFormulaId = idForReturn;
-                        FormulaToWorkStationDAL.Insert(item, cn, trans, DatabaseName);
+                        FormulaToWorkStationDAL.Insert(item, cn, trans);
                         
                     }
                     // The transaction is nulled after Commit so CloseConnection receives no
@@ -125,50 +125,50 @@ namespace DORSANEX.IndustrialAccBLL
             try
             {
                 {
-                    FormulaDAL.Update(FM, cn, trans, DatabaseName);
+                    FormulaDAL.Update(FM, cn, trans);
 
                     // The delete must precede the inserts of the same table, or the new rows would
                     // be removed as well.
-                    IngredientsDAL.DeleteByFormulaId(FM.GFormulaId, cn, trans, DatabaseName);
+                    IngredientsDAL.DeleteByFormulaId(FM.GFormulaId, cn, trans);
                     // اضافه کردن محصول جدید
                     foreach (IngredientsModel ingredient in FM.LstIngredients)
                     {
                         ingredient.GFormulaId = FM.GFormulaId;
-                        ingredient.GIngredientsId = IngredientsDAL.Insert(ingredient, cn, trans, DatabaseName);
+                        ingredient.GIngredientsId = IngredientsDAL.Insert(ingredient, cn, trans);
                     }
 
-                    CapsuleDAL.DeleteByFormulaId(FM.GFormulaId, cn, trans, DatabaseName);
+                    CapsuleDAL.DeleteByFormulaId(FM.GFormulaId, cn, trans);
 
                     foreach (CapsuleModel Capsule in FM.LstCapsule)
                     {
                         Capsule.GFormulaId = FM.GFormulaId;
-                        Capsule.GCapsuleId = CapsuleDAL.Insert(Capsule, cn, trans, DatabaseName);
+                        Capsule.GCapsuleId = CapsuleDAL.Insert(Capsule, cn, trans);
                     }
 
-                    QualityControlDAL.DeleteByGFormulaID(FM.GFormulaId, cn, trans, DatabaseName);
+                    QualityControlDAL.DeleteByGFormulaID(FM.GFormulaId, cn, trans);
                     foreach (QualityControlModel qualityControl in FM.LstQualityControl)
                     {
                         qualityControl.GFormulaID = FM.GFormulaId;
-                        qualityControl.QualityControlID = QualityControlDAL.Insert(qualityControl, cn, trans, DatabaseName);
+                        qualityControl.QualityControlID = QualityControlDAL.Insert(qualityControl, cn, trans);
                     }
 
-                    LossProductDAL.DeleteByFormulaId(FM.GFormulaId, cn, trans, DatabaseName);
+                    LossProductDAL.DeleteByFormulaId(FM.GFormulaId, cn, trans);
                     foreach (LossProductModel lossProduct in FM.LstLossProduct)
                     {
                         lossProduct.GFormulaId = FM.GFormulaId;
-                        lossProduct.GLossProductId = LossProductDAL.Insert(lossProduct, cn, trans, DatabaseName);
+                        lossProduct.GLossProductId = LossProductDAL.Insert(lossProduct, cn, trans);
                     }
-                    FormulaToCenterBaseDAL.DeleteByGFormulaId(FM.GFormulaId, cn, trans, DatabaseName);
+                    FormulaToCenterBaseDAL.DeleteByGFormulaId(FM.GFormulaId, cn, trans);
                     foreach (var item in FM.LstFormulaToCenterBase)
                     {
                         item.GFormulaId = FM.GFormulaId;
-                        FormulaToCenterBaseDAL.Insert(item, cn, trans, DatabaseName);
+                        FormulaToCenterBaseDAL.Insert(item, cn, trans);
                     }
-                    FormulaToWorkStationDAL.DeleteByGFormulaId(FM.GFormulaId, cn, trans, DatabaseName);
+                    FormulaToWorkStationDAL.DeleteByGFormulaId(FM.GFormulaId, cn, trans);
                     foreach (var item in FM.LstFormulaToWorkStation)
                     {
                         item.GFormulaId = FM.GFormulaId;
-                        FormulaToWorkStationDAL.Insert(item, cn, trans, DatabaseName);
+                        FormulaToWorkStationDAL.Insert(item, cn, trans);
 
                     }
 
@@ -200,18 +200,18 @@ namespace DORSANEX.IndustrialAccBLL
             {
                 {
                     // ابتدا محصولات مربوط به فرمول حذف می گردند
-                    IngredientsDAL.DeleteByFormulaId(FM.GFormulaId, cn, trans, DatabaseName);
+                    IngredientsDAL.DeleteByFormulaId(FM.GFormulaId, cn, trans);
 
                     //محصولات زائد مربوط به فرمول حذف می گردند
-                    LossProductDAL.DeleteByFormulaId(FM.GFormulaId, cn, trans, DatabaseName);
+                    LossProductDAL.DeleteByFormulaId(FM.GFormulaId, cn, trans);
 
-                    QualityControlDAL.DeleteByGFormulaID(FM.GFormulaId, cn, trans, DatabaseName);
-                    CapsuleDAL.DeleteByFormulaId(FM.GFormulaId, cn, trans, DatabaseName);
-                    FormulaToCenterBaseDAL.DeleteByGFormulaId(FM.GFormulaId, cn, trans, DatabaseName);
-                    FormulaToWorkStationDAL.DeleteByGFormulaId(FM.GFormulaId, cn, trans, DatabaseName);
+                    QualityControlDAL.DeleteByGFormulaID(FM.GFormulaId, cn, trans);
+                    CapsuleDAL.DeleteByFormulaId(FM.GFormulaId, cn, trans);
+                    FormulaToCenterBaseDAL.DeleteByGFormulaId(FM.GFormulaId, cn, trans);
+                    FormulaToWorkStationDAL.DeleteByGFormulaId(FM.GFormulaId, cn, trans);
 
                     // این قسمت در حذف باید حتما آخرین عمل باشد
-                    FormulaDAL.Delete(FM.GFormulaId, cn, trans, DatabaseName);
+                    FormulaDAL.Delete(FM.GFormulaId, cn, trans);
                     trans.Commit();
                     trans = null;
                     DORSANEX.IndustrialAccDAL.DorsanexConnectionManager.CloseConnection(cn, trans);

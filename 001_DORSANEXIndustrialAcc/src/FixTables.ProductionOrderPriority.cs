@@ -1307,8 +1307,8 @@ SELECT * FROM IndEstimatePlanningDetail";
             // requested only when its planned Amount exceeds Mojodi, the sum of Amount over its
             // IndEstimatePlanningDetailInv rows. Only goods whose InvKalaTypeID is 2 or 6 qualify.
             // For example, planned 100 with stock rows of 30 and 25 gives Mojodi 55 and a
-            // RequestAmount of 45. If a line has no stock rows, SUM returns NULL, the comparison
-            // Amount > NULL is not true, and the line produces no request. It returns the number
+            // RequestAmount of 45. A line with no stock rows has Mojodi 0 and requests its whole
+            // Amount. It returns the number
             // of masters now linked to the plan.
             cmd = @"ALTER PROCEDURE [dbo].[usp_IndEstimatePlanning_RequestKala] 
 (
@@ -1333,7 +1333,7 @@ BEGIN
 	FROM IndEstimatePlanning AS Iep INNER JOIN 
 		(SELECT DISTINCT GInvID, GCbId, GEstimatePlanningID
 		 FROM IndEstimatePlanningDetail AS Ied INNER JOIN tblKala AS Kala ON Ied.GKalaID = Kala.GKalaID OUTER APPLY (
-				SELECT SUM(Amount) AS Mojodi FROM IndEstimatePlanningDetailInv AS Iev WHERE Ied.GEstimatePlanningDetailID = Iev.GEstimatePlanningDetailId) AS MM 
+				SELECT ISNULL(SUM(Amount), 0) AS Mojodi FROM IndEstimatePlanningDetailInv AS Iev WHERE Ied.GEstimatePlanningDetailID = Iev.GEstimatePlanningDetailId) AS MM 
 		 WHERE Kala.InvKalaTypeID IN (2, 6) AND Ied.Amount > Mojodi AND Ied.GEstimatePlanningID = @GEstimatePlanningId) AS Ieed ON Ieed.GEstimatePlanningID = Iep.GEstimatePlanningId 
 	WHERE Iep.GEstimatePlanningID = @GEstimatePlanningId
 
@@ -1343,7 +1343,7 @@ BEGIN
 	FROM IndEstimatePlanningDetail AS Ied INNER JOIN tblKala AS Kala ON Ied.GKalaID = Kala.GKalaID  INNER JOIN 
 		[RequestKalaMaster] AS Tr ON Ied.GEstimatePlanningID = Tr.GEstimatePlanningId AND Ied.GInvID = Tr.GInvID
 			AND (Ied.GCbId = Tr.CenterProjectId1 OR (Ied.GCbId IS NULL AND Tr.CenterProjectId1 IS NULL)) OUTER APPLY (
-			SELECT SUM(Amount) AS Mojodi FROM IndEstimatePlanningDetailInv AS Iev WHERE Ied.GEstimatePlanningDetailID = Iev.GEstimatePlanningDetailId) AS MM
+			SELECT ISNULL(SUM(Amount), 0) AS Mojodi FROM IndEstimatePlanningDetailInv AS Iev WHERE Ied.GEstimatePlanningDetailID = Iev.GEstimatePlanningDetailId) AS MM
 	WHERE Kala.InvKalaTypeID IN (2, 6) AND Ied.Amount > Mojodi AND Ied.GEstimatePlanningID = @GEstimatePlanningId
 	
 
@@ -1366,8 +1366,8 @@ SELECT * FROM IndEstimatePlanningDetail";
             // rule as the goods request procedure but for InvKalaTypeID 1 or 3. Old orders and
             // their details linked to the plan are deleted first, so a rerun replaces them.
             // OrderAmount is Amount minus the summed stock Amount. For example, planned 40 with
-            // stock 12 gives 28. A line with no stock rows has a NULL sum and is skipped. It
-            // returns the number of orders now linked to the plan.
+            // stock 12 gives 28. A line with no stock rows has a sum of 0 and orders its whole
+            // Amount. It returns the number of orders now linked to the plan.
             cmd = @"ALTER PROCEDURE [dbo].[usp_IndEstimatePlanning_ProductionOrder] 
 (
 	@GEstimatePlanningId uniqueidentifier,
@@ -1391,7 +1391,7 @@ BEGIN
 	FROM IndEstimatePlanning AS Iep INNER JOIN 
 		(SELECT DISTINCT GInvID, GCbId, GEstimatePlanningID
 		 FROM IndEstimatePlanningDetail AS Ied INNER JOIN tblKala AS Kala ON Ied.GKalaID = Kala.GKalaID OUTER APPLY (
-				SELECT SUM(Amount) AS Mojodi FROM IndEstimatePlanningDetailInv AS Iev WHERE Ied.GEstimatePlanningDetailID = Iev.GEstimatePlanningDetailId) AS MM 
+				SELECT ISNULL(SUM(Amount), 0) AS Mojodi FROM IndEstimatePlanningDetailInv AS Iev WHERE Ied.GEstimatePlanningDetailID = Iev.GEstimatePlanningDetailId) AS MM 
 		 WHERE Kala.InvKalaTypeID IN (1, 3) AND Ied.Amount > Mojodi AND Ied.GEstimatePlanningID = @GEstimatePlanningId) AS Ieed ON Ieed.GEstimatePlanningID = Iep.GEstimatePlanningId 
 	WHERE Iep.GEstimatePlanningID = @GEstimatePlanningId
 
@@ -1400,7 +1400,7 @@ BEGIN
 	FROM IndEstimatePlanningDetail AS Ied INNER JOIN tblKala AS Kala ON Ied.GKalaID = Kala.GKalaID  INNER JOIN 
 		[ProductionOrder] AS Tr ON Ied.GEstimatePlanningID = Tr.GEstimatePlanningId AND Ied.GInvID = Tr.GInvID
 			AND (Ied.GCbId = Tr.CenterProjectId1 OR (Ied.GCbId IS NULL AND Tr.CenterProjectId1 IS NULL)) OUTER APPLY (
-			SELECT SUM(Amount) AS Mojodi FROM IndEstimatePlanningDetailInv AS Iev WHERE Ied.GEstimatePlanningDetailID = Iev.GEstimatePlanningDetailId) AS MM
+			SELECT ISNULL(SUM(Amount), 0) AS Mojodi FROM IndEstimatePlanningDetailInv AS Iev WHERE Ied.GEstimatePlanningDetailID = Iev.GEstimatePlanningDetailId) AS MM
 	WHERE Kala.InvKalaTypeID IN (1, 3) AND Ied.Amount > Mojodi AND Ied.GEstimatePlanningID = @GEstimatePlanningId
 	
 

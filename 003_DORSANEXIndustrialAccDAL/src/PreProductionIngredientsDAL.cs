@@ -191,7 +191,7 @@ namespace DORSANEX.IndustrialAccDAL
             }
             catch
             {
-
+                throw;
             }
 
             return preProductionIngredientsList;
@@ -212,7 +212,7 @@ namespace DORSANEX.IndustrialAccDAL
             preProductionIngredients.KalaName = dr["KalaName"].ToString();
             preProductionIngredients.GPreProductionId = new Guid(dr["GPreProductionId"].ToString());
             // NULL in UnitPrice or any Charge column turns into an empty string and makes
-            // decimal.Parse throw, which the calling method then swallows.
+            // decimal.Parse throw, which Select swallows and SelectByGPreProductionId passes on.
             preProductionIngredients.UnitPrice = decimal.Parse(dr["UnitPrice"].ToString());
             preProductionIngredients.Charge1 = decimal.Parse(dr["Charge1"].ToString());
             preProductionIngredients.Charge2 = decimal.Parse(dr["Charge2"].ToString());

@@ -140,7 +140,7 @@ END";
 )
 AS
 BEGIN
-	DECLARE @cbCode nvarchar(10), @prcnt decimal, @dtlCode nvarchar(10)
+	DECLARE @cbCode nvarchar(10), @prcnt decimal(18, 8), @dtlCode nvarchar(10)
 	IF EXISTS (SELECT TOP 1 1  FROM  Sys.objects WHERE NAME = 'tmpMatrix' AND TYPE = 'u')
 	BEGIN
 		DROP TABLE tmpMatrix
@@ -156,7 +156,7 @@ BEGIN
 	BEGIN
 		INSERT INTO tmpMatrix (cbCode) VALUES (@cbCode)
 		DECLARE @tmpText nvarchar(500)
-		SET @tmpText = 'ALTER TABLE tmpMatrix ADD c' + @cbCode + ' decimal NOT NULL CONSTRAINT DF_tmpMatrix_C' + @cbCode + ' DEFAULT 0'
+		SET @tmpText = 'ALTER TABLE tmpMatrix ADD c' + @cbCode + ' decimal(18, 8) NOT NULL CONSTRAINT DF_tmpMatrix_C' + @cbCode + ' DEFAULT 0'
 		EXEC(@tmpText)
 		FETCH NEXT FROM tmpCenter INTO @cbCode
 	END
@@ -190,7 +190,7 @@ BEGIN
 		WHILE @@FETCH_STATUS = 0
 		BEGIN
 			DECLARE @tmpUpText nvarchar(500)
-			SET @tmpUpText = 'UPDATE TMPMATRIX SET c' + @dtlCode + ' = ' + CAST(@prcnt AS nvarchar(10)) + ' WHERE cbCode = ''' + @cbCode + ''''
+			SET @tmpUpText = 'UPDATE TMPMATRIX SET c' + @dtlCode + ' = ' + CAST(@prcnt AS nvarchar(30)) + ' WHERE cbCode = ''' + @cbCode + ''''
 			EXEC(@tmpUpText)
 			SELECT @prcnt = 0, @dtlCode = ''
 		FETCH NEXT FROM tmpPrcnt INTO @prcnt, @dtlCode

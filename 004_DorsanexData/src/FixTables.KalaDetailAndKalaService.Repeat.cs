@@ -196,9 +196,9 @@ namespace Dorsanex.Data
 
 
             // Lists goods and services for one financial year. A null @GInvID means all warehouses
-            // and a null @GGroupID means all groups. The first branch computes stock, and the
-            // second adds every service row with a fixed Amount of 0 and InvKalaTypeID 1. DISTINCT
-            // over the union removes rows that come out identical from both branches.
+            // and a null @GGroupID means all groups. The first branch computes stock of goods
+            // only, and the second adds every service row once, with a fixed Amount of 0 and
+            // InvKalaTypeID 1. DISTINCT over the union removes rows that come out identical.
             command =
             "ALTER PROCEDURE [dbo].[usp_KalaSelectByInvGroup]\r\n" +
             "(\r\n" +
@@ -226,7 +226,7 @@ namespace Dorsanex.Data
             "        AND  (dbo.View_SanadKala.GInvID = @GInvID OR @GInvID IS NULL)\r\n" +
             "    GROUP BY ISNULL(dbo.View_SanadKala.RadyabiNo, ''), ISNULL(dbo.View_SanadKala.SefareshNo, '')) AS T1 LEFT JOIN KalaOrderPoint\r\n" +
             "        ON KalaOrderPoint.GKalaID = Kala.GkalaID\r\n" +
-            "    WHERE (Kala.GGroupID = @GGroupID OR @GGroupID IS NULL) AND\r\n" +
+            "    WHERE Kala.GroupID = 1 AND (Kala.GGroupID = @GGroupID OR @GGroupID IS NULL) AND\r\n" +
             "            (KalaOrderPoint.GInvID = @GInvID OR @GInvID IS NULL)\r\n" +
             "    UNION ALL\r\n" +
             "    SELECT GroupID, GroupCode, GroupName, KalaID, KalaNo, KalaName, vahed1, FaniNo, PeygiriNo, KalaDesc, KalaDesc2, KalaGroup, KalaDesc3,\r\n" +

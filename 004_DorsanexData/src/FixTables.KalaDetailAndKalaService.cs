@@ -202,7 +202,7 @@ SELECT DISTINCT * FROM
         AND  (dbo.View_SanadKala.GInvID = @GInvID OR @GInvID IS NULL)
     GROUP BY ISNULL(dbo.View_SanadKala.RadyabiNo, ''), ISNULL(dbo.View_SanadKala.SefareshNo, '')) AS T1 LEFT JOIN KalaOrderPoint
         ON KalaOrderPoint.GKalaID = Kala.GkalaID
-    WHERE (Kala.GGroupID = @GGroupID OR @GGroupID IS NULL) AND
+    WHERE Kala.GroupID = 1 AND (Kala.GGroupID = @GGroupID OR @GGroupID IS NULL) AND
             (KalaOrderPoint.GInvID = @GInvID OR @GInvID IS NULL)
     UNION ALL
     SELECT GroupID, GroupCode, GroupName, KalaID, KalaNo, KalaName, vahed1, FaniNo, PeygiriNo, KalaDesc, KalaDesc2, KalaGroup, KalaDesc3,
@@ -215,9 +215,8 @@ SELECT DISTINCT * FROM
     FROM dbo.View_KalaService AS Kala
     WHERE GroupID = 0
 ) AS KalahaService";
-            // The second branch adds every service row (GroupID = 0) with no group or warehouse
-            // filter, zero stock and InvKalaTypeID 1. Because the service rows from the first
-            // branch carry type 6, they differ from these, and DISTINCT keeps both.
+            // The first branch lists goods (GroupID = 1) only. The second adds every service row
+            // (GroupID = 0) once, with no group or warehouse filter, zero stock and InvKalaTypeID 1.
             ExecuteCommand(sql);
         }
     }

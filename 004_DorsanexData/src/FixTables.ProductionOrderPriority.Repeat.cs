@@ -1323,7 +1323,7 @@ namespace Dorsanex.Data
             // then headers first. For each line, Mojodi is the sum of Amount over its allocation
             // rows, taken through OUTER APPLY. Only lines whose item has InvKalaTypeID 2 or 6 and
             // whose Amount exceeds Mojodi are used. A line with no allocation rows has Mojodi
-            // NULL, so the comparison is not true and the line is skipped. One header is written
+            // 0, so its whole Amount is requested. One header is written
             // per distinct line warehouse and GCbId, numbered like transfer requests, with
             // RequestKindCode 2, RequestStatus 1 and RequestTime '10:10'.
             str = "ALTER PROCEDURE [dbo].[usp_IndEstimatePlanning_RequestKala]\r\n" +
@@ -1346,7 +1346,7 @@ namespace Dorsanex.Data
                   "	FROM IndEstimatePlanning AS Iep INNER JOIN\r\n" +
                   "		(SELECT DISTINCT GInvID, GCbId, GEstimatePlanningID\r\n" +
                   "		 FROM IndEstimatePlanningDetail AS Ied INNER JOIN tblKala AS Kala ON Ied.GKalaID = Kala.GKalaID OUTER APPLY (\r\n" +
-                  "				SELECT SUM(Amount) AS Mojodi FROM IndEstimatePlanningDetailInv AS Iev WHERE Ied.GEstimatePlanningDetailID = Iev.GEstimatePlanningDetailId) AS MM\r\n" +
+                  "				SELECT ISNULL(SUM(Amount), 0) AS Mojodi FROM IndEstimatePlanningDetailInv AS Iev WHERE Ied.GEstimatePlanningDetailID = Iev.GEstimatePlanningDetailId) AS MM\r\n" +
                   "		 WHERE Kala.InvKalaTypeID IN (2, 6) AND Ied.Amount > Mojodi AND Ied.GEstimatePlanningID = @GEstimatePlanningId) AS Ieed ON Ieed.GEstimatePlanningID = Iep.GEstimatePlanningId\r\n" +
                   "	WHERE Iep.GEstimatePlanningID = @GEstimatePlanningId\r\n" +
                   "	INSERT INTO [RequestKalaDetail] ([GRequestKalaMasterID], [GKalaID], [RequestAmount], [ApprovedAmount], [OrderedAmount], [CenterProjectId1], [KalaDescript],\r\n" +
@@ -1355,7 +1355,7 @@ namespace Dorsanex.Data
                   "	FROM IndEstimatePlanningDetail AS Ied INNER JOIN tblKala AS Kala ON Ied.GKalaID = Kala.GKalaID  INNER JOIN\r\n" +
                   "		[RequestKalaMaster] AS Tr ON Ied.GEstimatePlanningID = Tr.GEstimatePlanningId AND Ied.GInvID = Tr.GInvID\r\n" +
                   "			AND (Ied.GCbId = Tr.GCbID OR (Ied.GCbId IS NULL AND Tr.GCbID IS NULL)) OUTER APPLY (\r\n" +
-                  "			SELECT SUM(Amount) AS Mojodi FROM IndEstimatePlanningDetailInv AS Iev WHERE Ied.GEstimatePlanningDetailID = Iev.GEstimatePlanningDetailId) AS MM\r\n" +
+                  "			SELECT ISNULL(SUM(Amount), 0) AS Mojodi FROM IndEstimatePlanningDetailInv AS Iev WHERE Ied.GEstimatePlanningDetailID = Iev.GEstimatePlanningDetailId) AS MM\r\n" +
                   "	WHERE Kala.InvKalaTypeID IN (2, 6) AND Ied.Amount > Mojodi AND Ied.GEstimatePlanningID = @GEstimatePlanningId\r\n" +
                   "	SELECT COUNT(*) AS TCount FROM [RequestKalaMaster] WHERE GEstimatePlanningId = @GEstimatePlanningId\r\n" +
                   "END";
@@ -1404,7 +1404,7 @@ namespace Dorsanex.Data
                   "	FROM IndEstimatePlanning AS Iep INNER JOIN\r\n" +
                   "		(SELECT DISTINCT GInvID, GCbId, GEstimatePlanningID\r\n" +
                   "		 FROM IndEstimatePlanningDetail AS Ied INNER JOIN tblKala AS Kala ON Ied.GKalaID = Kala.GKalaID OUTER APPLY (\r\n" +
-                  "				SELECT SUM(Amount) AS Mojodi FROM IndEstimatePlanningDetailInv AS Iev WHERE Ied.GEstimatePlanningDetailID = Iev.GEstimatePlanningDetailId) AS MM\r\n" +
+                  "				SELECT ISNULL(SUM(Amount), 0) AS Mojodi FROM IndEstimatePlanningDetailInv AS Iev WHERE Ied.GEstimatePlanningDetailID = Iev.GEstimatePlanningDetailId) AS MM\r\n" +
                   "		 WHERE Kala.InvKalaTypeID IN (1, 3) AND Ied.Amount > Mojodi AND Ied.GEstimatePlanningID = @GEstimatePlanningId) AS Ieed ON Ieed.GEstimatePlanningID = Iep.GEstimatePlanningId\r\n" +
                   "	WHERE Iep.GEstimatePlanningID = @GEstimatePlanningId\r\n" +
                   "	INSERT INTO [ProductionOrderDetail] ([GProductionOrderId], [GKalaID], [OrderAmount], [OrderDetailDesc], [ProductionOrderStatusCode], [CenterProjectId1], [OrderTahvilDate])\r\n" +
@@ -1412,7 +1412,7 @@ namespace Dorsanex.Data
                   "	FROM IndEstimatePlanningDetail AS Ied INNER JOIN tblKala AS Kala ON Ied.GKalaID = Kala.GKalaID  INNER JOIN\r\n" +
                   "		[ProductionOrder] AS Tr ON Ied.GEstimatePlanningID = Tr.GEstimatePlanningId AND Ied.GInvID = Tr.GInvID\r\n" +
                   "			AND (Ied.GCbId = Tr.CenterProjectId1 OR (Ied.GCbId IS NULL AND Tr.CenterProjectId1 IS NULL)) OUTER APPLY (\r\n" +
-                  "			SELECT SUM(Amount) AS Mojodi FROM IndEstimatePlanningDetailInv AS Iev WHERE Ied.GEstimatePlanningDetailID = Iev.GEstimatePlanningDetailId) AS MM\r\n" +
+                  "			SELECT ISNULL(SUM(Amount), 0) AS Mojodi FROM IndEstimatePlanningDetailInv AS Iev WHERE Ied.GEstimatePlanningDetailID = Iev.GEstimatePlanningDetailId) AS MM\r\n" +
                   "	WHERE Kala.InvKalaTypeID IN (1, 3) AND Ied.Amount > Mojodi AND Ied.GEstimatePlanningID = @GEstimatePlanningId\r\n" +
                   "	SELECT COUNT(*) AS TCount FROM [ProductionOrder] WHERE GEstimatePlanningId = @GEstimatePlanningId\r\n" +
                   "END";

@@ -1047,8 +1047,8 @@ SELECT * FROM IndEstimatePlanningDetail";
 			// masters. Only goods whose tblKala.InvKalaTypeID is 2 or 6 are included. Mojodi is
 			// the sum of Amount over the line's IndEstimatePlanningDetailInv rows, and the amount
 			// requested is the shortfall Ied.Amount - Mojodi. For example, a line of 100 with
-			// warehouse rows of 30 and 20 requests 50. A line with no warehouse rows gets a NULL
-			// Mojodi, so "Amount > Mojodi" is not true and that line is left out. One master is
+			// warehouse rows of 30 and 20 requests 50. A line with no warehouse rows gets a
+			// Mojodi of 0 and requests its whole Amount. One master is
 			// created per distinct warehouse and GCbId, numbered from the highest existing
 			// RequestNo and padded to six characters as in the transfer procedure. Details join to
 			// their master on plan and GInvID. The fixed values 2, 1 and '10:10' fill
@@ -1073,7 +1073,7 @@ BEGIN
 	FROM IndEstimatePlanning AS Iep INNER JOIN
 		(SELECT DISTINCT GInvID, GCbId, GEstimatePlanningID
 		 FROM IndEstimatePlanningDetail AS Ied INNER JOIN tblKala AS Kala ON Ied.GKalaID = Kala.GKalaID OUTER APPLY (
-				SELECT SUM(Amount) AS Mojodi FROM IndEstimatePlanningDetailInv AS Iev WHERE Ied.GEstimatePlanningDetailID = Iev.GEstimatePlanningDetailId) AS MM
+				SELECT ISNULL(SUM(Amount), 0) AS Mojodi FROM IndEstimatePlanningDetailInv AS Iev WHERE Ied.GEstimatePlanningDetailID = Iev.GEstimatePlanningDetailId) AS MM
 		 WHERE Kala.InvKalaTypeID IN (2, 6) AND Ied.Amount > Mojodi AND Ied.GEstimatePlanningID = @GEstimatePlanningId) AS Ieed ON Ieed.GEstimatePlanningID = Iep.GEstimatePlanningId
 	WHERE Iep.GEstimatePlanningID = @GEstimatePlanningId
 	INSERT INTO [RequestKalaDetail] ([GRequestKalaMasterID], [GKalaID], [RequestAmount], [ApprovedAmount], [OrderedAmount], [CenterProjectId1], [KalaDescript],
@@ -1082,7 +1082,7 @@ BEGIN
 	FROM IndEstimatePlanningDetail AS Ied INNER JOIN tblKala AS Kala ON Ied.GKalaID = Kala.GKalaID  INNER JOIN
 		[RequestKalaMaster] AS Tr ON Ied.GEstimatePlanningID = Tr.GEstimatePlanningId AND Ied.GInvID = Tr.GInvID
 			AND (Ied.GCbId = Tr.CenterProjectId1 OR (Ied.GCbId IS NULL AND Tr.CenterProjectId1 IS NULL)) OUTER APPLY (
-			SELECT SUM(Amount) AS Mojodi FROM IndEstimatePlanningDetailInv AS Iev WHERE Ied.GEstimatePlanningDetailID = Iev.GEstimatePlanningDetailId) AS MM
+			SELECT ISNULL(SUM(Amount), 0) AS Mojodi FROM IndEstimatePlanningDetailInv AS Iev WHERE Ied.GEstimatePlanningDetailID = Iev.GEstimatePlanningDetailId) AS MM
 	WHERE Kala.InvKalaTypeID IN (2, 6) AND Ied.Amount > Mojodi AND Ied.GEstimatePlanningID = @GEstimatePlanningId
 	SELECT COUNT(*) AS TCount FROM [RequestKalaMaster] WHERE GEstimatePlanningId = @GEstimatePlanningId
 END";
@@ -1096,7 +1096,7 @@ SELECT * FROM IndEstimatePlanningDetail";
 			// tblKala.InvKalaTypeID 1 or 3. It replaces the plan's production orders, creates one
 			// order per distinct warehouse and GCbId, and writes the shortfall Amount - Mojodi as
 			// OrderAmount. For example, 100 planned against 30 in stock orders 70. Lines with no
-			// warehouse rows are skipped because Mojodi is NULL. Order details are deleted before
+			// warehouse rows have Mojodi 0 and order their whole Amount. Order details are deleted before
 			// their orders.
 			sqlCommand = @"ALTER PROCEDURE [dbo].[usp_IndEstimatePlanning_ProductionOrder]
 (
@@ -1118,7 +1118,7 @@ BEGIN
 	FROM IndEstimatePlanning AS Iep INNER JOIN
 		(SELECT DISTINCT GInvID, GCbId, GEstimatePlanningID
 		 FROM IndEstimatePlanningDetail AS Ied INNER JOIN tblKala AS Kala ON Ied.GKalaID = Kala.GKalaID OUTER APPLY (
-				SELECT SUM(Amount) AS Mojodi FROM IndEstimatePlanningDetailInv AS Iev WHERE Ied.GEstimatePlanningDetailID = Iev.GEstimatePlanningDetailId) AS MM
+				SELECT ISNULL(SUM(Amount), 0) AS Mojodi FROM IndEstimatePlanningDetailInv AS Iev WHERE Ied.GEstimatePlanningDetailID = Iev.GEstimatePlanningDetailId) AS MM
 		 WHERE Kala.InvKalaTypeID IN (1, 3) AND Ied.Amount > Mojodi AND Ied.GEstimatePlanningID = @GEstimatePlanningId) AS Ieed ON Ieed.GEstimatePlanningID = Iep.GEstimatePlanningId
 	WHERE Iep.GEstimatePlanningID = @GEstimatePlanningId
 	INSERT INTO [ProductionOrderDetail] ([GProductionOrderId], [GKalaID], [OrderAmount], [OrderDetailDesc], [ProductionOrderStatusCode], [CenterProjectId1], [OrderTahvilDate])
@@ -1126,7 +1126,7 @@ BEGIN
 	FROM IndEstimatePlanningDetail AS Ied INNER JOIN tblKala AS Kala ON Ied.GKalaID = Kala.GKalaID  INNER JOIN
 		[ProductionOrder] AS Tr ON Ied.GEstimatePlanningID = Tr.GEstimatePlanningId AND Ied.GInvID = Tr.GInvID
 			AND (Ied.GCbId = Tr.CenterProjectId1 OR (Ied.GCbId IS NULL AND Tr.CenterProjectId1 IS NULL)) OUTER APPLY (
-			SELECT SUM(Amount) AS Mojodi FROM IndEstimatePlanningDetailInv AS Iev WHERE Ied.GEstimatePlanningDetailID = Iev.GEstimatePlanningDetailId) AS MM
+			SELECT ISNULL(SUM(Amount), 0) AS Mojodi FROM IndEstimatePlanningDetailInv AS Iev WHERE Ied.GEstimatePlanningDetailID = Iev.GEstimatePlanningDetailId) AS MM
 	WHERE Kala.InvKalaTypeID IN (1, 3) AND Ied.Amount > Mojodi AND Ied.GEstimatePlanningID = @GEstimatePlanningId
 	SELECT COUNT(*) AS TCount FROM [ProductionOrder] WHERE GEstimatePlanningId = @GEstimatePlanningId
 END";

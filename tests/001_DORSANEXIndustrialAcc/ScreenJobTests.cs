@@ -397,6 +397,44 @@ namespace Tests.IndustrialAcc
             Assert.Equal(2m, Convert.ToDecimal(centre.Single(r => r[0].ToString() == "C1")[2]));
         }
 
+        [Fact]
+        public void AnEstimatePlansLineWithNoStockRowsIsRequestedInFull()
+        {
+            Guid store = Store(), raw = Goods("EPR"), part = Goods("EPS");
+            using (var con = new SqlConnection(Db.Value))
+            {
+                con.Open();
+                var cmd = new SqlCommand("UPDATE dbo.tblKala SET InvKalaTypeID = 2 WHERE GKalaID IN (@raw, @part)", con);
+                cmd.Parameters.AddWithValue("@raw", raw); cmd.Parameters.AddWithValue("@part", part);
+                cmd.ExecuteNonQuery();
+            }
+            // One line with 30 of its 100 found in stock, one with no stock rows at all.
+            var plan = new EstimatePlanningModel { EstimatePlanningNo = "EP1", EstimatePlanningDate = "1403/05/01", EstimatePlanningDesc = "" };
+            var covered = new EstimatePlanningDetailModel { GKalaID = raw, GInvID = store, Amount = 100 };
+            covered.LstEstimatePlanningDetailInv.Add(new EstimatePlanningDetailInvModel { GKalaId = raw, GInvId = store, Amount = 30 });
+            plan.LstEstimatePlanningDetail.Add(covered);
+            plan.LstEstimatePlanningDetail.Add(new EstimatePlanningDetailModel { GKalaID = part, GInvID = store, Amount = 40 });
+            new EstimatePlanningBLL().Insert(plan);
+            using (var con = new SqlConnection(Db.Value))
+            {
+                con.Open();
+                // The goods-request tables of the base schema, which the update alters but does not create, made and dropped here.
+                new SqlCommand("CREATE TABLE dbo.RequestKalaMaster (GRequestKalaMasterID uniqueidentifier DEFAULT (newid()), RequestNo nvarchar(10), RequestDate nvarchar(10), AtfNumber nvarchar(50), RequestKindCode int, RequestStatus int, ReqDesc nvarchar(500), GInvID uniqueidentifier, GCbID uniqueidentifier, RequestTime nvarchar(5), GCreatedBy uniqueidentifier, CreatedDate nvarchar(10), CenterProjectId1 uniqueidentifier, GEstimatePlanningID uniqueidentifier) "
+                    + "CREATE TABLE dbo.RequestKalaDetail (GRequestKalaMasterID uniqueidentifier, GKalaID uniqueidentifier, RequestAmount decimal(20, 8), ApprovedAmount decimal(20, 8), OrderedAmount decimal(20, 8), CenterProjectId1 uniqueidentifier, KalaDescript nvarchar(500), SecUnitRequestAmount decimal(20, 8), SecUnitApprovedAmount decimal(20, 8), SecUnitOrderedAmount decimal(20, 8))", con).ExecuteNonQuery();
+                try
+                {
+                    Assert.Equal(1, EstimatePlanningDAL.CreateRequestKala(plan.GEstimatePlanningID, "1403/05/02", User));
+                    var cmd = new SqlCommand("SELECT SUM(d.RequestAmount) FROM dbo.RequestKalaDetail d INNER JOIN dbo.RequestKalaMaster m ON d.GRequestKalaMasterID = m.GRequestKalaMasterID WHERE m.GEstimatePlanningID = @plan AND d.GKalaID = @kala", con);
+                    cmd.Parameters.AddWithValue("@plan", plan.GEstimatePlanningID);
+                    cmd.Parameters.AddWithValue("@kala", raw);
+                    Assert.Equal(70m, Convert.ToDecimal(cmd.ExecuteScalar()));
+                    cmd.Parameters["@kala"].Value = part;
+                    Assert.Equal(40m, Convert.ToDecimal(cmd.ExecuteScalar()));
+                }
+                finally { new SqlCommand("DROP TABLE dbo.RequestKalaMaster DROP TABLE dbo.RequestKalaDetail", con).ExecuteNonQuery(); }
+            }
+        }
+
         static readonly Guid User = new Guid("5d0a1f3c-0000-4000-8000-000000000001");
     }
 }

@@ -525,6 +525,37 @@ namespace Tests.DorsanexData
             Assert.Equal(new[] { 30m, 20m }, remain.OrderByDescending(x => x));
         }
 
+        // usp_KalaSelectByInvGroup as the update's step writes it, on the view and tables it reads (made by the test as
+        // tables and dropped again) and the procedure that it alters: with no warehouse or group, a service is listed once and a good with its stock.
+        [Fact]
+        public void GoodsAndServicesOfAllWarehousesListEachServiceOnce()
+        {
+            const string columns = "GroupCode GroupName KalaID KalaNo KalaName vahed1 FaniNo PeygiriNo KalaDesc KalaDesc2 KalaGroup KalaDesc3 KalaDesc4 MojodiCtrl Length High Width Weight KalaStatus HEIGHT SCALE barCode GGroupID IranCode GCompanyID GParentID GKalaUnitID HaveWarranty HaveDaghi WarrantyMonth SerialForce SerialPazir SaleInternet KalaBatch Active SaleInTablet TabletOrder ZaribTablet Effective Maliat GVarietyId GBrandId VarietyName BrandName CountryName ModelKalaName GCountryId GModelKalaId KalaLabel SelPrice BuyPrice Amount YektaIdentity YektaVahed YektaName YektaDedicate YektaDedicateName";
+            Guid good = Guid.NewGuid(), service = Guid.NewGuid();
+            var rows = new List<string>();
+            Exec("CREATE TABLE [dbo].[View_KalaService] ([GroupID] [int] NULL, [InvKalaTypeID] [int] NULL, [GKalaID] [uniqueidentifier] NULL, "
+                + string.Join(", ", columns.Split(' ').Select(c => "[" + c + "] [nvarchar](50) NULL")) + ")");
+            Exec("CREATE TABLE [dbo].[View_SanadKala] ([GKalaID] [uniqueidentifier] NULL, [GInvID] [uniqueidentifier] NULL, [FinancialYear] [int] NULL, [Varede] [decimal](20, 8) NULL, [Sadere] [decimal](20, 8) NULL, [RadyabiNo] [nvarchar](50) NULL, [SefareshNo] [nvarchar](50) NULL)");
+            Exec("CREATE TABLE [dbo].[KalaOrderPoint] ([GKalaID] [uniqueidentifier] NULL, [GInvID] [uniqueidentifier] NULL)");
+            try
+            {
+                Exec("INSERT INTO [dbo].[View_KalaService] (GroupID, InvKalaTypeID, GKalaID, KalaNo) VALUES (1, 2, @p0, N'G1'), (0, 6, @p1, N'S1')", good, service);
+                Exec("INSERT INTO [dbo].[View_SanadKala] (GKalaID, GInvID, FinancialYear, Varede, Sadere) VALUES (@p0, NEWID(), 1403, 5, 0)", good);
+                // The base schema holds the procedure that the step alters.
+                Exec("CREATE PROCEDURE [dbo].[usp_KalaSelectByInvGroup] AS SELECT 1");
+                typeof(FixTables).GetMethod("View_KalaServiceWithGroup", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(new FixTables(Db.Value, Guid.NewGuid()), null);
+                using (var con = Con())
+                {
+                    con.Open();
+                    var cmd = new SqlCommand("EXEC [dbo].[usp_KalaSelectByInvGroup] 1403, NULL, NULL", con);
+                    using (var r = cmd.ExecuteReader())
+                        while (r.Read()) rows.Add(r["KalaNo"] + " " + Convert.ToDecimal(r["Amount"]).ToString("0"));
+                }
+            }
+            finally { Exec("DROP TABLE [dbo].[View_KalaService] DROP TABLE [dbo].[View_SanadKala] DROP TABLE [dbo].[KalaOrderPoint]"); }
+            Assert.Equal(new[] { "G1 5", "S1 0" }, rows.OrderBy(x => x));
+        }
+
         // usp_CalculateCustomerClub as the update's step writes it: a preview (SaveToDB off) of an invoice whose grade result
         // is stored leaves that result in place.
         [Fact]
